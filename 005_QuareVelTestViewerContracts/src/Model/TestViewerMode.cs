@@ -1,0 +1,10 @@
+namespace QuareVel.TestViewer.Contracts.Model;
+
+/// <summary>
+/// Picks whether a viewer draws for interactive screen use or for report output.
+/// </summary>
+public enum TestViewerMode
+{
+    UserInterface,
+    Report,
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using QuareVel.AdoNetCore.Contracts.Services.DataStore;
+using QuareVel.DataAccessLayer.Contracts.LocationManagement.Services.LocationTypes;
+using QuareVel.DataStore.Contracts.Services;
+using QuareVel.Logger.Contracts.Services;
+using QuareVel.LocationManagement.Model;
+using System.Linq;
+using QuareVel.AdoNetCore;
+using PATH.Database.Contracts.Model.Schema.Column;
+
+namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
+{
+    // ====================================================================
+    internal class LoadLocationTypesDataAccessServices : ILoadLocationTypesDataAccessServices
+    {
+        // ====================================================================
+
+        #region Fields ...
+        // ====================================================================
+
+        private readonly ILogger _logger;
+        private readonly IProvideDataStoreFactoryService _dataStoreFactoryService;
+        /// <summary>
+        /// The table name gets a fresh GUID per service instance, with dashes replaced so it forms
+        /// a valid identifier; the leading # makes SQL Server create a session-local temporary
+        /// table, so two instances never collide on the name.
+        /// </summary>
+        private readonly string _tempIdTableName = $"#TemporaryIdTable_FLTA_{Guid.NewGuid().ToString().Replace("-", "_")}";
+        private static readonly string TempIdTableIdColumnName = "Id";
+        private static readonly string TempIdTableIdParameterName = "@Id";
+
+        #endregion Fields ...
+
+        // ====================================================================
+
+        #region Constructor ...
+        // ====================================================================
+
+        public LoadLocationTypesDataAccessServices(ILogFactoryService logFactoryService, IProvideDataStoreFactoryService dataStoreFactoryService)
+        {
+            if (logFactoryService == null)
+            {
+                throw new ArgumentNullException(nameof(logFactoryService));
+            }
+
+            _dataStoreFactoryService = dataStoreFactoryService ?? throw new ArgumentNullException(nameof(dataStoreFactoryService));
+            _logger = logFactoryService.Create(Constants.LoggerName);
+        }
+
+        #endregion Constructor ...
+
+        // ====================================================================
+
+        #region Methods ...
+        // ====================================================================
+
+        public IEnumerable<LocationType> Get(IEnumerable<Guid> locationTypeIds)
+        {
+            if (locationTypeIds == null)
+            {
+                throw new ArgumentNullException(nameof(locationTypeIds));
+            }
+
+            // The data store is obtained before the try block, so a failure to start it is not
+            // logged here.
+            IProvideDatabaseDataStoreService dataStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
+            try
+            {
+                // The steps must run in this order on one connection: create the temporary table,
+                // fill it with the IDs, join it against the location types, then drop it. The
+                // temporary table exists only within the session that created it.
+                IDbCommand command01 = GetCreateTemporaryTableCommand(dataStoreService);
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command01);
+
+                // The sequence is enumerated only once, and an array passed in is used without
+                // copying.
+                Guid[] idArray = locationTypeIds as Guid[] ?? locationTypeIds.ToArray();
+                IDbCommand command02 = GetInsertUserIds2IntoTemporaryTableCommand(dataStoreService, idArray.ToArray());
+                dataStoreService.GetDbCommandExecutionService().ExecuteScalar(command02);
+
+                IDbCommand command03 = GetLoadCommand(dataStoreService);
+                IEnumerable<LocationType> locationTypes = dataStoreService.GetEntitiesProviderService<LocationType>().Get(command03);
+
+                // The drop runs only on success; if an earlier step throws, the temporary table is
+                // left until the session ends.
+                IDbCommand command04 = GetDropTemporaryTableCommand(dataStoreService);
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command04);
+                return locationTypes;
+            }
+            catch (Exception exception)
+            {
+                _logger.Error(exception, "Failure while retrieving facility location types.");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Same steps and order as Get, with each command awaited and the token passed through.
+        /// </summary>
+        public async Task<IEnumerable<LocationType>> GetAsync(IEnumerable<Guid> locationTypeIds, CancellationToken cancellationToken)
+        {
+            if (locationTypeIds == null)
+            {
+                throw new ArgumentNullException(nameof(locationTypeIds));
+            }
+
+            IProvideDatabaseDataStoreService databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
+            try
+            {
+                IDbCommand command01 = GetCreateTemporaryTableCommand(databaseStoreService);
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(command01, cancellationToken);
+
+                Guid[] idArray = locationTypeIds as Guid[] ?? locationTypeIds.ToArray();
+                IDbCommand command02 = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, idArray.ToArray());
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(command02, cancellationToken);
+
+                IDbCommand command03 = GetLoadCommand(databaseStoreService);
+                IEnumerable<LocationType> locationTypes = await databaseStoreService.GetEntitiesProviderService<LocationType>().GetAsync(command03, cancellationToken);
+
+                IDbCommand command04 = GetDropTemporaryTableCommand(databaseStoreService);
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(command04, cancellationToken);
+                return locationTypes;
+            }
+            catch (Exception exception)
+            {
+                _logger.Error(exception, "Failure while retrieving facility location types (async).");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The primary key rejects duplicate IDs, so a caller passing the same ID twice makes the
+        /// insert fail. The constraint name is fixed and does not include the unique table suffix.
+        /// </summary>
+        private IDbCommand GetCreateTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            string tbname = "TemporaryIdTable";
+            StringBuilder sb = new StringBuilder();
+            sb.Append($"CREATE TABLE {_tempIdTableName}");
+            sb.Append($" ( {TempIdTableIdColumnName} uniqueIdentifier NOT NULL);");
+            sb.Append($" ALTER TABLE {_tempIdTableName} ADD CONSTRAINT [PK_{tbname}] PRIMARY KEY ([{TempIdTableIdColumnName}] ASC);");
+
+            string sqlText = sb.ToString();
+            IDbCommand command = dataStoreService.GetDbCommandCreationService().Create(sqlText, CommandType.Text);
+            command.Connection = dataStoreService.GetDbConnection();
+            return command;
+        }
+
+        private IDbCommand GetDropTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append($"DROP TABLE {_tempIdTableName};");
+
+            string sqlText = sb.ToString();
+            IDbCommand command = dataStoreService.GetDbCommandCreationService().Create(sqlText, CommandType.Text);
+            command.Connection = dataStoreService.GetDbConnection();
+            command.Transaction = dataStoreService.GetDbTransaction();
+            return command;
+        }
+
+        private IDbCommand GetInsertUserIds2IntoTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService, Guid[] ids)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append($"INSERT INTO {_tempIdTableName} ({TempIdTableIdColumnName})");
+
+            List<IDbDataParameter> dbDataParameters = new List<IDbDataParameter>();
+            int idx = 0;
+            string prefix = " ";
+            foreach (Guid guid in ids)
+            {
+                string name = $"{TempIdTableIdParameterName}{idx++}";
+                IDbDataParameter param = dataStoreService.GetDbCommandParameterService().Create(name, guid, false, DatabaseColumnType.UniqueIdentifier, null, ParameterDirection.Input);
+                dbDataParameters.Add(param);
+
+                sb.Append($"{prefix} SELECT {name}");
+                // The first SELECT follows a plain space; every later one is joined with UNION
+                // ALL. UNION ALL keeps duplicates, which then hit the primary key.
+                prefix = " UNION ALL ";
+            }
+
+            string sqlCommandText = sb.ToString();
+            IDbCommand command = dataStoreService.GetDbCommandCreationService().Create(sqlCommandText, CommandType.Text);
+            foreach (IDbDataParameter dbDataParameter in dbDataParameters)
+            {
+                command.Parameters?.Add(dbDataParameter);
+            }
+            command.Connection = dataStoreService.GetDbConnection();
+            return command;
+        }
+
+        /// <summary>
+        /// The inner join returns only IDs that have a matching location type, so unknown IDs are
+        /// silently dropped and the result can be shorter than the input.
+        /// </summary>
+        private IDbCommand GetLoadCommand(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            string asTable = "LT";
+
+            var dmlService = dataStoreService.GetDataManipulationService<LocationType>().UseAllColumns();
+            var table = dmlService.GetSchema();
+            var columnNamesText = dmlService.GetColumnNames(asTable);
+
+            StringBuilder sb = new StringBuilder();
+            sb.Append($"SELECT {columnNamesText}");
+            sb.Append($" FROM {_tempIdTableName}");
+            sb.Append($" INNER JOIN [{table.Name}] as {asTable}");
+            // The join column comes from the schema mapping of LocationType.Id rather than a
+            // literal name, so a renamed column follows the mapping.
+            sb.Append($" ON {asTable}.{table.GetColumnName(nameof(LocationType.Id))} = {_tempIdTableName}.{TempIdTableIdColumnName}");
+
+            string sqlText = sb.ToString();
+            IDbCommand command = dataStoreService.GetDbCommandCreationService().Create(sqlText, CommandType.Text);
+            command.Connection = dataStoreService.GetDbConnection();
+            command.Transaction = dataStoreService.GetDbTransaction();
+            return command;
+        }
+
+        #endregion Methods ...
+
+        internal class TemporaryIdTable
+        {
+            public Guid Id { get; set; }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using QuareVel.ANNA.Services.Contracts.InstrumentManagement.MeasurementPresetSeeding;
+using QuareVel.JALROVEX.Model.DeviceManagement;
+using System;
+using System.Collections.Generic;
+
+
+namespace QuareVel.ANNA.Services.Services.InstrumentManagement.MeasurementPresetSeeding
+{
+    internal class QLinkSupportedMeasurementPresetDeviceTypesProviderService : IProvideSupportedMeasurementPresetDeviceTypesService
+    {
+        /// <summary>
+        /// Only Path3002 is supported; it offers four preset types: ABR, ASSR, AEPs and DPOAE.
+        /// </summary>
+        private static readonly IReadOnlyDictionary<DeviceType, IEnumerable<Guid>> SupportedDevicePresetTypes = new Dictionary<DeviceType, IEnumerable<Guid>>()
+        {
+            { DeviceType.Path3002, new Guid[] { Signatures.InstrumentMeasurementPresetAbr, Signatures.InstrumentMeasurementPresetAssr, Signatures.InstrumentMeasurementPresetAeps, Signatures.InstrumentMeasurementPresetDpoae } }
+        };
+
+        public IEnumerable<DeviceType> GetSupportedDeviceTypes() => SupportedDevicePresetTypes.Keys;
+
+
+        public IEnumerable<Guid> GetSupportedPresetTypes(DeviceType deviceType)
+        {
+            // Unknown device types and null entries both give an empty list, so callers never
+            // receive null.
+            if (!SupportedDevicePresetTypes.ContainsKey(deviceType) || SupportedDevicePresetTypes[deviceType] == null)
+            {
+                return Array.Empty<Guid>();
+            }
+
+            return SupportedDevicePresetTypes[deviceType];
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using QuareVel.ANNA.Dto.LayoutConfiguration;
+using QuareVel.Configuration.Contracts.Services;
+using QuareVel.SystemConfigurationManagement.Contracts.Services;
+
+namespace QuareVel.ANNA.Services.Services.LayoutConfiguration
+{
+    /// <summary>
+    /// This service class provides functionality related to retrieving and reading current audit trail ui layout configuration. 
+    /// </summary>
+    internal class LoadAuditTrailUiLayoutConfigurationService : ILoadConfigurationService<AuditTrailUiLayoutConfiguration>
+    {
+        #region class fields
+
+        /// <summary>
+        /// The setting key is fixed in Load, so this loader only ever reads the audit trail layout
+        /// setting.
+        /// </summary>
+        private readonly ILoadSystemConfigurationService<AuditTrailUiLayoutConfiguration> _systemConfigurationLoadService;
+
+        #endregion
+
+        #region constructors and destructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="LoadAuditTrailUiLayoutConfigurationService"/> class.
+        /// </summary>
+        /// <param name="systemConfigurationLoadService">The service to load audit trail ui layout configuration information.</param>
+        /// <exception cref="System.ArgumentNullException">An exception of type <see cref="System.ArgumentNullException"/> is thrown
+        /// whenever one of the supplied parameters is <i>null</i>.</exception>
+        public LoadAuditTrailUiLayoutConfigurationService(ILoadSystemConfigurationService<AuditTrailUiLayoutConfiguration> systemConfigurationLoadService)
+        {
+            // A null loader is rejected here, so Load never has to check for it.
+            _systemConfigurationLoadService = systemConfigurationLoadService ?? throw new ArgumentNullException(nameof(systemConfigurationLoadService));
+        }
+
+        #endregion
+
+        #region ILoadConfigurationService<AuditTrailUiLayoutConfiguration>
+
+        /// <inheritdoc />
+        public AuditTrailUiLayoutConfiguration Load() => _systemConfigurationLoadService.Load(Signatures.ConfigurationComponentIdSystemConfiguration, Signatures.ConfigurationSettingAuditTrailUiLayoutConfiguration);
+
+        #endregion
+    }
+}

@@ -1,0 +1,103 @@
+namespace QuareVel.ANNA.Services.Services.PatientManagement.PatientFieldConfigurations.Tracking;
+
+using System.Collections.Generic;
+using QuareVel.Infrastructure.FieldConfigurations;
+using QuareVel.PatientManagement.Contracts.Services.FieldConfigurations.Tracking;
+using QuareVel.PatientManagement.Contracts.Services.ResourceTranslations;
+using QuareVel.PatientManagement.Model.FieldConfigurations;
+
+/// <summary>
+/// Supplies the default field set for the HiTrack tracking system, covering the child, the mother
+/// and the caregiver, with a presence rule for each field.
+/// </summary>
+internal class HiTrackDefaultScreeningPatientFieldConfigurationSetProviderService : PatientFieldConfigurationSetBaseService, IProvideTrackingPatientFieldConfigurationSetService
+{
+    /// <summary>
+    /// The translation service is handed to the base class, which builds the field configurations
+    /// through GetPatientField, GetMotherField and GetCaregiverField.
+    /// </summary>
+    public HiTrackDefaultScreeningPatientFieldConfigurationSetProviderService(ITranslatePatientFieldNumberToNameService fieldNumberToDisplayNameTranslationService) 
+        : base(fieldNumberToDisplayNameTranslationService)
+    {
+    }
+
+    /// <summary>
+    /// Each call builds a new list and a new set, so a caller that changes the result does not
+    /// affect later calls.
+    /// </summary>
+    public TrackingPatientFieldConfigurationSet Get()
+    {
+        // Fields are added in list order, which may be the order they are shown in, so move an
+        // entry only if that order should change. Hidden entries are still listed, which keeps a
+        // presence rule for every field.
+        List<FieldConfiguration<PatientFieldNumber, PatientFieldNumberGroup>> fieldConfigurations =
+        [
+            GetPatientField(PatientFieldNumber.RegisteredAs, FieldPresenceType.Required),
+            GetPatientField(PatientFieldNumber.LocalPatientIdentifier, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.PersonFamilyName, FieldPresenceType.Required),
+            GetPatientField(PatientFieldNumber.PersonGivenName, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.GestationalAgeDaysComponent, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.LocalBirthPlace, FieldPresenceType.Required),
+            GetPatientField(PatientFieldNumber.SpecimenClassification, FieldPresenceType.Optional),
+
+            GetPatientField(PatientFieldNumber.AdministrativeGender, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.BirthTime, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.MultipleBirthIndicator, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.BirthOrderNumber, FieldPresenceType.Hidden),
+
+            GetPatientField(PatientFieldNumber.BirthWeight, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.FeedingPractice, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.MaritalStatusCode, FieldPresenceType.Optional),
+
+            GetPatientField(PatientFieldNumber.PersonAddress, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.PersonPhoneNumber, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.LocalPatientRelativesInformation, FieldPresenceType.Optional),
+
+            GetPatientField(PatientFieldNumber.GenderIdentityCode, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.LocalBirthTimeA, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.PersonEthnicityCode, FieldPresenceType.Optional),
+
+            // Mother's Part
+            GetMotherField(PatientFieldNumber.PatientMotherFamilyNameAsRegisteredAtBirth, FieldPresenceType.Required),
+            GetMotherField(PatientFieldNumber.PatientMotherFamilyNameCurrent, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherFamilyNameAtBirthExtended, FieldPresenceType.Required),
+            GetMotherField(PatientFieldNumber.PatientMotherGivenName, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherSecondGivenName, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherEstimatedAge, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherActualAge, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherAddress, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherTelephoneNumber, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherEthnicityCode, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherPlaceOfBirth, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherOccupationCode, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherTreatmentActualDate, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherPersonRelatedInformation, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherEducationLevelCode, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherMaritalStatusCode, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherIdentifier, FieldPresenceType.Optional),
+
+            // Caregiver's Part
+            GetCaregiverField(PatientFieldNumber.CaregiverFamilyName, FieldPresenceType.Optional),
+            GetCaregiverField(PatientFieldNumber.CaregiverGivenName, FieldPresenceType.Optional),
+            GetCaregiverField(PatientFieldNumber.CaregiverEthnicityCode, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverRelationship, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverAddress, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverTelephoneNumber, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverOccupationCode, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverEducationLevelCode, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverReferralDeclination, FieldPresenceType.Hidden),
+        ];
+
+        // The signature identifies this set as the HiTrack one, so it must stay distinct from the
+        // signatures of the other tracking sets.
+        TrackingPatientFieldConfigurationSet fieldConfigurationSet = new()
+        {
+            FieldConfigurationSetSignature = Signatures.TrackingSystemHiTrack,
+            FieldConfigurations = fieldConfigurations
+        };
+
+        // The list is assigned directly rather than copied, so the set holds the same list
+        // instance.
+        return fieldConfigurationSet;
+    }
+}

@@ -1,0 +1,147 @@
+#pragma warning disable 465
+
+namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
+{
+	#region Using Directives
+
+	using System;
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.Linq;
+	using System.Threading;
+	using System.Threading.Tasks;
+	using Calendar.Contracts.Services;
+	using DataStore.Contracts;
+	using DataStore.Contracts.Services;
+	using Extensions.Contracts.Services;
+	using global::QuareVel.InstrumentManagement.Model.Platform.QScreen;
+	using Logger.Contracts;
+	using Logger.Contracts.Services;
+	using Messaging.Contracts.Services;
+	using global::QuareVel.ProfileManagement.Contracts.Services;
+	using global::QuareVel.ProfileManagement.Contracts.Services.ProfileAccessPermissions;
+	using UserManagement.Contracts.Services;
+	using UserManagement.Contracts.Services.Authentication;
+	using ANNA.Dto;
+	using ANNA.Dto.ProfileManagement.Maintenance;
+	using ANNA.Dto.Resources;
+	using ANNA.Services.Contracts;
+	using Properties;
+	using ASAG.Model.DeviceManagement;
+	using ASAG.Services.Contracts.DeviceManagement.Discovery;
+	using AuditTrail.Contracts.Model;
+	using JobManagement;
+	using JobManagement.Services;
+
+	#endregion
+
+	/// <summary>
+	/// Maintenance job that grants the QScreen QR and barcode scanner permission to every existing
+	/// profile that lacks it. The job is tied to QScreen devices only.
+	/// </summary>
+	internal class SeedQScreenAllowUsageOfQrAndBarcodeScannerPermissionService : SeedNewDeviceAccessPermissionServiceBase, IProvideAsyncJobService
+	{
+		/// <summary>
+		/// The job is tied to QScreen devices only. The set ignores duplicate entries.
+		/// </summary>
+		protected override HashSet<DeviceType> SupportedDeviceTypes { get; } =
+		[
+			DeviceType.QScreen
+		];
+
+		public SeedQScreenAllowUsageOfQrAndBarcodeScannerPermissionService(
+            ILogFactoryService                      logFactoryService,
+            IProvideDataStoreFactoryService                          dataStoreFactoryService,
+			IAddAccessPermissionToProfileService    addAccessPermissionToProfileService,
+			IVerifyIsAccessPermissionGrantedService verifyIsAccessPermissionGrantedService,
+            IProvideProfileInformationService       loadProfileInformationService,
+			IProvideAccessPermissionTranslationService             getAccessPermissionNameService,
+			IReloadAuthenticationInformationService reloadUserAuthenticationService,
+			IUserManagementSystemInformationService userInformationService,
+			IMessagingContainerManagerService       containerManagerService,
+			IProvideDateTimeInformation             dateTimeInformationService,
+			IProvideStringBuilderExtensionsService  stringBuilderService,
+			IProvideSupportedDeviceTypesService     supportedDeviceTypesService
+		)
+			: base(logFactoryService, 
+            dataStoreFactoryService, 
+            loadProfileInformationService,
+            addAccessPermissionToProfileService,
+            verifyIsAccessPermissionGrantedService,
+            getAccessPermissionNameService,
+            reloadUserAuthenticationService,
+            userInformationService,
+            containerManagerService,
+            dateTimeInformationService,
+            stringBuilderService,
+            supportedDeviceTypesService)
+		{
+			// This check runs only after the base constructor has already received the same
+			// argument. It guards the GetProfiles call that follows.
+			if (loadProfileInformationService == null) throw new ArgumentNullException(nameof(loadProfileInformationService));
+
+			// The resources say BarCodeScanner, while the job signature says QrAndBarcodeScanner.
+			// Each name must be looked up exactly as written.
+			this.JobInformation = new JobInformation()
+			{
+				Name = StringResources.SeedQScreenUseBarCodeScanner_ServiceName,
+				Description = StringResources.SeedQScreenUseBarCodeScanner_ServiceDescription,
+				Signature = Signatures.SeedQScreenAllowUsageQrAndBarcodeScannerAccessPermissionJob,
+				AccessPermissions = [],
+				DependencyIds = [],
+				IsExecutionRequired = this.IsSeedMissing,
+				IsAutomaticExecution = true
+			};
+
+			// Lazy receives a ready list, so profiles are read eagerly in the constructor.
+			// Failures from GetProfiles therefore appear at construction time, and profiles added
+			// later are not covered.
+			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList());
+		}
+
+		protected override Guid AuditTrailJobSignature
+		{
+			// This audit trail signature must stay unique to this seeding task.
+			get => AuditTrailSignatures.MaintenanceSeedQScreenUseQrAndBarcodeScannerAccessPermission;
+		}
+
+		protected override Lazy<IEnumerable<Guid>> LazyUserProfileIds { get; }
+
+
+		protected override IEnumerable<Guid> AccessPermissionIds
+		{
+			// The single permission this job grants to profiles that do not hold it yet.
+			get => [QScreenPermissions.QScreenUseQrAndBarcodeScanner];
+		}
+
+
+		/// <summary>
+		/// Summary value reported when the permission was granted.
+		/// </summary>
+		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreenUseQrAndBarcodeScannerSuccessful; }
+
+
+		/// <summary>
+		/// Summary value reported when granting failed.
+		/// </summary>
+		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreenUseQrAndBarcodeScannerFailed; }
+
+
+		#region Implementation of IProvideAsyncJobService
+
+
+		public JobInformation JobInformation { get; }
+
+		/// <summary>
+		/// Delegates to the base seeding routine with this job's description, passing cancellation
+		/// through.
+		/// </summary>
+		public async Task<JobExecutionInformation> RunAsync(CancellationToken cancellationToken)
+		{
+			return await this.RunAsync(this.JobInformation, cancellationToken);
+		}
+
+
+		#endregion
+	}
+}

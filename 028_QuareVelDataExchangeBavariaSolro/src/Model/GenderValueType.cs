@@ -1,0 +1,20 @@
+namespace QuareVel.DataExchange.BavariaSolronor.Model
+{
+    using System.Xml.Serialization;
+
+    [System.Serializable]
+    [System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+    [System.Xml.Serialization.XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
+    public enum GenderValueType {
+
+        Empty,
+
+        Unknown,
+
+        Female,
+
+        Male,
+
+        Divers,
+    }
+}

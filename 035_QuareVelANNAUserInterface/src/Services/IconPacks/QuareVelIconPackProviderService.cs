@@ -1,0 +1,24 @@
+using System;
+using System.Resources;
+using QuareVel.ANNA.UserInterface.IconPacks.QuareVel;
+using QuareVel.UserInterface.Contracts.Gui.Services.Theme;
+
+namespace QuareVel.ANNA.UserInterface.Services.IconPacks
+{
+    /// <summary>
+    /// Supplies the resource manager that holds this brand's icons.
+    /// </summary>
+    public class QuareVelIconPackProviderService : IProvideIconPackService
+    {
+        public ResourceManager GetResourceManager()
+        {
+            return _resourceManager.Value;
+        }
+
+        /// <summary>
+        /// Wraps an already created value, so the Lazy adds no deferred work.
+        /// </summary>
+        private readonly Lazy<ResourceManager> _resourceManager =
+            new(QuareVelIconPackResources.ResourceManager);
+    }
+}

@@ -1,0 +1,118 @@
+namespace QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
+
+using System;
+using System.Text;
+using ASAG.Model.AudiologyTestInformation;
+using ASAG.Model.AudiologyTestInformation.Abr;
+using Extensions.Contracts.Services;
+
+public static class TestHelper
+{
+    public static bool IsRightSide(IAsagTestInformation? testInformation)
+    {
+        // A missing record or missing ear code counts as neither side.
+        if (testInformation == null || testInformation.Ear == null) return false;
+
+        var result = testInformation.Ear switch
+        {
+            DeviceEarCode.Right or
+                DeviceEarCode.OverRight or
+                DeviceEarCode.LeftSweep or
+                DeviceEarCode.Left55DbNHL or
+                DeviceEarCode.Left75DbNHL => true,
+            _ => false
+        };
+        return result;
+    }
+
+    public static bool IsLeftSide(IAsagTestInformation? testInformation)
+    {
+        if (testInformation == null || testInformation.Ear == null) return false;
+
+        var result = testInformation.Ear switch
+        {
+            DeviceEarCode.Left or
+                DeviceEarCode.OverLeft or
+                DeviceEarCode.LeftSweep or
+                DeviceEarCode.Left55DbNHL or
+                DeviceEarCode.Left75DbNHL => true,
+            _ => false
+        };
+        return result;
+    }
+
+    public static string GetStimulusTypeName(int? stimulusType, IProvideEnumFormatterService enumFormatterService)
+    {
+        // Only 0 means "no stimulus" and gives empty text. Null is passed on to the formatter.
+        if (stimulusType == 0)
+            return string.Empty;
+
+        var result = enumFormatterService.Format<AbrStimulusType>(stimulusType);
+
+        return result;
+    }
+
+    public static string GetStimulusPolarityName(int? stimulusPolarity, IProvideEnumFormatterService enumFormatterService)
+    {
+        var result = enumFormatterService.Format<AbrStimulusPolarity>(stimulusPolarity);
+
+        return result;
+    }
+
+    public static string GetAbrOptionName(int? rawAbrOption, IProvideStringBuilderExtensionsService stringBuilderService, IProvideEnumFormatterService enumFormatterService)
+    {
+        try
+
+        {
+            // A null stored value is treated as no flags set.
+            var abrOption = (AbrOptions)(rawAbrOption ?? 0);
+            var result = new StringBuilder();
+            // Lists every flag set in the stored value, in enum declaration order, joined by ", ".
+            // HasFlag is true for any member whose value is 0, so such a member would always be
+            // listed.
+            foreach (AbrOptions value in Enum.GetValues(typeof(AbrOptions)))
+            {
+                if (abrOption.HasFlag(value))
+                {
+                    stringBuilderService.AppendWithSeparator(result, ", ", enumFormatterService.Format(value));
+                }
+            }
+
+            return result.ToString();
+        }
+        catch (InvalidCastException)
+        {
+            // Ignored
+        }
+
+        return string.Empty;
+    }
+
+    /// <summary>
+    /// Null means no option can be enabled. Otherwise true only when every bit of the option is
+    /// set.
+    /// </summary>
+    public static bool IsAbrOptionEnabled(int? abrOption, AbrOptions option)
+    {
+        if (!abrOption.HasValue)
+            return false;
+
+        var options = (AbrOptions)abrOption.Value;
+        {
+            var result = options.HasFlag(option);
+
+            return result;
+        }
+    }
+
+
+    public static string GetInterStimulusIntervall(int? interStimulusInterval)
+    {
+        if (interStimulusInterval == null || interStimulusInterval == 0)
+            return string.Empty;
+
+        // Integer division of 16000 by the stored value, so 400 gives "40 Hz" and 300 gives "53
+        // Hz" (truncated). Null and 0 return empty text, which also prevents division by zero.
+        return string.Format("{0} Hz", 16000 / interStimulusInterval);
+    }
+}

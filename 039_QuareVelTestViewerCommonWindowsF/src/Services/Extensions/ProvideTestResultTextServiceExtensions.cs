@@ -1,0 +1,33 @@
+using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.AudiologyTestManagement.Contracts.Services.TestDetails;
+
+namespace QuareVel.TestViewer.Common.WindowsForms.Services.Extensions;
+
+public static class ProvideTestResultTextServiceExtensions
+{
+    /// <summary>
+    ///     Gets the test result image.
+    /// </summary>
+    /// <param name="provideTestDetailResultTextService">The provide test detail result text service.</param>
+    /// <param name="testDetailResult">The test result details.</param>
+    /// <returns>
+    ///     A <see cref="Bitmap" /> that shows the test result.
+    /// </returns>
+    public static Bitmap GetTestResultImage(this IProvideTestDetailResultTextService provideTestDetailResultTextService, AsagTestResultDetail? testDetailResult)
+    {
+        // A null input fails to parse. resultDetail then keeps the enum's zero value and usually
+        // falls through to the unknown-result image.
+        _ = Enum.TryParse(testDetailResult.ToString(), out AsagTestResultDetail resultDetail);
+
+        switch (resultDetail)
+        {
+            case AsagTestResultDetail.Pass:
+                return TestViewerResources.PATH_TestPass;
+            case AsagTestResultDetail.Refer:
+                return TestViewerResources.PATH_TestRefer;
+            // Every value other than Pass or Refer gets the unknown-result image.
+            default:
+                return TestViewerResources.PATH_TestUnknownResult;
+        }
+    }
+}

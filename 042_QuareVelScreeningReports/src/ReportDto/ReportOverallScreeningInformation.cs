@@ -1,0 +1,11 @@
+namespace QuareVel.ScreeningReports.ReportDto
+{
+   /// <summary>
+   /// Holds only the overall ABR screening result as display text.
+   /// </summary>
+   public class ReportOverallScreeningInformation
+
+   {
+      public string? OverallAbrScreeningResult { get; set; }
+   }
+}

@@ -1,0 +1,10 @@
+namespace QuareVel.ANNA.Application.MessageHub.Model.Test;
+
+/// <summary>
+/// Category values Cat1 and Cat2 carry no meaning in the code here.
+/// </summary>
+public enum TestCategory
+{
+    Cat1,
+    Cat2
+}

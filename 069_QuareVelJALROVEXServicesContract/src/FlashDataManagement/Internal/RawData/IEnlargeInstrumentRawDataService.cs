@@ -1,0 +1,9 @@
+namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.RawData;
+
+public interface IEnlargeInstrumentRawDataService
+{
+    /// <summary>
+    /// Returns the data grown to at least the minimal size.
+    /// </summary>
+    byte[] EnlargeData(byte[] inputData, int minimalSize);
+}

@@ -1,0 +1,15 @@
+namespace QuareVel.AuditTrail.Contracts.Model
+{
+    public enum AuditTrailOperation
+    {
+        /// <summary>
+        /// Zero is the default of the enum, so an entry whose operation was never set reads as
+        /// Unspecified.
+        /// </summary>
+        Unspecified = 0,
+        Select = 1,
+        Insert = 2,
+        Update = 3,
+        Delete = 4,
+    }
+}

@@ -1,0 +1,331 @@
+using System;
+using System.ComponentModel;
+using DevExpress.XtraReports.UI;
+using System.Windows.Forms.DataVisualization.Charting;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Tymp;
+using QuareVel.AudiologyTestManagement.Contracts.Model;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.UserInterface.Contracts.Reports;
+using QuareVel.UserInterface.Model.Reports;
+using QuareVel.UserInterface.Model.Reports.SubReports;
+using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
+
+namespace QuareVel.TestViewer.Tymp.WindowsForms.Report
+{
+    /// <summary>
+    ///     Describes the Letter paper compatible test detail report
+    /// </summary>
+    public class TympSideBySideReportLetter : XtraReport, IAcceptReportParameterSet
+    {
+        #region Constants.
+
+        /// <summary>
+        /// Registers this type as a half-page Letter test section, keyed by the Tymp test type
+        /// signature. It differs from the A4 registration only in paper format.
+        /// </summary>
+        public static readonly SubReportInformation SubReportInformation = new(ReportPaperFormat.Letter,
+            SubReportPageConsumption.Half,
+            SubReportContentType.Test,
+            typeof(TympSideBySideReportLetter),
+            TympTestInformation.TestTypeSignature);
+
+        #endregion
+
+        #region Constructors.
+
+        /// <summary>
+        ///     Default constructor.
+        /// </summary>
+        private TympSideBySideReportLetter()
+            : base()
+        {
+            //It is absolutely a must, so don't delete this code block!
+            InitializeComponent();
+            // Filling is deferred to print time, so ReportParameterSet must be assigned first. A
+            // missing test detail id, a missing audiology record or a non-Tymp test leaves the
+            // layout unfilled without error. A missing or non-test detail value throws.
+            this.BeforePrint += OnBeforePrint;
+        }
+
+        #endregion
+
+        #region EventHandlers.
+
+        /// <summary>
+        ///     Triggered before the report class to be printed.
+        /// </summary>
+        private void OnBeforePrint(object sender, CancelEventArgs e)
+        {
+            //Check whether the report parameter set has the test detail record identifier mapped or not
+            if (ReportParameterSet == null ||
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out var parameterValue) ||
+                parameterValue is not Guid)
+                return;
+
+            //Get the audiology test information first
+            if (ReportParameterSet == null ||
+                !ReportParameterSet.TryGetComplexValue<AudiologyTestInformation>(
+                    Signatures.ReportParameterAudiologyTestInformation, out var audiologyTestInformation) ||
+                audiologyTestInformation == null)
+                return;
+
+            //Get the test detail information next
+            if (ReportParameterSet == null ||
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out var parameterTestDetailInformation) ||
+                parameterTestDetailInformation is not ITestInformation)
+                throw new ArgumentNullException("TestDetailInformation");
+
+            //Return if the test is not Tymp
+            if (parameterTestDetailInformation is not TympTestInformation testInformation)
+                return;
+
+            //Initialize the parameter values
+            FillFields(audiologyTestInformation, testInformation);
+        }
+
+        #endregion
+
+        #region Private Methods.
+
+        /// <summary>
+        ///     Fills all linked fields.
+        /// </summary>
+        private void FillFields(AudiologyTestInformation audiologyTestInformation,
+            TympTestInformation testInformation)
+        {
+            // The only shown caller passes a pattern-matched value, which is never null, so this
+            // guard matters only for other callers.
+            if (testInformation == null)
+            {
+                return;
+            }
+
+            // Fills the header box from both the audiology record and the Tymp test.
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
+
+            // Only the label* controls get values here. The text* captions keep their resource
+            // text.
+            labelPeak.Text = TympViewerHelper.GetPeakText(testInformation);
+
+            labelECV.Text = TympViewerHelper.GetEcvText(testInformation);
+
+            labelProbetone.Text = TympViewerHelper.GetProbetoneText(testInformation);
+
+            // The chart lives inside winControlContainer1, so drawing it before print puts the
+            // curve on the page.
+            TympViewerHelper.DrawTympChart(chart1, testInformation);
+        }
+
+        #endregion
+
+        #region Components.
+
+        /// <summary>
+        ///     Required designer variable.
+        /// </summary>
+        private IContainer components = null;
+
+        private TopMarginBand TopMargin;
+        private BottomMarginBand BottomMargin;
+        private DetailBand Detail;
+        private XRLabel xrLabel2;
+        private XRLabel textECV;
+        private XRLabel labelECV;
+        private XRLabel labelPeak;
+        private XRLabel textPeak;
+        private WinControlContainer winControlContainer1;
+        private Chart chart1;
+        private XRLabel textFrq;
+        private XRLabel labelProbetone;
+
+        /// <summary>
+        ///     This method is essential for designer to support the report.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(TympSideBySideReportLetter));
+            chart1 = new Chart();
+            TopMargin = new TopMarginBand();
+            BottomMargin = new BottomMarginBand();
+            Detail = new DetailBand();
+            textFrq = new XRLabel();
+            labelProbetone = new XRLabel();
+            xrLabel2 = new XRLabel();
+            textECV = new XRLabel();
+            labelECV = new XRLabel();
+            textPeak = new XRLabel();
+            labelPeak = new XRLabel();
+            winControlContainer1 = new WinControlContainer();
+            ((ISupportInitialize)(chart1)).BeginInit();
+            ((ISupportInitialize)(this)).BeginInit();
+            //
+            // TopMargin
+            //
+            resources.ApplyResources(TopMargin, "TopMargin");
+            TopMargin.Name = "TopMargin";
+            //
+            // BottomMargin
+            //
+            resources.ApplyResources(BottomMargin, "BottomMargin");
+            BottomMargin.Name = "BottomMargin";
+            //
+            // Detail
+            //
+            Detail.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[]
+            {
+                textFrq,
+                labelProbetone,
+                xrLabel2,
+                textECV,
+                labelECV,
+                textPeak,
+                labelPeak,
+                winControlContainer1
+            });
+            resources.ApplyResources(Detail, "Detail");
+            Detail.KeepTogether = true;
+            Detail.Name = "Detail";
+            //
+            // textFrq
+            //
+            resources.ApplyResources(textFrq, "textFrq");
+            textFrq.Name = "textFrq";
+            textFrq.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 2, 0, 100F);
+            textFrq.StylePriority.UsePadding = false;
+            textFrq.StylePriority.UseTextAlignment = false;
+            //
+            // labelProbetone
+            //
+            resources.ApplyResources(labelProbetone, "labelProbetone");
+            labelProbetone.Name = "labelProbetone";
+            labelProbetone.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 2, 0, 100F);
+            labelProbetone.StylePriority.UsePadding = false;
+            //
+            // xrLabel2
+            //
+            resources.ApplyResources(xrLabel2, "xrLabel2");
+            xrLabel2.Name = "xrLabel2";
+            xrLabel2.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
+            xrLabel2.StylePriority.UseBackColor = false;
+            xrLabel2.StylePriority.UseFont = false;
+            xrLabel2.StylePriority.UseTextAlignment = false;
+            //
+            // textECV
+            //
+            resources.ApplyResources(textECV, "textECV");
+            textECV.Name = "textECV";
+            textECV.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 2, 0, 100F);
+            textECV.StylePriority.UsePadding = false;
+            textECV.StylePriority.UseTextAlignment = false;
+            //
+            // labelECV
+            //
+            resources.ApplyResources(labelECV, "labelECV");
+            labelECV.Name = "labelECV";
+            labelECV.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 2, 0, 100F);
+            labelECV.StylePriority.UsePadding = false;
+            //
+            // textPeak
+            //
+            resources.ApplyResources(textPeak, "textPeak");
+            textPeak.Name = "textPeak";
+            textPeak.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 2, 0, 100F);
+            textPeak.StylePriority.UsePadding = false;
+            textPeak.StylePriority.UseTextAlignment = false;
+            //
+            // labelPeak
+            //
+            resources.ApplyResources(labelPeak, "labelPeak");
+            labelPeak.Name = "labelPeak";
+            labelPeak.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 2, 0, 100F);
+            labelPeak.StylePriority.UsePadding = false;
+            //
+            // winControlContainer1
+            //
+            resources.ApplyResources(winControlContainer1, "winControlContainer1");
+            winControlContainer1.Name = "winControlContainer1";
+            winControlContainer1.WinControl = chart1;
+            //
+            // chart1
+            //
+            resources.ApplyResources(chart1, "chart1");
+            chart1.Name = "chart1";
+            //
+            // TympSideBySideReportLetter
+            //
+            this.Bands.AddRange(new Band[]
+            {
+                Detail,
+                TopMargin,
+                BottomMargin
+            });
+            resources.ApplyResources(this, "$this");
+            this.Version = "19.1";
+            ((ISupportInitialize)(chart1)).EndInit();
+            ((ISupportInitialize)(this)).EndInit();
+        }
+
+
+        /// <summary>
+        ///     Determines whether the object was disposed or not
+        /// </summary>
+        private bool _isDisposed;
+        /// <summary>
+        /// Assigned only in the public constructor. It stays null if the private constructor is
+        /// used alone.
+        /// </summary>
+        private readonly IProvideSideBySideReportLayoutService _sideBySideReportLayoutService;
+
+        /// <summary>
+        ///     Clears all the resources used
+        /// </summary>
+        /// <param name="disposing">Determines whether it is called constented by the client or not</param>
+        protected override void Dispose(bool disposing)
+        {
+            // A second disposing call returns early. Only a disposing call sets the flag, so a
+            // call with disposing false still passes through to base.Dispose.
+            if (_isDisposed)
+                return;
+
+            if (disposing)
+            {
+                //Unsubscribe
+                this.BeforePrint -= OnBeforePrint;
+
+                //Dispose the container itself
+                if (components != null) components.Dispose();
+
+                //It could be from the container or the base class
+                _isDisposed = true;
+            }
+
+            base.Dispose(disposing);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// this() runs InitializeComponent and subscribes OnBeforePrint before the argument is
+        /// checked, so a null service throws after the components exist.
+        /// </summary>
+        public TympSideBySideReportLetter(IProvideSideBySideReportLayoutService sideBySideReportLayoutService)
+            : this()
+        {
+            if (sideBySideReportLayoutService == null)
+            {
+                throw new ArgumentNullException(nameof(sideBySideReportLayoutService));
+            }
+
+            _sideBySideReportLayoutService = sideBySideReportLayoutService;
+        }
+
+        #region Implementation of IAcceptReportParameterSet
+
+        /// <summary>
+        ///     Parameter set that used by the report
+        /// </summary>
+        public ReportParameterSet? ReportParameterSet { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+using QuareVel.FacilityManagement.Model;
+
+namespace QuareVel.FacilityManagement.Contracts.Services
+{
+    /// <summary>
+    /// Defines facility location type association delete service.
+    /// </summary>
+    public interface IDeleteFacilityLocationTypeAssociationService
+    {
+        /// <summary>
+        /// Deletes facility location type association from the data store.
+        /// </summary>
+        /// <param name="association">Facility location type association will be deleted.</param>
+        /// <returns>Operation result.</returns>
+        (bool, Guid?) DeleteFacilityLocationTypeAssociation(FacilityLocationTypeAssociation association);
+
+        /// <summary>
+        /// Deletes facility location type association from the data store.
+        /// </summary>
+        /// <param name="association">Facility location type association will be deleted.</param>
+        /// <returns>Operation result.</returns>
+        Task<(bool, Guid?)> DeleteFacilityLocationTypeAssociationAsync(FacilityLocationTypeAssociation association, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// Deletes all facility location type association for the provided facility.
+        /// </summary>
+        /// <param name="facilityId">Facility identifier.</param>
+        /// <returns>Operation result.</returns>
+        (bool, Guid?) DeleteFacilityLocationTypeAssociationByFacilityId(Guid facilityId);
+
+        /// <summary>
+        /// Deletes all facility location type association for the provided facility.
+        /// </summary>
+        /// <param name="facilityId">Facility identifier.</param>
+        /// <returns>Operation result.</returns>
+        Task<(bool, Guid?)> DeleteFacilityLocationTypeAssociationByFacilityIdAsync(Guid facilityId, CancellationToken cancellationToken);
+    }
+}

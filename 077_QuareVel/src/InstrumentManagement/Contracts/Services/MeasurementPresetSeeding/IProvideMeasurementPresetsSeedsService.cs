@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Globalization;
+using QuareVel.InstrumentManagement.Model;
+
+namespace QuareVel.InstrumentManagement.Contracts.Services.MeasurementPresetSeeding;
+
+/// <summary>
+/// Supplies seed presets, each paired with settings of the generic configuration type.
+/// </summary>
+public interface IProvideMeasurementPresetsSeedsService<TPresetConfigurationSetting>
+{
+    /// <summary>
+    /// The culture is passed in so seed data can depend on it.
+    /// </summary>
+    IEnumerable<(InstrumentMeasurementPreset result, TPresetConfigurationSetting settings)> Get(CultureInfo cultureInfo);
+}

@@ -1,0 +1,17 @@
+using QuareVel.PatientManagement.Model;
+
+namespace QuareVel.PatientManagement.Contracts.Services.Migration
+{
+    /// <summary>
+    /// Merges worklist state from an external record into an existing one.
+    /// </summary>
+    public interface IMigratePatientScreeningInformationService
+    {
+        /// <summary>
+        /// The bool in the result tells whether anything changed; the record is the one to save.
+        /// </summary>
+        MigrationResult<(bool, Model.PatientScreeningInformation)> MigrateWorkListStatus(
+            Model.PatientScreeningInformation existingPatientScreeningInformation,
+            Model.PatientScreeningInformation externalPatientScreeningInformation);
+    }
+}

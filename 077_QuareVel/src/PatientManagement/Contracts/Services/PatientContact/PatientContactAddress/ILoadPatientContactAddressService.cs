@@ -1,0 +1,25 @@
+using QuareVel.PatientManagement.Model;
+
+namespace QuareVel.PatientManagement.Contracts.Services.PatientContact.PatientContactAddress;
+
+/// <summary>
+/// Loads contact addresses by contact or by address id.
+/// </summary>
+public interface ILoadPatientContactAddressService
+{
+    /// <summary>
+    /// Null for addressType gives addresses of every type.
+    /// </summary>
+    IEnumerable<Model.ContactAddress> LoadByContact(Guid contactId, AddressType? addressType);
+
+    Task<IEnumerable<Model.ContactAddress>> LoadByContactAsync(
+        Guid contactId,
+        AddressType? addressType,
+        CancellationToken cancellationToken);
+
+    Model.ContactAddress Load(Guid contactAddressId);
+
+    Task<Model.ContactAddress> LoadAsync(
+        Guid contactAddressId,
+        CancellationToken cancellationToken);
+}

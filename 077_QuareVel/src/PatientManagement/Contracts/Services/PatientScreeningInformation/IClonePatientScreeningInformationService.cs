@@ -1,0 +1,12 @@
+using QuareVel.PatientManagement.Model;
+
+namespace QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation
+{
+    /// <summary>
+    /// Copies a screening record, for example before it is compared or merged.
+    /// </summary>
+    public interface IClonePatientScreeningInformationService
+    {
+        Model.PatientScreeningInformation Clone(Model.PatientScreeningInformation patientScreeningInformation);
+    }
+}

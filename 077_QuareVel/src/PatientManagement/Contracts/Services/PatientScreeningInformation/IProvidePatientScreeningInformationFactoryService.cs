@@ -1,0 +1,12 @@
+using QuareVel.PatientManagement.Model;
+
+namespace QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation
+{
+    /// <summary>
+    /// Creates a new screening record bound to the given patient.
+    /// </summary>
+    public interface IProvidePatientScreeningInformationFactoryService
+    {
+        Model.PatientScreeningInformation Create(Guid patientId);
+    }
+}

@@ -1,0 +1,15 @@
+using QuareVel.PatientManagement.Model;
+
+namespace QuareVel.PatientManagement.Contracts.Services.RaceType;
+
+/// <summary>
+/// Loads race types; null for isActive gives both active and inactive ones.
+/// </summary>
+public interface ILoadRaceTypeListService
+{
+    IEnumerable<Model.RaceType> Load(bool? isActive);
+
+    Task<IEnumerable<Model.RaceType>> LoadAsync(
+        bool? isActive,
+        CancellationToken cancellationToken);
+}

@@ -1,0 +1,9 @@
+namespace QuareVel.SystemConfigurationManagement.Contracts.Services;
+
+/// <summary>
+/// Supplies the default report logo as raw bytes.
+/// </summary>
+public interface IProvideDefaultReportLogoService
+{
+    byte[] Get();
+}

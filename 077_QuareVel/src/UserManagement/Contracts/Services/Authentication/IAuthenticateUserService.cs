@@ -1,0 +1,19 @@
+using QuareVel.UserManagement.Model.Authentication;
+
+namespace QuareVel.UserManagement.Contracts.Services.Authentication;
+
+/// <summary>
+/// Signs users in by name and password or by id, and signs the current user out.
+/// </summary>
+public interface IAuthenticateUserService
+{
+    (AuthenticationResultInformation, AuthenticationUserInformation?) LoginUser(string loginName, string loginPassword);
+
+    Task<(AuthenticationResultInformation, AuthenticationUserInformation?)> LoginUserAsync(string loginName, string loginPassword, CancellationToken cancellationToken);
+    
+    (AuthenticationResultInformation, AuthenticationUserInformation?) AutoLoginUser(Guid autoLoginUserId);
+
+    Task<(AuthenticationResultInformation, AuthenticationUserInformation?)> AutoLoginUserAsync(Guid autoLoginUserId, CancellationToken cancellationToken);
+
+    void LogoutCurrentUser();
+}

@@ -1,0 +1,9 @@
+namespace QuareVel.UserManagement.Contracts.Services.Authentication.Passwords;
+
+/// <summary>
+/// Checks password complexity; null is accepted, and the id in the result comes with the flag.
+/// </summary>
+public interface IValidatePasswordComplexityService
+{
+    (bool, Guid?) IsPasswordComplexitySatisfied(string? password);
+}

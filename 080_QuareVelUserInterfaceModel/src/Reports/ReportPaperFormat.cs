@@ -1,0 +1,23 @@
+namespace QuareVel.UserInterface.Model.Reports
+{
+    /// <summary>
+    /// Class specifying available paper formats.
+    /// </summary>
+    public enum ReportPaperFormat
+    {
+        /// <summary>
+        /// The A4 paper format.
+        /// </summary>
+        A4 = 0,
+
+        /// <summary>
+        /// The US Letter format.
+        /// </summary>
+        Letter,
+
+        /// <summary>
+        /// The A5 paper format.
+        /// </summary>
+        A5,
+    }
+}

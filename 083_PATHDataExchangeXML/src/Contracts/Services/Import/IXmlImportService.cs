@@ -1,0 +1,10 @@
+using PATH.DataExchange.XML.Model;
+using QuareVel.DataExchange.XML.Contracts.Model;
+using QuareVel.Messaging.Contracts.Services;
+
+namespace PATH.DataExchange.XML.Contracts.Services.Import;
+
+internal interface IXmlImportService
+{
+    bool Import(XmlConfigurationSetting setting, IMessagingService<XmlDataExchangeMessageCategory> messagingService);
+}

@@ -1,0 +1,8 @@
+namespace PATH.DataExchange.XML.Services.Import;
+
+internal enum ChangeState
+{
+    Unchanged,
+    Changed,
+    New,
+}

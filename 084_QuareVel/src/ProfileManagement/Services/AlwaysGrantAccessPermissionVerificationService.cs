@@ -1,0 +1,16 @@
+using System;
+using QuareVel.ProfileManagement.Contracts.Services;
+
+namespace QuareVel.ProfileManagement.Services
+{
+    /// <summary>
+    /// Grants every permission id without checking anything.
+    /// </summary>
+    public class AlwaysGrantAccessPermissionVerificationService: IVerifyAccessPermissionService
+    {
+        public bool HasPermission(Guid accessPermissionId)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,186 @@
+using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.JALROVEX.Model.DeviceManagement.Serials;
+using QuareVel.AudiologyTestManagement.Contracts.Model;
+using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.Dto;
+using QuareVel.Dto.InstrumentManagement;
+using QuareVel.InstrumentManagement.Contracts.Services;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.TestDetails;
+
+/// <summary>
+/// Maps a test record's instrument serial to display text: the raw serial, a model name found by
+/// serial range, and the friendly name stored in the instrument list.
+/// </summary>
+internal class AsagTestDeviceInformationProviderService : IProvideTestInstrumentInformationService
+{
+    /// <summary>
+    /// Each entry holds an inclusive serial range (low, high), the device label and the model name
+    /// shown to users. Ranges must not overlap, because the lookup returns the first match and
+    /// dictionary order decides it. Gaps such as 270,000 to 279,999 match no entry.
+    /// </summary>
+    private readonly Dictionary<DeviceSerialBlock, (ulong, ulong, DeviceLabel, string)> _deviceSerialBlockRanges =
+        new Dictionary<DeviceSerialBlock, (ulong, ulong, DeviceLabel, string)>
+        {
+            {
+                DeviceSerialBlock.PreDonoScreener,
+                (100_000u, 199_999, DeviceLabel.Senti, "Senti")
+            },
+            {
+                DeviceSerialBlock.Clario,
+                (200_000u, 249_999, DeviceLabel.Sentiero, "Sentiero")
+            },
+            {
+                DeviceSerialBlock.AudxSwitch,
+                (250_000u, 259_999, DeviceLabel.AuDX, "AuDX")
+            },
+            {
+                DeviceSerialBlock.AudxProSwitch,
+                (260_000u, 269_999, DeviceLabel.AuDXPro, "AuDX Pro")
+            },
+            {
+                DeviceSerialBlock.ClarioScreenerSwitch,
+                (280_000u, 289_999, DeviceLabel.ClarioScreening, "Sentiero Screening")
+            },
+            {
+                DeviceSerialBlock.SenteiroScreener,
+                (290_000u, 299_999, DeviceLabel.SenteiScreening, "Sentiero Screening")
+            },
+            {
+                DeviceSerialBlock.SenteroAdvancedSwitch,
+                (300_000u, 349_999, DeviceLabel.SentieroAdvanced, "Sentiero Advanced")
+            },
+            {
+                DeviceSerialBlock.NavPro,
+                (350_000u, 359_999, DeviceLabel.NavProOne, "NavPro One")
+            },
+            {
+                DeviceSerialBlock.SentieroScreenerAdvancedSwitch,
+                (380_000u, 389_999, DeviceLabel.SentieroScreeningAdvanced, "Sentiero Advanced Screening")
+            },
+            {
+                DeviceSerialBlock.DesktopSwitch,
+                (400_000u, 449_999, DeviceLabel.SentiDesktop, "Senti Desktop")
+            },
+            {
+                DeviceSerialBlock.DesktopFlexSwitch,
+                (450_000u, 450_999, DeviceLabel.SentiDesktopFlex, "Senti Desktop Flex")
+            },
+            {
+                DeviceSerialBlock.DesktopCartFlexSwitch,
+                (451_000u, 459_999, DeviceLabel.SentiDesktopFlexCart, "Senti Desktop Flex")
+            },
+            {
+                DeviceSerialBlock.ClarioDesktopSwitchAud,
+                (530_000u, 539_999, DeviceLabel.SentieroDesktopAudioDataSwitch, "Sentiero Desktop (Synedor)")
+            },
+            {
+                DeviceSerialBlock.ClarioDesktopSwitchPath,
+                (550_000u, 559_999, DeviceLabel.SentieroDesktop, "Sentiero Desktop")
+            },
+            {
+                DeviceSerialBlock.AudxProFlexSwitch,
+                (560_000u, 569_999, DeviceLabel.AuDXProFlex, "AuDX Pro Flex")
+            },
+            {
+                DeviceSerialBlock.SentieroDesktopScreenerSwitch,
+                (580_000u, 589_999, DeviceLabel.SentieroDesktopScreening, "Sentiero Desktop Screening")
+            },
+            {
+                DeviceSerialBlock.Algo7i,
+                (700_000u, 799_999, DeviceLabel.Algo7i, "ALGO 7i")
+            },
+            {
+                DeviceSerialBlock.Qscreen,
+                (900_000u, 949_999, DeviceLabel.Qscreen, "QSCREEN")
+            },
+            {
+                DeviceSerialBlock.QDock,
+                (950_000u, 959_999, DeviceLabel.QDock, "QDock")
+            }
+        };
+
+    private readonly ILoadInstrumentListService _instrumentLoadService;
+
+    public AsagTestDeviceInformationProviderService(ILoadInstrumentListService instrumentLoadService)
+    {
+        // Fails at construction when no instrument list service is given, so the friendly-name
+        // lookup can call it without a null check.
+        _instrumentLoadService = instrumentLoadService ?? throw new ArgumentNullException(nameof(instrumentLoadService));
+    }
+
+    public string? GetInstrumentSerial(AudiologyTestInformation audiologyTestInformation,
+        ITestInformation testDetailInformation)
+    {
+        // Only ASAG test records carry an instrument serial; any other record type, or a record
+        // without a serial, yields null.
+        if (testDetailInformation is not IAsagTestInformation asagTestInfo ||
+            asagTestInfo.InstrumentSerialNumber is null)
+        {
+            return null;
+        }
+
+        return $"{asagTestInfo.InstrumentSerialNumber.Value}";
+    }
+
+    public string? GetDeviceTypeName(ITestInformation testDetailInformation)
+    {
+        if (testDetailInformation is not IAsagTestInformation asagTestInfo
+            || asagTestInfo.InstrumentSerialNumber is null)
+        {
+            return null;
+        }
+
+        // The serial is cast to ulong before the range lookup. A negative value would wrap to a
+        // huge number and then match no range.
+        var deviceType = GetDeviceTypeName((ulong)asagTestInfo.InstrumentSerialNumber.Value);
+
+        // Serials outside every range give a null or blank name, so the caller gets null rather
+        // than an empty string.
+        return string.IsNullOrWhiteSpace(deviceType) ? null : deviceType;
+    }
+
+    public string? GetDeviceFriendlyName(ITestInformation testDetailInformation)
+    {
+        string? friendlyName = null;
+
+        if (testDetailInformation is not IAsagTestInformation asagTestInfo ||
+            asagTestInfo.InstrumentSerialNumber is null)
+        {
+            return null;
+        }
+
+        var instrumentSerial = asagTestInfo.InstrumentSerialNumber.Value;
+
+        // A serial of 0 skips the instrument list query and returns null.
+        if (instrumentSerial != 0)
+        {
+            var filter = new DtoInstrumentLoadFilter { Serial = $"{instrumentSerial}" };
+            var instrumentLoadResult = _instrumentLoadService.LoadByFilter(filter);
+
+            // A failed load or an empty result leaves the name null. When several instruments
+            // match the serial, the first one's name is used.
+            if (instrumentLoadResult.IsOperationSuccessful &&
+                instrumentLoadResult.Entities.Any())
+            {
+                friendlyName = instrumentLoadResult.Entities.First().Instrument.Name;
+            }
+        }
+
+        return friendlyName;
+    }
+
+    private string? GetDeviceTypeName(ulong deviceSerial)
+    {
+        // When nothing matches, FirstOrDefault returns a default pair whose tuple holds a null
+        // name. That null is what GetDeviceTypeName returns for unknown serials.
+        var matchingId = _deviceSerialBlockRanges.FirstOrDefault(
+            (i) => deviceSerial >= i.Value.Item1 && deviceSerial <= i.Value.Item2);
+
+        return matchingId.Value.Item4;
+    }
+}

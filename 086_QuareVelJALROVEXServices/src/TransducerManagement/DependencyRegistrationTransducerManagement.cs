@@ -1,0 +1,24 @@
+using QuareVel.JALROVEX.Services.Contracts.TransducerManagement;
+using QuareVel.IoC.Contracts.Services;
+
+namespace QuareVel.JALROVEX.Services.TransducerManagement;
+
+/// <summary>
+/// Uses TryRegister so services registered earlier for these interfaces are not replaced.
+/// </summary>
+internal static class DependencyRegistrationTransducerManagement
+{
+    public static void Register(ITypeRegistrationService typeRegistrationService)
+    {
+        if (typeRegistrationService == null)
+            throw new ArgumentNullException(nameof(typeRegistrationService));
+
+        // The ASAG provider registered here also implements the general transducer information
+        // contract, but is registered only under the ASAG interface.
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsagTransducerInformationService, AsagTransducerInformationProviderService>();
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTransducerDetailInformationService, TransducerDetailInformationProviderService>();
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideGenericTransducerInformationService, GenericTransducerInformationProviderService>();
+
+    }
+
+}

@@ -1,0 +1,39 @@
+using QuareVel.ApplicationManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
+using QuareVel.Dto.PatientManagement;
+using QuareVel.InstrumentManagement.Model;
+using QuareVel.PatientManagement.Contracts.Services.Seeding;
+using QuareVel.PatientManagement.Model;
+using QuareVel.PatientManagement.Model.FieldConfigurations;
+
+namespace PATH.DataExchange.PRISARIA.England.Services.Seeding;
+
+/// <inheritdoc />
+internal class S4HDtoPatientManagementConfigurationComponentSeedProviderService : IProvideComponentSeedService<DtoPatientManagementConfiguration>
+{
+    /// <inheritdoc />
+    public DtoPatientManagementConfiguration Get(ApplicationInitializationConfiguration applicationInitializationConfiguration)
+    {
+        // The overall screening result requires a pass, and a patient leaves the to-do list after
+        // a pass result.
+        return new DtoPatientManagementConfiguration
+        {
+            PatientManagementConfiguration = new PatientManagementConfiguration
+            {
+                OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.PassScreeningRequired,
+                LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.LastUninterruped,
+                PatientDataLoadOption = DataLoadOption.LoadAllPatientsData,
+                TodoAutoRemovalRule = TodoListAutoremovalRule.RemoveFromTodoListAfterPassResult,
+                OverallTestResultSetup = OverallTestResultSetupType.ProtocolAndSide
+            },
+            MedicalRecordNumberConfiguration = new MedicalRecordNumberConfiguration
+            {
+                MedicalRecordType = MedicalRecordTypes.NhsNumber,
+                FormatString = null,
+                RegionCode = null
+            },
+            PatientListViewConfigurationSet = new PatientListViewConfigurationSet(),
+            QrBarCodeConfiguration = new PatientManagementQrBarCodeConfiguration()
+        };
+    }
+}

@@ -1,0 +1,27 @@
+using System.Xml.Serialization;
+
+namespace QuareVel.DataExchange.Audble.Model.Algo7i_Version1_0;
+
+[XmlType(Namespace="http://schemas.zalrorio.com/audbleXml")]
+[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+[System.Diagnostics.DebuggerStepThrough]
+[System.ComponentModel.DesignerCategory("code")]
+[System.Serializable()]
+public class ConsentStatusType {
+    
+    private ConsentStatusId idField;
+    
+    private ConsentStatusValue valueField;
+    
+    [XmlAttribute()]
+    public ConsentStatusId id {
+        get => idField;
+        set => idField = value;
+    }
+    
+    [XmlText()]
+    public ConsentStatusValue Value {
+        get => valueField;
+        set => valueField = value;
+    }
+}

@@ -1,0 +1,36 @@
+namespace QuareVel.DataExchange.Audble.Model.Algo7i_Version1_0 {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.audio-vendor.example/audbleXml")]
+    public class EarScreeningStateType {
+        
+        private EarScreeningStateId idField;
+        
+        private EarScreeningStateValue valueField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public EarScreeningStateId id {
+            get {
+                return this.idField;
+            }
+            set {
+                this.idField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlTextAttribute()]
+        public EarScreeningStateValue Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Xml.Serialization;
+
+namespace QuareVel.DataExchange.Audble.Model.Algo7i_Version1_0;
+
+[XmlType(Namespace="http://schemas.zalrorio.com/audbleXml")]
+[System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+[System.Serializable()]
+public enum EarScreeningStateValue {
+    
+    Empty,
+    
+    Idle,
+    
+    Pause,
+    
+    Testing,
+    
+    Refer,
+    
+    Pass,
+    
+    MaxTime,
+    
+    ExcessiveTestTime,
+    
+    ExcessiveMyogenicNoise,
+    
+    ExcessiveAmbientNoise,
+    
+    ExcessiveBias,
+    
+    LeadsReversed,
+    
+    Halted,
+}

@@ -1,0 +1,23 @@
+namespace QuareVel.DataExchange.Audble.Model.Version1_3 {
+    [System.Serializable]
+    [System.CodeDom.Compiler.GeneratedCode("xsd", "4.8.3928.0")]
+    [System.Diagnostics.DebuggerStepThrough]
+    [System.ComponentModel.DesignerCategory("code")]
+    [System.Xml.Serialization.XmlType(Namespace = "http://schemas.zalrorio.com/audbleXml")]
+    public class DiagnosticsType {
+        private DiagnosticsId idField;
+        private DiagnosticsValue valueField;
+
+        [System.Xml.Serialization.XmlAttribute]
+        public DiagnosticsId id {
+            get { return idField; }
+            set { idField = value; }
+        }
+
+        [System.Xml.Serialization.XmlText]
+        public DiagnosticsValue Value {
+            get { return valueField; }
+            set { valueField = value; }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Xml.Serialization;
+
+namespace QuareVel.DataExchange.Audble.Model.Version1_3;
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.zalrorio.com/audbleXml")]
+public class GenderType {
+    
+    private GenderId idField;
+    
+    private GenderValue valueField;
+    
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public GenderId id {
+        get {
+            return this.idField;
+        }
+        set {
+            this.idField = value;
+        }
+    }
+    
+    [System.Xml.Serialization.XmlTextAttribute()]
+    public GenderValue Value {
+        get {
+            return this.valueField;
+        }
+        set {
+            this.valueField = value;
+        }
+    }
+}

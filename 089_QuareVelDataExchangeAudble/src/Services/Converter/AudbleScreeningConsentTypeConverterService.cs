@@ -1,0 +1,73 @@
+using QuareVel.DataExchange.Audble.Contracts.Services.Converter;
+using QuareVel.DataExchange.Audble.Model.Version2_0;
+using QuareVel.PatientManagement.Model;
+
+namespace QuareVel.DataExchange.Audble.Services.Converter;
+
+/// <summary>
+/// Converts consent in both directions between the local screening/tracking pair and the single
+/// consent status of the exchange format.
+/// </summary>
+public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConsentTypeService
+{
+    public (bool Success, ConsentStatusType Value) TryConvert(ScreeningConsentType? screeningConsentType,
+                                                              TrackingConsentType?   trackingConsentType)
+    {
+        var audbleConsentStatusType = new ConsentStatusType
+                                      {
+                                          Value = ConsentStatusValue.Empty
+                                      };
+
+        // The tracking consent is ignored unless screening consent is set and equals Consent.
+        if (!screeningConsentType.HasValue)
+        {
+            return (false, audbleConsentStatusType);
+        }
+
+        // Preferred succeeds but exports Empty, so Empty on export does not mean failure.
+        if (screeningConsentType == ScreeningConsentType.Preferred)
+        {
+            return (true, audbleConsentStatusType);
+        }
+
+        if (screeningConsentType == ScreeningConsentType.Undetermined)
+        {
+            audbleConsentStatusType.Value = ConsentStatusValue.Unknown;
+
+            return (true, audbleConsentStatusType);
+        }
+
+        // Consent with any tracking other than ScreeningAndConsultationProviderApproved, for
+        // example ScreeningOnly, returns false with Empty.
+        if (screeningConsentType == ScreeningConsentType.Consent && trackingConsentType == TrackingConsentType.ScreeningAndConsultationProviderApproved)
+        {
+            audbleConsentStatusType.Value = ConsentStatusValue.Full;
+
+            return (true, audbleConsentStatusType);
+        }
+
+        return (false, audbleConsentStatusType);
+    }
+
+    public (bool Success, ScreeningConsentType? screeningConsentType, TrackingConsentType? trackingConsentType) TryConvert(ConsentStatusType audbleConsentStatusType)
+    {
+        // Unlike the export direction, a null input throws here instead of returning false.
+        if (audbleConsentStatusType is null)
+        {
+            throw new ArgumentNullException(nameof(audbleConsentStatusType));
+        }
+
+        switch (audbleConsentStatusType.Value)
+        {
+            case ConsentStatusValue.Unknown:
+                return (true, ScreeningConsentType.Undetermined, TrackingConsentType.None);
+            case ConsentStatusValue.Full:
+                return (true, ScreeningConsentType.Consent, TrackingConsentType.ScreeningAndConsultationProviderApproved);
+            case ConsentStatusValue.ScreeningOnly:
+                return (true, ScreeningConsentType.Consent, TrackingConsentType.ScreeningOnly);
+        }
+
+        // Unlisted statuses, including Empty, give (false, null, null).
+        return default;
+    }
+}

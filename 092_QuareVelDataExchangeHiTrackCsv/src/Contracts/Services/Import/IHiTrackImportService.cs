@@ -1,0 +1,23 @@
+#region Using Directives
+
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+using QuareVel.DataExchange.HiTrack.Csv.Contracts.Model;
+using QuareVel.DataExchange.HiTrack.Csv.Model;
+
+#endregion
+
+namespace QuareVel.DataExchange.HiTrack.Csv.Contracts.Services.Import;
+
+/// <summary>
+/// Returns the overall summary together with detailed data. When skipAlreadyImportedFiles is true,
+/// files that have already been imported can be skipped.
+/// </summary>
+public interface IHiTrackImportService
+{
+    (HiTrackDataExchangeSummary, HiTrackImportSummaryData) Import(HiTrackConfigurationSetting setting, Guid messageContainerSourceId, bool skipAlreadyImportedFiles);
+
+    Task<(HiTrackDataExchangeSummary, HiTrackImportSummaryData)> ImportAsync(HiTrackConfigurationSetting setting, Guid messageContainerSourceId, bool skipAlreadyImportedFiles, CancellationToken cancellationToken);
+}

@@ -1,0 +1,58 @@
+namespace QuareVel.JALROVEX.Model.TransducerInformation
+{
+    /// <summary>
+    /// The labels run without gaps from 0x00 to 0x2F, so any number above 0x2F is not a defined
+    /// label.
+    /// </summary>
+    public enum TransducerLabel
+    {
+        None                                           = 0x00,
+        EpTe                                           = 0x01,
+        EpDp                                           = 0x02,
+        EpVip                                          = 0x03,
+        EpTy                                           = 0x04,
+        Mic01                                          = 0x05,
+        EpLt                                           = 0x06,
+        Bc01                                           = 0x07,
+        Bc02                                           = 0x08,
+        Bc03                                           = 0x09,
+        Bc04                                           = 0x0A,
+        BcRe1                                          = 0x0B,
+        BcRe2                                          = 0x0C,
+        Ip04                                           = 0x0D,
+        Ip04M                                          = 0x0E,
+        Ip05                                           = 0x0F,
+        Ip05M                                          = 0x10,
+        Ecc                                            = 0x11,
+        Ecc2                                           = 0x12,
+        Pecc01                                         = 0x13,
+        Hp01                                           = 0x14,
+        Hp05                                           = 0x15,
+        Hp06                                           = 0x16,
+        Hp12                                           = 0x17,
+        Hp14                                           = 0x18,
+        Hp15                                           = 0x19,
+        Hp16                                           = 0x1A,
+        Hp17                                           = 0x1B,
+        Hp18                                           = 0x1C,
+        Hp19                                           = 0x1D,
+        Ffc                                            = 0x1E,
+        Tic                                            = 0x1F,
+        Lb01                                           = 0x20,
+        Lb02                                           = 0x21,
+        Lb03                                           = 0x22,
+        Lb04                                           = 0x23,
+        Lb05                                           = 0x24,
+        LbA7i                                          = 0x25,
+        LbQs1                                          = 0x26,
+        Pb01                                           = 0x27,
+        Pb02                                           = 0x28,
+        Lp01                                           = 0x29,
+        Lp02                                           = 0x2A,
+        Ec03                                           = 0x2B,
+        Ec04                                           = 0x2C,
+        Ec05                                           = 0x2D,
+        AbrS                                           = 0x2E,
+        AbrL                                           = 0x2F,
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using QuareVel.Device.Communication.Winodws.Ftdi22x.Services;
+using QuareVel.Infrastructure.Annotations;
+using QuareVel.Infrastructure.IoC.Contracts.Services;
+
+namespace QuareVel.Device.Communication.Winodws.Ftdi22x
+{
+    /// <summary>
+    /// Entry point for this assembly's container registrations; callers pass the shared type
+    /// registration service so all FTDI services land in one container.
+    /// </summary>
+    public static class DependencyRegistrationDeviceCommunicationWindowsFtdi22X
+    {
+        /// <summary>
+        /// Throws ArgumentNullException when no registration service is given, before anything is
+        /// registered.
+        /// </summary>
+        public static void Register([NotNull] ITypeRegistrationService typeRegistrationService)
+        {
+            if (typeRegistrationService is null)
+            {
+                throw new ArgumentNullException(nameof(typeRegistrationService));
+            }
+
+            DepedencyRegistrationFtdiServices.Register(typeRegistrationService);
+        }
+    }
+}

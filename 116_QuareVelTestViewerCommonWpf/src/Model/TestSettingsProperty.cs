@@ -1,0 +1,9 @@
+namespace QuareVel.TestViewer.Common.Wpf.Model;
+
+/// <summary>
+/// Holds a setting's name only.
+/// </summary>
+public class TestSettingsProperty
+{
+  public string Name { get; set; }
+}

@@ -1,0 +1,13 @@
+namespace QuareVel.ApplicationManagement.Model;
+
+/// <summary>
+/// Values are numbered from 0 in order, so reordering changes any stored numeric value.
+/// </summary>
+public enum ApplicationBranding
+{
+	QuareVel,
+	Jaltatec,
+	Zalrorio,
+	OneZalrorio,
+	Biologic
+}

@@ -1,0 +1,17 @@
+namespace QuareVel.ApplicationManagement.Model;
+
+public enum ApplicationSystem
+{
+	/// <summary>
+	/// None is 0, the default for an unset ApplicationSystem.
+	/// </summary>
+	None,
+	AccuLink,
+	Mira,
+	PathTrack,
+	PathServiceTool,
+	Feeds,
+	NoRa,
+	AlgoLink,
+	QLink
+}

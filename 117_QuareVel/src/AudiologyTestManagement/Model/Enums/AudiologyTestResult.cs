@@ -1,0 +1,18 @@
+namespace QuareVel.AudiologyTestManagement.Model.Enums
+{
+    /// <summary>
+    /// Each result is one bit from 2 to 128, with bit 0 unused; without [Flags], ToString of a
+    /// combined value prints only the number.
+    /// </summary>
+    public enum AudiologyTestResult : short
+    {
+        Empty                          = 0,
+        Pass                           = 1 << 1,
+        Refer                          = 1 << 2,
+        Incomplete                     = 1 << 3,
+        Diagnostic                     = 1 << 4,
+        DiagnosticValidResponse        = 1 << 5,
+        DiagnosticInvalidResponse      = 1 << 6,
+        DiagnosticIncompleteResponse   = 1 << 7
+    }
+}

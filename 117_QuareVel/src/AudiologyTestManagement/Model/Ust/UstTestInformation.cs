@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using QuareVel.DataExchange.Description;
+using QuareVel.DataExchangeManagement.Model;
+using QuareVel.FlashDataManagement.Model;
+using QuareVel.InstrumentManagement.Model;
+
+namespace QuareVel.AudiologyTestManagement.Model.Ust
+{
+  /// <summary>
+  /// One class maps three instrument record kinds, so live speech and CD player records load into
+  /// the same fields as the standard record.
+  /// </summary>
+  [DataExchangeRecord(DataExchangeSystem.TInst, FlashDataRecordIdentifiers.UstRecord)]
+  [DataExchangeRecord(DataExchangeSystem.TInst, FlashDataRecordIdentifiers.LiveSpeechRecord)]
+  [DataExchangeRecord(DataExchangeSystem.TInst, FlashDataRecordIdentifiers.CdPlayerRecord)]
+  public class UstTestInformation : TestInformationBase
+  {
+    public static Guid TestTypeSignature
+    {
+      get { return Common.Signatures.TestUst; }
+    }
+
+    /// <summary>
+    /// The detail signature and the exchange entity signature both reuse the static test type
+    /// signature.
+    /// </summary>
+    public override Guid DetailTestTypeSignature
+    {
+      get { return TestTypeSignature; }
+    }
+
+    public override TestType TestType
+    {
+      get { return TestType.Ust; }
+    }
+
+    public override Guid DataExchangeEntitySignature
+    {
+      get { return TestTypeSignature; }
+    }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstMode, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    public virtual Int32? UstMode { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstVoiceHearingLevel, DataExchangeDataType = DataExchangeDataType.T_BYTE)]
+    public virtual Int32? VoiceHearingLevel { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstWordUnderstandingLevel, DataExchangeDataType = DataExchangeDataType.T_BYTE)]
+    public virtual Int32? WordUnderstandingLevel { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrTestedLevels, DataExchangeDataType = DataExchangeDataType.T_BYTE_ARRAY)]
+    public virtual Int32? FixedLevelModeNrTestedLevels { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeSpeechLevel, DataExchangeDataType = DataExchangeDataType.T_INT32_ARRAY)]
+    public virtual Int32[] FixedLevelModeSpeechLevelList { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNoiseLevelList, DataExchangeDataType = DataExchangeDataType.T_INT32_ARRAY)]
+    public virtual Int32[] FixedLevelModeNoiseLevelList { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrCorrectItems, DataExchangeDataType = DataExchangeDataType.T_INT16_ARRAY)]
+    public virtual Int32[] FixedLevelModeNrCorrectItemsList { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrTotalItems, DataExchangeDataType = DataExchangeDataType.T_INT16_ARRAY)]
+    public virtual Int32[] FixedLevelModeNrTotalItemsList { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeThreshold, DataExchangeDataType = DataExchangeDataType.T_DOUBLE)]
+    public double FixedLevelModeThreshold { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstSpeechCalType, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    public virtual Int32? SpeechCalType { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstModulVersion, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    public virtual Int32? ModulVersion { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstMaskingMode, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    public virtual MaskingModeEnum? MaskingMode { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstTestType, DataExchangeDataType = DataExchangeDataType.T_STRING_UTF8)]
+    public virtual Int32? UstTestType { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstTestCategory, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    public virtual SpeechTestCategories? TestCategory { get; set; }
+
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstSymbols, DataExchangeDataType = DataExchangeDataType.T_INT16_ARRAY)]
+    public virtual byte[] UstSymbols { get; set; }
+
+
+    /// <summary>
+    /// Returns one percentage string per tested speech level, in the same order as the level lists.
+    /// </summary>
+    public string[] PercentageOfCorrectItem
+    {
+      get
+      {
+        var result = new List<string>();
+        // The speech level list sets the number of entries, so the correct and total item lists
+        // must be at least as long. Any of the three being null throws here.
+        for (int i = 0; i < FixedLevelModeSpeechLevelList.Length; i++)
+        {
+          
+          // NaN stays as the result for any level whose total item count is zero, so that level's
+          // entry is the formatted NaN text rather than a number.
+          var percent = float.NaN;
+          if (FixedLevelModeNrTotalItemsList[i] > 0)
+          {
+            // Integer division runs before the float conversion, so the percentage is truncated to
+            // a whole number: 2 correct of 3 gives 200 / 3 = 66, not 66.67.
+            percent = (100 * FixedLevelModeNrCorrectItemsList[i]) / FixedLevelModeNrTotalItemsList[i];
+          }
+
+          // ToString uses the current culture, so the text can differ between machines.
+          result.Add(percent.ToString());
+        }
+        
+        return result.ToArray();
+      }
+    }
+  }
+}

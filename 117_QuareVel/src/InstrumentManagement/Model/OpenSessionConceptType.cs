@@ -1,0 +1,11 @@
+namespace QuareVel.InstrumentManagement.Model
+{
+    /// <summary>
+    /// AssignPatient is 0 and the default.
+    /// </summary>
+    public enum OpenSessionConceptType
+    {
+        AssignPatient,
+        SaveAsSessionPatient
+    }
+}

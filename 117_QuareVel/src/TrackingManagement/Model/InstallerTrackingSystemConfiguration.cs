@@ -1,0 +1,11 @@
+namespace QuareVel.TrackingManagement.Model;
+
+/// <summary>
+/// Adds nothing to its base; it is a distinct type only.
+/// </summary>
+public class InstallerTrackingSystemConfiguration : TrackingSystemConfiguration
+{
+    public InstallerTrackingSystemConfiguration()
+    {
+    }
+}

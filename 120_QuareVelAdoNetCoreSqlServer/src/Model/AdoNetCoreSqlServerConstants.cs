@@ -1,0 +1,9 @@
+namespace QuareVel.AdoNetCore.SqlServer.Model;
+
+internal static class AdoNetCoreSqlServerConstants
+{
+	/// <summary>
+	/// Name used for this library's logging.
+	/// </summary>
+	public static readonly string LoggerName = "AdoNetCore.SqlServer";
+}

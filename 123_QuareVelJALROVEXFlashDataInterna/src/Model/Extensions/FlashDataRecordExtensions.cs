@@ -1,0 +1,9 @@
+namespace QuareVel.JALROVEX.FlashData.Internal.Model.Extensions
+{
+    /// <summary>
+    /// Holds no members; nothing in this library can call through it.
+    /// </summary>
+    internal class FlashDataRecordExtensions
+    {
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Diagnostics;
+using QuareVel.DataExchange.Description;
+using QuareVel.DataExchangeManagement.Model;
+using QuareVel.FlashDataManagement.Model;
+using QuareVel.InstrumentManagement.Model;
+
+namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
+{
+    /// <summary>
+    /// End user
+    /// </summary>
+    [DataExchangeRecord(Identifier = (ushort)8447)]
+    [DebuggerDisplay("User Name={LoginName} Profile={ProfileId}")]
+    internal class DeviceUser : FlashDataRecord
+    {
+        /// <summary>
+        /// Gets/sets Login name
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLoginName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        public string LoginName { get; set; }
+
+        /// <summary>
+        /// Gets/sets Fore name of end user
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserForeName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        public string Forename { get; set; }
+
+        /// <summary>
+        /// Gets/sets Surname of end user
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserSurName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        public string Surname { get; set; }
+
+        /// <summary>
+        /// Gets/sets profile of the user. This value contains the id of the profile associated with the user.
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserProfile, DataExchangeDataType = DataExchangeDataType.Guid)]
+        public Guid? ProfileId { get; set; }
+
+        /// <summary>
+        /// Gets/sets ID of end user.
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserId, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        public string LoginId { get; set; }
+
+        /// <summary>
+        /// Gets/sets language for the end user
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLanguage, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        public string Language { get; set; }
+
+        /// <summary>
+        /// Gets/sets Password
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserPassword, DataExchangeDataType = DataExchangeDataType.Guid)]
+        public string Password { get; set; }
+
+        /// <summary>
+        /// Gets/sets Password Salt
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserPasswordSalt, DataExchangeDataType = DataExchangeDataType.Guid)]
+        public Guid? PasswordSalt { get; set; }
+
+        /// <summary>
+        /// Gets/sets user flags
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserFlags, DataExchangeDataType = DataExchangeDataType.SignedByte)]
+        public short? Flags { get; set; }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DeviceUser"/> class.
+        /// </summary>
+        public DeviceUser()
+        {
+        }
+    }
+}

@@ -1,0 +1,517 @@
+using System;
+using QuareVel.DataExchange.Description;
+using QuareVel.DataExchangeManagement.Model;
+using QuareVel.InstrumentManagement.Model;
+
+namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
+{
+  // Client data type
+  [DataExchangeRecord(DataExchangeSystem.JalrovexFlash, (ushort)28928)]
+  internal class DevicePatient : FlashDataRecord
+  {
+    /// <summary>
+    /// Column attributes here carry the exchange system explicitly; each Identifier must stay
+    /// unique within this record, and the trailing number notes the field code it resolves to.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem  = DataExchangeSystem.JalrovexFlash,
+        Identifier          = UniqueFieldNumbers.FlashNicuBabyId, // 28929
+        DataExchangeDataType= DataExchangeDataType.String,
+        MaxLength           = 80)]
+    public string MedicalRecordNumber
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// A second patient identifier with its own field code, kept separate from MedicalRecordNumber
+    /// so both can travel in one record.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashIcisShortBabyId, // 28982
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string HospitalId
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Int32 column with a non-nullable int property, so an absent value reads as 0 and cannot be
+    /// told apart from a sent 0.
+    /// </summary>
+    [DataExchangeColumn(
+    DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+    Identifier           = UniqueFieldNumbers.FlashNicuStatus, // 28960
+    DataExchangeDataType = DataExchangeDataType.Int32)]
+    public int NicuStatus
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Consent is carried as a raw int; the meaning of each value lives with the device format, not
+    /// in this class.
+    /// </summary>
+    [DataExchangeColumn(
+    DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+    Identifier           = UniqueFieldNumbers.FlashConsentState, // 28961
+    DataExchangeDataType = DataExchangeDataType.Int32)]
+    public int ConsentState
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Nullable so a record without a birth date stays null rather than becoming DateTime.MinValue.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuDateOfBirth,// 28930
+        DataExchangeDataType = DataExchangeDataType.DateTime)]
+    public DateTime? DateOfBirth
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Every string column in this record is capped at 80 characters by MaxLength; longer values
+    /// must be shortened or rejected before export.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuForename, // 28931
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Forename
+    {
+      get;
+      set;
+    }
+
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuSurname, // 28933
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Surname
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Named Gender on the .NET side but mapped to the sex field code; renaming the property does
+    /// not change the wire field.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuSex,  // 28934
+        DataExchangeDataType = DataExchangeDataType.Int32)]
+    public int Gender
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Height and Weight travel as strings, not numbers, so unit and formatting are whatever text
+    /// the sender supplies.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuHeight, // 28935
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Height
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuWeight, // 28936
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Weight
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuBirthLocation,// 28937
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string BirthLocation
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuLanguageCode, // 28938
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string LanguageCode
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuNationality,// 28939
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Nationality
+    {
+      get;
+      set;
+    }
+
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuTitle,  // 28940
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Title
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuInitial, // 28941
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Initial
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuAlsoKnownAs,  // 28942
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string AlsoKnownAs
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Sensitive identifier stored as plain text like the other string fields, with the same 80
+    /// character limit.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuSocialSecurityNumber,  // 28943
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string SocialSecurityNumber
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuEmail1, // 28944
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string EMail1
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuEmail2, // 28945
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string EMail2
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Field codes jump from 28945 to 28948 here; the gap is part of the numbering and must not be
+    /// filled by shifting these values.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuAddress1, // 28948
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Address1
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuAddress2, // 28949
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Address2
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuZipCode, // 28950
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string ZipCode
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuCity, // 28951
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string City
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuState,  // 28952
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string State
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuCountry,  // 28953
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Country
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuPhone,  // 28954
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Phone
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuCellphone, // 28955
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Cellphone
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashNicuFax, // 28956
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string Fax
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashMotherForename, // 28963
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string MotherForename
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashMotherSurname, // 28964
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string MotherSurname
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Mother address fields use the Icis field numbers (28983 to 28986) rather than the Nicu
+    /// address range used for the baby.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashIcisMotherAddress1, // 28983
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string MotherStreet
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashIcisMotherZipCode, // 28984
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string MotherZip
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashIcisMotherCity, // 28985
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string MotherCity
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashIcisMotherPhone, // 28986
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string MotherPhone
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Field code 28990 sits after the tracking consent code, so codes are not in declaration
+    /// order; the attribute, not the property position, decides the mapping.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashMotherDateOfBirth, // 28990
+        DataExchangeDataType = DataExchangeDataType.DateTime)]
+    public DateTime? MotherDoB
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Carer name is held apart from the mother fields so a non-parent carer can be recorded
+    /// alongside the mother.
+    /// </summary>
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashCarerForename,    // 28965
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string CarerForename
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
+        Identifier           = UniqueFieldNumbers.FlashCarerSurname,     // 28966
+        DataExchangeDataType = DataExchangeDataType.String,
+        MaxLength            = 80)]
+    public string CarerSurname
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
+      Identifier            = UniqueFieldNumbers.FlashScreeningConsent,  // 28987
+      DataExchangeDataType  = DataExchangeDataType.Int32)]
+    public int ScreeningConsent
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Field code 28989 while screening consent is 28987; 28988 is not used by this record.
+    /// </summary>
+    [DataExchangeColumn(
+      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
+      Identifier            = UniqueFieldNumbers.FlashTrackingConsent,  // 28989
+      DataExchangeDataType  = DataExchangeDataType.Int32)]
+    public int TrackingConsent
+    {
+      get;
+      set;
+    }
+
+    [DataExchangeColumn(
+      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
+      Identifier            = UniqueFieldNumbers.FlashRiskSummary,  // 28980
+      DataExchangeDataType  = DataExchangeDataType.String,
+      MaxLength             = 80)]
+    public string RiskFactorSummary
+    {
+      get;
+      set;
+    }
+
+    /// <summary>
+    /// Stored as Int32 rather than bool, so callers compare against numeric values; an absent value
+    /// reads as 0.
+    /// </summary>
+    [DataExchangeColumn(
+      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
+      Identifier = UniqueFieldNumbers.FlashIsTrackingPatient,  // 29183
+      DataExchangeDataType  = DataExchangeDataType.Int32)]
+    public int IsTrackingPatient
+    {
+      get;
+      set;
+    }
+
+
+  }
+}

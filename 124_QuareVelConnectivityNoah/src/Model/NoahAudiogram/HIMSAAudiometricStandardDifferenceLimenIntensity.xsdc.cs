@@ -1,0 +1,34 @@
+namespace QuareVel.Connectivity.Noah.Model.NoahAudiogram {
+
+    
+    [System.Serializable()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.himsa.com/Measurement/Audiogram/502")]
+    public class HIMSAAudiometricStandardDifferenceLimenIntensity {
+        
+        private AudioMetricMeasurementConditions_Type audMeasurementConditionsField;
+        
+        private DifferenceLimenIntensityPoint_Type[] differenceLimenIntensityPointsField;
+
+        public AudioMetricMeasurementConditions_Type AudMeasurementConditions {
+            get {
+                return this.audMeasurementConditionsField;
+            }
+            set {
+                this.audMeasurementConditionsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("DifferenceLimenIntensityPoints")]
+        public DifferenceLimenIntensityPoint_Type[] DifferenceLimenIntensityPoints {
+            get {
+                return this.differenceLimenIntensityPointsField;
+            }
+            set {
+                this.differenceLimenIntensityPointsField = value;
+            }
+        }
+    }
+}

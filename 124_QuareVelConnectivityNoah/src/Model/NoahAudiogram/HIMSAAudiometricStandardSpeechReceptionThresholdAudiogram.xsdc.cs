@@ -1,0 +1,34 @@
+namespace QuareVel.Connectivity.Noah.Model.NoahAudiogram {
+
+    
+    [System.Serializable()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.himsa.com/Measurement/Audiogram/502")]
+    public class HIMSAAudiometricStandardSpeechReceptionThresholdAudiogram {
+        
+        private AudioMetricMeasurementConditions_Type audMeasurementConditionsField;
+        
+        private SpeechScorePoint_Type[] speechReceptionPointsField;
+
+        public AudioMetricMeasurementConditions_Type AudMeasurementConditions {
+            get {
+                return this.audMeasurementConditionsField;
+            }
+            set {
+                this.audMeasurementConditionsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("SpeechReceptionPoints")]
+        public SpeechScorePoint_Type[] SpeechReceptionPoints {
+            get {
+                return this.speechReceptionPointsField;
+            }
+            set {
+                this.speechReceptionPointsField = value;
+            }
+        }
+    }
+}

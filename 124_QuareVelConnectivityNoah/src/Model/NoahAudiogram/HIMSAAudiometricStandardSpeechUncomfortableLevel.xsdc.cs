@@ -1,0 +1,33 @@
+namespace QuareVel.Connectivity.Noah.Model.NoahAudiogram {
+
+    
+    [System.Serializable()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1590.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.himsa.com/Measurement/Audiogram/502")]
+    public class HIMSAAudiometricStandardSpeechUncomfortableLevel {
+        
+        private AudioMetricMeasurementConditions_Type audMeasurementConditionsField;
+        
+        private SpeechScorePoint_Type speechUncomfortablePointField;
+
+        public AudioMetricMeasurementConditions_Type AudMeasurementConditions {
+            get {
+                return this.audMeasurementConditionsField;
+            }
+            set {
+                this.audMeasurementConditionsField = value;
+            }
+        }
+        
+        public SpeechScorePoint_Type SpeechUncomfortablePoint {
+            get {
+                return this.speechUncomfortablePointField;
+            }
+            set {
+                this.speechUncomfortablePointField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace QuareVel.Infrastructure.IoC.Contracts.Services {
+    using System;
+
+    /// <summary>
+    /// Adds Id and Name to scope creation; the holder releases the scope through Dispose.
+    /// </summary>
+    public interface ILifetimeScopeService : ICreateLifetimeScopeService, IDisposable
+    {
+        Guid Id { get; }
+
+        string Name { get; }
+
+    }
+}
