@@ -75,6 +75,44 @@ namespace QuareVel.Infrastructure.IoC.Services
         public event EventHandler<ExternallyOwnedSingletonChangedEventArgs> ExternallyOwnedSingletonChanged;
 
         /// <summary>
+        /// Loads the named assembly and registers the named type as itself with one instance per
+        /// lifetime scope. The type found is handed back; false when it cannot be found or
+        /// registered.
+        /// </summary>
+        public virtual bool TryRegisterTypeAsLifetimeScope(string assemblyName, string typeName, out Type type)
+        {
+            type = null;
+            try
+            {
+                type = System.Reflection.Assembly.Load(assemblyName).GetType(typeName, true);
+                lock (_containerLocker)
+                {
+                    if (_autofacRegistrationContainer == null)
+                    {
+                        _autofacContainerBuilder
+                            .RegisterType(type)
+                            .AsSelf()
+                            .OnActivating(e =>
+                                {
+                                    _activatingDelegate?.Invoke(new TypeResolutionEventArgs<object>
+                                    {
+                                        TypeResolverService = this,
+                                        Instance = e.Instance
+                                    });
+                                })
+                            .InstancePerLifetimeScope();
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "Failure during type registration.");
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Registers T2 as T1 with one instance per lifetime scope. Once the container has been
         /// built, the registration is skipped and the method still returns true. Any exception is
         /// logged and reported as false.

@@ -67,7 +67,7 @@ namespace QuareVel.Infrastructure.IoC.Model
         /// <param name="constructorParameterName">Name of the constructor parameter.</param>
         /// <param name="constructorParameterLambda">The constructor parameter lambda.</param>
         private TypeRegistrationParameter(Type type, string constructorParameterName, Func<ITypeResolverService, object> constructorParameterLambda)
-            : this(type, constructorParameterName, null)
+            : this(type, constructorParameterName, (object)null)
         {
             // Value is null when a lambda is given, so consumers must check Lambda first.
             Lambda = constructorParameterLambda;

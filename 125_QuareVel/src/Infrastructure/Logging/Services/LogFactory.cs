@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Reflection;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Model;
+using QuareVel.Logger.Contracts.Model;
 using QuareVel.ResourceFiles;
 
 namespace QuareVel.Infrastructure.Logging.Services

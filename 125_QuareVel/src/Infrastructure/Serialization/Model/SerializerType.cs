@@ -5,6 +5,8 @@ namespace QuareVel.Infrastructure.Serialization.Model {
         /// Standard is 0, so an unset value selects Standard.
         /// </summary>
         Standard,
-        Compressed
+        Compressed,
+        DataExchange_PiecewiseMemory,
+        DataExchange_Unsafe
     }
 }

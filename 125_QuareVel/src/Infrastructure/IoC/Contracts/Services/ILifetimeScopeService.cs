@@ -4,7 +4,7 @@ namespace QuareVel.Infrastructure.IoC.Contracts.Services {
     /// <summary>
     /// Adds Id and Name to scope creation; the holder releases the scope through Dispose.
     /// </summary>
-    public interface ILifetimeScopeService : ICreateLifetimeScopeService, IDisposable
+    public interface ILifetimeScopeService : ITypeResolverService
     {
         Guid Id { get; }
 

@@ -1,0 +1,13 @@
+namespace QuareVel.Infrastructure.Annotations {
+    using System;
+
+
+    /// <summary>
+    /// The marked element never holds null.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
+                    AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event |
+                    AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.GenericParameter)]
+    public sealed class NotNullAttribute : Attribute {
+    }
+}
