@@ -120,9 +120,8 @@ namespace QuareVel.FileSystem.Helper
         /// <param name="destinationFolder">Destination of source file.</param>
         public static void CopyFile(string fileName, string destinationFolder)
         {
-            // Contract.Requires only throws when contract rewriting is applied to the build;
-            // otherwise an empty destination passes through to Path.Combine.
-            Contract.Requires<ArgumentNullException>(!string.IsNullOrEmpty(destinationFolder));
+            if (string.IsNullOrEmpty(destinationFolder))
+                throw new ArgumentNullException(nameof(destinationFolder));
 
             if (string.IsNullOrEmpty(fileName))
                 return;
@@ -223,7 +222,8 @@ namespace QuareVel.FileSystem.Helper
         {
             // A folder appearing between the check and the create is harmless because creating an
             // existing folder does not fail.
-            Contract.Requires<ArgumentNullException>(!string.IsNullOrEmpty(folderName));
+            if (string.IsNullOrEmpty(folderName))
+                throw new ArgumentNullException(nameof(folderName));
 
             if (!DoesFolderExist(folderName))
                 CreateFolder(folderName);

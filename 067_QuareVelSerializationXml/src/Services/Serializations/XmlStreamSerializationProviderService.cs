@@ -20,7 +20,7 @@ internal class XmlStreamSerializationProviderService : IProvideXmlSerializationS
 
         // leaveOpen keeps the MemoryStream usable after the writer is disposed. Disposing the
         // writer flushes its buffered output into the stream.
-        using (var writer = new StreamWriter(stream, leaveOpen: true))
+        using (var writer = new StreamWriter(stream, new System.Text.UTF8Encoding(false), 1024, leaveOpen: true))
         {
             if (entity != null)
             {

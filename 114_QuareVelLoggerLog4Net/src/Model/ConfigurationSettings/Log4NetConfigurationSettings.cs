@@ -12,7 +12,7 @@ public class Log4NetConfigurationSettings
     /// <summary>
     /// Keys of the appender registrations to attach; null yields no appenders.
     /// </summary>
-    public required string[] AppenderNames { get; set; }
+    public string[] AppenderNames { get; set; }
 
     public LoggingLevel LoggingLevel { get; set; }
 

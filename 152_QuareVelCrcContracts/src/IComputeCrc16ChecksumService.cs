@@ -1,0 +1,11 @@
+using System;
+
+namespace QuareVel.Crc.Contracts;
+
+/// <summary>
+/// Computes 16-bit CRC checksums.
+/// </summary>
+public interface IComputeCrc16ChecksumService
+{
+    ushort GetChecksum(ArraySegment<byte> data);
+}

@@ -1,0 +1,20 @@
+namespace QuareVel.Reflection.Contracts.Model;
+
+/// <summary>
+/// Thrown by the reflection helper when a requested instance cannot be created.
+/// </summary>
+[Serializable]
+public class ReflectionHelperException : Exception
+{
+    public ReflectionHelperException()
+    {
+    }
+
+    public ReflectionHelperException(string message) : base(message)
+    {
+    }
+
+    public ReflectionHelperException(string message, Exception innerException) : base(message, innerException)
+    {
+    }
+}
