@@ -11,5 +11,13 @@ namespace QuareVel.AuditTrail.Contracts.Model
         Insert = 2,
         Update = 3,
         Delete = 4,
+
+        // Names the callers use for the operations above.
+        None = Unspecified,
+        Unknown = Unspecified,
+        Read = Select,
+        Create = Insert,
+        Edit = Update,
+        Modification = Update,
     }
 }

@@ -18,8 +18,8 @@ internal class AuditTrailAuditTrailExecutedDbCommandParserService
 {
     /// <inheritdoc />
     public ( AuditTrailOperation operation,
-        IEnumerable<string> electedForAuditing,
-        IEnumerable<string> resultingElectionForAuditing ) Parse( IDbCommand command )
+        IEnumerable<string> entitiesToAudit,
+        IEnumerable<string> parameterNamePrefixesToExclude ) Parse( IDbCommand command )
     {
         var queryString = command.CommandText;
 

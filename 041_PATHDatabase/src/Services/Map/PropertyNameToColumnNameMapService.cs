@@ -95,7 +95,7 @@ namespace PATH.Database.Services.Map
         {
             if (string.IsNullOrWhiteSpace(columnName)) { throw new ArgumentNullException(nameof(columnName)); }
 
-            propertyName = _databaseColumnMap.GetPropertyName(columnName);
+            propertyName = _databaseColumnMap.GetColumns().Contains(columnName) ? _databaseColumnMap.GetPropertyName(columnName) : null;
 
             return !string.IsNullOrWhiteSpace(propertyName);
         }
@@ -105,7 +105,7 @@ namespace PATH.Database.Services.Map
         {
             if (string.IsNullOrWhiteSpace(propertyName)) { throw new ArgumentNullException(nameof(propertyName)); }
 
-            columnName = _databaseColumnMap.GetColumn(propertyName);
+            columnName = _databaseColumnMap.GetPropertyNames().Contains(propertyName) ? _databaseColumnMap.GetColumn(propertyName) : null;
 
             return !string.IsNullOrWhiteSpace(columnName);
         }

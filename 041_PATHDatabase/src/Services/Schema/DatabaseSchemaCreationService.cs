@@ -1,4 +1,3 @@
-using PATH.Database.Contracts.Exceptions;
 using PATH.Database.Contracts.Model;
 using PATH.Database.Contracts.Model.Schema.Column;
 using PATH.Database.Contracts.Model.Schema.Table;
@@ -6,7 +5,6 @@ using PATH.Database.Contracts.Services.Map;
 using PATH.Database.Contracts.Services.Schema;
 using PATH.Database.Model.Schema.Column;
 using PATH.Database.Model.Schema.Tables;
-using QuareVel.Base;
 using QuareVel.Expressions.Contracts.Services;
 using QuareVel.Extensions.Contracts;
 using QuareVel.Extensions.Contracts.Services;
@@ -35,6 +33,24 @@ namespace PATH.Database.Services.Schema
         private const int MaxIndexNameLength = 128;
         private const string DefaultConcurrencyCheckColumnName = "Modified";
         private const int DefaultVariableDataColumnLength = 255;
+
+        public DatabaseSchemaCreationService(
+            IMemberExpressionService memberExpressionService,
+            IProvidePropertyNameReflectionService reflectionService,
+            IProvideDatabaseColumnTypeMapService databaseColumnTypeMappingService,
+            ITypeInformationService typeInformationService)
+        {
+            _memberExpressionService = memberExpressionService ?? throw new ArgumentNullException(nameof(memberExpressionService));
+            _reflectionService = reflectionService ?? throw new ArgumentNullException(nameof(reflectionService));
+            _databaseColumnTypeMappingService = databaseColumnTypeMappingService ?? throw new ArgumentNullException(nameof(databaseColumnTypeMappingService));
+            _typeInformationService = typeInformationService ?? throw new ArgumentNullException(nameof(typeInformationService));
+            // The DbType members that take a size.
+            _dataLengthSettableColumnDbTypes = new[]
+            {
+                DatabaseColumnType.String, DatabaseColumnType.AnsiString, DatabaseColumnType.StringFixedLength,
+                DatabaseColumnType.AnsiStringFixedLength, DatabaseColumnType.Binary
+            };
+        }
 
         /// <summary>
         /// Throws on a null, empty or whitespace-only name, so every table built here has a usable

@@ -39,5 +39,35 @@ public enum DatabaseColumnType
     /// </summary>
     Xml = 25,
     DateTime2,
-    DateTimeOffset
+    DateTimeOffset,
+
+    /// <summary>
+    /// Not a DbType member: kept apart from Byte, since the SQL Server type map lists both.
+    /// </summary>
+    UnsignedByte,
+
+    // Names the callers use for the members above; each one has the value of its DbType member.
+    Bit = Boolean,
+    Bool = Boolean,
+    Int8 = SByte,
+    UInt8 = Byte,
+    UnsignedInt16 = UInt16,
+    UnsignedInt32 = UInt32,
+    UnsignedInt64 = UInt64,
+    SmallInt = Int16,
+    Int = Int32,
+    INT = Int32,
+    Integer = Int32,
+    Real = Double,
+    Blob = Binary,
+    Datetime = DateTime,
+    UniqueIdentifier = Guid,
+    Uniqueidentifier = Guid,
+    TSqlUniqueIdentifier = Guid,
+    Uuid = Guid,
+    NVarChar = String,
+    StringUnicode = String,
+    VARCHAR = AnsiString,
+    Varchar = AnsiString,
+    Text = AnsiString
 }
