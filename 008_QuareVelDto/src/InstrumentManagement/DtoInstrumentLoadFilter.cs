@@ -1,5 +1,4 @@
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.UserSettings.Model;
 using System;
 using System.Collections.Generic;
 

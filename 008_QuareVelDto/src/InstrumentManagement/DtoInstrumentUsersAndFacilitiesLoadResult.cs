@@ -1,5 +1,4 @@
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.UserSettings.Model;
 using System.Collections.Generic;
 
 namespace QuareVel.Dto.InstrumentManagement

@@ -80,7 +80,7 @@ namespace QuareVel.Dto.PatientManagement
 
                     break;
 
-                case PatientManagement.ContactRelationType.Mother:
+                case PatientManagement.ContactRelationType.BirthMother:
                     if (dtoPatientInformation.MotherContact is null)
                     {
                         dtoPatientInformation.MotherContact = contact = new PatientManagement.Contact();
@@ -92,7 +92,7 @@ namespace QuareVel.Dto.PatientManagement
 
                     break;
 
-                case PatientManagement.ContactRelationType.Caregiver:
+                case PatientManagement.ContactRelationType.PreferredContact:
                     if (dtoPatientInformation.CaregiverContact is null)
                     {
                         dtoPatientInformation.CaregiverContact = contact = new PatientManagement.Contact();
@@ -154,7 +154,7 @@ namespace QuareVel.Dto.PatientManagement
 
                     break;
 
-                case PatientManagement.ContactRelationType.Mother:
+                case PatientManagement.ContactRelationType.BirthMother:
                     if (dtoPatientInformation.MotherContactAddress is null)
                     {
                         dtoPatientInformation.MotherContactAddress = contactAddress = new PatientManagement.ContactAddress();
@@ -166,7 +166,7 @@ namespace QuareVel.Dto.PatientManagement
 
                     break;
 
-                case PatientManagement.ContactRelationType.Caregiver:
+                case PatientManagement.ContactRelationType.PreferredContact:
                     if (dtoPatientInformation.CaregiverContactAddress is null)
                     {
                         dtoPatientInformation.CaregiverContactAddress = contactAddress = new PatientManagement.ContactAddress();

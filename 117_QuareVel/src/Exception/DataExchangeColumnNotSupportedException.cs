@@ -1,6 +1,6 @@
 using System;
 
-namespace QuareVel.Exception
+namespace QuareVel.Exceptions
 {
     /// <summary>
     /// Thrown when a data exchange column maps to a property that cannot be exchanged directly. It

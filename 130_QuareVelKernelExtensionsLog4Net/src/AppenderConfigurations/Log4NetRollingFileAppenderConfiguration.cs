@@ -50,7 +50,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.AppenderConfigurations
 			ApplicationInformation applicationInformation = applicationSystemInformationService.Get();
 			// Without a logName, the file is named from the application system and release type,
 			// e.g. "App_Release.txt"; otherwise ".txt" is appended to logName.
-			string fileName = string.IsNullOrEmpty(logName) ? $"{Convert.ToString(applicationInformation.ApplicationSystem)}_{Convert.ToString(applicationInformation.SoftwareReleaseType)}.txt" : $"{logName}.txt";
+			string fileName = string.IsNullOrEmpty(logName) ? $"{Convert.ToString(applicationInformation.ApplicationSystem)}_{Convert.ToString(applicationInformation.SoftwareRelease)}.txt" : $"{logName}.txt";
 
 			// Generate the full path.
 			ApplicationEnvironmentInformation applicationEnvironmentInformation = applicationEnvironmentInformationService.Get();

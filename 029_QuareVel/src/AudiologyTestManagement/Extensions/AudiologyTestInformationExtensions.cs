@@ -1,7 +1,8 @@
 using JetBrains.Annotations;
 
 using QuareVel.AudiologyTestManagement.Model;
-using QuareVel.Common;
+using QuareVel.FlashDataManagement.Model;
+using QuareVel;
 
 namespace QuareVel.AudiologyTestManagement.Extensions
 {
@@ -27,7 +28,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions
                     // impedance.
                     switch (audiologyTestInformation.DetailInformation.TestTypeCode)
                     {
-                        case TypeTest.Etf:
+                        case FlashDataRecordIdentifiers.EtfNonPerforatedRecord:
                             testDetailName = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTest__TestType__Etf;
                             break;
                         default:
@@ -44,7 +45,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions
             {
                 // Quick ABR gets its resource name only when the type code is QuickAbr and the
                 // test name is exactly "ABR" with ordinal, case-sensitive matching.
-                if ((audiologyTestInformation.DetailInformation != null) && (audiologyTestInformation.DetailInformation.TestTypeCode == TypeTest.QuickAbr)
+                if ((audiologyTestInformation.DetailInformation != null) && (audiologyTestInformation.DetailInformation.TestTypeCode == FlashDataRecordIdentifiers.QuickAbrRecord)
                  && string.CompareOrdinal("ABR", audiologyTestInformation.TestName) == 0)
                 {
                     testDetailName = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTest__TestType__QuickAbr;

@@ -32,11 +32,11 @@ namespace QuareVel.AudiologyTestManagement.Extensions
             // right, right contralateral and both.
             switch (testInformation.Ear.Value)
             {
-                case DeviceEarCode.DbRightContralateral:
-                case DeviceEarCode.DbLeftRightBoth:
-                case DeviceEarCode.DbRight:
-                case DeviceEarCode.DbContralateralOn:
-                case DeviceEarCode.DbContralateralOff:
+                case DeviceEarCode.RightLoudspeaker:
+                case DeviceEarCode.BothEars:
+                case DeviceEarCode.RightEar:
+                case DeviceEarCode.BothLoudspeakers:
+                case DeviceEarCode.BothEarsObsolete:
                     return true;
             }
 
@@ -64,11 +64,11 @@ namespace QuareVel.AudiologyTestManagement.Extensions
             // left, left contralateral and both.
             switch (testInformation.Ear.Value)
             {
-                case DeviceEarCode.DbLeftContralateral:
-                case DeviceEarCode.DbLeft:
-                case DeviceEarCode.DbLeftRightBoth:
-                case DeviceEarCode.DbContralateralOn:
-                case DeviceEarCode.DbContralateralOff:
+                case DeviceEarCode.LeftLoudspeaker:
+                case DeviceEarCode.LeftEar:
+                case DeviceEarCode.BothEars:
+                case DeviceEarCode.BothLoudspeakers:
+                case DeviceEarCode.BothEarsObsolete:
                     return true;
             }
 

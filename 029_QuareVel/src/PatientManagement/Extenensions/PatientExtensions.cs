@@ -17,7 +17,7 @@ namespace QuareVel.PatientManagement.Extenensions
         public static Contact GetContactOfPatient([NotNull] this Patient patient)
         {
             // Returns the first association with relation Self; null when the patient has none.
-            return patient.GetContact(ContactRelationType.Self);
+            return patient.GetContact(ContactRelationType.Patient);
         }
 
         /// <summary>Gets the contact of the mother.</summary>
@@ -27,7 +27,7 @@ namespace QuareVel.PatientManagement.Extenensions
         public static Contact GetContactOfMother([NotNull] this Patient patient)
         {
             // Returns the first association with relation Mother; null when the patient has none.
-            return patient.GetContact(ContactRelationType.Mother);
+            return patient.GetContact(ContactRelationType.BirthMother);
         }
 
         /// <summary>Gets the contact of the caregiver.</summary>
@@ -38,7 +38,7 @@ namespace QuareVel.PatientManagement.Extenensions
         {
             // Returns the first association with relation Caregiver; null when the patient has
             // none.
-            return patient.GetContact(ContactRelationType.Caregiver);
+            return patient.GetContact(ContactRelationType.PreferredContact);
         }
 
         /// <summary>Gets the contact of the contactRelationType.</summary>

@@ -10,7 +10,7 @@ namespace QuareVel.EntityChangeManagement.Model
     /// One set of field-level changes received for a single entity through data exchange, kept
     /// until the conflict is resolved. Its value changes are held in EntityValueChanges.
     /// </summary>
-    public class EntityChangeSet : ObservableEntity, IProvideEntityWithId
+    public class EntityChangeSet : ObservableEntity, Infrastructure.DataLayer.Contracts.Services.IProvideEntityWithId
     {
         private Guid _id;
         private Guid _entitySignature;

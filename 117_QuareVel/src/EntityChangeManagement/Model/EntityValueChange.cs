@@ -8,7 +8,7 @@ namespace QuareVel.EntityChangeManagement.Model
     /// A single field change inside an EntityChangeSet. The incoming, existing and resolved values
     /// are kept as strings so that fields of any type fit in one record.
     /// </summary>
-    public class EntityValueChange : ObservableEntity, IProvideEntityWithId
+    public class EntityValueChange : ObservableEntity, Infrastructure.DataLayer.Contracts.Services.IProvideEntityWithId
     {
         #region private fields
 

@@ -4,6 +4,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
+using QuareVel.FacilityManagement.Model;
+using QuareVel.LocationManagement.Model;
 
 namespace QuareVel.SiteAndFacilityManagement.Model
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using QuareVel.Extensions;
-using QuareVel.FlashDataManagement.Contracts.Limits;
 
 namespace QuareVel.AudiologyTestManagement.Extensions.Abr
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using QuareVel.AudiologyTestManagement.Model.Abr;
-using QuareVel.FlashDataManagement.Contracts.Limits;
 
 namespace QuareVel.AudiologyTestManagement.Extensions.Abr
 {
@@ -350,7 +349,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
         /// The ABR trace number to get the Jewett valid flags for.
         /// </param>
         /// <returns>
-        /// The Jewett valid flag with the given jewett number for the specified trace if such trace exists; otherwise <see cref="JewettMarkerState.Deleted "/>.
+        /// The Jewett valid flag with the given jewett number for the specified trace if such trace exists; otherwise <see cref="JewettMarkerState.Removed "/>.
         /// </returns>
         public static JewettMarkerState GetJewettValidFlag(this AbrQuickJewettMarker abrQuickJewettMarker, int jewettNumber, int abrTraceNumber)
         {
@@ -363,7 +362,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
                 return (JewettMarkerState)jewettValidFlags[abrTraceNumber];
             }
 
-            return JewettMarkerState.Deleted;
+            return JewettMarkerState.Removed;
         }
 
         /// <summary>
@@ -376,7 +375,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
         /// The trace number to get the corresponding Jewett valid flags for.
         /// </param>
         /// <returns>
-        /// The Jewett valid flags with the specified trace if such trace exists; otherwise <see cref="JewettMarkerState.Deleted "/>.
+        /// The Jewett valid flags with the specified trace if such trace exists; otherwise <see cref="JewettMarkerState.Removed "/>.
         /// </returns>
         public static JewettMarkerState[] GetJewettValidFlagsForTrace(this AbrQuickJewettMarker abrQuickJewettMarker, int traceNumber, int numberOfJewettsPerTrace)
         {
@@ -392,7 +391,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
 
         /// <summary>
         /// Get the list of EC/HG jewett marker valid flags for the trace with the given trace number.
-        /// In case a specific jewett marker valid flag is not available, the value <see cref="JewettMarkerState.Deleted "/> is returned.
+        /// In case a specific jewett marker valid flag is not available, the value <see cref="JewettMarkerState.Removed "/> is returned.
         /// </summary>
         /// <param name="abrQuickJewettMarker">
         /// The ABR QuickJewett marker to get the Jewett valid flags from.
@@ -432,7 +431,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
 
             for (var i = count; i < numberOfJewettsPerTrace; ++i)
             {
-                ecochgValidFlagList[i] = JewettMarkerState.Deleted;
+                ecochgValidFlagList[i] = JewettMarkerState.Removed;
             }
 
             return ecochgValidFlagList;

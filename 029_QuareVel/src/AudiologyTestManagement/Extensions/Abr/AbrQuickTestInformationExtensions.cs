@@ -28,13 +28,13 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
         {
             if (testInformation == null || testInformation.IsQuickAbr())
             {
-                return JewettMarkerMode.TraceAlt;
+                return JewettMarkerMode.NoMarkers;
             }
             if (testInformation.IsECochG())
             {
-                return JewettMarkerMode.ECochGMarkerTrace;
+                return JewettMarkerMode.ECochG;
             }
-            return JewettMarkerMode.AbrMarkers;
+            return JewettMarkerMode.Abr;
         }
         public static bool IsEAbr(this AbrQuickTestInformation testInformation)
         {
@@ -62,7 +62,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
             {
                 return true;
             }
-            return IsAbrOptionEnabled(testInformation?.Options, AbrOptions.HighPassFilter30HzOn);
+            return IsAbrOptionEnabled(testInformation?.Options, AbrOptions.HiPassFilter30HzOn);
         }
         /// <summary>
         /// The stored int is reinterpreted as AbrOptions flags; a missing value counts as no flags

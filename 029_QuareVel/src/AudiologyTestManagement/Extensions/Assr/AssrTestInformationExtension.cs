@@ -118,18 +118,18 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
                             // With no stored types, the result is NoResponse unless some parsed
                             // left-ear point at this frequency has Pass, which makes it Response.
                             // The points are parsed again for every frequency.
-                            result = AssrPointResult.NoResponse;
+                            result = AssrPointResult.Referred;
                             var items = assrTestInformation.GetAssrPointList(convertFlashToPcDataValueService);
 
                             foreach (var item in items)
                             {
-                                if (item.EarCode == DeviceEarCode.Left)
+                                if (item.EarCode == DeviceEarCode.LeftEar)
                                 {
                                     if (item.Frequency == frequency)
                                     {
                                         if (item.DeviceTestResult == AssrPointResult.Pass)
                                         {
-                                            result = AssrPointResult.Response;
+                                            result = AssrPointResult.Pass;
                                         }
                                     }
                                 }
@@ -143,7 +143,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
                             aseerPointList.Add(new AssrPoint
                             {
                                 Frequency = frequency,
-                                EarCode = DeviceEarCode.Left,
+                                EarCode = DeviceEarCode.LeftEar,
                                 Level = level,
                                 DeviceTestResult = result
                             });
@@ -160,18 +160,18 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
                         else
                         {
                             // Same fallback as the left ear, matching only right-ear points.
-                            result = AssrPointResult.NoResponse;
+                            result = AssrPointResult.Referred;
                             var items = assrTestInformation.GetAssrPointList(convertFlashToPcDataValueService);
 
                             foreach (var item in items)
                             {
-                                if (item.EarCode == DeviceEarCode.Right)
+                                if (item.EarCode == DeviceEarCode.RightEar)
                                 {
                                     if (item.Frequency == frequency)
                                     {
                                         if (item.DeviceTestResult == AssrPointResult.Pass)
                                         {
-                                            result = AssrPointResult.Response;
+                                            result = AssrPointResult.Pass;
                                         }
                                     }
                                 }
@@ -183,7 +183,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
                             aseerPointList.Add(new AssrPoint
                             {
                                 Frequency = frequency,
-                                EarCode = DeviceEarCode.Right,
+                                EarCode = DeviceEarCode.RightEar,
                                 Level = level,
                                 DeviceTestResult = result
                             });

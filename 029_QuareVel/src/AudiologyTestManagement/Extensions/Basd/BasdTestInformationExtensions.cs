@@ -21,10 +21,10 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Basd
 
             // Only the four EML modes report frequency, trials, reversals and a unit-bearing
             // threshold.
-            bool withTrials = testMode == LippTestMode.EMLFreq
-                || testMode == LippTestMode.EMLDuration
-                || testMode == LippTestMode.EMLIL
-                || testMode == LippTestMode.EMLPC;
+            bool withTrials = testMode == LippTestMode.Df
+                || testMode == LippTestMode.Dt
+                || testMode == LippTestMode.Dl
+                || testMode == LippTestMode.DSam;
 
             int? trials = testInformation.Trials;
 
@@ -62,14 +62,14 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Basd
                 // EMLDuration uses ms, EMLIL uses dB, and EMLPC and EMLFreq use Hz.
                 switch (testMode)
                 {
-                    case LippTestMode.EMLDuration:
+                    case LippTestMode.Dt:
                         unitAbrevation = ModelExtensionResources.Common_millisec;
                         break;
-                    case LippTestMode.EMLIL:
+                    case LippTestMode.Dl:
                         unitAbrevation = ModelExtensionResources.Common_db;
                         break;
-                    case LippTestMode.EMLPC:
-                    case LippTestMode.EMLFreq:
+                    case LippTestMode.DSam:
+                    case LippTestMode.Df:
                         unitAbrevation = ModelExtensionResources.Common_Abrevation_Hertz;
                         break;
                 }

@@ -43,7 +43,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Maus
         /// <summary>Words the under noise right test value range.</summary>
         /// <param name="mausTestInformation">The extended MausTestInformation</param>
         /// <returns>The test result range for column eight with correction for the reference age</returns>
-        public static int WordsUnderNoiseRightTestValueRange([NotNull] this MausTestInformation mausTestInformation)
+        public static int GetWordsUnderNoiseRightTestValueRange([NotNull] this MausTestInformation mausTestInformation)
         {
             return mausTestInformation.GetResultCode(mausTestInformation.WordsUnderNoiseRightRawValue, mausTestInformation.AgeRef, 1);
         }
@@ -71,7 +71,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Maus
 
         /// <summary>Returns the accumulated values of words under noise listed in the point list.</summary>
         /// <returns>The test value</returns>
-        public static int WordsUnderNoiseTestValueRange([NotNull] this MausTestInformation mausTestInformation)
+        public static int GetWordsUnderNoiseTestValueRange([NotNull] this MausTestInformation mausTestInformation)
         {
             return mausTestInformation.GetResultCode(mausTestInformation.WordsUnderNoiseRawValue, mausTestInformation.AgeRef, 3);
         }

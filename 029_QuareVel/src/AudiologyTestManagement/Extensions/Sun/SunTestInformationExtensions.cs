@@ -71,7 +71,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Sun
             if (testInformation.TestResult != null)
             {
                 // A stored result always takes priority over the score thresholds.
-                return testInformation.TestResult.Value;
+                return (SunTestResult)testInformation.TestResult.Value;
             }
 
             switch (testInformation.LanguageId)
@@ -82,26 +82,26 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Sun
                 case SunLanguageId.Italian when testInformation.Score >= 9:
                 case SunLanguageId.EnglishUs when testInformation.Score >= 9:
                 case SunLanguageId.French when testInformation.Score >= 9:
-                    return SunTestResult.Pass;
+                    return SunTestResult.ValidResponse;
 
                 case SunLanguageId.German when testInformation.Score < 7:
                 case SunLanguageId.Italian when testInformation.Score < 7:
                 case SunLanguageId.EnglishUs when testInformation.Score < 7:
                 case SunLanguageId.French when testInformation.Score < 7:
-                    return SunTestResult.Fail;
+                    return SunTestResult.InvalidResponse;
 
                 // Spanish and Russian pass at 11 or more and fail below 8; 8–10 gives Unknown.
                 // Hindi and a null score always give Unknown.
                 case SunLanguageId.Spanish when testInformation.Score >= 11:
                 case SunLanguageId.Russian when testInformation.Score >= 11:
-                    return SunTestResult.Pass;
+                    return SunTestResult.ValidResponse;
 
                 case SunLanguageId.Spanish when testInformation.Score < 8:
                 case SunLanguageId.Russian when testInformation.Score < 8:
-                    return SunTestResult.Fail;
+                    return SunTestResult.InvalidResponse;
 
                 default:
-                    return SunTestResult.Unknown;
+                    return SunTestResult.None;
             }
         }
 

@@ -135,9 +135,9 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Tymp
             {
                 // Without a stored state, only the capture bit is set, plus PeakFound when Peakml
                 // is positive.
-                int tympState = (int)TympStateType.CaptureBit;
+                int tympState = (int)TympStateType.EcvValid;
                 if ((tympTestInformation.Peakml ?? 0.0) > 0.0)
-                    tympState |= (int)TympStateType.PeakFound;
+                    tympState |= (int)TympStateType.PeakValid;
                 return tympState; // hide bits which may come from contralateral otherwise
             }
 
@@ -180,7 +180,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Tymp
             // [Greenlee2010], figure 6, "Formal" levels
             if (IsWithinRange(0.4, 2.0, testInformation.ECV.Value) == 0)
             {
-                if (testInformation.IsStatusSet(TympStateType.PeakFound))
+                if (testInformation.IsStatusSet(TympStateType.PeakValid))
                 {
                     // Pressure window [-100, 50] daPa: below it gives type C, and above it gives
                     // an empty result.

@@ -17,6 +17,6 @@ public interface IAddPatientWithScreeningInformationService
     /// <summary>
     /// Adds the patient and the screening information in one call because they belong together.
     /// </summary>
-    DtoBusinessEntity Add(DtoPatientInformation dtoPatientInformation, PatientScreeningInformation patientScreeningInformation);
-    Task<DtoBusinessEntity> AddAsync(DtoPatientInformation dtoPatientInformation, PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken);
+    DtoBusinessEntity Add(DtoPatientInformation dtoPatientInformation, PatientManagement.Model.PatientScreeningInformation patientScreeningInformation);
+    Task<DtoBusinessEntity> AddAsync(DtoPatientInformation dtoPatientInformation, PatientManagement.Model.PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken);
 }

@@ -1,4 +1,3 @@
-using QuareVel.Model.Localization;
 
 namespace QuareVel.ResourceManagement.Contracts.Services;
 

@@ -36,7 +36,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// Primary record key in the exchange. Like ReferenceId, it defaults to Guid.Empty until it
         /// is assigned.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType = DataExchangeDataType.UniqueIdentifier)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public virtual Guid Id
         {
             get { return _id; }
@@ -52,7 +52,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// Links this marker set to its test record. It is a non-nullable Guid, so an unset value
         /// is Guid.Empty rather than null.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReferenceId, DataExchangeDataType = DataExchangeDataType.UniqueIdentifier)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReferenceId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public virtual Guid ReferenceId
         {
             get { return _referenceId; }
@@ -83,7 +83,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// <summary>
         /// Nullable. Null means no user account is attached to this record.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserId, DataExchangeDataType = DataExchangeDataType.UniqueIdentifier)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public virtual Guid? UserAccountId
         {
             get { return _userAccountId; }
@@ -112,7 +112,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// The setter stores the array reference it is given. Editing its bytes in place raises no
         /// change notification; assign a new array to notify.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett1ValidFlags, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett1ValidFlags, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Jewett1ValidFlags
         {
             get { return _jewett1ValidFlags; }
@@ -120,7 +120,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett2ValidFlags, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett2ValidFlags, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Jewett2ValidFlags
         {
             get { return _jewett2ValidFlags; }
@@ -128,7 +128,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett3ValidFlags, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett3ValidFlags, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Jewett3ValidFlags
         {
             get { return _jewett3ValidFlags; }
@@ -136,14 +136,14 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewettSn10ValidFlags, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewettSn10ValidFlags, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] JewettSn10ValidFlags
         {
             get { return _jewettSn10ValidFlags; }
             set { _jewettSn10ValidFlags = value; OnPropertyChanged("JewettSn10ValidFlags"); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGMarkersValidFlags, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGMarkersValidFlags, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] EcochgValidFlags
         {
             get { return _ecochgValidFlags; }
@@ -155,52 +155,52 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// not refresh when a label changes. Exchanged as ASCII, so non-ASCII characters cannot be
         /// carried as-is.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel1, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel1, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel1 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel2, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel2, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel2 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel3, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel3, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel3 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel4, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel4, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel4 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel5, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel5, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel5 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel6, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel6, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel6 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel7, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel7, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel7 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel8, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel8, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel8 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel9, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel9, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel9 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel10, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel10, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel10 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel11, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel11, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel11 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel12, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel12, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel12 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel13, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel13, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel13 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel14, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel14, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel14 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel15, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel15, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel15 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel16, DataExchangeDataType = DataExchangeDataType.AsciiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveLabel16, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public virtual string AbrTraceLabel16 { get; set; }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// The exchange type is Int16List while the property is int[], so each element is expected
         /// to fit the signed 16-bit range (-32768 to 32767).
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett1Values, DataExchangeDataType = DataExchangeDataType.Int16List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett1Values, DataExchangeDataType = DataExchangeDataType.Int16Array)]
         public virtual int[] Jewett1ValueList { get; set; }
 
 
@@ -254,7 +254,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// The field number is the one named AbrQuickJewett2Values. Pairing goes by the attribute
         /// identifier, not by the property name.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett2Values, DataExchangeDataType = DataExchangeDataType.Int16List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett2Values, DataExchangeDataType = DataExchangeDataType.Int16Array)]
         public virtual int[] Jewett3ValueList { get; set; }
 
 
@@ -262,14 +262,14 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// The field number is the one named AbrQuickJewett3Values. As above, the identifier
         /// decides which stored field this fills.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett3Values, DataExchangeDataType = DataExchangeDataType.Int16List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewett3Values, DataExchangeDataType = DataExchangeDataType.Int16Array)]
         public virtual int[] Jewett5ValueList { get; set; }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewettSn10, DataExchangeDataType = DataExchangeDataType.Int16List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickJewettSn10, DataExchangeDataType = DataExchangeDataType.Int16Array)]
         public virtual int[] JewettSn10ValueList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGMarkersPos, DataExchangeDataType = DataExchangeDataType.Int16List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGMarkersPos, DataExchangeDataType = DataExchangeDataType.Int16Array)]
         public virtual int[] EcochgMarkerValueList { get; set; }
 
         /// <summary>

@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.Serialization;
  
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Abr
 {
@@ -80,7 +81,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// A binary array of intervals read from an EAbr field, separate from the single
         /// InterStimulusInterval value.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EAbrInterstimulusLevel, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EAbrInterstimulusLevel, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] InterStimulusIntervals { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrRateModeLevel, DataExchangeDataType = DataExchangeDataType.Int32)]
@@ -89,7 +90,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrRejectVoltage, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? RejectThreshold { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrRejectedFrames, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrRejectedFrames, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] AbrRejectedFramesList { get; set; }
 
         /// <summary>
@@ -114,10 +115,10 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// <summary>
         /// Stimulus and masking levels are kept as raw unsigned byte arrays, not as single values.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickStimulusLevel, DataExchangeDataType = DataExchangeDataType.Unsigned8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickStimulusLevel, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] StimulusLevel { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickMaskingLevel, DataExchangeDataType = DataExchangeDataType.Unsigned8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickMaskingLevel, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] MaskingLevel { get; set; }
 
 
@@ -189,7 +190,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
 
         public virtual int[] AbrTraceStyleList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningEeg, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningEeg, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] EegAmplitudes { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickStimulusType, DataExchangeDataType = DataExchangeDataType.Int32)]
@@ -213,17 +214,17 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// <summary>
         /// Raw unsigned bytes from the burst configuration field, stored unparsed.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickBurstConfig, DataExchangeDataType = DataExchangeDataType.Unsigned8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickBurstConfig, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] BurstConfiguration { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrEpromData, DataExchangeDataType = DataExchangeDataType.Unsigned8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrEpromData, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Settings { get; set; }
 
         /// <summary>
         /// The device's norm area field is stored here as an integer. The Guid NormAreaId below has
         /// no column tag.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickNormAreaId, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickNormAreaId, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public virtual int? AgeGroup { get; set; }
 
         /// <summary>
@@ -241,7 +242,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         [DataMember]
         public virtual System.Collections.ObjectModel.ObservableCollection<AbrQuickJewettMarker> AbrQuickJewettMarkers { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickAbrCriterion, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickAbrCriterion, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] AbrCriterionList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickScalingFactorsForTraces, DataExchangeDataType = DataExchangeDataType.Float)]
@@ -253,63 +254,63 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// <summary>
         /// Impedance readings for the two electrodes are kept as two parallel binary arrays.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickElectrodeImpedance1, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickElectrodeImpedance1, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] ElectrodeImpedance1List { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickElectrodeImpedance2, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickElectrodeImpedance2, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] ElectrodeImpedance2List { get; set; }
 
         /// <summary>
         /// Frame counts read from either the quick ABR or the ECochG frames field.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickNumberOfFrames, DataExchangeDataType = DataExchangeDataType.Binary)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGFrames, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickNumberOfFrames, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGFrames, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] NumberOfFramesList { get; set; }
 
         // traffic light status for each trace
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickTrafficLightStatus, DataExchangeDataType = DataExchangeDataType.Unsigned8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickTrafficLightStatus, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] TrafficLightStatusList { get; set; }
 
         // residual noise for each trace
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickResidualNoiseInNv, DataExchangeDataType = DataExchangeDataType.Binary)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGResidualNoiseInNv, DataExchangeDataType = DataExchangeDataType.Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickResidualNoiseInNv, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ECochGResidualNoiseInNv, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] ResidualNoiseList { get; set; }
 
         /// <summary>
         /// Each trace is a signed 8-bit sample array from its own wave field. The sixteen fields
         /// map one to one onto AbrTrace1 to AbrTrace16.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave1, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave1, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace1 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave2, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave2, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace2 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave3, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave3, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace3 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave4, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave4, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace4 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave5, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave5, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace5 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave6, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave6, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace6 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave7, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave7, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace7 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave8, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave8, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace8 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave9, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave9, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace9 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave10, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave10, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace10 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave11, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave11, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace11 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave12, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave12, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace12 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave13, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave13, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace13 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave14, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave14, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace14 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave15, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave15, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace15 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave16, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrQuickWave16, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTrace16 { get; set; }
         /// <summary>
         /// A new list is built on every read, so adding, removing or replacing items in it never
@@ -326,40 +327,40 @@ namespace QuareVel.AudiologyTestManagement.Model.Abr
         /// A second set of sixteen signed 8-bit arrays read from the Cr wave fields. Keep the
         /// numbering matched to the AbrTrace set.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr1, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr1, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr1 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr2, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr2, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr2 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr3, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr3, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr3 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr4, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr4, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr4 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr5, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr5, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr5 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr6, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr6, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr6 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr7, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr7, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr7 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr8, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr8, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr8 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr9, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr9, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr9 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr10, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr10, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr10 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr11, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr11, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr11 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr12, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr12, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr12 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr13, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr13, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr13 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr14, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr14, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr14 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr15, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr15, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr15 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr16, DataExchangeDataType = DataExchangeDataType.Signed8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrWaveCr16, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AbrTraceCr16 { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrEpromData, DataExchangeDataType = DataExchangeDataType.Unsigned8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrEpromData, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] EpromData { get; set; }
 
         /// <summary>

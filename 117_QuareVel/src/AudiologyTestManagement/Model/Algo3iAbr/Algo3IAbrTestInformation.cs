@@ -1,11 +1,11 @@
 using System;
 
-using QuareVel.AudiologyAlgorithmManagement.Model;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Algo3iAbr
 {
@@ -43,14 +43,14 @@ namespace QuareVel.AudiologyTestManagement.Model.Algo3iAbr
         /// Overrides exist only to attach exchange field identifiers; values stay in the base
         /// class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningTestResult, DataExchangeDataType = DataExchangeDataType.I4)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningTestResult, DataExchangeDataType = DataExchangeDataType.Int32)]
         public override AudiologyTestResultDetail? TestResult
         {
             get { return base.TestResult; }
             set { base.TestResult = value; }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.I4)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.Int32)]
         public override FlashDataRecordIdentifiers TestTypeCode
         {
             get { return base.TestTypeCode; }

@@ -1,9 +1,10 @@
 using System;
 using QuareVel.DataExchange.Description;
 using QuareVel.FlashDataManagement.Model;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Basd
 {
@@ -51,7 +52,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Basd
     /// <summary>
     /// Expansion for Basd test containing specific parameters
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.PathFinder, FlashDataRecordIdentifiers.BasdRecord)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.BasdRecord)]
     public class BasdTestInformation : TestInformationBase
     {
         /// <summary>
@@ -59,7 +60,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Basd
         /// </summary>
         public static Guid TestTypeSignature
         {
-            // The record attribute names the PathFinder system, so this type is mapped only for
+            // The record attribute names the Type1077Instrument system, so this type is mapped only for
             // that exchange system, unlike the DPOAE records, which give just an identifier.
             get
             {
@@ -125,7 +126,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Basd
         /// <summary>
         /// Gets or sets list of progress values of a test
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippProgress, DataExchangeDataType = DataExchangeDataType.DoubleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippProgress, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual double[] Progress { get; set; }
 
         /// <summary>

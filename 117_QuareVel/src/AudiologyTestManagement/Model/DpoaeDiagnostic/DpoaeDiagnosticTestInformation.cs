@@ -4,9 +4,10 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.AudiologyTestManagement.Model.DpoaeThreshold;
 using QuareVel.AudiologyTestManagement.Model.Basd;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.DpoaeDiagnostic
 {
@@ -66,7 +67,7 @@ namespace QuareVel.AudiologyTestManagement.Model.DpoaeDiagnostic
         /// <summary>
         /// Gets or sets dp settings (EEPROM)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpdiagEepromSetting, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpdiagEepromSetting, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] DpdiagSettings { get; set; }
     }
 

@@ -4,7 +4,8 @@ using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Basd;
-using QuareVel.Common;
+using QuareVel;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.DpoaeThreshold
 {
@@ -233,7 +234,7 @@ namespace QuareVel.AudiologyTestManagement.Model.DpoaeThreshold
         /// <summary>
         /// Gets or sets list of calibration graph ppints
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationGraph, DataExchangeDataType = DataExchangeDataType.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationGraph, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] CalibrationGraphList { get; set; }
 
         /// <summary>
@@ -273,13 +274,13 @@ namespace QuareVel.AudiologyTestManagement.Model.DpoaeThreshold
         /// <summary>
         /// Gets or sets list of DPOAE values
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticDpoaeList, DataExchangeDataType = DataExchangeDataType.DoubleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticDpoaeList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual double[] DpoaeElements { get; set; }
 
         /// <summary>
         /// Gets or sets list of noise values
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticNoiseList, DataExchangeDataType = DataExchangeDataType.DoubleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticNoiseList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual double[] NoiseElements { get; set; }
 
         /// <summary>

@@ -3,14 +3,15 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.Common;
+using QuareVel;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Match
 {
     /// <summary>
-    /// Adaptive word-matching record for the Topaz exchange system.
+    /// Adaptive word-matching record for the Type1077Instrument exchange system.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Topaz, FlashDataRecordIdentifiers.MatchRecord)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.MatchRecord)]
     public class MatchTestInformation : TestInformationBase
     {
         public static Guid TestTypeSignature => Signatures.TestMatch;
@@ -40,7 +41,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Match
         /// <summary>
         /// Double array declared with the BigInteger wire type.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MatchLevelList, DataExchangeDataType = DataExchangeDataType.BigInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MatchLevelList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual double[] LevelList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.MatchTestItemList, DataExchangeDataType = DataExchangeDataType.Int32Array)]

@@ -2,18 +2,19 @@ using System;
 using QuareVel.AudiologyTestManagement.Extensions.Maus;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
-using QuareVel.Exception;
+using QuareVel.Exceptions;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.Common;
+using QuareVel;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Maus
 {
     /// <summary>
-    /// Speech and auditory-processing record for the Topaz exchange system; several score columns
+    /// Speech and auditory-processing record for the Type1077Instrument exchange system; several score columns
     /// only throw and point to helpers in MausTestInformationExtensions.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Topaz, FlashDataRecordIdentifiers.MausRecord)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.MausRecord)]
     public class MausTestInformation : TestInformationBase
     {
         /// <summary>

@@ -3,14 +3,15 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.Common;
+using QuareVel;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Mire
 {
     /// <summary>
-    /// Hearing-protector fit record, registered for the Topaz exchange system only.
+    /// Hearing-protector fit record, registered for the Type1077Instrument exchange system only.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Topaz, FlashDataRecordIdentifiers.MireRecord)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.MireRecord)]
     public class MireTestInformation : TestInformationBase
     {
         public static Guid TestTypeSignature => Signatures.TestMire;
@@ -43,20 +44,20 @@ namespace QuareVel.AudiologyTestManagement.Model.Mire
         /// <summary>
         /// Stored as integers but declared as a single-precision array for exchange.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireFrequencies, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireFrequencies, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public int[] Frequencies { get; set; }
 
         /// <summary>
         /// Residuals and both microphone value lists are double arrays declared with the BigInteger
         /// wire type, so conversion depends on the exchange layer.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireResiduals, DataExchangeDataType = DataExchangeDataType.BigInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireResiduals, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public double[] Residuals { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireMicValuesInner, DataExchangeDataType = DataExchangeDataType.BigInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireMicValuesInner, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public double[] MicValuesInner { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireMicValuesOuter, DataExchangeDataType = DataExchangeDataType.BigInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MireMicValuesOuter, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public double[] MicValuesOuter { get; set; }
     }
 }

@@ -3,7 +3,8 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.Common;
+using QuareVel;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Pta
 {
@@ -53,37 +54,37 @@ namespace QuareVel.AudiologyTestManagement.Model.Pta
         /// Declared as a single-precision array on the wire while the property holds integers, so
         /// the exchange layer must convert between the two.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholdList, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholdList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual int[] AudiogramThresholdList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholdResultList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] AudiogramThresholdResultList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaThresholdsBoneList, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaThresholdsBoneList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual int[] ThresholdsBoneList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaSymbolsBoneList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] SymbolsBoneList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingAirList, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingAirList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public int[] MaskingAirList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingBoneList, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingBoneList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual int[] MaskingBoneList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaStimulusType, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? StimType { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAirUclList, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAirUclList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual int[] UclLevelList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaUclSymbolsList, DataExchangeDataType = DataExchangeDataType.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaUclSymbolsList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual int[] UclSymbolList { get; set; }
 
         /// <summary>
         /// Raw device settings bytes, passed through without interpretation.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaEepromSettings, DataExchangeDataType = DataExchangeDataType.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaEepromSettings, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] EepromSettings { get; set; }
 
         /// <summary>

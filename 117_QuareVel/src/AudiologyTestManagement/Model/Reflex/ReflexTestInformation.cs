@@ -4,6 +4,7 @@ using QuareVel.InstrumentManagement.Model;
 using System;
 using System.Collections.Generic;
 using QuareVel.FlashDataManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Reflex
 {
@@ -45,7 +46,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Reflex
         /// The latency, decay and E-reflex records share this one reflex signature. Only
         /// TestTypeCode distinguishes them.
         /// </summary>
-        public static Guid TestTypeSignature => Common.Signatures.TestReflex;
+        public static Guid TestTypeSignature => Signatures.TestReflex;
 
         public override Guid DetailTestTypeSignature => TestTypeSignature;
 
@@ -60,19 +61,19 @@ namespace QuareVel.AudiologyTestManagement.Model.Reflex
         /// <summary>
         /// Position of max admittance
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympPeakdaPa, DataExchangeDataType = DataExchangeDataType.Int)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympPeakdaPa, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? ReflexPressure { get; set; }
 
         /// <summary>
         /// Bytecode of all stimuli decribing the parameters of the stimulus. Amount = number of stimuli
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceMetadata, DataExchangeDataType = DataExchangeDataType.Bytes, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceMetadata, DataExchangeDataType = DataExchangeDataType.UInt8Array, IsRepeatable = true)]
         public virtual List<byte[]> ReflexTraceMetadata { get; set; }
 
         /// <summary>
         /// Array of 32 elements holding the admittance curve. Number of measure points received by concatenating the arrays. Amount = number of stimuli
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve, DataExchangeDataType = DataExchangeDataType.Bytes, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve, DataExchangeDataType = DataExchangeDataType.UInt8Array, IsRepeatable = true)]
         public virtual List<byte[]> ReflexTraceCurve { get; set; }
     }
 

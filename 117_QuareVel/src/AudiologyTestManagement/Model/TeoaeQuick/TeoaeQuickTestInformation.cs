@@ -2,6 +2,7 @@ using QuareVel.AudiologyTestManagement.Model.TeoaeDiagnostic;
 using QuareVel.DataExchange.Description;
 using QuareVel.FlashDataManagement.Model;
 using System;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.TeoaeQuick
 {
@@ -16,7 +17,7 @@ namespace QuareVel.AudiologyTestManagement.Model.TeoaeQuick
         /// This overrides the signature of the diagnostic base so that quick results stay
         /// distinguishable after import, even though their fields are identical.
         /// </summary>
-        public static Guid TestTypeSignature => QuareVel.Common.Signatures.TestTeoaeQuick;
+        public static Guid TestTypeSignature => QuareVel.Signatures.TestTeoaeQuick;
 
         public override TestType TestType
         {

@@ -4,6 +4,7 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Ust
 {
@@ -11,14 +12,14 @@ namespace QuareVel.AudiologyTestManagement.Model.Ust
   /// One class maps three instrument record kinds, so live speech and CD player records load into
   /// the same fields as the standard record.
   /// </summary>
-  [DataExchangeRecord(DataExchangeSystem.TInst, FlashDataRecordIdentifiers.UstRecord)]
-  [DataExchangeRecord(DataExchangeSystem.TInst, FlashDataRecordIdentifiers.LiveSpeechRecord)]
-  [DataExchangeRecord(DataExchangeSystem.TInst, FlashDataRecordIdentifiers.CdPlayerRecord)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.UstRecord)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.LiveSpeechRecord)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, FlashDataRecordIdentifiers.CdPlayerRecord)]
   public class UstTestInformation : TestInformationBase
   {
     public static Guid TestTypeSignature
     {
-      get { return Common.Signatures.TestUst; }
+      get { return Signatures.TestUst; }
     }
 
     /// <summary>
@@ -40,49 +41,49 @@ namespace QuareVel.AudiologyTestManagement.Model.Ust
       get { return TestTypeSignature; }
     }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstMode, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstMode, DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual Int32? UstMode { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstVoiceHearingLevel, DataExchangeDataType = DataExchangeDataType.T_BYTE)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstVoiceHearingLevel, DataExchangeDataType = DataExchangeDataType.UInt8)]
     public virtual Int32? VoiceHearingLevel { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstWordUnderstandingLevel, DataExchangeDataType = DataExchangeDataType.T_BYTE)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstWordUnderstandingLevel, DataExchangeDataType = DataExchangeDataType.UInt8)]
     public virtual Int32? WordUnderstandingLevel { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrTestedLevels, DataExchangeDataType = DataExchangeDataType.T_BYTE_ARRAY)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrTestedLevels, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual Int32? FixedLevelModeNrTestedLevels { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeSpeechLevel, DataExchangeDataType = DataExchangeDataType.T_INT32_ARRAY)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeSpeechLevel, DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] FixedLevelModeSpeechLevelList { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNoiseLevelList, DataExchangeDataType = DataExchangeDataType.T_INT32_ARRAY)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNoiseLevelList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] FixedLevelModeNoiseLevelList { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrCorrectItems, DataExchangeDataType = DataExchangeDataType.T_INT16_ARRAY)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrCorrectItems, DataExchangeDataType = DataExchangeDataType.Int16Array)]
     public virtual Int32[] FixedLevelModeNrCorrectItemsList { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrTotalItems, DataExchangeDataType = DataExchangeDataType.T_INT16_ARRAY)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeNrTotalItems, DataExchangeDataType = DataExchangeDataType.Int16Array)]
     public virtual Int32[] FixedLevelModeNrTotalItemsList { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeThreshold, DataExchangeDataType = DataExchangeDataType.T_DOUBLE)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstFixedLevelModeThreshold, DataExchangeDataType = DataExchangeDataType.Double)]
     public double FixedLevelModeThreshold { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstSpeechCalType, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstSpeechCalType, DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual Int32? SpeechCalType { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstModulVersion, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstModulVersion, DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual Int32? ModulVersion { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstMaskingMode, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstMaskingMode, DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual MaskingModeEnum? MaskingMode { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstTestType, DataExchangeDataType = DataExchangeDataType.T_STRING_UTF8)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstTestType, DataExchangeDataType = DataExchangeDataType.String)]
     public virtual Int32? UstTestType { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstTestCategory, DataExchangeDataType = DataExchangeDataType.T_INT32)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstTestCategory, DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual SpeechTestCategories? TestCategory { get; set; }
 
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstSymbols, DataExchangeDataType = DataExchangeDataType.T_INT16_ARRAY)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.UstSymbols, DataExchangeDataType = DataExchangeDataType.Int16Array)]
     public virtual byte[] UstSymbols { get; set; }
 
 

@@ -1,5 +1,4 @@
 using System;
-using QuareVel.Entity;
 using QuareVel.TagManagement.Model;
 
 namespace QuareVel.TagManagement.Contracts.Model

@@ -9,7 +9,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Magic.Audio
 		{
 			// Index 1 for EARCODE_BA and 0 otherwise; these are symbol indexes, not transducer
 			// ids.
-			int transducerIndex = magicAudioTestInformation.Ear == DeviceEarCode.EARCODE_BA ? 1 : 0;
+			int transducerIndex = magicAudioTestInformation.Ear == DeviceEarCode.BothEars ? 1 : 0;
 			// A single transducer of type 2929 or 2930 switches to symbol 10 regardless of ear.
 			if (magicAudioTestInformation.TransducerTypeList != null &&
 				magicAudioTestInformation.TransducerTypeList.Length == 1 &&

@@ -15,7 +15,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Magic.Screen
 		public static IEnumerable<MagicScreenPoint> GetPointListWithoutNones(
 			this MagicScreenTestInformation magicScreenTestInformation)
 		{
-			return GetPointList(magicScreenTestInformation).Where(p => p.Result != MagicSingleTestResult.NONE);
+			return GetPointList(magicScreenTestInformation).Where(p => p.Result != MagicSingleTestResult.None);
 		}
 
 		public static int[] GetExportResultList(this MagicScreenTestInformation magicScreenTestInformation)
@@ -74,7 +74,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Magic.Screen
 				int levelIndex = Array.IndexOf(allLevels, levelInLevels);
 				for (int freqIndex = 0; freqIndex < magicScreenTestInformation.FrequencyTestList.Length; freqIndex++)
 				{
-					MagicSingleTestResult magicSingleResult = MagicSingleTestResult.NONE;
+					MagicSingleTestResult magicSingleResult = MagicSingleTestResult.None;
 					try
 					{
 						// Only a multi-level run compares the level against the per-frequency
@@ -88,13 +88,13 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Magic.Screen
 								switch (levelInLevels.CompareTo((int)magicScreenTestInformation.AudioHistoryList[freqIndex]))
 								{
 									case -1:
-										magicSingleResult = MagicSingleTestResult.PASS;
+										magicSingleResult = MagicSingleTestResult.ValidResponse;
 										break;
 									case 0:
 										magicSingleResult = (MagicSingleTestResult)magicScreenTestInformation.AudiogramThresholds[freqIndex];
 										break;
 									default:
-										magicSingleResult = MagicSingleTestResult.NORESP;
+										magicSingleResult = MagicSingleTestResult.InvalidResponse;
 										break;
 								}
 							}

@@ -10,8 +10,8 @@ namespace QuareVel.PatientManagement.Contracts.Services.Migration
         /// <summary>
         /// The bool in the result tells whether anything changed; the record is the one to save.
         /// </summary>
-        MigrationResult<(bool, Model.PatientScreeningInformation)> MigrateWorkListStatus(
-            Model.PatientScreeningInformation existingPatientScreeningInformation,
-            Model.PatientScreeningInformation externalPatientScreeningInformation);
+        MigrationResult<(bool, PatientManagement.Model.PatientScreeningInformation)> MigrateWorkListStatus(
+            PatientManagement.Model.PatientScreeningInformation existingPatientScreeningInformation,
+            PatientManagement.Model.PatientScreeningInformation externalPatientScreeningInformation);
     }
 }

@@ -10,16 +10,16 @@ public interface ILoadPatientContactService
     /// <summary>
     /// Null for contactRelationType gives contacts of every relation type.
     /// </summary>
-    IEnumerable<Model.Contact> LoadByPatient(Guid patientId, ContactRelationType? contactRelationType);
+    IEnumerable<PatientManagement.Model.Contact> LoadByPatient(Guid patientId, ContactRelationType? contactRelationType);
         
-    Task<IEnumerable<Model.Contact>> LoadByPatientAsync(
+    Task<IEnumerable<PatientManagement.Model.Contact>> LoadByPatientAsync(
         Guid patientId,
         ContactRelationType? contactRelationType,
         CancellationToken cancellationToken);
 
-    Model.Contact Load(Guid contactId);
+    PatientManagement.Model.Contact Load(Guid contactId);
 
-    Task<Model.Contact> LoadAsync(
+    Task<PatientManagement.Model.Contact> LoadAsync(
         Guid contactId,
         CancellationToken cancellationToken);
 }

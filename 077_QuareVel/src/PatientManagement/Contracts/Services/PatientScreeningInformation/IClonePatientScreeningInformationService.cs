@@ -7,6 +7,6 @@ namespace QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformat
     /// </summary>
     public interface IClonePatientScreeningInformationService
     {
-        Model.PatientScreeningInformation Clone(Model.PatientScreeningInformation patientScreeningInformation);
+        PatientManagement.Model.PatientScreeningInformation Clone(PatientManagement.Model.PatientScreeningInformation patientScreeningInformation);
     }
 }

@@ -11,9 +11,9 @@ public interface ILoadPatientScreeningInformationService
     /// <summary>
     /// The result wraps the records found for the given patient ids.
     /// </summary>
-    DtoBusinessResultEntities<Model.PatientScreeningInformation> Load(IEnumerable<Guid> patientIds);
+    DtoBusinessResultEntities<PatientManagement.Model.PatientScreeningInformation> Load(IEnumerable<Guid> patientIds);
 
-    Task<DtoBusinessResultEntities<Model.PatientScreeningInformation>> LoadAsync(
+    Task<DtoBusinessResultEntities<PatientManagement.Model.PatientScreeningInformation>> LoadAsync(
         IEnumerable<Guid> patientIds,
         CancellationToken cancellationToken);
 }

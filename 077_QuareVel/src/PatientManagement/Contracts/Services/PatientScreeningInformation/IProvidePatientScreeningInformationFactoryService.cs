@@ -7,6 +7,6 @@ namespace QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformat
     /// </summary>
     public interface IProvidePatientScreeningInformationFactoryService
     {
-        Model.PatientScreeningInformation Create(Guid patientId);
+        PatientManagement.Model.PatientScreeningInformation Create(Guid patientId);
     }
 }

@@ -7,16 +7,16 @@ namespace QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformat
     /// </summary>
     public interface ISavePatientScreeningInformationService
     {
-        (bool, Guid?) AddPatientScreeningInformation(Model.PatientScreeningInformation patientScreeningInformation);
+        (bool, Guid?) AddPatientScreeningInformation(PatientManagement.Model.PatientScreeningInformation patientScreeningInformation);
 
         Task<(bool, Guid?)> AddPatientScreeningInformationAsync(
-            Model.PatientScreeningInformation patientScreeningInformation,
+            PatientManagement.Model.PatientScreeningInformation patientScreeningInformation,
             CancellationToken cancellationToken);
 
-        (bool, Guid?) UpdatePatientScreeningInformation(Model.PatientScreeningInformation patientScreeningInformation);
+        (bool, Guid?) UpdatePatientScreeningInformation(PatientManagement.Model.PatientScreeningInformation patientScreeningInformation);
 
         Task<(bool, Guid?)> UpdatePatientScreeningInformationAsync(
-            Model.PatientScreeningInformation patientScreeningInformation,
+            PatientManagement.Model.PatientScreeningInformation patientScreeningInformation,
             CancellationToken cancellationToken);
 
         (bool, Guid?, DateTime) UpdatePatientWorkListStatus( 

@@ -7,9 +7,9 @@ namespace QuareVel.PatientManagement.Contracts.Services.RaceType;
 /// </summary>
 public interface ILoadRaceTypeListService
 {
-    IEnumerable<Model.RaceType> Load(bool? isActive);
+    IEnumerable<PatientManagement.Model.RaceType> Load(bool? isActive);
 
-    Task<IEnumerable<Model.RaceType>> LoadAsync(
+    Task<IEnumerable<PatientManagement.Model.RaceType>> LoadAsync(
         bool? isActive,
         CancellationToken cancellationToken);
 }

@@ -8,5 +8,5 @@ namespace QuareVel.PatientManagement.Contracts.Services.RaceType;
 /// </summary>
 public interface IProvideRaceTypeSeedService
 {
-    IEnumerable<Model.RaceType> Get(CultureInfo cultureInfo);
+    IEnumerable<PatientManagement.Model.RaceType> Get(CultureInfo cultureInfo);
 }

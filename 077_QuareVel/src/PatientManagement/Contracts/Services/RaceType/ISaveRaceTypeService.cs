@@ -5,15 +5,15 @@ namespace QuareVel.PatientManagement.Contracts.Services.RaceType;
 /// </summary>
 public interface ISaveRaceTypeService
 {
-    (bool, Guid?) AddRaceType(Model.RaceType raceType);
+    (bool, Guid?) AddRaceType(PatientManagement.Model.RaceType raceType);
 
     Task<(bool, Guid?)> AddRaceTypeAsync(
-        Model.RaceType raceType,
+        PatientManagement.Model.RaceType raceType,
         CancellationToken cancellationToken);
 
-    (bool, Guid?) UpdateRaceType(Model.RaceType raceType);
+    (bool, Guid?) UpdateRaceType(PatientManagement.Model.RaceType raceType);
 
     Task<(bool, Guid?)> UpdateRaceTypeAsync(
-        Model.RaceType raceType,
+        PatientManagement.Model.RaceType raceType,
         CancellationToken cancellationToken);
 }

@@ -12,6 +12,6 @@ public interface IEvaluateWorkListService
     /// Updates target from alien; the bool tells whether target changed.
     /// </summary>
     DtoBusinessResultEntity<bool> TryUpdate(
-        Model.PatientScreeningInformation target,
-        Model.PatientScreeningInformation alien);
+        PatientManagement.Model.PatientScreeningInformation target,
+        PatientManagement.Model.PatientScreeningInformation alien);
 }

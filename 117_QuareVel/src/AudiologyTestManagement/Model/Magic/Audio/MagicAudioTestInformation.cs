@@ -1,11 +1,12 @@
 using System;
 
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.DataExchange.Description;
 using QuareVel.AudiologyTestManagement.Model.Magic.Screen;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Magic.Audio
 {
@@ -57,14 +58,14 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Audio
         /// Hides the base AudiogramSymbolsList rather than overriding it; a value set through a
         /// base-typed reference lands in the other property.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioSymbols, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioSymbols, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] AudiogramSymbolsList { get; set; }
 
         /// <summary>
         /// Reuses the base thresholds field number with a signed type, so this record's thresholds
         /// can hold negative values that the byte array cannot.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramThresholds, DataExchangeDataType = DataExchangeDataType.SignedByte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramThresholds, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] AudiogramThresholdList2 { get; set; }
         #endregion
     }

@@ -1,10 +1,11 @@
 using System;
 
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.DataExchange.Description;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.AudiologyTestManagement.Model.Magic.Screen
 {
@@ -56,7 +57,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Screen
         /// The override exists only to attach the screening record's field tag to the inherited
         /// value.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenTestResult, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenTestResult, DataExchangeDataType = DataExchangeDataType.Int32)]
         public override AudiologyTestResultDetail? TestResult
         {
             get => base.TestResult;
@@ -66,67 +67,67 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Screen
         /// <summary>
         /// Same pattern as TestResult: inherited storage, screening-specific field tag.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenVersion, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenVersion, DataExchangeDataType = DataExchangeDataType.Int32)]
         public override int? Version
         {
             get => base.Version;
             set => base.Version = value;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramFrequenciesList, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramFrequenciesList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] AudiogramFrequencyList { get; set; }
 
         /// <summary>
         /// Tagged as a plain byte field, while the audiogram record re-tags the same field number
         /// as signed bytes.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramThresholds, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramThresholds, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] AudiogramThresholds { get; set; }
 
         /// <summary>
         /// One array of levels per test frequency; NumberOfTestsInLevelLists is exchanged alongside
         /// these arrays.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels125Hz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels125Hz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels125Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels250Hz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels250Hz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels250Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels500Hz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels500Hz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels500Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels1kHz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels1kHz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels1kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels2kHz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels2kHz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels2kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels3kHz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels3kHz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels3kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels4kHz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels4kHz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels4kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels6kHz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels6kHz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels6kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels8kHz, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels8kHz, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] Levels8kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenNumberOfTestsListsElement, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenNumberOfTestsListsElement, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public int[] NumberOfTestsInLevelLists { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMuteHistory, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMuteHistory, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] MuteHistory { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenResponseTimeList, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenResponseTimeList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] ResponseTimeList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenButtonsPressed, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenButtonsPressed, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] ButtonsPressed { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMeasurementDuration, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMeasurementDuration, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? MeasurementDuration { get; set; }
 
         /// <summary>
@@ -135,20 +136,20 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Screen
         /// </summary>
         public virtual byte[] MuteCounter { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMuteCounterList, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMuteCounterList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] MuteCounterList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenPreceedingNo, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenPreceedingNo, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? PreceedingNo { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenBmStimulusType, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenBmStimulusType, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? BmStimulusType { get; set; }
 
         /// <summary>
         /// Exchanged separately from AudiogramFrequencyList, and FrequencyTestList does not read
         /// it.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenFrequenciesList, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenFrequenciesList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public int[] FrequenciesList { get; set; }
 
         /// <summary>
@@ -181,10 +182,10 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Screen
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenScreeningLevel, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenScreeningLevel, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int ScreeningLevel { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenFlashSettings, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenFlashSettings, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] FlashSettings { get; set; }
 
         /// <summary>
@@ -192,17 +193,17 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Screen
         /// </summary>
         public virtual byte[] AudioHistory { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudioHistory, DataExchangeDataType = DataExchangeDataType.ShortList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudioHistory, DataExchangeDataType = DataExchangeDataType.Int16Array)]
         public virtual short[] AudioHistoryList { get; set; }
 
         /// <summary>
         /// Hidden by a redeclaration in MagicAudioTestInformation under the same field number, so
         /// code holding the derived type sees a separate property.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioSymbols, DataExchangeDataType = DataExchangeDataType.IntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioSymbols, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public int[] AudiogramSymbolsList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenConnectedTransducer, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenConnectedTransducer, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? TestTransducer { get; set; }
         #endregion
     }

@@ -48,7 +48,7 @@ namespace QuareVel.InstrumentManagement.Model.Platform.Algo
         ///     this might become unused quickly after the selection process.
         /// </summary>
         public InstrumentMainsFrequencyConfiguration? MainsFrequencyConfiguration { get; set; }
-            = InstrumentMainsFrequencyConfiguration.East;
+            = InstrumentMainsFrequencyConfiguration.Auto;
 
         #endregion
     }

@@ -10,16 +10,16 @@ public interface ILoadPatientContactAddressService
     /// <summary>
     /// Null for addressType gives addresses of every type.
     /// </summary>
-    IEnumerable<Model.ContactAddress> LoadByContact(Guid contactId, AddressType? addressType);
+    IEnumerable<PatientManagement.Model.ContactAddress> LoadByContact(Guid contactId, AddressType? addressType);
 
-    Task<IEnumerable<Model.ContactAddress>> LoadByContactAsync(
+    Task<IEnumerable<PatientManagement.Model.ContactAddress>> LoadByContactAsync(
         Guid contactId,
         AddressType? addressType,
         CancellationToken cancellationToken);
 
-    Model.ContactAddress Load(Guid contactAddressId);
+    PatientManagement.Model.ContactAddress Load(Guid contactAddressId);
 
-    Task<Model.ContactAddress> LoadAsync(
+    Task<PatientManagement.Model.ContactAddress> LoadAsync(
         Guid contactAddressId,
         CancellationToken cancellationToken);
 }

@@ -1,0 +1,12 @@
+using System;
+
+namespace QuareVel.ProfileManagement.Model
+{
+    /// <summary>
+    /// A permission within a profile permission category.
+    /// </summary>
+    public class ProfilePermission
+    {
+        public virtual Guid Id { get; set; }
+    }
+}
