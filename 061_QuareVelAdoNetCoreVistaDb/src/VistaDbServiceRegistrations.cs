@@ -67,25 +67,25 @@ namespace QuareVel.AdoNetCore.VistaDb {
             // the resolved instance is bound to one store. The key is the tuple (database
             // signature, store signature), so resolving needs both values.
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<IExecuteDbCommandService, VistaDbCommandExecutionService>(TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<IExecuteDbCommandService, VistaDbCommandExecutionService>([TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<IExecuteDbCommandService, VistaDbCommandExecutionService>(TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), (vistaDbDatabaseSignature, configurationDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<IExecuteDbCommandService, VistaDbCommandExecutionService>([TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], (vistaDbDatabaseSignature, configurationDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<IExecuteDbCommandService, VistaDbCommandExecutionService>(TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<IExecuteDbCommandService, VistaDbCommandExecutionService>([TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
 
             // The concrete class is also registered under the store signature alone, not under the
             // tuple. A caller that resolves the concrete type therefore keys only by store
             // signature, while interface callers key by the pair.
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbCommandExecutionService, VistaDbCommandExecutionService>(TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), patientAndTestDataStoreSignature);
+                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbCommandExecutionService, VistaDbCommandExecutionService>([TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], patientAndTestDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbCommandExecutionService, VistaDbCommandExecutionService>(TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), configurationDataStoreSignature);
+                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbCommandExecutionService, VistaDbCommandExecutionService>([TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], configurationDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbCommandExecutionService, VistaDbCommandExecutionService>(TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), auditTrailDataStoreSignature);
+                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbCommandExecutionService, VistaDbCommandExecutionService>([TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], auditTrailDataStoreSignature);
 
             typeRegistrationService
                 .TryRegisterTypeAsLifetimeScope<ICreateDbCommandService, VistaDbCommandCreationService>(vistaDbDatabaseSignature);
@@ -119,22 +119,22 @@ namespace QuareVel.AdoNetCore.VistaDb {
                 .TryRegisterTypeAsLifetimeScope<IDbConnectionInformationService, VistaDbDbConnectionInformationService>(vistaDbDatabaseSignature);
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<ICreateDataReaderService, VistaDbDataReaderCreationService>(TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<ICreateDataReaderService, VistaDbDataReaderCreationService>([TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<ICreateDataReaderService, VistaDbDataReaderCreationService>(TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), (vistaDbDatabaseSignature, configurationDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<ICreateDataReaderService, VistaDbDataReaderCreationService>([TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], (vistaDbDatabaseSignature, configurationDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<ICreateDataReaderService, VistaDbDataReaderCreationService>(TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<ICreateDataReaderService, VistaDbDataReaderCreationService>([TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbDataReaderCreationService, VistaDbDataReaderCreationService>(TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), patientAndTestDataStoreSignature);
+                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbDataReaderCreationService, VistaDbDataReaderCreationService>([TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], patientAndTestDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbDataReaderCreationService, VistaDbDataReaderCreationService>(TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), configurationDataStoreSignature);
+                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbDataReaderCreationService, VistaDbDataReaderCreationService>([TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], configurationDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbDataReaderCreationService, VistaDbDataReaderCreationService>(TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), auditTrailDataStoreSignature);
+                .TryRegisterTypeWithParametersAsLifetimeScope<VistaDbDataReaderCreationService, VistaDbDataReaderCreationService>([TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], auditTrailDataStoreSignature);
 
             typeRegistrationService
                 .TryRegisterTypeAsLifetimeScope<ICreateDataSetService, VistaDbDataSetCreationService>(vistaDbDatabaseSignature);
@@ -147,74 +147,74 @@ namespace QuareVel.AdoNetCore.VistaDb {
             // the two.
             typeRegistrationService
                 .TryRegisterTypeWithParametersAsLifetimeScope<IProvideDataStoreService, VistaDbDataSourceProviderService>(
-                    TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature),
+                    [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)],
                     (vistaDbDatabaseSignature, patientAndTestDataStoreSignature)
                 );
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<IProvideDataStoreService, VistaDbDataSourceProviderService>(TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), (vistaDbDatabaseSignature, configurationDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<IProvideDataStoreService, VistaDbDataSourceProviderService>([TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], (vistaDbDatabaseSignature, configurationDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterTypeWithParametersAsLifetimeScope<IProvideDataStoreService, VistaDbDataSourceProviderService>(TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
+                .TryRegisterTypeWithParametersAsLifetimeScope<IProvideDataStoreService, VistaDbDataSourceProviderService>([TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
 
             // Open generic registrations cover every entity type argument. The store binding works
             // as it does for the non-generic per-store services, with the pair key on the
             // interface and the store key on the concrete type.
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideEntitiesService<>), typeof(VistaDbEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideEntitiesService<>), typeof(VistaDbEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideEntitiesService<>), typeof(VistaDbEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), (vistaDbDatabaseSignature, configurationDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideEntitiesService<>), typeof(VistaDbEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], (vistaDbDatabaseSignature, configurationDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideEntitiesService<>), typeof(VistaDbEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideEntitiesService<>), typeof(VistaDbEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbEntitiesProviderService<>), typeof(VistaDbEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), patientAndTestDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbEntitiesProviderService<>), typeof(VistaDbEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], patientAndTestDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbEntitiesProviderService<>), typeof(VistaDbEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), configurationDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbEntitiesProviderService<>), typeof(VistaDbEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], configurationDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbEntitiesProviderService<>), typeof(VistaDbEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), auditTrailDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbEntitiesProviderService<>), typeof(VistaDbEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], auditTrailDataStoreSignature);
 
             // Hash set providers follow the same per-store scheme as entity providers.
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideHashSetService<>), typeof(VistaDbHashsetProviderService<>), TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideHashSetService<>), typeof(VistaDbHashsetProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideHashSetService<>), typeof(VistaDbHashsetProviderService<>), TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), (vistaDbDatabaseSignature, configurationDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideHashSetService<>), typeof(VistaDbHashsetProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], (vistaDbDatabaseSignature, configurationDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideHashSetService<>), typeof(VistaDbHashsetProviderService<>), TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideHashSetService<>), typeof(VistaDbHashsetProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbHashsetProviderService<>), typeof(VistaDbHashsetProviderService<>), TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), patientAndTestDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbHashsetProviderService<>), typeof(VistaDbHashsetProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], patientAndTestDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbHashsetProviderService<>), typeof(VistaDbHashsetProviderService<>), TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), configurationDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbHashsetProviderService<>), typeof(VistaDbHashsetProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], configurationDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbHashsetProviderService<>), typeof(VistaDbHashsetProviderService<>), TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), auditTrailDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbHashsetProviderService<>), typeof(VistaDbHashsetProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], auditTrailDataStoreSignature);
 
             // Simple entity providers follow the same per-store scheme as entity providers.
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideSimpleEntitiesService<>), typeof(VistaDbSimpleEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideSimpleEntitiesService<>), typeof(VistaDbSimpleEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], (vistaDbDatabaseSignature, patientAndTestDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideSimpleEntitiesService<>), typeof(VistaDbSimpleEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), (vistaDbDatabaseSignature, configurationDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideSimpleEntitiesService<>), typeof(VistaDbSimpleEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], (vistaDbDatabaseSignature, configurationDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideSimpleEntitiesService<>), typeof(VistaDbSimpleEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(IProvideSimpleEntitiesService<>), typeof(VistaDbSimpleEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], (vistaDbDatabaseSignature, auditTrailDataStoreSignature));
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbSimpleEntitiesProviderService<>), typeof(VistaDbSimpleEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature), patientAndTestDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbSimpleEntitiesProviderService<>), typeof(VistaDbSimpleEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)], patientAndTestDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbSimpleEntitiesProviderService<>), typeof(VistaDbSimpleEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature), configurationDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbSimpleEntitiesProviderService<>), typeof(VistaDbSimpleEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)], configurationDataStoreSignature);
 
             typeRegistrationService
-                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbSimpleEntitiesProviderService<>), typeof(VistaDbSimpleEntitiesProviderService<>), TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature), auditTrailDataStoreSignature);
+                .TryRegisterGenericTypeWithParametersAsLifetimeScope(typeof(VistaDbSimpleEntitiesProviderService<>), typeof(VistaDbSimpleEntitiesProviderService<>), [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)], auditTrailDataStoreSignature);
 
             typeRegistrationService
                 .TryRegisterTypeAsLifetimeScope<IProvideSqlStatementTemplateService, VistaDbSqlStatementTemplateProviderService>(vistaDbDatabaseSignature);
@@ -238,18 +238,18 @@ namespace QuareVel.AdoNetCore.VistaDb {
             // signature, and no interface is registered for it.
             typeRegistrationService
                 .TryRegisterTypeWithParametersAsSingleton<WatchVistaDbFilesService, WatchVistaDbFilesService>(
-                    TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature),
+                    [TypeRegistrationParameter.Create("dataStoreId", patientAndTestDataStoreSignature)],
                     patientAndTestDataStoreSignature
                 );
 
             typeRegistrationService.TryRegisterTypeWithParametersAsSingleton<WatchVistaDbFilesService, WatchVistaDbFilesService>(
-                TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature),
+                [TypeRegistrationParameter.Create("dataStoreId", configurationDataStoreSignature)],
                 configurationDataStoreSignature
             );
 
 
             typeRegistrationService.TryRegisterTypeWithParametersAsSingleton<WatchVistaDbFilesService, WatchVistaDbFilesService>(
-                TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature),
+                [TypeRegistrationParameter.Create("dataStoreId", auditTrailDataStoreSignature)],
                 auditTrailDataStoreSignature
             );
         }

@@ -42,9 +42,8 @@ internal class VistaDbCommandParameterCreationService : ICreateDbCommandParamete
 
         if (parameterType.HasValue)
         {
-            // The DatabaseColumnType value is assigned to DbType directly, so the two must stay
-            // assignable for this line to compile.
-            dbCommandParameter.DbType = parameterType.Value;
+            // DatabaseColumnType values match DbType numerically.
+            dbCommandParameter.DbType = (DbType)parameterType.Value;
         }
 
         if (parameterSize.HasValue)

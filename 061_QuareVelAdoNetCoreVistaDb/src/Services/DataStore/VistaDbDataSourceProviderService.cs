@@ -37,6 +37,8 @@ using ILogger = QuareVel.Logger.Contracts.Services.ILogger;
 
 namespace QuareVel.AdoNetCore.VistaDb.Services.DataStore
 {
+    using DataSet = System.Data.DataSet;
+
     /// <summary>
     /// The data store connection service.
     /// </summary>

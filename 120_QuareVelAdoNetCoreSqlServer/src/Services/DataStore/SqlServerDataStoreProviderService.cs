@@ -40,6 +40,8 @@ using ILogger = QuareVel.Logger.Contracts.Services.ILogger;
 
 namespace QuareVel.AdoNetCore.SqlServer.Services.DataStore;
 
+using DataSet = System.Data.DataSet;
+
 /// <summary>
 /// SQL Server data store for one data store id. It manages the connection and nested transactions
 /// through a tracker keyed by caller, and buffers audit entries for executed commands until the
