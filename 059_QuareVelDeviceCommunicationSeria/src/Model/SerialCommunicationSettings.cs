@@ -14,7 +14,7 @@ public class SerialCommunicationSettings
         // Used as the Wait timeout in DiscoverSerialPorts; null also falls back to 5000 ms.
         OpenPortDetectionTimeoutInMs = 5_000;
         PortInspectionIntervalInMs = 1000;
-        Speed = CommunicationSpeedType.Baud115200;
+        Speed = CommunicationSpeedType.Bps115200;
     }
 
     #endregion

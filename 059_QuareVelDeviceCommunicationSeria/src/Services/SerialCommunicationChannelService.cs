@@ -7,11 +7,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
 using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
+using CommunicationChannelSignals = QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel.CommunicationChannelSignals;
+using CommunicationChannelState = QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel.CommunicationChannelState;
 using QuareVel.Device.Communication.Serial.Model;
 using QuareVel.Device.Communication.TransportLayer.CommunicationLayer.Services;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.Settings.Contracts.Services;
 using QuareVel.Extensions.Contracts.Services;
+using QuareVel.Configuration.Contracts.Services;
 
 namespace QuareVel.Device.Communication.Serial.Services;
 
@@ -34,6 +37,20 @@ internal class SerialCommunicationChannelService : CommunicationChannelBaseServi
     public override bool IsOpen => _serialPort?.IsOpen ?? false;
 
     private bool _isReceiving; // Stops parallel handling of incoming data
+
+    public SerialCommunicationChannelService(ILogFactoryService logFactoryService,
+        IProvideSettingStringBuilderService connectionStringBuilderService, IProvideHexDumpService provideHexDumpService,
+        ILoadConfigurationService<SerialCommunicationSettings> serialCommunicationSettingsService)
+        : base(logFactoryService)
+    {
+        if (serialCommunicationSettingsService is null) throw new ArgumentNullException(nameof(serialCommunicationSettingsService));
+        // The port opens at the configured speed unless a caller sets another before opening.
+        DefaultSpeed = Speed = serialCommunicationSettingsService.Load().Speed ?? DefaultSpeed;
+        _connectionStringBuilderService = connectionStringBuilderService ?? throw new ArgumentNullException(nameof(connectionStringBuilderService));
+        _provideHexDumpService = provideHexDumpService ?? throw new ArgumentNullException(nameof(provideHexDumpService));
+        _serialPortLocker = new object();
+        _serialPortReadLocker = new object();
+    }
     
     /// <summary>
     ///     Tries open connection with its current connection string.

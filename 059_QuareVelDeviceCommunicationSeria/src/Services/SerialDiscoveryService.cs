@@ -490,9 +490,9 @@ internal class SerialDiscoveryService : IProvideCommunicationChannelTypeDiscover
 
                 if (newChannelList.Any())
                 {
-                    // New and Removed are raised as separate events, New first; an empty side
+                    // Added and Removed are raised as separate events, Added first; an empty side
                     // raises nothing.
-                    Changed?.Invoke(this, new CommunicationChannelDiscoveryEventArgs(newChannelList, CommunicationChannelDiscoveryOperation.New));
+                    Changed?.Invoke(this, new CommunicationChannelDiscoveryEventArgs(newChannelList, CommunicationChannelDiscoveryOperation.Added));
                 }
             }
         }

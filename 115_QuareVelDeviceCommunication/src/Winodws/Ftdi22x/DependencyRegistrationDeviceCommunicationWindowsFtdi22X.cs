@@ -1,9 +1,9 @@
 using System;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Services;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Services;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 
-namespace QuareVel.Device.Communication.Winodws.Ftdi22x
+namespace QuareVel.Device.Communication.Windows.Ftdi22x
 {
     /// <summary>
     /// Entry point for this assembly's container registrations; callers pass the shared type
@@ -15,7 +15,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x
         /// Throws ArgumentNullException when no registration service is given, before anything is
         /// registered.
         /// </summary>
-        public static void Register([NotNull] ITypeRegistrationService typeRegistrationService)
+        public static void RegisterServices([NotNull] ITypeRegistrationService typeRegistrationService)
         {
             if (typeRegistrationService is null)
             {

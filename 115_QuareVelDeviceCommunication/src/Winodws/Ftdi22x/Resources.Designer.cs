@@ -1,4 +1,4 @@
-namespace QuareVel.Device.Communication.Winodws.Ftdi22x {
+namespace QuareVel.Device.Communication.Windows.Ftdi22x {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -26,7 +26,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("QuareVel.Device.Communication.Winodws.Ftdi22x.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("QuareVel.Device.Communication.Windows.Ftdi22x.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

@@ -14,12 +14,14 @@ public class FtdiConfigurationSettings
 	public int? QueryRetryWaitInMs { get; set; }
 	public int? QueryRetryTimeoutInMs { get; set; }
 	public int? TotalPortDetectionTimeout { get; set; }
+	public int? PortInspectionIntervallInMs { get; set; }
+	public int? PortDetectionDelay { get; set; }
 
 
 	public FtdiConfigurationSettings()
 	{
-		Speed = CommunicationSpeedType.HighSpeed115_2K;
-		MaxSpeed = CommunicationSpeedType.MaxSpeed1M;
+		Speed = CommunicationSpeedType.Bps115200;
+		MaxSpeed = CommunicationSpeedType.Bps1000000;
 		// The defaults are in milliseconds: a 500 ms wait inside a 5000 ms open-detection window.
 		OpenPortDetectionWaitInMs = 500;
 		OpenPortDetectionTimeoutInMs = 5000;
@@ -28,5 +30,8 @@ public class FtdiConfigurationSettings
 		QueryRetryTimeoutInMs = 7500;
 		// This total is 10000 ms; its name has no unit.
 		TotalPortDetectionTimeout = 10000;
+		// Discovery scans every 1000 ms and waits 50 ms before each scan.
+		PortInspectionIntervallInMs = 1000;
+		PortDetectionDelay = 50;
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Discovery;
+using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Registration;
+using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
 using QuareVel.Infrastructure.Annotations;
 
 namespace QuareVel.Device.Communication.TransportLayer.CommunicationLayer.Services.Discovery
@@ -22,5 +24,11 @@ namespace QuareVel.Device.Communication.TransportLayer.CommunicationLayer.Servic
 
             _registrationService = registrationService;
         }
+
+        /// <summary>
+        /// Returns the channels registered so far.
+        /// </summary>
+        public Task<IEnumerable<CommunicationChannelInformation>> DiscoverAsync(CancellationToken cancellationToken)
+            => Task.FromResult(_registrationService.CommunicationChannelInformation);
     }
 }

@@ -1,15 +1,16 @@
 using System;
 using FTD2XX_NET;
 using QuareVel.Device.Communication.TransportLayer.CommunicationLayer.Services;
-using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Contracts.Services;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Model;
+using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
+using QuareVel.Device.Communication.Model;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Contracts.Services;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Model;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.Infrastructure.Configuration.Contracts.Services;
 using QuareVel.Infrastructure.Settings.Contracts.Services;
 using static FTD2XX_NET.FTDI;
 
-namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
+namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
 {
     /// <summary>
     /// Maps an adapter's EEPROM description to the control options stored in its connection string.
@@ -24,11 +25,11 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
         {
             var result = DeviceControlOptions.None;
 
-            var isSentieroDesktopFtdi = string.Compare(ftdiDeviceInfoNode.Description, FtdiEpromDescription.SentieroDesktop, StringComparison.InvariantCultureIgnoreCase) == 0;
-            var isAlgo7IFtdi = string.Compare(ftdiDeviceInfoNode.Description, FtdiEpromDescription.Algo7I, StringComparison.InvariantCultureIgnoreCase) == 0;
+            var isSentieroDesktopFtdi = string.Compare(ftdiDeviceInfoNode.Description, DeviceEpromDescription.SentieroDesktop, StringComparison.InvariantCultureIgnoreCase) == 0;
+            var isAlgo7IFtdi = string.Compare(ftdiDeviceInfoNode.Description, DeviceEpromDescription.Algo7I, StringComparison.InvariantCultureIgnoreCase) == 0;
             if (isSentieroDesktopFtdi || isAlgo7IFtdi)
             {
-                result = DeviceControlOptions.MonitorDsrPin;
+                result = DeviceControlOptions.CanDiscoverDevicePresenceByDsrOn;
             }
 
             return result;

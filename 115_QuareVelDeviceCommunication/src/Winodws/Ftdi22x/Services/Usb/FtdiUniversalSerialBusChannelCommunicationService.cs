@@ -5,14 +5,17 @@ using System.Threading;
 using System.Timers;
 using FTD2XX_NET;
 using QuareVel.Device.Communication.TransportLayer.CommunicationLayer.Services;
-using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Model;
-using QuareVel.Extensions;
-using QuareVel.Infrastructure.Configuration.Contracts.Services;
-using QuareVel.Infrastructure.Settings.Contracts.Services;
+using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
+using QuareVel.Device.Communication.Model;
+using CommunicationChannelException = QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer.CommunicationChannelException;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Model;
+using QuareVel.Configuration.Contracts.Services;
+using QuareVel.Extensions.Contracts.Services;
+using QuareVel.Logger.Contracts.Services;
+using QuareVel.Settings.Contracts.Services;
 using static FTD2XX_NET.FTDI;
 
-namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
+namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
 {
     /// <summary>
     /// FTDI D2XX channel: opens by location or index, optionally waits for DSR, writes under the
@@ -22,6 +25,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
     {
         private readonly IProvideSettingStringBuilderService _connectionStringBuilderService;
         private readonly ILoadConfigurationService<FtdiConfigurationSettings> _usbConfigurationService;
+        private readonly IProvideHexDumpService _provideHexDumpService;
         private bool _isInstanceDisposed;
         private readonly object _portLocker;
         private readonly object _readLocker;
@@ -51,11 +55,49 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
         private string _usbInfo;
         private CommunicationSpeedType _speed;
 
+        public FtdiUniversalSerialBusChannelCommunicationService(ILogFactoryService logFactoryService,
+            IProvideSettingStringBuilderService connectionStringBuilderService,
+            ILoadConfigurationService<FtdiConfigurationSettings> usbConfigurationService,
+            IProvideHexDumpService provideHexDumpService)
+            : base(logFactoryService)
+        {
+            _connectionStringBuilderService = connectionStringBuilderService ?? throw new ArgumentNullException(nameof(connectionStringBuilderService));
+            _usbConfigurationService = usbConfigurationService ?? throw new ArgumentNullException(nameof(usbConfigurationService));
+            _provideHexDumpService = provideHexDumpService ?? throw new ArgumentNullException(nameof(provideHexDumpService));
+            _portLocker = new object();
+            _readLocker = new object();
+            _waitOneLocker = new object();
+        }
+
+        /// <summary>
+        /// Opens the port; a driver failure throws CommunicationChannelException.
+        /// </summary>
+        public override bool TryOpen()
+        {
+            Open();
+            return IsOpen;
+        }
+
+        public override Task<bool> TryOpenAsync(CancellationToken cancellationToken) => Task.Run(TryOpen, cancellationToken);
+
+        public override Task CloseAsync(CancellationToken cancellationToken) => Task.Run(Close, cancellationToken);
+
+        public override Task WriteAsync(byte[] data, CancellationToken cancellationToken) => Task.Run(() => Write(data), cancellationToken);
+
+        public override Task<bool> TryGetCommunicationChannelSignalAsync(CommunicationChannelSignals communicationChannelSignal, CancellationToken cancellationToken)
+            => Task.FromResult(TryGetCommunicationChannelSignal(communicationChannelSignal));
+
+        public override Task SetCommunicationChannelSignalAsync(CommunicationChannelSignals communicationChannelSignal, bool value, CancellationToken cancellationToken)
+        {
+            SetCommunicationChannelSignal(communicationChannelSignal, value);
+            return Task.CompletedTask;
+        }
+
         /// <summary>
         /// Opens the port described by ConnectionString; the shared-usage check runs first, and if
         /// it declines Open returns without notifying listeners.
         /// </summary>
-        public override void Open()
+        public void Open()
         {
             if (string.IsNullOrWhiteSpace(ConnectionString))
             {
@@ -82,9 +124,9 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
             // between WaitOne and Reset is not lost.
             _dataReceivedHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
 
-            var ftdiIndex = _connectionStringBuilderService[ConnectionStringParameter.InternalDeviceId];
-            var usbLocationId = _connectionStringBuilderService[ConnectionStringParameter.UsbLocationId];
-            var deviceControlOptions = _connectionStringBuilderService[ConnectionStringParameter.DeviceControlOptions];
+            var ftdiIndex = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.InternalDeviceId];
+            var usbLocationId = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.UsbLocationId];
+            var deviceControlOptions = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.DeviceControlOptions];
 
             // Reset first so options from a previous connection string never carry over when the
             // value is missing or unparsable.
@@ -210,13 +252,13 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
                     // on it.
                     _ftdiPort.SetEventNotification(FT_EVENTS.FT_EVENT_RXCHAR, _dataReceivedHandle);
 
-                    if (DeviceControlOptions.HasFlag(DeviceControlOptions.MonitorDsrPin))
+                    if (DeviceControlOptions.HasFlag(DeviceControlOptions.CanDiscoverDevicePresenceByDsrOn))
                     {
                         var waitingForDsrStartTime = DateTime.Now;
                         // Polls DSR every 500 ms for up to 15 s; a device that is switched off
                         // fails the open here.
                         var waitingForDsrTimeout = waitingForDsrStartTime.AddSeconds(15);
-                        while (!GetCommunicationChannelSignal(CommunicationChannelSignals.DSR))
+                        while (!TryGetCommunicationChannelSignal(CommunicationChannelSignals.DataSetReady))
                         {
                             var timestamp = DateTime.Now;
                             if (timestamp > waitingForDsrTimeout)
@@ -349,11 +391,11 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
 
                 try
                 {
-                    Logger.Debug($"{LoggerPrefix} Sending out [{rawData.Length}] bytes on communication channel. Dump [{rawData.ToHex()}]");
+                    Logger.Debug($"{LoggerPrefix} Sending out [{rawData.Length}] bytes on communication channel. Dump [{_provideHexDumpService.GetHexDump(rawData)}]");
                     // The byte count written by the driver is not checked, so a partial write is
                     // not reported.
                     _ftdiPort.Write(rawData, rawData.Length, ref byteWritten);
-                    Logger.Debug($"{LoggerPrefix} Sent out [{rawData.Length}] bytes on communication channel. Dump [{rawData.ToHex()}]");
+                    Logger.Debug($"{LoggerPrefix} Sent out [{rawData.Length}] bytes on communication channel. Dump [{_provideHexDumpService.GetHexDump(rawData)}]");
 
                     _lastDataPackageTimeStamp = DateTime.Now;
                 }
@@ -423,7 +465,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
             }
         }
 
-        public override bool GetCommunicationChannelSignal(CommunicationChannelSignals communicationChannelSignal)
+        public override bool TryGetCommunicationChannelSignal(CommunicationChannelSignals communicationChannelSignal)
         {
             if (_ftdiPort?.IsOpen != true)
             {
@@ -440,7 +482,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
 
             // Only DSR is reported; bit 0x20 of the modem status byte is the DSR line. Other
             // signals always return false.
-            return communicationChannelSignal == CommunicationChannelSignals.DSR && (modemStatus & 0x20) != 00;
+            return communicationChannelSignal == CommunicationChannelSignals.DataSetReady && (modemStatus & 0x20) != 00;
         }
 
         public override void SetCommunicationChannelSignal(CommunicationChannelSignals communicationChannelSignal, bool value)
@@ -579,7 +621,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
                             result = new byte[readBytes];
                             Array.Copy(rawData, result, readBytes);
 
-                            Logger.Debug($"{LoggerPrefix} Received data. Dump [{result.ToHex()}]");
+                            Logger.Debug($"{LoggerPrefix} Received data. Dump [{_provideHexDumpService.GetHexDump(result)}]");
                         }
                     }
 

@@ -8,24 +8,25 @@ using System.Threading;
 using System.Threading.Tasks;
 using FTD2XX_NET;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Discovery;
+using QuareVel.Device.Communication.Model;
 using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
-using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer.Discovery;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Contracts.Services;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Model;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Contracts.Services;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Model;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Configuration.Contracts.Services;
+using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Model;
 using QuareVel.Infrastructure.Logging.Services;
-using QuareVel.Infrastructure.Settings.Contracts.Services;
-using QuareVel.Timers;
+using QuareVel.Settings.Contracts.Services;
+using QuareVel.Timer.Contracts.Services;
+using DeviceControlOptions = QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel.DeviceControlOptions;
 
-namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
+namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
 {
     /// <summary>
     /// USB discovery service used to auto discover FTDI driven USB devices automatically while the computer is running.
     /// </summary>
-    public class FtdiUsbDiscoveryService : IProvideCommunicationChannelTypeDiscoveryService
+    internal class FtdiUsbDiscoveryService : IProvideCommunicationChannelTypeDiscoveryService, ICollectCommunicationChannelInformationService
     {
         [NotNull]
         private static readonly ILogger Logger = LogFactory.Instance.Create(Log.InstrumentManagement);
@@ -48,6 +49,9 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
 
         [NotNull]
         private readonly IProvideSettingStringBuilderService _settingStringBuilderService;
+
+        [NotNull]
+        private readonly IWatchdogFactoryService _watchdogFactoryService;
 
         [NotNull]
         private readonly object _isDiscoveryRunningLocker = new object();
@@ -73,7 +77,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
         private bool _isDiscoverRunning;
 
         [CanBeNull]
-        private WatchDogTimer _deviceInventoryWatchDogTimer;
+        private IWatchdogService _deviceInventoryWatchDogTimer;
 
         private bool _isDisposed;
 
@@ -102,7 +106,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
         /// <param name="deviceControlOptionProviderService">service to be used to determine device control options</param>
         /// /// <param name="ftdiConfigurationService">service to provide functionality around the FTDI Usb layer configuration settings</param>
         /// <param name="settingStringBuilderService">service used to handle $key=value; pairs to represent configuration string</param>
-        public FtdiUsbDiscoveryService([NotNull]IProvideUsbRestrictionService usbRestrictionService, [NotNull]IProvideDeviceControlOptionsService deviceControlOptionProviderService, [NotNull]ILoadConfigurationService<FtdiConfigurationSettings> ftdiConfigurationService, [NotNull]IProvideSettingStringBuilderService settingStringBuilderService)
+        public FtdiUsbDiscoveryService([NotNull]IProvideUsbRestrictionService usbRestrictionService, [NotNull]IProvideDeviceControlOptionsService deviceControlOptionProviderService, [NotNull]ILoadConfigurationService<FtdiConfigurationSettings> ftdiConfigurationService, [NotNull]IProvideSettingStringBuilderService settingStringBuilderService, [NotNull]IWatchdogFactoryService watchdogFactoryService)
         {
             if (usbRestrictionService == null)
                 throw new ArgumentNullException(nameof(usbRestrictionService));
@@ -116,6 +120,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
             _deviceControlOptionProviderService = deviceControlOptionProviderService;
             _ftdiConfigurationService = ftdiConfigurationService;
             _settingStringBuilderService = settingStringBuilderService;
+            _watchdogFactoryService = watchdogFactoryService ?? throw new ArgumentNullException(nameof(watchdogFactoryService));
             _channelList = new List<CommunicationChannelInformation>();
         }
 
@@ -206,7 +211,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
             _configurationSettings = _ftdiConfigurationService?.Load();
 
             // create periodic timer for inventory
-            _deviceInventoryWatchDogTimer = new WatchDogTimer(_configurationSettings?.PortInspectionIntervallInMs ?? 1000, OnInventoryTimerElapsed, false, true);
+            _deviceInventoryWatchDogTimer = _watchdogFactoryService.Create(_configurationSettings?.PortInspectionIntervallInMs ?? 1000, OnInventoryTimerElapsed, false, true);
 
             // Requested before activation so that the first tick scans at once and reports every
             // present port not already in the list as Added.
@@ -495,7 +500,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
             if (!_usbRestrictionService.IsSupported(deviceInfoNode))
                 return;
 
-            _settingStringBuilderService[ConnectionStringKey.Signature] = ConnectionStringParameter.FtdiTypeSignature;
+            _settingStringBuilderService[ConnectionStringKey.Signature] = FtdiUsbConnectionStringParameter.FtdiTypeSignature;
 
             string portName;
             string portDescription;
@@ -507,7 +512,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
                 portName = $"{PrefixOpenPortByIndex}{ftdiInternalDeviceNumber}";
                 // Example: index 3 gives the name "USB @3" and InternalDeviceId "3".
                 portDescription = $"USB Device (@{ftdiInternalDeviceNumber})";
-                _settingStringBuilderService[ConnectionStringParameter.InternalDeviceId] = $"{ftdiInternalDeviceNumber}";
+                _settingStringBuilderService[FtdiUsbConnectionStringParameter.InternalDeviceId] = $"{ftdiInternalDeviceNumber}";
 
                 Logger.Debug($"[FTDI-Discovery] Found port by device list index ({ftdiInternalDeviceNumber}). This might be a USB 3 host controller having an issue with physical object name. The USB controller doesn't provide a LocId which is the safest way to enumerate connected USB ports.");
             }
@@ -518,16 +523,16 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
                 // values.
                 portName = $"0x{deviceInfoNode.LocId:X4}";
                 portDescription = $"USB Device (Location ID 0x{deviceInfoNode.LocId:X4})";
-                _settingStringBuilderService[ConnectionStringParameter.UsbLocationId] = $"{deviceInfoNode.LocId}";
+                _settingStringBuilderService[FtdiUsbConnectionStringParameter.UsbLocationId] = $"{deviceInfoNode.LocId}";
 
                 Logger.Debug($"[FTDI-Discovery] Found port by location ID ({deviceInfoNode.LocId} / 0x{deviceInfoNode.LocId:X4})");
             }
 
             var deviceControlOptions = _deviceControlOptionProviderService.Get(deviceInfoNode);
-            // Options are written as their integer value, and only when above NotSpecified.
+            // Options are written as their integer value, and only when above None.
             // Otherwise the key is absent from the connection string.
-            if (deviceControlOptions > DeviceControlOptions.NotSpecified)
-                _settingStringBuilderService[ConnectionStringParameter.DeviceControlOptions] = $"{(int)deviceControlOptions}";
+            if (deviceControlOptions > DeviceControlOptions.None)
+                _settingStringBuilderService[FtdiUsbConnectionStringParameter.DeviceControlOptions] = $"{(int)deviceControlOptions}";
 
             FTDI ftdiDriver = null;
 
@@ -554,7 +559,7 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb
 
                     if (openByIndexSuccessfull == FTDI.FT_STATUS.FT_OK && !string.IsNullOrWhiteSpace(comPortDescription))
                     {
-                        _settingStringBuilderService[ConnectionStringParameter.AlsoKnownAs] = comPortDescription ?? "";
+                        _settingStringBuilderService[FtdiUsbConnectionStringParameter.AlsoKnownAs] = comPortDescription ?? "";
                     }
                 }
             }
