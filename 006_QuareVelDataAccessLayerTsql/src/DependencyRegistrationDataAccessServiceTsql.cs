@@ -49,6 +49,11 @@ namespace QuareVel.DataAccessLayer.Tsql
         internal static Guid DataExchangeExcel { get; private set; }
         internal static Guid DataExchangeBavariaSolronor { get; private set; }
 
+        /// <summary>
+        /// The T-SQL parameter marker that starts every parameter name.
+        /// </summary>
+        internal const string ParameterChar = "@";
+
         #endregion
 
         #region Public methods

@@ -6,13 +6,10 @@ using QuareVel.AuditTrail.DataAccessLayer.Contracts.Services;
 using QuareVel.DataStore.Contracts.Services;
 using PATH.Database.Contracts.Model.Schema.Column;
 using PATH.Database.Contracts.Services.Schema;
-using QuareVel.Dto.Services.Dto;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.Model.Services;
 using System.Diagnostics;
 using System.Text;
-using PATH.Model.Extensions;
 
 namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement;
 
@@ -335,7 +332,7 @@ internal class AuditTrailDataEntryListDataAccessLoadService : ILoadAuditTrailDat
             // Parameter names run @Id0, @Id1 and so on within one command, so every chunk reuses
             // the same names without clashing.
             var parameterNameId = $"@{nameof(TemporaryIdTable.Id)}{nestedSelect++}";
-            var param = dataStoreService.GetDbCommandParameterService().Create(parameterNameId, id, false, type: sqlTypeGuid);
+            var param = dataStoreService.GetDbCommandParameterService().Create(parameterNameId, id, false, parameterType: sqlTypeGuid);
             parameter.Add(param);
 
             // The first SELECT is preceded only by a space and each later one by UNION ALL,

@@ -10,7 +10,6 @@ using PATH.Database.Contracts.Model.Schema.Column;
 using PATH.Database.Contracts.Services.Schema;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using Utilities;
 
 namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement;
 

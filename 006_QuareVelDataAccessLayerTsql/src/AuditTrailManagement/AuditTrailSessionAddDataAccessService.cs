@@ -4,7 +4,6 @@ using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.AuditTrail.DataAccessLayer.Contracts.Services;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using Utilities;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

@@ -5,7 +5,6 @@ using PATH.Database.Contracts.Services.Schema;
 using QuareVel.AdoNetCore.Contracts.Services.Command;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
-using QuareVel.AdoNetCore.Contracts.Services.DataManipulation;
 using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.AuditTrail.DataAccessLayer.Contracts.Services;
 using QuareVel.DataStore.Contracts.Services;

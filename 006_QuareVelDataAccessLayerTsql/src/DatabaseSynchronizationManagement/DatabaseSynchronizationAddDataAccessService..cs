@@ -1,4 +1,9 @@
 using System.Data;
+using QuareVel.AdoNetCore.Contracts.Services.DataStore;
+using QuareVel.DataAccessLayer.Contracts.DatabaseSynchronizationManagement.Services;
+using QuareVel.DatabaseSynchronizationManagement.Model;
+using QuareVel.DataStore.Contracts.Services;
+using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.DatabaseSynchronizationManagement;
 

@@ -8,7 +8,6 @@ using QuareVel.AdoNetCore.Contracts.Services.DML;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
 using QuareVel.DataAccessLayer.Contracts.DatabaseSynchronizationManagement.Services;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.DataStore.Model;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
 using DatabaseSynchronizationModel = QuareVel.DatabaseSynchronizationManagement.Model.DatabaseSynchronization;

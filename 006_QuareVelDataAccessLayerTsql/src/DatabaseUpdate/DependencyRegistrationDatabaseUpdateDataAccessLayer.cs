@@ -1,3 +1,6 @@
+using QuareVel.DataAccessLayer.Contracts.DatabaseUpdate;
+using QuareVel.IoC.Contracts.Services;
+
 namespace QuareVel.DataAccessLayer.Tsql.DatabaseUpdate;
 
 /// <summary>

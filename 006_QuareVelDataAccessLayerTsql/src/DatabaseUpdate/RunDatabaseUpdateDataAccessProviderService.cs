@@ -1,4 +1,9 @@
 using QuareVel.AdoNetCore.Contracts.Services.DatabaseUpdate;
+using QuareVel.AdoNetCore.Contracts.Services.DataStore;
+using QuareVel.DataAccessLayer.Contracts.DatabaseUpdate;
+using QuareVel.DataStore.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
+using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.DatabaseUpdate;
 

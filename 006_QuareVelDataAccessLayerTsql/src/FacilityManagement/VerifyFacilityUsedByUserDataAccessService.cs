@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using PATH.Database.Contracts.Model.Schema.Column;
 using PATH.Database.Contracts.Services.Schema;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
-using QuareVel.AdoNetCore.Contracts.Services.DbParameter;
 using QuareVel.DataAccessLayer.Contracts.FacilityManagement.Services;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.AdoNetCore.Contracts.Services.Command;

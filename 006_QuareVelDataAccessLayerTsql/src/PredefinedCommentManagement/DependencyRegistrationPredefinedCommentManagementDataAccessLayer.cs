@@ -1,7 +1,6 @@
 using QuareVel.DataAccessLayer.Contracts.Common;
 using QuareVel.DataAccessLayer.Contracts.PredefinedCommentManagement;
 using QuareVel.DataAccessLayer.Contracts.PredefinedCommentManagement.Services;
-using QuareVel.Extensions.Contracts.Services.IoC;
 using QuareVel.IoC.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement

@@ -172,42 +172,42 @@ internal class VerifyDuplicateResourceSetDataAccessService : IVerifyDuplicateRes
             
             // resource set name
             var resourceSetNameParameter = databaseStoreService.GetDbCommandParameterService()
-                .Create(token:$"{columnAliasDelimiter}" + _resourceSetTable.Columns[nameof(ResourceTranslation.ResourceSetName)].Name,
+                .Create(parameterName: $"{columnAliasDelimiter}" + _resourceSetTable.Columns[nameof(ResourceTranslation.ResourceSetName)].Name,
                         value: resourceSetName,
                         nullable: false,
-                        type: DatabaseColumnType.VARCHAR,
+                        parameterType: DatabaseColumnType.VARCHAR,
                         size: null,
-                        direction: ParameterDirection.Input);
+                        parameterDirection: ParameterDirection.Input);
             dbDataParameters.Add(resourceSetNameParameter);
     
             // resource culture
             var resourceSetCultureParameter = databaseStoreService.GetDbCommandParameterService()
-                .Create(token:$"{columnAliasDelimiter}"  + _resourceSetTable.Columns[nameof(ResourceTranslation.Culture)].Name,
+                .Create(parameterName: $"{columnAliasDelimiter}"  + _resourceSetTable.Columns[nameof(ResourceTranslation.Culture)].Name,
                         value: culture,
                         nullable: false,
-                        type: DatabaseColumnType.VARCHAR,
+                        parameterType: DatabaseColumnType.VARCHAR,
                         size: null,
-                        direction: ParameterDirection.Input);
+                        parameterDirection: ParameterDirection.Input);
             dbDataParameters.Add(resourceSetCultureParameter);
     
             // resource name
             var resourceParameter = databaseStoreService.GetDbCommandParameterService()
-                .Create(token: $"{columnAliasDelimiter}"  + _resourceSetTable.Columns[nameof(ResourceTranslation.ResourceName)].Name, 
+                .Create(parameterName: $"{columnAliasDelimiter}"  + _resourceSetTable.Columns[nameof(ResourceTranslation.ResourceName)].Name, 
                         value: resourceName,
                         nullable: false,
-                        type: DatabaseColumnType.VARCHAR,
+                        parameterType: DatabaseColumnType.VARCHAR,
                         size: null,
-                        direction: ParameterDirection.Input);
+                        parameterDirection: ParameterDirection.Input);
             dbDataParameters.Add(resourceParameter);
             
             // resource ID
             var resourceIdParameter = databaseStoreService.GetDbCommandParameterService()
-                .Create(token: $"{columnAliasDelimiter}" + _resourceSetTable.Columns[nameof(ResourceTranslation.ResourceId)].Name, 
+                .Create(parameterName: $"{columnAliasDelimiter}" + _resourceSetTable.Columns[nameof(ResourceTranslation.ResourceId)].Name, 
                         value: ownerResourceId,
                         nullable: false,
-                        type: DatabaseColumnType.INT,
+                        parameterType: DatabaseColumnType.INT,
                         size: null,
-                        direction: ParameterDirection.Input);
+                        parameterDirection: ParameterDirection.Input);
             dbDataParameters.Add(resourceIdParameter);
             
             // Table and column names come from the schema and are written into the SQL text; only
@@ -229,7 +229,7 @@ internal class VerifyDuplicateResourceSetDataAccessService : IVerifyDuplicateRes
             
             var command = databaseStoreService.GetDbCommandCreationService()
                 .Create(commandText: commandText,
-                        type: CommandType.Text,
+                        commandType: CommandType.Text,
                         connection: null, 
                         transaction: null,
                         parameters: dbDataParameters.ToArray());

@@ -2,7 +2,6 @@ namespace QuareVel.DataAccessLayer.Tsql.Schemas;
 
 using System;
 using System.Linq.Expressions;
-using PATH.Database.Contracts.Model.Schema.Column.Builder;
 using PATH.Database.Contracts.Services.Schema;
 using QuareVel.InstrumentManagement.Model;
 

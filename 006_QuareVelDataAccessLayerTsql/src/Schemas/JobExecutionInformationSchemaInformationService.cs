@@ -1,7 +1,6 @@
 namespace QuareVel.DataAccessLayer.Tsql.Schemas;
 
 using System;
-using PATH.Database.Contracts.Model.Schema.Column.Builder;
 using PATH.Database.Contracts.Services.Schema;
 using QuareVel.JobManagement;
 

@@ -94,7 +94,7 @@ internal class SiteAndFacilitySchemaInformationService : ProvideSchemaInformatio
             var facilityTable = _facilitySchemaDefinitionService
                 .CreateTableUsingPropertyNames("Facility")
                 .SetPrimaryKey("PK_Facility", f => f.Id)
-                .AddForeignKey("FK_Facility_Site", k => k.SiteId, siteTable, s => s.Id)
+                .AddForeignKey<Site>("FK_Facility_Site", k => k.SiteId, siteTable, s => s.Id)
                 .MapColumnIsRequired(f => f.SiteId, true)
                 .MapColumnIsRequired(f => f.Name, true)
                 .MapColumnIsRequired(f => f.Modified, false)
@@ -123,8 +123,8 @@ internal class SiteAndFacilitySchemaInformationService : ProvideSchemaInformatio
                     {
                         fa => fa.FacilityId, fa => fa.LocationTypeId
                     })
-                .AddForeignKey("FK_Association_Facility", fa => fa.FacilityId, facilityTable, f => f.Id)
-                .AddForeignKey("FK_Association_LocationType", fa => fa.LocationTypeId, locationTypeTable, lt => lt.Id)
+                .AddForeignKey<Facility>("FK_Association_Facility", fa => fa.FacilityId, facilityTable, f => f.Id)
+                .AddForeignKey<LocationType>("FK_Association_LocationType", fa => fa.LocationTypeId, locationTypeTable, lt => lt.Id)
                 .AddIndex("UQ_FacilityLocationTypeAssociation", fa => new
                 {
                     FacilityId = fa.FacilityId,

@@ -11,16 +11,16 @@ using PATH.Database.Contracts.Model.Schema.Column;
 using AdoNetCore.Contracts;
 using AdoNetCore.Contracts.Services.DataStore;
 using AdoNetCore.Contracts.Services.Entities;
-using AudiologyTestManagement.Model;
-using AudiologyTestManagement.Model.Enums;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 using Configuration.Contracts;
 using Contracts.Statistics;
-using CrossCutting;
 using DataStore.Contracts.Services;
 using Dto.Statistics;
 using Logger.Contracts.Services;
-using PatientManagement.Model;
+using QuareVel.PatientManagement.Model;
 using QuareVel.Statistics;
+using TestResult = QuareVel.AudiologyTestManagement.Model.Enums.AudiologyTestResult;
 
 internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataAccessService
 {
@@ -179,7 +179,7 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
         sqlCommand.Append($" ON {psiAlias}.{psiSchema.GetColumnName(nameof(PatientScreeningInformation.Id))} = {patientContactAssiciationAlias}.{pcaSchema.GetColumnName(nameof(PatientContactAssociation.PatientId))}");
         // Only associations where the contact is the patient are counted, so each screening row
         // joins once through its own patient contact.
-        sqlCommand.Append($" WHERE {patientContactAssiciationAlias}.{pcaSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)ContactType.Patient}");
+        sqlCommand.Append($" WHERE {patientContactAssiciationAlias}.{pcaSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)ContactRelationType.Patient}");
 
         //where date if required
         if (dobStartDate.HasValue || dobEndDate.HasValue)
@@ -187,7 +187,7 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
             // Both fallbacks together use COALESCE order: the date of birth first, then the first
             // test date, then the contact creation date. The first non-NULL value is compared with
             // the date range.
-            if (statisticDoBRule.HasFlag(MissingDoBRuleType.UseFirstTestDate) && statisticDoBRule.HasFlag(MissingDoBRuleType.UseCreationDate))
+            if (statisticDoBRule.HasFlag(MissingDoBRuleType.UseFirstTestDate) && statisticDoBRule.HasFlag(MissingDoBRuleType.UseCreationTimeStamp))
             {
                 sqlCommand.Append(" AND COALESCE(");
                 sqlCommand.Append($"  {contactAlias}.{contactSchema.GetColumnName(nameof(Contact.DateOfBirth))}");
@@ -202,7 +202,7 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
                 sqlCommand.Append($", CONVERT(date, ( SELECT TOP 1 {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} FROM {atiSchema.Name} as {atiAlias} ORDER BY {atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} ASC))");
                 sqlCommand.Append(")");
             }
-            else if (statisticDoBRule.HasFlag(MissingDoBRuleType.UseCreationDate))
+            else if (statisticDoBRule.HasFlag(MissingDoBRuleType.UseCreationTimeStamp))
             {
                 sqlCommand.Append(" AND COALESCE(");
                 sqlCommand.Append($"  {contactAlias}.{contactSchema.GetColumnName(nameof(Contact.DateOfBirth))}");

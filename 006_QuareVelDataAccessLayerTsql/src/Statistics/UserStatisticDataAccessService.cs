@@ -13,15 +13,14 @@ using AdoNetCore.Contracts;
 using AdoNetCore.Contracts.Services.DataStore;
 using AdoNetCore.Contracts.Services.DML;
 using AdoNetCore.Contracts.Services.Entities;
-using AudiologyTestManagement.Model;
-using AudiologyTestManagement.Model.Enums;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 using Configuration.Contracts;
 using Contracts.Statistics;
-using CrossCutting;
 using DataStore.Contracts.Services;
 using Dto.Statistics;
 using Logger.Contracts.Services;
-using PatientManagement.Model;
+using QuareVel.PatientManagement.Model;
 
 internal class UserStatisticDataAccessService : IProvideUserStatisticDataAccessService
 {
@@ -303,7 +302,7 @@ internal class UserStatisticDataAccessService : IProvideUserStatisticDataAccessS
             var userAccountIdKey = $"@{nameof(TemporaryIdTable.UserAccountId)}{userAccountIdIndex++}";
 
             //create parameter
-            var userAccountIdParameter = dataStoreService.GetDbCommandParameterService().Create(userAccountIdKey, userAccountId, databaseColumnType: DatabaseColumnType.Guid);
+            var userAccountIdParameter = dataStoreService.GetDbCommandParameterService().Create(userAccountIdKey, userAccountId, parameterType: DatabaseColumnType.Guid);
             parameter.Add(userAccountIdParameter);
 
             foreach (var testType in testTypeList)
@@ -312,7 +311,7 @@ internal class UserStatisticDataAccessService : IProvideUserStatisticDataAccessS
                 var testTypeKey = $"@{nameof(TemporaryIdTable.TestType)}{testTypeIdIndex++}";
 
                 //create parameter
-                var testTypeParameter = dataStoreService.GetDbCommandParameterService().Create(testTypeKey, (int)(short) testType, databaseColumnType: DatabaseColumnType.Int16);
+                var testTypeParameter = dataStoreService.GetDbCommandParameterService().Create(testTypeKey, (int)(short) testType, parameterType: DatabaseColumnType.Int16);
                 parameter.Add(testTypeParameter);
 
                 //append insert command

@@ -11,6 +11,7 @@ using QuareVel.AdoNetCore.Contracts.Services;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.DataAccessLayer.Contracts.AudiologyTestManagement.Services.AudiologyTest;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.IoC.Contracts.Services;

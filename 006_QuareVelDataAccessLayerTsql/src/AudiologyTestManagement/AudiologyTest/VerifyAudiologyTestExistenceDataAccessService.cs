@@ -11,7 +11,6 @@ using QuareVel.DataAccessLayer.Contracts.AudiologyTestManagement.Services.Audiol
 using QuareVel.DataAccessLayer.Tsql;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.Logger.Contracts.Services.FullLogger;
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -7,7 +7,6 @@ using QuareVel.AdoNetCore.Contracts.Services.DML;
 using QuareVel.DataAccessLayer.Contracts.ContactTypeManagement.Services;
 using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.DataStore.Model;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.PatientManagement.Model;
 

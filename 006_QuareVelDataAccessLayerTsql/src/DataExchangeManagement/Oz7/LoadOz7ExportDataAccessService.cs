@@ -1,3 +1,14 @@
+using System.Data;
+using System.Text;
+using PATH.Database.Contracts.Model.Schema.Column;
+using QuareVel.AdoNetCore.Contracts.Services.DataStore;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.Oz7;
+using QuareVel.DataStore.Contracts.Services;
+using QuareVel.Dto.DataExchange.Oz7;
+using QuareVel.Logger.Contracts.Services;
+using QuareVel.PatientManagement.Model;
+
 namespace QuareVel.DataAccessLayer.Tsql.DataExchangeManagement.Oz7;
 
 /// <summary>

@@ -331,10 +331,10 @@ namespace QuareVel.DataAccessLayer.Tsql.FreeTextCommentManagement.Services
                 IDbDataParameter parameter = dataStoreService.GetDbCommandParameterService().Create(
                     parameterName,
                     value: id,
-                    isNullable: false,
-                    type: DatabaseColumnType.UniqueIdentifier,
+                    nullable: false,
+                    parameterType: DatabaseColumnType.UniqueIdentifier,
                     size: null,
-                    direction: ParameterDirection.Input);
+                    parameterDirection: ParameterDirection.Input);
 
                 parameters.Add(parameter);
 

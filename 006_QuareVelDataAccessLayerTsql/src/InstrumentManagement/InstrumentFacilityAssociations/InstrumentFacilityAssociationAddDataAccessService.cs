@@ -7,10 +7,11 @@ using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.Contracts.Services.DML;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services.InstrumentFacilityAssociations;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Dto.Diagnostics;
 using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentFacilityAssociations;
+
+using Model = QuareVel.InstrumentManagement.Model;
 
 /// <inheritdoc cref="IAddInstrumentFacilityAssociationDataAccessService" />
 internal class InstrumentFacilityAssociationAddDataAccessService : IAddInstrumentFacilityAssociationDataAccessService

@@ -11,6 +11,7 @@ using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentMeasurementPreset
 {
+    using InstrumentMeasurementPreset = QuareVel.InstrumentManagement.Model.InstrumentMeasurementPreset;
     /// <summary>
     /// Inserts new measurement presets, stamping Created and Modified before the insert.
     /// </summary>

@@ -13,6 +13,7 @@ using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentMeasurementPreset
 {
+    using InstrumentMeasurementPreset = QuareVel.InstrumentManagement.Model.InstrumentMeasurementPreset;
     /// <summary>
     /// Updates measurement presets using optimistic concurrency. The update only matches the row if
     /// its stored Modified value still equals the value the caller last read.

@@ -7,11 +7,11 @@ using QuareVel.AdoNetCore.Contracts.Services.DML;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services.InstrumentMeasurementPreset;
 using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Dto.Diagnostics;
 using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentMeasurementPreset
 {
+    using Model = QuareVel.InstrumentManagement.Model;
     /// <inheritdoc cref="IDeleteInstrumentMeasurementPresetDataAccessService" />
     internal class InstrumentMeasurementPresetDeleteDataAccessService : IDeleteInstrumentMeasurementPresetDataAccessService
     {

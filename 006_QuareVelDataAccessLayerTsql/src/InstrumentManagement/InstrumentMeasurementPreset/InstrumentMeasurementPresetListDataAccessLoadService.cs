@@ -8,11 +8,11 @@ using QuareVel.AdoNetCore.Contracts.Services.DML;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services.InstrumentMeasurementPreset;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Dto.Diagnostics;
 using QuareVel.Logger.Contracts.Services;
 
 namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentMeasurementPreset
 {
+    using Model = QuareVel.InstrumentManagement.Model;
     /// <inheritdoc cref="ILoadInstrumentMeasurementPresetListDataAccessService" />
     internal class InstrumentMeasurementPresetListDataAccessLoadService : ILoadInstrumentMeasurementPresetListDataAccessService
     {

@@ -4,7 +4,6 @@ using QuareVel.DataAccessLayer.Contracts.PredefinedCommentAssociationManagement.
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.Model;
 using PATH.Database.Contracts.Model.Schema.Column;
 using PATH.Database.Contracts.Services.Schema;
 using System;

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
-using QuareVel.AdoNetCore.Contracts.Services.StoredProcedure;
 using QuareVel.DataAccessLayer.Contracts.TagManagement.Services.PredefinedTags;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;

@@ -240,30 +240,30 @@ internal class JoinPatientScreeningOverviewDataAccessService : IProvidePatientSc
         // Each id matches at most one patient row, so limiting the result to the number of ids
         // only caps it and does not normally drop rows.
         builder.Append($"SELECT TOP {chunkSize}");
-        builder.Append($" {patientTableId}.{mLazyPatientTable.Value.Columns["Id"].Name} as {DtoPatientScreeningOverview.PatientIdPropertyName}");
-        builder.Append($",{patientTableId}.{mLazyPatientTable.Value.Columns["PatientRecordNumber"].Name} as {DtoPatientScreeningOverview.MedicalRecordNumberPropertyName}");
-        builder.Append($",{patientTableId}.{mLazyPatientTable.Value.Columns["Created"].Name} as {DtoPatientScreeningOverview.PatientCreatedPropertyName}");
-        builder.Append($",{patientTableId}.{mLazyPatientTable.Value.Columns["Modified"].Name} as {DtoPatientScreeningOverview.PatientModifiedPropertyName}");
-        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["Surname"].Name} as {DtoPatientScreeningOverview.LastNamePropertyName}");
-        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["Forename1"].Name} as {DtoPatientScreeningOverview.FirstNamePropertyName}");
-        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["DateOfBirth"].Name} as {DtoPatientScreeningOverview.DoBPropertyName}");
-        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["Initial"].Name} as {DtoPatientScreeningOverview.MiddleInitialPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["IsPatientComplete"].Name} as {DtoPatientScreeningOverview.IsPatientCompletePropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["IsOnWorkingList"].Name} as {DtoPatientScreeningOverview.IsOnWorkingListPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["WorkListRemovalReason"].Name} as {DtoPatientScreeningOverview.IsOnWorkingListReasonPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["OverallRiskIndicator"].Name} as {DtoPatientScreeningOverview.OverallRiskIndicatorPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["HasComments"].Name} as {DtoPatientScreeningOverview.HasCommentsPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["Modified"].Name} as {DtoPatientScreeningOverview.ScreeningInformationModifiedPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarAbrScreeningResult"].Name} as {DtoPatientScreeningOverview.LeftEarAbrScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarAbrScreeningResult"].Name} as {DtoPatientScreeningOverview.RightEarAbrScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarDpoaeScreeningResult"].Name} as {DtoPatientScreeningOverview.LeftEarDpoaeScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarDpoaeScreeningResult"].Name} as {DtoPatientScreeningOverview.RightEarDpoaeScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarTeoaeScreeningResult"].Name} as {DtoPatientScreeningOverview.LeftEarTeoaeScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarTeoaeScreeningResult"].Name} as {DtoPatientScreeningOverview.RightEarTeoaeScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarAssrScreeningResult"].Name} as {DtoPatientScreeningOverview.LeftEarAssrScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarAssrScreeningResult"].Name} as {DtoPatientScreeningOverview.RightEarAssrScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarAepsScreeningResult"].Name} as {DtoPatientScreeningOverview.LeftEarAepsScreeningResultPropertyName}");
-        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarAepsScreeningResult"].Name} as {DtoPatientScreeningOverview.RightEarAepsScreeningResultPropertyName}");
+        builder.Append($" {patientTableId}.{mLazyPatientTable.Value.Columns["Id"].Name} as {nameof(DtoPatientScreeningOverview.PatientId)}");
+        builder.Append($",{patientTableId}.{mLazyPatientTable.Value.Columns["PatientRecordNumber"].Name} as {nameof(DtoPatientScreeningOverview.MedicalRecordNumber)}");
+        builder.Append($",{patientTableId}.{mLazyPatientTable.Value.Columns["Created"].Name} as {nameof(DtoPatientScreeningOverview.PatientCreated)}");
+        builder.Append($",{patientTableId}.{mLazyPatientTable.Value.Columns["Modified"].Name} as {nameof(DtoPatientScreeningOverview.PatientModified)}");
+        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["Surname"].Name} as {nameof(DtoPatientScreeningOverview.LastName)}");
+        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["Forename1"].Name} as {nameof(DtoPatientScreeningOverview.FirstName)}");
+        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["DateOfBirth"].Name} as {nameof(DtoPatientScreeningOverview.DoB)}");
+        builder.Append($",{contactTableId}.{mLazyContactTable.Value.Columns["Initial"].Name} as {nameof(DtoPatientScreeningOverview.MiddleInitial)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["IsPatientComplete"].Name} as {nameof(DtoPatientScreeningOverview.IsPatientComplete)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["IsOnWorkingList"].Name} as {nameof(DtoPatientScreeningOverview.IsOnWorkingList)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["WorkListRemovalReason"].Name} as {nameof(DtoPatientScreeningOverview.IsOnWorkingListReason)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["OverallRiskIndicator"].Name} as {nameof(DtoPatientScreeningOverview.OverallRiskIndicator)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["HasComments"].Name} as {nameof(DtoPatientScreeningOverview.HasComments)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["Modified"].Name} as {nameof(DtoPatientScreeningOverview.ScreeningInformationModified)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarAbrScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.LeftEarAbrScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarAbrScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.RightEarAbrScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarDpoaeScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.LeftEarDpoaeScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarDpoaeScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.RightEarDpoaeScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarTeoaeScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.LeftEarTeoaeScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarTeoaeScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.RightEarTeoaeScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarAssrScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.LeftEarAssrScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarAssrScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.RightEarAssrScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["LeftEarAepsScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.LeftEarAepsScreeningResult)}");
+        builder.Append($",{screening}.{mLazyPatientScreeningInformationTable.Value.Columns["RightEarAepsScreeningResult"].Name} as {nameof(DtoPatientScreeningOverview.RightEarAepsScreeningResult)}");
         builder.Append($" FROM {mLazyPatientTable.Value.Name} as {patientTableId}");
         builder.Append($" INNER JOIN {mTemporaryTableName}");
         // The temp table column is addressed by the name of the PatientId property, so it has to
@@ -275,10 +275,10 @@ internal class JoinPatientScreeningOverviewDataAccessService : IProvidePatientSc
         builder.Append($" ON {screening}.{mLazyPatientScreeningInformationTable.Value.Columns["Id"].Name} = {patientTableId}.{mLazyPatientTable.Value.Columns["Id"].Name}");
         builder.Append($" LEFT JOIN {mLazyPatientContactAssociationTable.Value.Name} AS {patientContactAssocTableId}");
         builder.Append($" ON {patientContactAssocTableId}.{mLazyPatientContactAssociationTable.Value.Columns["PatientId"].Name} = {patientTableId}.{mLazyPatientTable.Value.Columns["Id"].Name}");
-        // Only the association with Relationship.Self is joined, which keeps a patient's own name
+        // Only the association with ContactRelationType.Patient is joined, which keeps a patient's own name
         // and date of birth. Associations with other relations, such as relatives, are excluded so
         // they cannot multiply rows.
-        builder.Append($" AND {patientContactAssocTableId}.{mLazyPatientContactAssociationTable.Value.Columns["RelationToPatient"].Name} = {(int)Relationship.Self}");
+        builder.Append($" AND {patientContactAssocTableId}.{mLazyPatientContactAssociationTable.Value.Columns["RelationToPatient"].Name} = {(int)ContactRelationType.Patient}");
         builder.Append($" LEFT JOIN {mLazyContactTable.Value.Name} AS {contactTableId}");
         builder.Append($" ON {contactTableId}.{mLazyContactTable.Value.Columns["Id"].Name} = {patientContactAssocTableId}.{mLazyPatientContactAssociationTable.Value.Columns["ContactId"].Name}");
 

@@ -444,7 +444,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
             stringBuilder.Append($" ON {cShortName}.{contactSchema.GetColumnName(nameof(Contact.Id))} = {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.ContactId))}");
             // Date of birth is stored on the contact, so only the primary-contact association is
             // joined. The enum is cast to short and written into the SQL as a literal.
-            stringBuilder.Append($" WHERE {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(short)RelationToPatient.PrimaryContact}");
+            stringBuilder.Append($" WHERE {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(short)ContactRelationType.Patient}");
 
             // The missing-DoB fallbacks only matter when there is a range to compare against.
             if (dobStartDate != null || dobEndDate != null)
@@ -452,8 +452,8 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                 // Both flags set gives the fallback order: date of birth, then the latest test
                 // date, then the contact's creation date. COALESCE takes the first value that is
                 // not null.
-                if (missingDoBRule.HasFlag(MissingDoBRuleType.LastTestDate) &&
-                    missingDoBRule.HasFlag(MissingDoBRuleType.CreationDate))
+                if (missingDoBRule.HasFlag(MissingDoBRuleType.UseFirstTestDate) &&
+                    missingDoBRule.HasFlag(MissingDoBRuleType.UseCreationTimeStamp))
                 {
 
                     stringBuilder.Append(" AND COALESCE (");
@@ -474,7 +474,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
 
 
                 }
-                else if (missingDoBRule.HasFlag(MissingDoBRuleType.LastTestDate))
+                else if (missingDoBRule.HasFlag(MissingDoBRuleType.UseFirstTestDate))
                 {
                     // Only the last-test-date fallback applies here. A contact with neither a
                     // birth date nor a test is excluded, because NULL never satisfies the range.
@@ -487,7 +487,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                     stringBuilder.Append(" )");
                     stringBuilder.Append(")");
                 }
-                else if (missingDoBRule.HasFlag(MissingDoBRuleType.CreationDate))
+                else if (missingDoBRule.HasFlag(MissingDoBRuleType.UseCreationTimeStamp))
                 {
                     // Only the creation-date fallback applies here. The value is converted to date
                     // for the same reason as in the combined case.
@@ -705,7 +705,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                    databaseStoreService.GetDbCommandParameterService()
                       .Create(
                          riskPatientParameterName,
-                         value: RiskIndicatorValueType.Relevant,
+                         value: RiskIndicatorValueType.Yes,
                          true,
                          parameterType: DatabaseColumnType.Int32);
 
@@ -790,7 +790,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                     fromSubqueries.AppendLine($"    ON {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.ContactId))} = {cShortName}.{contactSchema.GetColumnName(nameof(Contact.Id))}");
                     // The primary-contact restriction sits in the join condition. The name and DoB
                     // conditions in WHERE then decide which rows survive.
-                    fromSubqueries.AppendLine($"   AND {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)RelationToPatient.PrimaryContact}");
+                    fromSubqueries.AppendLine($"   AND {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)ContactRelationType.Patient}");
                 }
                 else
                 {
@@ -801,7 +801,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
 
                     fromSubqueries.AppendLine($"  LEFT JOIN {contactSchema.Name} {cShortName}");
                     fromSubqueries.AppendLine($"    ON {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.ContactId))} = {cShortName}.{contactSchema.GetColumnName(nameof(Contact.Id))}");
-                    fromSubqueries.AppendLine($"   AND {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)RelationToPatient.PrimaryContact}");
+                    fromSubqueries.AppendLine($"   AND {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)ContactRelationType.Patient}");
                 }
             }
 

@@ -17,6 +17,7 @@ using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.PatientManagement.Model;
+using AudiologySideAndLocation = QuareVel.AudiologyTestManagement.Model.Enums.TestObject;
 
 namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.CombinedTestResults;
 

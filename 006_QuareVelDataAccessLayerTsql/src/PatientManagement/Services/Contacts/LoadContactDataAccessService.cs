@@ -334,7 +334,7 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
             // Parameter names restart at @Id0 for each chunk, because each chunk gets its own
             // command.
             var parameterName = $"@{nameof(TemporaryIdTable.Id)}{column++}";
-            var parameter = dataStoreService.GetDbCommandParameterService().Create(parameterName: parameterName, parameterValue: id, parameterType: PATH.Database.Contracts.Model.Schema.Column.DatabaseColumnType.UniqueIdentifier);
+            var parameter = dataStoreService.GetDbCommandParameterService().Create(parameterName: parameterName, value: id, parameterType: PATH.Database.Contracts.Model.Schema.Column.DatabaseColumnType.UniqueIdentifier);
             parameters.Add(parameter);
             // The values are chained with UNION ALL SELECT, so one statement inserts the whole
             // chunk. The first pass has only a blank prefix.

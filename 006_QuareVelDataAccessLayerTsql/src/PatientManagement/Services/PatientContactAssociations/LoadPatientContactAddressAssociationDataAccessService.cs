@@ -340,7 +340,7 @@ internal class LoadPatientContactAddressAssociationDataAccessService : ILoadPati
             var idParameterName = $"@{nameof(TemporaryIdTable.Id)}{count++}";
             var idParameter = dataStoreService
                 .GetDbCommandParameterService()
-                .Create(idParameterName, id, false, DatabaseColumnType.UniqueIdentifier, direction: ParameterDirection.Input);
+                .Create(idParameterName, id, false, DatabaseColumnType.UniqueIdentifier, parameterDirection: ParameterDirection.Input);
             parameters.Add(idParameter);
 
             foreach ( var contactRelationType in contactRelationTypeList )
@@ -349,7 +349,7 @@ internal class LoadPatientContactAddressAssociationDataAccessService : ILoadPati
                 Int32 contactRelationTypeValue = contactRelationType;
                 var contactRelationTypeParameter = dataStoreService
                     .GetDbCommandParameterService()
-                    .Create(contactRelationTypeParameterName, contactRelationTypeValue, false, DatabaseColumnType.SmallInt, direction: ParameterDirection.Input);
+                    .Create(contactRelationTypeParameterName, contactRelationTypeValue, false, DatabaseColumnType.SmallInt, parameterDirection: ParameterDirection.Input);
                 parameters.Add(contactRelationTypeParameter);
 
                 commandBuilder.Append($"{union} SELECT {idParameterName}, {contactRelationTypeParameterName}");

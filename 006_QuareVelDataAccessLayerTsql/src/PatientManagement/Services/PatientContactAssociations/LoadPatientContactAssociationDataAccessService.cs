@@ -1,12 +1,9 @@
 using JetBrains.Annotations;
-using QuareVel.AdoNetCore.Contracts.Extensions;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
 using QuareVel.DataAccessLayer.Contracts;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.PatientContactAssociations;
 using PATH.Database.Contracts.Model.Schema.Column;
-using QuareVel.Database.Contracts.Services.DbCommand;
-using QuareVel.Database.Sql.Contracts.Provider;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.PatientManagement.Model;

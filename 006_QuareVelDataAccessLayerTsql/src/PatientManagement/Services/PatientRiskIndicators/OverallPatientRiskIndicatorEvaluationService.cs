@@ -348,7 +348,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
                     dataStoreService.GetDbCommandParameterService().Create(
                         paramName,
                         patientId,
-                        valueType: DatabaseColumnType.Guid);
+                        parameterType: DatabaseColumnType.Guid);
                 parameters.Add(parameter);
 
                 commandText.Append($"{separator} SELECT {paramName}");

@@ -17,6 +17,8 @@ using DtoCombinedAudiologyTestResult = QuareVel.Dto.PatientManagement.DtoCombine
 
 namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreeningInformation;
 
+using AudiologyTestManagement = QuareVel.AudiologyTestManagement;
+
 /// <summary>
 /// For each patient and test sequence type pair, the service stages the pair in a temporary table.
 /// It then computes one code per ear, by either ranking or recency, and removes the table.

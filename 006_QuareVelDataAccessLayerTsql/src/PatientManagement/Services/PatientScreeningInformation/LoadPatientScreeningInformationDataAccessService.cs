@@ -395,7 +395,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
                 IDbDataParameter parameter = dataStoreService.GetDbCommandParameterService()
                     .Create(parameterName,
                             patientId,
-                            columnType: PATH.Database.Contracts.Model.Schema.Column.DatabaseColumnType.UniqueIdentifier);
+                            parameterType: PATH.Database.Contracts.Model.Schema.Column.DatabaseColumnType.UniqueIdentifier);
 
                 parameters.Add(parameter);
                 commandTextBuilder.Append($"{seperator} SELECT {parameterName}");

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Threading;
 using System.Threading.Tasks;
+using QuareVel.AdoNetCore.Contracts.Services.Command;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.Calendar.Contracts.Services;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.RaceType;
@@ -46,7 +47,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.RaceType
 
                 IDbCommand dbCommand = GetDbCommand(dataStoreService, raceType);
 
-                IProvideDatabaseCommandExecutionService dbCommandExecutionService = dataStoreService.GetDbCommandExecutionService();
+                IExecuteDbCommandService dbCommandExecutionService = dataStoreService.GetDbCommandExecutionService();
                 dbCommandExecutionService.ExecuteNonQuery(dbCommand);
             }
             catch (System.Exception exc)
@@ -73,7 +74,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.RaceType
 
                 IDbCommand dbCommand = GetDbCommand(dataStoreService, raceType);
                
-                IProvideDatabaseCommandExecutionService dbCommandExecutionService = dataStoreService.GetDbCommandExecutionService();
+                IExecuteDbCommandService dbCommandExecutionService = dataStoreService.GetDbCommandExecutionService();
                 // Cancellation is passed only to the execution; the command is built synchronously
                 // before it.
                 await dbCommandExecutionService.ExecuteNonQueryAsync(dbCommand, cancellationToken);

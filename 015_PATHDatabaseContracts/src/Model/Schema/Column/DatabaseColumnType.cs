@@ -69,5 +69,8 @@ public enum DatabaseColumnType
     StringUnicode = String,
     VARCHAR = AnsiString,
     Varchar = AnsiString,
-    Text = AnsiString
+    Text = AnsiString,
+    Binary16 = Guid,
+    Binary2 = Int16,
+    Enum = Int16
 }

@@ -79,7 +79,7 @@ internal class DeletePatientContactAddressDataAccessService : IDeletePatientCont
         if (contactAddressId == Guid.Empty) throw new ArgumentOutOfRangeException(nameof(contactAddressId));
 
         var deleteService = databaseStoreService.GetDataManipulationService<ContactAddress>();
-        deleteService = deleteService.WhereColumnValue<ContactAddress>(ca => ca.Id, contactAddressId);
+        deleteService = deleteService.WhereColumnValue(ca => ca.Id, contactAddressId);
         var command = deleteService.GetDeleteCommand(databaseStoreService);
 
         return command;

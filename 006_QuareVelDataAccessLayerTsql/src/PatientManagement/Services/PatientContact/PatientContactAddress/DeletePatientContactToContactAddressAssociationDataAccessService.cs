@@ -163,9 +163,9 @@ internal class DeletePatientContactToContactAddressAssociationDataAccessService 
         if (contactId == Guid.Empty) throw new ArgumentOutOfRangeException(nameof(contactId));
 
         var deleteService = databaseStoreService.GetDataManipulationService<ContactToContactAddressAssociation>();
-        if (contactAddressId.HasValue) deleteService = deleteService.WhereColumnValue<ContactToContactAddressAssociation>(ccaa => ccaa.ContactAddressId, contactAddressId);
-        if (contactId.HasValue) deleteService = deleteService.WhereColumnValue<ContactToContactAddressAssociation>(ccaa => ccaa.ContactId, contactId);
-        if (addressType.HasValue) deleteService = deleteService.WhereColumnValue<ContactToContactAddressAssociation>(ccaa => ccaa.AddressType, addressType);
+        if (contactAddressId.HasValue) deleteService = deleteService.WhereColumnValue(ccaa => ccaa.ContactAddressId, contactAddressId);
+        if (contactId.HasValue) deleteService = deleteService.WhereColumnValue(ccaa => ccaa.ContactId, contactId);
+        if (addressType.HasValue) deleteService = deleteService.WhereColumnValue(ccaa => ccaa.AddressType, addressType);
         var command = deleteService.GetDeleteCommand(databaseStoreService);
 
         return command;

@@ -151,7 +151,7 @@ internal class LoadPatientContactAddressDataAccessService : ILoadPatientContactA
         if (contactAddressId == Guid.Empty) throw new ArgumentNullException(nameof(contactAddressId));
 
         var dataManipulationService = databaseStoreService.GetDataManipulationService<ContactAddress>();
-        var command = dataManipulationService.UseAllColumns().WhereColumnValue<ContactAddress>(ca => ca.Id, contactAddressId).GetSelectCommand(databaseStoreService);
+        var command = dataManipulationService.UseAllColumns().WhereColumnValue(ca => ca.Id, contactAddressId).GetSelectCommand(databaseStoreService);
 
         return command;
     }
@@ -175,7 +175,7 @@ internal class LoadPatientContactAddressDataAccessService : ILoadPatientContactA
                                                             , contactId
                                                             , false
                                                             , DatabaseColumnType.Binary16
-                                                            , direction: ParameterDirection.Input);
+                                                            , parameterDirection: ParameterDirection.Input);
 
         IDbDataParameter addressTypeParameter = null;
         if (addressType != null)
@@ -184,7 +184,7 @@ internal class LoadPatientContactAddressDataAccessService : ILoadPatientContactA
                                                                 , addressType
                                                                 , false
                                                                 , DatabaseColumnType.Binary2
-                                                                , direction: ParameterDirection.Input);
+                                                                , parameterDirection: ParameterDirection.Input);
         }
 
         // The aliases qualify the Id column, which would otherwise be ambiguous across the joined

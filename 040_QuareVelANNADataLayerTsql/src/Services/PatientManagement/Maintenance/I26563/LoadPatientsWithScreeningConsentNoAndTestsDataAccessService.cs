@@ -144,7 +144,7 @@ internal class LoadPatientsWithScreeningConsentNoAndTestsDataAccessService :
             throw new ArgumentNullException(nameof(dataStoreService));
         }
 
-        const string parameterNameScreeningConsent = $"@{nameof(PatientScreeningInformation.ScreeningConsent)}";
+        const string parameterNameScreeningConsent = $"@{nameof(Patient.ScreeningConsent)}";
         // Only patients whose consent column equals 2 are selected; the parameter is an Int
         // because the column holds this as a number.
         IDbDataParameter dataParameter = dataStoreService.GetDbCommandParameterService().Create(

@@ -217,7 +217,7 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
             throw new ArgumentNullException(nameof(dataStoreService));
         }
 
-        const string parameterNameScreeningConsent = $"@{nameof(PatientScreeningInformation.ScreeningConsent)}";
+        const string parameterNameScreeningConsent = $"@{nameof(Patient.ScreeningConsent)}";
         // The consent value is set to NULL, which clears it rather than setting another value.
         IDbDataParameter dataParameterScreeningConsent = dataStoreService.GetDbCommandParameterService().Create(
             parameterNameScreeningConsent, DBNull.Value, false, DatabaseColumnType.Int, parameterDirection: ParameterDirection.Input);

@@ -1,0 +1,11 @@
+namespace QuareVel.DataAccessLayer.Contracts.PredefinedCommentManagement.Services
+{
+    /// <summary>
+    /// Deletes predefined comments.
+    /// </summary>
+    public interface IDeletePredefinedCommentDataAccessService
+    {
+        void DeleteComment(Guid commentId);
+        Task DeleteCommentAsync(Guid commentId, CancellationToken cancellationToken);
+    }
+}
