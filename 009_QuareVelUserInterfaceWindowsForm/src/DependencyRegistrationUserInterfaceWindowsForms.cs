@@ -1,8 +1,10 @@
 using System;
 using JetBrains.Annotations;
 using QuareVel.IoC.Contracts.Services;
+using QuareVel.UserInterface.Contracts.Gui.Services.Dialogs;
 using QuareVel.UserInterface.Contracts.Gui.Services.Images;
 using QuareVel.UserInterface.WindowsForms.Gui.Services;
+using QuareVel.UserInterface.WindowsForms.Gui.Services.Dialogs;
 
 namespace QuareVel.UserInterface.WindowsForms
 {
@@ -23,6 +25,7 @@ namespace QuareVel.UserInterface.WindowsForms
             // images; the "Try" form suggests an existing registration is kept, and both optional
             // arguments are passed as null.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideImageService<System.Drawing.Image>, ImageProviderService>(null, null);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideFileSaveAsDialogService, FileSaveAsDialogService>();
         }
     }
 }

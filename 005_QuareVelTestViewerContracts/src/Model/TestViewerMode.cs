@@ -7,4 +7,8 @@ public enum TestViewerMode
 {
     UserInterface,
     Report,
+
+    // Names the callers use for screen use.
+    Default = UserInterface,
+    Execution = UserInterface,
 }

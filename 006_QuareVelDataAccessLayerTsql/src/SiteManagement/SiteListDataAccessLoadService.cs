@@ -295,7 +295,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                                                         id, 
                                                         false,
                                                         DatabaseColumnType.UniqueIdentifier,
-                                                        Size: null);
+                                                        size: null);
                 parameters.Add(parameter);
 
                 commandBuilder.Append($"{separator} SELECT {parameterName}");

@@ -119,7 +119,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                                                         siteCode,
                                                         false,
                                                         DatabaseColumnType.NVarChar,
-                                                        Size: null);
+                                                        size: null);
             parameters.Add(siteCodeParameter);
 
             if (ownerId.HasValue)
@@ -129,7 +129,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                                                             ownerId,
                                                             false,
                                                             DatabaseColumnType.UniqueIdentifier,
-                                                            Size: null);
+                                                            size: null);
                 parameters.Add(siteOwnerIdParameter);
             }
 
@@ -153,7 +153,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
             var dbCommand = databaseStoreService.GetDbCommandCreationService()
                                                 .Create(command,
                                                         CommandType.Text,
-                                                        Parameters: parameters.ToArray());
+                                                        parameters: parameters.ToArray());
 
             // The command joins the data store's current connection and transaction, so the count
             // sees uncommitted changes made in that transaction.

@@ -109,7 +109,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                                                         siteId,
                                                         false,
                                                         DatabaseColumnType.UniqueIdentifier,
-                                                        Size: null);
+                                                        size: null);
             var selectAlias = "S";
 
             var commandBuilder = new StringBuilder();
@@ -128,7 +128,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
             var dbCommand = databaseStoreService.GetDbCommandCreationService()
                                                 .Create(command,
                                                         CommandType.Text,
-                                                        Parameters: parameters.ToArray());
+                                                        parameters: parameters.ToArray());
 
             // Runs on the data store's current connection and transaction, so the check sees
             // facilities that transaction has added or removed.

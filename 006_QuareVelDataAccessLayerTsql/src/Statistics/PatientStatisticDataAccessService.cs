@@ -264,7 +264,7 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
 
         switch (testType)
         {
-            case TestType.Teoae:
+            case TestType.TeoaeScreening:
                 rightEarResultColumnName = psiSchema.GetColumnName(nameof(PatientScreeningInformation.RightEarTeoaeScreeningResult));
                 leftEarResultColumnName = psiSchema.GetColumnName(nameof(PatientScreeningInformation.LeftEarTeoaeScreeningResult));
                 // This prefix starts every alias built below, for example "TeoaePassPassPatients",
@@ -272,12 +272,12 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
                 // by column name.
                 testTypeName = "Teoae";
                 break;
-            case TestType.Dpoae:
+            case TestType.DpoaeScreening:
                 rightEarResultColumnName = psiSchema.GetColumnName(nameof(PatientScreeningInformation.RightEarDpoaeScreeningResult));
                 leftEarResultColumnName = psiSchema.GetColumnName(nameof(PatientScreeningInformation.LeftEarDpoaeScreeningResult));
                 testTypeName = "Dpoae";
                 break;
-            case TestType.Abr:
+            case TestType.AbrScreening:
                 rightEarResultColumnName = psiSchema.GetColumnName(nameof(PatientScreeningInformation.RightEarAbrScreeningResult));
                 leftEarResultColumnName = psiSchema.GetColumnName(nameof(PatientScreeningInformation.LeftEarAbrScreeningResult));
                 testTypeName = "Abr";

@@ -433,8 +433,8 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 var parameterName = "@" + nameof(TemporaryIdTable.UserId) + providerCounter++;
                 var parameter = dataStoreService.GetDbCommandParameterService().Create(
                     parameterName: parameterName,
-                    parameterValue: predefinedCommentId,
-                    databaseColumnType: DatabaseColumnType.Guid,
+                    value: predefinedCommentId,
+                    parameterType: DatabaseColumnType.Guid,
                     parameterDirection: ParameterDirection.Input);
                 parameters.Add(parameter);
 

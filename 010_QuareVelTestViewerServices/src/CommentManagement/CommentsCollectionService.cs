@@ -183,11 +183,11 @@ namespace QuareVel.TestViewer.Services.CommentManagement
                                                          return new UiCommentData
                                                          {
                                                              Id = c.AssociationId,
-                                                             Type = UiCommentDataType.PredefinedComment,
+                                                             Type = UiCommentDataType.Predefined,
                                                              Comment = predefinedCommentsTranslationsNames.Where(pn => pn.PredefinedComment != null)
                                                                                                           ?.FirstOrDefault(pn => pn.PredefinedComment.Id == c.PredefinedCommentId)
                                                                                                           ?.Translations?[culture ?? "en"] ?? string.Empty,
-                                                             Date = c.CreationDate?.ToString(CultureInfo.InstalledUICulture) ?? string.Empty,
+                                                             Date = c.CreationDate.ToString(CultureInfo.InstalledUICulture),
                                                              DateTime = c.CreationDate,
                                                              UserId = c.UserAccountId,
                                                              UserName = user != null ? _userInformationExtractionService.GetName(user) : null
@@ -231,11 +231,11 @@ namespace QuareVel.TestViewer.Services.CommentManagement
                                                          return new UiCommentData
                                                          {
                                                              Id = c.AssociationId,
-                                                             Type = UiCommentDataType.PredefinedComment,
+                                                             Type = UiCommentDataType.Predefined,
                                                              Comment = predefinedCommentsTranslationsNames.Where(pn => pn.PredefinedComment != null)
                                                                                                           ?.FirstOrDefault(pn => pn.PredefinedComment.Id == c.PredefinedCommentId)
                                                                                                           ?.Translations?[culture ?? "en"] ?? string.Empty,
-                                                             Date = c.CreationDate?.ToString(CultureInfo.InstalledUICulture) ?? string.Empty,
+                                                             Date = c.CreationDate.ToString(CultureInfo.InstalledUICulture),
                                                              DateTime = c.CreationDate,
                                                              UserId = c.UserAccountId,
                                                              UserName = user != null ? _userInformationExtractionService.GetName(user) : null

@@ -14,7 +14,7 @@ namespace QuareVel.Algo3I.Contracts.Model;
 /// Each instance is one stored screening test; per-ear values are held in separate right and left
 /// column groups rather than a collection.
 /// </summary>
-[DataExchangeRecord(DataExchangeSystem.Algo3i)]
+[DataExchangeRecord(DataExchangeSystem.ZalrorioAlgo3IInstrument)]
 public class Algo3IAbrTestInformation : ITestInformation, IProvideOptionalPatientReference, IProvideOptionalUserReference,
     IProvideOptionalUserName, IProvideOptionalSiteFacilityInformation, IProvideSerialInformation, IProvideEntityWithId,
     ISupportBinauralTestResultTestInformation
@@ -39,29 +39,32 @@ public class Algo3IAbrTestInformation : ITestInformation, IProvideOptionalPatien
     public string TestName { get; set; }
 
     /// <summary>
-    /// Always reports Adult, regardless of the screening data held here.
+    /// Always reports the quick ABR test type, like the other Algo3i ABR record; the signature tells them apart.
     /// </summary>
-    public TestType TestType => TestType.Adult;
+    public TestType TestType => TestType.AbrQuick;
 
     /// <summary>
     /// Null when the ear code was not supplied; otherwise one of the device ear codes.
     /// </summary>
     public Algo3IDeviceEarCode? Ear { get; set; }
 
+    /// <summary>The kernel names the ear with its own enum of the same values.</summary>
+    QuareVel.AudiologyTestManagement.Model.DeviceEarCode? ITestInformation.Ear => (QuareVel.AudiologyTestManagement.Model.DeviceEarCode?)Ear;
+
     public Guid DataExchangeEntitySignature => TestTypeSignature;
     
     public int? FirmwareVersion { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int UserSaved { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D1Byte)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.UInt8)]
     public byte LimitInputEntry { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int DeviceId { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int SequenceTestNumber { get; set; }
 
     [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.String, MaxLength = 12)]
@@ -70,74 +73,74 @@ public class Algo3IAbrTestInformation : ITestInformation, IProvideOptionalPatien
     [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.String, MaxLength = 8)]
     public string CodeVersion { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer, IsMandatory = false)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32, IsMandatory = false)]
     public int? ScreeningLevel { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer, IsMandatory = false)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32, IsMandatory = false)]
     public int? ScreeningOrder { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int PercentAmbient { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int PercentMyogenic { get; set; }
 
     // ------------------------ rechts
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public Algo3ITestDetailResult? ResultRight { get; set; }
 
     /// <summary>
     /// Fields without IsMandatory = false are treated as required in data exchange.
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int RightEarAbrResultNSweep { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int? RightEarAbrResultLr { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int RightEarAbrResultShift { get; set; }
 
     /// <summary>
     /// Data exchange accepts at most 100 values; LrValue arrays are capped at 30.
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.DataArray, MaxLength = 100)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array, MaxLength = 100)]
     public int[] RightEarAbrResultBinoRan { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.DataArray, MaxLength = 100)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array, MaxLength = 100)]
     public int[] RightEarAbrResultAbrSum { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.DataArray, MaxLength = 30)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array, MaxLength = 30)]
     public int[] RightEarAbrResultLrValue { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int RightEarAbrResultLrCount { get; set; }
 
     // ------------------------ links
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer, IsMandatory = false)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32, IsMandatory = false)]
     public Algo3ITestDetailResult? ResultLeft { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int LeftEarAbrResultNSweep { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer, IsMandatory = false)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32, IsMandatory = false)]
     public int? LeftEarAbrResultLr { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int LeftEarAbrResultShift { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.DataArray, MaxLength = 100)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array, MaxLength = 100)]
     public int[] LeftEarAbrResultBinoRan { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.DataArray, MaxLength = 100)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array, MaxLength = 100)]
     public int[] LeftEarAbrResultAbrSum { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.DataArray, MaxLength = 30)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array, MaxLength = 30)]
     public int[] LeftEarAbrResultLrValue { get; set; }
 
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.D4Integer)]
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32)]
     public int LeftEarAbrResultLrCount { get; set; }
 
     // -------------------------

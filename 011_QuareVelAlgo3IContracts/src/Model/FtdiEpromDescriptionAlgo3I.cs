@@ -1,4 +1,3 @@
-using QuareVel.Device.Communication.SerialPortCommunication;
 
 namespace QuareVel.Algo3I.Contracts.Model;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QuareVel.JALROVEX.Model.Contracts.FlashData;
-using QuareVel.JALROVEX.Model.Extensions;
 using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.DataExchange.Model;
@@ -51,14 +50,14 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation
         private readonly TestDetailFlashRecord _flashDataRecord = new TestDetailFlashRecord {ObsoletionState = 0xFFFF};
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.FirmwareVersion,
-            DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+            DataExchangeDataType = DataExchangeDataType.UInt16)]
         public virtual ushort? FirmwareVersion
         {
             get => _flashDataRecord.FirmwareVersion;
             set => _flashDataRecord.FirmwareVersion = value;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.Sync, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.Sync, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public virtual ushort Sync
         {
             get => _flashDataRecord.Sync;
@@ -66,7 +65,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier,
-            DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+            DataExchangeDataType = DataExchangeDataType.UInt16)]
         public virtual ushort RecordIdentifier
         {
             get => _flashDataRecord.RecordIdentifier;
@@ -76,7 +75,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation
         /// <summary>
         /// Exposed as RecordSize but exchanged under the DataBlockLength identifier.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DataBlockLength, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DataBlockLength, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public virtual ushort RecordSize
         {
             get => _flashDataRecord.RecordSize;
@@ -84,7 +83,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.ObsolationState,
-            DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+            DataExchangeDataType = DataExchangeDataType.UInt16)]
         public virtual ushort ObsoletionState
         {
             get => _flashDataRecord.ObsoletionState;

@@ -10,7 +10,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation
     /// Base for every device test record; the record identifier here applies unless a subclass
     /// declares its own.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Bantam, Identifier = FlashDataRecordIdentifier.AsagTestInformationRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.AsagTestInformationRecord)]
     public abstract class AsagTestInformationBase : TestInformation
     {
     }

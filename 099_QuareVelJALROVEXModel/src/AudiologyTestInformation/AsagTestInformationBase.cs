@@ -20,7 +20,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation;
 /// The properties are overwriting the implemented PropertyChanged event (OnPropertyChanged)
 /// 
 /// </summary>
-public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInformation, ITestInformation,
+public abstract class AsagTestInformationBase : ObservableEntity, IJalrovexTestInformation, ITestInformation,
                                                 IProvideOptionalPatientReference, IProvideOptionalUserReference,
                                                 IProvideOptionalUserName, IProvideOptionalSiteFacilityInformation,
                                                 IProvideSerialInformation, IProvideEntityWithId,
@@ -55,8 +55,11 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Tested ear
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TestedEar,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual DeviceEarCode? Ear { get; set; }
+
+    /// <summary>The kernel names the ear with its own enum of the same values.</summary>
+    QuareVel.AudiologyTestManagement.Model.DeviceEarCode? ITestInformation.Ear => (QuareVel.AudiologyTestManagement.Model.DeviceEarCode?)Ear;
 
     #endregion
 
@@ -67,7 +70,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Test is performed as binaural test
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AdditionalTestPatientId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Nullable<Guid> BinauralTestInformationId
     {
         get => _binauralTestInformationId;
@@ -86,7 +89,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Test is performed as part of a sequence test
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.SequenceGroupId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Nullable<Guid> SequenceGroupId
     {
         get => _sequenceGroupId;
@@ -105,7 +108,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Total number of ear tests in a sequence
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.SequenceGroupType,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual Nullable<int> SequenceGroupType
     {
         get => _sequenceGroupType;
@@ -146,7 +149,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   User defined test name
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TestName,
-                        DataExchangeDataType = DataExchangeDataType.Text)]
+                        DataExchangeDataType = DataExchangeDataType.String)]
     public virtual string TestName
     {
         // May hold null; the setter does not replace null with an empty name.
@@ -171,15 +174,15 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Required for lazy loading!
     /// </remarks>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.CommonTestResult,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     [DataMember]
-    public virtual AsagTestResultDetail? TestResult { get; set; }
+    public virtual JalrovexTestResultDetail? TestResult { get; set; }
 
     /// <summary>
     ///   Extent of the test (ttc['test_module_version_number'])
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TestModuleVersionNumber,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     [DataMember]
     public virtual Nullable<int> Version
     {
@@ -201,7 +204,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Total duration of the test until it is finished
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TestDuration,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Int64)]
     [DataMember]
     public virtual Nullable<int> Duration
     {
@@ -224,14 +227,14 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     /// integrated in parent module ( 0 )
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual FlashDataRecordIdentifier TestTypeCode { get; set; }
 
     /// <summary>
     ///   User account id
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UserId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Nullable<Guid> UserAccountId
     {
         // Null when the test is not tied to a user account.
@@ -271,7 +274,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Facility id
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.FacilityId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Nullable<Guid> FacilityId
     {
         // Null means no facility; FacilityId and LocationId are stored and compared on their own.
@@ -291,7 +294,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Location id
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.LocationId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Nullable<Guid> LocationId
     {
         // Null means no location; it is not checked against FacilityId here.
@@ -311,7 +314,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Serial number of the test probe
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ProbeSerialNumber,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Int64)]
     [DataMember]
     public virtual Nullable<long> ProbeSerialNumber
     {
@@ -333,7 +336,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Type of the probe
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ProbeType,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     [DataMember]
     public virtual Nullable<int> ProbeType
     {
@@ -355,7 +358,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Probe test counter
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ProbeTestCounter,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     [DataMember]
     public virtual Nullable<int> ProbeCounter
     {
@@ -376,7 +379,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Calibration date of the last calibration of the probe
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ProbeCalibrationDate,
-                        DataExchangeDataType = DataExchangeDataType.DateTime4)]
+                        DataExchangeDataType = DataExchangeDataType.DateTime)]
     [DataMember]
     public virtual Nullable<DateTime> ProbeCalibrationDate
     {
@@ -398,7 +401,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Calibration date of the next calibration of the probe
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ProbeNextCalibrationDate,
-                        DataExchangeDataType = DataExchangeDataType.DateTime4)]
+                        DataExchangeDataType = DataExchangeDataType.DateTime)]
     [DataMember]
     public virtual Nullable<DateTime> ProbeNextCalibrationDate
     {
@@ -420,7 +423,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   Types of the transducers
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TransducerTypes,
-                        DataExchangeDataType = DataExchangeDataType.IntegerList4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] TransducerTypeList { get; set; }
 
     /// <summary>
@@ -428,21 +431,21 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     /// transducer.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TransducerLastServiceDates,
-                        DataExchangeDataType = DataExchangeDataType.DateTimeList4)]
+                        DataExchangeDataType = DataExchangeDataType.DateTimeArray)]
     public virtual DateTime[] TransducerLastServiceDateList { get; set; }
 
     /// <summary>
     /// Entry i belongs to the same transducer as entry i of TransducerTypeList.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TransducerNextServiceDates,
-                        DataExchangeDataType = DataExchangeDataType.DateTimeList4)]
+                        DataExchangeDataType = DataExchangeDataType.DateTimeArray)]
     public virtual DateTime[] TransducerNextServiceDateList { get; set; }
 
     /// <summary>
     /// 8-byte list so serial numbers keep the same range as ProbeSerialNumber.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TransducerSerialNumbers,
-                        DataExchangeDataType = DataExchangeDataType.SignedIntegerList8)]
+                        DataExchangeDataType = DataExchangeDataType.Int64Array)]
     public virtual Int64[] TransducerSerialNumberList { get; set; }
 
     /// <summary>
@@ -450,14 +453,14 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     /// lists.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TransducerTestCounters,
-                        DataExchangeDataType = DataExchangeDataType.IntegerList4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] TransducerTestCounterList { get; set; }
 
     /// <summary>
     ///   Firmware version of the device firmware
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.FirmwareVersion,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     [DataMember]
     public virtual Nullable<int> FirmwareVersion
     {
@@ -479,7 +482,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
 
     #endregion
 
-    #region IAsagTestInformation implementation
+    #region IJalrovexTestInformation implementation
 
     /// <summary>
     /// Each derived record type returns its own signature; both shown types reuse their
@@ -559,7 +562,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     ///   On which instrument the test was performed
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.InstrumentSerialNumberTest,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Int64)]
     [DataMember]
     public virtual Nullable<long> InstrumentSerialNumber
     {
@@ -585,7 +588,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     /// Exchanged as the primary record id; Guid.Empty is the value until one is assigned.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.PrimaryRecordId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Guid Id
     {
         get => _id;
@@ -603,7 +606,7 @@ public abstract class AsagTestInformationBase : ObservableEntity, IAsagTestInfor
     /// PatientId fills the ReferenceId column, which links the test to its patient.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ReferenceId,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Guid)]
     public virtual Nullable<Guid> PatientId
     {
         // Null when the test has no patient.

@@ -24,16 +24,16 @@ namespace QuareVel.JALROVEX.Model.FlashData
 
         #region Record header field properties
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.Sync, DataExchangeDataType = DataExchangeDataType.UnsignedInteger16Bit)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.Sync, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort Sync { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.UnsignedInteger16Bit)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort RecordIdentifier { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DataBlockLength, DataExchangeDataType = DataExchangeDataType.UnsignedInteger16Bit)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DataBlockLength, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort RecordSize { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.ObsolationState, DataExchangeDataType = DataExchangeDataType.UnsignedInteger16Bit)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.ObsolationState, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort ObsoletionState { get; set; }
 
         /// <summary>
@@ -42,19 +42,19 @@ namespace QuareVel.JALROVEX.Model.FlashData
         /// </summary>
         public bool IsValid => (ObsoletionState & 0xF0) != 0;
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType = DataExchangeDataType.GUID)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? PrimaryRecordId { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.ReferenceId, DataExchangeDataType = DataExchangeDataType.GUID)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.ReferenceId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? ReferenceId { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.UserId, DataExchangeDataType = DataExchangeDataType.GUID)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.UserId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? UserId { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.FirmwareVersion, DataExchangeDataType = DataExchangeDataType.UnsignedInteger16Bit)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.FirmwareVersion, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort? FirmwareVersion { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.CreationDate, DataExchangeDataType = DataExchangeDataType.DateTimeInTicksUtc)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.CreationDate, DataExchangeDataType = DataExchangeDataType.DateTime)]
         public DateTime? CreationDate { get; set; }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace QuareVel.JALROVEX.Model.FlashData
         /// </summary>
         public bool HasRecordSizeMismatch { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.SdkVersionNumber, DataExchangeDataType = DataExchangeDataType.Utf8String)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.SdkVersionNumber, DataExchangeDataType = DataExchangeDataType.String)]
         public string SdkVersionNumber { get; set; }
 
         #endregion

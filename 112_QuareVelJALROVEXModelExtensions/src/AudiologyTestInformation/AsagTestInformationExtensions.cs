@@ -1,10 +1,11 @@
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
 using QuareVel.AudiologyTestManagement.Model;
+using DeviceEarCode = QuareVel.JALROVEX.Model.AudiologyTestInformation.DeviceEarCode;
 
 namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation;
 
 /// <summary>
-/// Provides extended support for classes compatible with the <see cref="IAsagTestInformation" />.
+/// Provides extended support for classes compatible with the <see cref="IJalrovexTestInformation" />.
 /// </summary>
 public static class AsagTestInformationExtensions
 {
@@ -18,7 +19,7 @@ public static class AsagTestInformationExtensions
     /// <param name="test">The device test.</param>
     /// <param name="audiologyTestInformation">The audiology test information.</param>
     /// <returns>The proper test detail name.</returns>
-    public static string GetTestDetailName(this IAsagTestInformation test, QuareVel.AudiologyTestManagement.Model.AudiologyTestInformation audiologyTestInformation)
+    public static string GetTestDetailName(this IJalrovexTestInformation test, QuareVel.AudiologyTestManagement.Model.AudiologyTestInformation audiologyTestInformation)
     {
         string rv = null;
 
@@ -63,7 +64,7 @@ public static class AsagTestInformationExtensions
     /// </summary>
     /// <param name="testInformation">The test information to be checked for.</param>
     /// <returns>True if the ear side of the <paramref name="testInformation"/> is valid and if the right ear side or both ears are in the range of valid ear sides, otherwise false.</returns>
-    public static bool IsRightSideOrBothSides(this IAsagTestInformation testInformation)
+    public static bool IsRightSideOrBothSides(this IJalrovexTestInformation testInformation)
     {
         // testInformation itself must not be null; only a missing ear value returns false.
         if (testInformation.Ear is null)
@@ -72,7 +73,7 @@ public static class AsagTestInformationExtensions
         }
 
         // W, U and o appear in both this list and the left-side list, so they count as both ears.
-        return testInformation.Ear.Value is DeviceEarCode.R or DeviceEarCode.P or DeviceEarCode.W or DeviceEarCode.U or DeviceEarCode.o;
+        return testInformation.Ear.Value is DeviceEarCode.RightEar or DeviceEarCode.RightLoudspeaker or DeviceEarCode.BothEars or DeviceEarCode.BothLoudspeakers or DeviceEarCode.BothEarsObsolete;
     }
 
     /// <summary>
@@ -80,13 +81,13 @@ public static class AsagTestInformationExtensions
     /// </summary>
     /// <param name="testInformation">The test information to be checked for.</param>
     /// <returns>True if the ear side of the <paramref name="testInformation"/> is valid and if the left ear side or both ears are in the range of valid ear sides, otherwise false.</returns>
-    public static bool IsLeftSideOrBothSides(this IAsagTestInformation testInformation)
+    public static bool IsLeftSideOrBothSides(this IJalrovexTestInformation testInformation)
     {
         if (testInformation.Ear is null)
         {
             return false;
         }
 
-        return testInformation.Ear.Value is DeviceEarCode.G or DeviceEarCode.E or DeviceEarCode.W or DeviceEarCode.U or DeviceEarCode.o;
+        return testInformation.Ear.Value is DeviceEarCode.LeftEar or DeviceEarCode.LeftLoudspeaker or DeviceEarCode.BothEars or DeviceEarCode.BothLoudspeakers or DeviceEarCode.BothEarsObsolete;
     }
 }

@@ -31,4 +31,17 @@ public static class StructuralExtensions
         // A null a sorts after a non-null b here (returns 1), and two nulls are equal.
         return b is null ? 0 : 1;
     }
+
+    /// <summary>
+    /// True when both are null or hold equal elements in the same order.
+    /// </summary>
+    public static bool StructuralEquals<T>(this T a, T b) where T : IStructuralEquatable
+    {
+        if (a is null)
+        {
+            return b is null;
+        }
+
+        return a.Equals(b, StructuralComparisons.StructuralEqualityComparer);
+    }
 }

@@ -27,25 +27,25 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model
         /// <summary>
         /// Record sync word
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordSync, DataExchangeDataType = DataExchangeDataType.Uint16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Sync, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort Sync { get; set; }
 
         /// <summary>
         /// Record identifier
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.Uint16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort RecordIdentifier { get; set; }
 
         /// <summary>
         /// Record Size. Borked in Firmware 7556 and newer
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordSize, DataExchangeDataType = DataExchangeDataType.Uint16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DataBlockLength, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort RecordSize { get; set; }
 
         /// <summary>
         /// Record obsoletion state
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordObsoletionState, DataExchangeDataType = DataExchangeDataType.Uint16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ObsolationState, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort ObsoletionState { get; set; }
 
         /// <summary>
@@ -56,31 +56,31 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model
         /// <summary>
         /// Primary key of this record
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordId, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? PrimaryRecordId { get; set; }
 
         /// <summary>
         /// Foreign key of this record
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordReferenceId, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReferenceId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? ReferenceId { get; set; }
 
         /// <summary>
         /// UserId
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordUserId, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? UserId { get; set; }
 
         /// <summary>
         /// Firmware version
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordFirmwareVersion, DataExchangeDataType = DataExchangeDataType.Uint16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FirmwareVersion, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort? FirmwareVersion { get; set; }
 
         /// <summary>
         /// Creation date
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordCreationDate, DataExchangeDataType = DataExchangeDataType.DateTime)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CreationDate, DataExchangeDataType = DataExchangeDataType.DateTime)]
         public DateTime? CreationDate { get; set; }
 
         /// <summary>

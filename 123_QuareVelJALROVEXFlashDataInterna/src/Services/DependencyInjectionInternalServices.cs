@@ -9,7 +9,6 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
   using QuareVel.JALROVEX.FlashData.Internal.Services.RawData;
   using QuareVel.Infrastructure.Annotations;
   using QuareVel.Infrastructure.IoC.Contracts.Services;
-  using QuareVel.Infrastructure.IoC.TypeRegistrationHelpers;
 
   /// <summary>
   /// Registers the internal flash data services, each scoped to the container's lifetime scope.

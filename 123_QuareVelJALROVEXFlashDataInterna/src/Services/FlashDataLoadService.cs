@@ -14,7 +14,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
   using QuareVel.EventLogManagement.Model;
   using QuareVel.Extensions;
   using QuareVel.FlashDataManagement.Contracts.Services.ValueConverter;
-  using QuareVel.FlashDataManagement.Model.ValueConverter;
+  using QuareVel.JALROVEX.Kernel.Contracts.Model;
   using QuareVel.Infrastructure.Annotations;
   using QuareVel.Infrastructure.Logging.Contracts.Services;
   using QuareVel.Infrastructure.Logging.Model;
@@ -102,14 +102,14 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
     {
       try
       {
-        this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataReadingStarted, $"Size: {rawData?.Length ?? 0}");
+        this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataImportStart, new[] { $"Size: {rawData?.Length ?? 0}" });
 
         flashData = this._flashCreationService.Create(rawData);
         long rawDataLength = rawData?.Length ?? 0;
         // Empty Raw Data
         if ((rawData == null) || (rawDataLength == 0))
         {
-          this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataReadingFinished);
+          this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataImportFinished);
           return true; // Nothing to parse
         }
 
@@ -142,13 +142,13 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
             {
               string hexEncodedValue = fieldTokenBytes.ToHex();
               Logger.Info(ex, $"Invalid UFN field. Stopped reading at position {position} of {rawDataLength} while processing field data 0x{hexEncodedValue}.");
-              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataReadingFailure, $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Position: {position} / {rawDataLength}", exceptionObject: ex);
+              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataImportDataConverionError, new[] { $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Position: {position} / {rawDataLength}" }, ex);
               return false;
             }
 
             // The end marker is checked before the size word is parsed, so its size bytes are
             // never validated.
-            if (fieldToken == (ushort)UniqueFieldNumbers.FlashDataEndMarker) // End Of Data
+            if (fieldToken == (ushort)UniqueFieldNumbers.EndOfFlash) // End Of Data
             {
               // Verify there is no domain data behind the flash data end marker
               var numberOfBytesRemaining = rawDataLength - position;
@@ -194,7 +194,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
             {
               string hexEncodedValue = fieldSizeBytes.ToHex();
               Logger.Info(ex, $"Invalid field size. Stopped reading at position {position} of {rawDataLength} while processing token {fieldToken} having field size 0x{hexEncodedValue}.");
-              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataReadingFailure, $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Size: 0x{fieldSizeBytes.ToHex()}", $"Position: {position} / {rawDataLength}", exceptionObject: ex);
+              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataImportDataConverionError, new[] { $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Size: 0x{fieldSizeBytes.ToHex()}", $"Position: {position} / {rawDataLength}" }, ex);
               return false;
             }
 
@@ -205,7 +205,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
             if (!dataFit || !dataSmallerThanMaximum)
             {
               Logger.Info($"Invalid flash data. Stopped reading at position {position} of {rawDataLength} while processing token {fieldToken} containing {fieldSize} bytes.");
-              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataReadingInvalidData, $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Size: 0x{fieldSizeBytes.ToHex()}", $"Position: {position} / {rawDataLength}");
+              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataImportNotEnoughRawData, new[] { $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Size: 0x{fieldSizeBytes.ToHex()}", $"Position: {position} / {rawDataLength}" });
               return false;
             }
 
@@ -222,14 +222,14 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
             // positions.
             if (!this._flashDataFieldCreationService.TryCreateFromInstrumentRawData(fieldToken, expectedSequenceNumber, rawDataFieldTokenAndSize.ToByteArray(), out var flashDataField))
             {
-              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataParseFieldFailed, $"UFN: 0x{fieldToken:X}", $"Sequence-No. {expectedSequenceNumber}", $"Data: 0x{rawDataFieldTokenAndSize.ToHex()}");
+              this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataImportFieldCreationError, new[] { $"UFN: 0x{fieldToken:X}", $"Sequence-No. {expectedSequenceNumber}", $"Data: 0x{rawDataFieldTokenAndSize.ToHex()}" });
               expectedSequenceNumber++;
               continue;
             }
             
             // The previous record is closed before the start field is added, so that field becomes
             // the first one of the new record and the sequence restarts at 0.
-            if (fieldToken == (ushort)UniqueFieldNumbers.FlashMarkStart)
+            if (fieldToken == (ushort)UniqueFieldNumbers.Sync)
             {
               this.AppendRecordToFlash(includeObsoleteData, flashData, flashRecord);
 
@@ -238,7 +238,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
             }
 
             // Sync
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkStart) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.Sync) && (fieldSize > 0))
             {
               // Header values are taken only when the payload is non-empty, because the converter
               // reads from offset 0.
@@ -247,49 +247,49 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
             }
                         
             // Record Identifier
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkSubtypeId) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.RecordIdentifier) && (fieldSize > 0))
             {
               ushort fieldValue = this._flashToPcDataValueConverterService.ToUInt16(fieldData, 0);
               flashRecord.RecordIdentifier = fieldValue;
             }
 
             // Record Size
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkLength) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.DataBlockLength) && (fieldSize > 0))
             {
               ushort fieldValue = this._flashToPcDataValueConverterService.ToUInt16(fieldData, 0);
               flashRecord.RecordSize = fieldValue;
             }
 
             // Primary Id
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkPrimaryId) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.PrimaryRecordId) && (fieldSize > 0))
             {
               Guid fieldValue = this._flashToPcDataValueConverterService.ToGuid(fieldData, 0);
               flashRecord.PrimaryRecordId = fieldValue;
             }
 
             // Reference Id
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkReferenceId) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.ReferenceId) && (fieldSize > 0))
             {
               Guid fieldValue = this._flashToPcDataValueConverterService.ToGuid(fieldData, 0);
               flashRecord.ReferenceId = fieldValue;
             }
 
             // User Id
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkAttribute00) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.UserId) && (fieldSize > 0))
             {
               Guid fieldValue = this._flashToPcDataValueConverterService.ToGuid(fieldData, 0);
               flashRecord.UserId = fieldValue;
             }
 
             // Firmware Version
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkFWVersion) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.FirmwareVersion) && (fieldSize > 0))
             {
               ushort fieldValue = this._flashToPcDataValueConverterService.ToUInt16(fieldData, 0);
               flashRecord.FirmwareVersion = fieldValue;
             }
 
             // Invalidated Status
-            if ((fieldToken == (ushort)UniqueFieldNumbers.FlashMarkStatus) && (fieldSize > 0))
+            if ((fieldToken == (ushort)UniqueFieldNumbers.ObsolationState) && (fieldSize > 0))
             {
               ushort fieldValue = this._flashToPcDataValueConverterService.ToUInt16(fieldData, 0);
               flashRecord.ObsoletionState = fieldValue;
@@ -297,14 +297,14 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
 
             // The field is stored even when it also filled a record header property.
             flashRecord.AddField(flashDataField);
-            this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataParseFieldSucceeded, $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Size: 0x{fieldSizeBytes.ToHex()}", $"Data: 0x{fieldData.ToHex()}");
+            this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataImportFieldImported, new[] { $"UFN: 0x{fieldTokenBytes.ToHex()}", $"Size: 0x{fieldSizeBytes.ToHex()}", $"Data: 0x{fieldData.ToHex()}" });
             expectedSequenceNumber++;
           }
 
           // The last record has no following start marker, so it is appended here.
           this.AppendRecordToFlash(includeObsoleteData, flashData, flashRecord);
 
-          this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataReadingFinished);
+          this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataImportFinished);
         }
       }
       catch (Exception ex)
@@ -328,7 +328,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
         return;
       }
 
-      var obsoletionStatuses = flashDataRecord.Get((ushort)UniqueFieldNumbers.FlashMarkStatus);
+      var obsoletionStatuses = flashDataRecord.Get((ushort)UniqueFieldNumbers.ObsolationState);
       bool isObsoleted = obsoletionStatuses != null && obsoletionStatuses.Count() > 0;
       if (!isObsoleted)
       {
@@ -342,7 +342,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
       bool hasFieldSizeMismatch = ((flashDataRecordValidationResult & FlashDataRecordValidationResult.FlashRecordHasFieldSizeMismatches) == FlashDataRecordValidationResult.FlashRecordHasFieldSizeMismatches);
       if (hasRecordSizeMismatch || hasRecordSyncMismatch || hasFieldSizeMismatch)
       {
-        this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataReadingValidationFailure, $"Record Size Mismatch: {hasRecordSizeMismatch}", $"Sync Value Mismatch: {hasRecordSyncMismatch}", $"Field Size Mismatch: {hasFieldSizeMismatch}");
+        this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataImportRecordWithValidationErrors, new[] { $"Record Size Mismatch: {hasRecordSizeMismatch}", $"Sync Value Mismatch: {hasRecordSyncMismatch}", $"Field Size Mismatch: {hasFieldSizeMismatch}" });
       }
 
       bool invalidObsoletedRecord = ((flashDataRecordValidationResult & FlashDataRecordValidationResult.FlashMarkRecordIsInvalid) == FlashDataRecordValidationResult.FlashMarkRecordIsInvalid);

@@ -14,6 +14,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
     using FlashDataManagement.Contracts.Services.ValueConverter;
     using FlashDataManagement.Model;
     using Infrastructure.Annotations;
+    using NotNullAttribute = Infrastructure.Annotations.NotNullAttribute;
     using Infrastructure.Logging.Contracts.Services;
     using Infrastructure.Logging.Model;
     using Infrastructure.Logging.Services;
@@ -51,7 +52,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
         /// no fields; any failure while filling a property is logged and rethrown.
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Parameter is checked by other launch point")]
-        public IEnumerable<T> Get<T>(IFlashData flashData, IEnumerable<FlashDataRecordIdentifiers> flashRecordIdentifiers = null) where T : class, new()
+        public IEnumerable<T> Get<T>(IFlashData flashData, params FlashDataRecordIdentifiers[] flashRecordIdentifiers) where T : class, new()
         {
             if (flashData == null)
             {
@@ -191,7 +192,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
                                 {
                                     // Only logs oversize payloads (over 2048 bytes for XML, over
                                     // 256 otherwise); the value is still assigned.
-                                    if ((entityTypeInformation.DataExchangeDataType == DataExchangeDataType.Xml) && (payloadLength > 2 * 1024))
+                                    if ((entityTypeInformation.DataExchangeDataType == DataExchangeDataType.UInt8Array) && (payloadLength > 2 * 1024))
                                     {
                                         Logger.Debug("Detected suspicious field: Record Type 0x{0:X4} UFN 0x{1:X4} Length {2} Allowed {3}", flashRecord.RecordIdentifier, field.UniqueFieldNumber, payloadLength, 2 * 1024);
                                     }

@@ -75,17 +75,17 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
                 // existing record.
                 if ((!flashDataRecord.ReferenceId.HasValue) || (flashDataRecord.ReferenceId == Guid.Empty))
                 {
-                    this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataRecord1020, new[] { $"Record Type: {flashDataRecord.RecordIdentifier}", $"Record ID: {flashDataRecord.PrimaryRecordId}", "Reference ID: MISSING" });
+                    this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataRecordMissingReferenceIdError, new[] { $"Record Type: {flashDataRecord.RecordIdentifier}", $"Record ID: {flashDataRecord.PrimaryRecordId}", "Reference ID: MISSING" });
                     continue;
                 }
 
                 if (!primaryRecordIds.Contains(flashDataRecord.ReferenceId))
                 {
-                    this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataRecord1010, new[] { $"Record Type: {flashDataRecord.RecordIdentifier}", $"Record ID: {flashDataRecord.PrimaryRecordId}", $"Reference ID: {flashDataRecord.ReferenceId}" });
+                    this._eventLogService.AddError(PredefinedEventLogMessageType.FlashDataRecordInvalidReferenceIdError, new[] { $"Record Type: {flashDataRecord.RecordIdentifier}", $"Record ID: {flashDataRecord.PrimaryRecordId}", $"Reference ID: {flashDataRecord.ReferenceId}" });
                     continue;
                 }
 
-                this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataRecord1000, new[] { $"Record Type: {flashDataRecord.RecordIdentifier}", $"Record ID: {flashDataRecord.PrimaryRecordId}", $"Reference ID: {flashDataRecord.ReferenceId}" });
+                this._eventLogService.AddInformation(PredefinedEventLogMessageType.FlashDataRecordInvalidReferenceIdGood, new[] { $"Record Type: {flashDataRecord.RecordIdentifier}", $"Record ID: {flashDataRecord.PrimaryRecordId}", $"Reference ID: {flashDataRecord.ReferenceId}" });
             }
         }
     }

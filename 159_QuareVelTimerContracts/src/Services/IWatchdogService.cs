@@ -7,6 +7,8 @@ namespace QuareVel.Timer.Contracts.Services;
 /// </summary>
 public interface IWatchdogService
 {
+    Guid Id { get; }
+
     bool IsRunning { get; }
 
     /// <summary>

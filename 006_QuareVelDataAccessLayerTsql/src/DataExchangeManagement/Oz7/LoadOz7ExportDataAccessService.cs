@@ -253,7 +253,7 @@ internal class LoadOz7ExportDataAccessService : ILoadOz7ExportDataAccessService
         // patient without one still appears, with NULL contact columns.
         sqlBuilder.Append($" LEFT JOIN {patientContactAssociationColumns.Name} AS {patientContactAssociationAlias}");
         sqlBuilder.Append($"   ON {patientContactAssociationAlias}.{patientContactAssociationColumns.GetColumnName(nameof(PatientContactAssociation.PatientId))} = {patientAlias}.{patientColumns.GetColumnName(nameof(Patient.Id))}");
-        sqlBuilder.Append($"  AND {patientContactAssociationAlias}.{patientContactAssociationColumns.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)PatientRelations.SelfOwner}");
+        sqlBuilder.Append($"  AND {patientContactAssociationAlias}.{patientContactAssociationColumns.GetColumnName(nameof(PatientContactAssociation.RelationToPatient))} = {(int)ContactRelationType.Patient}");
 
         sqlBuilder.Append($" LEFT JOIN {contactColumns.Name} AS {contactAlias}");
         sqlBuilder.Append($"   ON {contactAlias}.{contactColumns.GetColumnName(nameof(Contact.Id))} = {patientContactAssociationAlias}.{patientContactAssociationColumns.GetColumnName(nameof(PatientContactAssociation.ContactId))}");

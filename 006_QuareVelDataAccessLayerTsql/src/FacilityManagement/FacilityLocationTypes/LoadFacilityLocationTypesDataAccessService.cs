@@ -166,7 +166,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
             {
                 var parameterId = $"{TempIdTableIdParameterName}{counter++}";
                 var parameter = dataStoreService.GetDbCommandParameterService().Create(
-                    name: parameterId,
+                    parameterName: parameterId,
                     value: id);
                 parameters.Add(parameter);
                 sb.Append($"{separator} SELECT {parameterId}");

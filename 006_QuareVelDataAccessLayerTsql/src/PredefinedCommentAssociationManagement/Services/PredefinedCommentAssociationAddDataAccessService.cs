@@ -74,7 +74,7 @@ internal class PredefinedCommentAssociationAddDataAccessService : IAddPredefined
         {
             // Building this message reads properties of the association, so if the argument is
             // null this log call throws a NullReferenceException of its own.
-            _logger.Error(exception, $"Failure while storing new predefined comment association with ID \"{predefinedCommentAssociation.Id}\", predefined comment ID \"{predefinedCommentAssociation.PredefinedCommentId}\" and reference ID \"{predefinedCommentAssociation.ReferenceId}\" (sync).");
+            _logger.Error(exception, $"Failure while storing new predefined comment association with ID \"{predefinedCommentAssociation.AssociationId}\", predefined comment ID \"{predefinedCommentAssociation.PredefinedCommentId}\" and reference ID \"{predefinedCommentAssociation.ReferenceId}\" (sync).");
             throw;
         }
     }
@@ -100,7 +100,7 @@ internal class PredefinedCommentAssociationAddDataAccessService : IAddPredefined
         }
         catch (Exception exception)
         {
-            _logger.Error(exception, $"Failure while storing new predefined comment association with ID \"{predefinedCommentAssociation.Id}\", predefined comment ID \"{predefinedCommentAssociation.PredefinedCommentId}\" and reference ID \"{predefinedCommentAssociation.ReferenceId}\" (async).");
+            _logger.Error(exception, $"Failure while storing new predefined comment association with ID \"{predefinedCommentAssociation.AssociationId}\", predefined comment ID \"{predefinedCommentAssociation.PredefinedCommentId}\" and reference ID \"{predefinedCommentAssociation.ReferenceId}\" (async).");
             throw;
         }
     }

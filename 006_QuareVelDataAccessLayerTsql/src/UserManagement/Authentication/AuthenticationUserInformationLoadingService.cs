@@ -191,14 +191,14 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.Authentication
             // exactly one of them.
             if (!string.IsNullOrWhiteSpace(loginName))
             {
-                loginNameParameter = databaseStoreService.GetDbCommandParameterService().Create($"{whereClause}{_userTable.Columns[nameof(User.LoginName)].Name}", loginName, false, columnDataType: DatabaseColumnType.NVarChar);
+                loginNameParameter = databaseStoreService.GetDbCommandParameterService().Create($"{whereClause}{_userTable.Columns[nameof(User.LoginName)].Name}", loginName, false, parameterType: DatabaseColumnType.NVarChar);
             }
 
             IDbDataParameter userIdParameter = null;
 
             if (userId != null)
             {
-                userIdParameter = databaseStoreService.GetDbCommandParameterService().Create($"{whereClause}{_userTable.Columns[nameof(User.Id)].Name}", userId, false, columnDataType: DatabaseColumnType.UniqueIdentifier);
+                userIdParameter = databaseStoreService.GetDbCommandParameterService().Create($"{whereClause}{_userTable.Columns[nameof(User.Id)].Name}", userId, false, parameterType: DatabaseColumnType.UniqueIdentifier);
             }
 
             var userTableAlias = "U";

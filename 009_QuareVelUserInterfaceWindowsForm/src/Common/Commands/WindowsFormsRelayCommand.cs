@@ -1,6 +1,6 @@
 using System;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Mvvm;
+using QuareVel.UserInterface.Model.Gui;
 
 namespace QuareVel.UserInterface.WindowsForms.Common.Commands
 {

@@ -17,6 +17,8 @@ namespace QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model
         InstrumentAbort,
         Canceled,
         TransmissionError,
-        TimedOut
+        TimedOut,
+        CommunicationChannelIsNotAvailable,
+        AbortingCommandExecution
     }
 }

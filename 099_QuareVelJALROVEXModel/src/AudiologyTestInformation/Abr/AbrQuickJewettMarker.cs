@@ -11,7 +11,7 @@ using QuareVel.JALROVEX.Model.FlashData;
 /// <summary>
 /// Implements marker text collection for JEWETT type ABR waveforms.
 /// </summary>
-[DataExchangeRecord(Identifier = FlashDataRecordIdentifier.AbrJewettRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.AbrJewettRecord)]
 public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetailData
 {
     /// <summary>
@@ -126,7 +126,7 @@ public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetai
     /// Gets/sets if the given value of a JEWETT Marker value is valid/available or not
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrQuickJewett1ValidFlags,
-        DataExchangeDataType = DataExchangeDataType.ByteFixArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] Jewett1ValidFlags
     {
         get => _jewett1ValidFlags;
@@ -144,7 +144,7 @@ public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetai
     /// Gets/sets if the given value of a JEWETT Marker value is valid/available or not
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrQuickJewett2ValidFlags,
-        DataExchangeDataType = DataExchangeDataType.ByteFixArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] Jewett2ValidFlags
     {
         get => _jewett2ValidFlags;
@@ -159,7 +159,7 @@ public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetai
     /// Gets/sets if the given value of a JEWETT Marker value is valid/available or not
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrQuickJewett3ValidFlags,
-        DataExchangeDataType = DataExchangeDataType.ByteFixArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] Jewett3ValidFlags
     {
         get => _jewett3ValidFlags;
@@ -174,7 +174,7 @@ public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetai
     /// Gets/sets if the given value of a JEWETT Marker value is valid/available or not
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrQuickJewettSn10ValidFlags,
-        DataExchangeDataType = DataExchangeDataType.ByteFixArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] JewettSn10ValidFlags
     {
         get => _jewettSn10ValidFlags;
@@ -189,7 +189,7 @@ public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetai
     /// Gets/sets if the given value of a JEWETT Marker value is valid/available or not
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.ECochGMarkersValidFlags,
-        DataExchangeDataType = DataExchangeDataType.ByteFixArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] EcochgValidFlags
     {
         // These flags use the ECochGMarkersValidFlags field and go with EcochgMarkerValueList,
@@ -350,35 +350,35 @@ public class AbrQuickJewettMarker: ObservableEntity, IProvideAdditionalTestDetai
     /// <summary>
     /// Gets/sets the jewett1 value list
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.ArrayInt32,
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array,
         Identifier =  UniqueFieldNumber.AbrQuickJewett1Values)]
     public virtual int[] Jewett1ValueList { get; set; }
     
     /// <summary>
     /// Gets/sets the jewett3 value list
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.ArrayInt32,
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array,
         Identifier =  UniqueFieldNumber.AbrQuickJewett2Values)]
     public virtual int[] Jewett3ValueList { get; set; }
     
     /// <summary>
     /// Gets/sets the jewett5 value list
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.ArrayInt32,
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array,
         Identifier =  UniqueFieldNumber.AbrQuickJewett3Values)]
     public virtual int[] Jewett5ValueList { get; set; }
     
     /// <summary>
     /// Gets/sets the jewett SN10 value list
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.ArrayInt32,
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array,
         Identifier =  UniqueFieldNumber.AbrQuickJewettSn10)]
     public virtual int[] JewettSn10ValueList { get; set; }
     
     /// <summary>
     /// Gets/sets the marker value list
     /// </summary>
-    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.ArrayInt32,
+    [DataExchangeColumn(DataExchangeDataType = DataExchangeDataType.Int32Array,
         Identifier =  UniqueFieldNumber.ECochGMarkersPos)]
     public virtual int[] EcochgMarkerValueList { get; set; }
 

@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Aeps;
 /// <summary>
 /// Represents a record holding ABR/ASSR screening preset/program data
 /// </summary>
-[DataExchangeRecord(DataExchangeSystem.Flash, Identifier = (ushort)32906)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = (ushort)32906)]
 [System.Diagnostics.DebuggerDisplay("{PrimaryRecordId} {Name}")]
 public class AepsScreeningPresetFlashRecord : FlashDataRecord
 {

@@ -10,14 +10,14 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.AlgoAbr
     /// <summary>
     /// Uses the flash-record test base class, unlike the other tests.
     /// </summary>
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = FlashDataRecordIdentifier.AlgoAbrRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.AlgoAbrRecord)]
     public class AlgoAbrTestInformation : AsagFlashRecordTestInformationBase
     {
         public static new Guid TestTypeSignature { get { return TestTypeSignatures.TestAlgoAbrScreening; } }
 
         public override Guid DetailTestTypeSignature { get { return TestTypeSignature; } }
 
-        public override TestType TestType { get { return TestType.AlgoAabrScreening; } }
+        public override TestType TestType { get { return TestType.AbrScreening; } }
 
         public override Guid DataExchangeEntitySignature { get { return TestTypeSignature; } }
 
@@ -55,7 +55,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.AlgoAbr
         /// Declared as a double array on the exchange side but held as float[], so values are
         /// converted between the two widths.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningNotchAmplifier, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.DoubleFloatingPointArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningNotchAmplifier, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.FloatArray)]
         public virtual float[] NotchFrequencyAmplifier { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.AlgoAabrImpedance1, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int16)]

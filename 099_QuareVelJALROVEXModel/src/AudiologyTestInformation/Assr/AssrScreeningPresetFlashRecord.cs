@@ -7,7 +7,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr
     /// <summary>
     /// The record identifier is a bare literal and not a FlashDataRecordIdentifier constant.
     /// </summary>
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = 32905)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = 32905)]
     [DebuggerDisplay("{PrimaryRecordId} {Name}")]
     public class AssrScreeningPresetFlashRecord : FlashDataRecord
     {
@@ -15,7 +15,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr
         /// Name and Category use the ABR screening preset field numbers, while the other columns
         /// use the ASSR ones.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningPresetConfigName, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Utf8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningPresetConfigName, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.String)]
         public string Name { get; set; }
 
         /// <summary>

@@ -8,8 +8,8 @@ using System.Collections.Generic;
 
 namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr
 {
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = FlashDataRecordIdentifier.AssrRecord)]
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = FlashDataRecordIdentifier.AssrQuickRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.AssrRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.AssrQuickRecord)]
     public class AssrTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -26,10 +26,10 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr
         /// <summary>
         /// A repeatable column, so every occurrence adds one raw byte block to the list.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrOvertones, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Bytes, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrOvertones, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.UInt8Array, IsRepeatable = true)]
         public System.Collections.Generic.List<byte[]> AssrOvertones { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrMode, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.SignedInt8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrMode, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int8)]
         public int? AssrMode { get; set; }
 
         /// <summary>
@@ -42,13 +42,13 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr
         public int? EegValue { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrResult, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int32)]
-        public override AsagTestResultDetail? TestResult
+        public override JalrovexTestResultDetail? TestResult
         {
             get => base.TestResult;
             set => base.TestResult = value;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrSettings, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Bytes)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrSettings, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.UInt8Array)]
         public virtual byte[] Settings { get; set; }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr
         /// <summary>
         /// Repeatable, so each stored point is one raw byte block in the list.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrPoints, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Bytes, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AssrPoints, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.UInt8Array, IsRepeatable = true)]
         public List<byte[]> AssrPoints { get; set; }
     }
 }

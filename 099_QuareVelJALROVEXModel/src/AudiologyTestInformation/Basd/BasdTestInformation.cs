@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Basd
     /// <summary>
     /// Mapped to the flash record named Basd, while every column uses the Lipp field numbers.
     /// </summary>
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, FlashData.FlashDataRecordIdentifier.BasdRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, FlashData.FlashDataRecordIdentifier.BasdRecord)]
     public class BasdTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -30,7 +30,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Basd
         /// property.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestResult, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int32)]
-        public override AsagTestResultDetail? TestResult
+        public override JalrovexTestResultDetail? TestResult
         {
             get => base.TestResult;
             set => base.TestResult = value;
@@ -53,13 +53,13 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Basd
         [DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestMode, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int32)]
         public virtual LippTestMode? TestMode { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippThreshold, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.DoubleFloatingPoint)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippThreshold, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Double)]
         public virtual double? Threshold { get; set; }
 
         /// <summary>
         /// Progress values arrive as one array of doubles; null means the column was not present.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippProgress, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.DoubleFloatingPointArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippProgress, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.FloatArray)]
         public virtual double[] Progress { get; set; }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Basd
         /// Stored as a signed 16-bit value, so negative levels are possible, and anything beyond
         /// the Int16 range cannot be stored even though the property is int.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestLevel, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.SignedInt16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestLevel, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int16)]
         public virtual int? TestLevel { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestFreq, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int32)]
@@ -91,7 +91,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Basd
         /// The property name and the field number differ here: CorrectAnswers is bound to the
         /// Thresh2 field, not to Correct.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippThresh2, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.SignedInt16)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.LippThresh2, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int16)]
         public virtual int? CorrectAnswers { get; set; }
 
         /// <summary>

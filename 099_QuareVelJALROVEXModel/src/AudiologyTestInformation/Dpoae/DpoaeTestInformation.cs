@@ -12,7 +12,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
     /// <summary>
     /// Test Information for screening
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Pem, Identifier = FlashDataRecordIdentifier.DpoaeScreeningRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.DpoaeScreeningRecord)]
     public class DpoaeTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -34,63 +34,63 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         /// <summary>
         /// Result of the screening DPOAE test
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.Integer)]
-        public override AsagTestResultDetail? TestResult { get => base.TestResult; set => base.TestResult = value; }
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.Int32)]
+        public override JalrovexTestResultDetail? TestResult { get => base.TestResult; set => base.TestResult = value; }
 
         /// <summary>
         /// This is fixed per class and has no setter, so a record read from the screening flash
         /// identifier always maps to TestDpoaeScreening.
         /// </summary>
-        public override TestType TestType { get => QuareVel.AudiologyTestManagement.Model.Enums.TestType.TestDpoaeScreening; }
+        public override TestType TestType { get => QuareVel.AudiologyTestManagement.Model.Enums.TestType.DpoaeScreening; }
 
         public override Guid DataExchangeEntitySignature { get; }
 
         /// <summary>
         /// Actual test duration (in seconds)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TestDuration, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TestDuration, DataExchangeDataType = DataExchangeDataType.Int32)]
         public override int? Duration { get => base.Duration; set => base.Duration = value; }
 
         /// <summary>
         /// The total number of stimuli that were presented to the patient
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningNumberOfTests, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningNumberOfTests, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? NumberOfTests { get; set; }
 
         /// <summary>
         /// Frequency of sample points when stimuli is played (round about 16kHz but not exactly, use this value next time !)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequencySamplingRate, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequencySamplingRate, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? FrequencySamplingRate { get; set; }
 
         /// <summary>
         /// Lessthen Frequency folder byte LF
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency1List, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency1List, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] Frequency1List { get; set; }
 
         /// <summary>
         /// Higherthen Frequency | Order Frequency F0
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency2List, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency2List, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] Frequency2List { get; set; }
 
         /// <summary>
         /// Lessthen Frequency normalized to sampling frequency round about 16kHz folder byte LF
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency1NormalizedList, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency1NormalizedList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] NormalizedFrequency1List { get; set; }
 
         /// <summary>
         /// Higherthen Frequency normalized to sampling frequency round about 16kHz | Order Frequency F0
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency2NormalizedList, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrequency2NormalizedList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] NormalizedFrequency2List { get; set; }
 
         /// <summary>
         /// Single pass ( MATCH = 1 | NO MATCH = 0 ) per frequency; bit 0 – frequency 0, bit 1 – frequency 1
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningSingleResultList, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningSingleResultList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] SingleResultList { get; set; }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         /// <summary>
         /// Array of frame counter per frequency; the number of frame logarithmic averaged (temporal average) for the DPOAE level calculation for one signal.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrameCounterList, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningFrameCounterList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[] FrameCounterList { get; set; }
 
         /// <summary>
@@ -132,37 +132,37 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         ///<summary>
         ///DPOAE L1 - Nominal level for frequency 1 (F1) in dB SPL
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningL1, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningL1, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? L1 { get; set; }
 
         ///<summary>
         ///DPOAE L2 - Nominal level for frequency 2 (F2) in dB SPL
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningL2, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningL2, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? L2 { get; set; }
 
         ///<summary>
         ///Array containing last index of frames for 6 sec, 30dB and 50dB calibration
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationFrames, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationFrames, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? CalibrationFrames { get; set; }
 
         ///<summary>
         ///Array containing DPOAE level for 6 sec, 30dB and 50dB calibration
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationValues, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationValues, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? CalibrationValues { get; set; }
 
         ///<summary>
         ///calibrationGraphScale - scale of the calibration graph in dB
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationGraphScale, DataExchangeDataType = DataExchangeDataType.Decimal)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationGraphScale, DataExchangeDataType = DataExchangeDataType.Double)]
         public virtual double? CalibrationGraphScale { get; set; }
 
         ///<summary>
         ///Buffer for the calibration graph
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationGraph, DataExchangeDataType = DataExchangeDataType.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningCalibrationGraph, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[] CalibrationGraph { get; set; }
     }
 }

@@ -8,26 +8,26 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
     /// <summary>
     /// Screeening DPOAE configuration
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Pem, Identifier = (ushort)32991)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = (ushort)32991)]
     [DebuggerDisplay("{PrimaryRecordId} {Name}")]
     public class Type1077DpoaeScreeningPreset : FlashDataRecord
     {
         /// <summary>
         /// Name of the preset
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningPresetConfigName, DataExchangeDataType = DataExchangeDataType.StringUtf8ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningPresetConfigName, DataExchangeDataType = DataExchangeDataType.String)]
         public string? Name { get; set; }
 
         /// <summary>
         /// Users can be assigned to different levels (i.e. fist user, second user,...).
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningPresetCategory, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningPresetCategory, DataExchangeDataType = DataExchangeDataType.Int32)]
         public short? Category { get; set; }
 
         ///<summary>
         ///DPOAE L1 - Nominal level for frequency 1 (F1) in dB SPL
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetL1, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetL1, DataExchangeDataType = DataExchangeDataType.Int32)]
         public ushort L1
         {
             // This is a non-nullable ushort, so an absent field reads as 0 rather than null. The
@@ -38,7 +38,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         ///<summary>
         ///DPOAE L2 - Nominal level for frequency 2 (F2) in dB SPL
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetL2, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetL2, DataExchangeDataType = DataExchangeDataType.Int32)]
         public ushort L2
         {
             // Like L1, this is non-nullable, so the value 0 cannot be told apart from "not set".
@@ -48,7 +48,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         ///<summary>
         ///List of frequencies
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetFrequencies, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetFrequencies, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public ushort[]? Frequencies
         {
             // The entries are ushort, so each frequency must fall between 0 and 65535 to fit.
@@ -58,7 +58,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         /// <summary>
         /// The subset of frequencies used for re-tests (3f1-f2). In case of an incomplete pass the frequencies that do not have a match result will be tested.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetRetestFrequencies, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetRetestFrequencies, DataExchangeDataType = DataExchangeDataType.Int32)]
         public ushort? RetestFrequencies
         {
             // This is a single Integer column, not an array. The subset of frequencies is carried
@@ -69,7 +69,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         /// <summary>
         /// List containing integers representing the individual orders and types of tests. (0...first order, 1...second order, 2=HFP)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetFrequencyOrders, DataExchangeDataType = DataExchangeDataType.IntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetFrequencyOrders, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public ushort[]? FrequencyOrder
         {
             // This is expected to run parallel to Frequencies, with one order code per frequency
@@ -80,7 +80,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         /// <summary>
         /// Overall device criterion (from CU-PCU transfer) 0...NOR, 1...SNR6, 2...SNR10
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetCriterion, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetCriterion, DataExchangeDataType = DataExchangeDataType.Int32)]
         public short? Criterion { get; set; }
 
         ///<summary>
@@ -108,7 +108,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         ///<summary>
         ///Noise bandwidth (in Hz) = half of minimum value and whole multiple of 500
         ///</summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetNoiseBandWidth, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningPresetNoiseBandWidth, DataExchangeDataType = DataExchangeDataType.Int32)]
         public ushort? NoiseBandWidth
         {
             // By the rule stated above, the value must be a whole multiple of 500 Hz. For example,

@@ -15,9 +15,9 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeDiagnostic
     /// all three are read into this shape and reported under the same diagnostic test type
     /// signature.
     /// </summary>
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = FlashDataRecordIdentifier.DpoaeQuickRecord)]
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = FlashDataRecordIdentifier.DpoaeDiagnosticRecord)]
-    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.FlashApplication, Identifier = FlashDataRecordIdentifier.DpoaeFineStructureRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.DpoaeQuickRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.DpoaeDiagnosticRecord)]
+    [DataExchangeRecord(QuareVel.DataExchange.Model.DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.DpoaeFineStructureRecord)]
     public class DpoaeDiagnosticTestInformation : DpoaeThresholdTestInformation
     {
         /// <summary>
@@ -38,7 +38,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeDiagnostic
         /// itself stays in the base property.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeDiagnosticTestResult, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Int32)]
-        public override AsagTestResultDetail? TestResult
+        public override JalrovexTestResultDetail? TestResult
         {
             get => base.TestResult;
             set => base.TestResult = value;
@@ -58,10 +58,10 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeDiagnostic
         /// <summary>
         /// Raw settings block kept as bytes exactly as exchanged; nothing here parses it.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpdiagEepromSetting, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Bytes)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpdiagEepromSetting, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.UInt8Array)]
         public virtual byte[] DpdiagSettings { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.OaeAdaptiveNoiseCancelling, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.DoubleFloatingPoint)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.OaeAdaptiveNoiseCancelling, DataExchangeDataType = DataExchange.Model.DataExchangeDataType.Double)]
         public virtual double? AdaptiveNoiseCancelling { get; set; }
     }
 
@@ -105,6 +105,6 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeDiagnostic
         /// </summary>
         public double SignalNoiseRatio => Dpoae - Noise;
 
-        public AsagTestResultDetail TestResult { get; set; }
+        public JalrovexTestResultDetail TestResult { get; set; }
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 using QuareVel.JALROVEX.Model.FlashData;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
-using QuareVel.AudiologyTestManagement.Model.TestInformation;
+using QuareVel.AudiologyTestManagement.Contracts.Model;
 using System.Xml.Serialization;
 using QuareVel.DataExchange.Model.Attribute;
 using QuareVel.DataExchange.Model;
@@ -17,8 +17,8 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Etf
     /// ETF records share one field layout. TestTypeCode holds which of the two a given instance
     /// came from.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Pem, FlashDataRecordIdentifier.EtfPerforatedRecord)]
-    [DataExchangeRecord(DataExchangeSystem.Pem, FlashDataRecordIdentifier.EtfPatulousRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.EtfPerforatedRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.EtfPatulousRecord)]
     public class EtfTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -51,13 +51,13 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Etf
         /// <summary>
         /// "TestTypeCode" - not nullable !!!
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.Integer)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.Int32)]
         public override FlashDataRecordIdentifier TestTypeCode { get => base.TestTypeCode; set => base.TestTypeCode = value; }
 
         /// <summary>
         /// "TestType" - not nullable !!!
         /// </summary>
-        public override TestType TestType { get => QuareVel.AudiologyTestManagement.Model.Enums.TestType.TestEtf; }
+        public override TestType TestType { get => QuareVel.AudiologyTestManagement.Model.Enums.TestType.Etf; }
 
         /// <summary>
         /// This is the same Guid as DetailTestTypeSignature. Changing one without the other would
@@ -68,38 +68,38 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Etf
         /// <summary>
         /// Test result from the tympanometry test
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympECV, DataExchangeDataType = DataExchangeDataType.Decimal)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympECV, DataExchangeDataType = DataExchangeDataType.Double)]
         public virtual double? Ecv { get; set; }
 
         /// <summary>
         /// length of the Trace List
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceLen, DataExchangeDataType = DataExchangeDataType.Short)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceLen, DataExchangeDataType = DataExchangeDataType.Int16)]
         public virtual int? TraceLen { get; set; }
 
         /// <summary>
         /// List of all daPaPoints
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTracedaPa, DataExchangeDataType = DataExchangeDataType.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTracedaPa, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] TraceDaPaList { get; set; }
 
         /// <summary>
         /// List of all real values
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceRe, DataExchangeDataType = DataExchangeDataType.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceRe, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] TraceReList { get; set; }
 
         /// <summary>
         /// List of all empedance values
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceIm, DataExchangeDataType = DataExchangeDataType.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceIm, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[] TraceImList { get; set; }
 
         /// <summary>
         /// This is exchanged as an opaque Blob, unlike the trace lists, which use ByteArray. The
         /// bytes pass through unchanged and are not interpreted in this class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympConversionConstants, DataExchangeDataType = DataExchangeDataType.Blob)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympConversionConstants, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[] ConversionConstantsDb { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Match
     /// <summary>
     /// Maps one word-matching test record from flash memory.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.FlashMemory, Identifier = FlashData.FlashDataRecordIdentifier.MatchRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashData.FlashDataRecordIdentifier.MatchRecord)]
     public class MatchTestInformation : AsagTestInformationBase
     {
         public static new Guid TestTypeSignature { get => TestTypeSignatures.TestMatch; }
@@ -25,7 +25,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Match
         /// Overridden only to attach the Match field number; storage stays in the base class.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestResult, DataExchangeDataType = DataExchangeDataType.String)]
-        public override AsagTestResultDetail? TestResult
+        public override JalrovexTestResultDetail? TestResult
         {
             get => base.TestResult;
             set => base.TestResult = value;
@@ -38,13 +38,13 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Match
             set => base.Version = value;
         }
         
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchLevelList, DataExchangeDataType = DataExchangeDataType.Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchLevelList, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public virtual double[]? LevelList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestItemList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestItemList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? TestItemList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchAlternativesList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchAlternativesList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? AlternativesList { get; set; }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Match
         [Obsolete("Use ClickItemList2 instead")]
         public virtual uint[]? ClickItemList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchClickItemList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchClickItemList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? ClickItemList2 { get; set; }
 
         /// <summary>
@@ -75,13 +75,13 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Match
         /// <summary>
         /// A byte field held in a nullable short.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestNoiseMode, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestNoiseMode, DataExchangeDataType = DataExchangeDataType.UInt8)]
         public virtual short? NoiseMode { get; set; }
 
         /// <summary>
         /// Unsigned, unlike the other int lists in this record.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchReactionTimeList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchReactionTimeList, DataExchangeDataType = DataExchangeDataType.UInt32Array)]
         public virtual uint[]? ReactionTimeList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestTime, DataExchangeDataType = DataExchangeDataType.String)]
@@ -96,10 +96,10 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Match
         /// <summary>
         /// The adaptive limits are byte fields held in ints.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestAdaptiveMinLevel, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestAdaptiveMinLevel, DataExchangeDataType = DataExchangeDataType.UInt8)]
         public virtual int? AdaptiveMinLevel { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestAdaptiveMaxLevel, DataExchangeDataType = DataExchangeDataType.Byte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestAdaptiveMaxLevel, DataExchangeDataType = DataExchangeDataType.UInt8)]
         public virtual int? AdaptiveMaxLevel { get; set; }
 
         #endregion

@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Maus
     /// <summary>
     /// Maps one Maus record from flash memory.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.FlashMemory, Identifier = FlashData.FlashDataRecordIdentifier.MausRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashData.FlashDataRecordIdentifier.MausRecord)]
     public class MausTestInformation : AsagTestInformationBase
     {
         public static new Guid TestTypeSignature { get => TestTypeSignatures.TestMaus; }
@@ -26,7 +26,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Maus
         /// Overridden only to attach the Maus field number; storage stays in the base class.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumber.MausTestResult, DataExchangeDataType = DataExchangeDataType.String)]
-        public override AsagTestResultDetail? TestResult
+        public override JalrovexTestResultDetail? TestResult
         {
             get => base.TestResult;
             set => base.TestResult = value;
@@ -39,7 +39,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Maus
             set => base.Version = value;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MausPointList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MausPointList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? PointList { get; set; }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Mire
     /// Maps one hearing-protector fit record. It does not override TestResult or Version, so those
     /// keep whatever mapping the base class gives them.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.FlashMemory, Identifier = FlashData.FlashDataRecordIdentifier.MireRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashData.FlashDataRecordIdentifier.MireRecord)]
     public class MireTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -36,20 +36,20 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Mire
         [DataExchangeColumn(Identifier = UniqueFieldNumber.MireLevel, DataExchangeDataType = DataExchangeDataType.Double)]
         public virtual double? Level { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireFrequencies, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireFrequencies, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public int[]? Frequencies { get; set; }
 
         /// <summary>
         /// Array fields come in as double arrays, while the frequency list is read as bytes into
         /// int.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireResiduals, DataExchangeDataType = DataExchangeDataType.Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireResiduals, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public double[]? Residuals { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireMicValuesInner, DataExchangeDataType = DataExchangeDataType.Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireMicValuesInner, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public double[]? MicValuesInner { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireMicValuesOuter, DataExchangeDataType = DataExchangeDataType.Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MireMicValuesOuter, DataExchangeDataType = DataExchangeDataType.FloatArray)]
         public double[]? MicValuesOuter { get; set; }
         #endregion
     }

@@ -10,7 +10,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Pta
     /// Maps one PTA record read from the device flash memory. Each column attribute ties a property
     /// to a device field number and the data type used to read it.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.FlashMemory, Identifier = FlashData.FlashDataRecordIdentifier.PtaRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashData.FlashDataRecordIdentifier.PtaRecord)]
     public class PtaTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -21,7 +21,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Pta
 
         public override Guid DetailTestTypeSignature { get => TestTypeSignature; }
 
-        public override TestType TestType { get => TestType.Pta; }
+        public override TestType TestType { get => TestType.Audiogram; }
 
         public override Guid DataExchangeEntitySignature { get => TestTypeSignature; }
 
@@ -32,7 +32,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Pta
         /// class.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaTestResult, DataExchangeDataType = DataExchangeDataType.String)]
-        public override AsagTestResultDetail? TestResult
+        public override JalrovexTestResultDetail? TestResult
         {
             get => base.TestResult;
             set => base.TestResult = value;
@@ -49,41 +49,41 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Pta
             set => base.Version = value;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAudiogramFrequencyList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAudiogramFrequencyList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? AudiogramFrequencyList { get; set; }
 
         /// <summary>
         /// Byte_List here against List for the frequency list: thresholds are read as bytes and
         /// widened into int.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAudiogramThresholdList, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAudiogramThresholdList, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[]? AudiogramThresholdList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAudiogramThresholdResultList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAudiogramThresholdResultList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? AudiogramThresholdResultList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaThresholdsBoneList, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaThresholdsBoneList, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[]? ThresholdsBoneList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaSymbolsBoneList, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaSymbolsBoneList, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? SymbolsBoneList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaMaskingAirList, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaMaskingAirList, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public int[]? MaskingAirList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaMaskingBoneList, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaMaskingBoneList, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[]? MaskingBoneList { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaStimulusType, DataExchangeDataType = DataExchangeDataType.String)]
         public virtual int? StimType { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAirUclList, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaAirUclList, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[]? UclLevelList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaUclSymbolsList, DataExchangeDataType = DataExchangeDataType.Byte_List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaUclSymbolsList, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual int[]? UclSymbolList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaEepromSettings, DataExchangeDataType = DataExchangeDataType.Byte_Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.PtaEepromSettings, DataExchangeDataType = DataExchangeDataType.UInt8Array)]
         public virtual byte[]? EepromSettings { get; set; }
 
         /// <summary>

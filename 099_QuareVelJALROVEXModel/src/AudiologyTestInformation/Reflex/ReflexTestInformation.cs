@@ -13,10 +13,10 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Reflex
     /// One class serves four record identifiers, so plain, latency, decay and E-reflex records all
     /// load into the same shape.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Bantam, Identifier = FlashDataRecordIdentifier.ReflexRecord)]
-    [DataExchangeRecord(DataExchangeSystem.Bantam, Identifier = FlashDataRecordIdentifier.ReflexLatencyRecord)]
-    [DataExchangeRecord(DataExchangeSystem.Bantam, Identifier = FlashDataRecordIdentifier.ReflexDecayRecord)]
-    [DataExchangeRecord(DataExchangeSystem.Bantam, Identifier = FlashDataRecordIdentifier.EReflexRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.ReflexRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.ReflexLatencyRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.ReflexDecayRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.EReflexRecord)]
     public class ReflexTestInformation : AsagTestInformationBase
     {
         /// <summary>
@@ -63,17 +63,17 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Reflex
         /// <summary>
         /// Uses the tympanometry peak field number, so the pressure shares that field's identity.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympPeakdaPa, DataExchangeDataType = DataExchangeDataType.Short)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.TympPeakdaPa, DataExchangeDataType = DataExchangeDataType.Int16)]
         public virtual int? ReflexPressure { get; set; }
 
         /// <summary>
         /// Repeatable column: each occurrence adds one byte array, and the list index pairs
         /// metadata with the curve at the same index.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.ReflexTraceMetadata, DataExchangeDataType = DataExchangeDataType.ByteArray, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.ReflexTraceMetadata, DataExchangeDataType = DataExchangeDataType.UInt8Array, IsRepeatable = true)]
         public virtual List<byte[]> ReflexTraceMetadata { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.ReflexTraceCurve, DataExchangeDataType = DataExchangeDataType.ByteArray, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.ReflexTraceCurve, DataExchangeDataType = DataExchangeDataType.UInt8Array, IsRepeatable = true)]
         public virtual List<byte[]> ReflexTraceCurve { get; set; }
     }
 

@@ -11,7 +11,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.TeoaeQuick
     /// Inherits every diagnostic column and changes only the type identity and the record
     /// identifier.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Bantam, Identifier = FlashDataRecordIdentifier.TeoaeQuickRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.TeoaeQuickRecord)]
     public class TeoaeQuickTestInformation : TeoaeDiagnosticTestInformation
     {
         public static Guid TestTypeSignature

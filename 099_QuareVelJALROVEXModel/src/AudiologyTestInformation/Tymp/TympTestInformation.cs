@@ -11,8 +11,8 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Tymp;
 /// Both the ETF non-perforated record and the tymp record load into this type and share the tymp
 /// signature.
 /// </summary>
-[DataExchangeRecord(DataExchangeSystem.SGModel, FlashDataRecordIdentifier.EtfNonPerforatedRecord)]
-[DataExchangeRecord(DataExchangeSystem.SGModel, FlashDataRecordIdentifier.TympRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.EtfNonPerforatedRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.TympRecord)]
 public class TympTestInformation : AsagTestInformationBase
 {
     /// <summary>
@@ -28,7 +28,7 @@ public class TympTestInformation : AsagTestInformationBase
     /// <summary>
     /// Reported as TympTest for both mapped record identifiers.
     /// </summary>
-    public override TestType TestType => TestType.TympTest;
+    public override TestType TestType => TestType.Tymp;
     /// <summary>
     /// Same Guid as DetailTestTypeSignature.
     /// </summary>
@@ -39,7 +39,7 @@ public class TympTestInformation : AsagTestInformationBase
     /// property.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public override FlashDataRecordIdentifier TestTypeCode
     {
         // The base property keeps the value, so both views always return the same code.
@@ -67,56 +67,56 @@ public class TympTestInformation : AsagTestInformationBase
     ///   pressure (daPa) of peak value
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympPeakdaPa,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual Nullable<Int32> PeakDaPa { get; set; }
 
     /// <summary>
     ///   Length of pressure measurement
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceLen,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32)]
     public virtual Nullable<Int32> TraceLen { get; set; }
 
     /// <summary>
     ///   Tymp setup state.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympSettings,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual Byte[] Settings { get; set; }
 
     /// <summary>
     ///   pressure (daPa)
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTracedaPa,
-                        DataExchangeDataType = DataExchangeDataType.SignedIntegerList4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] TraceDaPaList { get; set; }
 
     /// <summary>
     ///   Real acoustic immittance (0.01mmho) length: traceLen
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceRe,
-                        DataExchangeDataType = DataExchangeDataType.SignedIntegerList4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] TraceReList { get; set; }
 
     /// <summary>
     ///   Imag acoustic immittance (0.01mmho) length: traceLen
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTraceIm,
-                        DataExchangeDataType = DataExchangeDataType.SignedIntegerList4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32Array)]
     public virtual Int32[] TraceImList { get; set; }
 
     /// <summary>
     /// A raw state code from the device, kept without validation.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympState,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public Nullable<Int32> TympState { get; set; }
 
     /// <summary>
     /// Stored as a plain int; the code places no unit on it.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympTw,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger4)]
+                        DataExchangeDataType = DataExchangeDataType.Int32)]
     public Nullable<Int32> TympTw { get; set; }
 
     /// <summary>
@@ -126,7 +126,7 @@ public class TympTestInformation : AsagTestInformationBase
     ///   G conversion constant
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.TympConversionConstants,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual Byte[] ConversionConstantsDb { get; set; }
 
     /// <summary>

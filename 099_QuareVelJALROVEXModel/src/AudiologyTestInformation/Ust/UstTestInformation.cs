@@ -11,9 +11,9 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Ust;
 /// One class maps three record identifiers, so UST, live-speech and CD-player records all load into
 /// this type.
 /// </summary>
-[DataExchangeRecord(DataExchangeSystem.SGModel, FlashDataRecordIdentifier.UstRecord)]
-[DataExchangeRecord(DataExchangeSystem.SGModel, FlashDataRecordIdentifier.LiveSpeechRecord)]
-[DataExchangeRecord(DataExchangeSystem.SGModel, FlashDataRecordIdentifier.CdPlayerRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.UstRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.LiveSpeechRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, FlashDataRecordIdentifier.CdPlayerRecord)]
 public class UstTestInformation : AsagTestInformationBase
 {
     /// <summary>
@@ -29,7 +29,7 @@ public class UstTestInformation : AsagTestInformationBase
     /// <summary>
     /// Every record mapped to this class reports itself as a speech test.
     /// </summary>
-    public override TestType TestType => TestType.SpeechTest;
+    public override TestType TestType => TestType.Ust;
 
     /// <summary>
     /// Same Guid as DetailTestTypeSignature.
@@ -40,35 +40,35 @@ public class UstTestInformation : AsagTestInformationBase
     ///   Test mode (enum: Self/Fixed/Full/ VocaleHearingLevel/NuHear)
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstMode,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual Nullable<int> UstMode { get; set; }
 
     /// <summary>
     ///   Voice hearing level for the tested ear (dB SPL)
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstVoiceHearingLevel,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger2)]
+                        DataExchangeDataType = DataExchangeDataType.Int16)]
     public virtual Nullable<int> VoiceHearingLevel { get; set; }
 
     /// <summary>
     ///   Word understanding level for the tested ear (dB SPL)
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstWordUnderstandingLevel,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger2)]
+                        DataExchangeDataType = DataExchangeDataType.Int16)]
     public virtual Nullable<int> WordUnderstandingLevel { get; set; }
 
     /// <summary>
     ///   Number of levels tested
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstFixedLevelModeNrTestedLevels,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.UInt8)]
     public virtual Nullable<int> FixedLevelModeNrTestedLevels { get; set; }
 
     /// <summary>
     ///   Array for up to 8 test levels (dBSPL) The array contains the level of the speech.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstFixedLevelModeSpeechLevel,
-                        DataExchangeDataType = DataExchangeDataType.SignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8Array)]
     public virtual Int32[] FixedLevelModeSpeechLevelList { get; set; }
 
     /// <summary>
@@ -76,21 +76,21 @@ public class UstTestInformation : AsagTestInformationBase
     ///   masking is active the array contains the no-masking-value of -1.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstFixedLevelModeNoiseLevelList,
-                        DataExchangeDataType = DataExchangeDataType.SignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8Array)]
     public virtual Int32[] FixedLevelModeNoiseLevelList { get; set; }
 
     /// <summary>
     ///   Number of correct answers
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstFixedLevelModeNrCorrectItems,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual Int32[] FixedLevelModeNrCorrectItemsList { get; set; }
 
     /// <summary>
     ///   Number of total answers
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstFixedLevelModeNrTotalItems,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual Int32[] FixedLevelModeNrTotalItemsList { get; set; }
 
     /// <summary>
@@ -106,14 +106,14 @@ public class UstTestInformation : AsagTestInformationBase
     ///   Expert Mode
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstSpeechCalType,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual Nullable<int> SpeechCalType { get; set; }
 
     /// <summary>
     ///   Module version of UST test
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstModulVersion,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual Nullable<int> ModulVersion { get; set; }
 
 
@@ -121,7 +121,7 @@ public class UstTestInformation : AsagTestInformationBase
     /// Null means the record held no masking mode; the value is not checked against the enum.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstMaskingMode,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual Nullable<MaskingModeEnum> MaskingMode { get; set; }
 
     /// <summary>
@@ -129,20 +129,20 @@ public class UstTestInformation : AsagTestInformationBase
     /// fit.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstTestType,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger8)]
+                        DataExchangeDataType = DataExchangeDataType.Int64)]
     public virtual Nullable<int> UstTestType { get; set; }
 
     /// <summary>
     ///   Standardized, Qualified, Custom
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstTestCategory,
-                        DataExchangeDataType = DataExchangeDataType.SignedInteger1)]
+                        DataExchangeDataType = DataExchangeDataType.Int8)]
     public virtual Nullable<SpeechTestCategories> TestCategory { get; set; }
 
     /// <summary>
     /// Byte array exchanged as a list of unsigned 1-byte values, one byte per entry.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.UstSymbols,
-                        DataExchangeDataType = DataExchangeDataType.UnsignedIntegerList1)]
+                        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual Byte[] UstSymbols { get; set; }
 }

@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.CommentManagement
     /// <summary>
     /// Record type 29952; the debugger view shows the id and text for locating comments.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.ASAG, Identifier = (ushort)29952)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = (ushort)29952)]
     [DebuggerDisplay("FreeTextComment {PrimaryRecordId} {Text}")]
     public class FreeTextCommentFlashRecord : FlashDataRecord
     {
@@ -19,7 +19,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.CommentManagement
         /// <summary>
         /// Sent as Int16; it flags whether a photo belongs to this comment.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.FreeTextCommentHasPhoto, DataExchangeDataType = DataExchangeDataType.Int16T)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.FreeTextCommentHasPhoto, DataExchangeDataType = DataExchangeDataType.Int16)]
         public Int16 HasPhoto { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.CommentManagement
     /// <summary>
     /// Record type 30208; links a record id to a predefined comment through PredefinedCommentId.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.ASAG, Identifier = (ushort)30208)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = (ushort)30208)]
     [DebuggerDisplay("PredefinedComment-Assoc. {PrimaryRecordId}")]
     public class PredefinedCommentAssociationFlashRecord : FlashDataRecord
     {

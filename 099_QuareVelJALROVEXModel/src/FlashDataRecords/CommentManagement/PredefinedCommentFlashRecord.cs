@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.CommentManagement
     /// Record type 29696; the class adds no columns and relies entirely on the localized text of
     /// its base.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.ASAG, Identifier = (ushort)29696)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = (ushort)29696)]
     public class PredefinedCommentFlashRecord : FlashRecordBaseWithLocalization
     {
     }

@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
     /// <summary>
     /// No record identifier is given here, unlike the other device records.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Device)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord)]
     public class AlgoAbrTestFlashRecord:TestDetailFlashRecord
     {
         /// <summary>

@@ -17,7 +17,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
     /// order in which the columns are exchanged.
     /// </summary>
     [DebuggerDisplay("PatientConfig")]
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = FlashDataRecordIdentifier.PatientFieldSetupRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = FlashDataRecordIdentifier.PatientFieldSetupRecord)]
     public class PatientConfigurationFlashRecord : FlashDataRecord
     {
         public PatientConfigurationFlashRecord() : base()
@@ -41,11 +41,11 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
         /// change in between, so index i in both arrays refers to the same field.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumber.PatientFieldList,
-            DataExchangeDataType = DataExchangeDataType.UInt16List, OrderNumber=200)]
+            DataExchangeDataType = DataExchangeDataType.UInt16Array, OrderNumber=200)]
         public ushort[] ActiveFields => _activePatientFields?.Keys.ToArray() ?? new ushort[0];
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.PatientConfigurationList,
-            DataExchangeDataType = DataExchangeDataType.UInt16List, OrderNumber=300)]
+            DataExchangeDataType = DataExchangeDataType.UInt16Array, OrderNumber=300)]
         public ushort[] FieldConfiguration => _activePatientFields?.Values.ToArray() ?? new ushort[0];
         
         /// <summary>
@@ -56,7 +56,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
         public ushort NumberOfSortLists => Convert.ToUInt16(_sortListFields?.Length ?? 0);
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.SortListConfiguration,
-            DataExchangeDataType = DataExchangeDataType.UInt16List, OrderNumber = 500)]
+            DataExchangeDataType = DataExchangeDataType.UInt16Array, OrderNumber = 500)]
         public ushort[] SortListConfiguration { get => _sortListFields?.ToArray()??new ushort[0]; set =>_sortListFields = value; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingRole1Number,
@@ -133,13 +133,13 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
                 fieldConfig = 0;
 
             if (fieldConfiguration.IsInMandatoryGroup1)
-                fieldConfig |= (ushort) DeviceFieldFormatConfiguration.MandatoryGroup1;
+                fieldConfig |= (ushort)DeviceMandatoryGroupConfiguration.MandatoryGroup1;
 
             if (fieldConfiguration.IsInMandatoryGroup2)
-                fieldConfig |= (ushort)DeviceFieldFormatConfiguration.MandatoryGroup2;
+                fieldConfig |= (ushort)DeviceMandatoryGroupConfiguration.MandatoryGroup2;
 
             if (fieldConfiguration.IsInMandatoryGroup3)
-                fieldConfig |= (ushort)DeviceFieldFormatConfiguration.MandatoryGroup3;
+                fieldConfig |= (ushort)DeviceMandatoryGroupConfiguration.MandatoryGroup3;
 
             // Writing by key means a repeated call for the same field updates it instead of adding
             // a duplicate.
@@ -152,13 +152,13 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
         /// </summary>
         private static readonly Dictionary<MedicalRecordTypes, DeviceFieldFormatConfiguration> MedicalRecordTypeToType1077Map = new Dictionary<MedicalRecordTypes, DeviceFieldFormatConfiguration>
             {
-                {MedicalRecordTypes.Alphabetic,DeviceFieldFormatConfiguration.FormatAlpha},
-                {MedicalRecordTypes.Alphanumeric,DeviceFieldFormatConfiguration.FormatAlphanumeric},
-                {MedicalRecordTypes.Numeric,DeviceFieldFormatConfiguration.FormatNumeric},
-                {MedicalRecordTypes.AlphabeticLength10,DeviceFieldFormatConfiguration.FormatAlphaLength10},
-                {MedicalRecordTypes.AlphanumericLength10,DeviceFieldFormatConfiguration.FormatAlphanumericLength10},
-                {MedicalRecordTypes.Generic,DeviceFieldFormatConfiguration.FormatGeneric},
-                {MedicalRecordTypes.Generic2,DeviceFieldFormatConfiguration.FormatGeneric2},
+                {MedicalRecordTypes.MedicalResearchCouncilUnitedKingdom,DeviceFieldFormatConfiguration.PatientIdMrc},
+                {MedicalRecordTypes.CprDk,DeviceFieldFormatConfiguration.PatientIdDenmark},
+                {MedicalRecordTypes.Germany,DeviceFieldFormatConfiguration.PatientIdGermany},
+                {MedicalRecordTypes.Turkey,DeviceFieldFormatConfiguration.PatientIdTurkey},
+                {MedicalRecordTypes.QuareVel,DeviceFieldFormatConfiguration.PatientIdQuareVel},
+                {MedicalRecordTypes.Georgia,DeviceFieldFormatConfiguration.PatientIdGeorgia},
+                {MedicalRecordTypes.CustomizableFormat,DeviceFieldFormatConfiguration.CustomizableFormat},
             };
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 	/// <summary>
 	/// Patient record on the device
 	/// </summary>
-	[DataExchangeRecord(DataExchangeSystem.FlashData, (UInt16)RecordIdentifier.Patient)]
+	[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, (UInt16)FlashDataRecordIdentifier.PatientRecord)]
 	public class PatientFlashRecord : FlashDataRecord
 	{
 		/// <summary>
@@ -27,7 +27,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		Patient Protocol Settings
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.PatientProtocol, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.PatientProtocol, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? PatientProtocol
 		{
 			// Carried as a single unsigned byte on the device, so only 0 to 255 fit even though
@@ -39,7 +39,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		Baby unter NICU betrachtung
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.NicuState, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.NicuState, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? NicuStatus
 		{
 			// Stored as an unsigned byte like the other flags here, so values above 255 cannot be
@@ -51,7 +51,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		consent given flag
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.ConsentState, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.ConsentState, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? ConsentState
 		{
 			// A general consent byte that sits apart from ScreeningConsent and TrackingConsent
@@ -87,7 +87,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		Gender of the patient
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.PatientGender, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.PatientGender, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? Gender
 		{
 			// One unsigned byte on the device; the int type is wider than the field, so values
@@ -144,7 +144,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		gestational age of the patient.
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.UFN_PAT_GESTATIONAL_AGE, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.UFN_PAT_GESTATIONAL_AGE, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public ushort? GestationalAge
 		{
 			// Tagged as an unsigned byte although the property is a ushort, so only 0 to 255
@@ -340,13 +340,13 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		screening consent given flag
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.ScreeningConsent, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.ScreeningConsent, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? ScreeningConsent { get; set; }
 
 		/// <summary>
 		///		consent given flag
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingConsent, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingConsent, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? TrackingConsent { get; set; }
 
 		/// <summary>
@@ -358,7 +358,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		is tracking patient flag
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.IsTrackingPatient, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.IsTrackingPatient, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public int? IsTrackingPatient { get; set; }
 
 
@@ -391,7 +391,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
         /// <summary>
         /// Referred to an audiologist (finding an Audiologist from one of our partners)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.UFN_PAT_AUDIOLOGY_REFERRAL, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.UFN_PAT_AUDIOLOGY_REFERRAL, DataExchangeDataType = DataExchangeDataType.UInt8)]
         public int? IsAudiologyReferral
         {
             // One unsigned byte on the device used as a flag; null means the field was not

@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 	/// <summary>
 	///		Tracking data per role (parents, CHC, ...)
 	/// </summary>
-	[DataExchangeRecord(DataExchangeSystem.FlashData, (UInt16)RecordIdentifier.PatientStatusInformation)]
+	[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, (UInt16)FlashDataRecordIdentifier.PatientStatusRecord)]
 	public class PatientStatusInformationFlashRecord : FlashDataRecord
 	{
 		/// <summary>
@@ -20,7 +20,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		role index
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingRole, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingRole, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public Int32? Role { get; set; }
 
 		/// <summary>
@@ -32,19 +32,19 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		Was the attendance tracked (NA, missed, attended)
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingAttendance, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingAttendance, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public Int32? Attendance { get; set; }
 
 		/// <summary>
 		///		The reassessment state
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingReassessment, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingReassessment, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public Int32? Reassessment { get; set; }
 
 		/// <summary>
 		///		The hearing test result
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingResultBothEars, DataExchangeDataType = DataExchangeDataType.IntegerUnsignedArray)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingResultBothEars, DataExchangeDataType = DataExchangeDataType.UInt32Array)]
 		public Int32[] Result { get; set; }
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		TestIds of the tests done for this patients status data
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingTestReferences, DataExchangeDataType = DataExchangeDataType.ByteArray)] 
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TrackingTestReferences, DataExchangeDataType = DataExchangeDataType.UInt8Array)] 
 		public byte[] TestReferences { get; set; }
 	}
 }

@@ -12,13 +12,13 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 	///		Result data for a certain test.
 	///		There is one for each test done.
 	/// </summary>
-	[DataExchangeRecord(DataExchangeSystem.FlashData)]
+	[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord)]
 	public class TestDetailFlashRecord : FlashData.FlashDataRecord, IProvideTestRawData
 	{
 		/// <summary>
 		///		The ear measured
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TestedEar, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TestedEar, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public DeviceEarCode? Ear { get; set; }
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		the type of group. 
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.SequenceGroupType, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.SequenceGroupType, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public ushort? SequenceGroupType
 		{
 			// Exchanged as an unsigned byte, so only 0 to 255 fit in the ushort.
@@ -83,21 +83,21 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		the result of the test
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.CommonTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.AssrResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeDiagnosticTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.MagicScreenTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.MausTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.PtaTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.SunTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TeoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TeoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
-		public virtual AsagTestResultDetail? TestResult
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.CommonTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.AssrResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.LippTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeDiagnosticTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.MagicScreenTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.MatchTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.MausTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.PtaTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.SunTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TeoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TeoaeScreeningTestResult, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		public virtual JalrovexTestResultDetail? TestResult
 		{
 			// This one property collects the result from whichever test-specific field the device
 			// record carries. Each test type has its own field number, and all of them map here.
@@ -109,7 +109,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		///		the version number of the module
 		/// </summary>
 		[DataMember]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TestModuleVersionNumber, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TestModuleVersionNumber, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public virtual int? Version
 		{
 			// Also marked DataMember, so the value is carried by data-contract serialization as
@@ -122,7 +122,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		///		test duration
 		/// </summary>
 		[DataMember]
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.TestDuration, DataExchangeDataType = DataExchangeDataType.LongUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.TestDuration, DataExchangeDataType = DataExchangeDataType.UInt32)]
 		public virtual int? Duration
 		{
 			// Also marked DataMember. It is exchanged as LongUnsigned while held in a signed int,
@@ -134,7 +134,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		type of the test done
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.ByteUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.UInt8)]
 		public virtual FlashDataRecordIdentifier TestTypeCode
 		{
 			// Bound to the RecordIdentifier field, so the test type is read from the record's own
@@ -173,7 +173,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		serial number of the instrument
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.InstrumentSerialNumberTest, DataExchangeDataType = DataExchangeDataType.LongUnsigned)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.InstrumentSerialNumberTest, DataExchangeDataType = DataExchangeDataType.UInt64)]
 		public virtual UInt64? SerialNumber
 		{
 			// Exchanged as LongUnsigned into a UInt64.

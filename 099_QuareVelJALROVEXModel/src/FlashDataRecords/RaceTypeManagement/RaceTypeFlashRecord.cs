@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.RaceTypeManagement
     /// <summary>
     /// Race type record 0x7901; all of its columns come from the localization base class.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = 0x7901)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = 0x7901)]
     public class RaceTypeFlashRecord:FlashRecordBaseWithLocalization
     {
     }

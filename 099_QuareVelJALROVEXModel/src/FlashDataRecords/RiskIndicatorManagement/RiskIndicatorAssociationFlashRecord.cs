@@ -13,7 +13,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.RiskIndicatorManagement
     /// 0x7810.
     /// </summary>
     [DebuggerDisplay("RiskFactor-Assoc {PrimaryRecordId}")]
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = 0x7810)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = 0x7810)]
     public class RiskIndicatorAssociationFlashRecord : FlashDataRecord
     {
         #region properties

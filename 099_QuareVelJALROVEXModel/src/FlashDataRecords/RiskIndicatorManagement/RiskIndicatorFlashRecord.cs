@@ -8,7 +8,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.RiskIndicatorManagement
     /// <summary>
     /// Risk indicator record 0x7800; all of its columns come from the localization base class.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = 0x7800)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = 0x7800)]
     public class RiskIndicatorFlashRecord:FlashRecordBaseWithLocalization
     {
     }

@@ -14,7 +14,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.SiteManagement
     /// backing array.
     /// </summary>
     [DebuggerDisplay("Facility {PrimaryRecordId} {Name}")]
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = 0xA100)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = 0xA100)]
     public class FacilityFlashRecord : FlashDataRecord
     {
         #region data members

@@ -12,7 +12,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.SiteManagement
     /// Location type exchanged under record identifier 0xA200; facilities refer to it by id.
     /// </summary>
     [DebuggerDisplay("Location {PrimaryRecordId} {Name}")]
-    [DataExchangeRecord(DataExchangeSystem.Device, Identifier = 0xA200)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = 0xA200)]
     public class LocationTypeFlashRecord:FlashDataRecord
     {
         [DataExchangeColumn(Identifier = UniqueFieldNumber.LocationTypeName, DataExchangeDataType = DataExchangeDataType.String)]

@@ -12,7 +12,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.UserManagement
     /// device field through its unique field number.
     /// </summary>
     [DebuggerDisplay("User Name={LoginName} Profile={ProfileId}")]
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = 0x20FF)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = 0x20FF)]
     public class UserFlashRecord:FlashDataRecord
     {
         [DataExchangeColumn(Identifier = UniqueFieldNumber.UserLoginName, DataExchangeDataType = DataExchangeDataType.String)]

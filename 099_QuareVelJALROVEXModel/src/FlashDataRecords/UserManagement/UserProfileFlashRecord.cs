@@ -10,7 +10,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.UserManagement
     /// Permission profile exchanged under record identifier 0x7900, holding up to twenty permission
     /// slots as nullable Guids.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Device,Identifier = 0x7900)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord,Identifier = 0x7900)]
     public class UserProfileFlashRecord: FlashDataRecord
     {
         #region properties

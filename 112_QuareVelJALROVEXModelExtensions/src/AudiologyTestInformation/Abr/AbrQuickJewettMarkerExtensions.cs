@@ -1,11 +1,6 @@
 using System;
 using System.Linq;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
-#if NET10_0_OR_GREATER
-using QuareVel.JALROVEX.Abr.Kernel.Contracts.Internal;
-#else
-using QuareVelTao.ASAG.Abr.Kernel.Contracts.Internal;
-#endif
 
 namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
 {
@@ -247,7 +242,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
 		public static JewettMarkerState GetJewettValidFlag(this AbrQuickJewettMarker abrQuickJewettMarker, int jewettNumber, int abrTraceNumber)
 		{
 			byte[] jewettValidFlags = GetJewettValidFlagList(abrQuickJewettMarker, jewettNumber);
-			return (jewettValidFlags == null || abrTraceNumber >= jewettValidFlags.Length) ? JewettMarkerState.ExplicitlySetInvalid : (JewettMarkerState)jewettValidFlags[abrTraceNumber];
+			return (jewettValidFlags == null || abrTraceNumber >= jewettValidFlags.Length) ? JewettMarkerState.Removed : (JewettMarkerState)jewettValidFlags[abrTraceNumber];
 		}
 
 		public static JewettMarkerState[] GetJewettValidFlagsForTrace(this AbrQuickJewettMarker abrQuickJewettMarker, int traceNumber, int numberOfJewettsPerTrace)
@@ -276,7 +271,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
 				}
 			}
 			for (var index = num; index < numberOfJewettsPerTrace; ++index)
-				returnValue[index] = JewettMarkerState.ExplicitlySetInvalid;
+				returnValue[index] = JewettMarkerState.Removed;
 			return returnValue;
 		}
 

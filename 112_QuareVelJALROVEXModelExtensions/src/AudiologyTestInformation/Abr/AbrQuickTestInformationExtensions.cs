@@ -35,10 +35,10 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
         {
             // if the test information is null, the marker mode cannot be determined
             // -> return the default mode for safety
-            if (testInformation == null) return TraceMarkerMode.Quickabr;
+            if (testInformation == null) return TraceMarkerMode.NoMarkers;
             // Quick-ABR is checked first, so a type code matching it is never reported as ECochG.
-            if (testInformation.IsQuickAbr()) return TraceMarkerMode.Quickabr;
-            if (testInformation.IsECochG()) return TraceMarkerMode.Ecochg;
+            if (testInformation.IsQuickAbr()) return TraceMarkerMode.NoMarkers;
+            if (testInformation.IsECochG()) return TraceMarkerMode.ECochG;
             return TraceMarkerMode.Abr;
         }
         #endregion
@@ -53,7 +53,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
         public static bool IsEAbr(this AbrQuickTestInformation testInformation)
         {
             if (testInformation == null) return false;
-            return testInformation.TestTypeCode == FlashDataRecordIdentifier.EAbr;
+            return testInformation.TestTypeCode == FlashDataRecordIdentifier.EAbrRecord;
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
         public static bool IsECochG(this AbrQuickTestInformation testInformation)
         {
             if (testInformation == null) return false;
-            return testInformation.TestTypeCode == FlashDataRecordIdentifier.ECochG;
+            return testInformation.TestTypeCode == FlashDataRecordIdentifier.ECochGRecord;
         }
 
         /// <summary>
@@ -75,21 +75,21 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
         public static bool IsQuickAbr(this AbrQuickTestInformation testInformation)
         {
             if (testInformation == null) return false;
-            return testInformation.TestTypeCode == FlashDataRecordIdentifier.QuickAbr;
+            return testInformation.TestTypeCode == FlashDataRecordIdentifier.QuickAbrRecord;
         }
         #endregion
 
         #region some Abr options
 
         /// <summary>
-        /// Determines whether the rate mode (<see cref="AbrOptions.Rate"/>)
+        /// Determines whether the rate mode (<see cref="AbrOptions.RateMode"/>)
         /// is enabled in the given <paramref name="testInformation"/>.
         /// </summary>
         /// <param name="testInformation">The test information.</param>
         /// <returns>True if rate mode is enabled, false otherwise.</returns>
         public static bool IsRateModeEnabled(this AbrQuickTestInformation testInformation)
         {
-            return IsAbrOptionEnabled(testInformation?.Options, AbrOptions.Rate);
+            return IsAbrOptionEnabled(testInformation?.Options, AbrOptions.RateMode);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
         {
             // eABR always reports the 30 Hz high-pass filter as on, whatever its option bits are.
             if (IsEAbr(testInformation)) return true;
-            return IsAbrOptionEnabled(testInformation?.Options, AbrOptions.Hpf30);
+            return IsAbrOptionEnabled(testInformation?.Options, AbrOptions.HiPassFilter30HzOn);
         }
 
         private static bool IsAbrOptionEnabled(int? abrOption,
@@ -967,12 +967,12 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
             // leaves every marker loop empty.
             switch (testInformation.TestTypeCode)
             {
-                case FlashDataRecordIdentifier.ECochG:
+                case FlashDataRecordIdentifier.ECochGRecord:
                     return 7;
-                case FlashDataRecordIdentifier.QuickAbr:
+                case FlashDataRecordIdentifier.QuickAbrRecord:
                     return 0;
-                case FlashDataRecordIdentifier.EAbr:
-                case FlashDataRecordIdentifier.Abr:
+                case FlashDataRecordIdentifier.EAbrRecord:
+                case FlashDataRecordIdentifier.AbrRecord:
                     return 4;
                 default:
                     return 4;

@@ -141,16 +141,16 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                   {
                      // Without a stored type, a left-ear raw point at this frequency with result
                      // Limit turns the result into Passed.
-                     assrPointResult = (ushort)AssrPointResult.NotEvaluated;
+                     assrPointResult = (ushort)AssrPointResult.Referred;
                      // Check in case the points list is there.
                      foreach (var assrPoint in GetAssrPointList(assrTestInformation, convertFlashToPcDataValueService) ?? Array.Empty<AssrPoint>())
                      {
                         if (assrPoint != null &&
-                            assrPoint.EarCode == DeviceEarCode.Left &&
+                            assrPoint.EarCode == DeviceEarCode.LeftEar &&
                             assrPoint.Frequency == frequency &&
-                            assrPoint.DeviceTestResult == AssrPointResult.Limit)
+                            assrPoint.DeviceTestResult == AssrPointResult.Pass)
                         {
-                           assrPointResult = (ushort)AssrPointResult.Passed;
+                           assrPointResult = (ushort)AssrPointResult.Pass;
                         }
                      }
                   }
@@ -160,7 +160,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                      thresholdFrequencyPoints.Add(new AssrPoint()
                      {
                         Frequency = frequency,
-                        EarCode = DeviceEarCode.Left,
+                        EarCode = DeviceEarCode.LeftEar,
                         Level = threshold,
                         DeviceTestResult = (AssrPointResult)assrPointResult
                      });
@@ -179,16 +179,16 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                   }
                   else
                   {
-                     assrPointResult = (ushort)AssrPointResult.NotEvaluated;
+                     assrPointResult = (ushort)AssrPointResult.Referred;
                      // Check in case the points list is there.
                      foreach (var assrPoint in GetAssrPointList(assrTestInformation, convertFlashToPcDataValueService) ?? Array.Empty<AssrPoint>())
                      {
                         if (assrPoint != null &&
-                            assrPoint.EarCode == DeviceEarCode.Right &&
+                            assrPoint.EarCode == DeviceEarCode.RightEar &&
                             assrPoint.Frequency == frequency &&
-                            assrPoint.DeviceTestResult == AssrPointResult.Limit)
+                            assrPoint.DeviceTestResult == AssrPointResult.Pass)
                         {
-                           assrPointResult = (ushort)AssrPointResult.Passed;
+                           assrPointResult = (ushort)AssrPointResult.Pass;
                         }
                      }
                   }
@@ -198,7 +198,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                      thresholdFrequencyPoints.Add(new AssrPoint()
                      {
                         Frequency = assrTestInformation.ThresholdFrequenciesList?.ElementAt(i) ?? 0,
-                        EarCode = DeviceEarCode.Right,
+                        EarCode = DeviceEarCode.RightEar,
                         Level = threshold,
                         DeviceTestResult = (AssrPointResult)assrPointResult
                      });

@@ -48,7 +48,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Basd
 
          // Only these four modes count as tone tests; only they get frequency, trials and
          // reversals, and a unit-formatted result.
-         var isToneTestMode = testMode is LippTestMode.PtaFpaGoNoGo or LippTestMode.PtaFpaPnr or LippTestMode.PtaM2Afc or LippTestMode.PtaPnr;
+         var isToneTestMode = testMode is LippTestMode.Dt or LippTestMode.Dl or LippTestMode.Df or LippTestMode.DSam;
          var trials = testInformation.Trials;
          if (isToneTestMode)
          {
@@ -72,9 +72,9 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Basd
                string.Format(AsagModelExtensionResources.BasdTestInformation_TrialResult ?? $"{threshold}/{trials}", (int)threshold.Value, trials) :
                formatUnitFunc($"{threshold:F1}", testMode switch
                {
-                  LippTestMode.PtaFpaGoNoGo => AsagModelExtensionResources.Common_millisec,
-                  LippTestMode.PtaFpaPnr => AsagModelExtensionResources.Common_db,
-                  LippTestMode.PtaM2Afc or LippTestMode.PtaPnr => AsagModelExtensionResources.Common_Abrevation_Hertz,
+                  LippTestMode.Dt => AsagModelExtensionResources.Common_millisec,
+                  LippTestMode.Dl => AsagModelExtensionResources.Common_db,
+                  LippTestMode.Df or LippTestMode.DSam => AsagModelExtensionResources.Common_Abrevation_Hertz,
                   _ => null,
                }, null);
          result.Result = testResult;

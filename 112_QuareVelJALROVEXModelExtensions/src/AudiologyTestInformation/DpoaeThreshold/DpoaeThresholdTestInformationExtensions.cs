@@ -105,7 +105,7 @@ public static class DpoaeThresholdTestInformationExtensions
         int[]? f2Array = testDetail.Frequency2Elements;
         int[]? nominalLevelArray = testDetail.Frequency2NominalLevelElements;
         int[]? frequency1NominalLevelArray = testDetail.Frequency1NominalLevelElements;
-        AsagTestResultDetail[]? singleResultArray = testDetail.SingleResultElements;
+        JalrovexTestResultDetail[]? singleResultArray = testDetail.SingleResultElements;
         double[]? dpoaeCorrected = testDetail.GetCorrectedElements(testDetail.DpoaeElements);
         double[]? noiseCorrected = testDetail.GetCorrectedElements(testDetail.NoiseElements);
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Sun;
 using QuareVel.JALROVEX.Model.Extensions.Extensions;
-using QuareVel.Model;
+using QuareVel;
 
 namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Sun
 {
@@ -46,13 +46,13 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Sun
             if (testInformation == null)
                 throw new ArgumentNullException(nameof(testInformation));
 
-            SunTestResult testResult = SunTestResult.Unknown;
+            SunTestResult testResult = SunTestResult.None;
             // A stored value that cannot be read as a result is treated like a missing one and
             // falls back to Unknown.
             try
             {
                 if (testInformation.TestResult.HasValue)
-                    testResult = testInformation.TestResult.Value;
+                    testResult = (SunTestResult)testInformation.TestResult.Value;
             }
             catch (InvalidCastException)
             {
@@ -64,15 +64,15 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Sun
             // as well as its words.
             switch (testResult)
             {
-                case SunTestResult.Success:
+                case SunTestResult.ValidResponse:
                     text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticValidResponse + " - green";
                     break;
 
-                case SunTestResult.Failed:
+                case SunTestResult.InvalidResponse:
                     text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticInvalidResponse + " - red";
                     break;
 
-                case SunTestResult.Unknown:
+                case SunTestResult.None:
                 default:
                     text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticUnknownResponse + " - yellow";
                     break;
@@ -177,21 +177,21 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Sun
 
             // has an already calculated result 
             if (testInformation.TestResult != null)
-                return testInformation.TestResult.Value;
+                return (SunTestResult)testInformation.TestResult.Value;
 
-            SunTestResult hitRelatedTestResult = SunTestResult.Unknown;
+            SunTestResult hitRelatedTestResult = SunTestResult.None;
 
             if (testInformation.LanguageId == SunLanguageId.Italian ||
-                testInformation.LanguageId == SunLanguageId.AmericanEnglish)
+                testInformation.LanguageId == SunLanguageId.EnglishUs)
             {
                 // Italian and US English pass at 9 or more and fail below 7; a score of 7 or 8
                 // stays Unknown.
                 if (testInformation.Score >= 9)
-                    hitRelatedTestResult = SunTestResult.Success;
+                    hitRelatedTestResult = SunTestResult.ValidResponse;
                 else if (testInformation.Score < 7)
-                    hitRelatedTestResult = SunTestResult.Failed;
+                    hitRelatedTestResult = SunTestResult.InvalidResponse;
                 else
-                    hitRelatedTestResult = SunTestResult.Unknown;
+                    hitRelatedTestResult = SunTestResult.None;
 
                 return hitRelatedTestResult;
             }
@@ -202,11 +202,11 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Sun
                 // German and Spanish pass at 11 or more and fail below 8; a score of 8 to 10 stays
                 // Unknown.
                 if (testInformation.Score >= 11)
-                    hitRelatedTestResult = SunTestResult.Success;
+                    hitRelatedTestResult = SunTestResult.ValidResponse;
                 else if (testInformation.Score < 8)
-                    hitRelatedTestResult = SunTestResult.Failed;
+                    hitRelatedTestResult = SunTestResult.InvalidResponse;
                 else
-                    hitRelatedTestResult = SunTestResult.Unknown;
+                    hitRelatedTestResult = SunTestResult.None;
 
                 return hitRelatedTestResult;
             }
@@ -231,7 +231,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Sun
                     case SunLanguageId.Italian:
                         return AsagModelExtensionResources.SunTestInformation_TestLanguage_Italian;
 
-                    case SunLanguageId.AmericanEnglish:
+                    case SunLanguageId.EnglishUs:
                         return AsagModelExtensionResources.SunTestInformation_TestLanguage_English_US;
 
                     case SunLanguageId.French:

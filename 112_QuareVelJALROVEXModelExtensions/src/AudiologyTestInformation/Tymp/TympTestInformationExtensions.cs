@@ -204,11 +204,11 @@ public static class TympTestInformationExtensions
         {
             // With no stored state, the state is derived: always success, with the peak flag added
             // only for a positive peak value.
-            var validState = (int)TympStateType.success_tymp;
+            var validState = (int)TympStateType.EcvValid;
 
             if (tympTestInformation.PeakMl > 0)
             {
-                validState |= (int)TympStateType.has_peak;
+                validState |= (int)TympStateType.PeakValid;
             }
 
             return validState;
@@ -259,7 +259,7 @@ public static class TympTestInformationExtensions
         // ECV outside 0.4 to 2 (inclusive) gives "ECV?" before the peak is considered.
         if (IsWithinRange(0.4, 2, testInformation.Ecv.Value) == 0)
         {
-            if (testInformation.IsStatusSet(TympStateType.has_peak))
+            if (testInformation.IsStatusSet(TympStateType.PeakValid))
             {
                 // Peak pressure from -100 to 50 daPa leads on to the compliance check; below -100
                 // gives "C"; above 50 gives no type.

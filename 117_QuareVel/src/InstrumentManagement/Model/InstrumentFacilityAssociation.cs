@@ -25,5 +25,15 @@ namespace QuareVel.InstrumentManagement.Model
         /// </summary>
         /// <value>The facility id.</value>
         public virtual Guid? FacilityId { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the instrument.
+        /// </summary>
+        public virtual Instrument Instrument { get; set; }
+
+        /// <summary>
+        ///     Gets or sets the facility.
+        /// </summary>
+        public virtual FacilityManagement.Model.Facility Facility { get; set; }
     }
 }

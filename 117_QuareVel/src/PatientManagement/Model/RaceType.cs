@@ -8,5 +8,17 @@ namespace QuareVel.PatientManagement.Model
     public class RaceType
     {
         public virtual Guid Id { get; set; }
+
+        public virtual string Name { get; set; }
+
+        public virtual string Code { get; set; }
+
+        public virtual int? OrderNumber { get; set; }
+
+        public virtual bool IsActive { get; set; }
+
+        public virtual DateTime Created { get; set; }
+
+        public virtual DateTime Modified { get; set; }
     }
 }

@@ -16,6 +16,10 @@ namespace QuareVel.ProfileManagement.Model
 
         public virtual Guid? UserProfileHierarchyLevelId { get; set; }
 
+        public virtual DateTime Created { get; set; }
+
+        public virtual DateTime Modified { get; set; }
+
         public virtual ObservableCollection<ProfileAccessPermissionAssociation> ProfileAccessPermissionAssociations { get; set; }
     }
 }

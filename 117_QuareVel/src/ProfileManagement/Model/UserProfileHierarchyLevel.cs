@@ -16,5 +16,9 @@ namespace QuareVel.ProfileManagement.Model
         public virtual int Level { get; set; }
 
         public virtual bool IsActive { get; set; }
+
+        public virtual DateTime Created { get; set; }
+
+        public virtual DateTime Modified { get; set; }
     }
 }

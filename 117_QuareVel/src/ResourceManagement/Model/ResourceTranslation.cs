@@ -5,6 +5,8 @@ namespace QuareVel.ResourceManagement.Model
     /// </summary>
     public class ResourceTranslation
     {
+        public virtual int ResourceId { get; set; }
+
         public virtual string ResourceSetName { get; set; }
 
         public virtual string ResourceName { get; set; }
@@ -12,5 +14,9 @@ namespace QuareVel.ResourceManagement.Model
         public virtual string Culture { get; set; }
 
         public virtual string ResourceText { get; set; }
+
+        public virtual byte[] ResourceImage { get; set; }
+
+        public virtual string ResourceType { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Contracts.Services
         /// A null identifier list means no restriction by record type.
         /// </summary>
         [NotNull]
-        IEnumerable<T> Get<T>([NotNull] IFlashData flashData, IEnumerable<FlashDataRecordIdentifiers> flashRecordIdentifiers = null) 
+        IEnumerable<T> Get<T>([NotNull] IFlashData flashData, params FlashDataRecordIdentifiers[] flashRecordIdentifiers) 
             where T : class, new();
     }
 }

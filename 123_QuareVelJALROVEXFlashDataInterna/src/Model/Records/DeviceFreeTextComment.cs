@@ -16,7 +16,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
         /// <summary>
         /// Free text comment
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FreeTextComment, DataExchangeDataType = DataExchangeDataType.AnsiString)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CommentText, DataExchangeDataType = DataExchangeDataType.StringAscii)]
         public string Text { get; set; }
     }
 }

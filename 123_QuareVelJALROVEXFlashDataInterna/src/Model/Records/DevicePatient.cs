@@ -6,7 +6,7 @@ using QuareVel.InstrumentManagement.Model;
 namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
 {
   // Client data type
-  [DataExchangeRecord(DataExchangeSystem.JalrovexFlash, (ushort)28928)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, (ushort)28928)]
   internal class DevicePatient : FlashDataRecord
   {
     /// <summary>
@@ -14,8 +14,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// unique within this record, and the trailing number notes the field code it resolves to.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem  = DataExchangeSystem.JalrovexFlash,
-        Identifier          = UniqueFieldNumbers.FlashNicuBabyId, // 28929
+        DataExchangeSystem  = DataExchangeSystem.Type1077Instrument,
+        Identifier          = UniqueFieldNumbers.PatientRecordNumber, // 28929
         DataExchangeDataType= DataExchangeDataType.String,
         MaxLength           = 80)]
     public string MedicalRecordNumber
@@ -29,8 +29,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// so both can travel in one record.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashIcisShortBabyId, // 28982
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.HospitalId, // 28982
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string HospitalId
@@ -44,8 +44,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// told apart from a sent 0.
     /// </summary>
     [DataExchangeColumn(
-    DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-    Identifier           = UniqueFieldNumbers.FlashNicuStatus, // 28960
+    DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+    Identifier           = UniqueFieldNumbers.NicuState, // 28960
     DataExchangeDataType = DataExchangeDataType.Int32)]
     public int NicuStatus
     {
@@ -58,8 +58,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// in this class.
     /// </summary>
     [DataExchangeColumn(
-    DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-    Identifier           = UniqueFieldNumbers.FlashConsentState, // 28961
+    DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+    Identifier           = UniqueFieldNumbers.ConsentState, // 28961
     DataExchangeDataType = DataExchangeDataType.Int32)]
     public int ConsentState
     {
@@ -71,8 +71,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// Nullable so a record without a birth date stays null rather than becoming DateTime.MinValue.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuDateOfBirth,// 28930
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientDateOfBirth,// 28930
         DataExchangeDataType = DataExchangeDataType.DateTime)]
     public DateTime? DateOfBirth
     {
@@ -85,8 +85,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// must be shortened or rejected before export.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuForename, // 28931
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientForename, // 28931
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Forename
@@ -97,8 +97,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
 
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuSurname, // 28933
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientSurname, // 28933
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Surname
@@ -112,8 +112,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// not change the wire field.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuSex,  // 28934
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientGender,  // 28934
         DataExchangeDataType = DataExchangeDataType.Int32)]
     public int Gender
     {
@@ -126,8 +126,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// the sender supplies.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuHeight, // 28935
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientHeight, // 28935
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Height
@@ -137,8 +137,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuWeight, // 28936
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientWeight, // 28936
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Weight
@@ -148,8 +148,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuBirthLocation,// 28937
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientBirthLocation,// 28937
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string BirthLocation
@@ -159,8 +159,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuLanguageCode, // 28938
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientLanguageCode, // 28938
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string LanguageCode
@@ -170,8 +170,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuNationality,// 28939
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientNationality,// 28939
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Nationality
@@ -182,8 +182,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
 
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuTitle,  // 28940
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientTitle,  // 28940
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Title
@@ -193,8 +193,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuInitial, // 28941
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientInitial, // 28941
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Initial
@@ -204,8 +204,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuAlsoKnownAs,  // 28942
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientAlsoKnownAs,  // 28942
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string AlsoKnownAs
@@ -219,8 +219,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// character limit.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuSocialSecurityNumber,  // 28943
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientSocialSecurityNumber,  // 28943
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string SocialSecurityNumber
@@ -230,8 +230,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuEmail1, // 28944
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientEMail1, // 28944
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string EMail1
@@ -241,8 +241,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuEmail2, // 28945
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientEMail2, // 28945
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string EMail2
@@ -256,8 +256,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// filled by shifting these values.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuAddress1, // 28948
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientAddress1, // 28948
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Address1
@@ -267,8 +267,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuAddress2, // 28949
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientAddress2, // 28949
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Address2
@@ -278,8 +278,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuZipCode, // 28950
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientZipCode, // 28950
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string ZipCode
@@ -289,8 +289,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuCity, // 28951
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientCity, // 28951
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string City
@@ -300,8 +300,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuState,  // 28952
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientState,  // 28952
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string State
@@ -311,8 +311,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuCountry,  // 28953
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientCountry,  // 28953
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Country
@@ -322,8 +322,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuPhone,  // 28954
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientPhone,  // 28954
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Phone
@@ -333,8 +333,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuCellphone, // 28955
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientCellPhone, // 28955
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Cellphone
@@ -344,8 +344,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashNicuFax, // 28956
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.PatientFax, // 28956
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string Fax
@@ -355,8 +355,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashMotherForename, // 28963
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherForename, // 28963
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string MotherForename
@@ -366,8 +366,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashMotherSurname, // 28964
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherSurname, // 28964
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string MotherSurname
@@ -381,8 +381,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// address range used for the baby.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashIcisMotherAddress1, // 28983
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherStreet, // 28983
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string MotherStreet
@@ -392,8 +392,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashIcisMotherZipCode, // 28984
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherZip, // 28984
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string MotherZip
@@ -403,8 +403,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashIcisMotherCity, // 28985
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherCity, // 28985
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string MotherCity
@@ -414,8 +414,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashIcisMotherPhone, // 28986
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherPhone, // 28986
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string MotherPhone
@@ -429,8 +429,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// order; the attribute, not the property position, decides the mapping.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashMotherDateOfBirth, // 28990
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.MotherDateOfBirth, // 28990
         DataExchangeDataType = DataExchangeDataType.DateTime)]
     public DateTime? MotherDoB
     {
@@ -443,8 +443,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// alongside the mother.
     /// </summary>
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashCarerForename,    // 28965
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.CaregiverForename,    // 28965
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string CarerForename
@@ -454,8 +454,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        DataExchangeSystem   = DataExchangeSystem.JalrovexFlash,
-        Identifier           = UniqueFieldNumbers.FlashCarerSurname,     // 28966
+        DataExchangeSystem   = DataExchangeSystem.Type1077Instrument,
+        Identifier           = UniqueFieldNumbers.CaregiverSurname,     // 28966
         DataExchangeDataType = DataExchangeDataType.String,
         MaxLength            = 80)]
     public string CarerSurname
@@ -465,8 +465,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
-      Identifier            = UniqueFieldNumbers.FlashScreeningConsent,  // 28987
+      DataExchangeSystem    = DataExchangeSystem.Type1077Instrument,
+      Identifier            = UniqueFieldNumbers.ScreeningConsent,  // 28987
       DataExchangeDataType  = DataExchangeDataType.Int32)]
     public int ScreeningConsent
     {
@@ -478,8 +478,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// Field code 28989 while screening consent is 28987; 28988 is not used by this record.
     /// </summary>
     [DataExchangeColumn(
-      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
-      Identifier            = UniqueFieldNumbers.FlashTrackingConsent,  // 28989
+      DataExchangeSystem    = DataExchangeSystem.Type1077Instrument,
+      Identifier            = UniqueFieldNumbers.TrackingConsent,  // 28989
       DataExchangeDataType  = DataExchangeDataType.Int32)]
     public int TrackingConsent
     {
@@ -488,8 +488,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
-      Identifier            = UniqueFieldNumbers.FlashRiskSummary,  // 28980
+      DataExchangeSystem    = DataExchangeSystem.Type1077Instrument,
+      Identifier            = UniqueFieldNumbers.RiskIndicatorSummary,  // 28980
       DataExchangeDataType  = DataExchangeDataType.String,
       MaxLength             = 80)]
     public string RiskFactorSummary
@@ -503,8 +503,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// reads as 0.
     /// </summary>
     [DataExchangeColumn(
-      DataExchangeSystem    = DataExchangeSystem.JalrovexFlash,
-      Identifier = UniqueFieldNumbers.FlashIsTrackingPatient,  // 29183
+      DataExchangeSystem    = DataExchangeSystem.Type1077Instrument,
+      Identifier = UniqueFieldNumbers.IsTrackingPatient,  // 29183
       DataExchangeDataType  = DataExchangeDataType.Int32)]
     public int IsTrackingPatient
     {

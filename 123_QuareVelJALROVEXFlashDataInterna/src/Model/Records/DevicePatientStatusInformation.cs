@@ -6,7 +6,7 @@ using QuareVel.InstrumentManagement.Model;
 namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
 {
   // ClientDetailData2
-  [DataExchangeRecord(DataExchangeSystem.JalrovexFlash, (ushort)0xD100)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, (ushort)0xD100)]
   internal class DevicePatientStatusInformation : FlashDataRecord
   {
     /// <summary>
@@ -14,7 +14,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// attribute names the system.
     /// </summary>
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusFacilityId,     // 0x800F Flash status record - facility ID
+        Identifier          = UniqueFieldNumbers.FacilityId,     // 0x800F Flash status record - facility ID
         DataExchangeDataType= DataExchangeDataType.Guid)]
     public Guid? FacilityId
     {
@@ -26,7 +26,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// Role is kept both as a number and as text (RoleText) so either form can be read.
     /// </summary>
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusRole,       // 0xD106 Flash status record - role
+        Identifier          = UniqueFieldNumbers.TrackingRole,       // 0xD106 Flash status record - role
         DataExchangeDataType= DataExchangeDataType.Int32)]
     public Int32? Role
     {
@@ -35,7 +35,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusRoleAsString, // 0xD109 Flash status record - role as string
+        Identifier          = UniqueFieldNumbers.TrackingRoleText, // 0xD109 Flash status record - role as string
         DataExchangeDataType= DataExchangeDataType.String)]
     public String RoleText
     {
@@ -44,7 +44,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusAttendance,     // 0xD101 Flash status record - attendance
+        Identifier          = UniqueFieldNumbers.TrackingAttendance,     // 0xD101 Flash status record - attendance
         DataExchangeDataType= DataExchangeDataType.Int32)]
     public Int32? Attendance
     {
@@ -53,7 +53,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusReassessment,   // 0xD102 Flash status record - re-assessment
+        Identifier          = UniqueFieldNumbers.TrackingReassessment,   // 0xD102 Flash status record - re-assessment
         DataExchangeDataType= DataExchangeDataType.Int32)]
     public Int32? Reassessment
     {
@@ -66,8 +66,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// fit in one byte on the wire.
     /// </summary>
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusResult,     // 0xD103 Flash status record - result
-        DataExchangeDataType= DataExchangeDataType.Byte)]
+        Identifier          = UniqueFieldNumbers.TrackingResultBothEars,     // 0xD103 Flash status record - result
+        DataExchangeDataType= DataExchangeDataType.Int32Array)]
     public Int32[] Result
     {
       get;
@@ -79,7 +79,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// not adjacent.
     /// </summary>
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusICDCodeLeftEar, // 0xD104 Flash status record - ICD code left ear
+        Identifier          = UniqueFieldNumbers.TrackingLeftEarIcdCode, // 0xD104 Flash status record - ICD code left ear
         DataExchangeDataType= DataExchangeDataType.String)]
     public String IcdCodeLeftEar
     {
@@ -89,7 +89,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
 
 
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusICDCodeRightEar,// 0xD108 Flash status record - ICD code right ear
+        Identifier          = UniqueFieldNumbers.TrackingRightEarIcdCode,// 0xD108 Flash status record - ICD code right ear
         DataExchangeDataType= DataExchangeDataType.String)]
     public String IcdCodeRightEar
     {
@@ -98,7 +98,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     }
 
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusComment,    // 0xD107 Flash status record - comment
+        Identifier          = UniqueFieldNumbers.TrackingComment,    // 0xD107 Flash status record - comment
         DataExchangeDataType= DataExchangeDataType.String)]
     public String Comment
     {
@@ -110,8 +110,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// Opaque blob; its inner layout is not interpreted by this class.
     /// </summary>
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashStatusTestReferences, // 0xD105 Flash status record - test references
-        DataExchangeDataType= DataExchangeDataType.Blob)]
+        Identifier          = UniqueFieldNumbers.TrackingTestReferences, // 0xD105 Flash status record - test references
+        DataExchangeDataType= DataExchangeDataType.UInt8Array)]
     public Byte[] TestReferences
     {
       get;

@@ -16,7 +16,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// non-nullable, so a missing value reads as Guid.Empty.
     /// </summary>
     [DataExchangeColumn(
-        Identifier          = UniqueFieldNumbers.FlashBranchGroupIdentifier,
+        Identifier          = UniqueFieldNumbers.PredefinedCommentId,
         DataExchangeDataType= DataExchangeDataType.Guid)]
     public Guid PredefinedCommentId
     {

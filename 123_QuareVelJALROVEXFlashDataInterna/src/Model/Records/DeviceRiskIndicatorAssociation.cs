@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// <summary>
     ///     This entity contains a single score value for the risk indicator
     /// </summary>
-    [DataExchangeRecord(Identifier = (ushort) RecordTypes.DeviceRiskIndicatorAssociation)]
+    [DataExchangeRecord(Identifier = (ushort)QuareVel.FlashDataManagement.Model.FlashDataRecordIdentifiers.RiskIndicatorAssociationRecord)]
     [DebuggerDisplay("RiskFactor-Assoc {PrimaryRecordId}")]
     internal class DeviceRiskIndicatorAssociation : FlashDataRecord
     {
@@ -26,7 +26,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
         /// </summary>
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.RiskIndicatorValue,
-            DataExchangeDataType = DataExchangeDataType.Short)]
+            DataExchangeDataType = DataExchangeDataType.Int16)]
         public short? RiskIndicatorValue { get; set; }
     }
 }

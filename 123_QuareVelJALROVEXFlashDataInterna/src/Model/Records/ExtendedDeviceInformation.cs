@@ -9,7 +9,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
     /// <summary>
     /// Device record table
     /// </summary>
-    [DataExchangeRecord(Identifier = (ushort)RecordTypes.ExtendedDeviceInformation)]
+    [DataExchangeRecord(Identifier = (ushort)QuareVel.FlashDataManagement.Model.FlashDataRecordIdentifiers.InstrumentInformation)]
     internal class ExtendedDeviceInformation : DeviceRecordBaseWithLocalization
     {
         #region Table columns
@@ -17,10 +17,10 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
         /// Each column pairs a UniqueFieldNumbers identifier with a wire data type; both must match
         /// the record layout exchanged with the instrument.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentTime, DataExchangeDataType = DataExchangeDataType.DateAndTime)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentDateTime, DataExchangeDataType = DataExchangeDataType.DateTime)]
         public DateTime InstrumentTime { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentType, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentType, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort InstrumentType { get; set; }
 
         [DataExchangeColumn(
@@ -28,31 +28,31 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
             DataExchangeDataType = DataExchangeDataType.String)]
         public string Name { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UsedMemory, DataExchangeDataType = DataExchangeDataType.UnsignedInt)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentMemoryInUse, DataExchangeDataType = DataExchangeDataType.UInt32)]
         public uint UsedMemory { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TotalMemory, DataExchangeDataType = DataExchangeDataType.UnsignedInt)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentTotalMemory, DataExchangeDataType = DataExchangeDataType.UInt32)]
         public uint TotalMemory { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.BatteryState, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentBatteryState, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort BatteryState { get; set; }
 
         [DataExchangeColumn(
-            Identifier = UniqueFieldNumbers.FirmewareRevision,
+            Identifier = UniqueFieldNumbers.InstrumentFirmwareRevision,
             DataExchangeDataType = DataExchangeDataType.String)]
         public string FirmewareRevision { get; set; }
 
         /// <summary>
         /// Declared as Boolean on the wire but held as a byte in this property.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.IsMessagePanelOpen, DataExchangeDataType = DataExchangeDataType.Boolean)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentMessagePanelOpenIndicator, DataExchangeDataType = DataExchangeDataType.Boolean)]
         public byte IsMessagePanelOpen { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SerialNumber, DataExchangeDataType = DataExchangeDataType.UnsignedInt)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentSerialNumber, DataExchangeDataType = DataExchangeDataType.UInt32)]
         public uint SerialNumber { get; set; }
 
         [DataExchangeColumn(
-            Identifier = UniqueFieldNumbers.InstrumentLanguage,
+            Identifier = UniqueFieldNumbers.InstrumentCurrentLanguage,
             DataExchangeDataType = DataExchangeDataType.String)]
         public string InstrumentLanguage { get; set; }
 
@@ -60,30 +60,30 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
         /// The wire type is UnsignedShort while the property is uint, so values are expected to fit
         /// in 16 bits.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.HardwareVersion, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentHardwareVersion, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public uint HardwareVersion { get; set; }
 
         [DataExchangeColumn(
-            Identifier = UniqueFieldNumbers.LanguagePackName,
+            Identifier = UniqueFieldNumbers.InstrumentLanguagePackName,
             DataExchangeDataType = DataExchangeDataType.String)]
         public string LanguagePackName { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FirmwareBuildNumber, DataExchangeDataType = DataExchangeDataType.UnsignedInt)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentFirmwareBuildNumber, DataExchangeDataType = DataExchangeDataType.UInt32)]
         public uint FirmwareBuildNumber { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoftwareLicense, DataExchangeDataType = DataExchangeDataType.UnsignedInt)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoftwareLicense, DataExchangeDataType = DataExchangeDataType.UInt32)]
         public uint SoftwareLicense { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfPatients, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentTotalPatients, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort NumberOfPatients { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfTests, DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentTotalTests, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort NumberOfTests { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LastServiceDate, DataExchangeDataType = DataExchangeDataType.DateAndTime)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentLastServiceDate, DataExchangeDataType = DataExchangeDataType.DateTime)]
         public DateTime LastServiceDate { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NextServiceDate, DataExchangeDataType = DataExchangeDataType.DateAndTime)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentNextServiceDate, DataExchangeDataType = DataExchangeDataType.DateTime)]
         public DateTime NextServiceDate { get; set; }
 
         /// <summary>
@@ -91,8 +91,8 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records
         /// exchange uses the identifier.
         /// </summary>
         [DataExchangeColumn(
-            Identifier = UniqueFieldNumbers.BackupBattery,
-            DataExchangeDataType = DataExchangeDataType.UnsignedShort)]
+            Identifier = UniqueFieldNumbers.InstrumentStatus,
+            DataExchangeDataType = DataExchangeDataType.UInt16)]
         public ushort InstrumentStatus { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentCurrentUserId, DataExchangeDataType = DataExchangeDataType.Guid)]

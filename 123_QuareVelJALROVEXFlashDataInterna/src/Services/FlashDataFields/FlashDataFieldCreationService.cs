@@ -3,7 +3,6 @@ using System;
 using QuareVel.JALROVEX.FlashData.Internal.Contracts.Model;
 using QuareVel.JALROVEX.FlashData.Internal.Contracts.Services.FlashDataFields;
 using QuareVel.JALROVEX.FlashData.Internal.Model;
-using QuareVel.Contracts;
 using QuareVel.FlashDataManagement.Contracts.Services.ValueConverter;
 using System.Linq;
 

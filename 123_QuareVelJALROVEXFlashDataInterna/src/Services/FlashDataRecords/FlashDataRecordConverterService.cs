@@ -94,26 +94,26 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             // CreatePatient assigned.
             if (devicePatient.NicuStatus == 19970)
             {
-                patient.NicuStatus = NicuStatus.Patient;
+                patient.NicuStatus = NicuStatus.Yes;
             }
             else if (devicePatient.NicuStatus == 19969)
             {
-                patient.NicuStatus = NicuStatus.Notification;
+                patient.NicuStatus = NicuStatus.No;
             }
 
             // Checks is the ConsentState-Type Eintrag of device is a "Confirmation" or "Refusal".
             // otherwise it should be "None" as default or explicit "None"
             if (devicePatient.ConsentState == 17153)
             {
-                patient.ScreeningConsent = ScreeningConsentType.DaPaConfirmed;
+                patient.ScreeningConsent = ScreeningConsentType.Yes;
             }
             else if (devicePatient.ConsentState == 17154)
             {
-                patient.ScreeningConsent = ScreeningConsentType.DaPaConfirmed;
+                patient.ScreeningConsent = ScreeningConsentType.Yes;
             }
             else
             {
-                patient.ScreeningConsent = ScreeningConsentType.DaPaNone;
+                patient.ScreeningConsent = ScreeningConsentType.Unknown;
             }
 
             // This check runs after the consent-state mapping, so a ScreeningConsent of 1 or 2
@@ -121,35 +121,35 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             // mapping. The order of these two blocks therefore decides the final value.
             if (devicePatient.ScreeningConsent == 2)
             {
-                patient.ScreeningConsent = ScreeningConsentType.DaPaNone;
+                patient.ScreeningConsent = ScreeningConsentType.Unknown;
             }
             else if (devicePatient.ScreeningConsent == 1)
             {
-                patient.ScreeningConsent = ScreeningConsentType.DaPaConfirmed;
+                patient.ScreeningConsent = ScreeningConsentType.Yes;
             }
 
             // An unrecognised tracking code leaves TrackingConsent as CreatePatient left it.
             if (devicePatient.TrackingConsent == 21505)
             {
-                patient.TrackingConsent = TrackingConsentType.ConfirmedContinous;
+                patient.TrackingConsent = TrackingConsentType.FullTracking;
             }
             else if (devicePatient.TrackingConsent == 21506)
             {
-                patient.TrackingConsent = TrackingConsentType.ConfirmedOnce;
+                patient.TrackingConsent = TrackingConsentType.SimpleTracking;
             }
             else if (devicePatient.TrackingConsent == 21507)
             {
-                patient.TrackingConsent = TrackingConsentType.Refused;
+                patient.TrackingConsent = TrackingConsentType.NoTracking;
             }
 
             // Any value other than 1, including 0 or an unexpected code, makes a Base patient.
             if (devicePatient.IsTrackingPatient == 1)
             {
-                patient.PatientType = PatientType.Tracking;
+                patient.PatientType = PatientType.ManagedByTrackingSystem;
             }
             else
             {
-                patient.PatientType = PatientType.Base;
+                patient.PatientType = PatientType.ManagedLocally;
             }
 
             // Only the first association with the Patient relation is used. If there is none, all
@@ -175,7 +175,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
                 }
                 else if (devicePatient.Gender == 18179)
                 {
-                    patientContact.Gender = Gender.Diverse;
+                    patientContact.Gender = Gender.Indeterminate;
                 }
 
                 patientContact.Height = devicePatient.Height;
@@ -197,7 +197,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             {
                 // Address fields are written only when the contact already has a Home address. No
                 // address is created for them.
-                var contactHomeAddress = patientContact.ContactToContactAddressAssociations.FirstOrDefault(ccaa => ccaa.AddressType == AddressType.Home)?.ContactAddress;
+                var contactHomeAddress = patientContact.ContactToContactAddressAssociations.FirstOrDefault(ccaa => ccaa.AddressType == AddressType.Primary)?.ContactAddress;
 
                 if (contactHomeAddress != null)
                 {
@@ -217,14 +217,14 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
 
             // The mother and carer contacts are always created, even when every device field for
             // them is null. Each converted patient therefore gets both associations.
-            var patientMother = _patientCreationService.CreatePatientContact(patient, ContactRelationType.Mother);
+            var patientMother = _patientCreationService.CreatePatientContact(patient, ContactRelationType.BirthMother);
             patientMother.Forename1 = devicePatient.MotherForename;
             patientMother.Surname = devicePatient.MotherSurname;
             patientMother.DateOfBirth = devicePatient.MotherDoB?.Date;
 
             // The mother's address fields are applied only if CreatePatientContact supplied a Home
             // address.
-            var motherHomeAddress = patientMother.ContactToContactAddressAssociations.FirstOrDefault(ccaa => ccaa.AddressType == AddressType.Home)?.ContactAddress;
+            var motherHomeAddress = patientMother.ContactToContactAddressAssociations.FirstOrDefault(ccaa => ccaa.AddressType == AddressType.Primary)?.ContactAddress;
 
             if (motherHomeAddress != null)
             {
@@ -234,7 +234,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
                 motherHomeAddress.Phone = devicePatient.MotherPhone;
             }
 
-            var patientCarer = _patientCreationService.CreatePatientContact(patient, ContactRelationType.Carer);
+            var patientCarer = _patientCreationService.CreatePatientContact(patient, ContactRelationType.PreferredContact);
             patientCarer.Forename1 = devicePatient.CarerForename;
             patientCarer.Surname = devicePatient.CarerSurname;
 
@@ -306,14 +306,14 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
                     case Gender.Female:
                         devicePatient.Gender = 18178;
                         break;
-                    case Gender.Diverse:
+                    case Gender.Indeterminate:
                         devicePatient.Gender = 18179;
                         break;
                 }
 
                 // Only street, city and zip go back to the device. Phone numbers, state, country
                 // and the mother and carer data are not written in this direction.
-                var contactAddress = patientContact.ContactToContactAddressAssociations.FirstOrDefault(ccaa => ccaa.AddressType == AddressType.Home)?.ContactAddress;
+                var contactAddress = patientContact.ContactToContactAddressAssociations.FirstOrDefault(ccaa => ccaa.AddressType == AddressType.Primary)?.ContactAddress;
                 if (contactAddress != null)
                 {
                     devicePatient.Address1 = contactAddress.Address1;
@@ -325,10 +325,10 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             // A PatientType outside Base and Tracking leaves IsTrackingPatient at its default.
             switch (patient.PatientType)
             {
-                case PatientType.Base:
+                case PatientType.ManagedLocally:
                     devicePatient.IsTrackingPatient = 0;
                     break;
-                case PatientType.Tracking:
+                case PatientType.ManagedByTrackingSystem:
                     devicePatient.IsTrackingPatient = 1;
                     break;
             }
@@ -506,7 +506,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             }
             predefinedCommentAssociation.PredefinedCommentId = devicePredefinedCommentAssociation.PredefinedCommentId;
 
-            predefinedCommentAssociation.CreationDate = devicePredefinedCommentAssociation.CreationDate;
+            predefinedCommentAssociation.CreationDate = devicePredefinedCommentAssociation.CreationDate.GetValueOrDefault();
 
             predefinedCommentAssociation.UserAccountId = devicePredefinedCommentAssociation.UserId;
 
@@ -624,11 +624,11 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
 
             if (makeUsersTrackingUsers)
             {
-                // The tracking flag is OR-ed onto the user's existing EFlags, so flags the user
-                // already has are kept. A null EFlags starts from None, which gives just
-                // TrackingUser. The result is narrowed to short because DeviceUser.Flags is stored
+                // The tracking flag is OR-ed onto the user's existing Flags, so flags the user
+                // already has are kept. A null Flags starts from None, which gives just
+                // IncludedInWorkList. The result is narrowed to short because DeviceUser.Flags is stored
                 // that way.
-                deviceUser.Flags = (short)((user.EFlags ?? User.UserFlags.None) | User.UserFlags.TrackingUser);
+                deviceUser.Flags = (short)(((User.UserFlags?)user.Flags ?? User.UserFlags.None) | User.UserFlags.IncludedInWorkList);
             }
             else
             {
@@ -823,24 +823,24 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             switch (deviceInformation.InstrumentStatus)
             {
                 case 1:
-                    extendedInstrumentInformation.InstrumentStatus = HealthStatus.Warning;
+                    extendedInstrumentInformation.InstrumentStatus = HealthStatus.FlashRuntimeError;
                     break;
                 case 2:
-                    extendedInstrumentInformation.InstrumentStatus = HealthStatus.Error;
+                    extendedInstrumentInformation.InstrumentStatus = HealthStatus.IncompleteConfiguration;
                     break;
                 case 0:
-                    extendedInstrumentInformation.InstrumentStatus = HealthStatus.OK;
+                    extendedInstrumentInformation.InstrumentStatus = HealthStatus.Ok;
                     break;
             }
 
             return extendedInstrumentInformation;
         }
 
-        public IEnumerable<QuareVel.InstrumentManagement.Model.Platform.Sentiero.License> Convert(IEnumerable<DeviceLicenseInformation> deviceLicenseInformation)
+        public IEnumerable<QuareVel.JALROVEX.Model.DeviceManagement.License> Convert(IEnumerable<DeviceLicenseInformation> deviceLicenseInformation)
         {
             // As with instruments, the order of the returned licences is not tied to the input
             // order, and a null element throws.
-            var bag = new ConcurrentBag<QuareVel.InstrumentManagement.Model.Platform.Sentiero.License>();
+            var bag = new ConcurrentBag<QuareVel.JALROVEX.Model.DeviceManagement.License>();
 
             foreach (var current in deviceLicenseInformation)
             {
@@ -854,14 +854,14 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             return bag.ToArray();
         }
 
-        private QuareVel.InstrumentManagement.Model.Platform.Sentiero.License Convert([NotNull] DeviceLicenseInformation deviceInformation)
+        private QuareVel.JALROVEX.Model.DeviceManagement.License Convert([NotNull] DeviceLicenseInformation deviceInformation)
         {
             if (deviceInformation == null) throw new ArgumentNullException("deviceInformation");
 
             // Only the bit tested by the 0x40000000 mask decides HasCommunicationLicense; every
             // other bit of BasicLicense is ignored. A BasicLicense of 0x40000001 gives true, and
             // 0x00000001 gives false.
-            var license = new QuareVel.InstrumentManagement.Model.Platform.Sentiero.License
+            var license = new QuareVel.JALROVEX.Model.DeviceManagement.License
             {
                 HasCommunicationLicense = (deviceInformation.BasicLicense & 0x40000000) == 0x40000000
             };

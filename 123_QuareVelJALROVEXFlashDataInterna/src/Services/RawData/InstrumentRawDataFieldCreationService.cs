@@ -43,7 +43,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.RawData
             // rawData is empty whenever false is returned or the property value is null.
             rawData = new byte[] { };
 
-            if (entityTypeInformation.DataExchangeDataType == DataExchangeDataType.Invalid)
+            if (entityTypeInformation.DataExchangeDataType == DataExchangeDataType.Empty)
             {
                 return false;
             }
@@ -98,7 +98,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.RawData
         /// </summary>
         public bool TryCreate(ushort uniqueFieldNumber, DataExchangeDataType dataType, object pcFieldPayLoad, out byte[] rawData)
         {
-            if (dataType == DataExchangeDataType.Invalid)
+            if (dataType == DataExchangeDataType.Empty)
             {
                 rawData = new byte[] { };
                 return false;

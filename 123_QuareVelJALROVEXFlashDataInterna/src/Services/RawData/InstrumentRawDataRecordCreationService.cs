@@ -296,7 +296,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.RawData
                 // there's more than one identifier by default, we have to use the TestTypeCode property and
                 // DataExchangeDataType.UInt16 as criterion:
                 var recordIdentifierEntityFieldTypeInformation =
-                    entityInformation.EntityFieldTypeInformation.FirstOrDefault(efti => string.CompareOrdinal(efti.PropertyName, nameof(IIncubatorTestDataRecord.TestTypeCode)) == 0);
+                    entityInformation.EntityFieldTypeInformation.FirstOrDefault(efti => string.CompareOrdinal(efti.PropertyName, nameof(QuareVel.AudiologyTestManagement.Model.TestInformationBase.TestTypeCode)) == 0);
                 var value = recordIdentifierEntityFieldTypeInformation?.PropertyInfo.GetValue(flashDataRecord);
                 ushort realValue;
                 // Going through the string form accepts any value type whose text is a number from

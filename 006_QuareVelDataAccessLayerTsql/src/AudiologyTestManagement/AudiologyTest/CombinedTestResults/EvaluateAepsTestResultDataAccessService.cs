@@ -83,21 +83,21 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
 
         var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
 
-        // Each setting falls back to a fixed default when the configuration is null: Best, Ignore,
-        // the enum's zero value, and PureTone158.
-        var overallScreeningTestResultAggregation = _patientManagementConfiguration.Value?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.Best;
-        var bestAudiologyTestResultAggregationOption = _patientManagementConfiguration.Value?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.Ignore;
+        // Each setting falls back to a fixed default when the configuration is null: BestTestResultWins, PassIncompleteRefer,
+        // the enum's zero value, and AbrWins.
+        var overallScreeningTestResultAggregation = _patientManagementConfiguration.Value?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.BestTestResultWins;
+        var bestAudiologyTestResultAggregationOption = _patientManagementConfiguration.Value?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.PassIncompleteRefer;
         var lastAudiologyTestResultAggregationOption = _patientManagementConfiguration.Value?.LastAudiologyTestResultAggregationOption ?? default(LastAudiologyTestResultAggregationOption);
-        var aepsOverallTestResultOption          = _patientManagementConfiguration.Value?.AepsTestResultEvaluationOption ?? AepsTestResultEvaluationOption.PureTone158;
+        var aepsOverallTestResultOption          = _patientManagementConfiguration.Value?.AepsTestResultEvaluationOption ?? AepsTestResultEvaluationOption.AbrWins;
 
         try
         {
-            // Only PureTone158 and PureTone168 are mapped. Any other value throws here, before the
+            // Only AbrWins and AssrWins are mapped. Any other value throws here, before the
             // table is created, and is logged by the catch below.
             var preferredCombinedTestTestType = aepsOverallTestResultOption switch
                                                 {
-                                                    AepsTestResultEvaluationOption.PureTone158 => TestType.BoneConductionTest158,
-                                                    AepsTestResultEvaluationOption.PureTone168 => TestType.BoneConductionTest168,
+                                                    AepsTestResultEvaluationOption.AbrWins => TestType.BoneConductionTest158,
+                                                    AepsTestResultEvaluationOption.AssrWins => TestType.BoneConductionTest168,
                                                     _ => throw new ArgumentOutOfRangeException()
                                                 };
 
@@ -126,16 +126,16 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
                 }
 
                 // Every row in the table gets the same test type, derived from configuration, and
-                // is always tagged PrimaryAndSecondaryTest.
-                var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkIds, preferredCombinedTestTestType, TestSequenceType.PrimaryAndSecondaryTest);
+                // is always tagged Aeps.
+                var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkIds, preferredCombinedTestTestType, TestSequenceType.Aeps);
                 // Any scalar value returned is ignored. Only the insert side effect matters.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertCommand);
                 processedIds += chunkIds.Count;
             }
 
             IDbCommand command;
-            // Any aggregation value other than Best takes the most-recent path.
-            if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.Best)
+            // Any aggregation value other than BestTestResultWins takes the most-recent path.
+            if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins)
             {
                 command = GetBestCombinedTestResultCommand(databaseStoreService, bestAudiologyTestResultAggregationOption);
             }
@@ -176,10 +176,10 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
 
         var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
 
-        var overallScreeningTestResultAggregation = _patientManagementConfiguration.Value?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.Best;
-        var bestAudiologyTestResultAggregationOption = _patientManagementConfiguration.Value?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.Ignore;
+        var overallScreeningTestResultAggregation = _patientManagementConfiguration.Value?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.BestTestResultWins;
+        var bestAudiologyTestResultAggregationOption = _patientManagementConfiguration.Value?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.PassIncompleteRefer;
         var lastAudiologyTestResultAggregationOption = _patientManagementConfiguration.Value?.LastAudiologyTestResultAggregationOption ?? default(LastAudiologyTestResultAggregationOption);
-        var aepsOverallTestResultOption          = _patientManagementConfiguration.Value?.AepsTestResultEvaluationOption ?? AepsTestResultEvaluationOption.PureTone158;
+        var aepsOverallTestResultOption          = _patientManagementConfiguration.Value?.AepsTestResultEvaluationOption ?? AepsTestResultEvaluationOption.AbrWins;
 
         try
         {
@@ -187,12 +187,12 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
             // unmapped option therefore throws after the table exists.
             await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(GetCreateTemporaryIdTableCommand(databaseStoreService), cancellationToken);
 
-            // Only PureTone158 and PureTone168 are mapped. Any other value throws, and the
+            // Only AbrWins and AssrWins are mapped. Any other value throws, and the
             // exception is logged and rethrown.
             var preferredCombinedTestTestType = aepsOverallTestResultOption switch
                                                 {
-                                                    AepsTestResultEvaluationOption.PureTone158 => TestType.BoneConductionTest158,
-                                                    AepsTestResultEvaluationOption.PureTone168 => TestType.BoneConductionTest168,
+                                                    AepsTestResultEvaluationOption.AbrWins => TestType.BoneConductionTest158,
+                                                    AepsTestResultEvaluationOption.AssrWins => TestType.BoneConductionTest168,
                                                     _ => throw new ArgumentOutOfRangeException()
                                                 };
 
@@ -211,13 +211,13 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
                     continue;
                 }
 
-                var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkIds, preferredCombinedTestTestType, TestSequenceType.PrimaryAndSecondaryTest);
+                var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkIds, preferredCombinedTestTestType, TestSequenceType.Aeps);
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(insertCommand, cancellationToken);
                 processedIds += chunkIds.Count;
             }
 
             IDbCommand command;
-            if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.Best)
+            if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins)
             {
                 command = GetBestCombinedTestResultCommand(databaseStoreService, bestAudiologyTestResultAggregationOption);
             }
@@ -277,21 +277,21 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         // The "with tinnitus" variant counts as the same class as its base result. The result
         // written out is always the base value without tinnitus.
         command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati2  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati2.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati2.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (RightEarTestResult = {(int)AudiologyTestResult.NormalHearingAcuity} OR RightEarTestResult = {(int)AudiologyTestResult.NormalHearingAcuityAndTinnitus}))   >= 1 then {(int)AudiologyTestResult.NormalHearingAcuity}");
-        // Ignore ranks the remaining results as impairment, then uncertain, then presbycusis. An
+        // PassIncompleteRefer ranks the remaining results as impairment, then uncertain, then presbycusis. An
         // uncertain result is reported as HearingImpairment.
-        if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.Ignore)
+        if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
         {
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati3.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati3.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (RightEarTestResult = {(int)AudiologyTestResult.HearingImpairment}    OR RightEarTestResult = {(int)AudiologyTestResult.HearingImpairmentAndTinnitus}))   >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3a WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati3a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))} and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati3a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))} AND (RightEarTestResult = {(int)AudiologyTestResult.Uncertain}                                                                         )) >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati4.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati4.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (RightEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusis}    OR RightEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusisAndTinnitus}))     >= 1 then {(int)AudiologyTestResult.AgedEarPresbycusis}");
         }
-        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.IgnoreUncertainExceptOnlyExistingOne) 
+        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete) 
         {
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati4.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati4.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}   and (RightEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusis}    OR RightEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusisAndTinnitus}))     >= 1 then {(int)AudiologyTestResult.AgedEarPresbycusis}");
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati3.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati3.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}   and (RightEarTestResult = {(int)AudiologyTestResult.HearingImpairment}    OR RightEarTestResult = {(int)AudiologyTestResult.HearingImpairmentAndTinnitus}))   >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3a WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati3a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))} and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati3a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  and (RightEarTestResult = {(int)AudiologyTestResult.Uncertain}                                                                         )) >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
         }
-        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.IgnoreSoftAndUncertain) 
+        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassRefer) 
         {
             command.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4 WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati4.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}   and {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati4.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}   and (RightEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusis}    OR RightEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusisAndTinnitus}))     >= 1 then {(int)AudiologyTestResult.AgedEarPresbycusis}");
         }
@@ -301,21 +301,21 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         command.Append(" , CASE ");
         // Mirrors the right-ear CASE, using LeftEarTestResult with the same precedence rules.
         command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati5      WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati5.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati5.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (LeftEarTestResult = {(int)AudiologyTestResult.NormalHearingAcuity} OR LeftEarTestResult = {(int)AudiologyTestResult.NormalHearingAcuityAndTinnitus})) >= 1 then {(int)AudiologyTestResult.NormalHearingAcuity}");
-        // Same ranking as the right ear under Ignore: impairment, then uncertain mapped to
+        // Same ranking as the right ear under PassIncompleteRefer: impairment, then uncertain mapped to
         // impairment, then presbycusis.
-        if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.Ignore)
+        if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
         {
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati6.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}   AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati6.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (LeftEarTestResult = {(int)AudiologyTestResult.HearingImpairment}    OR LeftEarTestResult = {(int)AudiologyTestResult.HearingImpairmentAndTinnitus}))   >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6a WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati6a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati6a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))} AND (LeftEarTestResult = {(int)AudiologyTestResult.Uncertain}                                                                                )) >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati7.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}   AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati7.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (LeftEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusis}    OR LeftEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusisAndTinnitus}))     >= 1 then {(int)AudiologyTestResult.AgedEarPresbycusis}");
         }
-        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.IgnoreUncertainExceptOnlyExistingOne) 
+        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete) 
         {
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7   WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati7.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati7.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (LeftEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusis}    OR LeftEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusisAndTinnitus}))     >= 1 then {(int)AudiologyTestResult.AgedEarPresbycusis}");
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6   WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati6.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati6.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (LeftEarTestResult = {(int)AudiologyTestResult.HearingImpairment}    OR LeftEarTestResult = {(int)AudiologyTestResult.HearingImpairmentAndTinnitus}))   >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6a  WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati6a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))} AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati6a.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))} AND (LeftEarTestResult = {(int)AudiologyTestResult.Uncertain}                                                                                )) >= 1 then {(int)AudiologyTestResult.HearingImpairment}");
         }
-        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.IgnoreSoftAndUncertain) 
+        else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassRefer) 
         {
             command.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7   WHERE {tmpIdsAlias}.{nameof(TemporaryIdTable.SequenceGroupId)} = ati7.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.SequenceGroupId))}  AND {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)} = ati7.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestType))}  AND (LeftEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusis}    OR LeftEarTestResult = {(int)AudiologyTestResult.AgedEarPresbycusisAndTinnitus}))     >= 1 then {(int)AudiologyTestResult.AgedEarPresbycusis}");
         }
@@ -356,10 +356,10 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         command.Append($"   AND ati1.SequenceGroupType = {tmpIdsAlias}.{nameof(TemporaryIdTable.TestSequenceType)}");
         command.Append($"   AND ati1.TestType          = {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)}");
         command.Append($"   AND ati1.TestObject        = {(int)AudiologySideAndLocation.RightEar}");
-        // HasFlag allows IgnoreUncertain to be combined with other flags. When it is set,
+        // HasFlag allows IgnoreIncompleteAudiologyTests to be combined with other flags. When it is set,
         // impairment and uncertain rows are excluded, so the latest remaining normal or
         // presbycusis result is chosen instead.
-        if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreUncertain))
+        if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
         {
             command.Append($" AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.HearingImpairment} AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.HearingImpairmentAndTinnitus}");
             command.Append($" AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.Uncertain}");
@@ -375,7 +375,7 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         command.Append($"   AND ati2.TestType          = {tmpIdsAlias}.{nameof(TemporaryIdTable.TestType)}");
         command.Append($"   AND ati2.TestObject        = {(int)AudiologySideAndLocation.LeftEar}");
         // Same exclusion as for the right ear, applied to LeftEarTestResult.
-        if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreUncertain))
+        if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
         {
             command.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.HearingImpairment} AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.HearingImpairmentAndTinnitus}");
             command.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.Uncertain}");

@@ -221,7 +221,7 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
             sbQuery.Append($"   ON {patientLinkNameProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("PatientId")} = {patientLinkNamePatient}.{databaseTablePatient.GetColumnName("Id")}");
             // Only the association with the Self relation is joined. Mother and referring party
             // use their own aliases further down.
-            sbQuery.Append($"  AND {patientLinkNameProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("RelationToPatient")} = {(int)model.PatientContactAssociationRelationToPatient.Self}");
+            sbQuery.Append($"  AND {patientLinkNameProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("RelationToPatient")} = {(int)model.ContactRelationType.Patient}");
 
             sbQuery.Append($" LEFT JOIN {databaseTableContact.Name} AS {patientLinkNameProtocolContactContact}");
             sbQuery.Append($"   ON {patientLinkNameProtocolContactContact}.{databaseTableContact.GetColumnName("Id")} = {patientLinkNameProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("ContactId")}");
@@ -233,7 +233,7 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
             sbQuery.Append($"   ON {patientLinkNameProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("ContactId")} = {patientLinkNameProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("ContactId")}");
             // Only the Current address is joined, so changes to other address types do not mark
             // the patient as changed.
-            sbQuery.Append($"  AND {patientLinkNameProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("AddressType")} = {(int)model.ContactToContactAddressAssociationAddressType.Current}");
+            sbQuery.Append($"  AND {patientLinkNameProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("AddressType")} = {(int)model.AddressType.Primary}");
 
             sbQuery.Append($" LEFT JOIN {databaseTableContactAddress.Name} AS {patientLinkNameProtocolContactAdressAddress}");
             sbQuery.Append($"   ON {patientLinkNameProtocolContactAdressAddress}.{databaseTableContactAddress.GetColumnName("Id")} = {patientLinkNameProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("ContactAddressId")}");
@@ -244,7 +244,7 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
 
             sbQuery.Append($" LEFT JOIN {databaseTableProtocolContact.Name} AS {patientLinkNameMotherProtocolContactPatient}");
             sbQuery.Append($"   ON {patientLinkNameMotherProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("PatientId")} = {patientLinkNamePatient}.{databaseTablePatient.GetColumnName("Id")}");
-            sbQuery.Append($"  AND {patientLinkNameMotherProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("RelationToPatient")} = {(int)model.PatientContactAssociationRelationToPatient.Mother}");
+            sbQuery.Append($"  AND {patientLinkNameMotherProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("RelationToPatient")} = {(int)model.ContactRelationType.BirthMother}");
 
             sbQuery.Append($" LEFT JOIN {databaseTableContact.Name} AS {patientLinkNameMotherProtocolContactContact}");
             sbQuery.Append($"   ON {patientLinkNameMotherProtocolContactContact}.{databaseTableContact.GetColumnName("Id")} = {patientLinkNameMotherProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("ContactId")}");
@@ -254,7 +254,7 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
 
             sbQuery.Append($" LEFT JOIN {databaseTableToContactAddressAssociation.Name} AS {patientLinkNameMotherProtocolContactAdress}");
             sbQuery.Append($"   ON {patientLinkNameMotherProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("ContactId")} = {patientLinkNameMotherProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("ContactId")}");
-            sbQuery.Append($"  AND {patientLinkNameMotherProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("AddressType")} = {(int)model.ContactToContactAddressAssociationAddressType.Current}");
+            sbQuery.Append($"  AND {patientLinkNameMotherProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("AddressType")} = {(int)model.AddressType.Primary}");
 
             sbQuery.Append($" LEFT JOIN {databaseTableContactAddress.Name} AS {patientLinkNameMotherProtocolContactAdressAddress}");
             sbQuery.Append($"   ON {patientLinkNameMotherProtocolContactAdressAddress}.{databaseTableContactAddress.GetColumnName("Id")} = {patientLinkNameMotherProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("ContactAddressId")}");
@@ -265,7 +265,7 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
 
             sbQuery.Append($" LEFT JOIN {databaseTableProtocolContact.Name} AS {patientLinkNameCarerProtocolContactPatient}");
             sbQuery.Append($"   ON {patientLinkNameCarerProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("PatientId")} = {patientLinkNamePatient}.{databaseTablePatient.GetColumnName("Id")}");
-            sbQuery.Append($"  AND {patientLinkNameCarerProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("RelationToPatient")} = {(int)model.PatientContactAssociationRelationToPatient.ReferringParty}");
+            sbQuery.Append($"  AND {patientLinkNameCarerProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("RelationToPatient")} = {(int)model.ContactRelationType.PreferredContact}");
 
             sbQuery.Append($" LEFT JOIN {databaseTableContact.Name} AS {patientLinkNameCarerProtocolContactContact}");
             sbQuery.Append($"   ON {patientLinkNameCarerProtocolContactContact}.{databaseTableContact.GetColumnName("Id")} = {patientLinkNameCarerProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("ContactId")}");
@@ -275,7 +275,7 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
 
             sbQuery.Append($" LEFT JOIN {databaseTableToContactAddressAssociation.Name} AS {patientLinkNameCarerProtocolContactAdress}");
             sbQuery.Append($"   ON {patientLinkNameCarerProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("ContactId")} = {patientLinkNameCarerProtocolContactPatient}.{databaseTableProtocolContact.GetColumnName("ContactId")}");
-            sbQuery.Append($"  AND {patientLinkNameCarerProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("AddressType")} = {(int)model.ContactToContactAddressAssociationAddressType.Current}");
+            sbQuery.Append($"  AND {patientLinkNameCarerProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("AddressType")} = {(int)model.AddressType.Primary}");
 
             sbQuery.Append($" LEFT JOIN {databaseTableContactAddress.Name} AS {patientLinkNameCarerProtocolContactAdressAddress}");
             sbQuery.Append($"   ON {patientLinkNameCarerProtocolContactAdressAddress}.{databaseTableContactAddress.GetColumnName("Id")} = {patientLinkNameCarerProtocolContactAdress}.{databaseTableToContactAddressAssociation.GetColumnName("ContactAddressId")}");

@@ -252,11 +252,11 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientContac
             queryBuilder.Append("SELECT ");
             queryBuilder.Append($" {patcoColumns}");
             queryBuilder.Append($" FROM {_temporaryTableName} as TMPIDS");
-            queryBuilder.Append($" INNER JOIN [{PatientContactAssociation.TableName}] as {patco}");
+            queryBuilder.Append($" INNER JOIN [{nameof(PatientContactAssociation)}] as {patco}");
             // The join compares against the Id and ContactRelationType column names, so these must
             // match the names used in the CREATE and the INSERT.
-            queryBuilder.Append($" ON  {patco}.{PatientContactAssociation.PropertyNameOfPatientId} = TMPIDS.{nameof(TemporaryIdTable.Id)}");
-            queryBuilder.Append($" AND {patco}.{PatientContactAssociation.PropertyNameOfRelationToPatient} = TMPIDS.{nameof(TemporaryIdTable.ContactRelationType)}");
+            queryBuilder.Append($" ON  {patco}.{nameof(PatientContactAssociation.PatientId)} = TMPIDS.{nameof(TemporaryIdTable.Id)}");
+            queryBuilder.Append($" AND {patco}.{nameof(PatientContactAssociation.RelationToPatient)} = TMPIDS.{nameof(TemporaryIdTable.ContactRelationType)}");
             var query = queryBuilder.ToString();
 
             var patientContactAssociationsLoadCommand = databaseStoreService.GetDbCommandCreationService().Create(query, CommandType.Text, null, null);

@@ -271,7 +271,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
             commandText.Append($"SELECT DISTINCT {riskIndicatorTableAlias}.PatientId as {nameof(DtoPatientOverallRiskIndicator.PatientId)}");
             // The CASE has no ELSE: patients with no indicator at the highest value get NULL.
             // Patients with no indicator rows at all do not appear because of the inner join.
-            commandText.Append($" , CASE WHEN (SELECT COUNT(*) FROM PatientRiskIndicators PR2 WHERE {riskIndicatorTableAlias}.PatientId = PR2.PatientId AND PR2.RiskIndicatorValue = {(int)EnumDtoPatientRiskIndicatorValueType.Highest}) >= 1 then {(int)EnumDtoPatientRiskIndicatorValueType.Highest}");
+            commandText.Append($" , CASE WHEN (SELECT COUNT(*) FROM PatientRiskIndicators PR2 WHERE {riskIndicatorTableAlias}.PatientId = PR2.PatientId AND PR2.RiskIndicatorValue = {(int)QuareVel.RiskIndicatorManagement.Model.RiskIndicatorValueType.Yes}) >= 1 then {(int)QuareVel.RiskIndicatorManagement.Model.RiskIndicatorValueType.Yes}");
             commandText.Append("   END AS OverallRiskIndicatorValueType");
             // The table name is generated inside this class and contains only the prefix, hex
             // digits and underscores.

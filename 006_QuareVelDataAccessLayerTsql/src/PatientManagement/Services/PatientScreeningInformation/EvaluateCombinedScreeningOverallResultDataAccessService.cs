@@ -64,13 +64,13 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
     public IEnumerable<DtoCombinedAudiologyTestResult> EvaluateBestResult(IEnumerable<Guid> patientIds,
         IEnumerable<AudiologyTestManagement.Model.Enums.TestSequenceType> testSequenceTypes, AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption bestAudiologyTestResultAggregationOption)
     {
-        return Evaluate(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.Best, bestAudiologyTestResultAggregationOption, null);
+        return Evaluate(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.BestTestResultWins, bestAudiologyTestResultAggregationOption, null);
     }
 
     public async Task<IEnumerable<DtoCombinedAudiologyTestResult>> EvaluateBestResultAsync(IEnumerable<Guid> patientIds,
         IEnumerable<AudiologyTestManagement.Model.Enums.TestSequenceType> testSequenceTypes, AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption bestAudiologyTestResultAggregationOption, CancellationToken cancellationToken)
     {
-        var result = await EvaluateAsync(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.Best, bestAudiologyTestResultAggregationOption, null, cancellationToken);
+        var result = await EvaluateAsync(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.BestTestResultWins, bestAudiologyTestResultAggregationOption, null, cancellationToken);
 
         return result;
     }
@@ -82,13 +82,13 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
     public IEnumerable<DtoCombinedAudiologyTestResult> EvaluateLastResult(IEnumerable<Guid> patientIds,
         IEnumerable<AudiologyTestManagement.Model.Enums.TestSequenceType> testSequenceTypes, AudiologyTestManagement.Model.Enums.LastAudiologyTestResultAggregationOption lastAudiologyTestResultAggregationOption)
     {
-        return Evaluate(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.Last, null, lastAudiologyTestResultAggregationOption);
+        return Evaluate(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.LastTestResultWins, null, lastAudiologyTestResultAggregationOption);
     }
 
     public async Task<IEnumerable<DtoCombinedAudiologyTestResult>> EvaluateLastResultAsync(IEnumerable<Guid> patientIds,
         IEnumerable<AudiologyTestManagement.Model.Enums.TestSequenceType> testSequenceTypes, AudiologyTestManagement.Model.Enums.LastAudiologyTestResultAggregationOption lastAudiologyTestResultAggregationOption, CancellationToken cancellationToken)
     {
-        var result = await EvaluateAsync(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.Last, null, lastAudiologyTestResultAggregationOption, cancellationToken);
+        var result = await EvaluateAsync(patientIds, testSequenceTypes, AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.LastTestResultWins, null, lastAudiologyTestResultAggregationOption, cancellationToken);
 
         return result;
     }
@@ -179,7 +179,7 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
             stopwatch.Start();
             IDbCommand commandEvaluate;
 
-            if (overallScreeningTestResultAggregation == AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.Best)
+            if (overallScreeningTestResultAggregation == AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.BestTestResultWins)
             {
                 // When no option was given, GetValueOrDefault passes the enum's default value.
                 commandEvaluate = GetBestTestWinsCommand(databaseStoreService, bestAudiologyTestResultAggregationOption.GetValueOrDefault());
@@ -295,7 +295,7 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
             stopwatch.Start();
             IDbCommand commandEvaluate;
 
-            if (overallScreeningTestResultAggregation == AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.Best)
+            if (overallScreeningTestResultAggregation == AudiologyTestManagement.Model.Enums.OverallScreeningTestResultAggregation.BestTestResultWins)
             {
                 commandEvaluate = GetBestTestWinsCommand(databaseStoreService, bestAudiologyTestResultAggregationOption.GetValueOrDefault());
             }
@@ -350,19 +350,19 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
 
         // The three options differ only in which codes are checked after the first branch and in
         // what order. When both kinds are present, the first WHEN listed decides the result.
-        if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.FailIsBetterThanRefer)
+        if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
         {
             sb.Append("    WHEN (select count(*) from AudiologyTestInformation ati3  where ati3.SequenceGroupType  IS NOT NULL AND TMPIDS.PatientId = ati3.PatientId  and TMPIDS.TestSequenceType = ati3.SequenceGroupType  and (RightEarTestSequenceResult = 8 OR RightEarTestSequenceResult = 128)) >= 1 then 8");
             sb.Append("    WHEN (select count(*) from AudiologyTestInformation ati3a where ati3a.SequenceGroupType IS NOT NULL AND TMPIDS.PatientId = ati3a.PatientId and TMPIDS.TestSequenceType = ati3a.SequenceGroupType and (RightEarTestSequenceResult = 16                                                                                 )) >= 1 then 8");
             sb.Append("    WHEN (select count(*) from AudiologyTestInformation ati4  where ati4.SequenceGroupType  IS NOT NULL  AND TMPIDS.PatientId = ati4.PatientId  and TMPIDS.TestSequenceType = ati4.SequenceGroupType  and (RightEarTestSequenceResult = 4      OR RightEarTestSequenceResult = 64))    >= 1 then 4");
         }
-        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.ReferIsBetterThanFail)
+        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.PassReferIncomplete)
         {
             sb.Append("    WHEN (select count(*) from AudiologyTestInformation ati4  where ati4.SequenceGroupType  IS NOT NULL AND TMPIDS.PatientId = ati4.PatientId  and TMPIDS.TestSequenceType = ati4.SequenceGroupType  and (RightEarTestSequenceResult = 4      OR RightEarTestSequenceResult = 64))    >= 1 then 4");
             sb.Append("    WHEN (select count(*) from AudiologyTestInformation ati3  where ati3.SequenceGroupType  IS NOT NULL AND TMPIDS.PatientId = ati3.PatientId  and TMPIDS.TestSequenceType = ati3.SequenceGroupType  and (RightEarTestSequenceResult = 8 OR RightEarTestSequenceResult = 128)) >= 1 then 8");
             sb.Append("    WHEN (select count(*) from AudiologyTestInformation ati3a where ati3a.SequenceGroupType IS NOT NULL AND TMPIDS.PatientId = ati3a.PatientId and TMPIDS.TestSequenceType = ati3a.SequenceGroupType and (RightEarTestSequenceResult = 16                                                                                 )) >= 1 then 8");
         }
-        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.ReferIsBetterThanFailIgnoresFail)
+        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.PassRefer)
         {
             // Here only codes 4 and 64 are checked after the first branch. A group holding only 8,
             // 128 or 16 falls through every WHEN, and the column is NULL.
@@ -379,19 +379,19 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
         sb.Append(" , CASE ");
         sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati5 where ati5.SequenceGroupType IS NOT NULL AND TMPIDS.PatientId = ati5.PatientId and TMPIDS.TestSequenceType = ati5.SequenceGroupType        and (LeftEarTestSequenceResult = 2       OR LeftEarTestSequenceResult = 32))      >= 1 then 2");
 
-        if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.FailIsBetterThanRefer)
+        if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
         {
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati6  where ati6.SequenceGroupType  IS NOT NULL AND TMPIDS.PatientId = ati6.PatientId and TMPIDS.TestSequenceType = ati6.SequenceGroupType   and (LeftEarTestSequenceResult = 8 OR LeftEarTestSequenceResult = 128)) >= 1 then 8");
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati6a where ati6a.SequenceGroupType IS NOT NULL AND TMPIDS.PatientId = ati6a.PatientId and TMPIDS.TestSequenceType = ati6a.SequenceGroupType and (LeftEarTestSequenceResult = 16                                                                                )) >= 1 then 8");
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati7  where ati7.SequenceGroupType  IS NOT NULL AND TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestSequenceType = ati7.SequenceGroupType   and (LeftEarTestSequenceResult = 4      OR LeftEarTestSequenceResult = 64))    >= 1 then 4");
         }
-        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.ReferIsBetterThanFail)
+        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.PassReferIncomplete)
         {
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati7  where ati7.SequenceGroupType IS NOT NULL  AND  TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestSequenceType = ati7.SequenceGroupType   and (LeftEarTestSequenceResult = 4      OR LeftEarTestSequenceResult = 64))    >= 1 then 4");
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati6  where ati6.SequenceGroupType IS NOT NULL  AND TMPIDS.PatientId = ati6.PatientId and TMPIDS.TestSequenceType = ati6.SequenceGroupType   and (LeftEarTestSequenceResult = 8 OR LeftEarTestSequenceResult = 128)) >= 1 then 8");
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati6a where ati6a.SequenceGroupType IS NOT NULL AND TMPIDS.PatientId = ati6a.PatientId and TMPIDS.TestSequenceType = ati6a.SequenceGroupType and (LeftEarTestSequenceResult = 16                                                                                )) >= 1 then 8");
         }
-        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.ReferIsBetterThanFailIgnoresFail)
+        else if (bestAudiologyTestResultAggregationOption == AudiologyTestManagement.Model.Enums.BestAudiologyTestResultAggregationOption.PassRefer)
         {
             sb.Append("        WHEN (select count(*) from AudiologyTestInformation ati7 where ati7.SequenceGroupType IS NOT NULL AND TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestSequenceType = ati7.SequenceGroupType    and (LeftEarTestSequenceResult = 4      OR LeftEarTestSequenceResult = 64))    >= 1 then 4");
         }
@@ -434,10 +434,10 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
         sb.Append("   AND ati1.SequenceGroupType IS NOT NULL AND ati1.SequenceGroupType = TMPIDS.TestSequenceType");
         sb.Append("   AND ati1.TestObject        = 2");
 
-        // HasFlag treats the option as a bit set, so this applies whenever the IgnoreMiscellaneous
+        // HasFlag treats the option as a bit set, so this applies whenever the IgnoreIncompleteAudiologyTests
         // bit is set, even alongside other bits. Excluding codes 8, 128 and 16 lets an older row
         // with another code become the result.
-        if (lastAudiologyTestResultAggregationOptions.HasFlag(AudiologyTestManagement.Model.Enums.LastAudiologyTestResultAggregationOption.IgnoreMiscellaneous))
+        if (lastAudiologyTestResultAggregationOptions.HasFlag(AudiologyTestManagement.Model.Enums.LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
         {
             sb.Append(" AND ati1.RightEarTestSequenceResult <> 8 AND ati1.RightEarTestSequenceResult <> 128");
             sb.Append(" AND ati1.RightEarTestSequenceResult <> 16");
@@ -456,7 +456,7 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
         sb.Append("   AND ati2.TestObject        = 1");
 
         // The exclusion list must match the right-ear one so both ears skip the same codes.
-        if (lastAudiologyTestResultAggregationOptions.HasFlag(AudiologyTestManagement.Model.Enums.LastAudiologyTestResultAggregationOption.IgnoreMiscellaneous))
+        if (lastAudiologyTestResultAggregationOptions.HasFlag(AudiologyTestManagement.Model.Enums.LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
         {
             sb.Append(" AND ati2.LeftEarTestSequenceResult <> 8 AND ati2.LeftEarTestSequenceResult <> 128");
             sb.Append(" AND ati2.LeftEarTestSequenceResult <> 16");

@@ -52,12 +52,12 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
         public IEnumerable<DtoOverallAudiologyTestTypeResult> EvaluateBestResult(IEnumerable<Guid> patientIds, IEnumerable<TestType> testTypes,
             BestAudiologyTestResultAggregationOption bestAudiologyTestResultAggregationOption)
         {
-            return this.Evaluate(patientIds, testTypes, OverallScreeningTestResultAggregation.Best, bestAudiologyTestResultAggregationOption, null);
+            return this.Evaluate(patientIds, testTypes, OverallScreeningTestResultAggregation.BestTestResultWins, bestAudiologyTestResultAggregationOption, null);
         }
 
         public async Task<IEnumerable<DtoOverallAudiologyTestTypeResult>> EvaluateBestResultAsync(IEnumerable<Guid> patientIds, IEnumerable<TestType> testTypes, BestAudiologyTestResultAggregationOption bestAudiologyTestResultAggregationOption, CancellationToken cancellationToken)
         {
-            return await this.EvaluateAsync(patientIds, testTypes, OverallScreeningTestResultAggregation.Best, bestAudiologyTestResultAggregationOption, null, cancellationToken);
+            return await this.EvaluateAsync(patientIds, testTypes, OverallScreeningTestResultAggregation.BestTestResultWins, bestAudiologyTestResultAggregationOption, null, cancellationToken);
         }
 
         /// <summary>
@@ -67,12 +67,12 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
         public IEnumerable<DtoOverallAudiologyTestTypeResult> EvaluateLastResult(IEnumerable<Guid> patientIds, IEnumerable<TestType> testTypes,
             LastAudiologyTestResultAggregationOption lastAudiologyTestResultAggregationOption)
         {
-            return this.Evaluate(patientIds, testTypes, OverallScreeningTestResultAggregation.Last, null, lastAudiologyTestResultAggregationOption);
+            return this.Evaluate(patientIds, testTypes, OverallScreeningTestResultAggregation.LastTestResultWins, null, lastAudiologyTestResultAggregationOption);
         }
 
         public async Task<IEnumerable<DtoOverallAudiologyTestTypeResult>> EvaluateLastResultAsync(IEnumerable<Guid> patientIds, IEnumerable<TestType> testTypes, LastAudiologyTestResultAggregationOption lastAudiologyTestResultAggregationOption, CancellationToken cancellationToken)
         {
-            return await this.EvaluateAsync(patientIds, testTypes, OverallScreeningTestResultAggregation.Last, null, lastAudiologyTestResultAggregationOption, cancellationToken);
+            return await this.EvaluateAsync(patientIds, testTypes, OverallScreeningTestResultAggregation.LastTestResultWins, null, lastAudiologyTestResultAggregationOption, cancellationToken);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
                 //Retrieve data
                 stopwatch.Start();
                 IDbCommand command;
-                if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.Best)
+                if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins)
                 {
                     // Only the option that matches the chosen aggregation is non-null.
                     // GetValueOrDefault falls back to the enum's zero value if a caller passes
@@ -279,7 +279,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
                 //Retrieve data
                 stopwatch.Start();
                 IDbCommand command;
-                if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.Best)
+                if (overallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins)
                 {
                     command = this.GetBestTestWinsCommand(databaseStoreService, bestAudiologyTestResultAggregationOption.GetValueOrDefault());
                 }
@@ -324,29 +324,29 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             queryBuilder.Append("SELECT DISTINCT TMPIDS.PatientId as PatientId, TMPIDS.TestType as TestType");
 
             queryBuilder.Append(" , CASE ");
-            // This branch always comes first, so a single Passed or Untestable result for the ear
-            // outranks everything else, and both are reported as Passed.
-            queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati2  where TMPIDS.PatientId = ati2.PatientId  and TMPIDS.TestType = ati2.TestType  and ati2.SequenceGroupId IS NULL  and ati2.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Passed}       OR RightEarTestResult = {(int)AudiologyTestResult.Untestable}))      >= 1 then {(int)AudiologyTestResult.Passed}");
-            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PreferFailure)
+            // This branch always comes first, so a single Pass or Untestable result for the ear
+            // outranks everything else, and both are reported as Pass.
+            queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati2  where TMPIDS.PatientId = ati2.PatientId  and TMPIDS.TestType = ati2.TestType  and ati2.SequenceGroupId IS NULL  and ati2.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Pass}       OR RightEarTestResult = {(int)AudiologyTestResult.Untestable}))      >= 1 then {(int)AudiologyTestResult.Pass}");
+            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
             {
-                // Under PreferFailure, any Failed or TechImpairment result, and then any Refer
+                // Under PassIncompleteRefer, any Failed or TechImpairment result, and then any Refer
                 // result, is reported as Failed ahead of NotTested or NotCompleted.
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3  where TMPIDS.PatientId = ati3.PatientId  and TMPIDS.TestType = ati3.TestType  and ati3.SequenceGroupId  IS NULL and ati3.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Failed} OR RightEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3a where TMPIDS.PatientId = ati3a.PatientId and TMPIDS.TestType = ati3a.TestType and ati3a.SequenceGroupId IS NULL and ati3a.SequenceGroupType IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Refer}                                                                                 )) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4  where TMPIDS.PatientId = ati4.PatientId  and TMPIDS.TestType = ati4.TestType  and ati4.SequenceGroupId  IS NULL and ati4.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.NotTested}      OR RightEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
             }
-            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PreferNotCompletedOrNotTested)
+            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete)
             {
-                // Under PreferNotCompletedOrNotTested, a NotTested or NotCompleted result is
+                // Under PassReferIncomplete, a NotTested or NotCompleted result is
                 // reported as NotTested ahead of any failure. Failed, TechImpairment and Refer are
                 // then reported as Failed.
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4  where TMPIDS.PatientId = ati4.PatientId  and TMPIDS.TestType = ati4.TestType  and ati4.SequenceGroupId   IS NULL and ati4.SequenceGroupType  IS NULL and (RightEarTestResult = {(int)AudiologyTestResult.NotTested}      OR RightEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3  where TMPIDS.PatientId = ati3.PatientId  and TMPIDS.TestType = ati3.TestType  and ati3.SequenceGroupId   IS NULL and ati3.SequenceGroupType  IS NULL and (RightEarTestResult = {(int)AudiologyTestResult.Failed} OR RightEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3a where TMPIDS.PatientId = ati3a.PatientId and TMPIDS.TestType = ati3a.TestType and ati3a.SequenceGroupId  IS NULL and ati3a.SequenceGroupType IS NULL and (RightEarTestResult = {(int)AudiologyTestResult.Refer}                                                                                 )) >= 1 then {(int)AudiologyTestResult.Failed}");
             }
-            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.AnyTest)
+            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassRefer)
             {
-                // With AnyTest there is no failure branch. An ear with only Failed, TechImpairment
+                // With PassRefer there is no failure branch. An ear with only Failed, TechImpairment
                 // or Refer results matches no WHEN, and because the CASE has no ELSE it yields
                 // NULL.
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4 where TMPIDS.PatientId = ati4.PatientId and TMPIDS.TestType = ati4.TestType    and ati4.SequenceGroupId   IS NULL and ati4.SequenceGroupType  IS NULL and (RightEarTestResult = {(int)AudiologyTestResult.NotTested}      OR RightEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
@@ -358,20 +358,20 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             queryBuilder.Append(" , CASE ");
             // The left ear follows the same ranking as the right ear, reading LeftEarTestResult
             // instead.
-            queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati5 where TMPIDS.PatientId = ati5.PatientId and TMPIDS.TestType = ati5.TestType        and ati5.SequenceGroupId IS NULL  and ati5.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Passed}       OR LeftEarTestResult = {(int)AudiologyTestResult.Untestable}))      >= 1 then {(int)AudiologyTestResult.Passed}");
-            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PreferFailure)
+            queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati5 where TMPIDS.PatientId = ati5.PatientId and TMPIDS.TestType = ati5.TestType        and ati5.SequenceGroupId IS NULL  and ati5.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Pass}       OR LeftEarTestResult = {(int)AudiologyTestResult.Untestable}))      >= 1 then {(int)AudiologyTestResult.Pass}");
+            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
             {
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6  where TMPIDS.PatientId = ati6.PatientId and TMPIDS.TestType = ati6.TestType   and ati6.SequenceGroupId  IS NULL and ati6.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Failed} OR LeftEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6a where TMPIDS.PatientId = ati6a.PatientId and TMPIDS.TestType = ati6a.TestType and ati6a.SequenceGroupId IS NULL and ati6a.SequenceGroupType IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Refer}                                                                                )) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7  where TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestType = ati7.TestType   and ati7.SequenceGroupId  IS NULL and ati7.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.NotTested}      OR LeftEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
             }
-            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PreferNotCompletedOrNotTested)
+            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete)
             {
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7  where TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestType = ati7.TestType   and ati7.SequenceGroupId  IS NULL and ati7.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.NotTested}      OR LeftEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6  where TMPIDS.PatientId = ati6.PatientId and TMPIDS.TestType = ati6.TestType   and ati6.SequenceGroupId  IS NULL and ati6.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Failed} OR LeftEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6a where TMPIDS.PatientId = ati6a.PatientId and TMPIDS.TestType = ati6a.TestType and ati6a.SequenceGroupId IS NULL and ati6a.SequenceGroupType IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Refer}                                                                                )) >= 1 then {(int)AudiologyTestResult.Failed}");
             }
-            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.AnyTest)
+            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassRefer)
             {
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7 where TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestType = ati7.TestType    and ati7.SequenceGroupId  IS NULL and ati7.SequenceGroupType  IS NULL  and (LeftEarTestResult = {(int)AudiologyTestResult.NotTested}      OR LeftEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
             }
@@ -410,7 +410,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             queryBuilder.Append(" AND ati1.SequenceGroupType IS NULL");
             // HasFlag treats the option as a flag set, so this filter applies whenever that bit is
             // present, together with any other bits.
-            if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.ExcludeNotTestableOrNotCompleted))
+            if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
             {
                 // When the flag is set, Failed, TechImpairment and Refer rows are skipped, so the
                 // newest remaining row supplies the result.
@@ -429,7 +429,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             queryBuilder.Append(" AND ati2.TestObject = 1");
             queryBuilder.Append(" AND ati2.SequenceGroupId   IS NULL");
             queryBuilder.Append(" AND ati2.SequenceGroupType IS NULL");
-            if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.ExcludeNotTestableOrNotCompleted))
+            if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
             {
                 queryBuilder.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.Failed} AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.TechImpairment}");
                 queryBuilder.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.Refer}");

@@ -11,7 +11,8 @@ namespace QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLa
 
         None = 0,
         DataSetReady = 0x01,
-        RingIndicator = 0x02
+        RingIndicator = 0x02,
+        DataTerminalReady = 0x04
 
     }
 }

@@ -11,6 +11,7 @@ namespace QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLa
         None = 0x00,
         CanDiscoverDevicePresenceByDsrOn = 0x01,
         CanStartDeviceByRingIndicatorOn = 0x02,
+        DTRControlEnable = 0x04,
 
     }
 }

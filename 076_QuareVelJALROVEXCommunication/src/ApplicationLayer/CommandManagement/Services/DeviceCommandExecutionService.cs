@@ -20,7 +20,7 @@ using QuareVel.Timer.Contracts.Services;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
 using QuareVel.Encryption.Aes.Contracts.Services;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Services.Dump;
-using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
+using CommunicationChannelException = QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer.CommunicationChannelException;
 
 namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Services
 {
@@ -194,7 +194,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             cancellationToken.ThrowIfCancellationRequested();
 
-            SetDeviceCommandState(DeviceCommandState.CommunicationIsReady);
+            SetDeviceCommandState(DeviceCommandState.Unknown);
 
             // Each command starts with an empty receive buffer.
             lock (_receivedDeviceCommandRawDataBufferLocker)
@@ -204,7 +204,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
             // null check.
             if (!_commandDataPackageCreationService.TryCreate(_deviceCommand.ExecutionCommand, _deviceCommand.BlockSize, _deviceCommand.DeviceRawDataPayLoad!.ToArray(), _deviceCommand.IsPayLoadEncrypted, out BinaryBlockDataPackage[]? allBinaryBlockDataPackages))
             {
-                SetDeviceCommandState(DeviceCommandState.CommandCreationFailure);
+                SetDeviceCommandState(DeviceCommandState.Failed);
                 return;
             }
 
@@ -231,20 +231,20 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             #region Dump to log
 
-            _logBinaryDataPackageService.Log(dataPackageToTransmit, PackageRecipient.Instrument,
+            _logBinaryDataPackageService.Log(dataPackageToTransmit, PackageRecipient.Device,
                 _deviceCommand.IsPayLoadEncrypted);
 
             #endregion
 
-            // The callback only flags the abort request. RequestingToAbortCommand is not one of
+            // The callback only flags the abort request. Canceled is not one of
             // the states the wait loop below keeps polling on, so cancelling makes that loop end
             // on its next 1 ms check. Sending the actual Abort package is left to
             // OnChannelDataReceived.
-            cancellationToken.Register(() => { SetDeviceCommandState(DeviceCommandState.RequestingToAbortCommand); });
+            cancellationToken.Register(() => { SetDeviceCommandState(DeviceCommandState.Canceled); });
 
             // Starting communication by transmitting first block of data.
             _deviceCommandExecutionWatchDog = _watchdogFactoryService.Create(_deviceCommand.FirstAcknowledgeTimeout,
-                HandleChannelTimeout, transmitEventsOnlyIfNotified: true, removeHandlersOnTimeout: false);
+                HandleChannelTimeout, reportTimeouts: true, autoReset: false);
             
             // The watchdog is activated before the first write, so a write that blocks is also
             // covered by the timeout.
@@ -265,12 +265,12 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     // state ends the command, whether finished, failed, aborted by either side or
                     // channel lost. Any new state that means "still running" has to be added here,
                     // or the loop will stop early.
-                    while (_currentDeviceCommandState == DeviceCommandState.CommunicationIsReady ||
-                           _currentDeviceCommandState == DeviceCommandState.TransmissionIsInProgress ||
-                           _currentDeviceCommandState == DeviceCommandState.WaitingForResponse ||
-                           _currentDeviceCommandState == DeviceCommandState.ReceivedDataPackageIsValid ||
+                    while (_currentDeviceCommandState == DeviceCommandState.Unknown ||
+                           _currentDeviceCommandState == DeviceCommandState.SendingOut ||
+                           _currentDeviceCommandState == DeviceCommandState.SentOut ||
+                           _currentDeviceCommandState == DeviceCommandState.Acknowledged ||
                            _currentDeviceCommandState == DeviceCommandState.AbortingCommandExecution ||
-                           _currentDeviceCommandState == DeviceCommandState.ReceivedIncompleteDataPackage)
+                           _currentDeviceCommandState == DeviceCommandState.NotAcknowledged)
                     {
                         // Waiting until the command execution is completed or
                         // communication aborted.
@@ -311,7 +311,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             try
             {
-                SetDeviceCommandState(DeviceCommandState.TransmissionIsInProgress);
+                SetDeviceCommandState(DeviceCommandState.SendingOut);
 
                 if (_deviceCommandExecutionWatchDog != null)
                 {
@@ -325,10 +325,10 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                 bool handleRetransmission = false;
 
                 // While Write runs, the state can be changed from another thread, for example by
-                // the watchdog timeout handler. Only if it is still TransmissionIsInProgress does
+                // the watchdog timeout handler. Only if it is still SendingOut does
                 // the command move on to waiting for an answer.
-                if (_currentDeviceCommandState == DeviceCommandState.TransmissionIsInProgress)
-                    SetDeviceCommandState(DeviceCommandState.WaitingForResponse);
+                if (_currentDeviceCommandState == DeviceCommandState.SendingOut)
+                    SetDeviceCommandState(DeviceCommandState.SentOut);
                 else if (_currentDeviceCommandState == DeviceCommandState.CommunicationChannelIsNotAvailable)
                 {
                     _logger.Debug($"{_logPrefix} A timeout occurred while sending out data");
@@ -365,9 +365,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
             {
                 _logger.Error(communicationChannelException,
                     $"{_logPrefix} Failure while writing data to [{_communicationChannelService}]");
-                // A write failure on the channel is reported as CommandCreationFailure. That state
+                // A write failure on the channel is reported as Failed. That state
                 // ends the wait loop in ExecuteCommandAsync.
-                SetDeviceCommandState(DeviceCommandState.CommandCreationFailure);
+                SetDeviceCommandState(DeviceCommandState.Failed);
             }
         }
 
@@ -385,7 +385,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
             // Abort responses are always built. Any other response is built only when there is a
             // block at the current index. Without one, binaryBlockDataPackage stays null and
             // nothing is sent.
-            if (packageState != PackageState.Abort)
+            if (packageState != PackageState.CommunicationAborted)
             {
                if (_allBinaryBlockDataPackagesToTransmit is { Length: > 0 } && _allBinaryBlockDataPackagesToTransmit[_currentDataPackageNumber] != null)
                {
@@ -406,7 +406,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                 return;
             }
 
-            if (packageState != PackageState.Acknowledge && packageState != PackageState.Ready)
+            if (packageState != PackageState.PackageAcknowledged && packageState != PackageState.PackageRequested)
                 _logger.Debug(
                     $"{_communicationChannelService} Sending [{binaryBlockDataPackage.State}] data block for command [{commandToExecute}] (block [{_currentDataPackageNumber + 1}] of [{_allBinaryBlockDataPackagesToTransmit?.Length ?? 0}]) to instrument.");
             else
@@ -415,7 +415,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             #region Dump to log
 
-            _logBinaryDataPackageService.Log(binaryBlockDataPackage, PackageRecipient.Instrument,
+            _logBinaryDataPackageService.Log(binaryBlockDataPackage, PackageRecipient.Device,
                 _deviceCommand!.IsPayLoadEncrypted);
 
             #endregion
@@ -426,8 +426,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             // If result state is send to communication channel then the instrument has to exit
             // the communication channel mode because it has been aborted from the PC side.
-            if (binaryBlockDataPackage.State == PackageState.Abort)
-                SetDeviceCommandState(DeviceCommandState.RequestingToAbortCommand);
+            if (binaryBlockDataPackage.State == PackageState.CommunicationAborted)
+                SetDeviceCommandState(DeviceCommandState.Canceled);
         }
 
         private void OnChannelDataReceived(object? sender, ChannelDataReceivedEventArgs e)
@@ -436,7 +436,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
             // instead of being processed.
             if (_cancellationToken.IsCancellationRequested)
             {
-                SendPackageResponse(PackageState.Abort);
+                SendPackageResponse(PackageState.CommunicationAborted);
                 return;
             }
 
@@ -456,9 +456,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             // Data that arrives after the command has reached a final state is logged and
             // discarded. It is not added to the buffer.
-            if (_currentDeviceCommandState == DeviceCommandState.CommandExecutionFailed
-                || _currentDeviceCommandState == DeviceCommandState.CommandCreationFailure
-                || _currentDeviceCommandState == DeviceCommandState.CommandExecutionFinishedSuccessful
+            if (_currentDeviceCommandState == DeviceCommandState.Failed
+                || _currentDeviceCommandState == DeviceCommandState.Failed
+                || _currentDeviceCommandState == DeviceCommandState.Performed
                 || _currentDeviceCommandState == DeviceCommandState.CommunicationChannelIsNotAvailable)
             {
                 if (_logger.IsDebugEnabled)
@@ -518,7 +518,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                     DataPackageValidationResult dataPackageValidationResult =
                         _dataPackageValidationService.Validate(_deviceCommand, receivedDataPackage,
-                            validateChecksum: true);
+                            incomingPackage: true);
 
                     #region Logging Data Packages
 
@@ -532,14 +532,14 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     {
                         // The bytes are not removed here. The loop stops until the next data event
                         // adds more bytes.
-                        case DataPackageValidationResult.WrongData:
+                        case DataPackageValidationResult.NotEnoughData:
                         {
                             // Not enough data has been received so fat.
                             // Just ignore and return
                             unprocessedPackagesExist = false;
                             break;
                         }
-                        case DataPackageValidationResult.ChecksumError:
+                        case DataPackageValidationResult.ChecksumMismatch:
                         {
                             // The handler removes the package from the buffer. The loop then
                             // stops, so any remaining bytes wait for the next data event.
@@ -547,7 +547,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                             unprocessedPackagesExist = false;
                             break;
                         }
-                        case DataPackageValidationResult.InvalidDataPackage:
+                        case DataPackageValidationResult.InvalidData:
                         {
                             HandleInvalidDataPackageReceived(commandName, commandDescription, receivedDataPackage);
                             unprocessedPackagesExist = false;
@@ -555,7 +555,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         }
                         // A debug message is removed from the buffer and the loop goes on, since a
                         // real answer may follow it in the same buffer.
-                        case DataPackageValidationResult.Debug:
+                        case DataPackageValidationResult.DebugInformation:
                         {
                             // Remove any data from cache
                             CleanReceivingBuffer(receivedDataPackage);
@@ -577,7 +577,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         }
                         // This case does not set unprocessedPackagesExist to false. The loop
                         // continues with whatever bytes remain after this package.
-                        case DataPackageValidationResult.ValidNotLastDataPackage:
+                        case DataPackageValidationResult.Valid:
                         {
                             // Remove any data from cache
                             CleanReceivingBuffer(receivedDataPackage);
@@ -600,10 +600,10 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                             // The command type selects the handler. A type other than Send or
                             // Receive removes the package from the buffer without any further
                             // action.
-                            if (_deviceCommand!.ExecutionCommandType == DeviceCommandType.Send)
+                            if (_deviceCommand!.ExecutionCommandType == DeviceCommandType.SendingDataCommand)
                                 HandleValidDataPackageInSendingCommandMode(receivedDataPackage);
 
-                            if (_deviceCommand.ExecutionCommandType == DeviceCommandType.Receive)
+                            if (_deviceCommand.ExecutionCommandType == DeviceCommandType.ReceivingDataCommand)
                                 HandleValidDataPackageInReceivingCommandMode(receivedDataPackage);
 
                             break;
@@ -658,7 +658,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                 // Data received from instrument for currently active command.
                 // Sending package state Retransmitting to request the package again.
-                SendPackageResponse(PackageState.Retransmitting);
+                SendPackageResponse(PackageState.PackageNotAcknowledged);
             }
             else
             {
@@ -677,8 +677,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     _logger.Error(message.ToString());
                 }
 
-                SendPackageResponse(PackageState.Abort);
-                SetDeviceCommandState(DeviceCommandState.CommandExecutionFailed);
+                SendPackageResponse(PackageState.CommunicationAborted);
+                SetDeviceCommandState(DeviceCommandState.Failed);
             }
         }
         
@@ -725,13 +725,13 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                 // When in send mode: Repeat sending the same command that was sent
                 // earlier. Needs to be done to let the device recognize that the command
                 // is still the one to be executed. State must not be send for data to send.
-                if (_deviceCommand.ExecutionCommandType == DeviceCommandType.Receive)
+                if (_deviceCommand.ExecutionCommandType == DeviceCommandType.ReceivingDataCommand)
                 {
                     // Data received from instrument for currently active command.
                     // Sending package state Retransmitting to request the package again.
-                    SendPackageResponse(PackageState.Retransmitting);
+                    SendPackageResponse(PackageState.PackageNotAcknowledged);
                 }
-                else if (_deviceCommand.ExecutionCommandType == DeviceCommandType.Send)
+                else if (_deviceCommand.ExecutionCommandType == DeviceCommandType.SendingDataCommand)
                 {
                     // Reteansmitting requested knowing that an error had occurred.
                     // Repeating last send operation.
@@ -756,8 +756,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     _logger.Error(message.ToString());
                 }
 
-                SendPackageResponse(PackageState.Abort);
-                SetDeviceCommandState(DeviceCommandState.CommandExecutionFailed);
+                SendPackageResponse(PackageState.CommunicationAborted);
+                SetDeviceCommandState(DeviceCommandState.Failed);
 
                 return;
             }
@@ -778,7 +778,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             switch (dataPackageToProcess.State)
             {
-                case PackageState.Retransmitting:
+                case PackageState.PackageNotAcknowledged:
                 {
                     // The instrument asked for the block again. The counter is increased before
                     // the check, so at most the maximum number of repeats are sent before the
@@ -796,12 +796,12 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     {
                         _logger.Info(
                             $"{_logPrefix} PC is aborting communication due to retransmissions errors while exchanging block [{dataPackageToProcess.BlockNumber + 1}] of [{dataPackageToProcess.TotalBlocks}] play load size [{dataPackageToProcess.PayLoadSize}] [retransmission {_dataPackageRetransmissionAttempts}/{_maxDataPackageRetransmissionAttempts}]. Received status code for block is [{dataPackageToProcess.State}].");
-                        SetDeviceCommandState(DeviceCommandState.CommandExecutionFailed);
+                        SetDeviceCommandState(DeviceCommandState.Failed);
                         return;
                     }
                     break;
                 }
-                case PackageState.Acknowledge:
+                case PackageState.PackageAcknowledged:
                 {
                     // An acknowledged block resets the retry budget, so every block gets the full
                     // number of retransmissions.
@@ -861,7 +861,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                         #region Sending Data Package
 
-                        _logBinaryDataPackageService.Log(binaryBlockDataPackage, PackageRecipient.Instrument,
+                        _logBinaryDataPackageService.Log(binaryBlockDataPackage, PackageRecipient.Device,
                             _deviceCommand!.IsPayLoadEncrypted);
 
                         #endregion
@@ -877,19 +877,19 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         // Subscribers are notified before the state becomes successful. An
                         // exception thrown by a subscriber here is not caught in this method.
                         CommandDataAvailable?.Invoke(this, new DeviceCommandEventArgs(_deviceCommand));
-                        SetDeviceCommandState(DeviceCommandState.CommandExecutionFinishedSuccessful);
+                        SetDeviceCommandState(DeviceCommandState.Performed);
                     }
 
                     break;
                 }
-                case PackageState.Abort:
+                case PackageState.CommunicationAborted:
                 {
                     _logger.Info(
                         $"{_logPrefix} Instrument is signaling an communication abort while exchanging block [{dataPackageToProcess.BlockNumber + 1}] of [{dataPackageToProcess.TotalBlocks}] block size [{dataPackageToProcess.PayLoadSize}] [retransmission {_dataPackageRetransmissionAttempts}/{_maxDataPackageRetransmissionAttempts}]. Received status code for block is [{dataPackageToProcess.State}].");
-                    SetDeviceCommandState(DeviceCommandState.ReceivedAbortSignalFromInstrument);
+                    SetDeviceCommandState(DeviceCommandState.InstrumentAbort);
                     break;
                 }
-                case PackageState.Transmitting:
+                case PackageState.DeviceProcessingHeartBeat:
                 {
                     _logger.Debug(
                         $"{_logPrefix} Instrument is signaling that previous command is still processing command [{dataPackageToProcess.BlockNumber + 1}] of [{dataPackageToProcess.TotalBlocks}] block size [{dataPackageToProcess.PayLoadSize}] [retransmission {_dataPackageRetransmissionAttempts}/{_maxDataPackageRetransmissionAttempts}]. Received status code for block is [{dataPackageToProcess.State}].");
@@ -897,20 +897,20 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     _deviceCommandExecutionWatchDog?.Restart(GetCurrentAcknowledgeTimeout());
                     break;
                 }
-                case PackageState.Timeout:
+                case PackageState.CommunicationKilled:
                 {
                     _logger.Info(
                         $"{_logPrefix} Instrument is signaling that its about to shutdown an communication abort while exchanging block [{dataPackageToProcess.BlockNumber + 1}] of [{dataPackageToProcess.TotalBlocks}] block size [{dataPackageToProcess.PayLoadSize}] [retransmission {_dataPackageRetransmissionAttempts}/{_maxDataPackageRetransmissionAttempts}]. Received status code for block is [{dataPackageToProcess.State}].");
-                    SetDeviceCommandState(DeviceCommandState.CommandExecutionFailed);
+                    SetDeviceCommandState(DeviceCommandState.Failed);
                     break;
                 }
-                case PackageState.Ready:
+                case PackageState.PackageRequested:
                 {
                     // Instrument is requesting client to send commands.
                     // This state isn't supported yet and leads to the cancellation of the communication because it is not expected.
                     _logger.Info(
                         $"{_logPrefix} Stopping communication. Got a command request from instrument while exchanging block [{dataPackageToProcess.BlockNumber + 1}] of [{dataPackageToProcess.TotalBlocks}] block size [{dataPackageToProcess.PayLoadSize}] [retransmission {_dataPackageRetransmissionAttempts}/{_maxDataPackageRetransmissionAttempts}]. Received status code for block is [{dataPackageToProcess.State}]. A request from an instrument insn't supported.");
-                    SetDeviceCommandState(DeviceCommandState.CommandExecutionFailed);
+                    SetDeviceCommandState(DeviceCommandState.Failed);
                     break;
                 }
             }
@@ -931,7 +931,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             switch (receivedDataPackage.State)
             {
-                case PackageState.Retransmitting:
+                case PackageState.PackageNotAcknowledged:
                 {
                     // The instrument asks for a repeat. For any block before its last one, the
                     // block at the current index is sent again. For its last block, the last
@@ -945,7 +945,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                         #region Sending Data Package
 
-                        _logBinaryDataPackageService.Log(currentDataPackageBlock, PackageRecipient.Instrument,
+                        _logBinaryDataPackageService.Log(currentDataPackageBlock, PackageRecipient.Device,
                             _deviceCommand!.IsPayLoadEncrypted);
 
                         #endregion
@@ -961,12 +961,12 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                     break;
                 }
-                case PackageState.Acknowledge:
+                case PackageState.PackageAcknowledged:
                 {
                     // For a block number inside the range 0 to TotalBlocks - 1, every acknowledged
                     // block is answered with an Acknowledge before its payload is stored.
                     if (receivedDataPackage.BlockNumber <= receivedDataPackage.TotalBlocks - 1)
-                        SendPackageResponse(PackageState.Acknowledge);
+                        SendPackageResponse(PackageState.PackageAcknowledged);
 
                     #region Processing Payload
 
@@ -1020,34 +1020,34 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                 _logger.Error(e, "{0} Failure while informing subscribers about command data.",
                                     _logPrefix);
                                 // If a subscriber throws, the command ends as
-                                // CommandCreationFailure instead of
-                                // CommandExecutionFinishedSuccessful.
-                                SetDeviceCommandState(DeviceCommandState.CommandCreationFailure);
+                                // Failed instead of
+                                // Performed.
+                                SetDeviceCommandState(DeviceCommandState.Failed);
                                 return;
                             }
 
-                        SetDeviceCommandState(DeviceCommandState.CommandExecutionFinishedSuccessful);
+                        SetDeviceCommandState(DeviceCommandState.Performed);
                     }
 
                     break;
                 }
-                case PackageState.Abort:
+                case PackageState.CommunicationAborted:
                 {
-                    SetDeviceCommandState(DeviceCommandState.ReceivedAbortSignalFromInstrument);
+                    SetDeviceCommandState(DeviceCommandState.InstrumentAbort);
                     break;
                 }
-                case PackageState.Timeout:
+                case PackageState.CommunicationKilled:
                 {
-                    SetDeviceCommandState(DeviceCommandState.CommandCreationFailure);
+                    SetDeviceCommandState(DeviceCommandState.Failed);
                     break;
                 }
-                case PackageState.Ready:
+                case PackageState.PackageRequested:
                 {
                     // Instrument is requesting client to send commands.
                     // This state isn't supported yet and leads to the cancellation of the communication because it is not expected.
                     _logger.Info(
                         $"{_logPrefix} Stopping communication. Got a command request from instrument while exchanging block [{receivedDataPackage.BlockNumber + 1}] of [{receivedDataPackage.TotalBlocks}] block size [{receivedDataPackage.PayLoadSize}] [retransmission {_dataPackageRetransmissionAttempts}/{_maxDataPackageRetransmissionAttempts}]. Received status code for block is [{receivedDataPackage.State}]. A request from an instrument insn't supported.");
-                    SetDeviceCommandState(DeviceCommandState.CommandExecutionFailed);
+                    SetDeviceCommandState(DeviceCommandState.Failed);
                     break;
                 }
             }
@@ -1072,9 +1072,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             switch (e.State)
             {
-                case Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel.CommunicationChannelState.Opened:
+                case Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel.CommunicationChannelState.Open:
                 {
-                    // The handlers are attached again only when the channel reports Opened but is
+                    // The handlers are attached again only when the channel reports Open but is
                     // not yet ready.
                     if (!_communicationChannelService!.IsReady)
                     {
@@ -1135,7 +1135,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                 // Now it has to be decided how to handle that event.
                 // In case of an instrument, a transmission to the instrument will be made
                 // executing the transmission retransmission handling.
-                if (_deviceCommand!.ExecutionCommandType == DeviceCommandType.Send)
+                if (_deviceCommand!.ExecutionCommandType == DeviceCommandType.SendingDataCommand)
                 {
                     // Restart timer to be prepared for the next block
                     if (_deviceCommandExecutionWatchDog != null)

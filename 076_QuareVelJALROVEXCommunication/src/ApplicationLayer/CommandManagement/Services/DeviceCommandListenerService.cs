@@ -9,7 +9,7 @@ using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Services.Package;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Services.Validation;
 using QuareVel.JALROVEX.Communication.Model;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
-using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
+using CommunicationChannelException = QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer.CommunicationChannelException;
 using QuareVel.Encryption.Aes.Contracts.Services;
 using QuareVel.Extensions.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
@@ -249,16 +249,16 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
             }
 
             // Validation runs against the active command with block numbering starting at one.
-            var validationResult = _dataPackageValidationService.Validate(_lastReceivedCommand, package, startAtOne: true);
+            var validationResult = _dataPackageValidationService.Validate(_lastReceivedCommand, package, incomingPackage: true);
             string commandText = _lastReceivedCommand is { } ? _lastReceivedCommand.ExecutionCommand : "<Unknown>";
             string commandName = _lastReceivedCommand is { } ? _lastReceivedCommand.Name : "<Unknown>";
 
             // Once a transaction has ended in one of these states, further data is logged and
             // dropped; nothing here resets the state, so the service keeps ignoring data until
             // something else does.
-            if (State == DeviceCommandState.Aborted
+            if (State == DeviceCommandState.TransmissionError
                     || State == DeviceCommandState.Failed
-                    || State == DeviceCommandState.Finished)
+                    || State == DeviceCommandState.Performed)
             {
                 if (_logger.IsDebugEnabled)
                 {
@@ -273,7 +273,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             switch (validationResult)
             {
-                case DataPackageValidationResult.Incomplete:
+                case DataPackageValidationResult.NotEnoughData:
                 {
                     // wait for more data
                     _logger.Debug($"{_logPrefix} Received incomplete data package for block. {package}");
@@ -281,7 +281,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                 }
                 // The buffered bytes belong to the corrupt block, so they are discarded before the
                 // device resends it.
-                case DataPackageValidationResult.ChecksumError:
+                case DataPackageValidationResult.ChecksumMismatch:
                 {
                     if (_incompleteReceivedData is { })
                     {
@@ -304,8 +304,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         }
 
                         // invalid state, let the device transmit the current block again.
-                        // by setting to ResendCurrentBlock, we do not increment our BlockPointer!
-                        SendPackageResponse(PackageState.ResendCurrentBlock);
+                        // by setting to PackageNotAcknowledged, we do not increment our BlockPointer!
+                        SendPackageResponse(PackageState.PackageNotAcknowledged);
                     }
                     else
                     {
@@ -320,18 +320,18 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         }
 
                         // let the device know that there is a problem
-                        SendPackageResponse(PackageState.AbortTransaction);
+                        SendPackageResponse(PackageState.CommunicationAborted);
 
                         // Marking the command aborted makes every later package hit the early
                         // return above.
-                        State = DeviceCommandState.Aborted;
+                        State = DeviceCommandState.TransmissionError;
                     }
 
                     break;
                 }
                 // Handled like a checksum error: discard the buffer, request one resend of the
                 // current block, then abort on the next consecutive failure.
-                case DataPackageValidationResult.Blockorder:
+                case DataPackageValidationResult.InvalidData:
                 {
                     if (_incompleteReceivedData is { })
                     {
@@ -352,8 +352,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         }
 
                         // invalid state, let the device transmit the current block again.
-                        // by setting to ResendCurrentBlock, we do not increment our BlockPointer!
-                        SendPackageResponse(PackageState.ResendCurrentBlock);
+                        // by setting to PackageNotAcknowledged, we do not increment our BlockPointer!
+                        SendPackageResponse(PackageState.PackageNotAcknowledged);
                     }
                     else
                     {
@@ -368,9 +368,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         }
 
                         // let the device know that there is a problem
-                        SendPackageResponse(PackageState.AbortTransaction);
+                        SendPackageResponse(PackageState.CommunicationAborted);
 
-                        State = DeviceCommandState.Aborted;
+                        State = DeviceCommandState.TransmissionError;
                     }
 
                     break;
@@ -394,22 +394,22 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                     switch (_lastReceivedCommand?.ExecutionCommandType)
                     {
-                        case DeviceCommandType.Execute:
+                        case DeviceCommandType.SendingDataCommand:
                             // Commands of the Execute type are not supported by this listener; a
                             // valid package for one throws out of the data callback.
                             throw new NotSupportedException();
-                        case DeviceCommandType.Transmit:
+                        case DeviceCommandType.ReceivingDataCommand:
                             switch (package.State)
                             {
                                 // The device asks for our last acknowledge again, so the
                                 // previously sent response state is repeated.
-                                case PackageState.ResendCurrentBlock:
+                                case PackageState.PackageNotAcknowledged:
                                 {
                                     ResendLastPackageResponse();
 
                                     break;
                                 }
-                                case PackageState.ResendNextBlock:
+                                case PackageState.PackageAcknowledged:
                                 {   
                                     // Plain payloads are appended as received; every other case
                                     // goes through decryption, which is skipped for empty
@@ -418,7 +418,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                             && package.PayLoad is { Length: > 0 })
                                     {
                                         // The accumulator is never created before the first
-                                        // completed DataTransmission transaction, so until then
+                                        // completed PackageRequested transaction, so until then
                                         // this append does nothing.
                                         _receivedCommandPayLoadData?.AddRange(package.PayLoad);
                                     }
@@ -446,7 +446,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                     // the next block.
                                     if (package.BlockNumber < package.TotalBlocks)
                                     {
-                                        SendPackageResponse(PackageState.ResendNextBlock);
+                                        SendPackageResponse(PackageState.PackageAcknowledged);
                                     }
 
                                     // The last block is numbered TotalBlocks - 1; with 4 blocks
@@ -482,29 +482,29 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                         catch (Exception ex)
                                         {
                                             _logger.Error(ex, "{0} Failure while informing subscribers about command data.", _logPrefix);
-                                            // This is overwritten by Finished just below, so a
-                                            // subscriber failure still ends as Finished.
+                                            // This is overwritten by Performed just below, so a
+                                            // subscriber failure still ends as Performed.
                                             State = DeviceCommandState.Failed;
                                         }
 
                                         // The command, payload and buffer are not reset on this
-                                        // path, so the service stays Finished and ignores all
+                                        // path, so the service stays Performed and ignores all
                                         // later data.
-                                        State = DeviceCommandState.Finished;
+                                        State = DeviceCommandState.Performed;
                                     }     
 
                                     break;
                                 }
-                                // The device cancelled the transaction; Cancelled is not one of
+                                // The device cancelled the transaction; InstrumentAbort is not one of
                                 // the states that block later data.
-                                case PackageState.AbortTransaction:
+                                case PackageState.CommunicationAborted:
                                 {
-                                    State = DeviceCommandState.Cancelled;
+                                    State = DeviceCommandState.InstrumentAbort;
                                     break;
                                 }
-                                // Same assembly and acknowledge steps as ResendNextBlock, but on
-                                // completion the state returns to Idle so a new command can start.
-                                case PackageState.DataTransmission:
+                                // Same assembly and acknowledge steps as PackageAcknowledged, but on
+                                // completion the state returns to Unknown so a new command can start.
+                                case PackageState.PackageRequested:
                                 {
                                     if (_lastReceivedCommand is { IsPayLoadEncrypted: false }
                                             && package.PayLoad is { Length: > 0 })
@@ -529,7 +529,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                                     if (package.BlockNumber < package.TotalBlocks)
                                     {
-                                        SendPackageResponse(PackageState.ResendNextBlock);
+                                        SendPackageResponse(PackageState.PackageAcknowledged);
                                     }
 
                                     if (package.BlockNumber == package.TotalBlocks - 1)
@@ -543,9 +543,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                         _logger.Debug("{0} Command [{1}] has been completed. Received data [{2}]",
                                                 _logPrefix, _lastReceivedCommand, _hexDumpService.GetHexDump(_receivedCommandPayLoadData?.ToArray()));
 
-                                        // Finished is set before notifying subscribers and
-                                        // replaced by Idle only if notification succeeds.
-                                        State = DeviceCommandState.Finished;
+                                        // Performed is set before notifying subscribers and
+                                        // replaced by Unknown only if notification succeeds.
+                                        State = DeviceCommandState.Performed;
 
                                         // inform subscribes about new data
                                         try
@@ -554,7 +554,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                                             if (_lastReceivedCommand is { })
                                             {
-                                                // Unlike the ResendNextBlock path, an empty
+                                                // Unlike the PackageAcknowledged path, an empty
                                                 // accumulator is still assigned to the command.
                                                 if (_receivedCommandPayLoadData is not null)
                                                 {
@@ -566,7 +566,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                                             // Resetting the active command, payload and buffer
                                             // lets the next first package identify a new command.
-                                            State = DeviceCommandState.Idle;
+                                            State = DeviceCommandState.Unknown;
                                             _lastReceivedCommand = null;
                                             _receivedCommandPayLoadData = new List<byte>();
                                             _incompleteReceivedData = new List<byte>();
@@ -608,8 +608,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
         }
 
         /// <summary>
-        /// Writes one block to the channel and moves the state from Transmitting to
-        /// WaitingResponse; a null block is a programming error and throws.
+        /// Writes one block to the channel and moves the state from SendingOut to
+        /// SentOut; a null block is a programming error and throws.
         /// </summary>
         private void Transmit(byte[] dataBlock)
         {
@@ -620,7 +620,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
             {
                 // The state is set before writing so that a timeout reported during the write can
                 // be detected afterwards.
-                State = DeviceCommandState.Transmitting;
+                State = DeviceCommandState.SendingOut;
 
                 if (_watchdogService is { })
                 {
@@ -632,13 +632,13 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
                 bool retransmit = false;
 
-                // If the state changed while writing, only Timedout triggers a retry; any other
+                // If the state changed while writing, only TimedOut triggers a retry; any other
                 // state is left as it is.
-                if (State == DeviceCommandState.Transmitting)
+                if (State == DeviceCommandState.SendingOut)
                 {
-                    State = DeviceCommandState.WaitingResponse;
+                    State = DeviceCommandState.SentOut;
                 }
-                else if (State == DeviceCommandState.Timedout)
+                else if (State == DeviceCommandState.TimedOut)
                 {
                     _logger.Debug(_logPrefix + " A timeout occurred while sending out data");
                     retransmit = true;

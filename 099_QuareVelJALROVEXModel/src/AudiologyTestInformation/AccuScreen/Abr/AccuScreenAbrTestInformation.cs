@@ -11,7 +11,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.AccuScreen.Abr;
 /// <summary>
 /// Represents an AccuScreen.ABR screening test.
 /// </summary>
-[DataExchangeRecord(Identifier = FlashDataRecordIdentifier.AbrScreeningRecord)]
+[DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashDataRecordIdentifier.AbrScreeningRecord)]
 public class AccuScreenAbrTestInformation :  AsagTestInformationBase
 {
     /// <summary>
@@ -28,7 +28,7 @@ public class AccuScreenAbrTestInformation :  AsagTestInformationBase
     /// <summary>
     /// Retrieves the test type of this class (level 1)
     /// </summary>
-    public override TestType TestType => TestType.ScreeningAbr;
+    public override TestType TestType => TestType.AbrScreening;
 
     /// <summary>
     /// Retrieves the entity's signature: a specific guid that identifies
@@ -43,7 +43,7 @@ public class AccuScreenAbrTestInformation :  AsagTestInformationBase
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningTestResult,
         DataExchangeDataType = DataExchangeDataType.UInt16)]
-    public override AsagTestResultDetail? TestResult
+    public override JalrovexTestResultDetail? TestResult
     {
         // The override exists only to attach the ABR screening field number. The value is still
         // kept by the base class, so base-class code and this property always see the same result.
@@ -109,7 +109,7 @@ public class AccuScreenAbrTestInformation :  AsagTestInformationBase
     /// Gets/sets the array of trace values
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningGraph,
-        DataExchangeDataType = DataExchangeDataType.ByteArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] Graph { get; set; }
 
     /// <summary>
@@ -145,14 +145,14 @@ public class AccuScreenAbrTestInformation :  AsagTestInformationBase
     /// Gets/sets the Impedances value: the impedance values for the electrodes
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningImpedances,
-        DataExchangeDataType = DataExchangeDataType.ArrayUInt16)]
+        DataExchangeDataType = DataExchangeDataType.UInt16Array)]
     public virtual int[] Impedances { get; set; }
 
     /// <summary>
     /// Gets/sets the Notch Amplifier values
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningNotchAmplifier,
-        DataExchangeDataType = DataExchangeDataType.ArrayFloat)]
+        DataExchangeDataType = DataExchangeDataType.FloatArray)]
     public virtual float[] NotchAmplifier { get; set; }
 
     /// <summary>
@@ -188,7 +188,7 @@ public class AccuScreenAbrTestInformation :  AsagTestInformationBase
     /// CalibrationGraphScale.
     /// </summary>
     [DataExchangeColumn(Identifier = UniqueFieldNumber.AbrScreeningCalibrationGraph,
-        DataExchangeDataType = DataExchangeDataType.ByteArray)]
+        DataExchangeDataType = DataExchangeDataType.UInt8Array)]
     public virtual byte[] NCalibrationGraph { get; set; }
 
 

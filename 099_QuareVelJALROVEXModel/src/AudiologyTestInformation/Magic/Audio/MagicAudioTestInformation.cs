@@ -12,7 +12,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Magic.Audio
     /// Extends the screening record, so every screening column also maps for audio records under
     /// this record identifier.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.FlashMemory, Identifier = FlashData.FlashDataRecordIdentifier.MagicAudioRecord)]
+    [DataExchangeRecord(DataExchangeSystem.PathFlashDataRecord, Identifier = FlashData.FlashDataRecordIdentifier.MagicAudioRecord)]
     public class MagicAudioTestInformation : MagicScreenTestInformation
     {
         public static new Guid TestTypeSignature { get => TestTypeSignatures.TestMagicAudio; }
@@ -20,9 +20,9 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Magic.Audio
         public override Guid DetailTestTypeSignature { get => TestTypeSignature; }
 
         /// <summary>
-        /// Like the screening record, it reports TestType.Pta.
+        /// Like the screening record, it reports TestType.Audiogram.
         /// </summary>
-        public override TestType TestType { get => TestType.Pta; }
+        public override TestType TestType { get => TestType.Audiogram; }
 
         public override Guid DataExchangeEntitySignature { get => TestTypeSignature; }
 
@@ -32,14 +32,14 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Magic.Audio
         /// Hides the base property of the same name and field number. Code that holds the object
         /// through the base type reads the base property, not this one.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MagicAudioSymbols, DataExchangeDataType = DataExchangeDataType.List)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MagicAudioSymbols, DataExchangeDataType = DataExchangeDataType.Int32Array)]
         public virtual int[]? AudiogramSymbolsList { get; set; }
 
         /// <summary>
         /// Same field number as the base AudiogramThresholds but read as signed bytes, so negative
         /// thresholds are kept.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.MagicScreenAudiogramThresholds, DataExchangeDataType = DataExchangeDataType.SByte_Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.MagicScreenAudiogramThresholds, DataExchangeDataType = DataExchangeDataType.Int8Array)]
         public virtual sbyte[]? AudiogramThresholdList2 { get; set; }
 
         #endregion

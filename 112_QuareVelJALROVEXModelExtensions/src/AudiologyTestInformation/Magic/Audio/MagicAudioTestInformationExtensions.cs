@@ -12,7 +12,7 @@ public static class MagicAudioTestInformationExtensions
 
         // Base symbol 0 or 1 depends on the ear; a single bone transducer of type 2929 or 2930
         // overrides it with 10.
-        var baseValue = magicAudioTestInformation.Ear == DeviceEarCode.e11B ? 1 : 0;
+        var baseValue = magicAudioTestInformation.Ear == DeviceEarCode.BothEars ? 1 : 0;
 
         if (magicAudioTestInformation.TransducerTypeList is not null &&
             magicAudioTestInformation.TransducerTypeList.Length == 1)

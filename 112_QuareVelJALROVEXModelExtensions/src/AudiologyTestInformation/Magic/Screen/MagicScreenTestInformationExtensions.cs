@@ -139,7 +139,7 @@ public static class MagicScreenTestInformationExtensions
                             switch (featuredLevel.CompareTo(magicScreenTestInformation.AudioHistoryList?[i]))
                             {
                                 case -1:
-                                    result = MagicSingleTestResult.Overdriven;
+                                    result = MagicSingleTestResult.ValidResponse;
                                     break;
                                 case 0:
                                     if (magicScreenTestInformation.AudiogramThresholds is not null &&
@@ -150,7 +150,7 @@ public static class MagicScreenTestInformationExtensions
 
                                     break;
                                 case > 0:
-                                    result = MagicSingleTestResult.NotMeasured;
+                                    result = MagicSingleTestResult.InvalidResponse;
                                     break;
                                     
                             }

@@ -13,6 +13,20 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
         Diagnostic                     = 1 << 4,
         DiagnosticValidResponse        = 1 << 5,
         DiagnosticInvalidResponse      = 1 << 6,
-        DiagnosticIncompleteResponse   = 1 << 7
+        DiagnosticIncompleteResponse   = 1 << 7,
+
+        // Results of the screening and pure-tone evaluations, numbered on from 256.
+        Failed                         = 0x100,
+        NotTested,
+        NotCompleted,
+        TechImpairment,
+        Untestable,
+        NormalHearingAcuity,
+        NormalHearingAcuityAndTinnitus,
+        HearingImpairment,
+        HearingImpairmentAndTinnitus,
+        AgedEarPresbycusis,
+        AgedEarPresbycusisAndTinnitus,
+        Uncertain
     }
 }

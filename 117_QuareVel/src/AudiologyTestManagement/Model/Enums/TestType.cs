@@ -32,6 +32,13 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
         Etf                    = 0x2C,
         Mire                   = 0x2D,
         Basd                   = 0x2E,
-        Aeps                   = 0x64
+        Aeps                   = 0x64,
+        BoneConductionTest158  = 0x65,
+        BoneConductionTest168  = 0x66,
+        STS                    = 0x79,
+        STSFixed               = 0x7A,
+        DPOAE                  = 0x7B,
+        DPOAFE                 = 0x7C,
+        DPAFD                  = 0x7D
     }
 }

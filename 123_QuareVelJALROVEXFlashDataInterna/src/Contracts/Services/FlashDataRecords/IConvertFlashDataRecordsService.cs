@@ -4,6 +4,7 @@ using QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration;
 using QuareVel.CommentManagement.Model;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.InstrumentManagement.Model.Platform.Sentiero;
+using License = QuareVel.JALROVEX.Model.DeviceManagement.License;
 using QuareVel.PatientManagement.Model;
 using QuareVel.ProfileManagement.Model;
 using QuareVel.RiskIndicatorManagement.Model;

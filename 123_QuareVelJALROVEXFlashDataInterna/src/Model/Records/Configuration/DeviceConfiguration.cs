@@ -4,8 +4,7 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
-using QuareVel.Common;
-using QuareVel.Services.Contracts.Model;
+using QuareVel;
 
 namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
 {
@@ -14,27 +13,27 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
     /// record id to the instrument configuration block, so only one such record is expected per
     /// instrument.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Device, (ushort)41056)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, (ushort)41056)]
     [DebuggerDisplay("InstrumentConfiguration")]
     internal class DeviceConfiguration : FlashDataRecord
     {
         /// <summary>
         ///     Seconds until display timeout
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentInstrumentDisplayTimeout,
-            DataExchangeDataType = DataExchangeDataType.UnsignedInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DisplayTimeout,
+            DataExchangeDataType = DataExchangeDataType.UInt16)]
         public int DisplayTimeout { get; set; }
 
         /// <summary>
         ///     Number of seconds until the power timeout
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentInstrumentPowerTimeout, DataExchangeDataType = DataExchangeDataType.UnsignedInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PowerTimeout, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public int PowerTimeout { get; set; }
 
         /// <summary>
         ///     Name for the instrument.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentInstrumentName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentName, DataExchangeDataType = DataExchangeDataType.String)]
         public string InstrumentName { get; set; }
 
         /// <summary>
@@ -47,7 +46,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         ///     Name for the site where the instrument is used
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentSiteName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InstrumentSiteName, DataExchangeDataType = DataExchangeDataType.String)]
 
         public string SiteName { get; set; }
 

@@ -31,19 +31,19 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets The facility name
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityName, DataExchangeDataType = DataExchangeDataType.String)]
         public string Name { get; set; }
 
         /// <summary>
         /// Facility code, written as a character array.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityCode, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityCode, DataExchangeDataType = DataExchangeDataType.String)]
         public string Code { get; set; }
 
         /// <summary>
         /// Gets/sets The id of the type of the first location type.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityCategory1, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityLocation0, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? LocationType0
         {
             get
@@ -60,7 +60,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets The id of the type of the second location type.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityCategory2, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityLocation1, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? LocationType1
         {
             get
@@ -77,7 +77,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets The id of the type of the third location type.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityCategory3, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityLocation2, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? LocationType2
         {
             get
@@ -94,7 +94,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets The id of the type of the fourth location type.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityCategory4, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityLocation3, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? LocationType3
         {
             get
@@ -111,7 +111,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets The id of the type of the fifth location type.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SiteCharacteristicConfigurationEntityCategory5, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityLocation4, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? LocationType4
         {
             get

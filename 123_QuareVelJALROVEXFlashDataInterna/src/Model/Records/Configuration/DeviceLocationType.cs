@@ -16,7 +16,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets the location type name
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Category_Name, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LocationTypeName, DataExchangeDataType = DataExchangeDataType.String)]
         public string Name { get; set; }
 
         public DeviceLocationType()

@@ -7,7 +7,7 @@ using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.InstrumentManagement.Model;
 using QuareVel.PatientManagement.Model;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 
 namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
@@ -16,7 +16,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
     /// Layout of patient fields sent to the device. Column OrderNumber values fix the serialization
     /// order, with counts written before the lists they describe.
     /// </summary>
-    [DataExchangeRecord(Identifier = FlashDataRecordIdentifiers.DevicePatientFieldConfiguration)]
+    [DataExchangeRecord(Identifier = FlashDataRecordIdentifiers.PatientFieldSetupRecord)]
     [DebuggerDisplay("PatientConfig")]
     internal class DevicePatientConfiguration : FlashDataRecord
     {
@@ -26,11 +26,11 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         private static readonly Dictionary<MedicalRecordTypes, DeviceMrnFormatConfiguration> MedicalRecordTypeToType1077Map =
             new Dictionary<MedicalRecordTypes, DeviceMrnFormatConfiguration>
             {
-                { MedicalRecordTypes.PrimaryMRNPatientId, DeviceMrnFormatConfiguration.PrimaryMrn },
-                { MedicalRecordTypes.AlternateMRNPatientId, DeviceMrnFormatConfiguration.AlternateMrn },
-                { MedicalRecordTypes.AlternateMedicalRecordIdPatientId1, DeviceMrnFormatConfiguration.AlternateMrn1 },
-                { MedicalRecordTypes.AlternateMedicalRecordIdPatientId2, DeviceMrnFormatConfiguration.AlternateMrn2 },
-                { MedicalRecordTypes.AlternateMedicalRecordIdPatientId3, DeviceMrnFormatConfiguration.AlternateMrn3 }
+                { MedicalRecordTypes.MedicalResearchCouncilUnitedKingdom, DeviceMrnFormatConfiguration.PatientIdMrc },
+                { MedicalRecordTypes.CprDk, DeviceMrnFormatConfiguration.PatientIdDenmark },
+                { MedicalRecordTypes.Germany, DeviceMrnFormatConfiguration.PatientIdGermany },
+                { MedicalRecordTypes.Turkey, DeviceMrnFormatConfiguration.PatientIdTurkey },
+                { MedicalRecordTypes.QuareVel, DeviceMrnFormatConfiguration.PatientIdQuareVel }
             };
 
         /// <summary>
@@ -46,26 +46,26 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets the number of active patient property fields.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldConfigNumActiveFields, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 100L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfPatientFields, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 100L)]
         public ushort NumberOfActiveFields => System.Convert.ToUInt16(_activePatientFields.Count);
 
         /// <summary>
         /// Gets the active patient property fields.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldConfigActiveFieldsList, DataExchangeDataType = DataExchangeDataType.UnsignedIntegerArray, OrderNumber = 200L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldList, DataExchangeDataType = DataExchangeDataType.UInt16Array, OrderNumber = 200L)]
         public ushort[] ActiveFields => _activePatientFields.Keys.ToArray();
 
         /// <summary>
         /// Gets the active patient property fields along with flags specifying its configuration options.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldConfigActiveFieldConfigList, DataExchangeDataType = DataExchangeDataType.UnsignedIntegerArray, OrderNumber = 300L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientConfigurationList, DataExchangeDataType = DataExchangeDataType.UInt16Array, OrderNumber = 300L)]
         public ushort[] FieldConfiguration => _activePatientFields.Values.ToArray();
 
         /// <summary>
         /// Count of pairs in the sort list, for example 6 entries give 3 sort lists. An odd count
         /// would round down.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldConfigNumSortLists, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 400L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfSortLists, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 400L)]
         public ushort NumberOfSortLists
         {
             get
@@ -79,61 +79,61 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets the active patient property fields that belong to sort lists. Items are in pairs.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldConfigSortFieldList, DataExchangeDataType = DataExchangeDataType.UnsignedIntegerArray, OrderNumber = 500L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SortListConfiguration, DataExchangeDataType = DataExchangeDataType.UInt16Array, OrderNumber = 500L)]
         public ushort[] SortListConfiguration => _sortListFields.ToArray();
 
         /// <summary>
         /// Gets/sets the field number of user defined tracking role 1.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey1Number, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 600L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole1Number, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 600L)]
         public ushort? TrackingRole1Number { get; set; }
 
         /// <summary>
         /// Gets/sets the field number of user defined tracking role 2.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey2Number, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 700L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole2Number, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 700L)]
         public ushort? TrackingRole2Number { get; set; }
 
         /// <summary>
         /// Gets/sets the field number of user defined tracking role 3.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey3Number, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 800L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole3Number, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 800L)]
         public ushort? TrackingRole3Number { get; set; }
 
         /// <summary>
         /// Gets/sets the field number of user defined tracking role 4.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey4Number, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 900L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole4Number, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 900L)]
         public ushort? TrackingRole4Number { get; set; }
 
         /// <summary>
         /// Gets/sets the content for UDTK 1.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey1Description, DataExchangeDataType = DataExchangeDataType.CharArray, OrderNumber = 1000L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole1Description, DataExchangeDataType = DataExchangeDataType.String, OrderNumber = 1000L)]
         public string TrackingRole1Description { get; set; }
 
         /// <summary>
         /// Gets/sets the content for UDTK 2.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey2Description, DataExchangeDataType = DataExchangeDataType.CharArray, OrderNumber = 1100L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole2Description, DataExchangeDataType = DataExchangeDataType.String, OrderNumber = 1100L)]
         public string TrackingRole2Description { get; set; }
 
         /// <summary>
         /// Gets/sets the content for UDTK 3.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey3Description, DataExchangeDataType = DataExchangeDataType.CharArray, OrderNumber = 1200L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole3Description, DataExchangeDataType = DataExchangeDataType.String, OrderNumber = 1200L)]
         public string TrackingRole3Description { get; set; }
 
         /// <summary>
         /// Gets/sets the content for UDTK 4.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserDefinedTrackingKey4Description, DataExchangeDataType = DataExchangeDataType.CharArray, OrderNumber = 1300L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TrackingRole4Description, DataExchangeDataType = DataExchangeDataType.String, OrderNumber = 1300L)]
         public string TrackingRole4Description { get; set; }
 
         /// <summary>
         /// Region code, written under the forced configuration region field number.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientFieldConfigForcedConfigurationRegion, DataExchangeDataType = DataExchangeDataType.UnsignedInteger, OrderNumber = 1400L)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PatientChecksumRemainder, DataExchangeDataType = DataExchangeDataType.UInt16, OrderNumber = 1400L)]
         public ushort? ChecksumRegionCode { get; set; }
 
         /// <summary>

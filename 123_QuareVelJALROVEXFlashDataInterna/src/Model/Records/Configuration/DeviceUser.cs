@@ -17,37 +17,37 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets Login name
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLoginName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLoginName, DataExchangeDataType = DataExchangeDataType.String)]
         public string LoginName { get; set; }
 
         /// <summary>
         /// Gets/sets Fore name of end user
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserForeName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserForename, DataExchangeDataType = DataExchangeDataType.String)]
         public string Forename { get; set; }
 
         /// <summary>
         /// Gets/sets Surname of end user
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserSurName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserSurname, DataExchangeDataType = DataExchangeDataType.String)]
         public string Surname { get; set; }
 
         /// <summary>
         /// Gets/sets profile of the user. This value contains the id of the profile associated with the user.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserProfile, DataExchangeDataType = DataExchangeDataType.Guid)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserProfileId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public Guid? ProfileId { get; set; }
 
         /// <summary>
         /// Gets/sets ID of end user.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserId, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLoginId, DataExchangeDataType = DataExchangeDataType.String)]
         public string LoginId { get; set; }
 
         /// <summary>
         /// Gets/sets language for the end user
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLanguage, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserLanguage, DataExchangeDataType = DataExchangeDataType.String)]
         public string Language { get; set; }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets user flags
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserFlags, DataExchangeDataType = DataExchangeDataType.SignedByte)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserFlags, DataExchangeDataType = DataExchangeDataType.Int8)]
         public short? Flags { get; set; }
 
         /// <summary>

@@ -21,19 +21,19 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Model.Records.Configuration
         /// <summary>
         /// Gets/sets preset Name
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ScreeningDefinitionName, DataExchangeDataType = DataExchangeDataType.CharArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningPresetConfigName, DataExchangeDataType = DataExchangeDataType.String)]
         public string Name { get; set; }
 
         /// <summary>
         /// Gets/sets Level for this preset. (Stimulus loudness)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ScreeningDefinitionEntityStimulusLoudness, DataExchangeDataType = DataExchangeDataType.UnsignedInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningPresetLevel, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public short? Level { get; set; }
 
         /// <summary>
         /// Gets/sets Category for this preset
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ScreeningDefinitionEntityPresetName, DataExchangeDataType = DataExchangeDataType.UnsignedInteger)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrScreeningPresetCategory, DataExchangeDataType = DataExchangeDataType.UInt16)]
         public short? Category { get; set; }
     }
 }

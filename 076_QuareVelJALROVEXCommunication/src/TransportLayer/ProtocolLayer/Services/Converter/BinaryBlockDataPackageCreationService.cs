@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using QuareVel.JALROVEX.Communication.Contracts.Model;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Model.DataPackage;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Services.Converter;
 using QuareVel.JALROVEX.Kernel.Contracts.Model;
@@ -71,22 +70,22 @@ internal class BinaryBlockDataPackageCreationService(
             tempData = new byte[size];
             Array.Copy(data, offset, tempData, 0, size);
             binaryBlockDataPackage.TransmissionHeaderSignal =
-                _flashToPcDataValueConversionService.ToUInt16(tempData);
+                _flashToPcDataValueConversionService.ToUInt16(tempData, 0);
             offset += size;
 
             tempData = new byte[size];
             Array.Copy(data, offset, tempData, 0, size);
-            binaryBlockDataPackage.PayLoadSize = _flashToPcDataValueConversionService.ToUInt16(tempData);
+            binaryBlockDataPackage.PayLoadSize = _flashToPcDataValueConversionService.ToUInt16(tempData, 0);
             offset += size;
 
             tempData = new byte[size];
             Array.Copy(data, offset, tempData, 0, size);
-            binaryBlockDataPackage.BlockNumber = _flashToPcDataValueConversionService.ToUInt16(tempData);
+            binaryBlockDataPackage.BlockNumber = _flashToPcDataValueConversionService.ToUInt16(tempData, 0);
             offset += size;
 
             tempData = new byte[size];
             Array.Copy(data, offset, tempData, 0, size);
-            binaryBlockDataPackage.TotalBlocks = _flashToPcDataValueConversionService.ToUInt16(tempData);
+            binaryBlockDataPackage.TotalBlocks = _flashToPcDataValueConversionService.ToUInt16(tempData, 0);
             offset += size;
 
             tempData = new byte[size];
@@ -94,7 +93,7 @@ internal class BinaryBlockDataPackageCreationService(
             // The raw 16-bit value is cast without a range check, so an undefined PackageState
             // value passes through.
             binaryBlockDataPackage.State =
-                (PackageState)_flashToPcDataValueConversionService.ToUInt16(tempData);
+                (PackageState)_flashToPcDataValueConversionService.ToUInt16(tempData, 0);
             offset += size;
 
             // Offset is not advanced after the checksum; the payload position comes from

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using QuareVel.JALROVEX.Communication.Contracts.Model;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Model.DataPackage;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Services.Converter;
 using QuareVel.JALROVEX.Kernel.Contracts.Model;

@@ -29,7 +29,7 @@ internal class LogBinaryDataPackageService : ILogBinaryDataPackageService
     /// <inheritdoc />
     public void Log(BinaryBlockDataPackage binaryBlockDataPackage, PackageRecipient packageRecipient, bool isPayLoadEncrypted)
     {
-        var packageDirection = packageRecipient == PackageRecipient.Host ? "IN" : "OUT";
+        var packageDirection = packageRecipient == PackageRecipient.Pc ? "IN" : "OUT";
         var signalIsOk = binaryBlockDataPackage.TransmissionHeaderSignal == 0x2468;
 
         _logger.Debug($"Package Dump [{binaryBlockDataPackage.Id}] [{packageDirection}] - Command             [{binaryBlockDataPackage.Command}]");

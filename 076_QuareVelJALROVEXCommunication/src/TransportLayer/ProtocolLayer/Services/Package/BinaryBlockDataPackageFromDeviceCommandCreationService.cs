@@ -113,7 +113,7 @@ internal class BinaryBlockDataPackageFromDeviceCommandCreationService : ICreateB
                         command,
                         index,
                         totalBlocks,
-                        PackageState.Ok,
+                        PackageState.PackageRequested,
                         blockData);
                 }
                 else
@@ -122,7 +122,7 @@ internal class BinaryBlockDataPackageFromDeviceCommandCreationService : ICreateB
                         command,
                         index,
                         totalBlocks,
-                        PackageState.Ok,
+                        PackageState.PackageRequested,
                         blockData);
                 }
 

@@ -1,5 +1,5 @@
 using QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model;
-using QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommands;
+using static QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommands;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Model.DataPackage;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Model.Validation;
 using QuareVel.JALROVEX.Communication.Contracts.TransportLayer.Services.Validation;
@@ -50,22 +50,22 @@ internal class BinaryBlockDataPackageValidationService : IBinaryBlockDataPackage
 
         if (validationPackage.TransmissionHeaderSignal == 0)
         {
-            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.ReceivingContinue}]");
-            return DataPackageValidationResult.ReceivingContinue;
+            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.NotEnoughData}]");
+            return DataPackageValidationResult.NotEnoughData;
         }
 
         var receivedBytes = validationPackage.PayLoad?.ToList();
 
         if (validationPackage.TransmissionHeaderSignal != 0x2468)
         {
-            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.InvalidMagicSignal}]");
-            return DataPackageValidationResult.InvalidMagicSignal;
+            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.InvalidData}]");
+            return DataPackageValidationResult.InvalidData;
         }
 
         if ((receivedBytes?.Count ?? 0) < validationPackage.PayLoadSize)
         {
-            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.ReceivingContinue}]");
-            return DataPackageValidationResult.ReceivingContinue;
+            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.NotEnoughData}]");
+            return DataPackageValidationResult.NotEnoughData;
         }
 
         if (string.CompareOrdinal(validationPackage.Command, HandleDebugMessage.ExecutionCommand) == 0)
@@ -76,14 +76,14 @@ internal class BinaryBlockDataPackageValidationService : IBinaryBlockDataPackage
 
         if (string.CompareOrdinal(validationPackage.Command, deviceCommand.ExecutionCommand) != 0)
         {
-            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.InvalidMagicSignal}]");
-            return DataPackageValidationResult.InvalidMagicSignal;
+            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.InvalidData}]");
+            return DataPackageValidationResult.InvalidData;
         }
 
         if (validationPackage.BlockNumber > validationPackage.TotalBlocks)
         {
-            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.InvalidMagicSignal}]");
-            return DataPackageValidationResult.InvalidMagicSignal;
+            _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.InvalidData}]");
+            return DataPackageValidationResult.InvalidData;
         }
 
         if (validationPackage.PayLoad?.Length > 0)
@@ -94,12 +94,12 @@ internal class BinaryBlockDataPackageValidationService : IBinaryBlockDataPackage
             if (validationPackage.CheckSum != null &&
                 !checksum.SequenceEqual(validationPackage.CheckSum))
             {
-                _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.ChecksumError}]");
-                return DataPackageValidationResult.ChecksumError;
+                _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.ChecksumMismatch}]");
+                return DataPackageValidationResult.ChecksumMismatch;
             }
         }
 
-        _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.Ok}]");
-        return DataPackageValidationResult.Ok;
+        _logger.Debug($"Package Validation [{validationPackage.Id}] [{packageDirection}] - Result  [{DataPackageValidationResult.Valid}]");
+        return DataPackageValidationResult.Valid;
     }
 }

@@ -99,22 +99,22 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                     // a new record type needs both a case here and a matching reader identifier.
                     switch(flashDataRecordType) {
                         case (ushort) 0x20FF:
-                            var deviceUsers = this._flashDataReaderService.Get<DeviceUser>(flashData, FlashDataRecordIdentifiers.DeviceUser);
+                            var deviceUsers = this._flashDataReaderService.Get<DeviceUser>(flashData, FlashDataRecordIdentifiers.UserRecord);
                             var users = this._flashDataRecordConverterService.Convert(deviceUsers);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, users);
                             break;
                         case (ushort) 0x7900:
-                            var deviceUserProfiles = this._flashDataReaderService.Get<DeviceUserProfile>(flashData, FlashDataRecordIdentifiers.DeviceUserProfile);
+                            var deviceUserProfiles = this._flashDataReaderService.Get<DeviceUserProfile>(flashData, FlashDataRecordIdentifiers.UserProfile);
                             var userProfiles = this._flashDataRecordConverterService.Convert(deviceUserProfiles);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, userProfiles);
                             break;
                         case (ushort) 0x7700:
-                            var extendedDeviceInformations = this._flashDataReaderService.Get<ExtendedDeviceInformation>(flashData, FlashDataRecordIdentifiers.ExtendedDeviceInformation);
+                            var extendedDeviceInformations = this._flashDataReaderService.Get<ExtendedDeviceInformation>(flashData, FlashDataRecordIdentifiers.InstrumentInformation);
                             var extendedInstrumentInformations = this._flashDataRecordConverterService.Convert(extendedDeviceInformations);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, extendedInstrumentInformations);
                             break;
                         case (ushort) 0x7100:
-                            var devicePatients = this._flashDataReaderService.Get<DevicePatient>(flashData, FlashDataRecordIdentifiers.DevicePatient);
+                            var devicePatients = this._flashDataReaderService.Get<DevicePatient>(flashData, FlashDataRecordIdentifiers.PatientRecord);
                             // Patients are the only records converted with extra input: the full
                             // medical record number configuration is read when this branch runs,
                             // so the conversion uses whatever configuration is current at that
@@ -123,29 +123,29 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, patients);
                             break;
                         case (ushort) 0x7810:
-                            var deviceRiskIndicatorAssociations = this._flashDataReaderService.Get<DeviceRiskIndicatorAssociation>(flashData, FlashDataRecordIdentifiers.DeviceRiskIndicatorAssociation);
+                            var deviceRiskIndicatorAssociations = this._flashDataReaderService.Get<DeviceRiskIndicatorAssociation>(flashData, FlashDataRecordIdentifiers.RiskIndicatorAssociationRecord);
                             var patientRiskIndicators = this._flashDataRecordConverterService.Convert(deviceRiskIndicatorAssociations);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, patientRiskIndicators);
                             break;
                         case (ushort) 0x7500:
-                            var deviceFreeTextComments = this._flashDataReaderService.Get<DeviceFreeTextComment>(flashData, FlashDataRecordIdentifiers.DeviceFreeTextComment);
+                            var deviceFreeTextComments = this._flashDataReaderService.Get<DeviceFreeTextComment>(flashData, FlashDataRecordIdentifiers.FreeTextCommentRecord);
                             var freeTextComments = this._flashDataRecordConverterService.Convert(deviceFreeTextComments);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, freeTextComments);
                             break;
                         case (ushort) 0x7600:
-                            var devicePredefinedCommentAssociations = this._flashDataReaderService.Get<DevicePredefinedCommentAssociation>(flashData, FlashDataRecordIdentifiers.DevicePredefinedCommentAssociation);
+                            var devicePredefinedCommentAssociations = this._flashDataReaderService.Get<DevicePredefinedCommentAssociation>(flashData, FlashDataRecordIdentifiers.PredefinedCommentAssociationRecord);
                             var predefinedCommentAssociations = this._flashDataRecordConverterService.Convert(devicePredefinedCommentAssociations);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, predefinedCommentAssociations);
                             break;
                         case (ushort) 0xD000: {
-                            var deviceLicenseInformations = this._flashDataReaderService.Get<DeviceLicenseInformation>(flashData, FlashDataRecordIdentifiers.DeviceLicenseInformation);
+                            var deviceLicenseInformations = this._flashDataReaderService.Get<DeviceLicenseInformation>(flashData, FlashDataRecordIdentifiers.LicenseInformation);
                             var licenses = this._flashDataRecordConverterService.Convert(deviceLicenseInformations);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, licenses);
 
                             break;
                         }
                         case (ushort) 0xD100: {
-                            var devicePatientStatusInformations = this._flashDataReaderService.Get<DevicePatientStatusInformation>(flashData, FlashDataRecordIdentifiers.DevicePatientStatusInformation);
+                            var devicePatientStatusInformations = this._flashDataReaderService.Get<DevicePatientStatusInformation>(flashData, FlashDataRecordIdentifiers.PatientStatusRecord);
                             var patientStatusInformations = this._flashDataRecordConverterService.Convert(devicePatientStatusInformations);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, patientStatusInformations);
 
@@ -154,25 +154,25 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         case (ushort) 0x80D1: {
                             // Test records are not converted, so the reader's output type must
                             // already be the type the result set stores.
-                            var deviceMireTestInformations = this._flashDataReaderService.Get<MireTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestMire);
+                            var deviceMireTestInformations = this._flashDataReaderService.Get<MireTestInformation>(flashData, FlashDataRecordIdentifiers.MireRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, deviceMireTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80D3: {
-                            var deviceUstTestInformations = this._flashDataReaderService.Get<UstTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestUst);
+                            var deviceUstTestInformations = this._flashDataReaderService.Get<UstTestInformation>(flashData, FlashDataRecordIdentifiers.CdPlayerRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, deviceUstTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80C1: {
-                            var assrTestInformations = this._flashDataReaderService.Get<AssrTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestAssr);
+                            var assrTestInformations = this._flashDataReaderService.Get<AssrTestInformation>(flashData, FlashDataRecordIdentifiers.AssrRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, assrTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80BE: {
-                            var ptaTestInformations = this._flashDataReaderService.Get<PtaTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestPtaReExam);
+                            var ptaTestInformations = this._flashDataReaderService.Get<PtaTestInformation>(flashData, FlashDataRecordIdentifiers.PtaRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, ptaTestInformations);
 
                             break;
@@ -181,49 +181,49 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                             // Three identifiers map to the same DPOAE diagnostic type and differ
                             // only in the reader identifier passed, so each case must keep its own
                             // identifier for the records to be read from the right place.
-                            var dpoaeDiagnosticTestInformations = this._flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestDpoaeDiagnosticUcl);
+                            var dpoaeDiagnosticTestInformations = this._flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.DpoaeQuickRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, dpoaeDiagnosticTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80A0: {
-                            var dpoaeDiagnosticTestInformations = this._flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestDpoaeDiagnosticUclReExam);
+                            var dpoaeDiagnosticTestInformations = this._flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.DpoaeDiagnosticRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, dpoaeDiagnosticTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80A1: {
-                            var dpoaeDiagnosticTestInformations = this._flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestDpoaeDiagnosticUclInitialHearingTest);
+                            var dpoaeDiagnosticTestInformations = this._flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.DpoaeFineStructureRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, dpoaeDiagnosticTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80AA: {
-                            var dpoaeThresholdTestInformations = this._flashDataReaderService.Get<DpoaeThresholdTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestDpoaeThreshold);
+                            var dpoaeThresholdTestInformations = this._flashDataReaderService.Get<DpoaeThresholdTestInformation>(flashData, FlashDataRecordIdentifiers.DpoaeThresholdRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, dpoaeThresholdTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80E0: {
-                            var teoaeQuickTestInformations = this._flashDataReaderService.Get<TeoaeQuickTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestTeoaeQuick);
+                            var teoaeQuickTestInformations = this._flashDataReaderService.Get<TeoaeQuickTestInformation>(flashData, FlashDataRecordIdentifiers.TeoaeQuickRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, teoaeQuickTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80E1: {
-                            var teoaeDiagnosticTestInformations = this._flashDataReaderService.Get<TeoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestTeoaeDiagnostic);
+                            var teoaeDiagnosticTestInformations = this._flashDataReaderService.Get<TeoaeDiagnosticTestInformation>(flashData, FlashDataRecordIdentifiers.TeoaeDiagnosticRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, teoaeDiagnosticTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80D0: {
-                            var magicScreenTestInformations = this._flashDataReaderService.Get<MagicScreenTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestMagicScreen);
+                            var magicScreenTestInformations = this._flashDataReaderService.Get<MagicScreenTestInformation>(flashData, FlashDataRecordIdentifiers.MagicScreenRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, magicScreenTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80BD: {
-                            var magicAudioTestInformations = this._flashDataReaderService.Get<MagicAudioTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestMagicAudio);
+                            var magicAudioTestInformations = this._flashDataReaderService.Get<MagicAudioTestInformation>(flashData, FlashDataRecordIdentifiers.MagicAudioRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, magicAudioTestInformations);
 
                             break;
@@ -231,25 +231,25 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         case (ushort) 0x80CE: {
                             // The four ABR quick identifiers share one record type and differ only
                             // in which reader identifier is passed.
-                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestAbrQuickUcl);
+                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.AbrRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, abrQuickTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80C7: {
-                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestAbrQuickUclReExam);
+                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.QuickAbrRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, abrQuickTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80D8: {
-                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestAbrQuickUclInitialHearingTest);
+                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.EAbrRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, abrQuickTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80C0: {
-                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestAbrQuick);
+                            var abrQuickTestInformations = this._flashDataReaderService.Get<AbrQuickTestInformation>(flashData, FlashDataRecordIdentifiers.ECochGRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, abrQuickTestInformations);
 
                             break;
@@ -257,13 +257,13 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         case (ushort) 0x7200: {
                             // Jewett markers are read as a record type of their own, separate from
                             // the ABR quick test records they accompany.
-                            var abrQuickJewettMarkers = this._flashDataReaderService.Get<AbrQuickJewettMarker>(flashData, FlashDataRecordIdentifiers.AudiologyTestAbrQuickJewettMarker);
+                            var abrQuickJewettMarkers = this._flashDataReaderService.Get<AbrQuickJewettMarker>(flashData, FlashDataRecordIdentifiers.AbrJewettRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, abrQuickJewettMarkers);
 
                             break;
                         }
                         case (ushort) 0x80C2: {
-                            var tympTestInformations = this._flashDataReaderService.Get<TympTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestTymp);
+                            var tympTestInformations = this._flashDataReaderService.Get<TympTestInformation>(flashData, FlashDataRecordIdentifiers.EtfNonPerforatedRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, tympTestInformations);
 
                             break;
@@ -271,43 +271,43 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         case (ushort) 0x80C4: {
                             // Check and screening ETF records share one type and are told apart
                             // only by the reader identifier.
-                            var etfTestInformations = this._flashDataReaderService.Get<EtfTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestEtfCheck);
+                            var etfTestInformations = this._flashDataReaderService.Get<EtfTestInformation>(flashData, FlashDataRecordIdentifiers.EtfPatulousRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, etfTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80C3: {
-                            var etfTestInformations = this._flashDataReaderService.Get<EtfTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestEtfScreening);
+                            var etfTestInformations = this._flashDataReaderService.Get<EtfTestInformation>(flashData, FlashDataRecordIdentifiers.EtfPerforatedRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, etfTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80C5: {
-                            var tympTestInformations = this._flashDataReaderService.Get<TympTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestTympScreenEar);
+                            var tympTestInformations = this._flashDataReaderService.Get<TympTestInformation>(flashData, FlashDataRecordIdentifiers.TympRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, tympTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80BA: {
-                            var basdTestInformations = this._flashDataReaderService.Get<BasdTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestBasdScreening);
+                            var basdTestInformations = this._flashDataReaderService.Get<BasdTestInformation>(flashData, FlashDataRecordIdentifiers.BasdRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, basdTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80CD: {
-                            var matchTestInformations = this._flashDataReaderService.Get<MatchTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestMatch);
+                            var matchTestInformations = this._flashDataReaderService.Get<MatchTestInformation>(flashData, FlashDataRecordIdentifiers.MatchRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, matchTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80DE: {
-                            var mausTestInformations = this._flashDataReaderService.Get<MausTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestMaus);
+                            var mausTestInformations = this._flashDataReaderService.Get<MausTestInformation>(flashData, FlashDataRecordIdentifiers.MausRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, mausTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80CB: {
-                            var sunTestInformations = this._flashDataReaderService.Get<SunTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestSunScreening);
+                            var sunTestInformations = this._flashDataReaderService.Get<SunTestInformation>(flashData, FlashDataRecordIdentifiers.SunRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, sunTestInformations);
 
                             break;
@@ -315,13 +315,13 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         case (ushort) 0x80CA: {
                             // UST quick and UST screening records share the type used for the UST
                             // case above, each read with its own identifier.
-                            var ustTestInformations = this._flashDataReaderService.Get<UstTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestUstQuick);
+                            var ustTestInformations = this._flashDataReaderService.Get<UstTestInformation>(flashData, FlashDataRecordIdentifiers.UstRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, ustTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80D2: {
-                            var ustTestInformations = this._flashDataReaderService.Get<UstTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestUstScreening);
+                            var ustTestInformations = this._flashDataReaderService.Get<UstTestInformation>(flashData, FlashDataRecordIdentifiers.LiveSpeechRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, ustTestInformations);
 
                             break;
@@ -329,25 +329,25 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         case (ushort) 0x80C6: {
                             // The four reflex identifiers share one record type and are told apart
                             // only by the reader identifier.
-                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestReflex);
+                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.ReflexRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, reflexTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80C8: {
-                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestReflexScreen);
+                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.ReflexDecayRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, reflexTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80B0: {
-                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestReflexReExam);
+                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.ReflexLatencyRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, reflexTestInformations);
 
                             break;
                         }
                         case (ushort) 0x80B1: {
-                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.AudiologyTestReflexBinModified);
+                            var reflexTestInformations = this._flashDataReaderService.Get<ReflexTestInformation>(flashData, FlashDataRecordIdentifiers.EReflexRecord);
                             this.AppendDataExchangeResultSet(dataExchangeResultSet, reflexTestInformations);
 
                             break;
@@ -380,37 +380,37 @@ namespace QuareVel.JALROVEX.FlashData.Services {
             if(typeof(T).IsPrimitive && !typeof(T).IsEnum)
                 switch(Type.GetTypeCode(typeof(T))) {
                     case TypeCode.Byte:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UnsignedInteger8Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt8, flashDataField.RawData);
                         break;
                     case TypeCode.SByte:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.SignedInteger8Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int8, flashDataField.RawData);
                         break;
                     case TypeCode.UInt16:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UnsignedInteger16Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt16, flashDataField.RawData);
                         break;
                     case TypeCode.UInt32:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UnsignedInteger32Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt32, flashDataField.RawData);
                         break;
                     case TypeCode.UInt64:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UnsignedInteger64Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt64, flashDataField.RawData);
                         break;
                     case TypeCode.Int16:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.SignedInteger16Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int16, flashDataField.RawData);
                         break;
                     case TypeCode.Int32:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.SignedInteger32Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int32, flashDataField.RawData);
                         break;
                     case TypeCode.Int64:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.SignedInteger64Bit, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, flashDataField.RawData);
                         break;
                     case TypeCode.Decimal:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData);
                         break;
                     case TypeCode.Double:
                         result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, flashDataField.RawData);
                         break;
                     case TypeCode.Single:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData);
                         break;
                     default:
                         throw new InvalidOperationException(string.Format("Type {0} is not supported!", typeof(T)));

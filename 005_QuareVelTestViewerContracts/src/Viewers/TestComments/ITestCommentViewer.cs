@@ -1,0 +1,7 @@
+using QuareVel.UserInterface.Contracts.Gui.Viewers;
+
+namespace QuareVel.TestViewer.Contracts.Viewers.TestComments;
+
+public interface ITestCommentViewer : IViewer<ITestCommentViewerViewModel>
+{
+}

@@ -1,0 +1,6 @@
+namespace QuareVel.UserInterface.Contracts.Gui.Services;
+
+public interface IProvidePrepareLogoff
+{
+    void PrepareLogoff();
+}

@@ -1,0 +1,10 @@
+namespace QuareVel.UserInterface.Contracts.Gui.Services.SplashScreens;
+
+public interface ISplashScreenService
+{
+    void Show();
+
+    void Close();
+
+    void SetText(string text);
+}

@@ -1,0 +1,9 @@
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
+
+public interface IProvideAsyncViewModelInitialization
+{
+    Task InitializeAsync(object parameter, CancellationToken cancellationToken);
+}

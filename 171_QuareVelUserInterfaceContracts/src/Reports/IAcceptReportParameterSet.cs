@@ -1,0 +1,8 @@
+using QuareVel.UserInterface.Model.Reports;
+
+namespace QuareVel.UserInterface.Contracts.Reports;
+
+public interface IAcceptReportParameterSet
+{
+    ReportParameterSet ReportParameterSet { get; set; }
+}
