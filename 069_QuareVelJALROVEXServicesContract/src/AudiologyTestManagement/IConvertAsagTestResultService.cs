@@ -12,7 +12,7 @@ public interface IConvertAsagTestResultService
     /// Gets the common test result <see cref="AudiologyTestResult" />.
     /// </summary>
     /// <param name="testResultDetail">
-    /// The test result detail <see cref="AsagTestResultDetail" />.
+    /// The test result detail <see cref="JalrovexTestResultDetail" />.
     /// </param>
-    AudiologyTestResult Convert(AsagTestResultDetail testResultDetail);
+    AudiologyTestResult Convert(JalrovexTestResultDetail testResultDetail);
 }

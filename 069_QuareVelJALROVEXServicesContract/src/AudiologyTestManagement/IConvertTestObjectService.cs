@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement;
 
-using ASAG.Model.AudiologyTestInformation;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 
 /// <summary>

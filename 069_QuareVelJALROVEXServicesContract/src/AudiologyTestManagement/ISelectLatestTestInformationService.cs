@@ -3,8 +3,8 @@ namespace QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
-using ASAG.Model.AudiologyTestInformation;
-using ASAG.Model.FlashData;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.JALROVEX.Model.FlashData;
 
 /// <summary>
 /// An interface providing a service able to select the latest test run (sample testdata of a given test type).
@@ -19,7 +19,7 @@ public interface ISelectLatestTestInformationService
     /// <param name="testObject">The ear side the test was executed to.</param>
     /// <param name="testDetailInformation">The out parameter providing the latest test detail information for the given dictionary, test type signature and test object.</param>
     /// <param name="subRecordIdentifiers">The sub record types an ASAG test is made up.</param>
-    bool TryGetLatestTestDetailInformation<T>(Dictionary<AudiologyTestInformation, IAsagTestInformation> testDictionary, Guid testTypeSignature, TestObject testObject,
+    bool TryGetLatestTestDetailInformation<T>(Dictionary<AudiologyTestInformation, IJalrovexTestInformation> testDictionary, Guid testTypeSignature, TestObject testObject,
                                               out T? testDetailInformation, IEnumerable<FlashDataRecordIdentifier>? subRecordIdentifiers = default)
         where T : class, ITestInformation;
 }

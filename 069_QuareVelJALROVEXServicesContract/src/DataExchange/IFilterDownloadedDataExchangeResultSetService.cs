@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.DataExchange;
 
-using ASAG.Model.DeviceManagement;
+using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.DataExchange.Model.DataExchangeResultSets;
 
 using QuareVel.Messaging.Contracts.Services;

@@ -1,7 +1,7 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement;
 
-using ASAG.Model;
-using ASAG.Model.DeviceManagement;
+using QuareVel.JALROVEX.Model;
+using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.DataExchange.Model.DataExchangeResultSets;
 
 /// <summary>

@@ -14,7 +14,7 @@ public interface IProvideAsagTransducerInformationService
     /// </summary>
     /// <param name="testInformation">The test to get the transducer information from.</param>
     /// <returns>The transducer information or null if not available.</returns>
-    string Get(IAsagTestInformation testInformation);
+    string Get(IJalrovexTestInformation testInformation);
     /// <summary>
     /// Gets the transducer information from raw test parameters.
     /// </summary>
@@ -33,5 +33,5 @@ public interface IProvideAsagTransducerInformationService
     /// </summary>
     /// <param name="testInformation">The test information.</param>
     /// <returns>The transducer information.</returns>
-    IEnumerable<AsagGenericTransducerType> GetTransducerInformation(IAsagTestInformation testInformation);
+    IEnumerable<AsagGenericTransducerType> GetTransducerInformation(IJalrovexTestInformation testInformation);
 }

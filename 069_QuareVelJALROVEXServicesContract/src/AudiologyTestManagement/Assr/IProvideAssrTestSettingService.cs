@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement.Assr;
 
-using ASAG.Model.AudiologyTestInformation.Assr;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr;
 
 /// <summary>
 /// Gets an interface providing a service to provide a <see cref="AssrSetting"/>.

@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.DeviceManagement.Discovery;
 
-using ASAG.Model.DeviceManagement;
+using QuareVel.JALROVEX.Model.DeviceManagement;
 
 /// <summary>
 /// Provides an interface concerning the device types the ASAG applications are able to communicate with.

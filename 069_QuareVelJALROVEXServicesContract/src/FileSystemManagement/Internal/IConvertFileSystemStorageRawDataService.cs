@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FileSystemManagement.Internal;
 
-using ASAG.Model.Contracts.FlashData;
+using QuareVel.JALROVEX.Model.Contracts.FlashData;
 using QuareVel.JALROVEX.Model.FileSystem;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement;
 

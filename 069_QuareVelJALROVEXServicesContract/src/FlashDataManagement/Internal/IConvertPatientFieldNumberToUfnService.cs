@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 
-using ASAG.Model;
+using QuareVel.JALROVEX.Model;
 using Model.Contracts.FlashData;
 using Model.FlashData;
 using PatientManagement.Model.FieldConfigurations;

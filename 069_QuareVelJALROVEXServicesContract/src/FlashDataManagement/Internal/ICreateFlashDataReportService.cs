@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 
-using ASAG.Model.Contracts.FlashData;
+using QuareVel.JALROVEX.Model.Contracts.FlashData;
 
 /// <summary>
 /// Gets a service with report specific methods that are not part of the <see cref="ICreateFlashDataService"/> interface.

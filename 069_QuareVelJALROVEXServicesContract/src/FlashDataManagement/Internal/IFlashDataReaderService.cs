@@ -1,7 +1,7 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 
-using ASAG.Model.Contracts.FlashData;
-using ASAG.Model.FlashData;
+using QuareVel.JALROVEX.Model.Contracts.FlashData;
+using QuareVel.JALROVEX.Model.FlashData;
 
 /// <summary>
 /// Gets a service to read from a flash data object.

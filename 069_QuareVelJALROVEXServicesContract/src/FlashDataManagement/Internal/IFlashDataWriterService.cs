@@ -1,6 +1,6 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 
-using ASAG.Model.Contracts.FlashData;
+using QuareVel.JALROVEX.Model.Contracts.FlashData;
 
 /// <summary>
 /// Gets a service to write to a flash data object. 

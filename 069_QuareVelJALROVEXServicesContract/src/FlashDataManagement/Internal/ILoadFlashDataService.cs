@@ -1,7 +1,7 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 
-using ASAG.Model.Contracts.FlashData;
-using ASAG.Model.Diagnostic;
+using QuareVel.JALROVEX.Model.Contracts.FlashData;
+using QuareVel.JALROVEX.Model.Diagnostic;
 
 /// <summary>
 /// Gets a service to load flash data.

@@ -24,10 +24,10 @@ public class NormAreaMap
     {
         // One entry per transducer type, so each call adds exactly four keys for the given patient
         // and stimulus type.
-        AddEntry(patientType, stimulusType, AsagGenericTransducerType.HeadPhone, headPhoneId);
+        AddEntry(patientType, stimulusType, AsagGenericTransducerType.Headphone, headPhoneId);
         AddEntry(patientType, stimulusType, AsagGenericTransducerType.InsertEarPhone, insertEarPhoneId);
         AddEntry(patientType, stimulusType, AsagGenericTransducerType.EarProbe, earProbeId);
-        AddEntry(patientType, stimulusType, AsagGenericTransducerType.Bone, boneId);
+        AddEntry(patientType, stimulusType, AsagGenericTransducerType.BoneConductor, boneId);
 
         // Returning the map lets callers chain AddEntries for every patient and stimulus
         // combination.

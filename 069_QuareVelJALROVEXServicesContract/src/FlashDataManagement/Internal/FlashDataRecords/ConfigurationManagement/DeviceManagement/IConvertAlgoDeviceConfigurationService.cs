@@ -1,8 +1,8 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.ConfigurationManagement.DeviceManagement;
 
-using ASAG.Model.FlashDataRecords.DeviceManagement;
+using QuareVel.JALROVEX.Model.FlashDataRecords.DeviceManagement;
 using QuareVel.InstrumentManagement.Model;
-using InstrumentManagement.Model.Platform.Algo;
+using QuareVel.InstrumentManagement.Model.Platform.Algo;
 
 /// <summary>
 /// Gets a service provides a service converting the Algo device configuration of the instrument to the internal flash configuration.

@@ -1,7 +1,7 @@
 namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.ConfigurationManagement.DeviceManagement;
 
-using ASAG.Model.FlashDataRecords.DeviceManagement;
-using ASAG.Model.SoftwareInformation;
+using QuareVel.JALROVEX.Model.FlashDataRecords.DeviceManagement;
+using QuareVel.JALROVEX.Model.SoftwareInformation;
 
 /// <summary>
 /// Gets a service provides a service converting from and to the internal application information.
