@@ -49,8 +49,10 @@ public static class DataLayerAdoNetRegistrationFactory
             throw new ArgumentNullException(nameof(typeRegistrationService));
         }
 
-        return typeRegistrationService.TryRegisterGenericTypeWithParametersAsLifetimeScope(
-            typeof(IProvideDataManipulationCommandService<>), typeof(DataManipulationCommandService<>),
-            new[] { TypeRegistrationParameter.Create("dataStoreId", dataStoreId) }, dataStoreId);
+        // A command service collects the columns and where values of one command, so every
+        // resolution gets a new one.
+        return typeRegistrationService.TryRegisterGenericTypeWithParametersAsPerDependency(
+            new[] { TypeRegistrationParameter.Create("dataStoreId", dataStoreId) },
+            typeof(IProvideDataManipulationCommandService<>), typeof(DataManipulationCommandService<>), dataStoreId);
     }
 }
