@@ -99,7 +99,7 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
         /// or a failed configuration upload returns false. Every other failed step only adds a
         /// partial-sync message and the sequence continues.
         /// </summary>
-        public async Task<(bool Success, byte[] UploadedRawData)> TryUploadPatientAndTestDataAsync(
+        public async Task<(bool success, byte[] uploadedRawData)> TryUploadPatientAndTestDataAsync(
             ICommunicationChannelService communicationChannelService,
             IDataExchangeResultSet acquiredUploadConfigurationData,
             AsagDevice asagDevice,

@@ -1,4 +1,3 @@
-using QuareVel.JALROVEX.DeviceServices.Contracts.Commands;
 using QuareVel.JALROVEX.DeviceServices.Contracts.Core;
 using QuareVel.IoC.Contracts.Services;
 
