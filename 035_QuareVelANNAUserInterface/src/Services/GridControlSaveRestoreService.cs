@@ -1,7 +1,6 @@
 using System.IO;
 using DevExpress.Xpf.Grid;
 using DevExpress.Mvvm.UI;
-using QuareVel.ANNA.UserInterface.Contracts.Services.Layout;
 
 namespace QuareVel.ANNA.UserInterface.Services
 {

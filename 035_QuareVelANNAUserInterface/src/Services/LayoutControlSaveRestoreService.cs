@@ -2,7 +2,6 @@ using System.IO;
 using System.Xml;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Mvvm.UI;
-using QuareVel.ANNA.UserInterface.Contracts.Services.Layout;
 
 namespace QuareVel.ANNA.UserInterface.Services
 {

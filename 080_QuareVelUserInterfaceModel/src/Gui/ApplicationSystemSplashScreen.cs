@@ -22,6 +22,26 @@ namespace QuareVel.UserInterface.Model.Gui
         /// <summary>
         /// Indicates that the NoRa splash screen is to be displayed.
         /// </summary>
-        NoRa
+        NoRa,
+
+        /// <summary>
+        /// Indicates that the Jaltatec splash screen is to be displayed.
+        /// </summary>
+        Jaltatec,
+
+        /// <summary>
+        /// Indicates that the Zalrorio splash screen is to be displayed.
+        /// </summary>
+        Zalrorio,
+
+        /// <summary>
+        /// Indicates that the QuareVel splash screen is to be displayed.
+        /// </summary>
+        QuareVel,
+
+        /// <summary>
+        /// Indicates that the PATH NeuroSoft splash screen, the QuareVel one, is to be displayed.
+        /// </summary>
+        PathNeuroSoft
     }
 }

@@ -59,7 +59,7 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.MessageBoxes
                             // icon.
                             resourceStringKey = "ImgDialogAttention";
                             break;
-                        case DialogImage.Forbidden:
+                        case DialogImage.Hand:
                             resourceStringKey = "ImgDialogHand";
                             break;
                         case DialogImage.Information:

@@ -17,7 +17,7 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.MessageBoxes
     {
         #region IProvideMessageBoxService
 
-        public IUiButton? Show(string message, string windowTitle, IEnumerable<IUiButton> buttons, Model.Gui.Dialogs.DialogImage image)
+        public IUiButton? Show(string message, string windowTitle, IEnumerable<IUiButton> buttons, UserInterface.Model.Gui.Dialogs.DialogImage image)
         {
             var commands = new List<UICommand>();
             
@@ -49,7 +49,7 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.MessageBoxes
             return pressedButton?.Tag as IUiButton;
         }
 
-        public Task<IUiButton?> ShowAsync(string message, string windowTitle, IEnumerable<IUiButton> buttons, Model.Gui.Dialogs.DialogImage image, CancellationToken cancellationToken)
+        public Task<IUiButton?> ShowAsync(string message, string windowTitle, IEnumerable<IUiButton> buttons, UserInterface.Model.Gui.Dialogs.DialogImage image, CancellationToken cancellationToken)
         {
             // Must be called on a thread with a synchronization context; the task then runs on
             // that (UI) thread, as the dialog requires.

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using QuareVel.UserInterface.Contracts.Gui.Events;
 using QuareVel.UserInterface.Contracts.Gui.Model;
 using QuareVel.UserInterface.Contracts.Gui.Services.Dialogs;
 using QuareVel.UserInterface.Model.Gui.Dialogs;

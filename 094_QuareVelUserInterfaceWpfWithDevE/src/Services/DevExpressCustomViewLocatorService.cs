@@ -23,7 +23,7 @@ internal class DevExpressCustomViewLocatorService : IViewLocator
 
     public object? ResolveView(string typeName)
     {
-        object view = _typeResolverService.Resolve(typeName);
+        object view = _typeResolverService.Resolve(typeName, []);
 
         return view;
     }

@@ -20,14 +20,14 @@ namespace QuareVel.ANNA.UserInterface.Infrastructure.Services
     /// </summary>
     public class FrameNavigationServiceViewLocatorService : IFrameNavigationServiceViewLocatorService, IViewLocator
     {
-        private readonly IoC.ITypeResolverService _typeResolverService;
+        private readonly IoC::ITypeResolverService _typeResolverService;
         private readonly IEnumerable<ModuleNameTypeMapping> _moduleNameTypeMappings;
         private readonly ApplicationBranding _applicationBranding;
 
         /// <summary>
         /// The mappings and branding are read once here, so later changes to them are not seen.
         /// </summary>
-        public FrameNavigationServiceViewLocatorService(IProvideModuleNameTypeMappingService moduleNameTypeMappingService, IoC.ITypeResolverService typeResolverService,
+        public FrameNavigationServiceViewLocatorService(IProvideModuleNameTypeMappingService moduleNameTypeMappingService, IoC::ITypeResolverService typeResolverService,
             IApplicationSystemInformationService applicationInformationService)
         {
             if (moduleNameTypeMappingService == null)

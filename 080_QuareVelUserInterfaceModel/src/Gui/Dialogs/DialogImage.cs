@@ -49,7 +49,12 @@ namespace QuareVel.UserInterface.Model.Gui.Dialogs
         /// <summary>
         /// A warning message type.
         /// </summary>
-        Warning = 8
+        Warning = 8,
+
+        /// <summary>
+        /// A cancelled operation message type.
+        /// </summary>
+        Cancel = 9
     }
 
 }

@@ -20,6 +20,7 @@ using QuareVel.UserInterface.Contracts.Reports.Services;
 using QuareVel.UserInterface.Model.Gui;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Wpf.WithDevExpress.Resources;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 
 namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
 {
@@ -265,9 +266,9 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
                 return;
             }
 
-            // With NotPrinted the report is regenerated with the printing parameter set before
+            // With HiddenIfEmpty the report is regenerated with the printing parameter set before
             // exporting, then regenerated back for the preview.
-            if (_reportConfiguration!.PrintPreviewCommentPresence == PrintPreviewCommentPresence.NotPrinted)
+            if ((ReportPrintPreviewCommentPresence)_reportConfiguration!.PrintPreviewCommentPresence == ReportPrintPreviewCommentPresence.HiddenIfEmpty)
             {
                 await SetPrintPreviewCommentUiAndRunOperation(ConfirmSaveToPdfAndExecute);
             }
@@ -339,7 +340,7 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
 
         private async Task Print()
         {
-            if (_reportConfiguration!.PrintPreviewCommentPresence == PrintPreviewCommentPresence.NotPrinted)
+            if ((ReportPrintPreviewCommentPresence)_reportConfiguration!.PrintPreviewCommentPresence == ReportPrintPreviewCommentPresence.HiddenIfEmpty)
             {
                 await SetPrintPreviewCommentUiAndRunOperation(() =>
                                                               {
@@ -361,7 +362,7 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
 
         private async Task PrintDirect()
         {
-            if (_reportConfiguration!.PrintPreviewCommentPresence == PrintPreviewCommentPresence.NotPrinted)
+            if ((ReportPrintPreviewCommentPresence)_reportConfiguration!.PrintPreviewCommentPresence == ReportPrintPreviewCommentPresence.HiddenIfEmpty)
             {
                 await SetPrintPreviewCommentUiAndRunOperation(() =>
                                                               {

@@ -177,6 +177,18 @@ public interface IFolderBrowserDialogService
 
 public class DXSplashScreenViewModel : ViewModelBase
 {
+    public object? Title
+    {
+        get => GetValue<object>();
+        set => SetValue(value);
+    }
+
+    public object? Subtitle
+    {
+        get => GetValue<object>();
+        set => SetValue(value);
+    }
+
     public object? Logo
     {
         get => GetValue<object>();

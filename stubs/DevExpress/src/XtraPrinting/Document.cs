@@ -8,7 +8,7 @@ using System.Drawing;
 namespace DevExpress.XtraPrinting
 {
 	/// <summary>Something placed on a page.</summary>
-	public abstract class Brick
+	public abstract partial class Brick
 	{
 		public virtual IList<Brick> InnerBricks { get; } = new List<Brick>();
 	}
@@ -64,7 +64,7 @@ namespace DevExpress.XtraPrinting
 		public float ScaleFactor { get; set; } = 1f;
 	}
 
-	public class PrintingSystemBase
+	public partial class PrintingSystemBase
 	{
 		public Document Document { get; } = new();
 

@@ -57,6 +57,8 @@ public class XRControl : Component
 
 	public object Tag { get; set; }
 
+	public string Bookmark { get; set; } = string.Empty;
+
 	public bool Visible { get; set; } = true;
 
 	public XRControl Parent { get; internal set; }

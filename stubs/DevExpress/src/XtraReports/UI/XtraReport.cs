@@ -9,7 +9,7 @@ using DevExpress.XtraPrinting.Drawing;
 
 namespace DevExpress.XtraReports.UI;
 
-public class XtraReport : XtraReportBase
+public partial class XtraReport : XtraReportBase
 {
 	public XtraReport()
 	{
@@ -59,6 +59,9 @@ public class XtraReport : XtraReportBase
 	public PrintingSystemBase PrintingSystem { get; }
 
 	public bool RequestParameters { get; set; } = true;
+
+	/// <summary>Components the designer keeps with the report, such as its data sources.</summary>
+	public List<System.ComponentModel.IComponent> ComponentStorage { get; } = new();
 
 	public string DisplayName { get; set; } = string.Empty;
 

@@ -1,0 +1,9 @@
+namespace QuareVel.ANNA.UserInterface.Contracts.Application.Services;
+
+public enum NavigationRequestResult
+{
+    Success,
+    IsAlreadyCurrentView,
+    NavigationSetupFailure,
+    NavigationCompleted
+}

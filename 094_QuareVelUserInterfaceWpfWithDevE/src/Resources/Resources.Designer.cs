@@ -1,0 +1,47 @@
+namespace QuareVel.UserInterface.Wpf.WithDevExpress.Resources {
+    using System;
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resources() {
+        }
+        
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("QuareVel.UserInterface.Wpf.WithDevExpress.Resources.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string ReportPrintViewerContentViewModel_SaveToPdf_DialogTitle {
+            get {
+                return ResourceManager.GetString("ReportPrintViewerContentViewModel_SaveToPdf_DialogTitle", resourceCulture);
+            }
+        }
+        
+        internal static string ReportPrintViewerContentViewModel_SaveToPdf_SaveConfirmationMessage {
+            get {
+                return ResourceManager.GetString("ReportPrintViewerContentViewModel_SaveToPdf_SaveConfirmationMessage", resourceCulture);
+            }
+        }
+    }
+}
