@@ -1,7 +1,6 @@
 using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
 using QuareVel.AudiologyTestManagement.Services;
 using QuareVel.AudiologyTestManagement.Services.AudiologyTest;
-using QuareVel.Dto.Services.AudiologyInformation;
 using QuareVel.IoC.Contracts.Services;
 using System;
 
@@ -45,7 +44,7 @@ namespace QuareVel.AudiologyTestManagement
             // The fully qualified names tell this interface and service apart from types with the
             // same name in the other namespaces imported here.
             typeRegistrationService
-                .TryRegisterTypeAsLifetimeScope<QuareVel.AudiologyTestManagement.Contracts.Services.IProvideTestTypeName, QuareVel.AudiologyTestManagement.Services.AudiologyTest.TestTypeNameProviderService>(
+                .TryRegisterTypeAsLifetimeScope<QuareVel.AudiologyTestManagement.Contracts.Services.IProvideTestTypeName, QuareVel.AudiologyTestManagement.Services.TestTypeNameProviderService>(
                 QuareVel.Signatures.FactoryDefaultSettings, null);
 
         }

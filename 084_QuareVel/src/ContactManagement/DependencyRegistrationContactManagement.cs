@@ -5,7 +5,6 @@ using QuareVel.ContactManagement.Model;
 using QuareVel.ContactManagement.Services;
 using QuareVel.Infrastructure;
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.ResourceManagement.Contracts.Model;
 
 namespace QuareVel.ContactManagement
 {

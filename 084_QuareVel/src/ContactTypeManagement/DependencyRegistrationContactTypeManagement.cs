@@ -5,7 +5,6 @@ using QuareVel.ContactTypeManagement.Model;
 using QuareVel.ContactTypeManagement.Services;
 using QuareVel.Infrastructure;
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.ResourceManagement.Contracts.Model;
 
 namespace QuareVel.ContactTypeManagement
 {

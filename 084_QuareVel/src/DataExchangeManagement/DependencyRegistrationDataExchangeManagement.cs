@@ -54,7 +54,7 @@ internal static class DependencyRegistrationDataExchangeManagement
         // provider and a key here.
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedDataExchangePresetTypesService, ZalrorioSupportedDataExchangePresetTypesProviderService>(ApplicationBranding.Zalrorio);
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedDataExchangePresetTypesService, JaltatecSupportedDataExchangePresetTypesProviderService>(ApplicationBranding.Jaltatec);
-        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedDataExchangePresetTypesService, PathSupportedDataExchangePresetTypesProviderService>(ApplicationBranding.Default);
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedDataExchangePresetTypesService, PathSupportedDataExchangePresetTypesProviderService>(ApplicationBranding.QuareVel);
     }
     #endregion
     #endregion

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using QuareVel.Extensions;
 using QuareVel.EventLogManagement.Model;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
-using QuareVel.Infrastructure.Logging.Extensions;
 using QuareVel.Infrastructure.Logging.Services;
 
 namespace QuareVel.EventLogManagement

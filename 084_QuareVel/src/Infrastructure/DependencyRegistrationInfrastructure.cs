@@ -48,9 +48,9 @@ namespace QuareVel.Infrastructure
             // Registered once per lifetime scope, so each scope gets its own instance and logger.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IOpenFileInExternalProcessService,OpenFileInExternalProcessService>();
             // The same implementation is registered under two keys, so it can be resolved either
-            // by the DataStoreMaintenanceJob constant or by JobExecutionType.DatabaseMaintenance.
+            // by the DataStoreMaintenanceJob constant or by JobExecutionType.LowLevelMaintenance.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService,DatabaseUpdateJobProviderService>(DataStoreMaintenanceJob);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService,DatabaseUpdateJobProviderService>(JobExecutionType.DatabaseMaintenance);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService,DatabaseUpdateJobProviderService>(JobExecutionType.LowLevelMaintenance);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideRunDatabaseUpdateService, RunDatabaseUpdateProviderService>();
 
             // Register database audit trail services
@@ -60,7 +60,7 @@ namespace QuareVel.Infrastructure
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAuditTrailDbCommandExecutionParametersService, ConfigurationSettingDependentAuditTrailDbCommandExecutionParametersProviderService>();
 
             // Register connection info services
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideDataStoreConnectionInformationService, WindowsRegistryDataStoreConnectionInformationProviderService>(DataStoreConnectionInformationStorageTypeWindowsRegistry);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideDataStoreConnectionInformationService, WindowsRegistryDataStoreConnectionInformationProviderService>(Constants.DataStoreConnectionInformationStorageTypeWindowsRegistry);
         }
     }
 }

@@ -11,8 +11,10 @@ using QuareVel.InstrumentManagement.Services;
 using QuareVel.InstrumentManagement.Services.Algo;
 using QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScreen;
 using QuareVel.InstrumentManagement.Services.QScreen;
+using QuareVel.InstrumentManagement.Services.Transducers;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services;
+using QuareVel.TransducerManagement.Contracts.Services;
 
 namespace QuareVel.InstrumentManagement
 {
@@ -68,6 +70,9 @@ namespace QuareVel.InstrumentManagement
             // The mapping service is registered for these specific generic arguments. A consumer
             // asking for other type arguments will not resolve it.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationBrandingApplicationDevicePlatformMappingService<ApplicationSystem, ApplicationDevicePlatform>, ApplicationDevicePlatformSupportService>();
+
+            // Transducer names and generic transducer types, used by the ABR norm areas.
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTransducerInformationService, TransducerInformationService>();
         }
 
         #endregion Methods

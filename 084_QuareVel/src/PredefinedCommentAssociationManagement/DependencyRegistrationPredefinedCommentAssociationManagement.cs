@@ -32,7 +32,7 @@ internal static class DependencyRegistrationPredefinedCommentAssociationManageme
 
         // Services
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideMessageIdInformationService, PredefinedCommentAssociationManagementMessageIdInformationService>(
-            initializationForeignKey: PredefinedCommentAssociationManagementMessageIds.CategoryId);
+            key: PredefinedCommentAssociationManagementMessageIds.CategoryId);
         // TryRegister leaves an existing registration for an interface in place. The lifetime
         // scope gives one instance per container scope, matching the per-call data store use in
         // these services.

@@ -53,11 +53,11 @@ internal static class DependencyRegistrationProfileManagement
         // Each platform gets its own categories provider, keyed by its ApplicationDevicePlatform
         // value. A new platform needs a matching keyed registration here, or no categories
         // provider exists under its key.
-        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, Algo7IApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.AirManagerOne);
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, Algo7IApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.Algo7i);
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, AccuScreenApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.AccuScreen);
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, QScreenApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.QScreen);
-        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, SentieroApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.Win10MobileIoT);
-        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, AudxNavProApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.AudxNavPro);
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, SentieroApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.Sentiero);
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideApplicationPlatformProfilePermissionCategoriesService, AudxNavProApplicationPlatformProfilePermissionCategoriesProviderService>(ApplicationDevicePlatform.AudX_NavPro);
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvidePlatformProfilePermissionsService, PlatformProfilePermissionProviderService>();
 
         // The factory-default seed providers are keyed by Signatures.FactoryDefaultSettings, and

@@ -1,7 +1,7 @@
 using System;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.TrackingManagement.Contracts.Services;
+using QuareVel.TrackingManagement.Contracts;
 using QuareVel.TrackingManagement.Model;
 using QuareVel.Serialization.Json.Contracts.Services;
 using QuareVel.Serialization.Contracts.Services;

@@ -1,6 +1,6 @@
 using System;
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.SystemConfigurationManagement.Contracts.Model;
+using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.TrackingManagement.Model;
 

@@ -19,6 +19,7 @@ namespace QuareVel.JobManagement
         CriticalFailure            = 1 << 6,
         NoAutomaticExecution       = 1 << 7,
         ForcedRun                  = 1 << 8,
-        NotRequired                = 1 << 9
+        NotRequired                = 1 << 9,
+        Canceled                   = 1 << 10
     }
 }

@@ -10,7 +10,7 @@ namespace QuareVel.DataStore.Contracts.Services
     /// </summary>
     Guid? AuditTrailCurrentSubEntity { get; set; }
     void Start(
-      AuditTrailSession session = null
+      AuditTrailSession auditTrailSession = null
     );
     bool IsStarted { get; }
 
@@ -18,7 +18,7 @@ namespace QuareVel.DataStore.Contracts.Services
     /// The session is optional and defaults to null, as in Start.
     /// </summary>
     void StartTransaction(
-      AuditTrailSession session = null
+      AuditTrailSession auditTrailSession = null
     );
 
     void Commit(

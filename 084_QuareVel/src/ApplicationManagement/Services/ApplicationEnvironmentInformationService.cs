@@ -74,7 +74,7 @@ internal class ApplicationEnvironmentInformationService : IApplicationEnvironmen
                 case ApplicationBranding.Jaltatec:
                     companyFolder = Path.Combine(companyFolder, "Jaltatec");
                     break;
-                case ApplicationBranding.ZalrorioMedical:
+                case ApplicationBranding.Zalrorio:
                     companyFolder = Path.Combine(companyFolder, "Zalrorio Medical");
                     break;
                 // An unknown branding still gets a company folder, so the path always has at least
@@ -97,7 +97,7 @@ internal class ApplicationEnvironmentInformationService : IApplicationEnvironmen
                 case ApplicationSystem.Mira:
                     companyFolder = Path.Combine(companyFolder, "Mira");
                     break;
-                case ApplicationSystem.Nora:
+                case ApplicationSystem.NoRa:
                     companyFolder = Path.Combine(companyFolder, "NoRa");
                     break;
                 case ApplicationSystem.PathServiceTool:
@@ -106,7 +106,7 @@ internal class ApplicationEnvironmentInformationService : IApplicationEnvironmen
                 case ApplicationSystem.PathTrack:
                     companyFolder = Path.Combine(companyFolder, "PathTrack");
                     break;
-                case ApplicationSystem.Qlink:
+                case ApplicationSystem.QLink:
                     companyFolder = Path.Combine(companyFolder, "QLINK");
                     break;
             }

@@ -46,12 +46,12 @@ namespace QuareVel.ApplicationManagement.Services
                     {
                         case ApplicationBranding.Jaltatec:
                             return "AccuLink";
-                        case ApplicationBranding.ZalrorioMedical:
+                        case ApplicationBranding.Zalrorio:
                             return "Algo";
                         default:
                             return "Mira";
                     }
-                case ApplicationSystem.Nora:
+                case ApplicationSystem.NoRa:
                     switch (applicationInformation.ApplicationBranding)
                     {
                         case ApplicationBranding.Jaltatec:

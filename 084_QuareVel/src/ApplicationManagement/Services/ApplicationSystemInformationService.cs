@@ -42,7 +42,7 @@ internal class ApplicationSystemInformationService : IApplicationSystemInformati
         var applicationInformation = new ApplicationInformation
         {
             ApplicationBranding = ApplicationBranding.QuareVel,
-            ApplicationSystem = ApplicationSystem.Undefined,
+            ApplicationSystem = ApplicationSystem.None,
             SoftwareRelease = SoftwareRelease.Development
         };
         // The stored object itself is returned, so changes made by callers to it reach storage

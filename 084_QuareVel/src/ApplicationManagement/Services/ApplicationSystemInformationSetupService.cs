@@ -119,7 +119,7 @@ namespace QuareVel.ApplicationManagement.Services
                 DataLinkingConfigurationName = null
             };
             // Without an entry assembly there is no version, checksum or expiration date, and the
-            // release type is Purchasing.
+            // release type is Development.
             var entryAssembly = _entryAssemblyService.Get();
             if (entryAssembly != null)
             {
@@ -133,7 +133,7 @@ namespace QuareVel.ApplicationManagement.Services
             }
             else
             {
-                applicationInformationToStore.SoftwareRelease = SoftwareRelease.Purchasing;
+                applicationInformationToStore.SoftwareRelease = SoftwareRelease.Development;
             }
 
             // The release type is added to the title of any build that is not Release, e.g. "Title
@@ -222,24 +222,24 @@ namespace QuareVel.ApplicationManagement.Services
         /// </returns>
         private SoftwareRelease Convert(SoftwareReleaseType softwareReleaseType)
         {
-            // ServiceAndMaintenance maps to Purchasing, and any unknown type falls back to Debug
-            // so that the title gets a release tag.
+            // Each release type maps to the release of the same name; an unknown type falls back to
+            // Development so that the title gets a release tag.
             switch (softwareReleaseType)
             {
-                case SoftwareReleaseType.Debug:
-                    return SoftwareRelease.Debug;
                 case SoftwareReleaseType.Development:
                     return SoftwareRelease.Development;
-                case SoftwareReleaseType.ServiceAndMaintenance:
-                    return SoftwareRelease.Purchasing;
-                case SoftwareReleaseType.Manufacturing:
-                    return SoftwareRelease.Manufacturing;
-                case SoftwareReleaseType.Installation:
-                    return SoftwareRelease.Installation;
+                case SoftwareReleaseType.Nightly:
+                    return SoftwareRelease.Nightly;
+                case SoftwareReleaseType.Evaluation:
+                    return SoftwareRelease.Evaluation;
+                case SoftwareReleaseType.Beta:
+                    return SoftwareRelease.Beta;
+                case SoftwareReleaseType.RC:
+                    return SoftwareRelease.ReleaseCandidate;
                 case SoftwareReleaseType.Release:
                     return SoftwareRelease.Release;
                 default:
-                    return SoftwareRelease.Debug;
+                    return SoftwareRelease.Development;
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 
 using QuareVel.ContactManagement.Model;
 using QuareVel.Infrastructure;
-using QuareVel.ResourceManagement.Contracts.Model;
 
 namespace QuareVel.ContactManagement.Services
 {

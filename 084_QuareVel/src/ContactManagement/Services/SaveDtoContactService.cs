@@ -89,7 +89,7 @@ namespace QuareVel.ContactManagement.Services
                 _addContactAddressDataAccessService.Add(dtoContact.ContactAddress);
 
                 // Add contact address association
-                _addContactAddressAssociationDataAccessService.Add(new ContactToContactAddressAssociation() { ContactId = dtoContact.Contact.Id, ContactAddressId = dtoContact.ContactAddress.Id, AddressType = AddressType.Main });
+                _addContactAddressAssociationDataAccessService.Add(new ContactToContactAddressAssociation() { ContactId = dtoContact.Contact.Id, ContactAddressId = dtoContact.ContactAddress.Id, AddressType = AddressType.Primary });
 
                 // Commit transaction
                 databaseStoreService.Commit();
@@ -171,7 +171,7 @@ namespace QuareVel.ContactManagement.Services
                     {
                         ContactId = dtoContact.Contact.Id,
                         ContactAddressId = dtoContact.ContactAddress.Id,
-                        AddressType = AddressType.Main
+                        AddressType = AddressType.Primary
                     },
                     cancellationToken);
 
@@ -383,10 +383,10 @@ namespace QuareVel.ContactManagement.Services
                 case ContactRelationType.Patient:
                     return AuditTrail.Contracts.Model.AuditTrailSignatures.DataEntrySubEntityPatient;
 
-                case ContactRelationType.Mother:
+                case ContactRelationType.BirthMother:
                     return AuditTrail.Contracts.Model.AuditTrailSignatures.DataEntrySubEntityMother;
 
-                case ContactRelationType.Caregiver:
+                case ContactRelationType.PreferredContact:
                     return AuditTrail.Contracts.Model.AuditTrailSignatures.DataEntrySubEntityCaregiver;
 
                 case ContactRelationType.Audiologist:

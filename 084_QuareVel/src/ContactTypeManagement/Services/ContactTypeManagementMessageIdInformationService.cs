@@ -2,7 +2,6 @@ using System;
 
 using QuareVel.ContactTypeManagement.Model;
 using QuareVel.Infrastructure;
-using QuareVel.ResourceManagement.Contracts.Model;
 
 namespace QuareVel.ContactTypeManagement.Services
 {

@@ -12,9 +12,9 @@ internal class DeleteDataExchangeConfigurationPresetService
     : IDeleteDataExchangeConfigurationPresetService
 {
     #region fields
-    private readonly QuareVel.Logger.Contracts.Services.ILogger _logger;
-    private readonly QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService;
-    private readonly QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.IDeleteDataExchangeConfigurationPresetDataAccessService _deleteDataExchangeConfigurationPresetDataAccessService;
+    private readonly global::QuareVel.Logger.Contracts.Services.ILogger _logger;
+    private readonly global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService;
+    private readonly global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.IDeleteDataExchangeConfigurationPresetDataAccessService _deleteDataExchangeConfigurationPresetDataAccessService;
     #endregion
 
     #region constructors
@@ -25,7 +25,7 @@ internal class DeleteDataExchangeConfigurationPresetService
     /// <param name="dataStoreFactoryService">An instance of the data store factory service of type <see cref="QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService"/> to get access to the underlying data store.</param>
     /// <param name="deleteDataExchangeConfigurationPresetDataAccessService">An instance of the data access service of type <see cref="QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.IDeleteDataExchangeConfigurationPresetDataAccessService"/> for deleting a preset from the underlying data store.</param>
     /// <exception cref="System.ArgumentNullException"><paramref name="logFactoryService"/>, <paramref name="dataStoreFactoryService"/> or <paramref name="deleteDataExchangeConfigurationPresetDataAccessService"/> is <c>null</c>.</exception>
-    public DeleteDataExchangeConfigurationPresetService(QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService, QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService, QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.IDeleteDataExchangeConfigurationPresetDataAccessService deleteDataExchangeConfigurationPresetDataAccessService)
+    public DeleteDataExchangeConfigurationPresetService(global::QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService, global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService, global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.IDeleteDataExchangeConfigurationPresetDataAccessService deleteDataExchangeConfigurationPresetDataAccessService)
     {
         // Checked explicitly because the logger is created only after the other two dependencies
         // have been assigned.
@@ -34,7 +34,7 @@ internal class DeleteDataExchangeConfigurationPresetService
         _dataStoreFactoryService = dataStoreFactoryService ?? throw new System.ArgumentNullException(nameof(dataStoreFactoryService));
         _deleteDataExchangeConfigurationPresetDataAccessService = deleteDataExchangeConfigurationPresetDataAccessService ?? throw new System.ArgumentNullException(nameof(deleteDataExchangeConfigurationPresetDataAccessService));
 
-        _logger = logFactoryService.Create(QuareVel.Constants.LoggerName);
+        _logger = logFactoryService.Create(global::QuareVel.Constants.LoggerName);
     }
     #endregion
 
@@ -49,7 +49,7 @@ internal class DeleteDataExchangeConfigurationPresetService
     /// A boolean value indicating if the operation was successfully or not.
     /// </returns>
     /// <exception cref="System.ArgumentOutOfRangeException"><paramref name="presetId"/> is equal to <see cref="System.Guid.Empty"/>.</exception>
-    public (bool success, Guid? messageId) DeleteDataExchangeConfigurationPreset(Guid presetId)
+    public (bool, Guid?) DeleteDataExchangeConfigurationPreset(Guid presetId)
     {
         // An empty id is rejected as out of range before any transaction starts.
         if (presetId == Guid.Empty)
@@ -57,7 +57,7 @@ internal class DeleteDataExchangeConfigurationPresetService
             throw new ArgumentOutOfRangeException(nameof(presetId));
         }
 
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
@@ -71,7 +71,7 @@ internal class DeleteDataExchangeConfigurationPresetService
             // result.
             return new(true, null);
         }
-        catch (QuareVel.DataStore.Contracts.Model.DataStoreException)
+        catch (global::QuareVel.DataStore.Contracts.Model.DataStoreException)
         {
             // Data store failures come back as (false, GeneralDatabaseFailure) and are not logged.
             databaseStoreService.Rollback();
@@ -96,14 +96,14 @@ internal class DeleteDataExchangeConfigurationPresetService
     /// A boolean value indicating if the operation was successfully or not.
     /// </returns>
     /// <exception cref="System.ArgumentOutOfRangeException"><paramref name="presetId"/> is equal to <see cref="System.Guid.Empty"/>.</exception>
-    public async Task<(bool success, Guid? messageId)> DeleteDataExchangeConfigurationPresetAsync(Guid presetId, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> DeleteDataExchangeConfigurationPresetAsync(Guid presetId, CancellationToken cancellationToken)
     {
         if (presetId == Guid.Empty)
         {
             throw new ArgumentOutOfRangeException(nameof(presetId));
         }
 
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
@@ -116,7 +116,7 @@ internal class DeleteDataExchangeConfigurationPresetService
             // Here default is null, which matches the synchronous version.
             return new(true, default);
         }
-        catch (QuareVel.DataStore.Contracts.Model.DataStoreException)
+        catch (global::QuareVel.DataStore.Contracts.Model.DataStoreException)
         {
             databaseStoreService.Rollback();
             return new(false, DataExchangeManagementMessageIds.GeneralDatabaseFailure);

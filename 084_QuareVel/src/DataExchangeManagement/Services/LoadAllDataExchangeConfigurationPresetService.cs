@@ -14,9 +14,9 @@ internal class LoadAllDataExchangeConfigurationPresetService
     : ILoadDataExchangeConfigurationPresetListService
 {
     #region fields
-    private readonly QuareVel.Logger.Contracts.Services.ILogger _logger;
-    private readonly QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService;
-    private readonly QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService _loadDataExchangeConfigurationPresetDataAccessService;
+    private readonly global::QuareVel.Logger.Contracts.Services.ILogger _logger;
+    private readonly global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService;
+    private readonly global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService _loadDataExchangeConfigurationPresetDataAccessService;
     #endregion
 
     #region constructors
@@ -28,9 +28,9 @@ internal class LoadAllDataExchangeConfigurationPresetService
     /// <param name="loadDataExchangeConfigurationPresetDataAccessService">An instance of the data access service of type <see cref="QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService"/> for loading all <see cref="QuareVel.DataExchangeManagement.Model.DataExchangeConfigurationPreset"/> from database.</param>
     /// <exception cref="System.ArgumentNullException"><paramref name="logFactoryService"/>, <paramref name="dataStoreFactoryService"/> or <paramref name="loadDataExchangeConfigurationPresetDataAccessService"/> is <c>null</c>.</exception>
     public LoadAllDataExchangeConfigurationPresetService(
-        QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService,
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService, 
-        QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService loadDataExchangeConfigurationPresetDataAccessService)
+        global::QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService,
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService, 
+        global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService loadDataExchangeConfigurationPresetDataAccessService)
     {
         // Checked explicitly because the logger is created last, after the other dependencies have
         // been assigned.
@@ -39,7 +39,7 @@ internal class LoadAllDataExchangeConfigurationPresetService
         _dataStoreFactoryService = dataStoreFactoryService ?? throw new System.ArgumentNullException(nameof(dataStoreFactoryService));
         _loadDataExchangeConfigurationPresetDataAccessService = loadDataExchangeConfigurationPresetDataAccessService ?? throw new System.ArgumentNullException(nameof(loadDataExchangeConfigurationPresetDataAccessService));
 
-        _logger = logFactoryService.Create(QuareVel.Constants.LoggerName);
+        _logger = logFactoryService.Create(global::QuareVel.Constants.LoggerName);
     }
     #endregion
 
@@ -52,7 +52,7 @@ internal class LoadAllDataExchangeConfigurationPresetService
     /// <returns>The complete list of all <see cref="DataExchangeConfigurationPreset"/> or an empty enumeration.</returns>
     public IEnumerable<DataExchangeConfigurationPreset> Load()
     {
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
@@ -85,7 +85,7 @@ internal class LoadAllDataExchangeConfigurationPresetService
     /// <returns>The complete list of all <see cref="DataExchangeConfigurationPreset"/> or an empty enumeration.</returns>
     public async Task<IEnumerable<DataExchangeConfigurationPreset>?> LoadAsync(CancellationToken cancellationToken)
     {
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {

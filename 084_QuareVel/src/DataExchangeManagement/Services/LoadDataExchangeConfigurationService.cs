@@ -16,9 +16,9 @@ internal class LoadDataExchangeConfigurationService
     : ILoadDataExchangeConfigurationService
 {
     #region fields
-    private readonly QuareVel.Logger.Contracts.Services.ILogger _logger;
-    private readonly QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService;
-    private readonly QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService _presetDataAccessLoadService;
+    private readonly global::QuareVel.Logger.Contracts.Services.ILogger _logger;
+    private readonly global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService;
+    private readonly global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService _presetDataAccessLoadService;
     private readonly IProvideJsonDeserializationService<string> _configurationDataDeserializationService;
     #endregion
 
@@ -32,9 +32,9 @@ internal class LoadDataExchangeConfigurationService
     /// <param name="configurationDataDeserializationService">An instance of the data deserialization service to deserialize the configuration data into a strongly typed object.</param>
     /// <exception cref="System.ArgumentNullException"><paramref name="logFactoryService"/>, <paramref name="dataStoreFactoryService"/>, <paramref name="presetDataAccessLoadService"/> or <paramref name="configurationDataDeserializationService"/> is <c>null</c>.</exception>
     public LoadDataExchangeConfigurationService(
-        QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService,
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService,
-        QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService presetDataAccessLoadService,
+        global::QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService,
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService,
+        global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ILoadDataExchangeConfigurationPresetListDataAccessService presetDataAccessLoadService,
         IProvideJsonDeserializationService<string> configurationDataDeserializationService)
     {
         // Checked explicitly because the logger is created last, after the other dependencies have
@@ -45,7 +45,7 @@ internal class LoadDataExchangeConfigurationService
         _presetDataAccessLoadService = presetDataAccessLoadService ?? throw new System.ArgumentNullException(nameof(presetDataAccessLoadService));
         _configurationDataDeserializationService = configurationDataDeserializationService ?? throw new System.ArgumentNullException(nameof(configurationDataDeserializationService));
 
-        _logger = logFactoryService.Create(QuareVel.Constants.LoggerName);
+        _logger = logFactoryService.Create(global::QuareVel.Constants.LoggerName);
     }
     #endregion
 
@@ -58,9 +58,9 @@ internal class LoadDataExchangeConfigurationService
     /// <typeparam name="T">The dedicated type of DTO the configuration blob should be deserialized to.</typeparam>
     /// <param name="presetId">The unique preset identifier to load the configuration preset instance for.</param>
     /// <returns>The loaded <see cref="DataExchangeConfigurationPreset"/> or default, if this identifier was unknown.</returns>
-    public (DataExchangeConfigurationPreset? dataExchangeConfigurationPreset, T? configurationDetails) Load<T>(Guid presetId) where T : class
+    public (DataExchangeConfigurationPreset?, T?) Load<T>(Guid presetId) where T : class
     {
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
@@ -98,9 +98,9 @@ internal class LoadDataExchangeConfigurationService
     /// <param name="presetId">The unique preset identifier to load the configuration preset instance for.</param>
     /// <param name="cancellationToken">The cancellation token instance to cancel the operation.</param>
     /// <returns>The loaded <see cref="DataExchangeConfigurationPreset"/> or default, if this identifier was unknown.</returns>
-    public async Task<(DataExchangeConfigurationPreset? dataExchangeConfigurationPreset, T? configurationDetails)> LoadAsync<T>(Guid presetId, CancellationToken cancellationToken) where T : class
+    public async Task<(DataExchangeConfigurationPreset?, T?)> LoadAsync<T>(Guid presetId, CancellationToken cancellationToken) where T : class
     {
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
@@ -138,9 +138,9 @@ internal class LoadDataExchangeConfigurationService
     /// <typeparam name="T">The dedicated type of DTO the configuration blob should be deserialized to.</typeparam>
     ///<param name="dataExchangeTypeSignature">The unique data exchange type signature to filter the existing configuration presets.</param>
     /// <returns>The loaded list of <see cref="DataExchangeConfigurationPreset"/> or an empty enumeration.</returns>
-    public IEnumerable<(DataExchangeConfigurationPreset dataExchangeConfigurationPreset, T? configurationDetails)> LoadByType<T>(Guid dataExchangeTypeSignature) where T : class
+    public IEnumerable<(DataExchangeConfigurationPreset, T?)> LoadByType<T>(Guid dataExchangeTypeSignature) where T : class
     {
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
@@ -196,9 +196,9 @@ internal class LoadDataExchangeConfigurationService
     /// <param name="dataExchangeTypeSignature">The unique data exchange type signature to filter the existing configuration presets.</param>
     /// <param name="cancellationToken">The cancellation token instance to cancel the operation.</param>
     /// <returns>The loaded list of <see cref="DataExchangeConfigurationPreset"/> or an empty enumeration.</returns>
-    public async Task<IEnumerable<(DataExchangeConfigurationPreset dataExchangeConfigurationPreset, T? configurationDetails)>> LoadByTypeAsync<T>(Guid dataExchangeTypeSignature, CancellationToken cancellationToken) where T : class
+    public async Task<IEnumerable<(DataExchangeConfigurationPreset, T?)>> LoadByTypeAsync<T>(Guid dataExchangeTypeSignature, CancellationToken cancellationToken) where T : class
     {
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<global::QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(global::QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {

@@ -4,19 +4,19 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-using QuareVel.AuditTrail.Contracts.Model;
-using QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services;
-using QuareVel.DataExchangeManagement.Model;
-using QuareVel.DataStore.Contracts.Model;
-using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Logger.Contracts.Services;
+using global::QuareVel.AuditTrail.Contracts.Model;
+using global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services;
+using global::QuareVel.DataExchangeManagement.Model;
+using global::QuareVel.DataStore.Contracts.Model;
+using global::QuareVel.DataStore.Contracts.Services;
+using global::QuareVel.Logger.Contracts.Services;
 
 /// <summary>
 /// Saves data-exchange configuration presets inside a transaction on the configurations data store.
 /// Data-store failures come back as (false, message id); other exceptions are logged and rethrown
 /// after rollback.
 /// </summary>
-internal class SaveDataExchangeConfigurationPresetService : Contracts.Services.ISaveDataExchangeConfigurationPresetService
+internal class SaveDataExchangeConfigurationPresetService : ISaveDataExchangeConfigurationPresetService
 {
     private readonly ILogger _logger;
     private readonly IProvideDataStoreFactoryService _dataStoreFactoryService;

@@ -2,9 +2,9 @@ namespace QuareVel.DataExchangeManagement.Services;
 
 using System;
 
-using QuareVel.Configuration.Contracts.Services;
-using QuareVel.DataExchangeManagement.Model;
-using QuareVel.SystemConfigurationManagement.Contracts.Services;
+using global::QuareVel.Configuration.Contracts.Services;
+using global::QuareVel.DataExchangeManagement.Model;
+using global::QuareVel.SystemConfigurationManagement.Contracts.Services;
 
 /// <summary>
 /// Stores the favourite data-exchange setting as a system configuration entry under fixed component

@@ -33,7 +33,7 @@ internal class ApplicationDatabaseVerificationJobProviderService : IProvideAsync
             Signature = Signatures.DataStoreVerificationJob,
             DependencyIds = Array.Empty<Guid>(),
             AccessPermissions = Array.Empty<Guid>(),
-            IsExecutionRequired = () => JobRequirementState.Optional,
+            IsExecutionRequired = () => JobRequirementState.NotRequired,
             IsAutomaticExecution = true
         };
         _logger = logFactoryService.Create(Constants.LoggerName);
@@ -42,7 +42,7 @@ internal class ApplicationDatabaseVerificationJobProviderService : IProvideAsync
     public JobInformation JobInformation { get; }
 
     /// <summary>
-    /// Never throws. A false check maps to UserFailure, and an exception maps to Error after being
+    /// Never throws. A false check maps to Failure, and an exception maps to CriticalFailure after being
     /// logged.
     /// </summary>
     public async Task<JobExecutionInformation> RunAsync(CancellationToken cancellationToken)
@@ -51,14 +51,14 @@ internal class ApplicationDatabaseVerificationJobProviderService : IProvideAsync
         try
         {
             if (await _applicationDatabaseSyncService.VerifyApplicationDatabasesSynchronizationAsync(cancellationToken))
-                executionInformation.Result |= JobExecutionResult.Success;
+                executionInformation.Result |= JobExecutionResult.Successfully;
             else
-                executionInformation.Result |= JobExecutionResult.UserFailure;
+                executionInformation.Result |= JobExecutionResult.Failure;
         }
         catch (Exception e)
         {
             _logger.Error(e, "Unhandled database synchronization failure");
-            executionInformation.Result |= JobExecutionResult.Error;
+            executionInformation.Result |= JobExecutionResult.CriticalFailure;
         }
 
         return executionInformation;

@@ -47,6 +47,7 @@ using QuareVel.DataExchange.Contracts.Services.DataExchangeResultSets;
 using QuareVel.DataExchange.Model.DataExchangeResultSets;
 using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
+using InstrumentTypes = QuareVel.JALROVEX.Model.DeviceManagement.DeviceType;
 
 namespace QuareVel.DeviceConfigurationSynchronization.Services
 {
@@ -206,7 +207,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
                     // the comparison is false and the block is skipped. The same holds for every
                     // option check in this method, so such a client receives only the patient
                     // management and tracking configurations.
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.UploadDeviceStateInformation) == DeviceSynchronizationOptions.UploadDeviceStateInformation &&
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientDataUploadAllowed) == DeviceSynchronizationOption.IsPatientDataUploadAllowed &&
                         deviceConfigurationCapabilities.MaxPatients > 0)
                     {
                         var patientsToTransferToDevice = (await this._patientWorkListLoadingService.GetAsync(cancellationToken)).Entities.ToList();
@@ -247,8 +248,8 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 if (deviceConfigurationCapabilities.MaxPatients > 0 && deviceConfigurationCapabilities.MaxRiskIndicators > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.UploadDeviceStateInformation) == DeviceSynchronizationOptions.UploadDeviceStateInformation &&
-                        (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientDataUploadAllowed) == DeviceSynchronizationOption.IsPatientDataUploadAllowed &&
+                        (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                     {
                         // Risk indicators are only loaded for patients collected from the
                         // worklist. They are added only when the load succeeds and returns at
@@ -271,7 +272,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region Patient Test And Tests Related Information        
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.PatientTestTransfer) == DeviceSynchronizationOptions.PatientTestTransfer &&
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientTestDataUploadAllowed) == DeviceSynchronizationOption.IsPatientTestDataUploadAllowed &&
                     patientIds.Any())
                 {
                     // Tests are loaded one patient at a time, so the number of store calls grows
@@ -297,8 +298,8 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 if (deviceConfigurationCapabilities.MaxPatients > 0 && deviceConfigurationCapabilities.MaxPredefinedComments > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.UploadDeviceStateInformation) == DeviceSynchronizationOptions.UploadDeviceStateInformation &&
-                        (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientDataUploadAllowed) == DeviceSynchronizationOption.IsPatientDataUploadAllowed &&
+                        (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                     {
                         if (patientIds.Any())
                         {
@@ -320,8 +321,8 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
                 // MaxPatients. It needs both the PatientTestTransfer and the Download options.
                 if (deviceConfigurationCapabilities.ShouldTransferPatientTestsAndRelatedDataBack && deviceConfigurationCapabilities.MaxPredefinedComments > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.PatientTestTransfer) == DeviceSynchronizationOptions.PatientTestTransfer &&
-                        (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientTestDataUploadAllowed) == DeviceSynchronizationOption.IsPatientTestDataUploadAllowed &&
+                        (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                     {
                         if (testReferenceIds.Any())
                         {
@@ -338,7 +339,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 if (deviceConfigurationCapabilities.MaxPatients > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.UploadDeviceStateInformation) == DeviceSynchronizationOptions.UploadDeviceStateInformation)
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientDataUploadAllowed) == DeviceSynchronizationOption.IsPatientDataUploadAllowed)
                     {
                         if (patientIds.Any())
                         {
@@ -356,7 +357,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
                 // associations, which also need Download.
                 if (deviceConfigurationCapabilities.ShouldTransferPatientTestsAndRelatedDataBack)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.PatientTestTransfer) == DeviceSynchronizationOptions.PatientTestTransfer)
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsPatientTestDataUploadAllowed) == DeviceSynchronizationOption.IsPatientTestDataUploadAllowed)
                     {
                         if (testReferenceIds.Any())
                         {
@@ -376,10 +377,10 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 if (deviceConfigurationCapabilities.MaxPredefinedComments > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download &&
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed &&
                         localizations?.Any() == true)
                     {
-                        var usedCommentIds = await this._predefinedCommentListLoadingService.LoadAsync(deviceVisible: true, cancellationToken);
+                        var usedCommentIds = await this._predefinedCommentListLoadingService.LoadAsync(loadActiveCommentsOnly: true, cancellationToken);
 
                         var pcdis = usedCommentIds.ToList();
 
@@ -396,10 +397,10 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 if (deviceConfigurationCapabilities.MaxRiskIndicators > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download &&
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed &&
                         localizations?.Any() == true)
                     {
-                        var usedRiskIndicators = await this._riskIndicatorsLoadingService.LoadAsync(deviceVisible: true, cancellationToken);
+                        var usedRiskIndicators = await this._riskIndicatorsLoadingService.LoadAsync(loadActiveRisksOnly: true, cancellationToken);
 
                         var usedRiskIndicatorIdsResults = usedRiskIndicators.ToList();
 
@@ -414,7 +415,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region User Information
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                 {
                     var deviceUserResult = await this._deviceUserConfigurationCollectionService.GetAsync(instrumentId, siteAssignmentInformation, deviceConfigurationCapabilities, cancellationToken);
 
@@ -456,7 +457,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region Facilities and Location Types
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                 {
                     var deviceFacilityAndLocationTypeResult = await this._deviceFacilityAndLocationTypeConfigurationCollectionService.GetAsync(client, instrumentId, siteAssignmentInformation, deviceConfigurationCapabilities, cancellationToken);
 
@@ -470,7 +471,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region Instrument
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                 {
                     if (instrumentId != null)
                     {
@@ -491,11 +492,11 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region Algo Common Settings
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                 {
                     // Algo common settings are sent only to Algo5 devices, and QScreen settings
                     // below only to QScreenPro. Any other device type receives neither.
-                    if (manufacturerInformation.DeviceType == InstrumentTypes.Algo5)
+                    if (manufacturerInformation.DeviceType == (int)InstrumentTypes.Algo7I)
                     {
                         var algoCommonSettings = this._algoCommonSettingsLoadService.Load();
 
@@ -510,9 +511,9 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region QScreen Configuration Settings
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                 {
-                    if (manufacturerInformation.DeviceType == InstrumentTypes.QScreenPro)
+                    if (manufacturerInformation.DeviceType == (int)InstrumentTypes.QScreen)
                     {
                         var qScreenConfigurationSettings = this._qScreenConfigurationLoadService.Load();
 
@@ -527,7 +528,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region Common Device Configurations                
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download &&
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed &&
                     this._typeResolverService.IsResolvable<IProvideCommonDeviceConfigurationService>(trackingSystemConfiguration.TrackingSystemConfigurationId))
                 {
                     var deviceConfigurationService = this._typeResolverService.Resolve<IProvideCommonDeviceConfigurationService>(trackingSystemConfiguration.TrackingSystemConfigurationId);
@@ -546,10 +547,10 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 if (deviceConfigurationCapabilities.MaxRaceTypes > 0)
                 {
-                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download &&
+                    if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed &&
                         localizations?.Any() == true)
                     {
-                        var loadRaceTypesResult = await this._loadRaceTypesService.LoadAsync(deviceVisible: true, cancellationToken);
+                        var loadRaceTypesResult = await this._loadRaceTypesService.LoadAsync(isActive: true, cancellationToken);
 
                         var usedRaceTypesResults = loadRaceTypesResult.ToList();
 
@@ -564,7 +565,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 #region Instrument Measurement Presets
 
-                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.Download) == DeviceSynchronizationOptions.Download)
+                if ((clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed) == DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed)
                 {
                     // Presets are loaded only if at least one per-type limit is positive. Each
                     // type is then capped by its own limit and also gated by its feature flag.
@@ -658,7 +659,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
 
                 // The user management configuration is sent only when the device supports user
                 // lock and the client requested the UserLock option.
-                if (deviceConfigurationCapabilities.SupportsUserLock && (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOptions.UserLock) == DeviceSynchronizationOptions.UserLock)
+                if (deviceConfigurationCapabilities.SupportsUserLock && (clientSynchronizationCapabitlies?.DeviceSynchronizationOptions & DeviceSynchronizationOption.IsLockUsersSupported) == DeviceSynchronizationOption.IsLockUsersSupported)
                 {
                     var userManagementConfiguration = this._loadUserManagementConfigurationService.Load();
 
@@ -678,7 +679,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
             {
                 databaseStoreService.Rollback();
 
-                return new DtoBusinessResultEntity<IDataExchangeResultSet>(valid: false, failureMessageCode: InstrumentManagementMessageIds.DataStoreLoadFailure);
+                return new DtoBusinessResultEntity<IDataExchangeResultSet>(isOperationSuccessful: false, messageId: InstrumentManagementMessageIds.DataStoreLoadFailure);
             }
             catch (Exception ex)
             {
@@ -696,7 +697,7 @@ namespace QuareVel.DeviceConfigurationSynchronization.Services
                 this._logger.Debug($"Device configuration acquisition took {stopWatch.ElapsedMilliseconds:N0} ms");
             }
 
-            return new DtoBusinessResultEntity<IDataExchangeResultSet>(valid: true, dataExchangeResultSet);
+            return new DtoBusinessResultEntity<IDataExchangeResultSet>(isOperationSuccessful: true, dataExchangeResultSet);
         }
     }
 }

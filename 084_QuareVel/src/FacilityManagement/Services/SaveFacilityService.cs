@@ -236,7 +236,7 @@ namespace QuareVel.FacilityManagement.Services
 
                 // Delete all old FacilityLocationTypeAssociations in database
                 var deleteResult = _deleteFacilityLocationTypeAssociationService.DeleteFacilityLocationTypeAssociationByFacilityId (facility.Id);
-                if (!deleteResult.IsSuccess)
+                if (!deleteResult.Success)
                 {
                     databaseStoreService.Rollback ();
 

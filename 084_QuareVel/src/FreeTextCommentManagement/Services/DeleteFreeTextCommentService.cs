@@ -35,7 +35,7 @@ internal class DeleteFreeTextCommentService : IDeleteFreeTextCommentService
         _logger = logFactoryService.Create(Constants.LoggerName);
     }
 
-    public (bool result, Guid? messageId) Delete(Guid freeTextCommentId)
+    public (bool isItemDeleted, Guid? freeTextCommentId) Delete(Guid freeTextCommentId)
     {
         // An empty ID is treated as a caller error and throws before any transaction is started.
         if (freeTextCommentId == Guid.Empty)
@@ -80,7 +80,7 @@ internal class DeleteFreeTextCommentService : IDeleteFreeTextCommentService
     /// Same flow as Delete. Commit runs only after the awaited delete completes, so a cancellation
     /// exception lands in the general catch, rolls back and rethrows.
     /// </summary>
-    public async Task<(bool result, Guid? messageId)> DeleteAsync(Guid freeTextCommentId, CancellationToken cancellationToken)
+    public async Task<(bool isItemDeleted, Guid? freeTextCommentId)> DeleteAsync(Guid freeTextCommentId, CancellationToken cancellationToken)
     {
         if (freeTextCommentId == Guid.Empty)
         {
@@ -120,7 +120,7 @@ internal class DeleteFreeTextCommentService : IDeleteFreeTextCommentService
     /// Deletes every comment attached to one reference ID in a single transaction, so either all of
     /// them go or none do.
     /// </summary>
-    public (bool result, Guid? messageId) DeleteByReferenceId(Guid referenceId)
+    public (bool isItemDeleted, Guid? referenceId) DeleteByReferenceId(Guid referenceId)
     {
         if (referenceId == Guid.Empty)
         {
@@ -159,7 +159,7 @@ internal class DeleteFreeTextCommentService : IDeleteFreeTextCommentService
     /// <summary>
     /// Async form of DeleteByReferenceId, with the same empty-ID check and failure handling.
     /// </summary>
-    public async Task<(bool result, Guid? messageId)> DeleteByReferenceIdAsync(Guid referenceId, CancellationToken cancellationToken)
+    public async Task<(bool isItemDeleted, Guid? referenceId)> DeleteByReferenceIdAsync(Guid referenceId, CancellationToken cancellationToken)
     {
         if (referenceId == Guid.Empty)
         {

@@ -28,11 +28,11 @@ namespace QuareVel.Infrastructure.ConnectionInfo
         /// </summary>
         private readonly Dictionary<ApplicationBranding, string> _windowsRegistryRootPathList = new Dictionary<ApplicationBranding, string>
         {
-            {ApplicationBranding.BioLink, "Software\\Zalrorio medical\\BioLink"},
-            {ApplicationBranding.AlgoLink, "Software\\Zalrorio medical\\ALGOLink"},
-            {ApplicationBranding.OneLink, "Software\\Zalrorio medical\\OneLink"},
-            {ApplicationBranding.AccuLink, "Software\\Jaltatec\\AccuLink"},
-            {ApplicationBranding.Qlink, "Software\\QUAREVEL GmbH\\QLINK"}
+            {ApplicationBranding.Biologic, "Software\\Zalrorio medical\\BioLink"},
+            {ApplicationBranding.Zalrorio, "Software\\Zalrorio medical\\ALGOLink"},
+            {ApplicationBranding.OneZalrorio, "Software\\Zalrorio medical\\OneLink"},
+            {ApplicationBranding.Jaltatec, "Software\\Jaltatec\\AccuLink"},
+            {ApplicationBranding.QuareVel, "Software\\QUAREVEL GmbH\\QLINK"}
         };
 
         private readonly string _registrySubKeyDataStoreConnections = "DataStoreConnections";

@@ -55,7 +55,7 @@ namespace QuareVel.Infrastructure.DatabaseUpdate
                 Version = applicationVersion,
                 DependencyIds = Array.Empty<Guid>(),
                 AccessPermissions = Array.Empty<Guid>(),
-                IsExecutionRequired = () => JobRequirementState.Yes,
+                IsExecutionRequired = () => JobRequirementState.Required,
                 IsAutomaticExecution = true
             };
         }
@@ -89,7 +89,7 @@ namespace QuareVel.Infrastructure.DatabaseUpdate
             {
                 // Marked as a temporary skip, not as a failure, so the job can be tried again
                 // later.
-                result.Result |= JobExecutionResult.SkippedTemporary;
+                result.Result |= JobExecutionResult.JobRequiresExecutionManually;
 
                 return result;
             }
@@ -101,7 +101,7 @@ namespace QuareVel.Infrastructure.DatabaseUpdate
                 var success = await _databaseUpdateService.RunDatabaseUpdateAsync(cancellationToken);
                 if (success)
                 {
-                    result.Result |= JobExecutionResult.Success;
+                    result.Result |= JobExecutionResult.Successfully;
                 }
                 else
                 {

@@ -22,7 +22,7 @@ namespace QuareVel.InstrumentManagement.Services
     /// <summary>
     /// <see cref="ILoadInstrumentListService"/>
     /// </summary>
-    [ExcludeFromCodeCoverage(Justification = ExcludeFromCodeCoverageJustifications.ProxyServiceUsageOnly)]
+    [ExcludeFromCodeCoverage] // proxy service usage only (net48 has no Justification property)
     class LoadAllInstrumentService : ILoadInstrumentListService
     {
         /// <summary>
@@ -176,7 +176,7 @@ namespace QuareVel.InstrumentManagement.Services
                 // The list returned with the failure is whatever was built before the error, which
                 // is empty unless the failure happened at the commit.
                 return new DtoBusinessResultEntities<DtoInstrumentUsersAndFacilitiesLoadResult>(
-                    success: false,
+                    isOperationSuccessful: false,
                     InstrumentManagementMessageIds.DataStoreLoadFailure,
                     dtoInstrumentList ?? Array.Empty<DtoInstrumentUsersAndFacilitiesLoadResult>());
             }
@@ -192,7 +192,7 @@ namespace QuareVel.InstrumentManagement.Services
 
             // The null fallback keeps the success result from ever carrying a null list.
             return new DtoBusinessResultEntities<DtoInstrumentUsersAndFacilitiesLoadResult>(
-                success: true, 
+                isOperationSuccessful: true, 
                 dtoInstrumentList ?? new List<DtoInstrumentUsersAndFacilitiesLoadResult>());
         }
 
@@ -248,7 +248,7 @@ namespace QuareVel.InstrumentManagement.Services
                 // A store failure is returned as an unsuccessful result with DataStoreLoadFailure
                 // rather than thrown.
                 return new DtoBusinessResultEntities<DtoInstrumentUsersAndFacilitiesLoadResult>(
-                    success: false,
+                    isOperationSuccessful: false,
                     InstrumentManagementMessageIds.DataStoreLoadFailure,
                     dtoInstrumentList ?? Array.Empty<DtoInstrumentUsersAndFacilitiesLoadResult>());
             }
@@ -263,7 +263,7 @@ namespace QuareVel.InstrumentManagement.Services
             }
 
             return new DtoBusinessResultEntities<DtoInstrumentUsersAndFacilitiesLoadResult>(
-                success: true, 
+                isOperationSuccessful: true, 
                 dtoInstrumentList ?? new List<DtoInstrumentUsersAndFacilitiesLoadResult>());
         }
 

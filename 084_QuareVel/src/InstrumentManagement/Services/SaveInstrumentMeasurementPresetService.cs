@@ -15,7 +15,7 @@ namespace QuareVel.InstrumentManagement.Services
     /// The service runs each add or update in its own transaction and reports data store failures
     /// as a result tuple instead of an exception.
     /// </summary>
-    [ExcludeFromCodeCoverage(Justification = ExcludeFromCodeCoverageJustifications.ProxyServiceUsageOnly)]
+    [ExcludeFromCodeCoverage] // proxy service usage only (net48 has no Justification property)
     class SaveInstrumentMeasurementPresetService : ISaveInstrumentMeasurementPresetService
     {
         /// <summary>

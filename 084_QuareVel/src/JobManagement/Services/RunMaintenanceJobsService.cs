@@ -93,7 +93,7 @@ namespace QuareVel.JobManagement.Services
                 _executedJobsInformation.Clear();
 
                 // Run all jobs
-                return await RunAsync(forceRun, lowLevelMaintenanceJobs.ToArray(), JobMessageSummary.LowLevelMaintenanceJobsSucceeded, JobMessageSummary.LowLevelMaintenanceJobsFailed, cancellationToken);
+                return await RunAsync(forceRun, lowLevelMaintenanceJobs.ToArray(), JobMessageSummary.LowLevelMaintenanceExecutionSuccessfully, JobMessageSummary.LowLevelMaintenanceExecutionFailed, cancellationToken);
             }
             finally
             {
@@ -122,7 +122,7 @@ namespace QuareVel.JobManagement.Services
                 _executedJobsInformation.Clear();
 
                 // Run all jobs
-                return await RunAsync(forceRun, applicationMaintenanceJobs.ToArray(), JobMessageSummary.ApplicationMaintenanceJobsSucceeded, JobMessageSummary.ApplicationMaintenanceJobsFailed, cancellationToken);
+                return await RunAsync(forceRun, applicationMaintenanceJobs.ToArray(), JobMessageSummary.HighLevelMaintenanceExecutionSuccessfully, JobMessageSummary.HighLevelMaintenanceExecutionFailed, cancellationToken);
             }
             finally
             {
@@ -158,7 +158,7 @@ namespace QuareVel.JobManagement.Services
                 BuildDependencyMap(jobsWithDependencies, maintenanceGraph);
 
                 // Execute all jobs.
-                await RunJobsAsync(maintenanceGraph, forceRun, JobMessageSummary.StartServer2Success, JobMessageSummary.StartServer2Failed, cancellationToken);
+                await RunJobsAsync(maintenanceGraph, forceRun, JobMessageSummary.ManualMaintenanceExecutionSuccessfully, JobMessageSummary.ManualMaintenanceExecutionFailed, cancellationToken);
 
                 // Save the execution results (only if any available)
                 var allJobsExecutionResult = _executedJobsInformation.Values.Where(j => j?.Created == DateTime.MinValue).ToList();
@@ -276,26 +276,26 @@ namespace QuareVel.JobManagement.Services
 
                         // Errors that should never happen. Logged in "ExecuteSingleJobAsync"
                         var isValidExecution = execution.Created != DateTime.MinValue || // Job has been executed
-                                               execution.Result?.HasFlag(JobExecutionResult.PermissionsNotSufficient) == true ||
-                                               execution.Result?.HasFlag(JobExecutionResult.ErrorsOccurred) == true ||
-                                               execution.Result?.HasFlag(JobExecutionResult.DependentJobsMissing) == true ||
-                                               execution.Result?.HasFlag(JobExecutionResult.ExecutionDisabled) == true ||
-                                               execution.Result?.HasFlag(JobExecutionResult.ExecutionUnnecessary) == true;
+                                               execution.Result?.HasFlag(JobExecutionResult.InsufficientPermission) == true ||
+                                               execution.Result?.HasFlag(JobExecutionResult.CriticalFailure) == true ||
+                                               execution.Result?.HasFlag(JobExecutionResult.DependencyExecutionFailure) == true ||
+                                               execution.Result?.HasFlag(JobExecutionResult.NoAutomaticExecution) == true ||
+                                               execution.Result?.HasFlag(JobExecutionResult.NotRequired) == true;
 
                         // Update the missing configuration data.
                         hasConfigurationIssues |= isValidExecution == false;
 
                         // Check if the job has succeeded.
-                        hasJobErrors |= (execution.Result == null || execution.Result == JobExecutionResult.None ||
-                                         execution.Result.Value.HasFlag(JobExecutionResult.Failed) ||
+                        hasJobErrors |= (execution.Result == null || execution.Result == JobExecutionResult.Empty ||
+                                         execution.Result.Value.HasFlag(JobExecutionResult.Failure) ||
                                          execution.Result.Value.HasFlag(JobExecutionResult.Canceled) ||
-                                         execution.Result.Value.HasFlag(JobExecutionResult.DependentJobsMissing) ||
-                                         execution.Result.Value.HasFlag(JobExecutionResult.PermissionsNotSufficient) ||
-                                         execution.Result.Value.HasFlag(JobExecutionResult.ErrorsOccurred)) &&
-                                        execution.Result?.HasFlag(JobExecutionResult.Succeeded) != true;
+                                         execution.Result.Value.HasFlag(JobExecutionResult.DependencyExecutionFailure) ||
+                                         execution.Result.Value.HasFlag(JobExecutionResult.InsufficientPermission) ||
+                                         execution.Result.Value.HasFlag(JobExecutionResult.CriticalFailure)) &&
+                                        execution.Result?.HasFlag(JobExecutionResult.Successfully) != true;
 
                         // Track if restart is required
-                        isApplicationRestartRequired |= maintenanceNode.Content.JobInformation.IsExecutionRequired?.Invoke() == JobRequirementState.ExecutionRequiredButApplicationRestartMandatory & hasJobErrors;
+                        isApplicationRestartRequired |= maintenanceNode.Content.JobInformation.IsExecutionRequired?.Invoke() == JobRequirementState.RequiredToUseApplication & hasJobErrors;
 
                         // Stop processing further jobs if the application has to be restarted.
                         if (isApplicationRestartRequired)
@@ -313,7 +313,7 @@ namespace QuareVel.JobManagement.Services
                         _logger.Error(ex, $"Failure while executing Job with sigature \"{maintenanceNode.Content.JobInformation.Signature}\".");
                         // On this path no execution record is stored for the node, so it is
                         // neither saved nor returned. Only the failure message is kept.
-                        messageContainer.Add(JobMessageCategory.JobsFailed, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
+                        messageContainer.Add(JobMessageCategory.JobExecutionFailed, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
                     }
                 }
 
@@ -330,11 +330,11 @@ namespace QuareVel.JobManagement.Services
                 {
                     if (hasJobErrors == false && isApplicationRestartRequired == false)
                     {
-                        _containerManagerService.SetSummary(containerKey, jobSucceededSummary);
+                        _containerManagerService.SetSummary(containerKey, jobSucceededSummary, null);
                     }
                     else
                     {
-                        _containerManagerService.SetSummary(containerKey, jobFailedSummary);
+                        _containerManagerService.SetSummary(containerKey, jobFailedSummary, null);
                     }
                 }
                 else
@@ -394,9 +394,9 @@ namespace QuareVel.JobManagement.Services
                     // canceled, erroring or incomplete dependency marks this job
                     // DependentJobsMissing without running it. Permission and disabled skips in
                     // dependencies do not block it.
-                    if (dependendJobResults.Any(j => j.Value?.Result != null && (j.Value.Result.Value.HasFlag(JobExecutionResult.Failed) || j.Value.Result.Value.HasFlag(JobExecutionResult.Canceled) || j.Value.Result.Value.HasFlag(JobExecutionResult.ErrorsOccurred) || j.Value.Result.Value.HasFlag(JobExecutionResult.DependentJobsMissing))))
+                    if (dependendJobResults.Any(j => j.Value?.Result != null && (j.Value.Result.Value.HasFlag(JobExecutionResult.Failure) || j.Value.Result.Value.HasFlag(JobExecutionResult.Canceled) || j.Value.Result.Value.HasFlag(JobExecutionResult.CriticalFailure) || j.Value.Result.Value.HasFlag(JobExecutionResult.DependencyExecutionFailure))))
                     {
-                        jobExecutionInformation.Result |= JobExecutionResult.DependentJobsMissing;
+                        jobExecutionInformation.Result |= JobExecutionResult.DependencyExecutionFailure;
                         return jobExecutionInformation;
                     }
                 }
@@ -417,12 +417,12 @@ namespace QuareVel.JobManagement.Services
                 {
                     // The disabled check comes before the cache lookup. A disabled job is reported
                     // as ExecutionDisabled even if it already ran in this pass.
-                    jobExecutionInformation.Result |= JobExecutionResult.ExecutionDisabled;
+                    jobExecutionInformation.Result |= JobExecutionResult.NoAutomaticExecution;
                     return jobExecutionInformation;
                 }
 
                 // Return the result if the job has already been executed.
-                if (_executedJobsInformation.TryGetValue(maintenanceNode.Content.JobInformation.Signature, out var alreadyExecutedJob) && alreadyExecutedJob != null && alreadyExecutedJob.Result != JobExecutionResult.None)
+                if (_executedJobsInformation.TryGetValue(maintenanceNode.Content.JobInformation.Signature, out var alreadyExecutedJob) && alreadyExecutedJob != null && alreadyExecutedJob.Result != JobExecutionResult.Empty)
                     return alreadyExecutedJob;
 
                 // Load the last execution.
@@ -431,8 +431,8 @@ namespace QuareVel.JobManagement.Services
                 // Check if a given job was executed with success.
                 if (!forceRun && lastJobExecutionInformation != null &&
                     string.CompareOrdinal(lastJobExecutionInformation.Version, maintenanceNode.Content.JobInformation.Version) == 0 &&
-                    ((lastJobExecutionInformation.Result?.HasFlag(JobExecutionResult.Succeeded) ?? false) ||
-                    (lastJobExecutionInformation.Result?.HasFlag(JobExecutionResult.ExecutionUnnecessary) ?? false)))
+                    ((lastJobExecutionInformation.Result?.HasFlag(JobExecutionResult.Successfully) ?? false) ||
+                    (lastJobExecutionInformation.Result?.HasFlag(JobExecutionResult.NotRequired) ?? false)))
                 {
                     // Nothing to do.
                     return lastJobExecutionInformation;
@@ -445,12 +445,12 @@ namespace QuareVel.JobManagement.Services
                     // it should give the same answer each time.
                     // ExecutionRequiredButApplicationRestartMandatory still lets the job run.
                     var requirementState = maintenanceNode.Content.JobInformation.IsExecutionRequired();
-                    if (requirementState != JobRequirementState.ExecutionConditionsMet &&
-                        requirementState != JobRequirementState.ExecutionRequiredButApplicationRestartMandatory)
+                    if (requirementState != JobRequirementState.Required &&
+                        requirementState != JobRequirementState.RequiredToUseApplication)
                     {
                         // Any other state, for example not required, marks the job as skipped
                         // without checking permissions.
-                        jobExecutionInformation.Result |= JobExecutionResult.ExecutionUnnecessary;
+                        jobExecutionInformation.Result |= JobExecutionResult.NotRequired;
                         return jobExecutionInformation;
                     }
                 }
@@ -461,13 +461,13 @@ namespace QuareVel.JobManagement.Services
                 // discarded.
                 if (jobCanExecute.Item1 == false)
                 {
-                    jobExecutionInformation.Result |= JobExecutionResult.PermissionsNotSufficient;
+                    jobExecutionInformation.Result |= JobExecutionResult.InsufficientPermission;
 
                     // Verify if the users have to be informed about incomplete jobs.
                     if (_jobManagementConfiguration?.InformUsersAboutIncompleteJobs ?? false)
                     {
                         // Inform the user about the missing permissions.
-                        messageContainer.Add(JobMessageCategory.MissingPermissions, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
+                        messageContainer.Add(JobMessageCategory.InsufficientPermissions, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
                     }
 
                     return jobExecutionInformation;
@@ -489,12 +489,12 @@ namespace QuareVel.JobManagement.Services
                 if (HasJobFailures(jobExecutionInformation))
                 {
                     // Add a failure notification.
-                    messageContainer.Add(JobMessageCategory.JobsFailed, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
+                    messageContainer.Add(JobMessageCategory.JobExecutionFailed, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
                 }
                 else
                 {
                     // Add a success notification.
-                    messageContainer.Add(JobMessageCategory.JobsSucceeded, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
+                    messageContainer.Add(JobMessageCategory.JobExecutedSuccessfully, $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{maintenanceNode.Content.JobInformation.Description}");
                 }
             }
             catch (Exception ex)
@@ -503,7 +503,7 @@ namespace QuareVel.JobManagement.Services
                 _logger.Error(ex, $"Failure while executing maintenance job {maintenanceNode.Id}");
 
                 // Mark the job as failed.
-                jobExecutionInformation.Result |= JobExecutionResult.Failed;
+                jobExecutionInformation.Result |= JobExecutionResult.Failure;
             }
 
             return jobExecutionInformation;
@@ -588,7 +588,7 @@ namespace QuareVel.JobManagement.Services
                 {
                     // A message is built only for jobs that need an application restart. For other
                     // jobs the denial carries a null message.
-                    var isApplicationRequired = maintenanceNode.Content.JobInformation.IsExecutionRequired?.Invoke() == JobRequirementState.ExecutionRequiredButApplicationRestartMandatory;
+                    var isApplicationRequired = maintenanceNode.Content.JobInformation.IsExecutionRequired?.Invoke() == JobRequirementState.RequiredToUseApplication;
                     if (isApplicationRequired)
                     {
                         result = $"{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Job} {maintenanceNode.Content.JobInformation.Name}{Environment.NewLine}{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_Description} {maintenanceNode.Content.JobInformation.Description}{Environment.NewLine}{MessageIdsStringResources.RunMaintenanceJobsService_MessageHubSubject_RequiredPermission} {missingPermissionsMessageBuilder}";
@@ -739,11 +739,11 @@ namespace QuareVel.JobManagement.Services
                 return false;
 
             // Verify job state.
-            return jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.Failed) ||
+            return jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.Failure) ||
                    jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.Canceled) ||
-                   jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.DependentJobsMissing) ||
-                   jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.PermissionsNotSufficient) ||
-                   jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.ErrorsOccurred);
+                   jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.DependencyExecutionFailure) ||
+                   jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.InsufficientPermission) ||
+                   jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.CriticalFailure);
         }
 
         /// <summary>

@@ -7,8 +7,8 @@ namespace QuareVel.LocationManagement.Services
 	using Logger.Contracts.Services;
 	using DataStore.Contracts.Model;
 	using DataStore.Contracts.Services;
-	using Resources.Services;
 	using Contracts.Services;
+	using LocationManagement.Model;
 	using System.Threading;
 
 	/// <summary>

@@ -7,7 +7,6 @@ namespace QuareVel.LocationManagement.Services
 	using LocationManagement.Model;
 	using Logger.Contracts.Services;
 	using DataStore.Contracts.Services;
-	using Resources.Services;
 	using System;
 	using System.Threading.Tasks;
 	using System.Threading;

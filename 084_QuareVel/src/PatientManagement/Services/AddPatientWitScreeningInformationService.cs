@@ -42,7 +42,7 @@ internal class AddPatientWitScreeningInformationService : IAddPatientWithScreeni
 	/// Returns a failed result with a message ID for data store failures; any other exception is
 	/// logged and rethrown.
 	/// </summary>
-	public DtoBusinessEntity Add(DtoPatientInformation dtoPatientInformation, PatientScreeningInformation patientScreeningInformation)
+	public DtoBusinessEntity Add(DtoPatientInformation dtoPatientInformation, Model.PatientScreeningInformation patientScreeningInformation)
 	{
 		if (dtoPatientInformation == null)
 		{
@@ -114,7 +114,7 @@ internal class AddPatientWitScreeningInformationService : IAddPatientWithScreeni
 	/// <summary>
 	/// Same flow as Add, with the cancellation token passed to both inner services.
 	/// </summary>
-	public async Task<DtoBusinessEntity> AddAsync(DtoPatientInformation dtoPatientInformation, PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken)
+	public async Task<DtoBusinessEntity> AddAsync(DtoPatientInformation dtoPatientInformation, Model.PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken)
 	{
 		if (dtoPatientInformation == null)
 		{

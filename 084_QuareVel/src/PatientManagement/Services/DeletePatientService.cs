@@ -8,7 +8,7 @@ using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.FreeTextCommentManagement.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.PatientManagement.Contracts;
+using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.PatientAudiologyTest;
 using QuareVel.PatientManagement.Contracts.Services.PatientContact;
 using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
@@ -100,7 +100,7 @@ public class DeletePatientService : IDeletePatientService
     /// <returns>A tuple containing information whether deleting the patient was successful and an optional message id.
     /// MessageId will only be set if operation failed.</returns>
     /// <exception cref="ArgumentOutOfRangeException"></exception>
-    public (bool success, Guid? messageId) DeletePatientAndAllItems(Guid patientId)
+    public (bool isItemDeleted, Guid? patientId) DeletePatientAndAllItems(Guid patientId)
     {
         // Guid.Empty is rejected up front, so no transaction is started for an identifier that
         // cannot name a patient.
@@ -122,7 +122,7 @@ public class DeletePatientService : IDeletePatientService
             databaseStoreService.StartTransaction();
 
             // Load information about the patient contacts
-            var contacts = _loadPatientContactService.LoadByPatient(patientId);
+            var contacts = _loadPatientContactService.LoadByPatient(patientId, null);
             // Each contact is deleted together with its own linked items; one failed contact
             // aborts the whole patient delete and returns that contact's message identifier.
             foreach (var contact in contacts)
@@ -229,7 +229,7 @@ public class DeletePatientService : IDeletePatientService
     /// <returns>A tuple containing information whether deleting the patient was successful and an optional message id.
     /// MessageId will only be set if operation failed.</returns>
     /// <exception cref="ArgumentOutOfRangeException"></exception>
-    public async Task<(bool success, Guid? messageId)> DeletePatientAndAllItemsAsync(Guid patientId, CancellationToken cancellationToken)
+    public async Task<(bool isItemDeleted, Guid? patientId)> DeletePatientAndAllItemsAsync(Guid patientId, CancellationToken cancellationToken)
     {
         if (patientId == Guid.Empty)
         {
@@ -247,7 +247,7 @@ public class DeletePatientService : IDeletePatientService
             databaseStoreService.StartTransaction();
 
             // Load information about the patient contacts
-            foreach (var contact in await _loadPatientContactService.LoadByPatientAsync(patientId, cancellationToken:cancellationToken))
+            foreach (var contact in await _loadPatientContactService.LoadByPatientAsync(patientId, null, cancellationToken))
             {
                 // A null contact is skipped rather than dereferenced, so its Id is never read.
                 if (contact == null)

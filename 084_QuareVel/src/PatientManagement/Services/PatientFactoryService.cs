@@ -22,14 +22,14 @@ internal class PatientFactoryService : ICreatePatientService
         };
 
         // Create contact and address for mother relation, contact in scope
-        var contact = CreatePatientContact(result, ContactRelationType.Mother);
+        var contact = CreatePatientContact(result, ContactRelationType.BirthMother);
 
         // Set contact properties from function parameters, remaining properties after creation are default values such as DateTimeOffsets, string.Empty etc
         contact.Forename1 = forename;
         contact.Surname   = surname;
 
         // Create contact and address for caregiver relation, contact NOT in scope
-        CreatePatientContact(result, ContactRelationType.Caregiver);
+        CreatePatientContact(result, ContactRelationType.PreferredContact);
 
         // Create contact and address for other relation, contact NOT in scope
         CreatePatientContact(result, ContactRelationType.Other);
@@ -110,7 +110,7 @@ internal class PatientFactoryService : ICreatePatientService
     {
         // Try to get a ContactToContactAddressAssociation by AddressType, if present, address is present and CAN'T set it, only get its address
         var contactToContactAddressAssociations = GetOrCreateContactToContactAddressAssociations(contact);
-        var contactToContactAddressAssociation  = contactToContactAddressAssociations.FirstOrDefault(cca => cca?.AddressType == AddressType.Private);
+        var contactToContactAddressAssociation  = contactToContactAddressAssociations.FirstOrDefault(cca => cca?.AddressType == AddressType.Primary);
         ContactAddress result = contactToContactAddressAssociation?.ContactAddress == null? // Check if address could be loaded
          AddNewAddress(contact) // No address association found or address not set, create a new association and address
          : contactToContactAddressAssociation.ContactAddress; // Address association present, return address reference
@@ -154,7 +154,7 @@ internal class PatientFactoryService : ICreatePatientService
         ContactAddress newContactAddress = new() { Id = Guid.NewGuid() };
 
         // Create a new "contact <-> address" association with the above created address
-        var newAssociation = Create(contact, newContactAddress, AddressType.Private);
+        var newAssociation = Create(contact, newContactAddress, AddressType.Primary);
 
         // Add the new association to the contact
         GetOrCreateContactToContactAddressAssociations(contact).Add(newAssociation);

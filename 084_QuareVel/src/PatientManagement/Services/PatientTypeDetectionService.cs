@@ -41,7 +41,7 @@ public class PatientTypeDetectionService : IDetectPatientTypeService
 	{
 		// No null guard here, so a null patient throws a NullReferenceException rather than an
 		// ArgumentNullException.
-		bool result = patient.PatientType == PatientType.Tracking;
+		bool result = patient.PatientType == PatientType.ManagedByTrackingSystem;
 		return result;
 	}
 
@@ -51,7 +51,7 @@ public class PatientTypeDetectionService : IDetectPatientTypeService
 		{
 			throw new ArgumentNullException("patient");
 		}
-		bool result = patient.PatientType == PatientType.Test;
+		bool result = patient.PatientType == PatientType.ManagedLocally;
 		return result;
 	}
 }

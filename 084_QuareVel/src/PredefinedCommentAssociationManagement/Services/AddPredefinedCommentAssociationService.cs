@@ -77,7 +77,7 @@ internal class AddPredefinedCommentAssociationService : IAddPredefinedCommentAss
             // rolled back and does not stay half-applied.
             databaseStoreService.StartTransaction(auditTrailSession: null);
 
-            this._addPredefinedCommentAssociationDataAccessService.Add(items: predefinedCommentAssociation);
+            this._addPredefinedCommentAssociationDataAccessService.Add(predefinedCommentAssociation: predefinedCommentAssociation);
 
             databaseStoreService.Commit();
         }
@@ -87,8 +87,8 @@ internal class AddPredefinedCommentAssociationService : IAddPredefinedCommentAss
             // result carrying the add-failure message id; the exception is not rethrown.
             databaseStoreService.Rollback();
 
-            this._logger.Error(exception: ex, message: $"Data store failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.Id}\".");
-            return new DtoBusinessEntity(isValid: false,
+            this._logger.Error(exception: ex, message: $"Data store failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.AssociationId}\".");
+            return new DtoBusinessEntity(isOperationSuccessful: false,
                 messageId: PredefinedCommentAssociationManagementMessageIds
                     .PredefinedCommentAssociationDataStoreAddFailure);
         }
@@ -97,13 +97,13 @@ internal class AddPredefinedCommentAssociationService : IAddPredefinedCommentAss
             // Any other error is rolled back, logged and rethrown unchanged.
             databaseStoreService.Rollback();
 
-            this._logger.Error(exception: ex, message: $"Failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.Id}\".");
+            this._logger.Error(exception: ex, message: $"Failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.AssociationId}\".");
             throw;
         }
 
         // This point is reached only after a successful commit, because both catch blocks return
         // or throw.
-        return new DtoBusinessEntity(isValid: true);
+        return new DtoBusinessEntity(isOperationSuccessful: true);
     }
 
     /// <inheritdoc cref="IAddPredefinedCommentAssociationService.AddAsync" />
@@ -123,7 +123,7 @@ internal class AddPredefinedCommentAssociationService : IAddPredefinedCommentAss
             // general catch and is rethrown after rollback.
             databaseStoreService.StartTransaction(auditTrailSession: null);
 
-            await this._addPredefinedCommentAssociationDataAccessService.AddAsync(items: predefinedCommentAssociation, cancellationToken: cancellationToken);
+            await this._addPredefinedCommentAssociationDataAccessService.AddAsync(predefinedCommentAssociation: predefinedCommentAssociation, cancellationToken: cancellationToken);
 
             databaseStoreService.Commit();
         }
@@ -131,8 +131,8 @@ internal class AddPredefinedCommentAssociationService : IAddPredefinedCommentAss
         {
             databaseStoreService.Rollback();
 
-            this._logger.Error(exception: ex, message: $"Data store failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.Id}\" (async).");
-            return new DtoBusinessEntity(isValid: false,
+            this._logger.Error(exception: ex, message: $"Data store failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.AssociationId}\" (async).");
+            return new DtoBusinessEntity(isOperationSuccessful: false,
                 messageId: PredefinedCommentAssociationManagementMessageIds
                     .PredefinedCommentAssociationDataStoreAddFailure);
         }
@@ -140,11 +140,11 @@ internal class AddPredefinedCommentAssociationService : IAddPredefinedCommentAss
         {
             databaseStoreService.Rollback();
 
-            this._logger.Error(exception: ex, message: $"Failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.Id}\" (async).");
+            this._logger.Error(exception: ex, message: $"Failure while saving predefiend comment assocation with ID \"{predefinedCommentAssociation.AssociationId}\" (async).");
             throw;
         }
 
-        return new DtoBusinessEntity(isValid: true);
+        return new DtoBusinessEntity(isOperationSuccessful: true);
     }
 
     #endregion

@@ -52,7 +52,7 @@ namespace QuareVel.PredefinedCommentAssociationManagement.Services
         #region IDeletePredefinedCommentAssociationService
 
         /// <inheritdoc cref="IDeletePredefinedCommentAssociationService.Delete" />
-        public (bool success, Guid? messageId) Delete(Guid predefinedCommentAssociationId)
+        public (bool, Guid?) Delete(Guid predefinedCommentAssociationId)
         {
             // An empty Guid is rejected as out of range rather than being passed on as a delete
             // key.
@@ -95,7 +95,7 @@ namespace QuareVel.PredefinedCommentAssociationManagement.Services
         }
 
         /// <inheritdoc cref="IDeletePredefinedCommentAssociationService.DeleteAsync" />
-        public async Task<(bool success, Guid? messageId)> DeleteAsync(Guid predefinedCommentAssociationId, CancellationToken cancellationToken)
+        public async Task<(bool, Guid?)> DeleteAsync(Guid predefinedCommentAssociationId, CancellationToken cancellationToken)
         {
             // The same empty-Guid rule and transaction handling as Delete apply, with the delete
             // awaited under the caller's token.
@@ -133,7 +133,7 @@ namespace QuareVel.PredefinedCommentAssociationManagement.Services
         }
 
         /// <inheritdoc cref="IDeletePredefinedCommentAssociationService.DeleteByReferenceId" />
-        public (bool success, Guid? messageId) DeleteByReferenceId(Guid referenceId)
+        public (bool, Guid?) DeleteByReferenceId(Guid referenceId)
         {
             // The referenceId is the id of the record the associations belong to; an empty Guid is
             // rejected so that a blank key never reaches the bulk delete.
@@ -175,7 +175,7 @@ namespace QuareVel.PredefinedCommentAssociationManagement.Services
         }
 
         /// <inheritdoc cref="IDeletePredefinedCommentAssociationService.DeleteByReferenceIdAsync" />
-        public async Task<(bool success, Guid? messageId)> DeleteByReferenceIdAsync(Guid referenceId, CancellationToken cancellationToken)
+        public async Task<(bool, Guid?)> DeleteByReferenceIdAsync(Guid referenceId, CancellationToken cancellationToken)
         {
             // The async form follows the same rules as DeleteByReferenceId; a cancellation is
             // rolled back and rethrown through the general catch.

@@ -48,7 +48,7 @@ internal class DeletePredefinedCommentService : IDeletePredefinedCommentService
     /// The result is (true, null) on success. Otherwise it is false with a message id: either an
     /// in-use reason or a general database failure. Other exceptions are logged and rethrown.
     /// </summary>
-    public (bool Success, Guid? Reason) DeleteComment(Guid predefinedCommentId)
+    public (bool, Guid?) DeleteComment(Guid predefinedCommentId)
     {
         if (predefinedCommentId == Guid.Empty)
         {
@@ -115,7 +115,7 @@ internal class DeletePredefinedCommentService : IDeletePredefinedCommentService
     /// Follows the same order and rules as DeleteComment, using the async data access calls and
     /// passing cancellation through.
     /// </summary>
-    public async Task<(bool Success, Guid? Reason)> DeleteCommentAsync(Guid predefinedCommentId, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> DeleteCommentAsync(Guid predefinedCommentId, CancellationToken cancellationToken)
     {
         if (predefinedCommentId == Guid.Empty)
         {

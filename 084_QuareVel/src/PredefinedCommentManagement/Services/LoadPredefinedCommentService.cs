@@ -11,8 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static QuareVel.PredefinedCommentManagement.Constants;
-using static QuareVel.PredefinedCommentManagement.DependencyRegistrationServices;
+using static QuareVel.Constants;
+using static QuareVel.DependencyRegistrationServices;
 
 namespace QuareVel.PredefinedCommentManagement.Services
 {

@@ -91,7 +91,7 @@ internal class SavePredefinedCommentService : ISavePredefinedCommentService
     /// </summary>
     /// <param name="comment">The comment</param>
     /// <param name="commentTexts">The comment texts</param>
-    public (bool success, Guid? messageId) AddPredefinedComment(PredefinedComment comment, Dictionary<string, string> commentTexts)
+    public (bool, Guid?) AddPredefinedComment(PredefinedComment comment, Dictionary<string, string> commentTexts)
     {
         if (comment == null)
         {
@@ -175,7 +175,7 @@ internal class SavePredefinedCommentService : ISavePredefinedCommentService
     /// <param name="comment">The comment</param>
     /// <param name="commentTexts">The comment texts</param>
     /// <param name="cancellationToken">The cancellation token</param>
-    public async Task<(bool success, Guid? messageId)> AddPredefinedCommentAsync(PredefinedComment comment, Dictionary<string, string> commentTexts, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> AddPredefinedCommentAsync(PredefinedComment comment, Dictionary<string, string> commentTexts, CancellationToken cancellationToken)
     {
         // Unlike the synchronous overload, commentTexts is not checked here; a null dictionary
         // fails in the loop and goes through the general catch, which rolls back, logs and
@@ -244,7 +244,7 @@ internal class SavePredefinedCommentService : ISavePredefinedCommentService
     /// </summary>
     /// <param name="comment">The comment</param>
     /// <param name="commentTexts">The comment texts</param>
-    public (bool success, Guid? messageId) UpdatePredefinedComment(PredefinedComment comment, Dictionary<string, string> commentTexts)
+    public (bool, Guid?) UpdatePredefinedComment(PredefinedComment comment, Dictionary<string, string> commentTexts)
     {
         // commentTexts is not null-checked here; a null dictionary throws in the loop after the
         // comment change, and the whole transaction is rolled back.
@@ -333,7 +333,7 @@ internal class SavePredefinedCommentService : ISavePredefinedCommentService
     /// <param name="comment">The comment</param>
     /// <param name="commentTexts">The comment texts</param>
     /// <param name="cancellationToken">The cancellation token</param>
-    public async Task<(bool success, Guid? messageId)> UpdatePredefinedCommentAsync(PredefinedComment comment,
+    public async Task<(bool, Guid?)> UpdatePredefinedCommentAsync(PredefinedComment comment,
         Dictionary<string, string> commentTexts,
         CancellationToken cancellationToken)
     {

@@ -1,5 +1,5 @@
 using System;
-using QuareVel.ProfileManagement.Contracts.Services;
+using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
 
 namespace QuareVel.ProfileManagement.Services
 {

@@ -8,4 +8,18 @@ namespace QuareVel.ProfileManagement.Services;
 /// </summary>
 internal class ApplicationBrandingApplicationDevicePlatformMappingProviderService : IProvideApplicationBrandingApplicationDevicePlatformMappingService<ApplicationBranding, ApplicationDevicePlatform>
 {
+    /// <summary>
+    /// The platforms that have a permission categories provider registered in
+    /// DependencyRegistrationProfileManagement; every branding manages all of them.
+    /// </summary>
+    private static readonly ApplicationDevicePlatform[] ManagedPlatforms =
+    [
+        ApplicationDevicePlatform.Algo7i,
+        ApplicationDevicePlatform.AccuScreen,
+        ApplicationDevicePlatform.QScreen,
+        ApplicationDevicePlatform.Sentiero,
+        ApplicationDevicePlatform.AudX_NavPro
+    ];
+
+    public IEnumerable<ApplicationDevicePlatform> GetPlatforms(ApplicationBranding applicationBranding) => ManagedPlatforms;
 }

@@ -6,7 +6,6 @@ using QuareVel.DataAccessLayer.Contracts.ProfileManagement.Services;
 using QuareVel.DataAccessLayer.Contracts.UserManagement;
 using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.DataStore.Contracts.Services.Configurations;
 using QuareVel.FileSystem.Contracts.Services;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.Logger.Contracts.Services;

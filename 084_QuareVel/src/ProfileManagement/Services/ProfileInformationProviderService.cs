@@ -1,7 +1,6 @@
 using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.DataAccessLayer.Contracts.ProfileManagement.Services;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.DataStore.Contracts.Services.Configurations;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services;

@@ -68,7 +68,7 @@ namespace QuareVel.ProfileManagement.Services
         IProvideUserProfileSeedsService seedProvider = _typeResolverService.Resolve<IProvideUserProfileSeedsService>(seedProviderServiceId);
         string systemLanguage = _loadCommonSystemConfigurationService.Load().SystemLanguage;
         var SystemCultureInfo = new System.Globalization.CultureInfo(systemLanguage);
-        var seeding = seedProvider.GetSeed(SystemCultureInfo);
+        (IEnumerable<UserProfile> profiles, IEnumerable<ProfileAccessPermissionAssociation> permissions) seeding = seedProvider.GetSeed(SystemCultureInfo);
         // A missing or empty profile list ends the run before anything is loaded, and the
         // transaction is then committed with no changes.
         if (seeding.profiles == null || !seeding.profiles.Any()) { return; }

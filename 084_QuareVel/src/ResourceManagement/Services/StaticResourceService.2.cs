@@ -16,7 +16,7 @@ namespace QuareVel.ResourceManagement.Services;
 /// <summary>
 ///     The implementation for the static resource service.
 /// </summary>
-internal class StaticResourceService : IProvideStaticResourcesService
+internal partial class StaticResourceService : IProvideStaticResourcesService
 {
     /// <summary>
     ///     The name separator, that is used to replace dots in resource names for enumerations.

@@ -6,7 +6,7 @@ namespace QuareVel.ResourceManagement.Services
     /// <summary>
     /// Class for providing access to static resources.
     /// </summary>
-    internal class StaticResourceService : IProvideStaticResourcesService
+    internal partial class StaticResourceService : IProvideStaticResourcesService
     {
         /// <inheritdoc />
         public string ComponentName_PatientAndTestManagement => StringResources.ComponentName_PatientAndTestManagement;

@@ -50,7 +50,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
             _logger = logFactoryService.Create(Constants.LoggerName);
         }
 
-        public (bool Success, Guid? FailureMessageId) DeleteRiskIndicator(Guid riskIndicatorId)
+        public (bool, Guid?) DeleteRiskIndicator(Guid riskIndicatorId)
         {
             // An empty id can never name a stored indicator, so it is rejected as a caller error
             // instead of being reported as a failed delete.
@@ -128,7 +128,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         /// and the same results. Only the store calls take the token; transaction handling stays
         /// synchronous.
         /// </summary>
-        public async Task<(bool Success, Guid? FailureMessageId)> DeleteRiskIndicatorAsync(Guid riskIndicatorId, CancellationToken cancellationToken)
+        public async Task<(bool, Guid?)> DeleteRiskIndicatorAsync(Guid riskIndicatorId, CancellationToken cancellationToken)
         {
             if (riskIndicatorId == Guid.Empty)
             {

@@ -102,11 +102,11 @@ namespace QuareVel.RiskIndicatorManagement.Services
                     resultBuilder.Append(FieldLabelResources.RiskIndicatorValue_Unknown);
                     break;
 
-                case RiskIndicatorValueType.Negative:
+                case RiskIndicatorValueType.No:
                     resultBuilder.Append(FieldLabelResources.RiskIndicatorValue_No);
                     break;
 
-                case RiskIndicatorValueType.Positive:
+                case RiskIndicatorValueType.Yes:
                     resultBuilder.Append(FieldLabelResources.RiskIndicatorValue_Yes);
                     break;
             }

@@ -134,7 +134,7 @@ internal class SaveDtoRiskIndicatorTranslationsService : ISaveDtoRiskIndicatorTr
     /// <exception cref="ArgumentOutOfRangeException">thrown if RiskIndicator of dtoRiskIndicatorTranslations is null</exception>
     /// <exception cref="ArgumentOutOfRangeException">thrown if NameTranslations of dtoRiskIndicatorTranslations is null</exception>
     /// <remarks>Possible errors: GeneralDatabaseFailure</remarks>
-    public (bool isOperationSuccessfully, Guid? messageId) AddRiskIndicator(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations)
+    public (bool, Guid?) AddRiskIndicator(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations)
     {
         if (dtoRiskIndicatorTranslations == null)
         {
@@ -246,7 +246,7 @@ internal class SaveDtoRiskIndicatorTranslationsService : ISaveDtoRiskIndicatorTr
     /// <exception cref="System.ArgumentOutOfRangeException">thrown if RiskIndicator of dtoRiskIndicatorTranslations is null</exception>
     /// <exception cref="System.ArgumentOutOfRangeException">thrown if NameTranslations of dtoRiskIndicatorTranslations is null</exception>
     /// <remarks>Possible errors: GeneralDatabaseFailure</remarks>
-    public async Task<(bool isOperationSuccessfully, Guid? messageId)> AddRiskIndicatorAsync(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> AddRiskIndicatorAsync(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations, CancellationToken cancellationToken)
     {
         if (dtoRiskIndicatorTranslations == null)
         {
@@ -350,7 +350,7 @@ internal class SaveDtoRiskIndicatorTranslationsService : ISaveDtoRiskIndicatorTr
     /// <exception cref="ArgumentOutOfRangeException">thrown if RiskIndicator of dtoRiskIndicatorTranslations is null</exception>
     /// <exception cref="ArgumentOutOfRangeException">thrown if NameTranslations of dtoRiskIndicatorTranslations is null</exception>
     /// <remarks>Possible errors: GeneralDatabaseFailure, ConcurrencyFailure</remarks>
-    public (bool isOperationSuccessfully, Guid? messageId) UpdateRiskIndicator(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations)
+    public (bool, Guid?) UpdateRiskIndicator(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations)
     {
         if (dtoRiskIndicatorTranslations == null)
         {
@@ -505,7 +505,7 @@ internal class SaveDtoRiskIndicatorTranslationsService : ISaveDtoRiskIndicatorTr
     /// <exception cref="System.ArgumentOutOfRangeException">thrown if RiskIndicator of dtoRiskIndicatorTranslations is null</exception>
     /// <exception cref="System.ArgumentOutOfRangeException">thrown if NameTranslations of dtoRiskIndicatorTranslations is null</exception>
     /// <remarks>Possible errors: GeneralDatabaseFailure, ConcurrencyFailure</remarks>
-    public async Task<(bool isOperationSuccessfully, Guid? messageId)> UpdateRiskIndicatorAsync(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> UpdateRiskIndicatorAsync(DtoRiskIndicatorTranslations dtoRiskIndicatorTranslations, CancellationToken cancellationToken)
     {
         if (dtoRiskIndicatorTranslations == null)
         {

@@ -57,7 +57,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public (bool Success, Guid? ErrorMessageId) AddPatientRiskIndicator(PatientRiskIndicator patientRiskIndicator)
+        public (bool, Guid?) AddPatientRiskIndicator(PatientRiskIndicator patientRiskIndicator)
         {
             // A null patient indicator is a caller error and throws, unlike store failures, which
             // come back as a result tuple.
@@ -99,7 +99,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public async Task<(bool Success, Guid? ErrorMessageId)> AddPatientRiskIndicatorAsync(
+        public async Task<(bool, Guid?)> AddPatientRiskIndicatorAsync(
             PatientRiskIndicator patientRiskIndicator,
             CancellationToken cancellationToken)
         {

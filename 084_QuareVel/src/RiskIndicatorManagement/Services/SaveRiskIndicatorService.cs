@@ -99,7 +99,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public (bool Success, Guid? ErrorMessageId) AddRiskIndicator(RiskIndicator riskIndicator,
+        public (bool, Guid?) AddRiskIndicator(RiskIndicator riskIndicator,
             Dictionary<string, Tuple<string, string>> riskIndicatorContents)
         {
             if (riskIndicator == null)
@@ -174,7 +174,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public async Task<(bool Success, Guid? ErrorMessageId)> AddRiskIndicatorAsync(
+        public async Task<(bool, Guid?)> AddRiskIndicatorAsync(
             RiskIndicator riskIndicator,
             Dictionary<string, Tuple<string, string>> riskIndicatorContents,
             CancellationToken cancellationToken)
@@ -238,7 +238,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public (bool Success, Guid? ErrorMessageId) UpdateRiskIndicator(RiskIndicator riskIndicator)
+        public (bool, Guid?) UpdateRiskIndicator(RiskIndicator riskIndicator)
         {
             if (riskIndicator == null)
                 throw new ArgumentNullException(nameof(riskIndicator));
@@ -293,7 +293,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public async Task<(bool Success, Guid? ErrorMessageId)> UpdateRiskIndicatorAsync(RiskIndicator riskIndicator,
+        public async Task<(bool, Guid?)> UpdateRiskIndicatorAsync(RiskIndicator riskIndicator,
             CancellationToken cancellationToken)
         {
             if (riskIndicator == null)
@@ -343,7 +343,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public (bool Success, Guid? ErrorMessageId) UpdateRiskIndicator(RiskIndicator riskIndicator,
+        public (bool, Guid?) UpdateRiskIndicator(RiskIndicator riskIndicator,
             Dictionary<string, Tuple<string, string>> riskIndicatorContents)
         {
             if (riskIndicator == null)
@@ -444,7 +444,7 @@ namespace QuareVel.RiskIndicatorManagement.Services
         }
 
         /// <inheritdoc />
-        public async Task<(bool Success, Guid? ErrorMessageId)> UpdateRiskIndicatorAsync(
+        public async Task<(bool, Guid?)> UpdateRiskIndicatorAsync(
             RiskIndicator riskIndicator,
             Dictionary<string, Tuple<string, string>> riskIndicatorContents,
             CancellationToken cancellationToken)

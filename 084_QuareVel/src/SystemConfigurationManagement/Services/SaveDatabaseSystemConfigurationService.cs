@@ -68,7 +68,7 @@ internal class SaveDatabaseSystemConfigurationService<T> : ISaveSystemConfigurat
     /// <param name="componentId">Identifies the requestor for this configuration.</param>
     /// <returns>(Success, FailureReason) where failure reason may be reported according to <see cref="SystemConfigurationManagementMessageIds"/>.</returns>
     /// <exception cref="ArgumentNullException">If <paramref name="key"/> is null.</exception>
-    public (bool Success, Guid? FailureReason) AddOrUpdateSystemConfiguration(Guid componentId, string key, T value)
+    public (bool, Guid?) AddOrUpdateSystemConfiguration(Guid componentId, string key, T value)
     {
         if (key is null)
         {
@@ -160,7 +160,7 @@ internal class SaveDatabaseSystemConfigurationService<T> : ISaveSystemConfigurat
     /// Same rules as the synchronous version, with asynchronous data access; cancellation surfaces
     /// through the general handler, which rolls back, logs and rethrows.
     /// </summary>
-    public async Task<(bool Success, Guid? FailureReason)> AddOrUpdateSystemConfigurationAsync(Guid componentId, string key, T value, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> AddOrUpdateSystemConfigurationAsync(Guid componentId, string key, T value, CancellationToken cancellationToken)
     {
         if (key is null)
         {

@@ -534,7 +534,7 @@ namespace QuareVel.UserManagement.Services
 
                 // Success comes from the unlock result itself, so a commit can follow an unlock
                 // that reported no success.
-                return (result.Success, result.UnlockedAt);
+                return (result.Success, result.Modified);
             }
             catch (DataStoreException)
             {
@@ -570,7 +570,7 @@ namespace QuareVel.UserManagement.Services
 
                 databaseStoreService.Commit();
 
-                return (result.Success, result.UnlockedAt);
+                return (result.Success, result.Modified);
             }
             catch (DataStoreException)
             {

@@ -9,5 +9,11 @@ public enum ApplicationBranding
 	Jaltatec,
 	Zalrorio,
 	OneZalrorio,
-	Biologic
+	Biologic,
+	PrimaBaseTitre,
+	PrimaCheck,
+	Zalrorio1,
+	Zalrorio2,
+	Zalrorio3,
+	Zalrorio4
 }

@@ -10,5 +10,9 @@ public enum ApplicationDevicePlatform
 	QScreen,
 	Algo7i,
 	AccuScreen,
-	Alpha
+	Alpha,
+	AndroidArmOrArm64,
+	WindowsArm,
+	WindowsX64,
+	WindowsX86
 }

@@ -13,5 +13,11 @@ public enum ApplicationSystem
 	Feeds,
 	NoRa,
 	AlgoLink,
-	QLink
+	QLink,
+	AriaAlgoManager,
+	AriaTmaManager,
+	AriaSiteManager,
+	TorneniaAlgoManager,
+	TorneniaLateralFlowManager,
+	TorneniaTmaManager
 }

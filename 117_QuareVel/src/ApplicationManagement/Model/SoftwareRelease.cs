@@ -11,6 +11,7 @@ namespace QuareVel.ApplicationManagement.Model
         Beta,
         ReleaseCandidate,
         Evaluation,
-        Release
+        Release,
+        EvaluationVersionThermalPaperOut
     }
 }

@@ -81,5 +81,13 @@ namespace QuareVel.AudiologyTestManagement.Model
         public virtual DateTime? ExportBavariaSolronorDate { get; set; }
 
         public virtual TestInformationBase DetailInformation { get; set; }
+
+        public Enums.TestType ETestType { get => (Enums.TestType)TestType; set => TestType = (short)value; }
+
+        public Enums.TestObject ETestObject { get => (Enums.TestObject)TestObject; set => TestObject = (short)value; }
+
+        public Enums.AudiologyTestResult? ELeftEarTestResult { get => (Enums.AudiologyTestResult?)LeftEarTestResult; set => LeftEarTestResult = (short?)value; }
+
+        public Enums.AudiologyTestResult? ERightEarTestResult { get => (Enums.AudiologyTestResult?)RightEarTestResult; set => RightEarTestResult = (short?)value; }
     }
 }

@@ -20,6 +20,11 @@ namespace QuareVel.AudiologyTestManagement.Model
 
         public virtual Guid? PatientId { get; set; }
 
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType = DataExchangeDataType.DateTime)]
+        public virtual DateTime? TestTimeStamp { get; set; }
+
+        public virtual string TestName { get; set; }
+
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestedEar, DataExchangeDataType = DataExchangeDataType.Int8)]
         public virtual DeviceEarCode? Ear { get; set; }
 

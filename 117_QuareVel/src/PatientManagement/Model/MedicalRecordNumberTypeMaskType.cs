@@ -7,6 +7,10 @@ namespace QuareVel.PatientManagement.Model
     {
         None = 0,
         Simple = 1,
-        RegEx = 2
+        RegEx = 2,
+        Checkdigit = 3,
+        FixedMask = 4,
+        CustomMask = 5,
+        String = 6
     }
 }

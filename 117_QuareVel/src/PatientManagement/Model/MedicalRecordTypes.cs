@@ -13,6 +13,8 @@ namespace QuareVel.PatientManagement.Model
         QuareVel = 5,
         SolronorBavaria = 6,
         Georgia = 8,
-        CustomizableFormat = 9
+        CustomizableFormat = 9,
+        PrisariaEngland = 10,
+        PathScreeningId = 11
     }
 }

@@ -15,7 +15,7 @@ namespace QuareVel.PatientManagement.Model
 
         public virtual int? OrderNumber { get; set; }
 
-        public virtual bool IsActive { get; set; }
+        public virtual bool? IsActive { get; set; }
 
         public virtual DateTime Created { get; set; }
 

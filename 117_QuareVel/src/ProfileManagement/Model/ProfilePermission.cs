@@ -8,5 +8,9 @@ namespace QuareVel.ProfileManagement.Model
     public class ProfilePermission
     {
         public virtual Guid Id { get; set; }
+
+        public virtual string Name { get; set; }
+
+        public virtual string Description { get; set; }
     }
 }

@@ -10,13 +10,13 @@ namespace QuareVel.FacilityManagement.Contracts.Services
         /// </summary>
         /// <param name="facilityId">Facility identifier.</param>
         /// <returns>Operation result.</returns>
-        (bool, Guid?) DeleteFacility(Guid facilityId);
+        (bool Success, Guid? ErrorMessageId) DeleteFacility(Guid facilityId);
 
         /// <summary>
         /// Deletes facility from the data store.
         /// </summary>
         /// <param name="facilityId">Facility identifier.</param>
         /// <returns>Operation result.</returns>
-        Task<(bool, Guid?)> DeleteFacilityAsync(Guid facilityId, CancellationToken cancellationToken);
+        Task<(bool Success, Guid? ErrorMessageId)> DeleteFacilityAsync(Guid facilityId, CancellationToken cancellationToken);
     }
 }

@@ -12,14 +12,14 @@ namespace QuareVel.FacilityManagement.Contracts.Services
         /// </summary>
         /// <param name="association">Facility location type association to be saved.</param>
         /// <returns>Operation result.</returns>
-        (bool, Guid?) AddFacilityLocationTypeAssociation(FacilityLocationTypeAssociation association);
+        (bool IsSuccess, Guid? MessageId) AddFacilityLocationTypeAssociation(FacilityLocationTypeAssociation association);
 
         /// <summary>
         /// Saves facility location type association in the data store.
         /// </summary>
         /// <param name="association">Facility location type association to be saved.</param>
         /// <returns>Operation result.</returns>
-        Task<(bool, Guid?)> AddFacilityLocationTypeAssociationAsync(FacilityLocationTypeAssociation association, CancellationToken cancellationToken);
+        Task<(bool IsSuccess, Guid? MessageId)> AddFacilityLocationTypeAssociationAsync(FacilityLocationTypeAssociation association, CancellationToken cancellationToken);
 
         /// <summary>
         /// Update facility location type association in the data store.
@@ -27,7 +27,7 @@ namespace QuareVel.FacilityManagement.Contracts.Services
         /// <param name="association">Facility location type association to update.</param>
         /// <param name="oldLocationTypeId">Old location type identifier to help filtering stored association.</param>
         /// <returns>Operation result.</returns>
-        (bool, Guid?) UpdateFacilityLocationTypeAssociation(FacilityLocationTypeAssociation association, Guid oldLocationTypeId);
+        (bool IsSuccess, Guid? MessageId) UpdateFacilityLocationTypeAssociation(FacilityLocationTypeAssociation association, Guid oldLocationTypeId);
 
         /// <summary>
         /// Update facility location type association in the data store.
@@ -35,7 +35,7 @@ namespace QuareVel.FacilityManagement.Contracts.Services
         /// <param name="association">Facility location type association to update.</param>
         /// <param name="oldLocationTypeId">Old location type identifier to help filtering stored association.</param>
         /// <returns>Operation result.</returns>
-        Task<(bool, Guid?)> UpdateFacilityLocationTypeAssociationAsync(FacilityLocationTypeAssociation association,
+        Task<(bool IsSuccess, Guid? MessageId)> UpdateFacilityLocationTypeAssociationAsync(FacilityLocationTypeAssociation association,
                                                                        Guid oldLocationTypeId,
                                                                        CancellationToken cancellationToken);
     }

@@ -12,13 +12,13 @@ namespace QuareVel.FacilityManagement.Contracts.Services;
 /// </summary>
 public interface ISaveFacilityService
 {
-    (bool justUpdated, Guid? facilityId) AddFacility(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations);
+    (bool IsSuccess, Guid? MessageId) AddFacility(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations);
     /// <summary>
     /// Both add and update return a flag plus the facility identifier, which is nullable so a
     /// failed save can carry no id.
     /// </summary>
-    Task<(bool justUpdated, Guid? facilityId)> AddFacilityAsync(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations, CancellationToken cancellationToken);
+    Task<(bool IsSuccess, Guid? MessageId)> AddFacilityAsync(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations, CancellationToken cancellationToken);
 
-    (bool justUpdated, Guid? facilityId) UpdateFacility(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations);
-    Task<(bool justUpdated, Guid? facilityId)> UpdateFacilityAsync(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations, CancellationToken cancellationToken);
+    (bool IsSuccess, Guid? MessageId) UpdateFacility(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations);
+    Task<(bool IsSuccess, Guid? MessageId)> UpdateFacilityAsync(Facility facility, IEnumerable<FacilityLocationTypeAssociation> facilityLocationTypeAssociations, CancellationToken cancellationToken);
 }

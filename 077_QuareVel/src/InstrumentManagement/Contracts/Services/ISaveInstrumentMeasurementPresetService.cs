@@ -13,15 +13,15 @@ namespace QuareVel.InstrumentManagement.Contracts.Services;
 /// </remarks>
 public interface ISaveInstrumentMeasurementPresetService
 {
-    (bool justAdded, Guid? instrumentMeasurementPresetId) AddInstrumentMeasurementPreset(InstrumentMeasurementPreset instrumentMeasurementPreset);
+    (bool success, Guid? errorId) AddInstrumentMeasurementPreset(InstrumentMeasurementPreset instrumentMeasurementPreset);
     /// <summary>
     /// Returns whether the preset was added, plus its identifier if available.
     /// </summary>
-    Task<(bool justAdded, Guid? instrumentMeasurementPresetId)> AddInstrumentMeasurementPresetAsync(InstrumentMeasurementPreset instrumentMeasurementPreset, CancellationToken cancellationToken);
+    Task<(bool success, Guid? errorId)> AddInstrumentMeasurementPresetAsync(InstrumentMeasurementPreset instrumentMeasurementPreset, CancellationToken cancellationToken);
 
-    (bool justUpdated, Guid? instrumentMeasurementPresetId) UpdateInstrumentMeasurementPreset(InstrumentMeasurementPreset instrumentMeasurementPreset);
+    (bool success, Guid? errorId) UpdateInstrumentMeasurementPreset(InstrumentMeasurementPreset instrumentMeasurementPreset);
     /// <summary>
     /// Returns whether the preset was updated, plus its identifier if available.
     /// </summary>
-    Task<(bool justUpdated, Guid? instrumentMeasurementPresetId) > UpdateInstrumentMeasurementPresetAsync(InstrumentMeasurementPreset instrumentMeasurementPreset, CancellationToken cancellationToken);
+    Task<(bool success, Guid? errorId)> UpdateInstrumentMeasurementPresetAsync(InstrumentMeasurementPreset instrumentMeasurementPreset, CancellationToken cancellationToken);
 }

@@ -7,20 +7,20 @@ namespace QuareVel.ProfileManagement.Contracts.Services;
 /// </summary>
 public interface ISaveProfileService
 {
-    (bool, Guid?) AddProfile(
+    (bool Success, Guid? ErrorId) AddProfile(
         UserProfile profile,
         IEnumerable<ProfileAccessPermissionAssociation> profileAccessPermissionAssociations);
 
-    Task<(bool, Guid?)> AddProfileAsync(
+    Task<(bool Success, Guid? ErrorId)> AddProfileAsync(
         UserProfile profile,
         IEnumerable<ProfileAccessPermissionAssociation> profileAccessPermissionAssociations,
         CancellationToken cancellationToken);
 
-    (bool, Guid?  ) UpdateProfile(
+    (bool Success, Guid? ErrorId) UpdateProfile(
         UserProfile profile,
         IEnumerable<ProfileAccessPermissionAssociation> profileAccessPermissionAssociations);
 
-    Task<(bool, Guid?)> UpdateProfileAsync(
+    Task<(bool Success, Guid? ErrorId)> UpdateProfileAsync(
         UserProfile profile,
         IEnumerable<ProfileAccessPermissionAssociation> profileAccessPermissionAssociations,
         CancellationToken cancellationToken);

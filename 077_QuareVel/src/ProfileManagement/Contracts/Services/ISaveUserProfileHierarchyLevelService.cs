@@ -7,15 +7,15 @@ namespace QuareVel.ProfileManagement.Contracts.Services;
 /// </summary>
 public interface ISaveUserProfileHierarchyLevelService
 {
-    (bool, Guid?) AddProfileHierarchyLevel(UserProfileHierarchyLevel userProfileHierarchyLevel);
+    (bool Success, Guid? ErrorId) AddProfileHierarchyLevel(UserProfileHierarchyLevel userProfileHierarchyLevel);
 
-    Task<(bool, Guid?)> AddProfileHierarchyLevelAsync(
+    Task<(bool Success, Guid? ErrorId)> AddProfileHierarchyLevelAsync(
         UserProfileHierarchyLevel userProfileHierarchyLevel,
         CancellationToken cancellationToken);
 
-    (bool, Guid?) UpdateProfileHierarchyLevel(UserProfileHierarchyLevel userProfileHierarchyLevel);
+    (bool Success, Guid? ErrorId) UpdateProfileHierarchyLevel(UserProfileHierarchyLevel userProfileHierarchyLevel);
 
-    Task<(bool, Guid?)> UpdateProfileHierarchyLevelAsync(
+    Task<(bool Success, Guid? ErrorId)> UpdateProfileHierarchyLevelAsync(
         UserProfileHierarchyLevel userProfileHierarchyLevel,
         CancellationToken cancellationToken);
 }

@@ -7,11 +7,11 @@ namespace QuareVel.ResourceManagement.Contracts.Services;
 /// </summary>
 public interface ISaveResourceSetService
 {
-    (bool, Guid?) AddResourceSet(ResourceTranslation resourceTranslation);
+    (bool success, Guid? resourceError) AddResourceSet(ResourceTranslation resourceTranslation);
 
-    Task<(bool, Guid?)> AddResourceSetAsync(ResourceTranslation resourceTranslation, CancellationToken cancellationToken);
+    Task<(bool success, Guid? resourceError)> AddResourceSetAsync(ResourceTranslation resourceTranslation, CancellationToken cancellationToken);
 
-    (bool, Guid?) UpdateResourceSet(ResourceTranslation resourceTranslation);
+    (bool success, Guid? resourceError) UpdateResourceSet(ResourceTranslation resourceTranslation);
 
-    Task<(bool, Guid?)> UpdateResourceSetAsync(ResourceTranslation resourceTranslation, CancellationToken cancellationToken);
+    Task<(bool success, Guid? resourceError)> UpdateResourceSetAsync(ResourceTranslation resourceTranslation, CancellationToken cancellationToken);
 }

@@ -5,7 +5,7 @@ namespace QuareVel.SiteManagement.Contracts.Services;
 /// </summary>
 public interface IDeleteSiteService
 {
-    (bool, Guid?) DeleteSite(Guid siteId);
+    (bool success, Guid? messageType) DeleteSite(Guid siteId);
 
-    Task<(bool, Guid?)> DeleteSiteAsync(Guid siteId, CancellationToken cancellationToken);
+    Task<(bool success, Guid? messageId)> DeleteSiteAsync(Guid siteId, CancellationToken cancellationToken);
 }

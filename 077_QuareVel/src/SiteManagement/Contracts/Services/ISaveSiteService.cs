@@ -7,11 +7,11 @@ namespace QuareVel.SiteManagement.Contracts.Services;
 /// </summary>
 public interface ISaveSiteService
 {
-    (bool, Guid?) AddSite(Site site);
+    (bool success, Guid? messageType) AddSite(Site site);
 
-    Task<(bool, Guid?)> AddSiteAsync(Site site, CancellationToken cancellationToken);
+    Task<(bool success, Guid? messageType)> AddSiteAsync(Site site, CancellationToken cancellationToken);
 
-    (bool, Guid?) UpdateSite(Site site);
+    (bool success, Guid? messageType) UpdateSite(Site site);
 
-    Task<(bool, Guid?)> UpdateSiteAsync(Site site, CancellationToken cancellationToken);
+    Task<(bool success, Guid? messageType)> UpdateSiteAsync(Site site, CancellationToken cancellationToken);
 }

@@ -5,7 +5,7 @@ namespace QuareVel.UserManagement.Contracts.Services;
 /// </summary>
 public interface IDeleteUserService
 {
-    (bool, Guid?) DeleteUser(Guid userId);
+    (bool success, Guid? messageId) DeleteUser(Guid userId);
 
-    Task<(bool, Guid?)> DeleteUserAsync(Guid userId, CancellationToken cancellationToken);
+    Task<(bool success, Guid? messageId)> DeleteUserAsync(Guid userId, CancellationToken cancellationToken);
 }

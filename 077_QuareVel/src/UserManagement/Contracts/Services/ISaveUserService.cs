@@ -7,23 +7,23 @@ namespace QuareVel.UserManagement.Contracts.Services;
 /// </summary>
 public interface ISaveUserService
 {
-    (bool, Guid?) AddUser(User user, bool verifyPasswordRules);
+    (bool Success, Guid? ErrorMessageId) AddUser(User user, bool verifyPasswordRules);
 
-    Task<(bool, Guid?)> AddUserAsync(User user, bool verifyPasswordRules, CancellationToken cancellationToken);
+    Task<(bool Success, Guid? ErrorMessageId)> AddUserAsync(User user, bool verifyPasswordRules, CancellationToken cancellationToken);
     
-    (bool, Guid?) UpdateUser(User user);
+    (bool Success, Guid? ErrorMessageId) UpdateUser(User user);
 
-    Task<(bool, Guid?)> UpdateAsync(User user, CancellationToken cancellationToken);
+    Task<(bool Success, Guid? ErrorMessageId)> UpdateAsync(User user, CancellationToken cancellationToken);
     
-    (bool, Guid?, DateTime?) ChangePassword(Guid userId, string password);
+    (bool Success, Guid? ErrorMessageId, DateTime? LastModified) ChangePassword(Guid userId, string password);
 
-    Task<(bool, Guid?, DateTime?)> ChangePasswordAsync(Guid userId, string password, CancellationToken cancellationToken);
+    Task<(bool Success, Guid? ErrorMessageId, DateTime? LastModified)> ChangePasswordAsync(Guid userId, string password, CancellationToken cancellationToken);
     
-    (bool, Guid?) ChangePassword(Guid userId, string encryptedPassword, Guid salt);
+    (bool Success, Guid? ErrorMessageId) ChangePassword(Guid userId, string encryptedPassword, Guid salt);
 
-    Task<(bool, Guid?)> ChangePasswordAsync(Guid userId, string encryptedPassword, Guid salt, CancellationToken cancellationToken);
+    Task<(bool Success, Guid? ErrorMessageId)> ChangePasswordAsync(Guid userId, string encryptedPassword, Guid salt, CancellationToken cancellationToken);
     
-    (bool, DateTime?) UnlockUser(Guid userId);
+    (bool Success, DateTime? UnlockedAt) UnlockUser(Guid userId);
 
-    Task<(bool, DateTime?)> UnlockUserAsync(Guid userId, CancellationToken cancellationToken);
+    Task<(bool Success, DateTime? UnlockedAt)> UnlockUserAsync(Guid userId, CancellationToken cancellationToken);
 }

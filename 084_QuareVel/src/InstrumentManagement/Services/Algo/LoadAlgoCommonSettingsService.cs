@@ -2,7 +2,6 @@ using QuareVel.Configuration.Contracts.Services;
 using QuareVel.InstrumentManagement.Model.Platform.Algo;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
-using QuareVel.TextTable.Contracts.Services;
 
 namespace QuareVel.InstrumentManagement.Services.Algo
 {

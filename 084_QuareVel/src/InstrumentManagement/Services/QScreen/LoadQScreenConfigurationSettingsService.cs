@@ -1,9 +1,7 @@
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.InstrumentManagement.Contracts.Services.Configuration;
 using QuareVel.InstrumentManagement.Model.Platform.QScreen;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
-using QuareVel.TextTable.Contracts.Services;
 
 namespace QuareVel.InstrumentManagement.Services.QScreen
 {

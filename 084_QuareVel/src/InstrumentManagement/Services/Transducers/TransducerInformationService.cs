@@ -28,7 +28,7 @@ namespace QuareVel.InstrumentManagement.Services.Transducers
 
         /// <summary>
         /// Maps the numeric probe type code to its generic family; any code not listed gives
-        /// Unknown.
+        /// NotValid.
         /// </summary>
         public GenericTransducerType GetGenericTransducerType(ProbeTypes probeType)
         {
@@ -48,7 +48,7 @@ namespace QuareVel.InstrumentManagement.Services.Transducers
                 case 56646:
                 case 56677:
                 case 56678:
-                    return GenericTransducerType.Phased;
+                    return GenericTransducerType.Headphone;
                 case 41530:
                 case 41531:
                 case 41533:
@@ -58,7 +58,7 @@ namespace QuareVel.InstrumentManagement.Services.Transducers
                 case 41548:
                 case 41779:
                 case 41780:
-                    return GenericTransducerType.CurvedLinear;
+                    return GenericTransducerType.InsertEarPhone;
                 case 34577:
                 case 34578:
                 case 34579:
@@ -74,20 +74,20 @@ namespace QuareVel.InstrumentManagement.Services.Transducers
                 case 65029:
                 case 65031:
                 case 65043:
-                    return GenericTransducerType.Doppler;
+                    return GenericTransducerType.EarProbe;
                 case 2929:
                 case 2930:
                 case 2945:
                 case 2946:
-                    return GenericTransducerType.Matrix;
+                    return GenericTransducerType.BoneConductor;
                 case 41726:
                 case 41727:
-                    return GenericTransducerType.Wearable;
+                    return GenericTransducerType.Speaker;
                 case 41712:
                 case 52930:
-                    return GenericTransducerType.ShortLinear;
+                    return GenericTransducerType.Other;
                 default:
-                    return GenericTransducerType.Unknown;
+                    return GenericTransducerType.NotValid;
             }
         }
 
@@ -95,8 +95,8 @@ namespace QuareVel.InstrumentManagement.Services.Transducers
         {
             string result;
             var type = GetGenericTransducerType((ProbeTypes)probeType); 
-            // Unknown types and types without a translation both give an empty string.
-            return type != GenericTransducerType.Unknown && _resourceDeliveryService.TryGet(type, out result) ? result : string.Empty;
+            // NotValid types and types without a translation both give an empty string.
+            return type != GenericTransducerType.NotValid && _resourceDeliveryService.TryGet(type, out result) ? result : string.Empty;
         }
 
         /// <summary>

@@ -1,23 +1,19 @@
 using QuareVel.ApplicationManagement.Contracts.Services;
-using QuareVel.Dto.Application;
 using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Dto.Localization;
-using QuareVel.Extensions.Utilities;
 using QuareVel.FacilityManagement.Contracts.Services;
 using QuareVel.FacilityManagement.Model;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.LocationManagement.Contracts.Services;
-using QuareVel.LocationManagement.Dto;
 using QuareVel.LocationManagement.Model;
 using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static QuareVel.LocationManagement.Services.Constants;
-using static QuareVel.LocationManagement.Services.DependencyRegistrationServices;
+using static QuareVel.Constants;
+using static QuareVel.DependencyRegistrationServices;
 
 namespace QuareVel.LocationManagement.Services.Seeds
 {
@@ -146,7 +142,7 @@ namespace QuareVel.LocationManagement.Services.Seeds
 
 
                 // Deleted sites are loaded too, so they also receive links to the new types.
-                List<Facility> existingFacilities = (await this._loadFacilitiesService.LoadAsync(isIncludedDeleted: true, cancellationToken)).ToList();
+                List<Facility> existingFacilities = (await this._loadFacilitiesService.LoadAsync(loadActiveFacilitiesOnly: false, cancellationToken)).ToList();
 
                 if (newLocationTypeIds.Any() || existingFacilities.Any())
                 {
@@ -157,7 +153,7 @@ namespace QuareVel.LocationManagement.Services.Seeds
                             continue;
                         }
 
-                        IEnumerable<FacilityLocationTypeAssociation> existingAssociation = await this._loadFacilityLocationTypeAssociationService.LoadAsync(existingFacility.Id, isIncludedDeleted: true, cancellationToken);
+                        IEnumerable<FacilityLocationTypeAssociation> existingAssociation = await this._loadFacilityLocationTypeAssociationService.LoadAsync(existingFacility.Id, loadActiveLocationTypesOnly: false, cancellationToken);
 
                         // Links are added only to a site with no links at all, deleted links
                         // included. A site with even one link is left untouched. For example, with
@@ -200,8 +196,7 @@ namespace QuareVel.LocationManagement.Services.Seeds
                 }
                 else
                 {
-                    // The commit result is discarded, so a failed commit is not reported here.
-                    _ = databaseStoreService.Commit();
+                    databaseStoreService.Commit();
                 }
             }
         }

@@ -15,7 +15,6 @@ using DataStore.Contracts.Services;
 using Dto;
 using Logger.Contracts.Services;
 using Model;
-using Model.Extensions;
 using QuareVel.Dto.PatientManagement;
 
 /// <summary>
@@ -94,6 +93,12 @@ internal class LoadDtoContactTypeService : ILoadDtoContactTypeService
     #endregion
 
     /// <inheritdoc />
+    public DtoBusinessResultEntities<DtoContactType> Load(bool? loadActiveOnly)
+    {
+        return Task.Run(() => LoadAsync(loadActiveOnly, CancellationToken.None)).GetAwaiter().GetResult();
+    }
+
+    /// <inheritdoc />
     public async Task<DtoBusinessResultEntities<DtoContactType>> LoadAsync(bool? loadActiveOnly, CancellationToken cancellationToken)
     {
         // The transaction wraps all four loads so they read one consistent state of the patient
@@ -106,17 +111,17 @@ internal class LoadDtoContactTypeService : ILoadDtoContactTypeService
 
             // Null contact types are dropped here, so the null checks inside the loop below never
             // skip an entry.
-            var contactTypes = (await this._contactTypeDataAccessService.LoadAsync(cancellationToken)).Where(ct => ct != null).ToList();
+            var contactTypes = (await this._contactTypeDataAccessService.LoadAsync(loadActiveOnly, cancellationToken)).Where(ct => ct != null).ToList();
             // ToDictionary throws on a duplicate contact id, and that exception is not a
             // DataStoreException, so it is logged, rolled back and rethrown instead of becoming a
             // load-failure result.
-            var contactsDictionary = (await this._contactLoadDataAccessService.LoadAsync(contactTypes.Select(ct => ct.ContactId), cancellationToken)).Where(k => k != null).ToDictionary(k => k.Id, v => v);
+            var contactsDictionary = (await this._contactLoadDataAccessService.LoadByIdsAsync(contactTypes.Select(ct => ct.ContactId), cancellationToken)).Where(k => k != null).ToDictionary(k => k.Id, v => v);
             // Associations are keyed by contact and address type, so a contact may have at most
             // one association per address type; a second one throws while building the dictionary.
-            var contactAddressAssociationDictionary = (await this._contactToContactAddressAssociationsDataAccessService.LoadAsync(contactTypes.Select(ct => ct.ContactId), cancellationToken)).Where(k => k != null).ToDictionary(k => (k.ContactId, k.AddressType), v => v);
+            var contactAddressAssociationDictionary = (await this._contactToContactAddressAssociationsDataAccessService.LoadByContactIdsAsync(contactTypes.Select(ct => ct.ContactId), null, cancellationToken)).Where(k => k != null).ToDictionary(k => (k.ContactId, k.AddressType), v => v);
             // Only addresses referenced by some association are requested, whatever their address
             // type, though only primary ones are used below.
-            var addressesDictionary = (await this._contactAddressesLoadDataAccessService.LoadAsync(contactAddressAssociationDictionary.Select(ca => ca.Value.ContactAddressId), cancellationToken)).Where(k => k != null).ToDictionary(k => k.Id, v => v);
+            var addressesDictionary = (await this._contactAddressesLoadDataAccessService.LoadByIdAsync(contactAddressAssociationDictionary.Select(ca => ca.Value.ContactAddressId), cancellationToken)).Where(k => k != null).ToDictionary(k => k.Id, v => v);
 
             // A concurrent bag gives no ordering guarantee, so callers must not rely on the result
             // following the order of the loaded contact types.

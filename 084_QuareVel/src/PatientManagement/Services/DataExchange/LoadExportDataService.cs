@@ -76,6 +76,14 @@ internal class LoadExportDataService : ILoadExportDataService
     #region Public Methods
 
     /// <summary>
+    /// Synchronous form of LoadAsync.
+    /// </summary>
+    public IEnumerable<DtoExportPatientData> Load(ExportCharacteristics exportCharacteristics, IEnumerable<DtoPatientIdWithOptionalAudiologyTestId> patientAndTestIds)
+    {
+        return Task.Run(() => LoadAsync(exportCharacteristics, patientAndTestIds, CancellationToken.None)).GetAwaiter().GetResult();
+    }
+
+    /// <summary>
     /// Loads all export data in three rounds. The first round loads patients, contacts, addresses,
     /// patient comments, risk indicators, contact types and tests together. The second round loads
     /// the physician and audiologist contacts named by the loaded patients. The third round loads

@@ -98,7 +98,7 @@ internal class LoadSelectedPatientsAndTestsService : ILoadSelectedExportPatients
             if (!selectPatientIdentifiers.Any())
             {
                 databaseStoreService.Commit();
-                return new DtoBusinessResultEntities<DtoExportPatientData>(success: true);
+                return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: true);
             }
 
             // load patient and test identifiers
@@ -106,7 +106,7 @@ internal class LoadSelectedPatientsAndTestsService : ILoadSelectedExportPatients
             if (!patientAndTestIds.Any())
             {
                 databaseStoreService.Commit();
-                return new DtoBusinessResultEntities<DtoExportPatientData>(success: false);
+                return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: false);
             }
 
             // load export
@@ -114,13 +114,13 @@ internal class LoadSelectedPatientsAndTestsService : ILoadSelectedExportPatients
 
             // commit transaction
             databaseStoreService.Commit();
-            return new DtoBusinessResultEntities<DtoExportPatientData>(success: true, innerResults: exportData);
+            return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: true, entities: exportData);
         }
         catch (DataStore.Contracts.Model.DataStoreException dataStoreException)
         {
             databaseStoreService.Rollback();
             this._logger.Error(dataStoreException, $"Data store failure while loading selected patients and tests for data exchange system \"{dataExchangeSystem}\".");
-            return new DtoBusinessResultEntities<DtoExportPatientData>(success: false, messageId: PatientManagementMessageIds.DataStoreLoadFailure);
+            return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: false, messageId: PatientManagementMessageIds.DataStoreLoadFailure);
         }
         catch (Exception exception)
         {
@@ -156,7 +156,7 @@ internal class LoadSelectedPatientsAndTestsService : ILoadSelectedExportPatients
             if (!selectPatientIdentifiers.Any())
             {
                 databaseStoreService.Commit();
-                return new DtoBusinessResultEntities<DtoExportPatientData>(success: true);
+                return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: true);
             }
 
             // load patient and test identifiers
@@ -164,7 +164,7 @@ internal class LoadSelectedPatientsAndTestsService : ILoadSelectedExportPatients
             if (!patientAndTestIds.Any())
             {
                 databaseStoreService.Commit();
-                return new DtoBusinessResultEntities<DtoExportPatientData>(success: false);
+                return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: false);
             }
 
             // load export
@@ -172,13 +172,13 @@ internal class LoadSelectedPatientsAndTestsService : ILoadSelectedExportPatients
 
             // commit transaction
             databaseStoreService.Commit();
-            return new DtoBusinessResultEntities<DtoExportPatientData>(success: true, innerResults: exportData);
+            return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: true, entities: exportData);
         }
         catch (DataStore.Contracts.Model.DataStoreException dataStoreException)
         {
             databaseStoreService.Rollback();
             this._logger.Error(dataStoreException, $"Data store failure while loading selected patients and tests for data exchange system \"{dataExchangeSystem}\".");
-            return new DtoBusinessResultEntities<DtoExportPatientData>(success: false, messageId: PatientManagementMessageIds.DataStoreLoadFailure);
+            return new DtoBusinessResultEntities<DtoExportPatientData>(isOperationSuccessful: false, messageId: PatientManagementMessageIds.DataStoreLoadFailure);
         }
         catch (Exception exception)
         {

@@ -162,7 +162,7 @@ internal class DtoPatientInformationAddService : Contracts.Services.DtoPatientIn
                     {
                         PatientId = dtoPatientInformation.Patient.Id,
                         ContactId = dtoPatientInformation.PatientContact.Id,
-                        RelationToPatient = PatientManagement.Model.ContactRelationType.SelfPatient
+                        RelationToPatient = PatientManagement.Model.ContactRelationType.Patient
                     });
 
                 // address
@@ -205,7 +205,7 @@ internal class DtoPatientInformationAddService : Contracts.Services.DtoPatientIn
                     {
                         PatientId = dtoPatientInformation.Patient.Id,
                         ContactId = dtoPatientInformation.MotherContact.Id,
-                        RelationToPatient = PatientManagement.Model.ContactRelationType.Mother
+                        RelationToPatient = PatientManagement.Model.ContactRelationType.BirthMother
                     });
 
                 // address
@@ -252,7 +252,7 @@ internal class DtoPatientInformationAddService : Contracts.Services.DtoPatientIn
                 {
                     PatientId = dtoPatientInformation.Patient.Id,
                     ContactId = dtoPatientInformation.CaregiverContact.Id,
-                    RelationToPatient = PatientManagement.Model.ContactRelationType.Caregiver
+                    RelationToPatient = PatientManagement.Model.ContactRelationType.PreferredContact
                 });
 
                 // add address
@@ -423,7 +423,7 @@ internal class DtoPatientInformationAddService : Contracts.Services.DtoPatientIn
                     {
                         PatientId = dtoPatientInformation.Patient.Id,
                         ContactId = dtoPatientInformation.PatientContact.Id,
-                        RelationToPatient = PatientManagement.Model.ContactRelationType.SelfPatient
+                        RelationToPatient = PatientManagement.Model.ContactRelationType.Patient
                     }, cancellationToken);
 
                 // address
@@ -465,7 +465,7 @@ internal class DtoPatientInformationAddService : Contracts.Services.DtoPatientIn
                     {
                         PatientId = dtoPatientInformation.Patient.Id,
                         ContactId = dtoPatientInformation.MotherContact.Id,
-                        RelationToPatient = PatientManagement.Model.ContactRelationType.Mother
+                        RelationToPatient = PatientManagement.Model.ContactRelationType.BirthMother
                     }, cancellationToken);
 
                 // address
@@ -512,7 +512,7 @@ internal class DtoPatientInformationAddService : Contracts.Services.DtoPatientIn
                 {
                     PatientId = dtoPatientInformation.Patient.Id,
                     ContactId = dtoPatientInformation.CaregiverContact.Id,
-                    RelationToPatient = PatientManagement.Model.ContactRelationType.Caregiver
+                    RelationToPatient = PatientManagement.Model.ContactRelationType.PreferredContact
                 }, cancellationToken);
 
                 // add address

@@ -67,6 +67,11 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
             _logger = logFactoryService.Create(Constants.LoggerName);
         }
 
+        public DtoBusinessResultEntities<DtoPatientInformation> LoadByIds(IEnumerable<Guid> patientIds)
+        {
+            return Task.Run(() => LoadByIdsAsync(patientIds, CancellationToken.None)).GetAwaiter().GetResult();
+        }
+
         public async Task<DtoBusinessResultEntities<DtoPatientInformation>> LoadByIdsAsync(IEnumerable<Guid> patientIds, CancellationToken cancellationToken)
         {
             var serviceResult = new DtoBusinessResultEntities<DtoPatientInformation>();
@@ -153,7 +158,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         }
                     }
 
-                    if (patient is not null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.Mother), out var motherContactAssociation) && motherContactAssociation is not null)
+                    if (patient is not null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.BirthMother), out var motherContactAssociation) && motherContactAssociation is not null)
                     {
                         if (contactsDictionary?.TryGetValue(motherContactAssociation.ContactId, out Contact motherContact) ?? false)
                         {
@@ -161,7 +166,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         }
                     }
 
-                    if (patient is not null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.Caregiver), out var caregiverContactAssociation) && caregiverContactAssociation is not null)
+                    if (patient is not null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.PreferredContact), out var caregiverContactAssociation) && caregiverContactAssociation is not null)
                     {
                         if (contactsDictionary?.TryGetValue(caregiverContactAssociation.ContactId, out Contact caregiverContact) ?? false)
                         {

@@ -321,7 +321,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                                     {
                                         PatientId      = dtoPatientInformation.Patient.Id,
                                         ContactId      = dtoPatientInformation.PatientContact.Id,
-                                        RelationToPatient = ContactRelationType.Contact
+                                        RelationToPatient = ContactRelationType.Patient
                                     });
                     }
                     else
@@ -397,7 +397,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                                     {
                                         PatientId      = dtoPatientInformation.Patient.Id,
                                         ContactId      = dtoPatientInformation.MotherContact.Id,
-                                        RelationToPatient = ContactRelationType.Mother
+                                        RelationToPatient = ContactRelationType.BirthMother
                                     });
                     }
                     else
@@ -464,7 +464,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                                     {
                                         PatientId      = dtoPatientInformation.Patient.Id,
                                         ContactId      = dtoPatientInformation.CaregiverContact.Id,
-                                        RelationToPatient = ContactRelationType.Caregiver
+                                        RelationToPatient = ContactRelationType.PreferredContact
                                     });
                     }
                     else
@@ -757,7 +757,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                                     {
                                         PatientId      = dtoPatientInformation.Patient.Id,
                                         ContactId      = dtoPatientInformation.PatientContact.Id,
-                                        RelationToPatient = ContactRelationType.Contact
+                                        RelationToPatient = ContactRelationType.Patient
                                     },
                                 cancellationToken);
                     }
@@ -824,7 +824,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                                     {
                                         PatientId      = dtoPatientInformation.Patient.Id,
                                         ContactId      = dtoPatientInformation.MotherContact.Id,
-                                        RelationToPatient = ContactRelationType.Mother
+                                        RelationToPatient = ContactRelationType.BirthMother
                                     },
                                 cancellationToken);
                     }
@@ -889,7 +889,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                                     {
                                         PatientId      = dtoPatientInformation.Patient.Id,
                                         ContactId      = dtoPatientInformation.CaregiverContact.Id,
-                                        RelationToPatient = ContactRelationType.Caregiver
+                                        RelationToPatient = ContactRelationType.PreferredContact
                                     },
                                 cancellationToken);
                     }

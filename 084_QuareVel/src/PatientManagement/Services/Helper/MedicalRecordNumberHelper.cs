@@ -52,10 +52,10 @@ namespace QuareVel.PatientManagement.Services.Helper
             bool returnValue;
             switch (mrnConfiguration.MedicalRecordType)
             {
-                case MedicalRecordTypes.MRC:
+                case MedicalRecordTypes.MedicalResearchCouncilUnitedKingdom:
                     returnValue = IsValidMedicalRecordNumberMrc(mrn);
                     break;
-                case MedicalRecordTypes.Denmark:
+                case MedicalRecordTypes.CprDk:
                     returnValue = CheckDenmark(mrn, mrnConfiguration.Severity);
                     break;
                 case MedicalRecordTypes.Germany:
@@ -297,8 +297,8 @@ namespace QuareVel.PatientManagement.Services.Helper
             string cleanMrn;
             switch (mrnConfiguration.MedicalRecordType)
             {
-                case MedicalRecordTypes.MRC:
-                case MedicalRecordTypes.Denmark:
+                case MedicalRecordTypes.MedicalResearchCouncilUnitedKingdom:
+                case MedicalRecordTypes.CprDk:
                 case MedicalRecordTypes.Germany:
                 case MedicalRecordTypes.Turkey:
                 case MedicalRecordTypes.PathScreeningId:
@@ -541,11 +541,11 @@ namespace QuareVel.PatientManagement.Services.Helper
         {
             switch (medicalRecordType)
             {
-                case MedicalRecordTypes.MRC:
+                case MedicalRecordTypes.MedicalResearchCouncilUnitedKingdom:
                     // Patterns correspond to the digit counts used by the checks: ten digits for
                     // MRC and Denmark, twelve for Germany and PATH ID, eleven for Turkey.
                     return @"\d{3}\d{3}\d{4}";
-                case MedicalRecordTypes.Denmark:
+                case MedicalRecordTypes.CprDk:
                     return @"\d{6}-\d{4}";
                 case MedicalRecordTypes.Germany:
                 case MedicalRecordTypes.PathScreeningId:

@@ -41,9 +41,9 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<DummyMedicalRecordNumberValidationService, DummyMedicalRecordNumberValidationService>();
 
             // Customizable
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberFormatterService, CustomizableRecordNumberFormatterService>(MedicalRecordTypes.Customizable);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberValidationService, CustomizableMedicalRecordNumberValidationService>(MedicalRecordTypes.Customizable);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberInformationService, CustomizableMedicalRecordNumberInformationService>(MedicalRecordTypes.Customizable);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberFormatterService, CustomizableRecordNumberFormatterService>(MedicalRecordTypes.CustomizableFormat);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberValidationService, CustomizableMedicalRecordNumberValidationService>(MedicalRecordTypes.CustomizableFormat);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberInformationService, CustomizableMedicalRecordNumberInformationService>(MedicalRecordTypes.CustomizableFormat);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<CustomizableRecordNumberFormatterService,       CustomizableRecordNumberFormatterService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<CustomizableMedicalRecordNumberValidationService, CustomizableMedicalRecordNumberValidationService>();
 
@@ -72,9 +72,9 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<QuareVelRecordNumberValidationService, QuareVelRecordNumberValidationService>();
 
             // Denmark
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberFormatterService, Denmark.DenmarkMedicalRecordNumberFormatterService>(MedicalRecordTypes.Denmark);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberValidationService, Denmark.DenmarkMedicalRecordNumberValidationService>(MedicalRecordTypes.Denmark);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberInformationService, Denmark.DenmarkMedicalRecordNumberInformationService>(MedicalRecordTypes.Denmark);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberFormatterService, Denmark.DenmarkMedicalRecordNumberFormatterService>(MedicalRecordTypes.CprDk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberValidationService, Denmark.DenmarkMedicalRecordNumberValidationService>(MedicalRecordTypes.CprDk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IMedicalRecordNumberInformationService, Denmark.DenmarkMedicalRecordNumberInformationService>(MedicalRecordTypes.CprDk);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<Denmark.DenmarkMedicalRecordNumberFormatterService,     Denmark.DenmarkMedicalRecordNumberFormatterService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<Denmark.DenmarkMedicalRecordNumberValidationService,   Denmark.DenmarkMedicalRecordNumberValidationService>();
 

@@ -126,11 +126,11 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers
                 // default case and are returned unchanged.
                 case MedicalRecordTypes.Germany:
                 case MedicalRecordTypes.QuareVel:
-                case MedicalRecordTypes.Denmark:
+                case MedicalRecordTypes.CprDk:
                 case MedicalRecordTypes.PrisariaEngland:
                 case MedicalRecordTypes.Turkey:
                 case MedicalRecordTypes.SolronorBavaria:
-                case MedicalRecordTypes.Customizable:
+                case MedicalRecordTypes.CustomizableFormat:
                     {
                         bool rebuild = false;
                         var result = new StringBuilder(mrn.Length);

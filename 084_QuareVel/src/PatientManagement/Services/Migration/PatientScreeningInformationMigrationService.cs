@@ -25,13 +25,13 @@ namespace QuareVel.PatientManagement.Services.Migration
         /// Copies the work-list fields from the external record only when it is newer. The first
         /// item of the result tells the caller whether to store the returned record.
         /// </summary>
-        public MigrationResult<(bool ShouldBeUpdated, PatientScreeningInformation PatientScreeningInformation)>
-            MigrateWorkListStatus(PatientScreeningInformation existingPatientScreeningInformation,
-                                  PatientScreeningInformation externalPatientScreeningInformation)
+        public MigrationResult<(bool isImportPossible, Model.PatientScreeningInformation patientScreeningInformation)>
+            MigrateWorkListStatus(Model.PatientScreeningInformation existingPatientScreeningInformation,
+                                  Model.PatientScreeningInformation externalPatientScreeningInformation)
         {
             // Starts as (false, null). That is returned when both inputs are null, when only the
             // existing one is set, or when the external change is not newer.
-            var result = new MigrationResult<(bool ShouldBeUpdated, PatientScreeningInformation PatientScreeningInformation)>
+            var result = new MigrationResult<(bool ShouldBeUpdated, Model.PatientScreeningInformation PatientScreeningInformation)>
                              {
                                  Result = (false, null)
                              };

@@ -73,7 +73,7 @@ internal class EvaluateAepsTestResultService : IEvaluateCombinedTestTypeTestResu
 
     #region IEvaluateCombinedTestTypeTestResultService
 
-    public DtoBusinessEntity Set(IEnumerable<(Guid PatientId, IEnumerable<Guid> PatientSequenceGroupIds)> patientSequenceTest)
+    public DtoBusinessEntity Set(IEnumerable<(Guid CombinedTestPatientAudiologyTestAudiologyTestInformationId, IEnumerable<Guid> RelevantPatientAudiologyTestAudiologyTestInformationIds)> patientSequenceTest)
     {
         var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
 
@@ -138,7 +138,7 @@ internal class EvaluateAepsTestResultService : IEvaluateCombinedTestTypeTestResu
         return new DtoBusinessEntity(true);
     }
 
-    public async Task<DtoBusinessEntity> SetAsync(IEnumerable<(Guid PatientId, IEnumerable<Guid> PatientSequenceGroupIds)> patientSequenceTest, CancellationToken cancellationToken)
+    public async Task<DtoBusinessEntity> SetAsync(IEnumerable<(Guid CombinedTestPatientAudiologyTestAudiologyTestInformationId, IEnumerable<Guid> RelevantPatientAudiologyTestAudiologyTestInformationIds)> patientSequenceTest, CancellationToken cancellationToken)
     {
         var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
 

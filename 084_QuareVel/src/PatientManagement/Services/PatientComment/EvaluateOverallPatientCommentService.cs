@@ -75,7 +75,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
             // sequence; an array passed in is reused as is.
             var patientIdList = patientIds as Guid[] ?? patientIds.ToArray();
 
-            List<PatientScreeningInformation> existingPatientScreeningInformationList
+            List<Model.PatientScreeningInformation> existingPatientScreeningInformationList
                 = _patientScreeningInformationLoadService.Load(patientIdList).ToList();
 
             List<DtoOverallPatientCommentState> dtoOverallPatientPredefinedCommentStates
@@ -98,7 +98,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
             {
                 // Takes the entity already changed by OverwriteChanged, so the first try saves it
                 // without reloading.
-                PatientScreeningInformation? patientScreeningInformation =
+                Model.PatientScreeningInformation? patientScreeningInformation =
                     existingPatientScreeningInformationList.FirstOrDefault(psi => psi is not null && psi.Id == patientId);
 
                 if (patientScreeningInformation is null)
@@ -144,7 +144,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
 
                             // The set returned here is ignored; the reloaded entity is saved even
                             // if its flag already matches.
-                            OverwriteChanged(new List<PatientScreeningInformation>
+                            OverwriteChanged(new List<Model.PatientScreeningInformation>
                                              {
                                                  patientScreeningInformation
                                              },
@@ -218,7 +218,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
 
             var patientIdList = patientIds as Guid[] ?? patientIds.ToArray();
 
-            List<PatientScreeningInformation> existingPatientScreeningInformationList = (
+            List<Model.PatientScreeningInformation> existingPatientScreeningInformationList = (
                 await _patientScreeningInformationLoadService.LoadAsync(patientIdList, cancellationToken)).ToList();
 
             List<DtoOverallPatientCommentState> dtoOverallPatientPredefinedCommentStates
@@ -241,7 +241,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
 
             foreach (Guid patientId in changedPatientIds)
             {
-                PatientScreeningInformation? patientScreeningInformation =
+                Model.PatientScreeningInformation? patientScreeningInformation =
                     existingPatientScreeningInformationList.FirstOrDefault(psi => psi is not null && psi.Id == patientId);
 
                 if (patientScreeningInformation is null)
@@ -287,7 +287,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
                                         cancellationToken))
                                     .ToList();
 
-                            OverwriteChanged(new List<PatientScreeningInformation>
+                            OverwriteChanged(new List<Model.PatientScreeningInformation>
                                              {
                                                  patientScreeningInformation
                                              },
@@ -345,13 +345,13 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
     /// returns the ids of the entities it changed. Null entries in any list are skipped.
     /// </summary>
     private HashSet<Guid> OverwriteChanged(
-        List<PatientScreeningInformation> existingPatientScreeningInformationList,
+        List<Model.PatientScreeningInformation> existingPatientScreeningInformationList,
         List<DtoOverallPatientCommentState> dtoOverallPredefinedComments,
         List<DtoOverallPatientCommentState> dtoOverallFreeTextComments)
     {
         var returnValue = new HashSet<Guid>();
 
-        foreach (PatientScreeningInformation? existingPatientScreeningInformation in
+        foreach (Model.PatientScreeningInformation? existingPatientScreeningInformation in
                  existingPatientScreeningInformationList)
         {
             if (existingPatientScreeningInformation is null)

@@ -50,7 +50,7 @@ internal class DeletePatientContactService : IDeletePatientContactService
     /// <summary>
     /// Deletes the contact with this ID. An empty ID throws before any transaction is opened.
     /// </summary>
-    public (bool Success, Guid? MessageId) DeletePatientContactAndAllItems(Guid contactId)
+    public (bool, Guid?) DeletePatientContactAndAllItems(Guid contactId)
     {
         if (contactId == Guid.Empty) throw new ArgumentOutOfRangeException(nameof(contactId));
 
@@ -62,7 +62,7 @@ internal class DeletePatientContactService : IDeletePatientContactService
 
             // Addresses are deleted first, while the contact still exists, then the links, then
             // the contact itself.
-            var patientContactAddresses = _loadPatientContactAddressService.LoadByContact(contactId);
+            var patientContactAddresses = _loadPatientContactAddressService.LoadByContact(contactId, null);
 
             foreach (var patientContactAddress in patientContactAddresses)
             {
@@ -70,11 +70,11 @@ internal class DeletePatientContactService : IDeletePatientContactService
 
                 // The first address that cannot be deleted rolls back every earlier delete and its
                 // message ID is returned; the remaining addresses are not tried.
-                if (!deletePatientContactAddressResults.Success)
+                if (!deletePatientContactAddressResults.Item1)
                 {
                     databaseStoreService.Rollback();
 
-                    return (false, deletePatientContactAddressResults.MessageId);
+                    return (false, deletePatientContactAddressResults.Item2);
                 }
             }
 
@@ -106,7 +106,7 @@ internal class DeletePatientContactService : IDeletePatientContactService
     /// <summary>
     /// Same steps as the synchronous version; null entries in the address list are skipped.
     /// </summary>
-    public async Task<(bool Success, Guid? MessageId)> DeletePatientContactAndAllItemsAsync(Guid contactId, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> DeletePatientContactAndAllItemsAsync(Guid contactId, CancellationToken cancellationToken)
     {
         if (contactId == Guid.Empty) throw new ArgumentOutOfRangeException(nameof(contactId));
 
@@ -161,7 +161,7 @@ internal class DeletePatientContactService : IDeletePatientContactService
     /// Deletes only the first contact of the patient with this relation type. When there is none,
     /// the empty transaction is committed and the call reports success.
     /// </summary>
-    public (bool Success, Guid? MessageId) DeletePatientContactAndAllItems(Guid patientId, ContactRelationType contactRelationType)
+    public (bool, Guid?) DeletePatientContactAndAllItems(Guid patientId, ContactRelationType contactRelationType)
     {
         if (patientId == Guid.Empty) throw new ArgumentOutOfRangeException(nameof(patientId));
 
@@ -177,17 +177,17 @@ internal class DeletePatientContactService : IDeletePatientContactService
 
             if (patientContact != default)
             {
-                var patientContactAddresses = _loadPatientContactAddressService.LoadByContact(patientContact.Id);
+                var patientContactAddresses = _loadPatientContactAddressService.LoadByContact(patientContact.Id, null);
 
                 foreach (var patientContactAddress in patientContactAddresses)
                 {
                     var deletePatientContactAddressResults = _deletePatientContactAddressService.DeletePatientContactAddress(patientContactAddress.Id);
 
-                    if (!deletePatientContactAddressResults.Success)
+                    if (!deletePatientContactAddressResults.Item1)
                     {
                         databaseStoreService.Rollback();
 
-                        return (false, deletePatientContactAddressResults.MessageId);
+                        return (false, deletePatientContactAddressResults.Item2);
                     }
                 }
 
@@ -222,7 +222,7 @@ internal class DeletePatientContactService : IDeletePatientContactService
     /// Async form of the patient-based delete; it too deletes only the first matching contact and
     /// skips null addresses.
     /// </summary>
-    public async Task<(bool Success, Guid? MessageId)> DeletePatientContactAndAllItemsAsync(Guid patientId, ContactRelationType contactRelationType, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> DeletePatientContactAndAllItemsAsync(Guid patientId, ContactRelationType contactRelationType, CancellationToken cancellationToken)
     {
         if (patientId == Guid.Empty) throw new ArgumentOutOfRangeException(nameof(patientId));
 

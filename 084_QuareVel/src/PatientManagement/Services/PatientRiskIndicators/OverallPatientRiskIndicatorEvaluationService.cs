@@ -122,7 +122,7 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
                 if (continueUpdateProcedure)
                 {
                   var dtoOverallPatientRiskIndicatorList = _evaluateOverallPatientRiskIndicatorDataAccessService.Evaluate(patientIdListWithSinglePatient).ToList();
-                  OverwriteChanged(new List<PatientScreeningInformation>() { patientScreeningInformation }, dtoOverallPatientRiskIndicatorList); // because patientScreeningInformation are "root objects" the collection is overwritten
+                  OverwriteChanged(new List<Model.PatientScreeningInformation>() { patientScreeningInformation }, dtoOverallPatientRiskIndicatorList); // because patientScreeningInformation are "root objects" the collection is overwritten
                 }
               }
 
@@ -158,15 +158,15 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
         // exceptions reach the rollback paths.
         databaseStoreService.Commit();
 
-        return new DtoBusinessEntity(success: true);
+        return new DtoBusinessEntity(isOperationSuccessful: true);
       }
       catch (DataStoreException)
       {
         databaseStoreService.Rollback();
         
         return new DtoBusinessEntity(
-          success: false, 
-          failureMessageId: PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
+          isOperationSuccessful: false, 
+          messageId: PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
       }
       catch (Exception e)
       {
@@ -226,7 +226,7 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
                 if (continueUpdateProcedure)
                 {
                   var dtoOverallPatientRiskIndicatorList = (await _evaluateOverallPatientRiskIndicatorDataAccessService.EvaluateAsync(patientIdListWithSinglePatient, cancellationToken)).ToList();
-                  OverwriteChanged(new List<PatientScreeningInformation>() { patientScreeningInformation }, dtoOverallPatientRiskIndicatorList); // because patientScreeningInformation are "root objects" the collection is overwritten
+                  OverwriteChanged(new List<Model.PatientScreeningInformation>() { patientScreeningInformation }, dtoOverallPatientRiskIndicatorList); // because patientScreeningInformation are "root objects" the collection is overwritten
                 }
               }
 
@@ -234,13 +234,13 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
               if (continueUpdateProcedure)
               {
                 var result = await _patientScreeningInformationSaveService.UpdatePatientScreeningInformationAsync(patientScreeningInformation, cancellationToken);
-                if (result.saveWasSuccessful)
+                if (result.Item1)
                 {
                   continueUpdateProcedure = false;
                 }
                 else
                 {
-                  if (result.failureMessageId != PatientManagementMessageIds.ConcurrencyFailure)
+                  if (result.Item2 != PatientManagementMessageIds.ConcurrencyFailure)
                   {
                     // there is no harm in making at least one additional update. 
                     // Therefor this strategy is rather simple pragmatic threaded as a edge case. 
@@ -258,15 +258,15 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
         
         databaseStoreService.Commit();
 
-        return new DtoBusinessEntity(success: true);
+        return new DtoBusinessEntity(isOperationSuccessful: true);
       }
       catch (DataStoreException)
       {
         databaseStoreService.Rollback();
         
         return new DtoBusinessEntity(
-          success: false, 
-          failureMessageId: PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
+          isOperationSuccessful: false, 
+          messageId: PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
       }
       catch (Exception e)
       {
@@ -283,7 +283,7 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
     /// clears the flag. Example: stored null, evaluated AbnormalFlag gives the id back; stored
     /// null, evaluated anything else does not.
     /// </summary>
-    private HashSet<Guid> OverwriteChanged(List<PatientScreeningInformation> existingPatientScreeningInformationList, List<DtoPatientOverallRiskIndicator> dtoOverallPatientRisks)
+    private HashSet<Guid> OverwriteChanged(List<Model.PatientScreeningInformation> existingPatientScreeningInformationList, List<DtoPatientOverallRiskIndicator> dtoOverallPatientRisks)
     {
       HashSet<Guid> changedPatientIds = new HashSet<Guid>();
         
@@ -308,7 +308,7 @@ namespace QuareVel.PatientManagement.Services.PatientRiskIndicators
             // The null check is redundant next to the equality test, but it makes the null case
             // explicit: a null type falls through to the clearing branch.
             if (matchingDtoOverallRiskIndicator.OverallRiskIndicatorValueType != null &&
-                matchingDtoOverallRiskIndicator.OverallRiskIndicatorValueType == RiskIndicatorValueType.AbnormalFlag)
+                matchingDtoOverallRiskIndicator.OverallRiskIndicatorValueType == RiskIndicatorValueType.Yes)
             {
               if (existingPatientScreeningInformation.OverallRiskIndicator != matchingDtoOverallRiskIndicator.OverallRiskIndicatorValueType)
               {

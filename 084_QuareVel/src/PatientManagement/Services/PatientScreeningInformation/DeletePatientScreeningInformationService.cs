@@ -54,7 +54,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         /// Deletes the patient screening information.
         /// </summary>
         /// <param name="patientId">The patient ID to delete the patient screening information for.</param>
-        public (bool IsSuccess, Guid? FailureMessageId) DeletePatientScreeningInformation(Guid patientId)
+        public (bool, Guid?) DeletePatientScreeningInformation(Guid patientId)
         {
             // An empty patient ID throws instead of returning a failure tuple, keeping the failure
             // result for data store errors only.
@@ -98,7 +98,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         /// </summary>
         /// <param name="patientId">The patient ID to delete the patient screening information for.</param>
         /// <param name="cancellationToken">The cancellation token.</param>
-        public async Task<(bool IsSuccess, Guid? FailureMessageId)> DeletePatientScreeningInformationAsync(Guid patientId, CancellationToken cancellationToken)
+        public async Task<(bool, Guid?)> DeletePatientScreeningInformationAsync(Guid patientId, CancellationToken cancellationToken)
         {
             // Validation precedes any await, so an empty ID faults the returned task before any
             // data store work begins.

@@ -92,9 +92,9 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                     // other test types are left out of this call.
                     var allTestTypesWithMostRecentStrategy = new List<TestType>
                     {
-                        TestType.Abr,
-                        TestType.Dpoae,
-                        TestType.Teoae,
+                        TestType.AbrScreening,
+                        TestType.DpoaeScreening,
+                        TestType.TeoaeScreening,
                         TestType.Assr
                     };
                     // Only first-screening sequences are considered in this re-evaluation.
@@ -148,9 +148,9 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 {
                     var allTestTypesWithMostRecentStrategy = new List<TestType>
                     {
-                        TestType.Abr,
-                        TestType.Dpoae,
-                        TestType.Teoae,
+                        TestType.AbrScreening,
+                        TestType.DpoaeScreening,
+                        TestType.TeoaeScreening,
                         TestType.Assr
                     };
                     var allRelevantTestSequenceTypes = new List<TestSequenceType>

@@ -124,7 +124,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 
                 // If no device work-list entries were imported, an empty list is used so the
                 // lookups in the loop find nothing.
-                alienPatientScreeningInformationList ??= new List<PatientScreeningInformation>();
+                alienPatientScreeningInformationList ??= new List<Model.PatientScreeningInformation>();
 
                 var (loadResult, existingPatientScreeningInformationList) = await LoadPatientScreeningInformationAsync(alienPatientIds, cancellationToken);
                 // A failed load of stored data returns false but does not throw, so the finally
@@ -140,7 +140,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                         autoRemoveRule,
                         alienPatientIds,
                         alienPatientScreeningInformationList,
-                        existingPatientScreeningInformationList ?? new List<PatientScreeningInformation>(),
+                        existingPatientScreeningInformationList ?? new List<Model.PatientScreeningInformation>(),
                         cancellationToken);
 
                 return new DtoBusinessResultEntity<bool>(evaluateResult);
@@ -169,8 +169,8 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
             bool deviceSupportsWorkListConcept,
             TodoListAutoremovalRule autoRemoveRule,
             List<Guid> devicePatientIds,
-            List<PatientScreeningInformation> devicePatientScreeningInformationList,
-            List<PatientScreeningInformation> existingPatientScreeningInformationList,
+            List<Model.PatientScreeningInformation> devicePatientScreeningInformationList,
+            List<Model.PatientScreeningInformation> existingPatientScreeningInformationList,
             CancellationToken cancellationToken)
         {
             if (devicePatientIds == null)
@@ -315,7 +315,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         /// </summary>
         private bool EvaluatePatientOnWorkingListUsingAutoRemoval(
             TodoListAutoremovalRule autoRemoveRule,
-            PatientScreeningInformation patientScreeningInformation,
+            Model.PatientScreeningInformation patientScreeningInformation,
             List<AudiologyTestInformation> tests)
         {
             if (patientScreeningInformation == null)
@@ -344,7 +344,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         /// an existing record was found.
         /// </summary>
         private async Task<(bool result, Guid? id)> SavePatientScreeningInformationAsync(
-            PatientScreeningInformation patientScreeningInformation,
+            Model.PatientScreeningInformation patientScreeningInformation,
             bool isNew,
             CancellationToken cancellationToken)
         {
@@ -372,7 +372,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         /// Returns (false, null) when the read fails, so callers must check the flag before using
         /// the list.
         /// </summary>
-        private async Task<(bool result, List<PatientScreeningInformation> patientScreeningInformation)> LoadPatientScreeningInformationAsync(
+        private async Task<(bool result, List<Model.PatientScreeningInformation> patientScreeningInformation)> LoadPatientScreeningInformationAsync(
             List<Guid> devicePatientIds,
             CancellationToken cancellationToken)
         {
@@ -397,7 +397,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
             return (deviceSupportsWorkListConcept, autoRemoveRule);
         }
 
-        private (List<Guid> alienPatientIds, List<PatientScreeningInformation> alienPatientScreeningInformationList) LoadDeviceWorkListData(
+        private (List<Guid> alienPatientIds, List<Model.PatientScreeningInformation> alienPatientScreeningInformationList) LoadDeviceWorkListData(
             IDataExchangeResultSet dataExchangeResultSet)
         {
             // Patients without an id, or with an empty id, are dropped here so that they are never
@@ -407,7 +407,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 .Where(p => p.Patient != null && p.Patient.Id != Guid.Empty)
                 .Select(p => p.Patient.Id)
                 .ToList();
-            var alienPatientScreeningInformationList = dataExchangeResultSet.GetEntities<PatientScreeningInformation>()
+            var alienPatientScreeningInformationList = dataExchangeResultSet.GetEntities<Model.PatientScreeningInformation>()
                                                                             .ToList();
 
             return (alienPatientIds, alienPatientScreeningInformationList);
@@ -421,7 +421,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         /// </summary>
         private (bool isRemovalApplied, PatientWorkListState removalReason) GetEvaluatedWorkListState(
             TodoListAutoremovalRule autoRemoveRule,
-            PatientScreeningInformation patientScreeningInformation,
+            Model.PatientScreeningInformation patientScreeningInformation,
             List<AudiologyTestInformation> tests)
         {
             if (patientScreeningInformation.IsOnWorkingList == false)
@@ -442,7 +442,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 }
                 case TodoListAutoremovalRule.AdjustmentPassedForAtLeastOneTest:
                 {
-                    var hasAdjustmentTests = tests.Any(t => t.ETestResult == AudiologyTestResult.Passed || t.ETestResult == AudiologyTestResult.Completed);
+                    var hasAdjustmentTests = tests.Any(t => t.ETestResult == AudiologyTestResult.Pass || t.ETestResult == AudiologyTestResult.Completed);
                     return !hasAdjustmentTests
                         ? (true, PatientWorkListState.Undefined)
                         : (false, PatientWorkListState.RemovedDueAutoRemovalRuleAdjustmentPassedForAtLeastOneTest);
@@ -452,8 +452,8 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // test results are not checked here.
                 case TodoListAutoremovalRule.DifferentTestObjectsMustAllHavePassedStatus:
                 {
-                    var hasStatusPassed = tests.Any(t => t.ETestObject == TestObject.LeftEar || t.ETestObject == TestObject.Binaural);
-                    var hasStatusCompleted = tests.Any(t => t.ETestObject == TestObject.RightEar || t.ETestObject == TestObject.Binaural);
+                    var hasStatusPassed = tests.Any(t => t.ETestObject == TestObject.LeftEar || t.ETestObject == TestObject.BothEars);
+                    var hasStatusCompleted = tests.Any(t => t.ETestObject == TestObject.RightEar || t.ETestObject == TestObject.BothEars);
 
                     return !(hasStatusPassed && hasStatusCompleted)
                         ? (true, PatientWorkListState.Undefined)
@@ -464,8 +464,8 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // different tests.
                 case TodoListAutoremovalRule.LeftRightObjectsMustAllHavePassedStatus:
                 {
-                    var hasStatusPassedLeft = tests.Any(t => t.ELeftEarTestResult == AudiologyTestResult.Passed || t.ELeftEarTestResult == AudiologyTestResult.Completed);
-                    var hasStatusPassedRight = tests.Any(t => t.ERightEarTestResult == AudiologyTestResult.Passed || t.ERightEarTestResult == AudiologyTestResult.Completed);
+                    var hasStatusPassedLeft = tests.Any(t => t.ELeftEarTestResult == AudiologyTestResult.Pass || t.ELeftEarTestResult == AudiologyTestResult.Completed);
+                    var hasStatusPassedRight = tests.Any(t => t.ERightEarTestResult == AudiologyTestResult.Pass || t.ERightEarTestResult == AudiologyTestResult.Completed);
 
                     return !(hasStatusPassedLeft && hasStatusPassedRight)
                         ? (true, PatientWorkListState.Undefined)

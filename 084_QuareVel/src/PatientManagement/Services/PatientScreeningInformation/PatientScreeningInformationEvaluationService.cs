@@ -149,7 +149,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 
                 // BestResult selects the best-result evaluation with its own option. Any other
                 // configured value falls through to the last-result evaluation.
-                var dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestResult
+                var dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins
                     ? _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateBestResult(patientIdList, testTypeList, patientManagementConfiguration.BestAudiologyTestResultAggregationOption).ToList()
                     : _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateLastResult(patientIdList, testTypeList, patientManagementConfiguration.LastAudiologyTestResultAggregationOption).ToList();
 
@@ -160,7 +160,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // results are left untouched.
                 if (testSequenceTypeList.Any())
                 {
-                    dtoOverallCombinedScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestResult
+                    dtoOverallCombinedScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins
                         ? _evaluateOverallTestSequenceDataAccessService.EvaluateBestResult(patientIdList, testSequenceTypeList, patientManagementConfiguration.BestAudiologyTestResultAggregationOption).ToList()
                         : _evaluateOverallTestSequenceDataAccessService.EvaluateLastResult(patientIdList, testSequenceTypeList, patientManagementConfiguration.LastAudiologyTestResultAggregationOption).ToList();
                 }
@@ -213,7 +213,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 {
                                     // we have to repeat the evaluation to get a patient screening information that is actually on top of the respective patient's patient screening information
                                 
-                                    dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestResult
+                                    dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins
                                         ? _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateBestResult(patientIdList, testTypeList, patientManagementConfiguration.BestAudiologyTestResultAggregationOption).ToList()
                                         : _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateLastResult(patientIdList, testTypeList, patientManagementConfiguration.LastAudiologyTestResultAggregationOption)
                                             .ToList();
@@ -238,11 +238,11 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 // The save service reports failure through a result rather than an
                                 // exception. Only a failure flagged as a concurrency failure leads
                                 // to another attempt.
-                                if (saveResult.isSuccessful)
+                                if (saveResult.Item1)
                                 {
                                     continueUpdateProcedure = false;
                                 }
-                                else if (saveResult.outcomeId != PatientManagementMessageIds.ConcurrencyFailure)
+                                else if (saveResult.Item2 != PatientManagementMessageIds.ConcurrencyFailure)
                                 {
                                     // failure due to reasons unrelated to a concurrency conflict; terminate the update procedure 
                                 
@@ -331,7 +331,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // the first save attempt.
                 var existingPatientScreeningInformationList = (await _patientScreeningInformationLoadService.LoadAsync(patientIdList, cancellationToken)).ToList();
 
-                var dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestResult
+                var dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins
                 ? (await _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateBestResultAsync(patientIdList, testTypeList, patientManagementConfiguration.BestAudiologyTestResultAggregationOption, cancellationToken)).ToList()
                 : (await _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateLastResultAsync(patientIdList, testTypeList, patientManagementConfiguration.LastAudiologyTestResultAggregationOption, cancellationToken)).ToList();
 
@@ -340,11 +340,11 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // aggregation mode other than BestResult or LastResult leaves the list empty.
                 if (testSequenceTypeList.Any())
                 {
-                    if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestResult)
+                    if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins)
                     {
                         dtoOverallCombinedScreeningTests = (await _evaluateOverallTestSequenceDataAccessService.EvaluateBestResultAsync(patientIdList, testSequenceTypeList, patientManagementConfiguration.BestAudiologyTestResultAggregationOption, cancellationToken)).ToList();
                     }
-                    else if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.LastResult)
+                    else if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.LastTestResultWins)
                     {
                         dtoOverallCombinedScreeningTests = (await _evaluateOverallTestSequenceDataAccessService.EvaluateLastResultAsync(patientIdList, testSequenceTypeList, patientManagementConfiguration.LastAudiologyTestResultAggregationOption, cancellationToken)).ToList();
                     }
@@ -389,7 +389,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 {
                                     // we have to repeat the evaluation to get a patient screening information that is actually on top of the respective patient's patient screening information
                                 
-                                    dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestResult
+                                    dtoOverallScreeningTests = patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins
                                         ? (await _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateBestResultAsync(patientIdList, testTypeList, patientManagementConfiguration.BestAudiologyTestResultAggregationOption, cancellationToken)).ToList()
                                         : (await _evaluateOverallScreeningPatientInformationDataAccessService.EvaluateLastResultAsync(patientIdList, testTypeList, patientManagementConfiguration.LastAudiologyTestResultAggregationOption, cancellationToken))
                                         .ToList();
@@ -410,11 +410,11 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 var saveResult = await _patientScreeningInformationSaveService.UpdatePatientScreeningInformationAsync(existingPatientScreeningInformation, cancellationToken);
                                 // Success, or any outcome other than ConcurrencyFailure, ends the
                                 // attempts for this patient.
-                                if (saveResult.isSuccessful)
+                                if (saveResult.Item1)
                                 {
                                     continueUpdateProcedure = false;
                                 }
-                                else if (saveResult.outcomeId != PatientManagementMessageIds.ConcurrencyFailure)
+                                else if (saveResult.Item2 != PatientManagementMessageIds.ConcurrencyFailure)
                                 {
                                     // failure due to reasons unrelated to a concurrency conflict; terminate the update procedure 
                                 
@@ -488,7 +488,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                     // the patient as changed.
                     switch (overallScreeningResult.TestType)
                     {
-                        case TestType.Abr:
+                        case TestType.AbrScreening:
                             // Both ears are written together when either one differs. For example,
                             // left unchanged and right changed from one value to another assigns
                             // both, leaving the summary equal to the evaluated pair.
@@ -501,7 +501,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 hasChanges = true;
                             }
                             break;
-                        case TestType.Teoae:
+                        case TestType.TeoaeScreening:
                             if (existing.LeftEarTeoaeScreeningResult != overallScreeningResult.LeftEarTestResult ||
                                 existing.RightEarTeoaeScreeningResult != overallScreeningResult.RightEarTestResult)
                             {
@@ -511,7 +511,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 hasChanges = true;
                             }
                             break;
-                        case TestType.Dpoae:
+                        case TestType.DpoaeScreening:
                             if (existing.LeftEarDpoaeScreeningResult != overallScreeningResult.LeftEarTestResult ||
                                 existing.RightEarDpoaeScreeningResult != overallScreeningResult.RightEarTestResult)
                             {

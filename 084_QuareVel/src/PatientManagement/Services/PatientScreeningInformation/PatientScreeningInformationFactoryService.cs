@@ -40,7 +40,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 				WorkListRemovalReason = 112,
 				WorkListChangeUserId = _userAuthenticationService.AuthenticationUserInformation?.UserId,
 				WorkListChangeTimestamp = _dateTimeInformationService.Now,
-				OverallRiskIndicator = RiskIndicatorManagement.Model.RiskIndicatorValueType.NoRiskFactor,
+				OverallRiskIndicator = RiskIndicatorManagement.Model.RiskIndicatorValueType.No,
 				IsPatientComplete = false,
 				HasComments = false,
 				LeftEarAbrScreeningResult = null,

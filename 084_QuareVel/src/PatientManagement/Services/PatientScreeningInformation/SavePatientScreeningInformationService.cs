@@ -47,7 +47,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 		/// Returns (true, null) on success, or (false, message id) on a data store failure. A null
 		/// argument throws before any transaction is opened.
 		/// </summary>
-		public (bool IsSuccess, Guid? WarningOrErrorMessageId) AddPatientScreeningInformation(Model.PatientScreeningInformation patientScreeningInformation)
+		public (bool, Guid?) AddPatientScreeningInformation(Model.PatientScreeningInformation patientScreeningInformation)
 		{
 			if (patientScreeningInformation == null)
 			{
@@ -83,7 +83,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 		/// This is the async form of AddPatientScreeningInformation with the same result and
 		/// failure rules. The cancellation token goes to the data access call.
 		/// </summary>
-		public async Task<(bool IsSuccess, Guid? WarningOrErrorMessageId)> AddPatientScreeningInformationAsync(Model.PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken)
+		public async Task<(bool, Guid?)> AddPatientScreeningInformationAsync(Model.PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken)
 		{
 			if (patientScreeningInformation == null)
 			{
@@ -119,7 +119,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 		/// Like the add methods, but a concurrency failure maps to its own message id so callers
 		/// can tell a stale record from a database error.
 		/// </summary>
-		public (bool IsSuccess, Guid? WarningOrErrorMessageId) UpdatePatientScreeningInformation(Model.PatientScreeningInformation patientScreeningInformation)
+		public (bool, Guid?) UpdatePatientScreeningInformation(Model.PatientScreeningInformation patientScreeningInformation)
 		{
 			if (patientScreeningInformation == null)
 			{
@@ -160,7 +160,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 		/// This is the async form of UpdatePatientScreeningInformation with the same result and
 		/// failure mapping.
 		/// </summary>
-		public async Task<(bool IsSuccess, Guid? WarningOrErrorMessageId)> UpdatePatientScreeningInformationAsync(Model.PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken)
+		public async Task<(bool, Guid?)> UpdatePatientScreeningInformationAsync(Model.PatientScreeningInformation patientScreeningInformation, CancellationToken cancellationToken)
 		{
 			if (patientScreeningInformation == null)
 			{
@@ -202,7 +202,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 		/// success the stamp returned by the data layer is handed back. On failure the caller's
 		/// value comes back unchanged, because the assignment never ran.
 		/// </summary>
-		public (bool IsSuccess, Guid? WarningOrErrorMessageId, DateTime) UpdatePatientWorkListStatus(Guid patientId, bool isPatientOnWorkingList, int? workListRemovalReason, DateTime workListModificationTimestamp, DateTime lastModifiedDateTime)
+		public (bool, Guid?, DateTime) UpdatePatientWorkListStatus(Guid patientId, bool isPatientOnWorkingList, int? workListRemovalReason, DateTime workListModificationTimestamp, DateTime lastModifiedDateTime)
 		{
 			// Unlike the other methods, no argument is checked here, so an empty patient id
 			// reaches the data layer.
@@ -251,7 +251,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 		/// This is the async form of UpdatePatientWorkListStatus with the same stamp handling. The
 		/// cancellation token goes to the data access call.
 		/// </summary>
-		public async Task<(bool IsSuccess, Guid? WarningOrErrorMessageId, DateTime newLastModifiedDateTime)> UpdatePatientWorkListStatusAsync(Guid patientId, bool isPatientOnWorkingList,
+		public async Task<(bool, Guid?, DateTime)> UpdatePatientWorkListStatusAsync(Guid patientId, bool isPatientOnWorkingList,
 			int? workListRemovalReason, DateTime workListModificationTimestamp, DateTime lastModifiedDateTime,
 			CancellationToken cancellationToken)
 		{

@@ -55,7 +55,7 @@ namespace QuareVel.PatientManagement.Services.PatientStatusInformation
         /// Deletes the patient status information.
         /// </summary>
         /// <param name="patientId">The patient ID to delete the patient status information for.</param>
-        public (bool IsSuccess, Guid? FailureMessageId) DeletePatientStatusInformation(Guid patientId)
+        public (bool, Guid?) DeletePatientStatusInformation(Guid patientId)
         {
             // An empty GUID is treated as a caller error and thrown, not reported through the
             // failure tuple, so it never reaches the data store.
@@ -99,7 +99,7 @@ namespace QuareVel.PatientManagement.Services.PatientStatusInformation
         /// </summary>
         /// <param name="patientId">The patient ID to delete the patient status information for.</param>
         /// <param name="cancellationToken">The cancellation token.</param>
-        public async Task<(bool IsSuccess, Guid? FailureMessageId)> DeletePatientStatusInformationAsync(Guid patientId, CancellationToken cancellationToken)
+        public async Task<(bool, Guid?)> DeletePatientStatusInformationAsync(Guid patientId, CancellationToken cancellationToken)
         {
             // Same empty-ID rule as the synchronous method; the check runs before any await, so
             // the exception is thrown when the returned task is awaited.

@@ -58,7 +58,7 @@ internal class SaveRaceTypeService : ISaveRaceTypeService
     /// data store failure returns GeneralDatabaseFailure, both after a rollback. Any other
     /// exception is logged, rolled back and rethrown.
     /// </summary>
-    public (bool Success, Guid? MessageId) AddRaceType(QuareVel.PatientManagement.Model.RaceType raceType)
+    public (bool, Guid?) AddRaceType(QuareVel.PatientManagement.Model.RaceType raceType)
     {
         if (raceType is null)
         {
@@ -109,7 +109,7 @@ internal class SaveRaceTypeService : ISaveRaceTypeService
     /// Asynchronous counterpart of AddRaceType, with the same transaction order and result codes.
     /// The token is passed to both the duplicate check and the insert.
     /// </summary>
-    public async Task<(bool Success, Guid? MessageId)> AddRaceTypeAsync(QuareVel.PatientManagement.Model.RaceType raceType, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> AddRaceTypeAsync(QuareVel.PatientManagement.Model.RaceType raceType, CancellationToken cancellationToken)
     {
         if (raceType is null)
         {
@@ -154,7 +154,7 @@ internal class SaveRaceTypeService : ISaveRaceTypeService
     /// passed to the check, so keeping its current code is not reported as a duplicate. A
     /// concurrency failure maps to ConcurrencyFailure.
     /// </summary>
-    public (bool Success, Guid? MessageId) UpdateRaceType(QuareVel.PatientManagement.Model.RaceType raceType)
+    public (bool, Guid?) UpdateRaceType(QuareVel.PatientManagement.Model.RaceType raceType)
     {
         if (raceType is null)
         {
@@ -205,7 +205,7 @@ internal class SaveRaceTypeService : ISaveRaceTypeService
     /// <summary>
     /// Asynchronous counterpart of UpdateRaceType, with the same rollback and result mapping.
     /// </summary>
-    public async Task<(bool Success, Guid? MessageId)> UpdateRaceTypeAsync(QuareVel.PatientManagement.Model.RaceType raceType, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> UpdateRaceTypeAsync(QuareVel.PatientManagement.Model.RaceType raceType, CancellationToken cancellationToken)
     {
         if (raceType is null)
         {

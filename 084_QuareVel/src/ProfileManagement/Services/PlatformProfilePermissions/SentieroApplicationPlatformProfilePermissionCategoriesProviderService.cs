@@ -1,7 +1,6 @@
 using QuareVel.ProfileManagement.Contracts.Services;
 using QuareVel.ProfileManagement.Model;
 using QuareVel.DataExchangeManagement.Model;
-using QuareVel.ProfileManagement.Model.UserManagements;
 using QuareVel.ResourceManagement.Contracts.Services;
 using QuareVel.SiteManagement.Model;
 using QuareVel.SystemConfigurationManagement.Model;

@@ -92,7 +92,7 @@ internal class SeedRiskIndicatorService : ISeedDataService
 
             // Retrieve the current risk indicators
             var currentRiskIndicators = (await _loadRiskIndicatorsService
-                                                                   .LoadAsync(includeInactiveRiskIndicators:false, cancellationToken))
+                                                                   .LoadAsync(loadActiveRisksOnly: true, cancellationToken))
                                                                    .ToList();
 
             // The seed IDs are materialized once, so the deactivation filter below checks against

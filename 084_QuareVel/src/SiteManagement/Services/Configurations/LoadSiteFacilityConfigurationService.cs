@@ -7,7 +7,7 @@ namespace QuareVel.SiteManagement.Services.Configurations
     using Model;
     using Configuration.Contracts.Services;
     using SystemConfigurationManagement.Contracts.Services;
-    using Signature = SiteManagement.Signatures;
+    using Signature = QuareVel.Signatures;
 
     /// <summary>
     /// Class for loading the site and facility management configuration.

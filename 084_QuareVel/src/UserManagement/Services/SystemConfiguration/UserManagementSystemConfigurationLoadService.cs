@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.UserManagement.Model;
-using Signatures = QuareVel.UserManagement.Model.Signatures;
+using Signatures = QuareVel.Signatures;
 
 namespace QuareVel.UserManagement.Services.SystemConfiguration
 {

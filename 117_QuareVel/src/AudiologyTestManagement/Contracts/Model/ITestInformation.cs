@@ -11,5 +11,9 @@ namespace QuareVel.AudiologyTestManagement.Contracts.Model
         Guid DetailTestTypeSignature { get; }
 
         DeviceEarCode? Ear { get; }
+
+        DateTime? TestTimeStamp { get; }
+
+        string TestName { get; }
     }
 }

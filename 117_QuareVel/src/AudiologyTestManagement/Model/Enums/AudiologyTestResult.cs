@@ -27,6 +27,16 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
         HearingImpairmentAndTinnitus,
         AgedEarPresbycusis,
         AgedEarPresbycusisAndTinnitus,
-        Uncertain
+        Uncertain,
+
+        FurtherReferral,
+
+        Pass_Previous,
+
+        Refer_Previous,
+
+        Incomplete_Previous,
+
+        Inconsistent
     }
 }

@@ -12,5 +12,5 @@ public interface IProvideMeasurementPresetsSeedsService<TPresetConfigurationSett
     /// <summary>
     /// The culture is passed in so seed data can depend on it.
     /// </summary>
-    IEnumerable<(InstrumentMeasurementPreset result, TPresetConfigurationSetting settings)> Get(CultureInfo cultureInfo);
+    IEnumerable<(InstrumentMeasurementPreset presetHeader, TPresetConfigurationSetting presetSettings)> Get(CultureInfo cultureInfo);
 }

@@ -10,7 +10,7 @@ namespace QuareVel.PatientManagement.Contracts.Services.Migration
         /// <summary>
         /// The bool in the result tells whether anything changed; the record is the one to save.
         /// </summary>
-        MigrationResult<(bool, PatientManagement.Model.PatientScreeningInformation)> MigrateWorkListStatus(
+        MigrationResult<(bool isImportPossible, PatientManagement.Model.PatientScreeningInformation patientScreeningInformation)> MigrateWorkListStatus(
             PatientManagement.Model.PatientScreeningInformation existingPatientScreeningInformation,
             PatientManagement.Model.PatientScreeningInformation externalPatientScreeningInformation);
     }

@@ -8,14 +8,14 @@ namespace QuareVel.ProfileManagement.Contracts.Services.ProfileAccessPermissions
 /// </summary>
 public interface ISaveProfileAccessPermissionAssociationService
 {
-    (bool, Guid?) AddProfileAccessPermissionAssociation(ProfileAccessPermissionAssociation association);
+    (bool isSuccessful, Guid? messageId) AddProfileAccessPermissionAssociation(ProfileAccessPermissionAssociation association);
 
-    Task<(bool, Guid?)> AddProfileAccessPermissionAssociationAsync(ProfileAccessPermissionAssociation association, CancellationToken cancellationToken);
+    Task<(bool isSuccessful, Guid? messageId)> AddProfileAccessPermissionAssociationAsync(ProfileAccessPermissionAssociation association, CancellationToken cancellationToken);
     
-    (bool, Guid?) UpdateProfileAccessPermissionAssociation(ProfileAccessPermissionAssociation association);
+    (bool isSuccessful, Guid? messageId) UpdateProfileAccessPermissionAssociation(ProfileAccessPermissionAssociation association);
 
     /// <summary>
     /// Asynchronous form of the update, with the same tuple result as the synchronous call.
     /// </summary>
-    Task<(bool, Guid?)> UpdateProfileAccessPermissionAssociationAsync(ProfileAccessPermissionAssociation association, CancellationToken cancellationToken);
+    Task<(bool isSuccessful, Guid? messageId)> UpdateProfileAccessPermissionAssociationAsync(ProfileAccessPermissionAssociation association, CancellationToken cancellationToken);
 }

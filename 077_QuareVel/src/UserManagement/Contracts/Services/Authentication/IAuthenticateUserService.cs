@@ -7,13 +7,13 @@ namespace QuareVel.UserManagement.Contracts.Services.Authentication;
 /// </summary>
 public interface IAuthenticateUserService
 {
-    (AuthenticationResultInformation, AuthenticationUserInformation?) LoginUser(string loginName, string loginPassword);
+    (AuthenticationResultInformation AuthenticationResultInformation, AuthenticationUserInformation? AuthenticationUserInformation) LoginUser(string loginName, string loginPassword);
 
-    Task<(AuthenticationResultInformation, AuthenticationUserInformation?)> LoginUserAsync(string loginName, string loginPassword, CancellationToken cancellationToken);
+    Task<(AuthenticationResultInformation AuthenticationResultInformation, AuthenticationUserInformation? AuthenticationUserInformation)> LoginUserAsync(string loginName, string loginPassword, CancellationToken cancellationToken);
     
-    (AuthenticationResultInformation, AuthenticationUserInformation?) AutoLoginUser(Guid autoLoginUserId);
+    (AuthenticationResultInformation AuthenticationResultInformation, AuthenticationUserInformation? AuthenticationUserInformation) AutoLoginUser(Guid autoLoginUserId);
 
-    Task<(AuthenticationResultInformation, AuthenticationUserInformation?)> AutoLoginUserAsync(Guid autoLoginUserId, CancellationToken cancellationToken);
+    Task<(AuthenticationResultInformation AuthenticationResultInformation, AuthenticationUserInformation? AuthenticationUserInformation)> AutoLoginUserAsync(Guid autoLoginUserId, CancellationToken cancellationToken);
 
     void LogoutCurrentUser();
 }

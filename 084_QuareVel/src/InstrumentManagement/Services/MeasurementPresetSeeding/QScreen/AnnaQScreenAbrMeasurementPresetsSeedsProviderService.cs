@@ -51,7 +51,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                {
                   Level = 35,
                   AutoStart = true,
-                  MainsFrequencyConfiguration = InstrumentMainsFrequencyConfiguration.Allway_50Hz,
+                  MainsFrequencyConfiguration = InstrumentMainsFrequencyConfiguration.FiftyHz,
                   StimulusDuringPause = true,
                   AgeGroup = AgeGroupValues.Newborn
                })

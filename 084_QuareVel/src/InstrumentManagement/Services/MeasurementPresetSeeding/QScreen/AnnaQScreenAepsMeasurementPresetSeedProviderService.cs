@@ -54,7 +54,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                new QScreenAepsPresetConfigurationSetting
                {
                   AutoStart = true,
-                  MainsFrequencyConfiguration = InstrumentMainsFrequencyConfiguration.Allway_50Hz,
+                  MainsFrequencyConfiguration = InstrumentMainsFrequencyConfiguration.FiftyHz,
                   StimulusDuringPause = false,
                   AbrLevel = 35,
                   AbrAgeGroup = AgeGroupValues.Newborn,

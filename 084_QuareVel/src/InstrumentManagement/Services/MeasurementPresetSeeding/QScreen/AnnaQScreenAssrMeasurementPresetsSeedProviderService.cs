@@ -52,7 +52,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                {
                   Level = 35,
                   AutoStart = true,
-                  MainsFrequencyConfiguration = InstrumentMainsFrequencyConfiguration.Allway_50Hz,
+                  MainsFrequencyConfiguration = InstrumentMainsFrequencyConfiguration.FiftyHz,
                   StimulusDuringPause = false,
                   PassCriterion = 3,
                   MeasuringTime = 360

@@ -49,7 +49,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                new QScreenDpoaePresetConfigurationSetting
                {
                   L2 = 55,
-                  L1 = L1Values.Offset_10dB,
+                  L1 = L1Values.L2Plus10,
                   Frequecies = [1500, 2000, 3000, 4000, 6000],
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Incorporation_To_Target,
@@ -68,7 +68,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                new QScreenDpoaePresetConfigurationSetting
                {
                   L2 = 55,
-                  L1 = L1Values.Offset_5dB,
+                  L1 = L1Values.L2Plus5,
                   Frequecies = [2000, 3000, 4000, 5000],
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Criterion_3_Frequencies_at_3_Levels,
@@ -87,7 +87,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                new QScreenDpoaePresetConfigurationSetting
                {
                   L2 = 55,
-                  L1 = L1Values.Offset_5dB,
+                  L1 = L1Values.L2Plus5,
                   Frequecies = [2000, 3000, 4000, 5000, 6000],
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Incorporation_To_Target,
@@ -106,7 +106,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                new QScreenDpoaePresetConfigurationSetting
                {
                   L2 = 50,
-                  L1 = L1Values.Offset_5dB,
+                  L1 = L1Values.L2Plus5,
                   Frequecies = [2000, 3000, 4000, 5000],
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Criterion_3_Frequencies_at_3_Levels,
@@ -125,7 +125,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                new QScreenDpoaePresetConfigurationSetting
                {
                   L2 = 55,
-                  L1 = L1Values.Offset_10dB,
+                  L1 = L1Values.L2Plus10,
                   Frequecies = [1500, 2000, 3000, 4000, 5000, 6000],
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Incorporation_To_Target, 

@@ -1,4 +1,3 @@
-using QuareVel.Common.DevicePlatform;
 using QuareVel.InstrumentManagement.Contracts.Services.MeasurementPresetSeeding;
 using QuareVel.InstrumentManagement.Model;
 using QuareVel.InstrumentManagement.Model.Platform.QScreen;

@@ -62,7 +62,7 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers.Customizable
         /// <inheritdoc />
         public string Normalize(string mrn)
         {
-            return MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.Custom);
+            return MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.CustomizableFormat);
         }
 
     #endregion

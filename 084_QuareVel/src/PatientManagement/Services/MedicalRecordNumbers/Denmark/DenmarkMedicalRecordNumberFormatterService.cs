@@ -48,7 +48,7 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers.Denmark
         /// <inheritdoc />
         public string Normalize(string mrn)
         {
-            return MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.Denmark);
+            return MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.CprDk);
         }
 
     #endregion

@@ -45,7 +45,7 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers.Germany
         {
             // Shorter results are left-padded with zeros to twelve characters, so "12345" becomes
             // "000000012345"; longer ones are not cut.
-            string result = MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.GermanMedicalRecordNumber);
+            string result = MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.Germany);
 
             const int MaxLength = 12;
             int length = result?.Length ?? 0;

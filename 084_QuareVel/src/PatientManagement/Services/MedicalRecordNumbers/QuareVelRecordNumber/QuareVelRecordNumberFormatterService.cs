@@ -46,7 +46,7 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers.QuareVelRecor
         }
         public string Normalize(string mrn)
         {
-            return MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.QuareVelRecordNumber);
+            return MedicalRecordNumberHelper.Normalize(mrn, MedicalRecordTypes.QuareVel);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace QuareVel.PatientManagement.Services.PatientAudiologyTest.PatientAudiol
         ///     could be returned.
         /// </returns>
         /// <exception cref="ArgumentOutOfRangeException"><paramref name="audiologyTestInformationId" /> is empty GUID.</exception>
-        public (bool IsSuccessful, Guid? ErrorMessage) DeletePatientAudiologyTestFreeTextComment(Guid audiologyTestInformationId)
+        public (bool, Guid?) DeletePatientAudiologyTestFreeTextComment(Guid audiologyTestInformationId)
         {
             // An empty ID is rejected before any data-store session is opened, so nothing needs
             // rolling back. This case throws instead of returning a message id.
@@ -138,7 +138,7 @@ namespace QuareVel.PatientManagement.Services.PatientAudiologyTest.PatientAudiol
         ///     could be returned.
         /// </returns>
         /// <exception cref="ArgumentOutOfRangeException"><paramref name="audiologyTestInformationId" /> is empty GUID.</exception>
-        public async Task<(bool IsSuccessful, Guid? ErrorMessage)> DeletePatientAudiologyTestFreeTextCommentAsync(Guid audiologyTestInformationId, CancellationToken cancellationToken)
+        public async Task<(bool, Guid?)> DeletePatientAudiologyTestFreeTextCommentAsync(Guid audiologyTestInformationId, CancellationToken cancellationToken)
         {
             // This has the same rules as the synchronous method. Cancellation is honoured only by
             // the data-access call. An OperationCanceledException falls into the general handler,

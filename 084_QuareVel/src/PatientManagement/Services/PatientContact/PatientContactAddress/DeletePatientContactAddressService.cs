@@ -53,7 +53,7 @@ internal class DeletePatientContactAddressService : IDeletePatientContactAddress
     #region public members
 
     /// <see cref="IDeletePatientContactAddressService.DeletePatientContactAddress"/>
-    public (bool success, Guid? additionalMessageId) DeletePatientContactAddress(Guid contactAddressId)
+    public (bool, Guid?) DeletePatientContactAddress(Guid contactAddressId)
     {
         // Guid.Empty is refused before any transaction is opened, so an empty ID never reaches the
         // data store.
@@ -94,7 +94,7 @@ internal class DeletePatientContactAddressService : IDeletePatientContactAddress
     }
 
     /// <see cref="IDeletePatientContactAddressService.DeletePatientContactAddressAsync(Guid, CancellationToken)"/>
-    public async Task<(bool success, Guid? additionalMessageId)> DeletePatientContactAddressAsync(Guid contactAddressId, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> DeletePatientContactAddressAsync(Guid contactAddressId, CancellationToken cancellationToken)
     {
         if (contactAddressId == Guid.Empty)
         {
@@ -133,7 +133,7 @@ internal class DeletePatientContactAddressService : IDeletePatientContactAddress
     }
 
     /// <see cref="IDeletePatientContactAddressService.DeletePatientContactAddress(Guid,AddressType)"/>
-    public (bool success, Guid? additionalMessageId) DeletePatientContactAddress(Guid contactId, AddressType addressType)
+    public (bool, Guid?) DeletePatientContactAddress(Guid contactId, AddressType addressType)
     {
         if (contactId == Guid.Empty)
         {
@@ -181,7 +181,7 @@ internal class DeletePatientContactAddressService : IDeletePatientContactAddress
     }
 
     /// <see cref="IDeletePatientContactAddressService.DeletePatientContactAddressAsync(Guid,AddressType,CancellationToken)"/>
-    public async Task<(bool success, Guid? additionalMessageId)> DeletePatientContactAddressAsync(Guid contactId, AddressType addressType, CancellationToken cancellationToken)
+    public async Task<(bool, Guid?)> DeletePatientContactAddressAsync(Guid contactId, AddressType addressType, CancellationToken cancellationToken)
     {
         if (contactId == Guid.Empty)
         {

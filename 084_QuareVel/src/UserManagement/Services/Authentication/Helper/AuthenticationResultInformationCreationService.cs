@@ -11,7 +11,7 @@ namespace QuareVel.UserManagement.Services.Authentication.Helper
     {
         public AuthenticationResultInformation CreateSuccessfully(Dto.UserManagement.DtoAuthorizationInformation dtoAuthorizationInformation)
         {
-            return new AuthenticationResultInformation(AuthenticationResult.LoginSucceeded,
+            return new AuthenticationResultInformation(AuthenticationResult.Successfully,
                 dtoAuthorizationInformation.LoginName,
                 dtoAuthorizationInformation.UserId,
                 null, null, null, null,
@@ -20,7 +20,7 @@ namespace QuareVel.UserManagement.Services.Authentication.Helper
 
         public AuthenticationResultInformation CreateNotExistingUser(string loginName, Guid? userId)
         {
-            return new AuthenticationResultInformation(AuthenticationResult.ErrorNotExistingUser,
+            return new AuthenticationResultInformation(AuthenticationResult.BadUserOrPassword,
                 loginName,
                 userId,
                 null, null, null, null, null);
@@ -28,7 +28,7 @@ namespace QuareVel.UserManagement.Services.Authentication.Helper
 
         public AuthenticationResultInformation CreateCorruptUserAccount(Dto.UserManagement.DtoAuthorizationInformation dtoAuthorizationInformation)
         {
-            return new AuthenticationResultInformation(AuthenticationResult.CorruptUserAccount,
+            return new AuthenticationResultInformation(AuthenticationResult.FailureUserAccountCorrupt,
                 dtoAuthorizationInformation.LoginName,
                 dtoAuthorizationInformation.UserId,
                 null, null, null, null,
@@ -40,7 +40,7 @@ namespace QuareVel.UserManagement.Services.Authentication.Helper
         /// </summary>
         public AuthenticationResultInformation CreateUserAccountLocked(Dto.UserManagement.DtoAuthorizationInformation dtoAuthorizationInformation, int? remainingLockTime)
         {
-            return new AuthenticationResultInformation(AuthenticationResult.AccountLocked,
+            return new AuthenticationResultInformation(AuthenticationResult.UserAccountIsLocked,
                 dtoAuthorizationInformation.LoginName,
                 dtoAuthorizationInformation.UserId,
                 null, null,
@@ -50,13 +50,13 @@ namespace QuareVel.UserManagement.Services.Authentication.Helper
         }
 
         /// <summary>
-        /// Reports ErrorNotExistingUser rather than a separate bad-password result, so callers
+        /// Reports BadUserOrPassword, as for an unknown user, rather than a separate bad-password result, so callers
         /// cannot tell the two apart by result code; only this variant carries failed and remaining
         /// login counts.
         /// </summary>
         public AuthenticationResultInformation CreateBadUserNameOrPassword(Dto.UserManagement.DtoAuthorizationInformation dtoAuthorizationInformation, int failedLogins, int remainingLogins)
         {
-            var returnValue = new AuthenticationResultInformation(AuthenticationResult.ErrorNotExistingUser,
+            var returnValue = new AuthenticationResultInformation(AuthenticationResult.BadUserOrPassword,
                 dtoAuthorizationInformation.LoginName,
                 dtoAuthorizationInformation.UserId,
                 failedLogins,

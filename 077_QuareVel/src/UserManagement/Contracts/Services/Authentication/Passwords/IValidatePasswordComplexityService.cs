@@ -5,5 +5,5 @@ namespace QuareVel.UserManagement.Contracts.Services.Authentication.Passwords;
 /// </summary>
 public interface IValidatePasswordComplexityService
 {
-    (bool, Guid?) IsPasswordComplexitySatisfied(string? password);
+    (bool ComplexityRulesFulfilled, Guid? ErrorMessageId) IsPasswordComplexitySatisfied(string? password);
 }
