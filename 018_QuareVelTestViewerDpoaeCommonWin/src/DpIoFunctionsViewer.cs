@@ -154,7 +154,7 @@ public partial class DpIoFunctionsViewer : UserControl
             int[] levels = new int[1];
             double[] responseLevels = new double[1];
             double[] noiseLevels = new double[1];
-            AsagTestResultDetail[] singleResults = new AsagTestResultDetail[1];
+            JalrovexTestResultDetail[] singleResults = new JalrovexTestResultDetail[1];
             UpdateDpIoFunctions(frequencies, levels, responseLevels, noiseLevels, singleResults);
         }
         else
@@ -175,7 +175,7 @@ public partial class DpIoFunctionsViewer : UserControl
     /// Is raised if the number of response levels &lt; levels.
     /// Is raised if the number of noise levels  &lt; levels.
     /// Is raised if the number of noise levels  &lt; singleResults.</exception>
-    public void UpdateDpIoFunctions(int[] frequencies, int[] levels, double[] responseLevels, double[] noiseLevels, AsagTestResultDetail[] singleResults)
+    public void UpdateDpIoFunctions(int[] frequencies, int[] levels, double[] responseLevels, double[] noiseLevels, JalrovexTestResultDetail[] singleResults)
     {
         // The loop below indexes every array by the position in frequencies, so each array must be
         // at least that long.
@@ -331,7 +331,7 @@ public partial class DpIoFunctionsViewer : UserControl
                     CheckEdit checkEdit = _frequencyCheckboxes.ElementAt(k);
                     checkEdit.Visible = false;
                     checkEdit.Checked = false;
-                    _devExpressLayoutHelper.SetVisible(checkEdit, visible: false);
+                    _devExpressLayoutHelper.SetVisible(checkEdit, isVisible: false);
                 }
             }
         }
@@ -485,9 +485,9 @@ public partial class DpIoFunctionsViewer : UserControl
             {
                 DataPoint dpDataPoint = new DataPoint(testResult.StimulusLevel2, testResult.Dpoae);
                 DataPoint noiseDataPoint = new DataPoint(testResult.StimulusLevel2, testResult.Noise);
-                // Only ResultSpeechNoise results go on the connected line. Every other result is
+                // Only finished results go on the connected line. Every other result is
                 // drawn as an isolated marker carrying a tooltip.
-                if (testResult.TestResult == AsagTestResultDetail.ResultSpeechNoise)
+                if (testResult.TestResult == JalrovexTestResultDetail.Finished)
                 {
                     validSeries.Points.Add(dpDataPoint);
                     continue;
@@ -530,7 +530,7 @@ public partial class DpIoFunctionsViewer : UserControl
                 break;
             }
             CheckEdit checkEdit = _frequencyCheckboxes.ElementAt(checkboxIndex);
-            _devExpressLayoutHelper.SetVisible(checkEdit, visible: true);
+            _devExpressLayoutHelper.SetVisible(checkEdit, isVisible: true);
             checkEdit.Visible = true;
             int frequency = seriesEntry.Key;
             Series series = seriesEntry.Value;
@@ -552,7 +552,7 @@ public partial class DpIoFunctionsViewer : UserControl
             CheckEdit unusedCheckEdit = _frequencyCheckboxes.ElementAt(i);
             unusedCheckEdit.Visible = false;
             unusedCheckEdit.Checked = false;
-            _devExpressLayoutHelper.SetVisible(unusedCheckEdit, visible: false);
+            _devExpressLayoutHelper.SetVisible(unusedCheckEdit, isVisible: false);
         }
     }
 

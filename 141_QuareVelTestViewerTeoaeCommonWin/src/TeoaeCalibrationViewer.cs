@@ -1,5 +1,5 @@
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 using QuareVel.AudiologyTestManagement.Model.TeoaeDiagnostic;
 using QuareVel.TestViewer.Teoae.Common.WindowsForms.Resources;
 using QuareVel.UserInterface.WindowsForms.Extensions;

@@ -1,5 +1,6 @@
 using System.Data;
 using PATH.Database;
+using QuareVel.ANNA.DataLayer.Tsql;
 using QuareVel.AdoNetCore;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.VistaDb;
@@ -83,6 +84,7 @@ public sealed class DatabaseFixture : IDisposable
             Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail,
             Signatures.DataExchangeAnnaXimple, Signatures.DataExchangeHiTrackCsv, Signatures.DataExchangeOz7,
             Signatures.DataExchangeZalrorioAudble, Signatures.DataExchangeExcel, Signatures.DataExchangeBavariaSolronor);
+        DependencyRegistrationAnnaTsql.RegisterServices(typeManagementService);
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AuditTrailConfigurationSettings>,
             LoadFixedValuesConfigurationService<AuditTrailConfigurationSettings>>(
             new[] { TypeRegistrationParameter.Create("configuration", new AuditTrailConfigurationSettings { EnableAuditTrail = false }) });

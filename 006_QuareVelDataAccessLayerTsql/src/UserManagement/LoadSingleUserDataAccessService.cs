@@ -185,8 +185,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
         #region Private methods
 
         /// <summary>
-        /// Builds a select of all user columns filtered on the Id column with the login name as its
-        /// value.
+        /// Builds a select of all user columns filtered by the login name.
         /// </summary>
         private IDbCommand LoadUser(
             IProvideDatabaseDataStoreService databaseStoreService,
@@ -205,7 +204,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
             }
 
             var dmlService = databaseStoreService.GetDataManipulationService<User>();
-            var dbCommand = dmlService.UseAllColumns().WhereColumnValue(u => u.Id, loginName).GetSelectCommand(databaseStoreService);
+            var dbCommand = dmlService.UseAllColumns().WhereColumnValue(u => u.LoginName, loginName).GetSelectCommand(databaseStoreService);
 
             return dbCommand;
         }

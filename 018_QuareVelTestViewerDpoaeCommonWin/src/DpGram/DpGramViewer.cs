@@ -637,7 +637,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
             }
             var dbIndex = 0;
             // Right ears are drawn in blue, and every other value, including null, in red.
-            var baseColor = ear == DeviceEarCode.Right ? Color.Blue : Color.Red;
+            var baseColor = ear == DeviceEarCode.RightEar ? Color.Blue : Color.Red;
             var currentCount = 0;
             var totalCount = singleTestResultDictionary.Keys.Count;
             var dpDataByStimulus = new Dictionary<int, DpGramStimulusUiData>();
@@ -679,10 +679,10 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                     BorderWidth = 2,
                     ToolTip = string.Format(AppResources.DpGramViewer_DpStimulusLevelSeries_Tooltip, stimulusLevel),
                     Color = baseColor,
-                    MarkerStyle = ear == DeviceEarCode.Right ? MarkerStyle.Cross : MarkerStyle.Circle,
+                    MarkerStyle = ear == DeviceEarCode.RightEar ? MarkerStyle.Cross : MarkerStyle.Circle,
                     MarkerColor = baseColor,
-                    MarkerSize = ear == DeviceEarCode.Right ? 12 : 7,
-                    MarkerBorderWidth = ear != DeviceEarCode.Right ? 1 : 0
+                    MarkerSize = ear == DeviceEarCode.RightEar ? 12 : 7,
+                    MarkerBorderWidth = ear != DeviceEarCode.RightEar ? 1 : 0
                 };
                 
                 // normative data by stimulus
@@ -742,7 +742,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                     }
                     // An unfinished result greys its own response point and marker, and sets the
                     // flag so the next point is greyed too.
-                    if (singleTestResult.TestResult != AsagTestResultDetail.TestFinished)
+                    if (singleTestResult.TestResult != JalrovexTestResultDetail.Finished)
                     {
                         dpoaeResultPoint.Color = Color.DarkGray;
                         dpoaeResultPoint.MarkerColor = Color.DarkGray;

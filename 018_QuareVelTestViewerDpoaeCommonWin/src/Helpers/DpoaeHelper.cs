@@ -115,17 +115,17 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Helpers
 
         public static AudiologyTestResult GetAudiologyTestResult(int testDetailResult)
 		{
-            // Every detail value other than Passed and DiagnosticReferal maps to NotTestable.
-            var result = AudiologyTestResult.NotTestable;
+            // Every detail value other than Pass and Referred maps to Untestable.
+            var result = AudiologyTestResult.Untestable;
 
             switch (testDetailResult)
             {
-                case (int)Ap.AsagTestResultDetail.Passed:
+                case (int)Ap.JalrovexTestResultDetail.Pass:
                     {
                         result = AudiologyTestResult.Pass;
                         break;
                     }
-                case (int)Ap.AsagTestResultDetail.DiagnosticReferal:
+                case (int)Ap.JalrovexTestResultDetail.Referred:
                     {
                         result = AudiologyTestResult.Refer;
                         break;
@@ -135,13 +135,13 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Helpers
             return result;
         }
 
-		public static System.Drawing.Image GetResultImage(Ap.AsagTestResultDetail result)
+		public static System.Drawing.Image GetResultImage(Ap.JalrovexTestResultDetail result)
 		{
 			switch (result)
 			{
-				case Ap.AsagTestResultDetail.Passed: // Pass
+				case Ap.JalrovexTestResultDetail.Pass: // Pass
 					return AppResources.TestResultPass;
-				case Ap.AsagTestResultDetail.DiagnosticReferal: // Refer
+				case Ap.JalrovexTestResultDetail.Referred: // Refer
 					return AppResources.TestResultRefer;
 				// Every other value, including values not named here, shows the skipped image.
 				default: // NT, NONE

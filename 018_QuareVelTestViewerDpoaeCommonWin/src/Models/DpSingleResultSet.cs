@@ -13,7 +13,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Models
 		/// Fills the internal lists by retrieving the values from the test.
 		/// </summary>
 		public static Dictionary<int, DpStimulusData> CreateDpStimulusData(int[] frequencies, int[] levels,
-			double[] responseLevels, double[] noiseLevels, ASAG.Model.AudiologyTestInformation.AsagTestResultDetail[] singleResults)
+			double[] responseLevels, double[] noiseLevels, QuareVel.JALROVEX.Model.AudiologyTestInformation.JalrovexTestResultDetail[] singleResults)
 		{
 			// Keyed by stimulus level 2; each level that has at least one non-zero frequency gets
 			// one bucket, created before any result is added.

@@ -1,8 +1,10 @@
 #region Using Directives
 
 using QuareVel.AudiologyTestManagement.Contracts.Model;
+using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.Infrastructure.Mvvm.Model;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 
 #endregion
 
@@ -18,6 +20,10 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
         #endregion
 
         #region Properties.
+
+        public ITestViewerContext TestViewerContext { get; set; }
+
+        public AudiologyTestInformation AudiologyTestInformation { get; set; }
                 
         /// <summary>
         /// Raises a change notification only when the new value differs by Equals, so setting the

@@ -523,9 +523,9 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
         {
             if (levelMode == null)
                 return;
-            // Predefined shows the adaptive caption, and any other mode shows the predefined
+            // Adaptive shows the adaptive caption, and any other mode shows the predefined
             // caption.
-            var text = (SunLevelMode)levelMode == SunLevelMode.Predefined
+            var text = (SunLevelMode)levelMode == SunLevelMode.Adaptive
                 ? CybeVoResources.Common_Adaptive
                 : CybeVoResources.Common_Predefined;
             AddRowToParent(CybeVoResources.Settings_Parameter_Mode, text, parentRow);

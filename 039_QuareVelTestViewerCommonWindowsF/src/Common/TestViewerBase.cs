@@ -11,9 +11,9 @@ using DevExpress.XtraTab;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.UserInterface.Contracts.Gui.Model;
 using QuareVel.UserInterface.Contracts.Gui.Services;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 
 #endregion
 
@@ -71,11 +71,10 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
         #region IProvideStartOperation
 
         /// <summary>
-        /// The cast throws InvalidCastException if the view model does not also implement
-        /// IViewModel, and the null check only covers a missing view model. Always returns true.
+        /// Passes the start parameter to the view model, if there is one. Always returns true.
         /// </summary>
         public virtual bool Start(object obj = null) {            
-            ((IViewModel) ViewModel)?.Initialize(obj);            
+            ViewModel?.Initialize(obj);            
             return true;
         }
 

@@ -109,7 +109,7 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Extensions
         /// Unlike AppendSubReport, this always overwrites the sub-report's parameter set with the
         /// argument, even when that argument is null.
         /// </summary>
-        public static int AppendSubReportAssignParameterSet(this XtraReport report, XtraReport subReport, ReportParameterSet reportParameterSet, ReportContentPosition reportContentPosition, int detailReportBandLevel = -1, bool appendPageBreak = false)
+        public static int AppendSubReportAssignParameterSet(this XtraReport report, XtraReport subReport, ReportParameterSet reportParameterSet, ReportContentPosition reportContentPosition = ReportContentPosition.Detail, int detailReportBandLevel = -1, bool appendPageBreak = false)
         {
             if (report == null)
             {

@@ -17,6 +17,7 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Services
     using UserInterface.Contracts.Gui.Services;
     using QuareVel.Configuration.Contracts.Services;
     using QuareVel.SystemConfigurationManagement.Model;
+    using PaperFormat = QuareVel.UserInterface.Model.Reports.ReportPaperFormat;
 
     #region Usings
 
@@ -37,6 +38,24 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Services
         private readonly Lazy<ReportConfiguration> _lazyReportConfiguration;
 
         private readonly Lazy<CommonSystemConfiguration> _lazyCommonSystemConfiguration;
+
+        public ReportSetupService(
+            IApplicationSystemInformationService applicationSystemInformationService,
+            IProvideLanguageSpecificFont languageSpecificFonts,
+            ILoadConfigurationService<ReportConfiguration> loadReportConfiguration,
+            ILoadConfigurationService<CommonSystemConfiguration> loadCommonSystemConfiguration)
+        {
+            _applicationSystemInformationService = applicationSystemInformationService ?? throw new ArgumentNullException(nameof(applicationSystemInformationService));
+            _languageSpecificFonts = languageSpecificFonts ?? throw new ArgumentNullException(nameof(languageSpecificFonts));
+            _loadReportConfiguration = loadReportConfiguration ?? throw new ArgumentNullException(nameof(loadReportConfiguration));
+            if (loadCommonSystemConfiguration == null)
+            {
+                throw new ArgumentNullException(nameof(loadCommonSystemConfiguration));
+            }
+
+            _lazyReportConfiguration = new Lazy<ReportConfiguration>(loadReportConfiguration.Load);
+            _lazyCommonSystemConfiguration = new Lazy<CommonSystemConfiguration>(loadCommonSystemConfiguration.Load);
+        }
 
         /// <summary>
         /// Determines whether the paper format of the report is the same as the configured one.
@@ -74,7 +93,7 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Services
                     }
                     break;
                 case DXPaperKind.A5:
-                    if (reportConfiguration.PaperFormat == (int)PaperFormat.ThermalPaperRoll)
+                    if (reportConfiguration.PaperFormat == (int)PaperFormat.A5)
                     {
                         return true;
                     }
@@ -134,7 +153,7 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Services
 
                     break;
 
-                case PaperFormat.ThermalPaperRoll:
+                case PaperFormat.A5:
                     // Thermal roll output is laid out on A5. The designs are made for A4, so the
                     // document is scaled to 0.735 of its size, and the margins are roughly half of
                     // the A4 values, 40 and 23 against 80 and 47.

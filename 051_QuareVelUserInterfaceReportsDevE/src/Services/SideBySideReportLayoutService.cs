@@ -11,7 +11,7 @@ using QuareVel.Configuration.Contracts.Services;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
-using Constants = QuareVel.AudiologyTestManagement.Constants;
+using Constants = QuareVel.UserInterface.Reports.DevExpress.Model.Constants;
 
 namespace QuareVel.UserInterface.Reports.DevExpress.Services
 {
@@ -79,7 +79,7 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Services
             {
                 // Referral results get the extended header that includes the result text. If that
                 // text is empty, the header text stays null.
-                case AudiologyTestResult.Referral:
+                case AudiologyTestResult.Refer:
                 case AudiologyTestResult.FurtherReferral:
                     {
                         if (!string.IsNullOrEmpty(testResultText))

@@ -40,7 +40,7 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common.Helpers {
 		/// <param name="unit"></param>
 		/// <param name="nullDefault"></param>
 		/// <returns></returns>
-		public static string FormatUnit ( object value, string unit, string nullDefault = null ) {
+		public static string FormatUnit ( this object value, string unit, string nullDefault = null ) {
 			// With no nullDefault, a null value is still formatted. string.Format renders a null
 			// argument as empty, so the result contains only the unit part.
 			if ( value == null && nullDefault != null ) {

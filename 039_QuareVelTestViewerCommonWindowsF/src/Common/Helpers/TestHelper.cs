@@ -2,46 +2,46 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 
 using System;
 using System.Text;
-using ASAG.Model.AudiologyTestInformation;
-using ASAG.Model.AudiologyTestInformation.Abr;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
 using Extensions.Contracts.Services;
 
 public static class TestHelper
 {
-    public static bool IsRightSide(IAsagTestInformation? testInformation)
+    public static bool IsRightSide(IJalrovexTestInformation? testInformation)
     {
         // A missing record or missing ear code counts as neither side.
         if (testInformation == null || testInformation.Ear == null) return false;
 
         var result = testInformation.Ear switch
         {
-            DeviceEarCode.Right or
-                DeviceEarCode.OverRight or
-                DeviceEarCode.LeftSweep or
-                DeviceEarCode.Left55DbNHL or
-                DeviceEarCode.Left75DbNHL => true,
+            DeviceEarCode.RightEar or
+                DeviceEarCode.RightLoudspeaker or
+                DeviceEarCode.BothEars or
+                DeviceEarCode.BothLoudspeakers or
+                DeviceEarCode.BothEarsObsolete => true,
             _ => false
         };
         return result;
     }
 
-    public static bool IsLeftSide(IAsagTestInformation? testInformation)
+    public static bool IsLeftSide(IJalrovexTestInformation? testInformation)
     {
         if (testInformation == null || testInformation.Ear == null) return false;
 
         var result = testInformation.Ear switch
         {
-            DeviceEarCode.Left or
-                DeviceEarCode.OverLeft or
-                DeviceEarCode.LeftSweep or
-                DeviceEarCode.Left55DbNHL or
-                DeviceEarCode.Left75DbNHL => true,
+            DeviceEarCode.LeftEar or
+                DeviceEarCode.LeftLoudspeaker or
+                DeviceEarCode.BothEars or
+                DeviceEarCode.BothLoudspeakers or
+                DeviceEarCode.BothEarsObsolete => true,
             _ => false
         };
         return result;
     }
 
-    public static string GetStimulusTypeName(int? stimulusType, IProvideEnumFormatterService enumFormatterService)
+    public static string GetStimulusTypeName(this int? stimulusType, IProvideEnumFormatterService enumFormatterService)
     {
         // Only 0 means "no stimulus" and gives empty text. Null is passed on to the formatter.
         if (stimulusType == 0)
@@ -52,7 +52,7 @@ public static class TestHelper
         return result;
     }
 
-    public static string GetStimulusPolarityName(int? stimulusPolarity, IProvideEnumFormatterService enumFormatterService)
+    public static string GetStimulusPolarityName(this int? stimulusPolarity, IProvideEnumFormatterService enumFormatterService)
     {
         var result = enumFormatterService.Format<AbrStimulusPolarity>(stimulusPolarity);
 

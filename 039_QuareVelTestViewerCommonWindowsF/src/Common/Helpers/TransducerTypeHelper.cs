@@ -1,6 +1,6 @@
 namespace QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 
-using ASAG.Model.TransducerInformation;
+using QuareVel.JALROVEX.Model.TransducerInformation;
 using Extensions.Contracts.Services;
 
 public static class TransducerTypeHelper

@@ -13,17 +13,17 @@ public static class ProvideTestResultTextServiceExtensions
     /// <returns>
     ///     A <see cref="Bitmap" /> that shows the test result.
     /// </returns>
-    public static Bitmap GetTestResultImage(this IProvideTestDetailResultTextService provideTestDetailResultTextService, AsagTestResultDetail? testDetailResult)
+    public static Bitmap GetTestResultImage(this IProvideTestDetailResultTextService provideTestDetailResultTextService, JalrovexTestResultDetail? testDetailResult)
     {
         // A null input fails to parse. resultDetail then keeps the enum's zero value and usually
         // falls through to the unknown-result image.
-        _ = Enum.TryParse(testDetailResult.ToString(), out AsagTestResultDetail resultDetail);
+        _ = Enum.TryParse(testDetailResult.ToString(), out JalrovexTestResultDetail resultDetail);
 
         switch (resultDetail)
         {
-            case AsagTestResultDetail.Pass:
+            case JalrovexTestResultDetail.Pass:
                 return TestViewerResources.PATH_TestPass;
-            case AsagTestResultDetail.Refer:
+            case JalrovexTestResultDetail.Referred:
                 return TestViewerResources.PATH_TestRefer;
             // Every value other than Pass or Refer gets the unknown-result image.
             default:

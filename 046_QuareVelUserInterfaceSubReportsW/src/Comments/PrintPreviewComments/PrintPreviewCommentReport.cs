@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Resources;
-using QuareVel.UserInterface.Contracts.Gui.Resource.LanguageResources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
@@ -35,7 +34,7 @@ public class PrintPreviewCommentReport : XtraReport, IAcceptReportParameterSet
         _viewModel.Initialize(ReportParameterSet);
 
         // Check Print Preview Data State
-        if (_viewModel.PrintPreviewData.PrintPreviewCommentPresence == ReportPrintPreviewCommentPresence.NotActive ||
+        if (_viewModel.PrintPreviewData.PrintPreviewCommentPresence == ReportPrintPreviewCommentPresence.AlwaysHidden ||
             _viewModel.PrintPreviewData.IsPrinting && string.IsNullOrEmpty(_viewModel.PrintPreviewData.Comment))
         {
             Detail.Visible = false;

@@ -4,6 +4,7 @@ using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserInterface.Contracts.Gui.Model;
 using QuareVel.UserInterface.Model.Gui;
 using QuareVel.UserInterface.Model.Reports;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 
 namespace QuareVel.UserInterface.SubReports.WithDevExpress.Comments.PrintPreviewComments
 {

@@ -12,6 +12,7 @@ using QuareVel.TestViewer.Dto.CommentManagement;
 using QuareVel.UserInterface.Contracts.Gui.Model;
 using QuareVel.UserInterface.Model.Gui;
 using QuareVel.UserInterface.Model.Reports;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 using QuareVel.UserManagement.Contracts.Services;
 
 namespace QuareVel.UserInterface.SubReports.WithDevExpress.Comments.TestComments;

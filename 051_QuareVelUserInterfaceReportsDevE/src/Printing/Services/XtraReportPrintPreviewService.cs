@@ -83,7 +83,7 @@ public class XtraReportPrintPreviewService : IPrintPreviewService, INotifyProper
 
 			// When no view is registered, the method returns without showing anything and without
 			// changing availability.
-			if (!typeResolver.IsResolvable<Contracts.Gui.Printing.View.IPrintPreviewView>())
+			if (!typeResolver.IsResolvable<IPrintPreviewView>())
 				return;
 
 			IPrintPreviewView printPreview = typeResolver.Resolve<IPrintPreviewView>();
@@ -133,7 +133,7 @@ public class XtraReportPrintPreviewService : IPrintPreviewService, INotifyProper
 		{
 			ITypeResolverService typeResolver = _typeResolverService.CreateLifetimeScope(nameof(ShowPreviewDialogAsync));
 
-			if (!typeResolver.IsResolvable<Contracts.Gui.Printing.View.IPrintPreviewView>())
+			if (!typeResolver.IsResolvable<IPrintPreviewView>())
 				return;
 
 			IPrintPreviewView printPreview = typeResolver.Resolve<IPrintPreviewView>();

@@ -452,7 +452,7 @@ internal static class TsqlTranslator
 
     private static string ConvertTo(string typeName, string value) => typeName.ToUpperInvariant() switch
     {
-        "DATE" => $"date({value})",
+        "DATE" => $"strftime('%Y-%m-%d 00:00:00', {value})",
         "DATETIME" or "DATETIME2" or "SMALLDATETIME" => $"strftime('%Y-%m-%d %H:%M:%f', {value})",
         "BIT" => $"(CASE WHEN ({value}) <> 0 THEN 1 WHEN ({value}) = 0 THEN 0 END)",
         "INT" or "BIGINT" or "SMALLINT" or "TINYINT" => $"CAST({value} AS INTEGER)",

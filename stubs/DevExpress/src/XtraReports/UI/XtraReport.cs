@@ -9,7 +9,7 @@ using DevExpress.XtraPrinting.Drawing;
 
 namespace DevExpress.XtraReports.UI;
 
-public partial class XtraReport : XtraReportBase
+public partial class XtraReport : XtraReportBase, System.ComponentModel.ISupportInitialize
 {
 	public XtraReport()
 	{
@@ -68,6 +68,10 @@ public partial class XtraReport : XtraReportBase
 	public string Version { get; set; } = string.Empty;
 
 	public PageList Pages => PrintingSystem.Pages;
+
+	public void BeginInit() { }
+
+	public void EndInit() { }
 
 	/// <summary>Prints the bands with their data into pages of bricks.</summary>
 	public void CreateDocument()

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.AuditTrail;
+
+public interface IAuditTrailHomeView
+{
+}

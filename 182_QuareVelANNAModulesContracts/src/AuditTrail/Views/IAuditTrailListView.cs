@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.AuditTrail.Views;
+
+public interface IAuditTrailListView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.ConnectedDevice.Views;
+
+public interface IConnectedDeviceInformationView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.DataExchange.Views;
+
+public interface IDataExchangePresetListView
+{
+}

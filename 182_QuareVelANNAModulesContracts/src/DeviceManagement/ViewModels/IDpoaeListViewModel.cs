@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.DeviceManagement.ViewModels;
+
+public interface IDpoaeListViewModel
+{
+}

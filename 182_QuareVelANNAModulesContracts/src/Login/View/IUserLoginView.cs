@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.Login.View;
+
+public interface IUserLoginView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.Login.ViewModel;
+
+public interface IUserLoginViewModel
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.Patient.Services;
+
+public interface IPatientTypePredicateService
+{
+}

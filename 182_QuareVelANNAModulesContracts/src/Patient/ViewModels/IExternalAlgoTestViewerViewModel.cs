@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
+
+public interface IExternalAlgoTestViewerViewModel : ICustomDialogViewModel<byte[]>
+{
+}

@@ -1,0 +1,6 @@
+namespace QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
+
+public interface IProvideViewModelParameterService<T>
+{
+    T ViewModelParameter { get; set; }
+}

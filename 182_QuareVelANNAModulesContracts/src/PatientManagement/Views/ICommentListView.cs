@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.PatientManagement.Views;
+
+public interface ICommentListView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.PersonalSetting.ViewModel;
+
+public interface IPersonalSettingsViewModel
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.SiteAndFacility.ViewModels;
+
+public interface IFacilityListViewModel
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.SiteAndFacility.ViewModels.Settings;
+
+public interface ISiteFacilitySettingsViewModel
+{
+}

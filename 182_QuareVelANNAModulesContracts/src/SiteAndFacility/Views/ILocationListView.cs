@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.SiteAndFacility.Views;
+
+public interface ILocationListView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.SiteAndFacility.Views.Settings;
+
+public interface ISiteFacilitySettingsView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.Statistic.Views;
+
+public interface IStatisticHomeView
+{
+}

@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.SystemConfiguration.View;
+
+public interface IAuditTrailConfigurationView
+{
+}

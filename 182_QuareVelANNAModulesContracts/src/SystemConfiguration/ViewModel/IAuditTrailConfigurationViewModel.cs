@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.SystemConfiguration.ViewModel;
+
+public interface IAuditTrailConfigurationViewModel
+{
+}

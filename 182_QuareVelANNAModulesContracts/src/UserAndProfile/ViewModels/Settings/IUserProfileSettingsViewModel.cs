@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.UserAndProfile.ViewModels.Settings;
+
+public interface IUserProfileSettingsViewModel
+{
+}

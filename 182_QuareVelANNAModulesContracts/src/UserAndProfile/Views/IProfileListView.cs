@@ -1,0 +1,5 @@
+namespace QuareVel.ANNA.Modules.Contracts.UserAndProfile.Views;
+
+public interface IProfileListView
+{
+}

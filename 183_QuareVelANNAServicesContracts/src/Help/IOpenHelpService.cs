@@ -1,0 +1,6 @@
+namespace QuareVel.ANNA.Services.Contracts.Help;
+
+public interface IOpenHelpService
+{
+    bool TryOpenHelp();
+}
