@@ -14,7 +14,6 @@ using QuareVel.DataExchangeManagement.Model;
 using QuareVel.InstrumentManagement.Model;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.PatientManagement.Model;
-using QuareVel.PatientManagement.Model.Constants;
 using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
 using QuareVel.ProfileManagement.Model;
 using QuareVel.SiteManagement.Model;
