@@ -1,8 +1,6 @@
 using System.Data;
 using QuareVel.AdoNetCore.Contracts.Services.Command;
-using QuareVel.AdoNetCore.Contracts.Services.DataReader;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
-using QuareVel.AdoNetCore.Model;
 using QuareVel.AdoNetCore.Services.Converter;
 using QuareVel.Logger.Contracts.Services;
 
@@ -11,55 +9,16 @@ namespace QuareVel.AdoNetCore.Services.Entity;
 /// <summary>
 /// Collects the first column of every row.
 /// </summary>
-public abstract class HashSetProviderServiceBase<T> : IProvideHashSetService<T> where T : new()
+public abstract class HashSetProviderServiceBase<T> : DataReaderProviderServiceBase<HashSet<T>>, IProvideHashSetService<T> where T : new()
 {
-    private readonly ILogger _logger;
-    private readonly ILogDbCommandService _logDbCommandService;
     private readonly DatabaseToEntityValueConverterService _valueConverterService = new();
 
-    public abstract ICreateDataReaderService DataReaderCreationService { get; }
-
     protected HashSetProviderServiceBase(ILogFactoryService logFactoryService, ILogDbCommandService logDbCommandService)
+        : base(logFactoryService, logDbCommandService, "Failure while reading the set of {0}.")
     {
-        if (logFactoryService == null)
-        {
-            throw new ArgumentNullException(nameof(logFactoryService));
-        }
-        _logDbCommandService = logDbCommandService ?? throw new ArgumentNullException(nameof(logDbCommandService));
-        _logger = logFactoryService.Create(AdoNetCoreConstants.LoggerName);
     }
 
-    public HashSet<T> Get(IDbCommand dbCommand)
-    {
-        try
-        {
-            using var reader = DataReaderCreationService.Create(dbCommand);
-            return Read(reader);
-        }
-        catch (Exception e)
-        {
-            _logger.Error(e, "Failure while reading the set of {0}.", typeof(T));
-            _logDbCommandService.LogCommand(dbCommand);
-            throw;
-        }
-    }
-
-    public async Task<HashSet<T>> GetAsync(IDbCommand dbCommand, CancellationToken cancellationToken)
-    {
-        try
-        {
-            using var reader = await DataReaderCreationService.CreateAsync(dbCommand, cancellationToken);
-            return Read(reader);
-        }
-        catch (Exception e)
-        {
-            _logger.Error(e, "Failure while reading the set of {0}.", typeof(T));
-            _logDbCommandService.LogCommand(dbCommand);
-            throw;
-        }
-    }
-
-    private HashSet<T> Read(IDataReader reader)
+    protected override HashSet<T> Read(IDataReader reader)
     {
         var result = new HashSet<T>();
         while (reader.Read())

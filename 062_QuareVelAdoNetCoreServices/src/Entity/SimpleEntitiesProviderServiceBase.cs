@@ -1,8 +1,6 @@
 using System.Data;
 using QuareVel.AdoNetCore.Contracts.Services.Command;
-using QuareVel.AdoNetCore.Contracts.Services.DataReader;
 using QuareVel.AdoNetCore.Contracts.Services.Entities;
-using QuareVel.AdoNetCore.Model;
 using QuareVel.AdoNetCore.Services.Converter;
 using QuareVel.Logger.Contracts.Services;
 
@@ -13,55 +11,16 @@ namespace QuareVel.AdoNetCore.Services.Entity;
 /// value; for any other type each row gives a new T whose properties take the columns of the same
 /// name, in any letter case.
 /// </summary>
-public abstract class SimpleEntitiesProviderServiceBase<T> : IProvideSimpleEntitiesService<T> where T : new()
+public abstract class SimpleEntitiesProviderServiceBase<T> : DataReaderProviderServiceBase<IEnumerable<T>>, IProvideSimpleEntitiesService<T> where T : new()
 {
-    private readonly ILogger _logger;
-    private readonly ILogDbCommandService _logDbCommandService;
     private readonly DatabaseToEntityValueConverterService _valueConverterService = new();
 
-    public abstract ICreateDataReaderService DataReaderCreationService { get; }
-
     protected SimpleEntitiesProviderServiceBase(ILogFactoryService logFactoryService, ILogDbCommandService logDbCommandService)
+        : base(logFactoryService, logDbCommandService, "Failure while reading values of type {0}.")
     {
-        if (logFactoryService == null)
-        {
-            throw new ArgumentNullException(nameof(logFactoryService));
-        }
-        _logDbCommandService = logDbCommandService ?? throw new ArgumentNullException(nameof(logDbCommandService));
-        _logger = logFactoryService.Create(AdoNetCoreConstants.LoggerName);
     }
 
-    public IEnumerable<T> Get(IDbCommand dbCommand)
-    {
-        try
-        {
-            using var reader = DataReaderCreationService.Create(dbCommand);
-            return Read(reader);
-        }
-        catch (Exception e)
-        {
-            _logger.Error(e, "Failure while reading values of type {0}.", typeof(T));
-            _logDbCommandService.LogCommand(dbCommand);
-            throw;
-        }
-    }
-
-    public async Task<IEnumerable<T>> GetAsync(IDbCommand dbCommand, CancellationToken cancellationToken)
-    {
-        try
-        {
-            using var reader = await DataReaderCreationService.CreateAsync(dbCommand, cancellationToken);
-            return Read(reader);
-        }
-        catch (Exception e)
-        {
-            _logger.Error(e, "Failure while reading values of type {0}.", typeof(T));
-            _logDbCommandService.LogCommand(dbCommand);
-            throw;
-        }
-    }
-
-    private List<T> Read(IDataReader reader)
+    protected override IEnumerable<T> Read(IDataReader reader)
     {
         var result = new List<T>();
         var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
