@@ -117,15 +117,13 @@ internal class TestTypeNameProviderService : IProvideTestTypeName
     /// </returns>
     private Dictionary<TestType, string> InitializeTestTypeNameDictionary()
     {
-        // Only the ZalrorioMedical branding shows its own name for AbrScreening; every other
+        // Only the Zalrorio branding shows its own name for AbrScreening; every other
         // branding shows it under the AbrQuick name.
         var stringResourceKeyDependantOnApplicationBranding =
             _applicationSystemInformationService.Get().ApplicationBranding ==
-            ApplicationBranding.ZalrorioMedical
+            ApplicationBranding.Zalrorio
                 ? "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AbrScreening"
                 : "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AbrQuick";
-        // Several test types share one resource key on purpose, so Dpoae and its feeds variant
-        // both show the DpoaeScreening name.
         var testTypeNameDictionary =
             new Dictionary<TestType, string>
             {
@@ -139,25 +137,10 @@ internal class TestTypeNameProviderService : IProvideTestTypeName
                     TestType.DpoaeScreening, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__DpoaeScreening"
                 },
                 {
-                    TestType.Dpoae, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__DpoaeScreening"
-                },
-                {
-                    TestType.FeedsEmissionsDpoae, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__DpoaeScreening"
-                },
-                {
                     TestType.TeoaeScreening, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__TeoaeScreening"
                 },
-                {
-                    TestType.FeedsEmissions, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__TeoaeScreening"
-                },
-                {
-                    TestType.Teoae, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__TeoaeScreening"
-                },
-                { TestType.Tone, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__Sun" },
+                { TestType.Sun, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__Sun" },
                 { TestType.Assr, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__Assr" },
-                {
-                    TestType.FeedsHearingTest, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__Assr"
-                },
                 { TestType.Aeps, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__Aeps" }
             };
         return testTypeNameDictionary;

@@ -121,10 +121,10 @@ internal class AudiologyTestInformationSummaryProviderService : IProvideAudiolog
             hasContent = true;
         }
 
-        if (audiologyTestInformation.TestDate is not null)
+        if (audiologyTestInformation.TestDate != default)
         {
             summaryStringBuilder.Append(
-                $"{stringPrefixService.Get()}{FieldLabelResources.AudiologyTestField_TestDate}: {audiologyTestInformation.TestDate.Value:G}");
+                $"{stringPrefixService.Get()}{FieldLabelResources.AudiologyTestField_TestDate}: {audiologyTestInformation.TestDate:G}");
 
             hasContent = true;
         }

@@ -208,83 +208,87 @@ internal class LoadChangedExportPatientsAndTestsService : ILoadChangedExportPati
         ExportRelevantPatientParts exportRelevantPatientParts,
         ExportRelevantTestParts exportRelevantTestParts)
     {
-        // Starts empty; if RelevantData has none of Patient, PatientAndTests, Test or
-        // TestsAndPatient, the rule stays None even when patient or test parts are set, because
+        // Starts empty; if RelevantData has none of NewPatients, ChangedPatients, NewTests or
+        // ChangedTests, the rule stays None even when patient or test parts are set, because
         // those parts are only read inside the two blocks below.
         var changeDetectionRule = PatientAndTestChangeDetectionRule.None;
 
-        if (exportRelevantData.HasFlag(ExportRelevantData.Patient) || exportRelevantData.HasFlag(ExportRelevantData.PatientAndTests))
+        if (exportRelevantData.HasFlag(ExportRelevantData.NewPatients) || exportRelevantData.HasFlag(ExportRelevantData.ChangedPatients))
         {
-            if (exportRelevantData.HasFlag(ExportRelevantData.Patient))
+            if (exportRelevantData.HasFlag(ExportRelevantData.NewPatients))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientNeverExported;
             }
 
-            if (exportRelevantData.HasFlag(ExportRelevantData.PatientAndTests))
+            if (exportRelevantData.HasFlag(ExportRelevantData.ChangedPatients))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientAndTestsChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientModificationIndicatesObjectChanged;
             }
 
-            // Patient parts only add rules when patient data or patients with tests are requested;
-            // with only test data requested, these flags are ignored.
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.PreviousTreatments))
+            // Patient parts only add rules when new or changed patients are requested; with only
+            // test data requested, these flags are ignored.
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.PatientContact))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.PreviousTreatmentChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientProtocolContactPatientModificationIndicatesObjectChanged;
             }
 
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.TinnitusAssessment))
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.PatientAddress))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.TinnitusAssessmentChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientProtocolContactAddressModificationIndicatesObjectChanged;
             }
 
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.Allergies))
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.MotherContact))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.AllergyChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.MotherAssociationPatientModificationIndicatesObjectChanged;
             }
 
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.Anamnesis))
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.MotherAddress))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.AnamnesisChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.MotherAssociationAddressModificationIndicatesObjectChanged;
             }
 
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.Diagnoses))
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.CaregiverContact))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.DiagnosisChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.ReferenceCarerAssociationPatientModificationIndicatesObjectChanged;
             }
 
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.Copayments))
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.CaregiverAddress))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.CopaymentChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.ReferenceCarerAssociationAddressModificationIndicatesObjectChanged;
             }
 
-            // Accounting information and contact both map to the same pair of rules, so asking for
-            // either one detects changes to both accounting information and debtors.
-            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.AccountingInformation) || exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.Contact))
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.RiskIndicatorAssociations))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.AccountingInformationChanges;
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.DebtorChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientRiskIndicationIndicatesObjectChanged;
+            }
+
+            // Free-text and predefined comments share one rule, so asking for either one detects
+            // changes to both.
+            if (exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.FreeTextComments) || exportRelevantPatientParts.HasFlag(ExportRelevantPatientParts.PredefinedCommentAssociations))
+            {
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.PatientFreeCommentIndicatesObjectChanged;
             }
         }
 
         // Evaluated independently of the patient block, so a request for both patient and test
         // data combines the rules of both blocks into one value.
-        if (exportRelevantData.HasFlag(ExportRelevantData.Test) || exportRelevantData.HasFlag(ExportRelevantData.TestsAndPatient))
+        if (exportRelevantData.HasFlag(ExportRelevantData.NewTests) || exportRelevantData.HasFlag(ExportRelevantData.ChangedTests))
         {
-            if (exportRelevantData.HasFlag(ExportRelevantData.Test))
+            if (exportRelevantData.HasFlag(ExportRelevantData.NewTests))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.TestChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.AudiologyTestModificationIndicatesObjectChanged;
             }
 
-            if (exportRelevantData.HasFlag(ExportRelevantData.TestsAndPatient))
+            if (exportRelevantData.HasFlag(ExportRelevantData.ChangedTests))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.TestsAndPatientChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.AudiologyTestModificationIndicatesObjectChangedAndExportable;
             }
 
-            // Otoscopy findings and physical examination share one rule, so requesting either part
-            // detects otoscopy finding changes.
-            if (exportRelevantTestParts.HasFlag(ExportRelevantTestParts.OtoscopyFindings) || exportRelevantTestParts.HasFlag(ExportRelevantTestParts.PhysicalExamination))
+            // Free-text and predefined test comments share one rule, so requesting either part
+            // detects test comment changes.
+            if (exportRelevantTestParts.HasFlag(ExportRelevantTestParts.FreeTextComments) || exportRelevantTestParts.HasFlag(ExportRelevantTestParts.PredefinedCommentAssociations))
             {
-                changeDetectionRule |= PatientAndTestChangeDetectionRule.OtoscopyFindingsChanges;
+                changeDetectionRule |= PatientAndTestChangeDetectionRule.AudiologyTestFreeCommentIndicatesObjectChanged;
             }
         }
 

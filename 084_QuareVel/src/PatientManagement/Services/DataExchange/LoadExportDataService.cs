@@ -85,10 +85,10 @@ internal class LoadExportDataService : ILoadExportDataService
 
     /// <summary>
     /// Loads all export data in three rounds. The first round loads patients, contacts, addresses,
-    /// patient comments, risk indicators, contact types and tests together. The second round loads
-    /// the physician and audiologist contacts named by the loaded patients. The third round loads
-    /// the test comments and tags for the requested test ids. A null id list is treated as empty.
-    /// Null entries are skipped, and a null or empty test id selects no test.
+    /// patient comments, risk indicators, contact types and tests. The second round loads the
+    /// physician and audiologist contacts named by the loaded patients. The third round loads the
+    /// test comments and tags for the requested test ids. A null id list is treated as empty.
+    /// Null entries are skipped, and a null or empty test id selects no test comment or tag.
     /// </summary>
     public async Task<IEnumerable<DtoExportPatientData>> LoadAsync(
         ExportCharacteristics exportCharacteristics,
@@ -97,70 +97,30 @@ internal class LoadExportDataService : ILoadExportDataService
     {
         var patientAndTestIdsList = patientAndTestIds?.ToList() ?? new List<DtoPatientIdWithOptionalAudiologyTestId>();
 
-        // Patients are loaded through their own data store; every other load shares the second
-        // one.
-        var patientDataStores = this._dataStoreFactoryService.Create();
-        var sourceDataStore = this._dataStoreFactoryService.Create();
-
+        // A patient is named once per test, and the data access loads reject repeated ids, so the
+        // patient ids are made distinct.
         var patientIds = patientAndTestIdsList
             .Where(x => x != null)
             .Select(x => x.PatientId)
+            .Distinct()
             .ToArray();
 
+        // The data access loads also reject an empty id list: no patient means nothing to export.
+        if (!patientIds.Any())
+        {
+            return new List<DtoExportPatientData>();
+        }
+
+        // Every load reads the started patient and test data store of the calling service, on its
+        // one connection, so the loads run one after the other.
+
         // Load patients
-        var patientsTask = this._patientLoadDataAccessService.LoadPatientsAsync(patientDataStores, cancellationToken);
+        var patients = (await this._patientLoadDataAccessService.LoadByIdsAsync(patientIds, cancellationToken).ConfigureAwait(false)).ToList();
 
-        // Prepare patient/contact associations
-        var associationsTask = this._loadPatientContactAssociationsService.LoadPatientContactAssociationsAsync(sourceDataStore, cancellationToken);
-
-        // Prepare contacts
-        var contactsTask = this._contactLoadDataAccessService.LoadContactsAsync(sourceDataStore, cancellationToken);
-
-        // Prepare contact-to-contact-address associations
-        var contactToContactAddressAssociationsTask = this._contactToContactAddressAssociationsDataAccessService.LoadContactAddressAssociationsAsync(sourceDataStore, cancellationToken);
-
-        // Prepare contact addresses
-        var contactAddressesTask = this._contactAddressesLoadDataAccessService.LoadContactAddressesAsync(sourceDataStore, cancellationToken);
-
-        // Prepare asynchronous tasks for both lists
-        var patientFreeTextCommentTask = this._freeTextCommentListLoadService.LoadRangeAsync(sourceDataStore,
-            new[] { FreeTextCommentEntityTypes.PatientInformation },
-            patientIds,
-            cancellationToken);
-
-        var patientPredefinedCommentTask = this._predefinedCommentAssociationListLoadService.LoadRangeAsync(sourceDataStore,
-            new[] { PredefinedCommentEntityTypes.PatientInformation },
-            patientIds,
-            cancellationToken);
-
-        var loadPatientRiskIndicatorListTask = this._loadPatientRiskIndicatorListService.LoadRangeAsync(sourceDataStore,
-            patientIds,
-            cancellationToken);
-
-        // Prepare derived types
-        var loadContactTypesTask = this._loadContactTypeDataAccessService.LoadContactTypesAsync(sourceDataStore, cancellationToken);
-
-        // Prepare audiology test
-        var loadAudiologyTestsTask = this._loadAudiologyTestDataAccessService.LoadAudiologyTestInformationListAsync(sourceDataStore,
-            null,
-            patientIds,
-            null,
-            cancellationToken);
-
-        await Task.WhenAll(patientsTask,
-            associationsTask,
-            contactsTask,
-            contactToContactAddressAssociationsTask,
-            contactAddressesTask,
-            patientFreeTextCommentTask,
-            patientPredefinedCommentTask,
-            loadPatientRiskIndicatorListTask,
-            loadContactTypesTask,
-            loadAudiologyTestsTask).ConfigureAwait(false);
-
-        var patients = await patientsTask.ConfigureAwait(false);
-
-        IEnumerable<PatientContactAssociation> associationsList = await associationsTask.ConfigureAwait(false);
+        // Load patient/contact associations of the patient, mother and caregiver relations
+        IEnumerable<PatientContactAssociation> associationsList = (await this._loadPatientContactAssociationsService.LoadByPatientIdsAsync(patientIds,
+            new[] { ContactRelationType.Patient, ContactRelationType.BirthMother, ContactRelationType.PreferredContact },
+            cancellationToken).ConfigureAwait(false)).ToList();
         // ToDictionary throws on a duplicate key. Each patient must therefore have at most one
         // association per relation type, and each contact at most one association per address
         // type.
@@ -168,51 +128,64 @@ internal class LoadExportDataService : ILoadExportDataService
             .Where(x => x != null)
             .ToDictionary(k => (k.PatientId, k.RelationToPatient), v => v);
 
-        IEnumerable<Contact> contactsList = await contactsTask.ConfigureAwait(false);
+        // Load contacts, contact-to-contact-address associations and contact addresses
+        var (contactsList, contactToContactAddressAssociationsList, addressesList) = await this.LoadContactsWithAddressesAsync(associationsList.Where(x => x != null).Select(x => x.ContactId), cancellationToken).ConfigureAwait(false);
         var dictIdToContact = contactsList
             .Where(k => k != null)
             .ToDictionary(k => k.Id, v => v);
 
-        IEnumerable<ContactToContactAddressAssociation> contactToContactAddressAssociationsList = await contactToContactAddressAssociationsTask.ConfigureAwait(false);
         var dictPairKeyToContactToContactAddressAssociation = contactToContactAddressAssociationsList
             .Where(x => x != null)
             .ToDictionary(k => (k.ContactId, k.AddressType), v => v);
 
-        IEnumerable<ContactAddress> addressesList = await contactAddressesTask.ConfigureAwait(false);
         var dictIdToContactAddress = addressesList
             .Where(k => k != null)
             .ToDictionary(k => k.Id, v => v);
 
-        var freeTextCommentList = await patientFreeTextCommentTask.ConfigureAwait(false);
+        // Load patient comments and risk indicators; a failed load has no entities and throws
+        // when its result is enumerated.
+        var freeTextCommentList = await this._freeTextCommentListLoadService.LoadByReferenceIdsAsync(patientIds, cancellationToken).ConfigureAwait(false);
         // Comments and risk indicators are grouped per patient id, so the merge can look up all
         // entries for a patient with a single key.
         var patientFreeTextCommentDictionary = freeTextCommentList.Where(ftc => ftc is not null).GroupBy(ftc => ftc.ReferenceId, ftc => ftc).ToDictionary(group => group.Key, group => group.Select(ftc => ftc));
-        var predefinedCommentAssociationList = await patientPredefinedCommentTask.ConfigureAwait(false);
+        var predefinedCommentAssociationList = await this._predefinedCommentAssociationListLoadService.LoadByReferenceIdsAsync(patientIds, cancellationToken).ConfigureAwait(false);
         var patientPredefinedCommentAssociationsDictionary = predefinedCommentAssociationList.Where(ca => ca is not null).GroupBy(ca => ca.ReferenceId, ca => ca).ToDictionary(group => group.Key, group => group.Select(ca => ca));
-        var patientRiskIndicatorList = await loadPatientRiskIndicatorListTask.ConfigureAwait(false);
+        var patientRiskIndicatorList = await this._loadPatientRiskIndicatorListService.LoadByPatientIdsAsync(patientIds, cancellationToken).ConfigureAwait(false);
         var patientRiskIndicatorsDictionary = patientRiskIndicatorList.Where(pri => pri is not null).GroupBy(pri => pri.PatientId, pri => pri).ToDictionary(group => group.Key, group => group.Select(pri => pri));
 
+        // Load contact types, active and inactive. They are kept in the configuration data store,
+        // which the export services do not start, so this load starts and ends it.
+        var configurationDataStore = this._dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
+        IEnumerable<ContactType> contactTypesList;
+        try
+        {
+            configurationDataStore.Start();
+            contactTypesList = (await this._loadContactTypeDataAccessService.LoadAsync(null, cancellationToken).ConfigureAwait(false)).ToList();
+            configurationDataStore.Commit();
+        }
+        catch
+        {
+            configurationDataStore.Rollback();
+            throw;
+        }
+
+        // Load the audiology tests of the patients
+        var audiologyTestInformationList = new List<AudiologyTestInformation>();
+        foreach (var patientId in patientIds)
+        {
+            audiologyTestInformationList.AddRange(await this._loadAudiologyTestDataAccessService.LoadPatientAudiologyTestsByPatientIdAsync(patientId, cancellationToken).ConfigureAwait(false));
+        }
+
         // Physician ids are taken from the loaded patients, so this round can only start after the
-        // first Task.WhenAll has finished. Distinct avoids asking for the same contact twice when
-        // several patients share one physician.
+        // patients are loaded. Distinct avoids asking for the same contact twice when several
+        // patients share one physician.
         var patientIdsWithPhysician = patients
            .Where(x => x?.PhysicianId is not null)
            .Select(x => x.PhysicianId.Value)
            .Distinct()
            .ToArray();
-        // Load additional contacts
-        var additionalLoadContactsTask = this._contactLoadDataAccessService.LoadContactsAsync(sourceDataStore,
-            contactIds: patientIdsWithPhysician,
-            cancellationToken: cancellationToken);
-
-        // Prepare contact-to-contact-address associations
-        var additionalLoadContactToContactAddressAssociationsTask = this._contactToContactAddressAssociationsDataAccessService.LoadContactAddressAssociationsAsync(sourceDataStore,
-            contactIds: patientIdsWithPhysician,
-            cancellationToken: cancellationToken);
-
-        // Prepare contact addresses
-        var additionalLoadContactAddressesTask = this._contactAddressesLoadDataAccessService.LoadContactAddressesAsync(sourceDataStore,
-            cancellationToken: cancellationToken);
+        // Load additional contacts, their contact-to-contact-address associations and addresses
+        var (additionalContactsList, additionalContactToContactAddressAssociationsList, additionalAddressesList) = await this.LoadContactsWithAddressesAsync(patientIdsWithPhysician, cancellationToken).ConfigureAwait(false);
 
         // Audiologist contacts are loaded in the same way as physicians but kept in separate
         // lookups, so one contact can appear in both roles without the two clashing.
@@ -221,50 +194,18 @@ internal class LoadExportDataService : ILoadExportDataService
            .Select(x => x.AudiologistId.Value)
            .Distinct()
            .ToArray();
-        // Load additional contacts
-        var audiologistLoadContactsTask = this._contactLoadDataAccessService.LoadContactsAsync(sourceDataStore,
-            contactIds: patientIdsWithAudiologist,
-            cancellationToken: cancellationToken);
+        var (audiologistContactsList, audiologistContactToContactAddressAssociationsList, audiologistAddressesList) = await this.LoadContactsWithAddressesAsync(patientIdsWithAudiologist, cancellationToken).ConfigureAwait(false);
 
-        // Prepare contact-to-contact-address associations
-        var audiologistLoadContactToContactAddressAssociationsTask = this._contactToContactAddressAssociationsDataAccessService.LoadContactAddressAssociationsAsync(sourceDataStore,
-            contactIds: patientIdsWithAudiologist,
-            cancellationToken: cancellationToken);
-
-        // Prepare contact addresses
-        var audiologistLoadContactAddressesTask = this._contactAddressesLoadDataAccessService.LoadContactAddressesAsync(sourceDataStore,
-            cancellationToken: cancellationToken);
-
-        await Task.WhenAll(additionalLoadContactsTask,
-            additionalLoadContactToContactAddressAssociationsTask,
-            additionalLoadContactAddressesTask,
-            audiologistLoadContactsTask,
-            audiologistLoadContactToContactAddressAssociationsTask,
-            audiologistLoadContactAddressesTask).ConfigureAwait(false);
-
-        // Process results from additional contacts, contact-to-contact-address associations and addresses
-        var additionalContactsList = await additionalLoadContactsTask.ConfigureAwait(false);
-        var additionalContactToContactAddressAssociationsList = await additionalLoadContactToContactAddressAssociationsTask.ConfigureAwait(false);
-        var additionalAddressesList = await additionalLoadContactAddressesTask.ConfigureAwait(false);
-
-        IEnumerable<ContactType> additionalContactTypesList = await loadContactTypesTask.ConfigureAwait(false);
         // Contact types are keyed by ContactId. The merge looks them up with PhysicianId or
         // AudiologistId, so these patient fields hold contact ids. Two types for the same contact
         // would make ToDictionary throw.
-        var additionalPediatricianDictIdToContactType = additionalContactTypesList.Where(x => x is not null).ToDictionary(k => k.ContactId, v => v);
+        var additionalPediatricianDictIdToContactType = contactTypesList.Where(x => x is not null).ToDictionary(k => k.ContactId, v => v);
         var additionalPediatricianDictIdToContact = additionalContactsList.Where(x => x is not null).ToDictionary(k => k.Id, v => v);
         var additionalPediatricianDictPairKeyToContactToContactAddressAssociation = additionalContactToContactAddressAssociationsList.Where(x => x is not null).ToDictionary(k => (k.ContactId, k.AddressType), v => v);
         var additionalPediatricianDictIdToContactAddress = additionalAddressesList.Where(x => x is not null).ToDictionary(k => k.Id, v => v);
 
-        // Process results from audiologist contacts, contact-to-contact-address associations and addresses
-        var audiologistContactsList = await audiologistLoadContactsTask.ConfigureAwait(false);
-        var audiologistContactToContactAddressAssociationsList = await audiologistLoadContactToContactAddressAssociationsTask.ConfigureAwait(false);
-        var audiologistAddressesList = await audiologistLoadContactAddressesTask.ConfigureAwait(false);
-
-        // This awaits the same finished task as above. Both dictionaries are built from one
-        // result.
-        var audiologistContactTypesList = await loadContactTypesTask.ConfigureAwait(false);
-        var audiologistDictIdToContactType = audiologistContactTypesList.Where(x => x is not null).ToDictionary(k => k.ContactId, v => v);
+        // Both contact type dictionaries are built from the same loaded list.
+        var audiologistDictIdToContactType = contactTypesList.Where(x => x is not null).ToDictionary(k => k.ContactId, v => v);
         var audiologistDictIdToContact = audiologistContactsList.Where(x => x is not null).ToDictionary(k => k.Id, v => v);
         var audiologistlDictPairKeyToContactToContactAddressAssociation = audiologistContactToContactAddressAssociationsList.Where(x => x is not null).ToDictionary(k => (k.ContactId, k.AddressType), v => v);
         var audiologistDictIdToContactAddress = audiologistAddressesList.Where(x => x is not null).ToDictionary(k => k.Id, v => v);
@@ -274,61 +215,26 @@ internal class LoadExportDataService : ILoadExportDataService
         var testIds = patientAndTestIdsList
           .Where(x => x != null && x.AudiologyTestId != null && x.AudiologyTestId != Guid.Empty)
           .Select(x => x.AudiologyTestId.Value)
+          .Distinct()
           .ToList();
 
-        IEnumerable<AudiologyTestInformation> audiologyTestInformationList = await loadAudiologyTestsTask.ConfigureAwait(false);
         // Tests without a PatientId cannot be attached to a patient and are dropped. The rest are
         // grouped so that each patient gets all of its tests.
-        var audiologyTestDictionary = audiologyTestInformationList.Where(ati => ati.PatientId is not null).GroupBy(ati => ati.PatientId.Value, ati => ati)
+        var audiologyTestDictionary = audiologyTestInformationList.Where(ati => ati is not null && ati.PatientId != Guid.Empty).GroupBy(ati => ati.PatientId, ati => ati)
           .ToDictionary(group => group.Key, group => group?.Select(ati => ati));
 
-        // The test comment, predefined comment and tag loads cover the same five finding and
-        // recording entity types. When one list of types changes, the other two should change with
-        // it, or tests will show comments without the matching tags or the other way round.
-        var loadTestFreeTextCommentsTask = this._freeTextCommentListLoadService.LoadRangeAsync(sourceDataStore,
-          new[]
-          {
-              FreeTextCommentEntityTypes.AudiodataRecording,
-              FreeTextCommentEntityTypes.TimeSegmentFinding,
-              FreeTextCommentEntityTypes.AudiometryFinding,
-              FreeTextCommentEntityTypes.FrequencySegmentFinding,
-              FreeTextCommentEntityTypes.DpoaeFinding
-          },
-          null,
-          testIds,
-          cancellationToken);
+        // The test comments, predefined comments and tags are loaded for the requested test ids,
+        // which are the TestDetailIds of the tests. No test id means no test comment or tag.
+        IEnumerable<FreeTextComment> freeTextCommentTestsList = new List<FreeTextComment>();
+        IEnumerable<PredefinedCommentAssociation> predefinedCommentAssociationTestsList = new List<PredefinedCommentAssociation>();
+        IEnumerable<PredefinedTagAssociation> predefinedTagAssociationTestsList = new List<PredefinedTagAssociation>();
+        if (testIds.Any())
+        {
+            freeTextCommentTestsList = await this._freeTextCommentListLoadService.LoadByReferenceIdsAsync(testIds, cancellationToken).ConfigureAwait(false);
+            predefinedCommentAssociationTestsList = await this._predefinedCommentAssociationListLoadService.LoadByReferenceIdsAsync(testIds, cancellationToken).ConfigureAwait(false);
+            predefinedTagAssociationTestsList = await this._loadPredefinedTagAssociationsService.LoadAsync(testIds, cancellationToken).ConfigureAwait(false);
+        }
 
-        var loadTestPredefinedCommentsTask = this._predefinedCommentAssociationListLoadService.LoadRangeAsync(sourceDataStore,
-          new[]
-          {
-              PredefinedCommentEntityTypes.AudiodataRecording,
-              PredefinedCommentEntityTypes.TimeSegmentFinding,
-              PredefinedCommentEntityTypes.AudiometryFinding,
-              PredefinedCommentEntityTypes.FrequencySegmentFinding,
-              PredefinedCommentEntityTypes.DpoaeFinding
-          },
-          null,
-          testIds,
-          cancellationToken);
-
-        var loadTestPredefinedTagsTask = this._loadPredefinedTagAssociationsService.LoadAsync(sourceDataStore,
-          new[]
-          {
-              Entity.AudiodataRecording,
-              Entity.TimeSegmentFinding,
-              Entity.AudiometryFinding,
-              Entity.FrequencySegmentFinding,
-              Entity.DpoaeFinding
-          },
-          null,
-          testIds,
-          cancellationToken);
-
-        await Task.WhenAll(loadTestFreeTextCommentsTask,
-          loadTestPredefinedCommentsTask,
-          loadTestPredefinedTagsTask).ConfigureAwait(false);
-
-        var freeTextCommentTestsList = await loadTestFreeTextCommentsTask.ConfigureAwait(false);
         // The entries are grouped by ReferenceId, which is compared with TestDetailId during the
         // merge. The null branch never runs, because GroupBy does not produce null groups.
         var freeTextCommentTestsDictionary = freeTextCommentTestsList.Where(ftc => ftc is not null).GroupBy(ftc => ftc.ReferenceId, ftc => ftc)
@@ -337,14 +243,12 @@ internal class LoadExportDataService : ILoadExportDataService
               return group != null ? group.Select(ftc => ftc) : null;
           });
 
-        var predefinedCommentAssociationTestsList = await loadTestPredefinedCommentsTask.ConfigureAwait(false);
         var predefinedCommentAssociationTestsDictionary = predefinedCommentAssociationTestsList.Where(ca => ca is not null).GroupBy(ca => ca.ReferenceId, ca => ca)
           .ToDictionary(group => group.Key, group =>
           {
               return group != null ? group.Select(ca => ca) : null;
           });
 
-        var predefinedTagAssociationTestsList = await loadTestPredefinedTagsTask.ConfigureAwait(false);
         // Tags point at their test through TagEntityReferenceId, not ReferenceId.
         var predefinedTagAssociationTestsDictionary = predefinedTagAssociationTestsList.Where(ca => ca is not null).GroupBy(ca => ca.TagEntityReferenceId, ca => ca)
           .ToDictionary(group => group.Key, group =>
@@ -428,10 +332,10 @@ internal class LoadExportDataService : ILoadExportDataService
             };
 
             // Load contact of patient and check it's dates.
-            if (contactAssociationDictionary != null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.PatientIsChild), out var patientToPatientContactAssociation) && patientToPatientContactAssociation != null)
+            if (contactAssociationDictionary != null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.Patient), out var patientToPatientContactAssociation) && patientToPatientContactAssociation != null)
             {
-                // The child relation links the patient to the contact that holds the patient's own
-                // personal data.
+                // The patient relation links the patient to the contact that holds the patient's
+                // own personal data.
                 if (contactsDictionary?.TryGetValue(patientToPatientContactAssociation.ContactId, out var patientContact) ?? false)
                 {
                     exportPatientData.PatientContact = patientContact;
@@ -442,7 +346,7 @@ internal class LoadExportDataService : ILoadExportDataService
             }
 
             // Load mother of patient and check it's dates.
-            if (contactAssociationDictionary != null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.PatientIsChildOf), out var patientToMotherContactAssociation) && patientToMotherContactAssociation != null)
+            if (contactAssociationDictionary != null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.BirthMother), out var patientToMotherContactAssociation) && patientToMotherContactAssociation != null)
             {
                 if (contactsDictionary?.TryGetValue(patientToMotherContactAssociation.ContactId, out var motherContact) ?? false)
                 {
@@ -452,7 +356,7 @@ internal class LoadExportDataService : ILoadExportDataService
             }
 
             // Load caregiver of patient and check it's dates.
-            if (contactAssociationDictionary != null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.CaregiverIsResponsibleForPatient), out var patientToCaregiverContactAssociation) && patientToCaregiverContactAssociation != null)
+            if (contactAssociationDictionary != null && contactAssociationDictionary.TryGetValue((patient.Id, ContactRelationType.PreferredContact), out var patientToCaregiverContactAssociation) && patientToCaregiverContactAssociation != null)
             {
                 if (contactsDictionary != null && contactsDictionary.TryGetValue(patientToCaregiverContactAssociation.ContactId, out var caregiver))
                 {
@@ -463,7 +367,7 @@ internal class LoadExportDataService : ILoadExportDataService
 
             // Load contact address of patient and check it's dates.
             if (exportPatientData.PatientContact != null &&
-                contactAddressAssociationDictionary != null && contactAddressAssociationDictionary.TryGetValue((exportPatientData.PatientContact.Id, AddressType.Physical), out var patientContactToContactAddressAssociation) && patientContactToContactAddressAssociation != null &&
+                contactAddressAssociationDictionary != null && contactAddressAssociationDictionary.TryGetValue((exportPatientData.PatientContact.Id, AddressType.Primary), out var patientContactToContactAddressAssociation) && patientContactToContactAddressAssociation != null &&
                 addressesDictionary != null && addressesDictionary.TryGetValue(patientContactToContactAddressAssociation.ContactAddressId, out var patientAddress))
             {
                 exportPatientData.PatientContactAddress = patientAddress;
@@ -472,7 +376,7 @@ internal class LoadExportDataService : ILoadExportDataService
 
             // Load contact address of mother and check it's dates.
             if (exportPatientData.MotherContact != null &&
-                contactAddressAssociationDictionary != null && contactAddressAssociationDictionary.TryGetValue((exportPatientData.MotherContact.Id, AddressType.Physical), out var motherContactToContactAddressAssociation) && motherContactToContactAddressAssociation != null &&
+                contactAddressAssociationDictionary != null && contactAddressAssociationDictionary.TryGetValue((exportPatientData.MotherContact.Id, AddressType.Primary), out var motherContactToContactAddressAssociation) && motherContactToContactAddressAssociation != null &&
                 addressesDictionary != null && addressesDictionary.TryGetValue(motherContactToContactAddressAssociation.ContactAddressId, out var motherAddress))
             {
                 exportPatientData.MotherContactAddress = motherAddress;
@@ -481,7 +385,7 @@ internal class LoadExportDataService : ILoadExportDataService
 
             // Load contact address of caregiver and check it's dates.
             if (exportPatientData.CaregiverContact != null &&
-                contactAddressAssociationDictionary != null && contactAddressAssociationDictionary.TryGetValue((exportPatientData.CaregiverContact.Id, AddressType.Physical), out var caregiverToContactAddressAssociation) && caregiverToContactAddressAssociation != null &&
+                contactAddressAssociationDictionary != null && contactAddressAssociationDictionary.TryGetValue((exportPatientData.CaregiverContact.Id, AddressType.Primary), out var caregiverToContactAddressAssociation) && caregiverToContactAddressAssociation != null &&
                 addressesDictionary != null && addressesDictionary.TryGetValue(caregiverToContactAddressAssociation.ContactAddressId, out var caregiverContactAddress))
             {
                 exportPatientData.CaregiverContactAddress = caregiverContactAddress;
@@ -528,9 +432,9 @@ internal class LoadExportDataService : ILoadExportDataService
 
                 // ContainsKey and the indexer perform two lookups. The dictionary is not modified
                 // between them, so the second lookup cannot fail.
-                if (pediatricianAddressAssociationDictionary?.ContainsKey((patient.PhysicianId.Value, AddressType.Physical)) ?? false)
+                if (pediatricianAddressAssociationDictionary?.ContainsKey((patient.PhysicianId.Value, AddressType.Primary)) ?? false)
                 {
-                    var pediatricianAddressAssociation = pediatricianAddressAssociationDictionary[(patient.PhysicianId.Value, AddressType.Physical)];
+                    var pediatricianAddressAssociation = pediatricianAddressAssociationDictionary[(patient.PhysicianId.Value, AddressType.Primary)];
                     exportPatientData.PediatricianContactToContactAddressAddressAssociation = pediatricianAddressAssociation;
                     if (pediatricianAddressDictionary?.TryGetValue(pediatricianAddressAssociation.ContactAddressId, out var pediatricianContactAddress) ?? false)
                     {
@@ -553,9 +457,9 @@ internal class LoadExportDataService : ILoadExportDataService
 
                 if (audiologistAddressAssociationDictionary != null)
                 {
-                    if (audiologistAddressAssociationDictionary.ContainsKey((patient.AudiologistId.Value, AddressType.Physical)))
+                    if (audiologistAddressAssociationDictionary.ContainsKey((patient.AudiologistId.Value, AddressType.Primary)))
                     {
-                        var audiologistAddressAssociation = audiologistAddressAssociationDictionary[(patient.AudiologistId.Value, AddressType.Physical)];
+                        var audiologistAddressAssociation = audiologistAddressAssociationDictionary[(patient.AudiologistId.Value, AddressType.Primary)];
                         exportPatientData.AudiologistContactToContactAddressAddressAssociation = audiologistAddressAssociation;
                         if (audiologistAddressDictionary?.TryGetValue(audiologistAddressAssociation.ContactAddressId, out var audiologistContactAddress) ?? false)
                         {
@@ -658,6 +562,31 @@ internal class LoadExportDataService : ILoadExportDataService
 
         // The bag is copied into a List. Its order can change from run to run.
         return exportData.ToList();
+    }
+
+    /// <summary>
+    /// Loads the contacts with the given ids, their primary contact-to-contact-address
+    /// associations and those addresses. The data access loads reject empty and repeated id lists,
+    /// so the ids are made distinct and no id loads nothing.
+    /// </summary>
+    private async Task<(List<Contact> Contacts, List<ContactToContactAddressAssociation> Associations, List<ContactAddress> Addresses)> LoadContactsWithAddressesAsync(
+        IEnumerable<Guid> contactIds,
+        CancellationToken cancellationToken)
+    {
+        var contactIdList = contactIds.Distinct().ToArray();
+        if (!contactIdList.Any())
+        {
+            return (new List<Contact>(), new List<ContactToContactAddressAssociation>(), new List<ContactAddress>());
+        }
+
+        var contacts = (await this._contactLoadDataAccessService.LoadByIdsAsync(contactIdList, cancellationToken).ConfigureAwait(false)).ToList();
+        var associations = (await this._contactToContactAddressAssociationsDataAccessService.LoadByContactIdsAsync(contactIdList, new[] { AddressType.Primary }, cancellationToken).ConfigureAwait(false)).ToList();
+        var addressIds = associations.Where(x => x != null).Select(x => x.ContactAddressId).Distinct().ToArray();
+        var addresses = addressIds.Any()
+            ? (await this._contactAddressesLoadDataAccessService.LoadByIdAsync(addressIds, cancellationToken).ConfigureAwait(false)).ToList()
+            : new List<ContactAddress>();
+
+        return (contacts, associations, addresses);
     }
 
     #endregion Private Methods

@@ -74,25 +74,60 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
 
         public async Task<DtoBusinessResultEntities<DtoPatientInformation>> LoadByIdsAsync(IEnumerable<Guid> patientIds, CancellationToken cancellationToken)
         {
-            var serviceResult = new DtoBusinessResultEntities<DtoPatientInformation>();
+            var serviceResult = new DtoBusinessResultEntities<DtoPatientInformation>(true);
             var linqOptions = new ParallelOptions { CancellationToken = cancellationToken };
             var dtoPatientInformationList = new ConcurrentBag<DtoPatientInformation>();
-            var ids = patientIds?.ToArray() ?? new Guid[0];
-            var dataStoreService = _dataStoreFactoryService.Create(Constants.ProvideDataStoreFactoryServiceName);
+            // The data access loads reject repeated and empty id lists, so the ids are made
+            // distinct and no id loads no patient.
+            var ids = patientIds?.Distinct().ToArray() ?? new Guid[0];
+            if (ids.Length == 0)
+            {
+                serviceResult.Entities = new List<DtoPatientInformation>();
+                return serviceResult;
+            }
 
-            // The patient load is awaited on its own before the four contact-related loads start;
-            // those four then run concurrently and are awaited only after the comment and risk
-            // indicator loads.
-            var patients = await _patientLoadDataAccessService.LoadByPatientIdsAsync(ids, dataStoreService, cancellationToken) ?? new Patient[0];
-            var patientContactsTask = _loadPatientContactAssociationsService.LoadPatientContactsAsync(ids, dataStoreService, cancellationToken);
-            var contactsTask = _contactLoadDataAccessService.LoadByPatientIdsAsync(ids, dataStoreService, cancellationToken);
-            var contactAddressessTask = _contactToContactAddressAssociationsDataAccessService.LoadByPatientIdsAsync(ids, dataStoreService, cancellationToken);
-            var contactAddresssTask = _contactAddressesLoadDataAccessService.LoadByPatientIdsAsync(ids, dataStoreService, cancellationToken);
-            var comments = await _freeTextCommentListLoadService.LoadByReferenceIdsAsync(ids, cancellationToken);
-            var predefindedCommentAssociations = await _predefinedCommentAssociationListLoadService.LoadByReferenceIdsAsync(ids, cancellationToken);
-            // The two boolean arguments are passed as given; their meaning is decided by the risk
-            // indicator service.
-            var patientRiskIndicators = await _loadPatientRiskIndicatorListService.LoadByPatientIdsAsync(ids, true, false, dataStoreService, cancellationToken);
+            var dataStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
+            IEnumerable<Patient> patients;
+            PatientContactAssociation[] patientContacts;
+            Contact[] contacts = new Contact[0];
+            ContactToContactAddressAssociation[] contactAddresses = new ContactToContactAddressAssociation[0];
+            ContactAddress[] addresses = new ContactAddress[0];
+            DtoBusinessResultEntities<FreeTextComment> comments;
+            DtoBusinessResultEntities<PredefinedCommentAssociation> predefindedCommentAssociations;
+            DtoBusinessResultEntities<PatientRiskIndicator> patientRiskIndicators;
+
+            // The loads run one after the other on the started store: the contacts are found
+            // through the patient associations, and the addresses through the contacts' primary
+            // address associations.
+            dataStoreService.Start();
+            try
+            {
+                patients = await _patientLoadDataAccessService.LoadByIdsAsync(ids, cancellationToken) ?? new Patient[0];
+                patientContacts = (await _loadPatientContactAssociationsService.LoadByPatientIdsAsync(ids, new[] { ContactRelationType.Patient, ContactRelationType.BirthMother, ContactRelationType.PreferredContact }, cancellationToken))?.ToArray() ?? new PatientContactAssociation[0];
+                var contactIds = patientContacts.Where(pca => pca is not null).Select(pca => pca.ContactId).Distinct().ToArray();
+                if (contactIds.Length > 0)
+                {
+                    contacts = (await _contactLoadDataAccessService.LoadByIdsAsync(contactIds, cancellationToken))?.ToArray() ?? new Contact[0];
+                    contactAddresses = ((await _contactToContactAddressAssociationsDataAccessService.LoadByContactIdsAsync(contactIds, new[] { AddressType.Primary }, cancellationToken)) ?? new ContactToContactAddressAssociation[0]).ToArray();
+                }
+
+                var addressIds = contactAddresses.Where(caa => caa is not null).Select(caa => caa.ContactAddressId).Distinct().ToArray();
+                if (addressIds.Length > 0)
+                {
+                    addresses = ((await _contactAddressesLoadDataAccessService.LoadByIdAsync(addressIds, cancellationToken)) ?? new ContactAddress[0]).ToArray();
+                }
+
+                comments = await _freeTextCommentListLoadService.LoadByReferenceIdsAsync(ids, cancellationToken);
+                predefindedCommentAssociations = await _predefinedCommentAssociationListLoadService.LoadByReferenceIdsAsync(ids, cancellationToken);
+                patientRiskIndicators = await _loadPatientRiskIndicatorListService.LoadByPatientIdsAsync(ids, cancellationToken);
+                dataStoreService.Commit();
+            }
+            catch (Exception exception)
+            {
+                dataStoreService.Rollback();
+                _logger.Error(exception, "Failure while loading patient information.");
+                throw;
+            }
 
             // The `as` casts only keep results whose Entities is a List of that element type; any
             // other collection type, or null, becomes an empty list, so those entries are dropped
@@ -105,13 +140,6 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
 
             var patientRiskIndicatorsList = patientRiskIndicators.Entities as List<PatientRiskIndicator>;
             var patientRiskIndicatorsLoadList = patientRiskIndicatorsList != null ? patientRiskIndicatorsList : new List<PatientRiskIndicator>();
-
-            // Each contact-related result falls back to an empty array when its task yields null,
-            // so the dictionaries below are always built from a non-null sequence.
-            var patientContacts = (await patientContactsTask)?.ToArray() ?? new PatientContactAssociation[0];
-            var contacts = (await contactsTask)?.ToArray() ?? new Contact[0];
-            var contactAddresses = ((await contactAddressessTask) ?? new ContactToContactAddressAssociation[0]).ToArray();
-            var addresses = ((await contactAddresssTask) ?? new ContactAddress[0]).ToArray();
 
             // ToDictionary throws on a duplicate key, so a patient with two associations of the
             // same relation type fails the whole load. A null association here throws too, since
@@ -175,11 +203,11 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     }
 
                     // Addresses are only looked up for contacts that resolved above, and only the
-                    // Postal address type is used; other address types linked to the contact are
+                    // Primary address type is used; other address types linked to the contact are
                     // ignored.
                     if (dtoPatientInformation.PatientContact is not null)
                     {
-                        if ((contactAddressAssocationDictionary?.TryGetValue((dtoPatientInformation.PatientContact.Id, AddressType.Postal), out ContactToContactAddressAssociation patientContactAddress) ?? false) && patientContactAddress is not null)
+                        if ((contactAddressAssocationDictionary?.TryGetValue((dtoPatientInformation.PatientContact.Id, AddressType.Primary), out ContactToContactAddressAssociation patientContactAddress) ?? false) && patientContactAddress is not null)
                         {
                             if (addressesDictionary?.TryGetValue(patientContactAddress.ContactAddressId, out ContactAddress patientAddress) ?? false)
                             {
@@ -190,7 +218,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
 
                     if (dtoPatientInformation.MotherContact is not null)
                     {
-                        if ((contactAddressAssocationDictionary?.TryGetValue((dtoPatientInformation.MotherContact.Id, AddressType.Postal), out ContactToContactAddressAssociation motherContactAddress) ?? false) && motherContactAddress is not null)
+                        if ((contactAddressAssocationDictionary?.TryGetValue((dtoPatientInformation.MotherContact.Id, AddressType.Primary), out ContactToContactAddressAssociation motherContactAddress) ?? false) && motherContactAddress is not null)
                         {
                             if (addressesDictionary?.TryGetValue(motherContactAddress.ContactAddressId, out ContactAddress motherAddress) ?? false)
                             {
@@ -201,7 +229,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
 
                     if (dtoPatientInformation.CaregiverContact is not null)
                     {
-                        if ((contactAddressAssocationDictionary?.TryGetValue((dtoPatientInformation.CaregiverContact.Id, AddressType.Postal), out ContactToContactAddressAssociation caregiverContactAddress) ?? false) && caregiverContactAddress is not null)
+                        if ((contactAddressAssocationDictionary?.TryGetValue((dtoPatientInformation.CaregiverContact.Id, AddressType.Primary), out ContactToContactAddressAssociation caregiverContactAddress) ?? false) && caregiverContactAddress is not null)
                         {
                             if (addressesDictionary?.TryGetValue(caregiverContactAddress.ContactAddressId, out ContactAddress caregiverAddress) ?? false)
                             {

@@ -202,13 +202,13 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 var isExistingPatientScreeningInformationAvailable = existingPatientScreeningInformation != null;
                 var isDevicePatientScreeningInformationAvailable = devicePatientScreeningInformation != null;
                 // The patient is known neither in storage nor from the device, so an off-list
-                // record with an Undefined reason is added for them.
+                // record with an Unknown reason is added for them.
                 if (!isExistingPatientScreeningInformationAvailable && !isDevicePatientScreeningInformationAvailable)
                 {
                     var newPatientScreeningInformation = _patientScreeningInformationFactoryService.Create(alienPatientId);
                     newPatientScreeningInformation.IsOnWorkingList = false;
                     newPatientScreeningInformation.WorkListChangeTimestamp = _dateTimeInformationService.Now;
-                    newPatientScreeningInformation.WorkListRemovalReason = (int)PatientWorkListState.Undefined;
+                    newPatientScreeningInformation.WorkListRemovalReason = (int)PatientWorkListState.Unknown;
 
                     var (isSuccessful, _) = await SavePatientScreeningInformationAsync(
                         newPatientScreeningInformation,
@@ -226,9 +226,9 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // Auto-removal runs only when a rule is set, the merge allows import, and the
                 // merged state was not requested by the device. Device-requested states skip this
                 // block and are saved by the plain path below.
-                if (autoRemoveRule != TodoListAutoremovalRule.None &&
+                if (autoRemoveRule != TodoListAutoremovalRule.AutoRemoveNone &&
                     migrationResult.Result.isImportPossible &&
-                    migrationResult.Result.patientScreeningInformation?.WorkListRemovalReason != (int)PatientWorkListState.RequestedByDevice)
+                    migrationResult.Result.patientScreeningInformation?.WorkListRemovalReason != (int)PatientWorkListState.RemovedViaDeviceTodoList)
                 {
                     if (migrationResult.Result.isImportPossible && migrationResult.Result.patientScreeningInformation != null)
                     {
@@ -236,7 +236,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                         // removed the patient. When the flag is null, the merged state is saved
                         // unchanged in the else branch.
                         if ((migrationResult.Result.patientScreeningInformation.IsOnWorkingList == false &&
-                             migrationResult.Result.patientScreeningInformation.WorkListRemovalReason == (int)PatientWorkListState.RemovedByDevice) ||
+                             migrationResult.Result.patientScreeningInformation.WorkListRemovalReason == (int)PatientWorkListState.RemovedViaDeviceAutoRemove) ||
                             migrationResult.Result.patientScreeningInformation.IsOnWorkingList == true)
                         {
                             var patientTests = (await _loadPatientAudiologyTestService.LoadByPatientIdAsync(alienPatientId, cancellationToken)).ToList();
@@ -392,7 +392,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
             var deviceSupportsWorkListConcept = (client as IProvideDeviceConfigurationCapabilities)?.SupportsWorkListConcept ?? false;
             // A missing configuration section falls back to None, which turns off auto-removal.
             var autoRemoveRule = _patientManagementConfigurationLoadService.Load().PatientManagementConfiguration?.TodoAutoRemovalRule
-                                 ?? TodoListAutoremovalRule.None;
+                                 ?? TodoListAutoremovalRule.AutoRemoveNone;
 
             return (deviceSupportsWorkListConcept, autoRemoveRule);
         }
@@ -426,50 +426,49 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         {
             if (patientScreeningInformation.IsOnWorkingList == false)
             {
-                return (false, PatientWorkListState.Undefined);
+                return (false, PatientWorkListState.Unknown);
             }
 
             switch (autoRemoveRule)
             {
                 // Any test at all, whatever its result, is enough to remove the patient under this
                 // rule.
-                case TodoListAutoremovalRule.NoneIfAdjustment:
+                case TodoListAutoremovalRule.AutoRemoveOneEarTested:
                 {
                     var hasTests = tests.Any();
                     return !hasTests
-                        ? (true, PatientWorkListState.Undefined)
-                        : (false, PatientWorkListState.RemovedDueAutoRemovalRuleNoneIfAdjustment);
+                        ? (true, PatientWorkListState.Unknown)
+                        : (false, PatientWorkListState.RemovedViaSoftwareUpdateRuleRemoveFromTodoOneEarTested);
                 }
-                case TodoListAutoremovalRule.AdjustmentPassedForAtLeastOneTest:
+                case TodoListAutoremovalRule.AutoRemoveOneEarPass:
                 {
-                    var hasAdjustmentTests = tests.Any(t => t.ETestResult == AudiologyTestResult.Pass || t.ETestResult == AudiologyTestResult.Completed);
+                    var hasAdjustmentTests = tests.Any(t => t.ELeftEarTestResult == AudiologyTestResult.Pass || t.ERightEarTestResult == AudiologyTestResult.Pass);
                     return !hasAdjustmentTests
-                        ? (true, PatientWorkListState.Undefined)
-                        : (false, PatientWorkListState.RemovedDueAutoRemovalRuleAdjustmentPassedForAtLeastOneTest);
+                        ? (true, PatientWorkListState.Unknown)
+                        : (false, PatientWorkListState.RemovedViaSoftwareUpdateRuleRemoveFromTodoOneEarPass);
                 }
                 // Removal needs tests covering both sides: one on the left ear or binaural, and
                 // one on the right ear or binaural. A single binaural test satisfies both, and
                 // test results are not checked here.
-                case TodoListAutoremovalRule.DifferentTestObjectsMustAllHavePassedStatus:
+                case TodoListAutoremovalRule.AutoRemoveBothEarsTested:
                 {
                     var hasStatusPassed = tests.Any(t => t.ETestObject == TestObject.LeftEar || t.ETestObject == TestObject.BothEars);
                     var hasStatusCompleted = tests.Any(t => t.ETestObject == TestObject.RightEar || t.ETestObject == TestObject.BothEars);
 
                     return !(hasStatusPassed && hasStatusCompleted)
-                        ? (true, PatientWorkListState.Undefined)
-                        : (false, PatientWorkListState.RemovedDueAutoRemovalRuleDifferentTestObjectsMustAllHavePassedStatus);
+                        ? (true, PatientWorkListState.Unknown)
+                        : (false, PatientWorkListState.RemovedViaSoftwareUpdateRuleRemoveFromTodoBothEarsTested);
                 }
-                // Removal needs at least one test whose left-ear result is Passed or Completed and
-                // at least one whose right-ear result is Passed or Completed. These may be two
-                // different tests.
-                case TodoListAutoremovalRule.LeftRightObjectsMustAllHavePassedStatus:
+                // Removal needs at least one test whose left-ear result is Pass and at least one
+                // whose right-ear result is Pass. These may be two different tests.
+                case TodoListAutoremovalRule.AutoRemoveBothEarsPass:
                 {
-                    var hasStatusPassedLeft = tests.Any(t => t.ELeftEarTestResult == AudiologyTestResult.Pass || t.ELeftEarTestResult == AudiologyTestResult.Completed);
-                    var hasStatusPassedRight = tests.Any(t => t.ERightEarTestResult == AudiologyTestResult.Pass || t.ERightEarTestResult == AudiologyTestResult.Completed);
+                    var hasStatusPassedLeft = tests.Any(t => t.ELeftEarTestResult == AudiologyTestResult.Pass);
+                    var hasStatusPassedRight = tests.Any(t => t.ERightEarTestResult == AudiologyTestResult.Pass);
 
                     return !(hasStatusPassedLeft && hasStatusPassedRight)
-                        ? (true, PatientWorkListState.Undefined)
-                        : (false, PatientWorkListState.RemovedDueAutoRemovalRuleLeftRightObjectsMustAllHavePassedStatus);
+                        ? (true, PatientWorkListState.Unknown)
+                        : (false, PatientWorkListState.RemovedViaSoftwareUpdateRuleRemoveFromTodoBothEarsPass);
                 }
                 default:
                     // Covers None and any other rule value: a null list flag counts as on the
