@@ -23,7 +23,7 @@ namespace QuareVel.TestViewer.Abr.Screening.Wpf
             // Keyed by the ABR quick test type signature, so this viewer is resolved for that test
             // type.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITestViewer, TestViewer.AbrScreeningTestViewer>(
-                ASAG.Model.AudiologyTestInformation.Abr.AbrQuickTestInformation.TestTypeSignature);
+                JALROVEX.Model.AudiologyTestInformation.Abr.AbrQuickTestInformation.TestTypeSignature);
             
             // register view model
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ViewModel.AbrScreeningTestViewerViewModel,

@@ -42,11 +42,11 @@ public static class DependencyRegistrationAlgoViewerWpf
 		// The seeder is keyed by its service signature so it can be picked out among other seed
 		// services.
 		typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISeedComponentService, SeedAlgoAbrScreeningWpfTestViewerConfigurationService>(
-			serviceKey: ServiceSignature.AlgoAbrScreeningWpfTestViewerSettingsComponentSeedService);
+			key: ServiceSignature.AlgoAbrScreeningWpfTestViewerSettingsComponentSeedService);
 		// Keyed as factory defaults; the seeder resolves a provider by the id it is given and
 		// skips seeding when none is registered under it.
 		typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AlgoAbrWpfTestViewerConfiguration>, FactoryDefaultAlgoAbrScreeningWpfTestViewerSettingsComponentSeedProviderService>(
-			serviceKey: Signatures.FactoryDefaultSettings);
+			key: Signatures.FactoryDefaultSettings);
 	}
 
 	#endregion

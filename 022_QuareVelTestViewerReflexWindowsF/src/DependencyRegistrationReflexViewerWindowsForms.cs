@@ -33,7 +33,7 @@ using QuareVel.TestViewer.Reflex.WindowsForms.Report;
             // The viewer is keyed by the reflex test type signature, so it is resolved only for
             // that test type; lifetime scope gives one viewer per scope instead of a fresh one on
             // every resolve.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITestViewer, ReflexTestViewer>(ASAG.Model.AudiologyTestInformation.Reflex.ReflexTestInformation.TestTypeSignature);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITestViewer, ReflexTestViewer>(JALROVEX.Model.AudiologyTestInformation.Reflex.ReflexTestInformation.TestTypeSignature);
         }
 
         /// <summary>

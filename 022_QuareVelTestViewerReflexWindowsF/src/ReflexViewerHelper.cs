@@ -725,7 +725,7 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms
 
             // The trace colour follows the ear, blue for left and red for right, matching the
             // table rows.
-            resLine.Color = testInformation.Ear == DeviceEarCode.Left ? Color.Blue : Color.Red;
+            resLine.Color = testInformation.Ear == DeviceEarCode.LeftEar ? Color.Blue : Color.Red;
             resLine.ChartArea = area.Name;
             for (var j = 0; j < reflexTrace.Trace.Length; j++)
             {

@@ -206,7 +206,7 @@ namespace QuareVel.DataExchange.BavariaSolronor
             // The same job class is registered twice under two different keys, a job execution
             // type and the job's own name constant, so it can be resolved by either; removing one
             // leaves lookups by that key without this job.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, ReplaceExistingCustomizedWithSolronorBavariaMrnService>(JobExecutionType.CustomerSpecific102);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, ReplaceExistingCustomizedWithSolronorBavariaMrnService>(JobExecutionType.ApplicationMaintenance);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, ReplaceExistingCustomizedWithSolronorBavariaMrnService>(ReplaceExistingCustomizedWithSolronorBavariaMrnService.ReplaceSolronorMedicalRecordNumberJob);
 
             #endregion

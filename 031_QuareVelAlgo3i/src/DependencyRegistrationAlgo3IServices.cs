@@ -28,6 +28,8 @@ namespace QuareVel.Algo3i
                 throw new ArgumentNullException(nameof(typeRegistrationService));
             }
             
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISynchronizationAlgo3IDeviceService, Algo3IDeviceSynchronizationService>();
+            
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IAlgo3IDownloadPatientDataService, Algo3iDownloadPatientDataService>();
             
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IAlgo3IPostProcessDownloadedDataService, Algo3IPostProcessDownloadedDataService>();

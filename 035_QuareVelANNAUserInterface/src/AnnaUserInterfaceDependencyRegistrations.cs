@@ -39,7 +39,7 @@ public static class AnnaUserInterfaceDependencyRegistrations
 
         // The two icon packs share one contract and are told apart only by registration name, so
         // each pack signature must stay distinct or the second registration is not added.
-        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideIconPackService, ZalrorioIconPackProviderService>(registrationName: IconPackSignatures.ZalrorioIconPack);
-        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideIconPackService, QuareVelIconPackProviderService>(registrationName: IconPackSignatures.QuareVelIconPack);
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideIconPackService, ZalrorioIconPackProviderService>(key: IconPackSignatures.ZalrorioIconPack);
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideIconPackService, QuareVelIconPackProviderService>(key: IconPackSignatures.QuareVelIconPack);
     }
 }

@@ -5,7 +5,6 @@ using QuareVel.DataExchange.Audble.Contracts.Services.Converter.FromAudble;
 using QuareVel.DataExchange.Audble.Contracts.Services.Converter.ToAudble;
 using QuareVel.DataExchange.Audble.Contracts.Services.Initialization;
 using QuareVel.DataExchange.Audble.Services.Converter;
-using QuareVel.DataExchange.Audble.Services.Converter.FromAudble;
 using QuareVel.DataExchange.Audble.Services.Converter.Initialization.Patients;
 using QuareVel.DataExchange.Audble.Services.Converter.Initialization.Tests;
 using QuareVel.DataExchange.Audble.Services.Converter.ToAudble;

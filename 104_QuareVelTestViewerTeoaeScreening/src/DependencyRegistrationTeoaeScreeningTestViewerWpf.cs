@@ -29,7 +29,7 @@ public static class DependencyRegistrationTeoaeScreeningTestViewerWpf
         // The viewer is keyed by the TEOAE quick test type signature, so it is only resolved for
         // that test type.
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITestViewer, TeoaeScreeningTestViewer>(
-            signature: TeoaeQuickTestInformation.TestTypeSignature);
+            key: TeoaeQuickTestInformation.TestTypeSignature);
 
         // The view model is registered under its own concrete type so the viewer constructor can
         // receive it.

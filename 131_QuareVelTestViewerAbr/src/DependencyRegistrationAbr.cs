@@ -1,5 +1,5 @@
 using System;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.Abr.Reports.AbrDetailReport;
 using QuareVel.TestViewer.Abr.Reports.SideBySideReport;
 using QuareVel.TestViewer.Abr.Services;

@@ -46,9 +46,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             // frequency's image unset while the result and point are still stored.
             var assrPointResultImages = new Dictionary<AssrPointResult, Bitmap>()
             {
-                { AssrPointResult.OkPass, AppResources.TestResultPass },
-                { AssrPointResult.OkRefer, AppResources.TestResultRefer },
-                { AssrPointResult.Skipped, AppResources.TestResultSkipped },
+                { AssrPointResult.Pass, AppResources.TestResultPass },
+                { AssrPointResult.Referred, AppResources.TestResultRefer },
+                { AssrPointResult.Empty, AppResources.TestResultSkipped },
             };
 
             foreach (var list in groupedAssrPoints)

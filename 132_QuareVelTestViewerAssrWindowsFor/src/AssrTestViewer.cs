@@ -28,10 +28,10 @@ using QuareVel.TestViewer.Assr.WindowsForms.Resources;
 using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 using QuareVel.UserInterface.WindowsForms.Extensions;
 using LayoutControl=DevExpress.XtraLayout.LayoutControl;
 using HorzAlignment=DevExpress.Utils.HorzAlignment;
@@ -368,7 +368,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
                     _pageFixedMode.Text = AppResources.Assr_AdaptiveMode;
 
                     // update adaptive chart
-                    AssrViewHelper.UpdateAssrThresholdChart(testInformation, _chartAssrThreshold, _convertFlashToPcDataValueService,DeviceEarCode.BothEarsCred);
+                    AssrViewHelper.UpdateAssrThresholdChart(testInformation, _chartAssrThreshold, _convertFlashToPcDataValueService,DeviceEarCode.BothEars);
 
                     // set adaptive tab as active
                     _tabControlAssrTest.SelectedTabPage = _pageAssrThresholdChart;
@@ -464,23 +464,23 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
         {
             switch (earCode)
             {
-                case DeviceEarCode.LeftEarCred:
+                case DeviceEarCode.LeftEar:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__LeftEar;
-                case DeviceEarCode.RightEarCred:
+                case DeviceEarCode.RightEar:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__RightEar;
                 
-                case DeviceEarCode.BothEarsCred:
+                case DeviceEarCode.BothEars:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__BothEars;
 
-                case DeviceEarCode.LeftSoundField:
+                case DeviceEarCode.LeftLoudspeaker:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__LeftLoudspeaker;
                 
-                case DeviceEarCode.RightSoundField:
+                case DeviceEarCode.RightLoudspeaker:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__RightLoudspeaker;
 
-                case DeviceEarCode.BothSoundField:
+                case DeviceEarCode.BothLoudspeakers:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__BothLoudspeakers;
-                case DeviceEarCode.Obsolete:
+                case DeviceEarCode.BothEarsObsolete:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__BothEarsObsolete;
                 default:
                     return String.Empty;
@@ -497,7 +497,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
                 case AssrPointResult.Pass:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Pass;
 
-                case AssrPointResult.Refer:
+                case AssrPointResult.Referred:
                     return CybeVoResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Referred;
 
                 case AssrPointResult.ProbeError:

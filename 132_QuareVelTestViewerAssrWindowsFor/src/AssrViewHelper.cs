@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
@@ -126,9 +126,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             // pass 0, refer 1, skipped 2.
             repositoryItemTestResult.Items.AddRange(new[]
             {
-                new ImageComboBoxItem(AssrPointResult.AssrTestPass, 0), //Pass
-                new ImageComboBoxItem(AssrPointResult.AssrTestRefer, 1), //Refer
-                new ImageComboBoxItem(AssrPointResult.AssrTestSkipped, 2) //Skipped
+                new ImageComboBoxItem(AssrPointResult.Pass, 0), //Pass
+                new ImageComboBoxItem(AssrPointResult.Referred, 1), //Refer
+                new ImageComboBoxItem(AssrPointResult.Empty, 2) //Skipped
             });
 
             repositoryItemTestResult.SmallImages = images;
@@ -234,7 +234,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
         /// <param name="adaptiveChart">The assr adaptive chart control.</param>
         /// <param name="flashDataConverter">The flash data converter.</param>
         /// <param name="earToShow">The ear whose points are shown.</param>
-        public static void UpdateAssrThresholdChart(AssrTestInformation testInformation, Chart adaptiveChart, IConvertFlashToPcDataValueService flashDataConverter, DeviceEarCode earToShow = DeviceEarCode.Both)
+        public static void UpdateAssrThresholdChart(AssrTestInformation testInformation, Chart adaptiveChart, IConvertFlashToPcDataValueService flashDataConverter, DeviceEarCode earToShow = DeviceEarCode.BothEars)
         {
             if (testInformation == null)
             {
@@ -339,17 +339,17 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
                 string imgName;
                 Series chartAreaSeries;
 
-                if (point.EarCode == DeviceEarCode.Left)
+                if (point.EarCode == DeviceEarCode.LeftEar)
                 {
                     switch (point.DeviceTestResult)
                     {
                         // Left-ear points use the blue markers: a "v" when a threshold was
                         // detected, an arrow square when none was detected, and a plain square
                         // otherwise.
-                        case AssrPointResult.AssrThreasholdWasDetected:
+                        case AssrPointResult.Pass:
                             imgName = "Threshold_v_blue";
                             break;
-                        case AssrPointResult.AssrNoThreasholdDetected:
+                        case AssrPointResult.Referred:
                             imgName = "AssrBlueSquareArr";
                             break;
                         default:
@@ -365,10 +365,10 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
                     // series.
                     switch (point.DeviceTestResult)
                     {
-                        case AssrPointResult.AssrThreasholdWasDetected:
+                        case AssrPointResult.Pass:
                             imgName = "Threshold_v_red";
                             break;
-                        case AssrPointResult.AssrNoThreasholdDetected:
+                        case AssrPointResult.Referred:
                             imgName = "AssrRedSquareArr";
                             break;
                         default:
@@ -394,13 +394,13 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             // Both series are always filled. Only the requested ear's series are attached, and the
             // count totals only the points of the attached series.
             var count = 0;
-            if (earToShow == DeviceEarCode.Left || earToShow == DeviceEarCode.Both)
+            if (earToShow == DeviceEarCode.LeftEar || earToShow == DeviceEarCode.BothEars)
             {
                 adaptiveChart.Series.Add(seriesLeft);
                 count += seriesLeft.Points.Count;
             }
 
-            if (earToShow == DeviceEarCode.Right || earToShow == DeviceEarCode.Both)
+            if (earToShow == DeviceEarCode.RightEar || earToShow == DeviceEarCode.BothEars)
             {
                 adaptiveChart.Series.Add(seriesRight);
                 count += seriesRight.Points.Count;
@@ -598,7 +598,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
 
             var data = new Series
             {
-                Color = assrPoint.EarCode == DeviceEarCode.Left ? Color.Blue : Color.Red,
+                Color = assrPoint.EarCode == DeviceEarCode.LeftEar ? Color.Blue : Color.Red,
                 ChartType = SeriesChartType.Line,
                 BorderWidth = 1
             };
@@ -696,10 +696,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
                 return null;
             }
 
-            // Only a single ear is accepted. Both, None and NotInitialized throw.
-            if (ear == DeviceEarCode.Both ||
-                ear == DeviceEarCode.NotInitialized ||
-                ear == DeviceEarCode.None)
+            // Only a single ear is accepted. Both and codes that name no ear throw.
+            if (ear == DeviceEarCode.BothEars ||
+                !Enum.IsDefined(typeof(DeviceEarCode), ear.Value))
             {
                 throw ExceptionFactory.Instance.CreateException<ArgumentOutOfRangeException>();
             }
@@ -751,24 +750,24 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
                         Text = $@"{testResults.SignalAmplitude}",
                         TextAlignment = TextAlignment.MiddleCenter,
                         Font = smallFontLegend,
-                        ForeColor = testResults.DeviceTestResult == AssrPointResult.AssrTestPass ? Color.Black : Color.White,
-                        BackColor = testResults.DeviceTestResult == AssrPointResult.AssrTestPass ? Color.PaleGreen : Color.LightCoral
+                        ForeColor = testResults.DeviceTestResult == AssrPointResult.Pass ? Color.Black : Color.White,
+                        BackColor = testResults.DeviceTestResult == AssrPointResult.Pass ? Color.PaleGreen : Color.LightCoral
                     };
                     var cell2 = new XRTableCell
                     {
                         Text = $@"{testResults.NoiseAmplitude}",
                         TextAlignment = TextAlignment.MiddleCenter,
                         Font = smallFontLegend,
-                        ForeColor = testResults.DeviceTestResult == AssrPointResult.AssrTestPass ? Color.Black : Color.White,
-                        BackColor = testResults.DeviceTestResult == AssrPointResult.AssrTestPass ? Color.PaleGreen : Color.LightCoral
+                        ForeColor = testResults.DeviceTestResult == AssrPointResult.Pass ? Color.Black : Color.White,
+                        BackColor = testResults.DeviceTestResult == AssrPointResult.Pass ? Color.PaleGreen : Color.LightCoral
                     };
                     var cell3 = new XRTableCell
                     {
                         Text = $@"{testResults.Impedance0EndInKOhm:N0} / {testResults.Impedance1EndInKOhm:N0}",
                         TextAlignment = TextAlignment.MiddleCenter,
                         Font = smallFontLegend,
-                        ForeColor = testResults.DeviceTestResult == AssrPointResult.AssrTestPass ? Color.Black : Color.White,
-                        BackColor = testResults.DeviceTestResult == AssrPointResult.AssrTestPass ? Color.PaleGreen : Color.LightCoral
+                        ForeColor = testResults.DeviceTestResult == AssrPointResult.Pass ? Color.Black : Color.White,
+                        BackColor = testResults.DeviceTestResult == AssrPointResult.Pass ? Color.PaleGreen : Color.LightCoral
                     };
                     // Dictionary.Add throws when one level holds two points at the same frequency
                     // for this ear.

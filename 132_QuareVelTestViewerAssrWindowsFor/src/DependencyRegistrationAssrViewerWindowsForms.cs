@@ -1,7 +1,7 @@
 using System;
 using QuareVel.AudiologyTestManagement.Model.Assr;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.IoC.Contracts.Services;
+using QuareVel.TestViewer.Contracts.Viewers;
 
 namespace QuareVel.TestViewer.Assr.WindowsForms
 {

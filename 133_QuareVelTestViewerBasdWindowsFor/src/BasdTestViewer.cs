@@ -11,11 +11,10 @@ using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
-using QuareVel.UserInterface.Reports.DevExpress.View;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 
 namespace QuareVel.TestViewer.Basd.WindowsForms
 {

@@ -1,7 +1,7 @@
 using QuareVel.AudiologyTestManagement.Model.DpoaeThreshold;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.DpoaeThreshold.WindowsForms.Report;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 using System;
 
 namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms

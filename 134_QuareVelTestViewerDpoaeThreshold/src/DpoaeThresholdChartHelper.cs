@@ -139,7 +139,7 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
 
             Series threshold = new Series
             {
-                Color = testDetail.Ear == DeviceEarCode.Left ? Color.Blue : Color.Red
+                Color = testDetail.Ear == DeviceEarCode.LeftEar ? Color.Blue : Color.Red
             };
 
             DataPointCollection points = threshold.Points;
@@ -197,26 +197,26 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
 
             switch (finalResult)
             {
-                case DpoaeThresholdResult.NoResponsePresentAndTemplateNotGood:
+                case DpoaeThresholdResult.ExtrapolatedWithSkippedLevels:
                     markerName = DpThresholdVGrey;
                     break;
-                case DpoaeThresholdResult.NoResponse:
+                case DpoaeThresholdResult.NotHeardGrey:
                     markerName = DpThresholdSquareGrey;
                     break;
-                case DpoaeThresholdResult.NoResponsePresentAndTemplateGood:
-                    markerName = ear == DeviceEarCode.Left ? DpThresholdXGrey : DpThresholdCircleGrey;
+                case DpoaeThresholdResult.NotExtrapolatedWithSkippedLevels:
+                    markerName = ear == DeviceEarCode.LeftEar ? DpThresholdXGrey : DpThresholdCircleGrey;
                     break;
                 default:
                     switch (finalResult)
                     {
-                        case DpoaeThresholdResult.ResponsePresentAndTemplateGood:
-                            markerName = ear == DeviceEarCode.Left ? ThresholdVBlue : ThresholdVRed;
+                        case DpoaeThresholdResult.ExtrapolatedResult:
+                            markerName = ear == DeviceEarCode.LeftEar ? ThresholdVBlue : ThresholdVRed;
                             break;
-                        case DpoaeThresholdResult.ResponsePresentNotAboveTemplate:
-                            markerName = ear == DeviceEarCode.Left ? LeftEarAirMask : DpThresholdSquareRed;
+                        case DpoaeThresholdResult.NotHeard:
+                            markerName = ear == DeviceEarCode.LeftEar ? LeftEarAirMask : DpThresholdSquareRed;
                             break;
-                        case DpoaeThresholdResult.ResponsePresent:
-                            markerName = ear == DeviceEarCode.Left ? LeftEarAirThreshold : RightEarAirThreshold;
+                        case DpoaeThresholdResult.NotExtrapolatedResult:
+                            markerName = ear == DeviceEarCode.LeftEar ? LeftEarAirThreshold : RightEarAirThreshold;
                             break;
                     }
                     break;

@@ -8,17 +8,18 @@ using QuareVel.AudiologyTestManagement.Extensions.DpoaeThreshold;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.DpoaeDiagnostic;
 using QuareVel.AudiologyTestManagement.Model.DpoaeThreshold;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation;
 using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
 using QuareVel.TestViewer.Dpoae.Common.WindowsForms;
 using QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
-using ITestCommentViewer = QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments.ITestCommentViewer;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
+using ITestCommentViewer = QuareVel.TestViewer.Contracts.Viewers.TestComments.ITestCommentViewer;
 
 namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
 {
@@ -175,10 +176,10 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
                 // The same one-element int array is passed as both frequency arguments, and the
                 // same double array as both level arguments. Each holds a single default zero.
                 var array = new int[1];
-                var datapoint = new AudiologyTestResultDetail[1];
+                var datapoint = new JalrovexTestResultDetail[1];
                 var floatArray = new double[1];
                 _dpGramViewer.ShowWideRange = true;
-                _dpGramViewer.UpdateDpGram(dpoaeThresholdTestInformation, _dpGramViewer.DpGramChart, true);
+                _dpGramViewer.UpdateDpGram(dpoaeThresholdTestInformation.ToDeviceTestInformation(), _dpGramViewer.DpGramChart, true);
                 _dpIoFunctionsViewer.UpdateDpIoFunctions(array, array, floatArray,
                     floatArray, datapoint);
                 return;
@@ -188,12 +189,13 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
             var testedFrequencies =
                 dpoaeThresholdTestInformation.GetTestedFrequencies(singleResultsWithFrequencyResultsDictionary);
             _dpGramViewer.ShowWideRange = true;
-            _dpGramViewer.UpdateDpGram(dpoaeThresholdTestInformation, _dpGramViewer.DpGramChart, true);
+            var deviceTestInformation = dpoaeThresholdTestInformation.ToDeviceTestInformation();
+            _dpGramViewer.UpdateDpGram(deviceTestInformation, _dpGramViewer.DpGramChart, true);
             _dpIoFunctionsViewer.UpdateDpIoFunctions(dpoaeThresholdTestInformation.Frequency2Elements,
                          dpoaeThresholdTestInformation.Frequency2NominalLevelElements,
                          dpoaeThresholdTestInformation.DpoaeElements,
                          dpoaeThresholdTestInformation.NoiseElements,
-                         dpoaeThresholdTestInformation.SingleResultElements);
+                         deviceTestInformation.SingleResultElements);
         }
     }
 }

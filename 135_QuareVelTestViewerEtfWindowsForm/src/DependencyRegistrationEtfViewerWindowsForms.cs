@@ -1,10 +1,9 @@
 using System;
 using QuareVel.AudiologyTestManagement.Model.Etf;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.Etf.WindowsForms.Report;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 using QuareVel.UserInterface.Contracts.Reports.Services;
-using QuareVel.UserInterface.WindowsForms.Reports.DevExpress.DependencyRegistration;
 
 namespace QuareVel.TestViewer.Etf.WindowsForms
 {

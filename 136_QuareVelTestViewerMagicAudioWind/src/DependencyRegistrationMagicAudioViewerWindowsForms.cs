@@ -1,8 +1,8 @@
 using JetBrains.Annotations;
 using QuareVel.AudiologyTestManagement.Model.Magic.Audio;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.MagicAudio.WindowsForms.Report;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 using System;
 
 

@@ -68,10 +68,10 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
             Series ear = new Series();
             switch (testDetail.Ear)
             {
-                case DeviceEarCode.Left:
+                case DeviceEarCode.LeftEar:
                     ear.Color = Color.Blue;
                     break;
-                case DeviceEarCode.Right:
+                case DeviceEarCode.RightEar:
                     ear.Color = Color.Red;
                     break;
                 default:
@@ -240,36 +240,36 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
         /// </summary>
         private static readonly Dictionary<AudiogramThresholdResult, string> ResultToImageNameMap = new Dictionary<AudiogramThresholdResult, string>
         {
-            {AudiogramThresholdResult.LeftAirThreshold, "Left_Ear_Air_Threshold"},
-            {AudiogramThresholdResult.LeftAirMask, "Left_Ear_Air_Mask"},
-            {AudiogramThresholdResult.LeftAirMaskNotHeared, "Left_Ear_Air_Mask_Not_Heard"},
-            {AudiogramThresholdResult.LeftAirNotHeared, "Left_Ear_Air_Not_Heared"},
+            {AudiogramThresholdResult.AirConductLeft, "Left_Ear_Air_Threshold"},
+            {AudiogramThresholdResult.AirConductLeftMask, "Left_Ear_Air_Mask"},
+            {AudiogramThresholdResult.AirConductLeftMaskNotHeard, "Left_Ear_Air_Mask_Not_Heard"},
+            {AudiogramThresholdResult.AirConductLeftNotHeard, "Left_Ear_Air_Not_Heared"},
     
-            {AudiogramThresholdResult.RightAirThreshold , "Right_Ear_Air_Threshold"},
-            {AudiogramThresholdResult.RightAirMask, "Right_Ear_Air_Mask"},
-            {AudiogramThresholdResult.RightAirMaskNotHeared, "Right_Ear_Air_Mask_Not_Heard"},
-            {AudiogramThresholdResult.RightAirNotHeared, "Right_Ear_Air_Not_Heared"},
+            {AudiogramThresholdResult.AirConductRight , "Right_Ear_Air_Threshold"},
+            {AudiogramThresholdResult.AirConductRightMask, "Right_Ear_Air_Mask"},
+            {AudiogramThresholdResult.AirConductRightMaskNotHeared, "Right_Ear_Air_Mask_Not_Heard"},
+            {AudiogramThresholdResult.AirConductRightNotHeard, "Right_Ear_Air_Not_Heared"},
     
-            {AudiogramThresholdResult.BoneForehead, "Bone_Forehead" },
-            {AudiogramThresholdResult.BoneForeheadNotHeared, "Bone_Forehead_Not_Heard" },
-            {AudiogramThresholdResult.LeftBoneForeheadMask, "Left_Ear_Bone_Forehead_Mask" },
-            {AudiogramThresholdResult.LeftBoneForeheadMaskNotHeared, "Left_Ear_Bone_Forehead_Mask_Not_Heard" },
-            {AudiogramThresholdResult.LeftBoneThreshold, "Left_Ear_Bone_Threshold" },
-            {AudiogramThresholdResult.LeftBoneMastoidMask, "Left_Ear_Bone_Mastoid_Mask" },
-            {AudiogramThresholdResult.LeftBoneMastoidMaskNotHeared, "Left_Ear_Bone_Mastoid_Mask_Not_Heard" },
-            {AudiogramThresholdResult.LeftBoneNotHeared, "Left_Ear_Bone_Not_Heared" },
-            {AudiogramThresholdResult.RightBoneForeheadMask, "Right_Ear_Bone_Forehead_Mask" },
-            {AudiogramThresholdResult.RightBoneForeheadMaskNotHeared, "Right_Ear_Bone_Forehead_Mask_Not_Heard" },
-            {AudiogramThresholdResult.RightBoneThreshold, "Right_Ear_Bone_Threshold" },
-            {AudiogramThresholdResult.RightBoneMastoidMask, "Right_Ear_Bone_Mastoid_Mask" },
-            {AudiogramThresholdResult.RightBoneMastoidMaskNotHeared, "Right_Ear_Bone_Mastoid_Mask_Not_Heard" },
-            {AudiogramThresholdResult.RightBoneNotHeared, "Right_Ear_Bone_Not_Heared" },
-            {AudiogramThresholdResult.NotHeared, "Not_Heard" },
-            {AudiogramThresholdResult.RightNotHeared, "Right_Ear_Not_Heard"},
-            {AudiogramThresholdResult.LeftNotHeared, "Left_Ear_Not_Heard"},
-            {AudiogramThresholdResult.RemainUp, "pfeil_hoch_rot"},
-            {AudiogramThresholdResult.RemainUpBlue, "pfeil_hoch_blau"},
-            {AudiogramThresholdResult.Arrow, "pfeil_hoch_sw"}
+            {AudiogramThresholdResult.BoneConductForehead, "Bone_Forehead" },
+            {AudiogramThresholdResult.BoneConductForeheadNotHeard, "Bone_Forehead_Not_Heard" },
+            {AudiogramThresholdResult.BoneConductLeftForeheadMask, "Left_Ear_Bone_Forehead_Mask" },
+            {AudiogramThresholdResult.BoneConductLeftForeheadMaskNotHeard, "Left_Ear_Bone_Forehead_Mask_Not_Heard" },
+            {AudiogramThresholdResult.BoneConductLeftMastoid, "Left_Ear_Bone_Threshold" },
+            {AudiogramThresholdResult.BoneConductLeftMastoidMask, "Left_Ear_Bone_Mastoid_Mask" },
+            {AudiogramThresholdResult.BoneConductLeftMastoidMaskNotHeard, "Left_Ear_Bone_Mastoid_Mask_Not_Heard" },
+            {AudiogramThresholdResult.BoneConductLeftMastoidNotHeard, "Left_Ear_Bone_Not_Heared" },
+            {AudiogramThresholdResult.BoneConductRightForeheadMask, "Right_Ear_Bone_Forehead_Mask" },
+            {AudiogramThresholdResult.BoneConductRightForeheadMaskNotHeard, "Right_Ear_Bone_Forehead_Mask_Not_Heard" },
+            {AudiogramThresholdResult.BoneConductRightMastoid, "Right_Ear_Bone_Threshold" },
+            {AudiogramThresholdResult.BoneConductRightMastoidMask, "Right_Ear_Bone_Mastoid_Mask" },
+            {AudiogramThresholdResult.BoneConductRightMastoidMaskNotHeard, "Right_Ear_Bone_Mastoid_Mask_Not_Heard" },
+            {AudiogramThresholdResult.BoneConductRightMastoidNotHeard, "Right_Ear_Bone_Not_Heared" },
+            {AudiogramThresholdResult.NotHeard, "Not_Heard" },
+            {AudiogramThresholdResult.NotHeardRight, "Right_Ear_Not_Heard"},
+            {AudiogramThresholdResult.NotHearedLeft, "Left_Ear_Not_Heard"},
+            {AudiogramThresholdResult.ArrowUpRed, "pfeil_hoch_rot"},
+            {AudiogramThresholdResult.ArrowUpBlue, "pfeil_hoch_blau"},
+            {AudiogramThresholdResult.ArrowUpBlack, "pfeil_hoch_sw"}
         };
     }
 }

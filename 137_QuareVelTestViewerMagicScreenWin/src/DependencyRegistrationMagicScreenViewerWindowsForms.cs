@@ -1,7 +1,7 @@
 using System;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.MagicScreen.WindowsForms.Report;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 
 namespace QuareVel.TestViewer.MagicScreen.WindowsForms
 {

@@ -21,10 +21,10 @@ namespace QuareVel.TestViewer.MagicScreen.WindowsForms
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    using UserInterface.Contracts.Gui.Services.TestViewers;
-    using UserInterface.Contracts.Gui.Viewers;
-    using UserInterface.Contracts.Gui.Viewers.TestComments;
-    using UserInterface.Contracts.Gui.Viewers.TestSettings;
+    using TestViewer.Contracts.Services.TestViewers;
+    using TestViewer.Contracts.Viewers;
+    using TestViewer.Contracts.Viewers.TestComments;
+    using TestViewer.Contracts.Viewers.TestSettings;
 
     using Common.WindowsForms;
     using Common.WindowsForms.Common;
@@ -100,20 +100,20 @@ namespace QuareVel.TestViewer.MagicScreen.WindowsForms
             // Refer, Skipped in AddImage must match the indexes 0, 1 and 2 given here.
             testResultImage.Items.Add(new ImageComboBoxItem
             {
-                Value = MagicSingleTestResult.Pass,
+                Value = MagicSingleTestResult.ValidResponse,
                 ImageIndex = 0
             });
 
             testResultImage.Items.Add(new ImageComboBoxItem
             {
-                Value = MagicSingleTestResult.NotPass,
+                Value = MagicSingleTestResult.InvalidResponse,
                 ImageIndex = 1
             });
 
 
             testResultImage.Items.Add(new ImageComboBoxItem
             {
-                Value = MagicSingleTestResult.NoResult,
+                Value = MagicSingleTestResult.None,
                 ImageIndex = 2
             });
 
@@ -148,7 +148,7 @@ namespace QuareVel.TestViewer.MagicScreen.WindowsForms
 
             testResultGridView.OptionsSelection.EnableAppearanceFocusedCell = false;
 
-            testResultGridView.PopupMenuShowing += PopupMenuShowing;
+            testResultGridView.PopupMenuShowing += DevExpressGridViewHelper.PopupMenuShowing;
 
             // Column moving and hiding are locked on every designer-created column so the
             // frequency layout stays fixed.
@@ -225,7 +225,7 @@ namespace QuareVel.TestViewer.MagicScreen.WindowsForms
 
                 if (testResultGridView != null)
                 {
-                    testResultGridView.PopupMenuShowing -= PopupMenuShowing;
+                    testResultGridView.PopupMenuShowing -= DevExpressGridViewHelper.PopupMenuShowing;
                 }
 
                 // The tab pages host viewers added at run time, so they are disposed here along

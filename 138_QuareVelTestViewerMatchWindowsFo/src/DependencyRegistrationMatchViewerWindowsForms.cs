@@ -1,6 +1,6 @@
 using QuareVel.AudiologyTestManagement.Model.Match;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.IoC.Contracts.Services;
+using QuareVel.TestViewer.Contracts.Viewers;
 using QuareVel.TestViewer.Match.WindowsForms.Report;
 using System;
 

@@ -1,9 +1,7 @@
-using QuareVel.AudiologyTestManagement.Common.WindowsForms;
 using QuareVel.AudiologyTestManagement.Model.Maus;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.Maus.WindowsForms.Report;
-using QuareVel.TestViewer.Maus.WindowsForms.ViewModel.State;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 
 namespace QuareVel.TestViewer.Maus.WindowsForms
 {

@@ -1,8 +1,8 @@
 using System;
 using QuareVel.AudiologyTestManagement.Model.Sun;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.Sun.WindowsForms.Reports;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 
 namespace QuareVel.TestViewer.Sun.WindowsForms
 {

@@ -2,7 +2,6 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 {
     using QuareVel.TestViewer.Common.WindowsForms;
     using QuareVel.TestViewer.Sun.WindowsForms.Resources;
-    using QuareVel.UserInterface.WindowsForms.Viewers;
 
     partial class SunTestViewer
     {

@@ -12,10 +12,10 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 	using global::QuareVel.ResourceManagement.Contracts.Services;
 	using global::QuareVel.TestViewer.Common.WindowsForms;
 	using global::QuareVel.TestViewer.Common.WindowsForms.Common;
-	using global::QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-	using global::QuareVel.UserInterface.Contracts.Gui.Viewers;
-	using global::QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-	using global::QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
+	using global::QuareVel.TestViewer.Contracts.Services.TestViewers;
+	using global::QuareVel.TestViewer.Contracts.Viewers;
+	using global::QuareVel.TestViewer.Contracts.Viewers.TestComments;
+	using global::QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 	using global::QuareVel.UserInterface.WindowsForms.Extensions;
 	using System;
 	using System.ComponentModel;
@@ -146,7 +146,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 			// Is it a k-word test?
 			if (testInformation.LevelMode != null)
 			{
-				if (testInformation.LevelMode == SunLevelMode.KWord)
+				if (testInformation.LevelMode == SunLevelMode.Adaptive)
 				{
 					// Show threshold
 					this._devExpressLayoutHelper.SetVisible(this._testLevel, false);
@@ -189,7 +189,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 			var testResult = testInformation.GetHitRelatedTestResult();
 			switch (testResult)
 			{
-				case SunTestResult.HitScaleSucceed:
+				case SunTestResult.ValidResponse:
 					{
 						this._validResponseScore.Text = string.Empty;
 						this._invalidResponseScore.Text = string.Empty;
@@ -204,7 +204,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 					}
 					break;
 
-				case SunTestResult.HitScaleFailed:
+				case SunTestResult.InvalidResponse:
 					{
 						this._invalidResponseScore.Text = string.Empty;
 						this._validResponseScore.Text = string.Empty;

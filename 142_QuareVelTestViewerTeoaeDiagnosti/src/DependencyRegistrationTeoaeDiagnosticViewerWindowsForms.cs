@@ -3,8 +3,8 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
      using System;
 
      using QuareVel.AudiologyTestManagement.Model.TeoaeDiagnostic;
-     using QuareVel.UserInterface.Contracts.Gui.Viewers;
-     using QuareVel.Infrastructure.IoC.Contracts.Services;
+     using QuareVel.TestViewer.Contracts.Viewers;
+     using QuareVel.IoC.Contracts.Services;
      using QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms.Report;
 
      /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,10 +9,10 @@ using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.TestViewer.Teoae.Common.WindowsForms;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 using QuareVel.UserInterface.WindowsForms.Extensions;
 
 namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
@@ -200,8 +199,8 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
         return;
       }
 
-      this._devExpressLayoutHelper.SetVisible(this._rightEarImage, testDetail.IsRightSide());
-      this._devExpressLayoutHelper.SetVisible(this._leftEarImage, testDetail.IsLeftSide());
+      this._devExpressLayoutHelper.SetVisible(this._rightEarImage, TestHelper.IsRightSide(testDetail));
+      this._devExpressLayoutHelper.SetVisible(this._leftEarImage, TestHelper.IsLeftSide(testDetail));
 
       // The percentages are shown without decimals, for example 12.6 becomes "13 %".
       this.artefactLabel.Text = $"{testDetail.Artefact:##0} %";
@@ -291,7 +290,7 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
       area.AxisY.Title = @"dB SNR";
       area.AxisY.TitleAlignment = StringAlignment.Far;
 
-      var isLeftSide = testDetail.IsLeftSide();
+      var isLeftSide = TestHelper.IsLeftSide(testDetail);
 
       var ear0Color = isLeftSide ? DeviceEarColor.LeftEarColor1 : DeviceEarColor.RightEarColor1;
       var ear1Color = isLeftSide ? DeviceEarColor.LeftEarColor2 : DeviceEarColor.RightEarColor2;

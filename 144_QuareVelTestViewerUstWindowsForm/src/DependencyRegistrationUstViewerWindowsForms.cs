@@ -1,7 +1,7 @@
 using System;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model.Ust;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 using QuareVel.TestViewer.Ust.WindowsForms.Report;
 
 namespace QuareVel.TestViewer.Ust.WindowsForms

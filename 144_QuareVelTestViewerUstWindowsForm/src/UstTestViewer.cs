@@ -21,11 +21,10 @@ using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
-using QuareVel.UserInterface.Model.Entities.AudiologyManagement;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 using QuareVel.UserInterface.WindowsForms.Extensions;
 
 namespace QuareVel.TestViewer.Ust.WindowsForms

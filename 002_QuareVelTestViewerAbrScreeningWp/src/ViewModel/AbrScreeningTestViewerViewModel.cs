@@ -20,6 +20,9 @@ namespace QuareVel.TestViewer.Abr.Screening.Wpf.ViewModel
     // View Model for the AbrScreeningTestViewer.
     public class AbrScreeningTestViewerViewModel : TestViewerViewModel
     {
+        /// <summary>The screening curve shows the norm area of wave V.</summary>
+        private const int ScreeningWaveNumber = 5;
+
         private readonly IProvideAbrNormAreaService _abrNormAreaProviderService;
         private readonly IProvideNormAreaAgeGroupService _normAreaAgeGroupProviderService;
         private readonly bool _isShowNormAreaConfigured;
@@ -208,7 +211,7 @@ namespace QuareVel.TestViewer.Abr.Screening.Wpf.ViewModel
                             quickTestInformation.TestTimeStamp ?? quickTestInformation.Created);
 
                     NormAreaEntity normAreaEntity =
-                        _abrNormAreaProviderService.GetNormArea(normAreaPatientTye, quickTestInformation);
+                        _abrNormAreaProviderService.GetNormArea(normAreaPatientTye, quickTestInformation, ScreeningWaveNumber);
 
                     if (normAreaEntity != null)
                     {
@@ -234,7 +237,7 @@ namespace QuareVel.TestViewer.Abr.Screening.Wpf.ViewModel
                     {
                         NormAreaEntity normAreaEntity =
                             _abrNormAreaProviderService.GetNormArea((NormAreaPatientType)quickTestInformation.AgeGroup.Value,
-                                quickTestInformation);
+                                quickTestInformation, ScreeningWaveNumber);
 
                         if (normAreaEntity != null)
                         {

@@ -1,5 +1,4 @@
 using QuareVel.TestViewer.Contracts.Viewers;
-using QuareVel.UserInterface.Model.Gui.Services;
 using QuareVel.TestViewer.Algo.Wpf.ViewModel;
 
 namespace QuareVel.TestViewer.Algo.Wpf.TestViewer

@@ -82,6 +82,8 @@ namespace QuareVel.Algo3I.Contracts.Model
     public enum ScreeningOrder {
         Sequential = 0,
         Simultaneous = 1,
+        LeftOnly = 2,
+        RightOnly = 3,
     }
 
     public enum ScreeningResult {

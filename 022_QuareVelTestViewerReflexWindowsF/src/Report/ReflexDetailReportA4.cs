@@ -13,6 +13,8 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms.Report
     using QuareVel.UserInterface.Contracts.Reports;
     using QuareVel.UserInterface.Model.Reports;
     using QuareVel.UserInterface.Model.Reports.SubReports;
+    using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+    using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
     using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
     using DevExpress.XtraReports.UI;
 
@@ -178,18 +180,18 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms.Report
             // The contra flag picks the stimulation side: false for the ipsi chart, true for the
             // contra chart. Swapping it draws each side's data into the other chart.
             ReflexViewerHelper.DrawChartsSubplots(
-                testData: testInformation,
+                testInformation: testInformation,
                 chart: this.chartIpsi,
-                contra: false,
+                wantContralateral: false,
                 convertFlashToPcDataValueService: this._convertFlashToPcDataValueService,
-                isLetter: false);
+                autosize: false);
 
             ReflexViewerHelper.DrawChartsSubplots(
-                testData: testInformation,
+                testInformation: testInformation,
                 chart: this.chartContra,
-                contra: true,
+                wantContralateral: true,
                 convertFlashToPcDataValueService: this._convertFlashToPcDataValueService,
-                isLetter: false);
+                autosize: false);
 
         }
 
@@ -200,11 +202,11 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms.Report
         /// Keine Marginalien und kein Anzeigen des Kopf-/Fußbereiches in der Vorschau und beim Ausdruck.
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
-            reportPaperFormat: ReportPaperFormat.A4_Portrait,
-            subReportPageConsumption: SubReportPageConsumption.WholePage,
-            subReportContentType: SubReportContentType.ReflexDetails,
-            subReportReportType: typeof(ReflexDetailReportA4),
-            testTypeSignature: ReflexTestInformation.TestTypeSignature
+            paperFormat: ReportPaperFormat.A4,
+            pageConsumption: SubReportPageConsumption.HalfPage,
+            contentType: SubReportContentType.TestDetail,
+            subReportType: typeof(ReflexDetailReportA4),
+            detailReportSignature: ReflexTestInformation.TestTypeSignature
         );
     }
 }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using QuareVel.JALROVEX.Kernel.Contracts.Services.AudiologyTestInformation.Reflex;
 using QuareVel.JALROVEX.Kernel.Contracts.Services.ValueConverter;
 using QuareVel.JALROVEX.Model;
 using QuareVel.JALROVEX.Model.Extensions;
@@ -16,6 +15,8 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.TestViewer.Reflex.WindowsForms.Report
@@ -34,8 +35,8 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new(
             ReportPaperFormat.A4,
-            SubReportPageConsumption.OnePage,
-            SubReportContentType.SideBySideReport,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof(ReflexSideBySideReportA4),
             ReflexTestInformation.TestTypeSignature);
 

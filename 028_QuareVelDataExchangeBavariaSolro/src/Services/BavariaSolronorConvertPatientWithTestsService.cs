@@ -7,6 +7,7 @@ using QuareVel.DataExchange.BavariaSolronor.Contracts.Services.Converter;
 using QuareVel.DataExchange.BavariaSolronor.Contracts.Services.Patients;
 using QuareVel.DataExchange.BavariaSolronor.Contracts.Services.Tests;
 using QuareVel.DataExchange.BavariaSolronor.Model;
+using QuareVel.DataExchange.Model;
 using QuareVel.Dto.DataExchange;
 using QuareVel.PatientManagement.Model;
 using System;
@@ -73,7 +74,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
 
       // Tracking refusal takes precedence over everything else. No export record is built, and
       // every test is marked skipped.
-      if (singlePatientExportData.Patient.TrackingConsent == TrackingConsentType.Rejected)
+      if (singlePatientExportData.Patient.TrackingConsent == TrackingConsentType.NoTracking)
       {
         singlePatientDataExportResult.PatientExportSummary = PatientExportSummary.PatientRejectedTracking;
         // A null Tests collection is treated like an empty one.
@@ -92,7 +93,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
 
       // Screening refusal replaces all real tests with one generated rejection test with fresh
       // ids. Existing tests are only marked skipped.
-      if (singlePatientExportData.Patient.ScreeningConsent == ScreeningConsentType.Rejected)
+      if (singlePatientExportData.Patient.ScreeningConsent == ScreeningConsentType.No)
       {
         MedicalRecordsPatientTestRecordTest screeningTestRejected = _createScreeningTestRejectedService.Convert(singlePatientExportData, Guid.NewGuid(), Guid.NewGuid(), dataExchangeContext.ClinicNumber);
         singlePatientDataExportResult.PatientExportRecord.Test = new[] { screeningTestRejected };
@@ -119,13 +120,13 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
         return singlePatientDataExportResult;
 
       //Only select the changed tests
-      var unexportedScreeningTests = (dataExchangeContext.DataExchangePresetSettings.ExportSelection == ExportSelectionTypeDto.ChangedTests
+      var unexportedScreeningTests = (dataExchangeContext.DataExchangePresetSettings.ExportSelection == (int)ExportSelection.ChangedPatientsAndTests
                 ? singlePatientExportData.Tests?
                     .Where(ati => ati != null && _screeningTestEvaluationService.IsScreeningTest(ati) && singlePatientExportData.MaxLastTestsModificationDateDictionary.ContainsKey(ati.TestDetailId) && (ati.ExportBavariaSolronorDate == null || singlePatientExportData.MaxLastTestsModificationDateDictionary[ati.TestDetailId] > ati.ExportBavariaSolronorDate))
                 : singlePatientExportData.Tests?
                     .Where(ati => ati != null && _screeningTestEvaluationService.IsScreeningTest(ati)))?
                     .Where(ati => ati != null)
-                    .OrderBy(ati => ati.TestDate ?? DateTime.MinValue)
+                    .OrderBy(ati => ati.TestDate)
                     .ThenBy(ati => ati.Created)
                     .ToArray() ?? Array.Empty<AudiologyTestInformation>();
 
@@ -146,7 +147,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
       {
         // The first attempt starts at the earliest dated test. Undated tests sort first under
         // DateTime.MinValue and fall into this first attempt.
-        screeningAttemptDate = unexportedScreeningTests.Where(ati => ati != null && ati.TestDate.HasValue).Min(ati => ati.TestDate!.Value);
+        screeningAttemptDate = unexportedScreeningTests.Where(ati => ati != null).Min(ati => ati.TestDate);
 
         foreach (AudiologyTestInformation ati in unexportedScreeningTests)
         {
@@ -158,7 +159,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
             // attempt. A new attempt takes the date of its own first test, so windows are measured
             // from each attempt's start, not from the previous test.
             if (testDateToCompare >= screeningAttemptDate.AddTicks(screeningAttemptSignificanceDays))
-              screeningAttemptDate = ati.TestDate!.Value;
+              screeningAttemptDate = ati.TestDate;
 
             if (!screeningTestGroupByScreeningAttempts.ContainsKey(screeningAttemptDate))
               screeningTestGroupByScreeningAttempts.Add(screeningAttemptDate, new List<AudiologyTestInformation>());
@@ -269,10 +270,10 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
           singlePatientDataExportResult.AddExportedTest(unExportedScreeningTest, testDate);
 
           // LeftAndRightEar sets both ear flags.
-          if (unExportedScreeningTest.ETestObject == TestObject.LeftEar || unExportedScreeningTest.ETestObject == TestObject.LeftAndRightEar)
+          if (unExportedScreeningTest.ETestObject == TestObject.LeftEar || unExportedScreeningTest.ETestObject == TestObject.BothEars)
             singlePatientDataExportResult.PatientExportSummary |= PatientExportSummary.PatientLeftEarScreeningsExported;
 
-          if (unExportedScreeningTest.ETestObject == TestObject.RightEar || unExportedScreeningTest.ETestObject == TestObject.LeftAndRightEar)
+          if (unExportedScreeningTest.ETestObject == TestObject.RightEar || unExportedScreeningTest.ETestObject == TestObject.BothEars)
             singlePatientDataExportResult.PatientExportSummary |= PatientExportSummary.PatientRightEarScreeningsExported;
         }
       }
@@ -342,7 +343,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
       }
 
       //Only select the changed tests
-      var unexportedDiagnosticTests = (dataExchangeContext.DataExchangePresetSettings.ExportSelection == ExportSelectionTypeDto.ChangedTests
+      var unexportedDiagnosticTests = (dataExchangeContext.DataExchangePresetSettings.ExportSelection == (int)ExportSelection.ChangedPatientsAndTests
                 ? singlePatientExportData.Tests?
                     .Where(ati => !_screeningTestEvaluationService.IsScreeningTest(ati) && ati != null && ati.TestDetailId is { } testDetailId && singlePatientExportData.MaxLastTestsModificationDateDictionary.ContainsKey(ati.TestDetailId) && singlePatientExportData.MaxLastTestsModificationDateDictionary[ati.TestDetailId] > ati.ExportBavariaSolronorDate)
                 : singlePatientExportData.Tests?

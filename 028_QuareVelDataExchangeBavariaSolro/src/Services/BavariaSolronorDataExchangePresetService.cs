@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.Calendar.Contracts.Services;
 using QuareVel.Configuration.Contracts.Services;
+using QuareVel.DataExchange.BavariaSolronor.Contracts.Model;
 using QuareVel.DataExchange.BavariaSolronor.Contracts.Services;
 using QuareVel.DataExchange.BavariaSolronor.Model;
 using QuareVel.DataExchange.BavariaSolronor.Model.MessageHub;

@@ -1,4 +1,3 @@
-using QuareVel.Assembly.Contracts.Services.AssemblyVersion;
 using QuareVel.AudiologyTestManagement;
 using QuareVel.DataExchange.BavariaSolronor.Contracts.Model;
 using QuareVel.DataExchange.BavariaSolronor.Contracts.Services;
@@ -13,7 +12,6 @@ using QuareVel.Dto.PatientManagement;
 using QuareVel.Hashing.Md5.Contracts.Services;
 using QuareVel.Infrastructure;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.MessageHub.Model;
 using QuareVel.PatientManagement;
 using System;
 using System.Collections.Generic;
@@ -84,17 +82,15 @@ internal class BavariaSolronorDataExportService : IExportBavariaSolronorDataServ
         Signatures.DataExchangeBavariaSolronor,
         new List<ExportSelection>
         {
-            ExportSelection.AllSinceLastExport,
-            ExportSelection.All,
-            ExportSelection.Selected,
+            ExportSelection.ChangedPatientsAndTests,
+            ExportSelection.AllPatientsAndTests,
+            ExportSelection.SelectedPatientsAndTests,
         },
-        relevantData: ExportRelevantData.PatientData | ExportRelevantData.TestData,
-        relevantPatientParts: ExportRelevantPatientParts.FirstName |
-            ExportRelevantPatientParts.LastName |
-            ExportRelevantPatientParts.Age |
-            ExportRelevantPatientParts.Gender |
-            ExportRelevantPatientParts.Id,
-        relevantTestParts: ExportRelevantTestParts.LeftEar | ExportRelevantTestParts.RightEar);
+        exportRelevantData: ExportRelevantData.NewPatients | ExportRelevantData.ChangedPatients | ExportRelevantData.NewTests | ExportRelevantData.ChangedTests,
+        patientParts: ExportRelevantPatientParts.PatientContact |
+            ExportRelevantPatientParts.MotherContact |
+            ExportRelevantPatientParts.RiskIndicatorAssociations,
+        testParts: ExportRelevantTestParts.Test);
 
     /// <summary>
     /// Exports the patient data chosen by the export selection of the data exchange context.
@@ -102,7 +98,7 @@ internal class BavariaSolronorDataExportService : IExportBavariaSolronorDataServ
     /// <param name="dataExchangeContext">The data exchange context.</param>
     /// <param name="cancellationToken">The cancellation token.</param>
     /// <returns>An async result holding the export summary and the summary data.</returns>
-    public async Task<(BavariaSolronorDataExchangeSummary Summary, BavariaSolronorDataExchangeSummaryData SummaryData)> ExportAsync(ISolronorDataExchangeContext dataExchangeContext, CancellationToken cancellationToken)
+    public async Task<(BavariaSolronorDataExchangeSummary, BavariaSolronorDataExchangeSummaryData)> ExportAsync(ISolronorDataExchangeContext dataExchangeContext, CancellationToken cancellationToken)
     {
         // The summary data is created first, so that every early return hands back the same
         // context-bound object.
@@ -139,7 +135,7 @@ internal class BavariaSolronorDataExportService : IExportBavariaSolronorDataServ
             {
                 string? message = null;
 
-                if (exportSelection == ExportSelection.Selected)
+                if (exportSelection == ExportSelection.SelectedPatientsAndTests)
                 {
                     message = Resources.StringResources.BavariaSolronorDataExportService_ExportSelected_NoPatientSelected;
                 }

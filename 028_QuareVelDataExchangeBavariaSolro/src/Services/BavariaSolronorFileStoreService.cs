@@ -122,7 +122,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
                 // only after the content has been written.
                 File.WriteAllBytes(fullFilename, bavariaSolronorData);
 
-                if (dataExchangeContext.DataExchangePresetSettings.ExportFileAttributes == DataExchangeFileAttribute.FileAttributeReadOnly)
+                if (dataExchangeContext.DataExchangePresetSettings.ExportFileAttributes == (int)FileAttributes.ReadOnly)
                 {
                     _fileSystemOperatingService.SetFileAttributes(fullFilename, FileAttributes.ReadOnly);
                 }
@@ -190,7 +190,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
                 var fullFilename = Path.Combine(localExportDirectory, filename);
                 File.WriteAllBytes(fullFilename, bavariaSolronorData);
 
-                if (dataExchangeContext.DataExchangePresetSettings.ExportFileAttributes == DataExchangeFileAttribute.FileAttributeReadOnly)
+                if (dataExchangeContext.DataExchangePresetSettings.ExportFileAttributes == (int)FileAttributes.ReadOnly)
                 {
                     _fileSystemOperatingService.SetFileAttributes(fullFilename, FileAttributes.ReadOnly);
                 }

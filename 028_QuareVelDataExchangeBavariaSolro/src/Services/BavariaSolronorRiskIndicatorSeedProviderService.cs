@@ -59,7 +59,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services
 
         public BavariaSolronorRiskIndicatorSeedProviderService()
         {
-            _lazyCommonResourceManager = new(() => QuareVel.Resources.RiskIndicatorResources.ResourceManager);
+            _lazyCommonResourceManager = new(() => QuareVel.RiskIndicatorResources.ResourceManager);
             _lazyBavariaSolronorResourceManager = new(() => Resources.BavariaSolronorRiskIndicatorResources.ResourceManager);
         }
 

@@ -126,40 +126,38 @@ namespace QuareVel.Algo3i.Services
             
             return result;
             
-            // A null ear or any value outside the three known ones maps to null rather than to
-            // None.
+            // A null ear, or any value outside the three known ones, maps to null.
             Algo3IDeviceEarCode? MapEar(ScreeningEar? ear)
             {
                 switch (ear)
                 {
-                    case ScreeningEar.None:
-                        return Algo3IDeviceEarCode.None;
+                    case ScreeningEar.Both:
+                        return Algo3IDeviceEarCode.BothEars;
                     
                     case ScreeningEar.Left:
-                        return Algo3IDeviceEarCode.EarLeft;
+                        return Algo3IDeviceEarCode.LeftEar;
                     
                     case ScreeningEar.Right:
-                        return Algo3IDeviceEarCode.EarRight;
+                        return Algo3IDeviceEarCode.RightEar;
                     
                     default:
                         return null;
                 }
             }
             
-            // Only NotDetected, Aborted and Pass are mapped; any other result or null becomes
-            // null.
+            // Refer, Incomplete and Pass map to the device result codes; null stays null.
             Algo3ITestDetailResult? MapResult(ScreeningResult? result)
             {
                 switch (result)
                 {
-                    case ScreeningResult.NotDetected:
-                        return Algo3ITestDetailResult.TestDeviceCodeNotDetected;
+                    case ScreeningResult.Refer:
+                        return Algo3ITestDetailResult.Referred;
                     
-                    case ScreeningResult.Aborted:
-                        return Algo3ITestDetailResult.TestDeviceCodeAborted;
+                    case ScreeningResult.Incomplete:
+                        return Algo3ITestDetailResult.Unclear;
                     
                     case ScreeningResult.Pass:
-                        return Algo3ITestDetailResult.TestDeviceCodePass;
+                        return Algo3ITestDetailResult.Pass;
                     
                     default:
                         return null;

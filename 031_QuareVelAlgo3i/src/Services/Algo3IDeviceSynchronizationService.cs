@@ -8,7 +8,6 @@ using QuareVel.DataExchange.Contracts.Services.DataExchangeResultSets;
 using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.DataExchange.Model;
 using QuareVel.DataExchange.Model.DataExchangeResultSets;
-using QuareVel.Algo3i.Resources;
 using QuareVel.Algo3i.Contracts.Services;
 using QuareVel.Algo3i.Model;
 
@@ -81,7 +80,7 @@ namespace QuareVel.Algo3i.Services
                     catch (Exception ex) when (ex is not OperationCanceledException)
                     {
                         _logger.Error(ex, "Failure getting communication channel.");
-                        exceptionMessageContainer?.Add(Algo3IDeviceDataSynchronizationCategory.DataDownloadCommunicationFailed, StringResources.DeviceSynchronization_DataDownloadCommunicationFailed);
+                        exceptionMessageContainer?.Add(Algo3IDeviceDataSynchronizationCategory.DeviceCommunicationError, StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_DataDownloadCommunicationFailed);
                         // Rethrown so the outer download catch logs it and sets the Error summary
                         // on the diagnostics id.
                         throw;
@@ -90,7 +89,7 @@ namespace QuareVel.Algo3i.Services
                     // A null channel returns failure without setting any summary.
                     if (communicationChannel == null) return new DataExchangeResult(false);
 
-                    _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceDiagnosticsCompleted, algo3ISyncrhonizationDetailData);
+                    _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationStartDeviceTransmission, algo3ISyncrhonizationDetailData);
 
                     currentSourceId = syncSourceId;
 
@@ -103,7 +102,7 @@ namespace QuareVel.Algo3i.Services
 
                     if (downloadResult.downloadSucceeded == false)
                     {
-                        _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Error, algo3ISyncrhonizationDetailData);
+                        _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
 
                         return new DataExchangeResult(false);
                     }
@@ -115,7 +114,7 @@ namespace QuareVel.Algo3i.Services
                 catch (Exception ex) when (ex is not OperationCanceledException)
                 {
                     _logger.Error(ex, "Failure while downloading data from device.");
-                    _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Error, algo3ISyncrhonizationDetailData);
+                    _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
                     return new DataExchangeResult(false);
                 }
                 finally
@@ -138,7 +137,7 @@ namespace QuareVel.Algo3i.Services
 
                             if (storeDataExchangeResult.IsOperationSuccessful == false)
                             {
-                                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Error, algo3ISyncrhonizationDetailData);
+                                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
                                 return new DataExchangeResult(false);
                             }
                         }
@@ -147,22 +146,22 @@ namespace QuareVel.Algo3i.Services
                 catch (Exception ex) when (ex is not OperationCanceledException)
                 {
                     _logger.Error(ex, "Failure while storing downloaded data from device.");
-                    _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Error, algo3ISyncrhonizationDetailData);
+                    _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
                     return new DataExchangeResult(false);
                 }
 
                 // Also reached when no data was available, so an empty device reports Successful.
-                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Successful, algo3ISyncrhonizationDetailData);
+                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationSuccessfully, algo3ISyncrhonizationDetailData);
             }
             catch (OperationCanceledException)
             {
-                exceptionMessageContainer?.Add(Algo3IDeviceDataSynchronizationCategory.OperationCancelled, StringResources.DeviceSynchronization_OperationCancelled1
-                    + Environment.NewLine + StringResources.DeviceSynchronization_OperationCancelled2);
-                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Error, algo3ISyncrhonizationDetailData);
+                exceptionMessageContainer?.Add(Algo3IDeviceDataSynchronizationCategory.OperationCancelled, StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_DataDownloadCancelled
+                    + Environment.NewLine + StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_OperationCancelled);
+                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
             }
             catch (Exception)
             {
-                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.Error, algo3ISyncrhonizationDetailData);
+                _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
                 return new DataExchangeResult(false);
             }
 

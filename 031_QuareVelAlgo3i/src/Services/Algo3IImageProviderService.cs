@@ -1,6 +1,6 @@
 using QuareVel.Device.Contracts.Model;
 using QuareVel.Device.Contracts.Services;
-using QuareVel.Algo3i.Images;
+using QuareVel.Algo3i;
 
 #nullable enable
 namespace QuareVel.Algo3i.Services

@@ -133,22 +133,22 @@ namespace QuareVel.Algo3i.Services
                 if (remainder == 1)
                 {
                     patientStruct.ScreeningEar = ScreeningEar.Left;
-                    patientStruct.ScreeningOrder = ScreeningOrder.InOrder;
+                    patientStruct.ScreeningOrder = ScreeningOrder.Sequential;
                 }
                 else if (remainder == 2)
                 {
                     patientStruct.ScreeningEar = ScreeningEar.Right;
-                    patientStruct.ScreeningOrder = ScreeningOrder.InOrder;
+                    patientStruct.ScreeningOrder = ScreeningOrder.Sequential;
                 }
                 else if (remainder == 3)
                 {
                     patientStruct.ScreeningEar = ScreeningEar.Both;
-                    patientStruct.ScreeningOrder = ScreeningOrder.InOrder;
+                    patientStruct.ScreeningOrder = ScreeningOrder.Sequential;
                 }
                 else if (remainder == 7)
                 {
                     patientStruct.ScreeningEar = ScreeningEar.Both;
-                    patientStruct.ScreeningOrder = ScreeningOrder.OutOfOrder;
+                    patientStruct.ScreeningOrder = ScreeningOrder.Simultaneous;
                 }
                 else
                 {

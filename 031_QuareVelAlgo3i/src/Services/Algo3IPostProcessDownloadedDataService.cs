@@ -47,11 +47,11 @@ internal class Algo3IPostProcessDownloadedDataService : IAlgo3IPostProcessDownlo
             // Counts are read from the target set, so any entities it held before this call are
             // included in the reported numbers.
             var patientCount = targetDataExchangeResultSet.GetEntities<DtoPatientInformation>().Count();
-            algo3IMessagingService.Add(Algo3IDeviceDataSynchronizationCategory.DataDownload_Info,
+            algo3IMessagingService.Add(Algo3IDeviceDataSynchronizationCategory.DataDownloadInfo,
                 string.Format(StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedReadPatientsFromDeviceData, patientCount));
 
             var commentsCount = targetDataExchangeResultSet.GetEntities<QuareVel.CommentManagement.Model.FreeTextComment>().Count();
-            algo3IMessagingService.Add(Algo3IDeviceDataSynchronizationCategory.DataDownload_Info,
+            algo3IMessagingService.Add(Algo3IDeviceDataSynchronizationCategory.DataDownloadInfo,
                 string.Format(StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedReadCommentsFromDeviceData, commentsCount));
         }
 
@@ -66,7 +66,7 @@ internal class Algo3IPostProcessDownloadedDataService : IAlgo3IPostProcessDownlo
                 continue;
             }
 
-            if (audiologyTest.ETestObject is TestObject.BinauralEars)
+            if (audiologyTest.ETestObject is TestObject.BothEars)
             {
                 // A binaural test with no result for either ear is skipped, so it adds no record.
                 if ((audiologyTest.LeftEarTestResult is null) &&
@@ -143,7 +143,7 @@ internal class Algo3IPostProcessDownloadedDataService : IAlgo3IPostProcessDownlo
         if (messagingService is IMessagingService<Algo3IDeviceDataSynchronizationCategory> algo3IMessagingService1)
         {
             var allReadTests = targetDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
-            algo3IMessagingService1.Add(Algo3IDeviceDataSynchronizationCategory.DataDownload_Info,
+            algo3IMessagingService1.Add(Algo3IDeviceDataSynchronizationCategory.DataDownloadInfo,
                 string.Format(StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedReadTestsFromDeviceData, allReadTests));
         }
     }

@@ -6,6 +6,11 @@ namespace QuareVel.ANNA.UserInterface.Models
     /// </summary>
     public class SubMenuNavigationItemModel : NavigationItemModel
     {
+        public SubMenuNavigationItemModel(object content)
+            : base(content)
+        {
+        }
+
         public SubMenuNavigationItemModel(object content, object previewContent)
             : base(content)
         {

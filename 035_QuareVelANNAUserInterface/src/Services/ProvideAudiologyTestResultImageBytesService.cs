@@ -7,8 +7,7 @@ using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
 namespace QuareVel.ANNA.UserInterface.Services
 {
     /// <summary>
-    /// Maps a test result to a PNG-encoded icon, sharing one icon between automatic and manually
-    /// assessed results of the same outcome.
+    /// Maps a test result to a PNG-encoded icon.
     /// </summary>
     public class ProvideAudiologyTestResultImageBytesService : IProvideAudiologyTestResultImageBytesService
     {
@@ -19,12 +18,9 @@ namespace QuareVel.ANNA.UserInterface.Services
             var image = result switch
             {
                 AudiologyTestResult.Pass                       => IconResources.Test_ClearResponse,
-                AudiologyTestResult.Fail                       => IconResources.Test_NoClearResponse,
+                AudiologyTestResult.Refer                      => IconResources.Test_NoClearResponse,
                 AudiologyTestResult.Incomplete                 => IconResources.Test_Incomplete,
-                AudiologyTestResult.Counselling                => IconResources.Test_Diagnosis,
-                AudiologyTestResult.ManualAssessedPass         => IconResources.Test_ClearResponse,
-                AudiologyTestResult.ManualAssessedFail         => IconResources.Test_NoClearResponse,
-                AudiologyTestResult.ManualAssessedCounselling => IconResources.Test_Diagnosis,
+                AudiologyTestResult.Diagnostic                 => IconResources.Test_Diagnosis,
                 _                                              => IconResources.Test_Incomplete
             };
 

@@ -1,7 +1,5 @@
 using DevExpress.Registrator;
 using DevExpress.XtraReports.Native.Frames;
-using QuareVel.UserInterface.Model.Reports.Color;
-using QuareVel.UserInterface.Model.Utility.Annotations;
 
 namespace QuareVel.ScreeningReports.ReportDto
 {

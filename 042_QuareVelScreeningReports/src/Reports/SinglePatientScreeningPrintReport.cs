@@ -91,10 +91,10 @@ public partial class SinglePatientScreeningPrintReport : XtraReport, IAcceptRepo
         // and footer are skipped.
         if (ReportParameterSet is not null)
         {
-            this.AppendSubReport(_logoWithAddressReport, ReportParameterSet, ReportContentPosition.HeaderLeft);
-            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet);
-            this.AppendSubReport(_passLetterSubReport, ReportParameterSet);
-            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.FooterLeft);
+            this.AppendSubReport(_logoWithAddressReport, ReportParameterSet, ReportContentPosition.ReportHeader);
+            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.Detail);
+            this.AppendSubReport(_passLetterSubReport, ReportParameterSet, ReportContentPosition.Detail);
+            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.PageFooter);
         }
     }
 
@@ -123,12 +123,12 @@ public partial class SinglePatientScreeningPrintReport : XtraReport, IAcceptRepo
                 Signatures.PassHearingScreeningReport,
                 () => ReportResources.HearingScreeningReport_PassReport,
                 typeof(SinglePatientScreeningPrintReport),
-                ReportPaperFormat.A7Portrait),
+                ReportPaperFormat.Letter),
             new ReportInformation(
                 Signatures.PassHearingScreeningReport,
                 () => ReportResources.HearingScreeningReport_PassReport,
                 typeof(SinglePatientScreeningPrintReport),
-                ReportPaperFormat.A6Landscape)
+                ReportPaperFormat.A5)
         ];
     }
 }

@@ -5,16 +5,11 @@ using System.Drawing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.BarCode;
 using DevExpress.XtraReports.UI;
-using QuareVel.ScreeningReports.DataSources;
 using QuareVel.ScreeningReports.Extensions;
 using System.Drawing.Printing;
 using DevExpress.XtraReports.Configuration;
 using QuareVel.UserInterface.Model.Reports;
-using QuareVel.UserInterface.Model.Reports.Template;
-using QuareVel.UserInterface.Model.TestEvaluations.Enums;
-using QuareVel.ScreeningReports.GroupReport.QualityAssurance;
 using QuareVel.UserInterface.SubReports.WithDevExpress.Footer;
-using QuareVel.DateTimeHelper;
 using QuareVel.ScreeningReports.ReportDto;
 using DevExpress.Drawing;
 using DevExpress.XtraPrinting.DataNodes;
@@ -119,16 +114,16 @@ namespace QuareVel.ScreeningReports.Reports
         /// </summary>
         private static IEnumerable<ReportInformation> CreateReportInformation()
         {
-            var a4Portrait = new ReportInformation(UserInterface.Model.Reports.Signatures.PatientHearingScreeningResultBasicReport,
-                () => ScreeningReports.Resources.ReportResources.HearingScreeningReport_BasicOverallReport, typeof(SinglePatientScreeningResultBasicPrintReport), ReportPaperFormat.A4Portrait);
+            var a4Portrait = new ReportInformation(Signatures.PatientHearingScreeningResultBasicReport,
+                () => ScreeningReports.Resources.ReportResources.HearingScreeningReport_BasicOverallReport, typeof(SinglePatientScreeningResultBasicPrintReport), ReportPaperFormat.A4);
 
-            var usLetterPortrait = new ReportInformation(UserInterface.Model.Reports.Signatures.PatientHearingScreeningResultBasicReport,
-                () => ScreeningReports.Resources.ReportResources.HearingScreeningReport_BasicOverallReport, typeof(SinglePatientScreeningResultBasicPrintReport), ReportPaperFormat.USLetterPortrait);
+            var usLetterPortrait = new ReportInformation(Signatures.PatientHearingScreeningResultBasicReport,
+                () => ScreeningReports.Resources.ReportResources.HearingScreeningReport_BasicOverallReport, typeof(SinglePatientScreeningResultBasicPrintReport), ReportPaperFormat.Letter);
 
-            var usLevalPortrait = new ReportInformation(UserInterface.Model.Reports.Signatures.PatientHearingScreeningResultBasicReport,
-                () => ScreeningReports.Resources.ReportResources.HearingScreeningReport_BasicOverallReport, typeof(SinglePatientScreeningResultBasicPrintReport), ReportPaperFormat.USLegalPortrait);
+            var usLevalPortrait = new ReportInformation(Signatures.PatientHearingScreeningResultBasicReport,
+                () => ScreeningReports.Resources.ReportResources.HearingScreeningReport_BasicOverallReport, typeof(SinglePatientScreeningResultBasicPrintReport), ReportPaperFormat.A5);
 
-            // The order is A4, US Letter, then US Legal.
+            // The order is A4, Letter, then A5.
             return new[] { a4Portrait, usLetterPortrait, usLevalPortrait };
         }
         #endregion
@@ -156,7 +151,7 @@ namespace QuareVel.ScreeningReports.Reports
 
             // Both column tables and the title are translated from this resource set, so without
             // it no label can be localised.
-            var resourceManager = UserInterface.Contracts.Resources.FieldLabelResources.ResourceManager ?? throw new InvalidOperationException("ResourceManager is undefined.");
+            var resourceManager = FieldLabelResources.ResourceManager ?? throw new InvalidOperationException("ResourceManager is undefined.");
 
 
             // Each key is looked up in the system language and replaces the English designer text.

@@ -238,7 +238,7 @@ namespace QuareVel.ScreeningReports.Reports
                 {
                     Type = type,
                     Protocol = !string.IsNullOrWhiteSpace(testData.TestName) ? testData.TestName : "-",
-                    Date = testData.TestDate == null ? string.Empty : testData.TestDate.Value.ToString(CultureInfo.InstalledUICulture.DateTimeFormat),
+                    Date = testData.TestDate == null ? string.Empty : testData.TestDate.ToString(CultureInfo.InstalledUICulture.DateTimeFormat),
                     LeftEarResultImage = leftEarResultImage,
                     RightEarResultImage = rightEarResultImage,
                     Duration = duration,
@@ -262,13 +262,13 @@ namespace QuareVel.ScreeningReports.Reports
         {
             var instrumentName = new StringBuilder();
             
-            if (audiologyTestInformation.TestTypeSignature.HasValue)
+            if (audiologyTestInformation.TestTypeSignature != Guid.Empty)
             {
                 // Instrument details exist only for test types that register a provider under
                 // their signature. Otherwise only the transducer lines, if any, are written.
-                if (_typeResolverService.IsResolvable<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature.Value))
+                if (_typeResolverService.IsResolvable<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature))
                 {
-                    var provideTestInstrumentInformationService = _typeResolverService.Resolve<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature.Value);
+                    var provideTestInstrumentInformationService = _typeResolverService.Resolve<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature);
 
                     var deviceFriendlyName = testDetailInformation != null ? provideTestInstrumentInformationService.GetDeviceFriendlyName(testDetailInformation) : null;
                     // Serial and type name are looked up only when there is no friendly name,
@@ -286,7 +286,7 @@ namespace QuareVel.ScreeningReports.Reports
             {
                 // Transducer labels are read only from test details of the ASAG type. Other detail
                 // types add no transducer lines.
-                if (testDetailInformation is QuareVel.JALROVEX.Model.AudiologyTestInformation.IAsagTestInformation asagTestInformation)
+                if (testDetailInformation is QuareVel.JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation asagTestInformation)
                 {
                     var provideTransducerLabelService = _typeResolverService.Resolve<IProvideTransducerDetailInformationService>();
                     var labels = provideTransducerLabelService.GetTransducerLabelsWithSerial(asagTestInformation).ToList();

@@ -28,7 +28,7 @@ namespace QuareVel.ScreeningReports.Reports
         private readonly LogoWithAddressPrintSubReport _logoWithAddressReport;
         private readonly PatientDemographicsPrintSubReport _patientDemographicsSubReport;
         private readonly PatientDemographicsCondensedPrintSubReport _patientDemographicsCondensedSubReport;
-        private readonly SinglePatientScreeningResultTestDetailPrintSubReport _singlePatientScreeningResultTestDetailSubReport;
+        private readonly SinglePatientScreeningResultTestDetailSubReport _singlePatientScreeningResultTestDetailSubReport;
         private readonly PrintPreviewCommentReport _printPreviewCommentReport;
         private readonly CommonPageFooter _commonPageFooterReport;
 
@@ -65,7 +65,7 @@ namespace QuareVel.ScreeningReports.Reports
             LogoWithAddressPrintSubReport logoWithAddressReport,
             PatientDemographicsPrintSubReport patientDemographicsSubReport,
             PatientDemographicsCondensedPrintSubReport patientDemographicsCondensedSubReport,
-            SinglePatientScreeningResultTestDetailPrintSubReport singlePatientScreeningResultTestDetailSubReport,
+            SinglePatientScreeningResultTestDetailSubReport singlePatientScreeningResultTestDetailSubReport,
             PrintPreviewCommentReport printPreviewCommentReport,
             CommonPageFooter commonPageFooterReport) : this()
         {

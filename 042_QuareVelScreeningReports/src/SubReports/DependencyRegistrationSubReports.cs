@@ -63,8 +63,8 @@ internal static class DependencyRegistrationSubReports
         >();
 
         typeRegistrationService.TryRegisterTypeAsPerDependency<
-            TestDetailsTestParameterHeaderPrintSubReport,
-            TestDetailsTestParameterHeaderPrintSubReport
+            TestDetailsHeaderSubReport,
+            TestDetailsHeaderSubReport
         >();
 
         typeRegistrationService.TryRegisterTypeAsPerDependency<
@@ -88,8 +88,8 @@ internal static class DependencyRegistrationSubReports
         >();
 
         typeRegistrationService.TryRegisterTypeAsPerDependency<
-            SinglePatientScreeningResultTestDetailPrintSubReport,
-            SinglePatientScreeningResultTestDetailPrintSubReport
+            SinglePatientScreeningResultTestDetailSubReport,
+            SinglePatientScreeningResultTestDetailSubReport
         >();
 
         typeRegistrationService.TryRegisterTypeAsPerDependency<

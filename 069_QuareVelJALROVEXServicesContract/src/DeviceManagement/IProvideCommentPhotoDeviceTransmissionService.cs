@@ -19,7 +19,7 @@ public interface IProvideCommentPhotoDeviceTransmissionService
     /// <param name="forceDownload">Indicates whether downloads should occur regardless of cached availability.</param>
     /// <param name="cancellationToken">Token for monitoring cancellation requests during operation.</param>
     /// <returns>A task representing the asynchronous operation, containing transmission results for each photo.</returns>
-    Task<(bool WasCanceled, IEnumerable<CommentPhotoDeviceTransmissionResultInformation<CommentPhotoDeviceDownloadResultStateType>> DownloadResults)> TryDownloadCommentPhotosAsync(ICommunicationChannelService communicationChannelService, IDataExchangeResultSet dataExchangeResultSet, bool forceDownload, CancellationToken cancellationToken);
+    Task<(bool operationSucceeded, IEnumerable<CommentPhotoDeviceTransmissionResultInformation<CommentPhotoDeviceDownloadResultStateType>> resultInformationList)> TryDownloadCommentPhotosAsync(ICommunicationChannelService communicationChannelService, IDataExchangeResultSet dataExchangeResultSet, bool forceDownload, CancellationToken cancellationToken);
 
     /// <summary>
     /// Asynchronously attempts to upload comment photos from the provided result set to the specified communication channel.
@@ -29,5 +29,5 @@ public interface IProvideCommentPhotoDeviceTransmissionService
     /// <param name="forceUpload">Indicates whether uploads should proceed regardless of prior transmission attempts.</param>
     /// <param name="cancellationToken">Token for monitoring cancellation requests during operation.</param>
     /// <returns>A task representing the asynchronous operation, containing transmission results for each photo.</returns>
-    Task<(bool WasCanceled, IEnumerable<CommentPhotoDeviceTransmissionResultInformation<CommentPhotoDeviceUploadResultStateType>> UploadResults)> TryUploadCommentPhotosAsync(ICommunicationChannelService communicationChannelService, IDataExchangeResultSet dataExchangeResultSet, bool forceUpload, CancellationToken cancellationToken);
+    Task<(bool operationSucceeded, IEnumerable<CommentPhotoDeviceTransmissionResultInformation<CommentPhotoDeviceUploadResultStateType>> resultInformationList)> TryUploadCommentPhotosAsync(ICommunicationChannelService communicationChannelService, IDataExchangeResultSet dataExchangeResultSet, bool forceUpload, CancellationToken cancellationToken);
 }

@@ -8,7 +8,7 @@ namespace QuareVel.TestViewer.Dpoae.Screening.Wpf.Model;
 /// One chart point; X and Y are chart coordinates, while the values and the tooltip text are
 /// derived from the raw inputs plus the baseline.
 /// </summary>
-public class DpoaePoint( AsagTestResultDetail? singleTestResultDetail, double singleDpValue, double singleNoiseValue, int frequency2, float x, float y, float baseline = -44.5f )
+public class DpoaePoint( JalrovexTestResultDetail? singleTestResultDetail, double singleDpValue, double singleNoiseValue, int frequency2, float x, float y, float baseline = -44.5f )
 {
     public float X { get; set; } = x;
 
@@ -16,7 +16,7 @@ public class DpoaePoint( AsagTestResultDetail? singleTestResultDetail, double si
 
     public float Baseline { get; set; } = baseline;
 
-    public AsagTestResultDetail? SingleTestResult { get; set; } = singleTestResultDetail;
+    public JalrovexTestResultDetail? SingleTestResult { get; set; } = singleTestResultDetail;
 
     /// <summary>
     /// Rounding to two decimals and then casting to int truncates the fraction, e.g. 3.7 + -44.5 =

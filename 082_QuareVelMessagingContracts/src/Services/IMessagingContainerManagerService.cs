@@ -18,7 +18,7 @@ public interface IMessagingContainerManagerService
     /// <summary>
     /// Posting a summary raises MessageSourceSummarySet for that source.
     /// </summary>
-    void SetSummary<TSummary>(Guid sourceId, TSummary summary, object data, bool reloadDataRecommended = false);
+    void SetSummary<TSummary>(Guid sourceId, TSummary summary, object? data = null, bool reloadDataRecommended = false);
 
     (MessagingSourceInformation SourceInformation, TMessageHubSummaryType Summary, IEnumerable<TMessageHubType> MessageHubType) GetSourceData<TMessageHubSummaryType, TMessageHubType>(Guid sourceId);
 

@@ -140,7 +140,7 @@ namespace PATH.DataExchange.XML.Services
             }
             finally
             {
-                var summary = good ? XmlDataExchangeSummary.GoodOne : XmlDataExchangeSummary.BadOne;
+                var summary = good ? XmlDataExchangeSummary.Ok : XmlDataExchangeSummary.WithErrors;
                 // Both stores are committed or both rolled back; the two commits are separate
                 // calls, so a failure in the second does not undo the first.
                 if (good)
@@ -156,7 +156,7 @@ namespace PATH.DataExchange.XML.Services
 
                 // The summary is set on every path, including the missing-configuration return, so
                 // each run leaves an outcome record.
-                _messagingContainerManagerService.SetSummary(sourceId, summary);
+                _messagingContainerManagerService.SetSummary(sourceId, summary, null);
                 _logger.Info("Finished XML data exchange.");
             }
         }

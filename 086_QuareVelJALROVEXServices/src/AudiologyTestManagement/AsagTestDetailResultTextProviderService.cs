@@ -24,21 +24,21 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
         /// shows the Unclear detail text. Codes missing from this table, such as
         /// NbAbr_Age_Diagnostic, fall back to the Unclear text in GetDetailName.
         /// </summary>
-        private readonly Dictionary<AsagTestResultDetail, string> _detailTestResultResourceNames = new Dictionary<AsagTestResultDetail, string>()
+        private readonly Dictionary<JalrovexTestResultDetail, string> _detailTestResultResourceNames = new Dictionary<JalrovexTestResultDetail, string>()
         {
-            { AsagTestResultDetail.Pass, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Pass) },
-            { AsagTestResultDetail.Referred, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Referred) },
-            { AsagTestResultDetail.Unclear, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__Diagnostic) },
-            { AsagTestResultDetail.ProtocolError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__Diagnostic) },
-            { AsagTestResultDetail.ProbeError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__ProbeError) },
-            { AsagTestResultDetail.Abort, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Abort) },
-            { AsagTestResultDetail.CalibrationAbort, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationAbort) },
-            { AsagTestResultDetail.CalibrationError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationError) },
-            { AsagTestResultDetail.CalibrationTimeout, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationTimeout) },
-            { AsagTestResultDetail.CalibrationLeaky, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationLeaky) },
-            { AsagTestResultDetail.CalibrationNoisy, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationNoisy) },
-            { AsagTestResultDetail.ElectrodeLoose, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__ElectrodeLoose) },
-            { AsagTestResultDetail.Abr_Age_Diagnostic, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Unclear) },
+            { JalrovexTestResultDetail.Pass, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Pass) },
+            { JalrovexTestResultDetail.Referred, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Referred) },
+            { JalrovexTestResultDetail.Unclear, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__Diagnostic) },
+            { JalrovexTestResultDetail.ProtocolError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__Diagnostic) },
+            { JalrovexTestResultDetail.ProbeError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__ProbeError) },
+            { JalrovexTestResultDetail.Abort, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Abort) },
+            { JalrovexTestResultDetail.CalibrationAbort, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationAbort) },
+            { JalrovexTestResultDetail.CalibrationError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationError) },
+            { JalrovexTestResultDetail.CalibrationTimeout, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationTimeout) },
+            { JalrovexTestResultDetail.CalibrationLeaky, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationLeaky) },
+            { JalrovexTestResultDetail.CalibrationNoisy, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationNoisy) },
+            { JalrovexTestResultDetail.ElectrodeLoose, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__ElectrodeLoose) },
+            { JalrovexTestResultDetail.Abr_Age_Diagnostic, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Unclear) },
         };
 
         private readonly IConvertAsagTestResultService _asagTestDetailResultConverterService;
@@ -65,7 +65,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                                     CultureInfo cultureInfo = null)
         {
             // get test result
-            if (!(testDetailInformation is IAsagTestInformation tInfo) ||
+            if (!(testDetailInformation is IJalrovexTestInformation tInfo) ||
                 !tInfo.TestResult.HasValue)
             {
                 // Non-ASAG information or a missing result gives an empty string, not a default
@@ -90,7 +90,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                                     CultureInfo cultureInfo = null)
         {
             // check if test result is available
-            if (!(testDetailInformation is IAsagTestInformation tInfo))
+            if (!(testDetailInformation is IJalrovexTestInformation tInfo))
             {
                 return string.Empty;
             }

@@ -9,35 +9,35 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
     /// </summary>
     internal class AsagTestResultConverterService : IConvertAsagTestResultService
     {
-        public AudiologyTestResult Convert(AsagTestResultDetail testResultDetail)
+        public AudiologyTestResult Convert(JalrovexTestResultDetail testResultDetail)
         {
             switch (testResultDetail)
             {
-                case AsagTestResultDetail.Pass:
+                case JalrovexTestResultDetail.Pass:
                     return AudiologyTestResult.Pass;
 
-                case AsagTestResultDetail.Referred:
+                case JalrovexTestResultDetail.Referred:
                     return AudiologyTestResult.Refer;
 
                 // Age-dependent ABR codes count as Diagnostic rather than Pass or Refer.
-                case AsagTestResultDetail.Abr_Age_Diagnostic:
-                case AsagTestResultDetail.NbAbr_Age_Diagnostic:
+                case JalrovexTestResultDetail.Abr_Age_Diagnostic:
+                case JalrovexTestResultDetail.NbAbr_Age_Diagnostic:
                     return AudiologyTestResult.Diagnostic;
 
                 // Aborts, calibration faults, probe, electrode and protocol errors all mean no
                 // valid measurement was completed.
-                case AsagTestResultDetail.Abort:
-                case AsagTestResultDetail.CalibrationAbort:
-                case AsagTestResultDetail.CalibrationError:
-                case AsagTestResultDetail.CalibrationTimeout:
-                case AsagTestResultDetail.ElectrodeLoose:
-                case AsagTestResultDetail.CalibrationLeaky:
-                case AsagTestResultDetail.CalibrationNoisy:
-                case AsagTestResultDetail.ProbeError:
-                case AsagTestResultDetail.ProtocolError:
+                case JalrovexTestResultDetail.Abort:
+                case JalrovexTestResultDetail.CalibrationAbort:
+                case JalrovexTestResultDetail.CalibrationError:
+                case JalrovexTestResultDetail.CalibrationTimeout:
+                case JalrovexTestResultDetail.ElectrodeLoose:
+                case JalrovexTestResultDetail.CalibrationLeaky:
+                case JalrovexTestResultDetail.CalibrationNoisy:
+                case JalrovexTestResultDetail.ProbeError:
+                case JalrovexTestResultDetail.ProtocolError:
                     return AudiologyTestResult.TestNotFinished;
 
-                case AsagTestResultDetail.Unclear:
+                case JalrovexTestResultDetail.Unclear:
                     return AudiologyTestResult.Unclear;
 
                 // Any unlisted code, including codes added later, is treated as an unfinished

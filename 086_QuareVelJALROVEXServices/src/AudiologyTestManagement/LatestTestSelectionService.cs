@@ -18,7 +18,7 @@ internal class LatestTestSelectionService : ISelectLatestTestInformationService
     /// Returns false when nothing matches, and testDetailInformation is then default. T must be a
     /// type that the dictionary value can be cast to, or the final cast throws.
     /// </summary>
-    bool ISelectLatestTestInformationService.TryGetLatestTestDetailInformation<T>(Dictionary<AudiologyTestInformation, IAsagTestInformation> testDictionary, Guid testTypeSignature, TestObject testObject, out T testDetailInformation, IEnumerable<FlashDataRecordIdentifier> subRecordIdentifiers)
+    bool ISelectLatestTestInformationService.TryGetLatestTestDetailInformation<T>(Dictionary<AudiologyTestInformation, IJalrovexTestInformation> testDictionary, Guid testTypeSignature, TestObject testObject, out T testDetailInformation, IEnumerable<FlashDataRecordIdentifier> subRecordIdentifiers)
     {
         if (testDictionary == null)
         {

@@ -56,24 +56,24 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
       {
          var applicationInformation = _applicationInformationService.Get();
 
-         if (applicationInformation.ApplicationSystem == ApplicationManagement.Model.ApplicationSystem.AccuSreenFamily)
+         if (applicationInformation.ApplicationSystem == QuareVel.ApplicationManagement.Model.ApplicationSystem.AccuSreenFamily)
          {
             return DeviceTypeGroup.ZalrorioScreenerDeviceTypes;
          }
 
-         if (applicationInformation.ApplicationSystem == ApplicationManagement.Model.ApplicationSystem.ApplicationOverview)
+         if (applicationInformation.ApplicationSystem == QuareVel.ApplicationManagement.Model.ApplicationSystem.ApplicationOverview)
          {
             return DeviceTypeGroup.AccuScreenFamilyDeviceType;
          }
 
          switch (applicationInformation.ApplicationBranding)
          {
-            case ApplicationManagement.Model.ApplicationBranding.BioLogic:
+            case QuareVel.ApplicationManagement.Model.ApplicationBranding.BioLogic:
             {
                return DeviceTypeGroup.BioLogicDeviceType;
             }
 
-            case ApplicationManagement.Model.ApplicationBranding.Zalrorio:
+            case QuareVel.ApplicationManagement.Model.ApplicationBranding.Zalrorio:
             {
                return DeviceTypeGroup.OneZalrorio;
             }

@@ -1,8 +1,8 @@
 namespace QuareVel.JALROVEX.Services.DeviceSynchronization;
 
-using ASAG.Model.Diagnostic;
-using ASAG.Services.Contracts.DeviceSynchronization;
-using ASAG.Services.Contracts.DeviceSynchronization.Model;
+using QuareVel.JALROVEX.Model.Diagnostic;
+using QuareVel.JALROVEX.Services.Contracts.DeviceSynchronization;
+using QuareVel.JALROVEX.Services.Contracts.DeviceSynchronization.Model;
 using System;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
 using QuareVel.Device.Communication.Model;

@@ -2,9 +2,9 @@ namespace QuareVel.JALROVEX.Services.DeviceSynchronization;
 
 using System;
 using System.Collections.Concurrent;
-using ASAG.Model.Diagnostic;
-using ASAG.Services.Contracts.DeviceSynchronization;
-using ASAG.Services.Contracts.DeviceSynchronization.Model;
+using QuareVel.JALROVEX.Model.Diagnostic;
+using QuareVel.JALROVEX.Services.Contracts.DeviceSynchronization;
+using QuareVel.JALROVEX.Services.Contracts.DeviceSynchronization.Model;
 using Configuration.Contracts.Services;
 
 /// <summary>

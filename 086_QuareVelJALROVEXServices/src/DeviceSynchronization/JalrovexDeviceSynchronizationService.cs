@@ -27,8 +27,8 @@ using JALROVEX.Model.Firmwares;
 using JALROVEX.Services.Contracts.FirmwareManagement;
 using JALROVEX.Services.Model;
 using Configuration.Contracts.Services;
-using DataExchange.Contracts.Services.DataExchangeResultSets;
-using DataExchange.Model.DataExchangeResultSets;
+using QuareVel.DataExchange.Contracts.Services.DataExchangeResultSets;
+using QuareVel.DataExchange.Model.DataExchangeResultSets;
 using DeviceConfigurationSynchronization.Services;
 using Dto;
 using Dto.InstrumentManagement;
@@ -46,7 +46,7 @@ using TrackingManagement.Model;
 /**
  * Class representing the synchronization service of the JALROVEX device
  */
-internal partial class JalrovexDeviceSynchronizationService : ISynchronizationJalrovexDeviceService
+internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAsagDeviceService
 {
     /// <summary>
     /// Value in milliseconds (10000 = 10 s).
@@ -112,7 +112,7 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationJa
         IQueryDeviceLicenseService deviceLicenseInformationService,
         IDisplayDeviceMessageService displayDeviceMessageService,
         ICloseDeviceMessageWindowService deviceMessageWindowCloseService,
-        ILoadConfigurationService<JalrovexDeviceSynchronizationSettings> loadDeviceSynchronizationSettingsService,
+        ILoadConfigurationService<AsagDeviceSynchronizationSettings> loadDeviceSynchronizationSettingsService,
         IWatchdogFactoryService watchDogFactoryService,
         IUnlockDeviceUserService unlockDeviceUserService,
         ILoadConfigurationService<TrackingSystemConfiguration> loadTrackingSystemConfigurationService)
@@ -195,27 +195,27 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationJa
     /**
      * Event handler for progress changes
      */
-    public event EventHandler<JalrovexDeviceSynchronizationEventArgs> ProgressChanged;
+    public event EventHandler<AsagDeviceSynchronizationEventArgs> ProgressChanged;
 
     /**
      * Check if the docking station software of the device has to be updated
      */
-    public async Task<bool> IsDockingStationUpdateRequiredAsync(IJalrovexDeviceSynchronizationContext jalrovexSynchronizationContext,
+    public async Task<bool> IsDockingStationUpdateRequiredAsync(IAsagDeviceSynchronizationContext jalrovexSynchronizationContext,
         CancellationToken cancellationToken)
     {
         // retrieve the messaging and device settings
         var messageContainerId = jalrovexSynchronizationContext.MessageServiceContainerId;
         // A failed cast yields null rather than throwing; the summary data then carries a null
         // device and the type check below yields false.
-        var jalrovexDevice = jalrovexSynchronizationContext.Device as JalrovexDevice;
+        var jalrovexDevice = jalrovexSynchronizationContext.Device as AsagDevice;
         // Built before the try so both catch blocks can attach the device to the Failed summary.
-        var synchronizationSummaryData = new JalrovexDeviceSynchronizationSummaryData
+        var synchronizationSummaryData = new AsagDeviceSynchronizationSummaryData
         {
-            JalrovexDevice = jalrovexDevice
+            AsagDevice = jalrovexDevice
         };
 
         // The && short-circuits, so the verification service is only called for the device type
-        // matching 30212; any other type, or a context whose Device is not a JalrovexDevice
+        // matching 30212; any other type, or a context whose Device is not a AsagDevice
         // (jalrovexDevice is then null), returns false without contacting the docking station.
         try
         {
@@ -266,9 +266,9 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationJa
     /**
      * Perform a check if the device has a firmware update available and try to perform it
      */
-    private async Task<bool> TryPerformFirmwareUpdateAsync(IJalrovexDeviceSynchronizationContext
+    private async Task<bool> TryPerformFirmwareUpdateAsync(IAsagDeviceSynchronizationContext
             jalrovexDeviceSynchronizationContext,
-        JalrovexDevice jalrovexClient, DeviceStorage deviceStorageInformation, CancellationToken cancellationToken)
+        AsagDevice jalrovexClient, DeviceStorage deviceStorageInformation, CancellationToken cancellationToken)
     {
         // initialize the firmware update operation
         var firmwarePackage =
@@ -285,7 +285,7 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationJa
             if (firmwareUpdateSucceeded != DeviceErrorCode.NoError)
             {
                 // Unlike the docking station check, the summary data here is the device itself
-                // rather than a JalrovexDeviceSynchronizationSummaryData, and no category message
+                // rather than a AsagDeviceSynchronizationSummaryData, and no category message
                 // is added before it.
                 _messagingContainerManager
                     .SetSummary(

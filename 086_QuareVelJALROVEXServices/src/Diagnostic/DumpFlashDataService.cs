@@ -1,7 +1,7 @@
 namespace QuareVel.JALROVEX.Services.Diagnostic;
 
-using ApplicationManagement.Contracts.Services;
-using ASAG.Services.Contracts.Diagnostic;
+using QuareVel.ApplicationManagement.Contracts.Services;
+using QuareVel.JALROVEX.Services.Contracts.Diagnostic;
 using Calendar.Contracts.Services;
 using FileSystem.Contracts.Services;
 using Logger.Contracts.Services;
@@ -33,7 +33,7 @@ internal class DumpFlashDataService
         _dateTimeInformationService = dateTimeInformationService ?? throw new ArgumentNullException(nameof(dateTimeInformationService));
         _applicationEnvironmentInformationService = applicationEnvironmentInformationService ?? throw new ArgumentNullException(nameof(applicationEnvironmentInformationService));
         _fileSystemOperationService = fileSystemOperationService ?? throw new ArgumentNullException(nameof(fileSystemOperationService));
-        _logger = logFactoryService.Create(ASAG.Services.Model.Constants.LoggerName);
+        _logger = logFactoryService.Create(QuareVel.JALROVEX.Services.Model.Constants.LoggerName);
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ namespace QuareVel.JALROVEX.Services.FirmwareManagement
 
             _lazyFirmwareSchemaSet = new Lazy<XmlSchemaSet>(LoadFirmwareSchemaSet);
 
-            _logger = logFactoryService.Create(Constants.LoggerName);
+            _logger = logFactoryService.Create(Model.Constants.LoggerName);
         }
 
         public FirmwarePackage Load(string firmwarePackageFilename, bool loadInformationOnly)

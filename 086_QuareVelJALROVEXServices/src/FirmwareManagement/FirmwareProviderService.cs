@@ -36,7 +36,7 @@ namespace QuareVel.JALROVEX.Services.FirmwareManagement
             _firmwareConfigurationLoadService = firmwareConfigurationLoadService ?? throw new ArgumentNullException(nameof(firmwareConfigurationLoadService));
             _loadFirmwarePackageService = loadFirmwarePackageService ?? throw new ArgumentNullException(nameof(loadFirmwarePackageService));
 
-            _logger = logFactoryService.Create(Constants.LoggerName);
+            _logger = logFactoryService.Create(Model.Constants.LoggerName);
         }
 
         public IEnumerable<FirmwarePackage> Get(bool loadInformationOnly)

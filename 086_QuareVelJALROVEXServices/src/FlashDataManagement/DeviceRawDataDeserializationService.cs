@@ -155,6 +155,10 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
         #region Functions
 
         /// <inheritdoc />
+        public Task<IDataExchangeResultSet> DeserializeAsync(byte[] deviceRawData, CancellationToken cancellationToken) =>
+            Task.Run(() => Deserialize(deviceRawData), cancellationToken);
+
+        /// <inheritdoc />
         public IDataExchangeResultSet Deserialize(byte[] deviceRawData)
         {
             // Unreadable raw data fails the whole call with an exception. The field overloads

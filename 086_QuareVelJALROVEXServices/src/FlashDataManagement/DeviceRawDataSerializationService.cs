@@ -26,7 +26,6 @@ using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.RawData;
 using QuareVel.JALROVEX.Kernel.Contracts.Services.ValueConverter;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.Dto.DeviceManagement;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.Dto.PredefinedCommentManagement;
 using QuareVel.Dto.RiskIndicatorManagement;
@@ -619,66 +618,66 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 						// The nullable value is passed on as it is. This method does not decide
 						// how a null value is encoded.
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.InstrumentByte, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentByte, value);
 						break;
 					}
 				case TypeCode.SByte:
 					{
-						result = this._pcToFlashDataConversionService.GetByteArray(DataExchange.Model.DataExchangeDataType.Int8,
+						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Int8,
 							value);
 						break;
 					}
 				case TypeCode.UInt16:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.InstrumentInt16, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentInt16, value);
 						break;
 					}
 				case TypeCode.UInt32:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.InstrumentInt32, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentInt32, value);
 						break;
 					}
 				case TypeCode.UInt64:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.InstrumentInt64, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentInt64, value);
 						break;
 					}
 				case TypeCode.Int16:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.Int16, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.Int16, value);
 						break;
 					}
 				case TypeCode.Int32:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.Int32, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.Int32, value);
 						break;
 					}
 				case TypeCode.Int64:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.Int64, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.Int64, value);
 						break;
 					}
 				case TypeCode.Decimal:
 					{
-						result = this._pcToFlashDataConversionService.GetByteArray(DataExchange.Model.DataExchangeDataType.Real,
+						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Real,
 							value);
 						break;
 					}
 				case TypeCode.Double:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							DataExchange.Model.DataExchangeDataType.Double, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.Double, value);
 						break;
 					}
 				case TypeCode.Single:
 					{
-						result = this._pcToFlashDataConversionService.GetByteArray(DataExchange.Model.DataExchangeDataType.Real,
+						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Real,
 							value);
 						break;
 					}
@@ -696,13 +695,13 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 		if (value is Guid)
 		{
 			result = this._pcToFlashDataConversionService.GetByteArray(
-				DataExchange.Model.DataExchangeDataType.InstrumentGuid, value);
+				QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentGuid, value);
 		}
 		else if (value is DateTime)
 		{
 			// DateTime values are passed with the UTC date time data type.
 			result = this._pcToFlashDataConversionService.GetByteArray(
-				DataExchange.Model.DataExchangeDataType.UtcDateTime, value);
+				QuareVel.DataExchange.Model.DataExchangeDataType.UtcDateTime, value);
 		}
 		else
 		{

@@ -44,19 +44,19 @@ internal class DefaultPatientNoFilterDownloadedDataExchangeResultSetService : IF
         });
 
         // Send some information back to the user.
-        if (messagingService is IMessagingService<Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory> messagingServiceTyped)
+        if (messagingService is IMessagingService<QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory> messagingServiceTyped)
         {
             // Counts are taken from the target after the copy finishes, so they reflect what was
-            // actually added. This only runs when T is AsagDeviceDataSynchronizationCategory; any
+            // actually added. This only runs when T is JalrovexDeviceDataSynchronizationCategory; any
             // other T gets no message.
             int patientsCount = targetDataExchangeResultSet.GetEntities<Patient>().Count();
-            // Sums the entities of every type assignable to IAsagTestInformation. For example, 3
+            // Sums the entities of every type assignable to IJalrovexTestInformation. For example, 3
             // entities of one test type and 2 of another give 5.
             int testCount = targetDataExchangeResultSet.GetEntityTypes().Aggregate(0, (acc, type) =>
             {
-                return acc + (typeof(IAsagTestInformation).IsAssignableFrom(type) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0);
+                return acc + (typeof(IJalrovexTestInformation).IsAssignableFrom(type) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0);
             });
-            messagingServiceTyped.Add(Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testCount));
+            messagingServiceTyped.Add(QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testCount));
         }
     }
 
@@ -77,14 +77,14 @@ internal class DefaultPatientNoFilterDownloadedDataExchangeResultSetService : IF
         });
 
         // Send some information back to the user.
-        if (messagingService is IMessagingService<Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory> messagingServiceTyped)
+        if (messagingService is IMessagingService<QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory> messagingServiceTyped)
         {
             int patientsCount = targetDataExchangeResultSet.GetEntities<Patient>().Count();
             int testCount = targetDataExchangeResultSet.GetEntityTypes().Aggregate(0, (acc, type) =>
             {
-                return acc + (typeof(IAsagTestInformation).IsAssignableFrom(type) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0);
+                return acc + (typeof(IJalrovexTestInformation).IsAssignableFrom(type) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0);
             });
-            messagingServiceTyped.Add(Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testCount));
+            messagingServiceTyped.Add(QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testCount));
         }
         return Task.CompletedTask;
     }

@@ -52,12 +52,12 @@ internal class DtoPatientFilterDownloadedDataExchangeResultSetService : IFilterD
             }
         }
 
-        if (messagingService is IMessagingService<Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory> messagingServiceTyped)
+        if (messagingService is IMessagingService<QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory> messagingServiceTyped)
         {
             // Tests are counted in the source set, not the target, so the figure does not depend
             // on what the copy service transferred.
             int acquisitionTestsCount = sourceDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
-            messagingServiceTyped.Add(Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientIds.Count, acquisitionTestsCount));
+            messagingServiceTyped.Add(QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientIds.Count, acquisitionTestsCount));
         }
 
         List<User> users = sourceDataExchangeResultSet.GetEntities<User>().ToList();
@@ -83,10 +83,10 @@ internal class DtoPatientFilterDownloadedDataExchangeResultSetService : IFilterD
             await _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, false, cancellationToken);
         }
 
-        if (messagingService is IMessagingService<Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory> messagingServiceTyped)
+        if (messagingService is IMessagingService<QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory> messagingServiceTyped)
         {
             int acquisitionTestsCount = sourceDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
-            messagingServiceTyped.Add(Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientIds.Count, acquisitionTestsCount));
+            messagingServiceTyped.Add(QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientIds.Count, acquisitionTestsCount));
         }
 
         List<User> users = sourceDataExchangeResultSet.GetEntities<User>().ToList();

@@ -66,11 +66,11 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
 
             // Only a messaging service typed on the synchronization category gets the message. Any
             // other T, or null, is skipped silently.
-            if (messagingService is IMessagingService<AsagDeviceDataSynchronizationCategory> synchronizationCategoryMessagingService)
+            if (messagingService is IMessagingService<JalrovexDeviceDataSynchronizationCategory> synchronizationCategoryMessagingService)
             {
                 // Counts every test in the source, not only those of the kept patients.
                 var totalNumberOfTests = sourceDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
-                synchronizationCategoryMessagingService.Add(AsagDeviceDataSynchronizationCategory.DataDownloadInfo,
+                synchronizationCategoryMessagingService.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo,
                     string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage,
                         patientIds.Count, totalNumberOfTests));
             }
@@ -109,10 +109,10 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                 
             }
             
-            if (messagingService is IMessagingService<AsagDeviceDataSynchronizationCategory> synchronizationCategoryMessagingService)
+            if (messagingService is IMessagingService<JalrovexDeviceDataSynchronizationCategory> synchronizationCategoryMessagingService)
             {
                 var totalNumberOfTests = sourceDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
-                synchronizationCategoryMessagingService.Add(AsagDeviceDataSynchronizationCategory.DataDownloadInfo,
+                synchronizationCategoryMessagingService.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo,
                     string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage,
                         patientIds.Count, totalNumberOfTests));
             }

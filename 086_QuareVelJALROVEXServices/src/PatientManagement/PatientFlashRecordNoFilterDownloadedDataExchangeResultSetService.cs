@@ -47,23 +47,23 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                 });
 
             // A message is sent only when the channel is typed by
-            // AsagDeviceDataSynchronizationCategory; any other T is ignored silently.
-            if (messagingService is IMessagingService<AsagDeviceDataSynchronizationCategory> dataDownloadMessageProvider)
+            // JalrovexDeviceDataSynchronizationCategory; any other T is ignored silently.
+            if (messagingService is IMessagingService<JalrovexDeviceDataSynchronizationCategory> dataDownloadMessageProvider)
             {
                 // These counts are used to inform the user about the size of the downloaded data.
                 var patientsCount = targetDataExchangeResultSet
                     .GetEntities<PatientFlashRecord>()
                     .Count();
 
-                // Sums entities of every type assignable to IAsagTestInformation, e.g. 3 audiogram
+                // Sums entities of every type assignable to IJalrovexTestInformation, e.g. 3 audiogram
                 // and 2 tympanogram records give 5.
                 var testsCount = targetDataExchangeResultSet
                     .GetEntityTypes()
-                    .Aggregate(0, (acc, type) => acc + (typeof(IAsagTestInformation).IsAssignableFrom(type!) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0));
+                    .Aggregate(0, (acc, type) => acc + (typeof(IJalrovexTestInformation).IsAssignableFrom(type!) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0));
 
                 // The counts come from the target set after copying, so entities it held
                 // beforehand are included too.
-                dataDownloadMessageProvider.Add(AsagDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
+                dataDownloadMessageProvider.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
             }
         }
 
@@ -90,7 +90,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                     targetDataExchangeResultSet.AddEntityRange(type, sourceDataExchangeResultSet.GetEntities(type));
                 });
             
-            if (messagingService is IMessagingService<AsagDeviceDataSynchronizationCategory> dataDownloadMessageProvider)
+            if (messagingService is IMessagingService<JalrovexDeviceDataSynchronizationCategory> dataDownloadMessageProvider)
             {
                 // These counts are used to inform the user about the size of the downloaded data.
                 var patientsCount = targetDataExchangeResultSet
@@ -99,9 +99,9 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
 
                 var testsCount = targetDataExchangeResultSet
                     .GetEntityTypes()
-                    .Aggregate(0, (acc, type) => acc + (typeof(IAsagTestInformation).IsAssignableFrom(type!) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0));
+                    .Aggregate(0, (acc, type) => acc + (typeof(IJalrovexTestInformation).IsAssignableFrom(type!) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0));
 
-                dataDownloadMessageProvider.Add(AsagDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
+                dataDownloadMessageProvider.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
             }
 
             return Task.CompletedTask;

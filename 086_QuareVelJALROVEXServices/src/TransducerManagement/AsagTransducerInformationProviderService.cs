@@ -26,7 +26,7 @@ internal class AsagTransducerInformationProviderService : IProvideAsagTransducer
     /// </summary>
     public string Get(ITestInformation testInformation)
     {
-        if (testInformation is IAsagTestInformation asagTestInformation)
+        if (testInformation is IJalrovexTestInformation asagTestInformation)
         {
             return Get(asagTestInformation);
         }
@@ -37,7 +37,7 @@ internal class AsagTransducerInformationProviderService : IProvideAsagTransducer
     /// <summary>
     /// Transducer lists take precedence over probe data; with neither, the result is null.
     /// </summary>
-    public string Get(IAsagTestInformation testInformation)
+    public string Get(IJalrovexTestInformation testInformation)
     {
         string value = null;
 
@@ -57,7 +57,7 @@ internal class AsagTransducerInformationProviderService : IProvideAsagTransducer
     /// Returns distinct categories for transducer lists, a single entry for a probe, and an empty
     /// sequence when the test carries neither.
     /// </summary>
-    public IEnumerable<AsagGenericTransducerType> GetTransducerInformation(IAsagTestInformation testInformation)
+    public IEnumerable<AsagGenericTransducerType> GetTransducerInformation(IJalrovexTestInformation testInformation)
     {
         if (testInformation.HasTransducerInformation())
         {

@@ -537,9 +537,9 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         /// <inheritdoc />
         public IEnumerable<string> GetTransducerLabelsWithSerial(ITestInformation? testInformation, CultureInfo? cultureInfo)
         {
-            // Only IAsagTestInformation carries transducer or probe data, so any other
+            // Only IJalrovexTestInformation carries transducer or probe data, so any other
             // implementation, or null, gives an empty list.
-            if (testInformation is not IAsagTestInformation asagTestInformation)
+            if (testInformation is not IJalrovexTestInformation asagTestInformation)
             {
                 return Array.Empty<string>();
             }
@@ -700,7 +700,7 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         /// </summary>
         private IEnumerable<AsagGenericTransducerType> GetGenericTransducerTypes(ITestInformation? testInformation)
         {
-            if (testInformation is not IAsagTestInformation asagTestInformation)
+            if (testInformation is not IJalrovexTestInformation asagTestInformation)
             {
                 return Array.Empty<AsagGenericTransducerType>();
             }

@@ -90,7 +90,7 @@ internal class AudbleExecuteDataExchangePresetService : IExecuteDataExchangePres
                 this._logger.Info($"No audble preset configuration found for \"{dataExchangePresetId}\".");
                 // A missing configuration is reported as a message, not an error; the empty
                 // transaction is committed so it does not stay open.
-                messagingService?.Add(AudbleDataExchangeMessageCategory.ConfigurationMissing, $"The audble configuration isn't available. Please check your configuration.");
+                messagingService?.Add(AudbleDataExchangeMessageCategory.PreConditionError_TaskConfigurationMissing, $"The audble configuration isn't available. Please check your configuration.");
                 patientAndTestsDatabaseStoreService.Commit();
                 return;
             }
@@ -114,7 +114,7 @@ internal class AudbleExecuteDataExchangePresetService : IExecuteDataExchangePres
         {
             this._logger.Error(ex, "audble data exchange failure.");
             good = false;
-            messagingService?.Add(AudbleDataExchangeMessageCategory.GeneralFailureWhileExportingData, ex.Message);
+            messagingService?.Add(AudbleDataExchangeMessageCategory.Error_GeneralFailureWhileExportingData, ex.Message);
             // The store may still be null if the failure came before it was obtained, hence the
             // null-conditional call.
             patientAndTestsDatabaseStoreService?.Rollback();

@@ -103,9 +103,9 @@ namespace QuareVel.JALROVEX.DeviceServices.Audiometer
             // Cancellation is checked after execution and takes priority over the command state,
             // so a cancelled call reports Canceled even if the command finished.
             if (cancellationToken.IsCancellationRequested)
-                return DeviceErrorCode.Canceled;
+                return DeviceErrorCode.OperationCancelled;
 
-            return switchOnCommand.ExecutionState != DeviceCommandState.Succeeded ? DeviceErrorCode.CantSetAudiometerLevelAndFrequency : DeviceErrorCode.None;
+            return switchOnCommand.ExecutionState != DeviceCommandState.Performed ? DeviceErrorCode.CommandExecutionError : DeviceErrorCode.None;
         }
 
         #endregion IAudiometerService - ITonGeneratorStartService

@@ -48,9 +48,9 @@ namespace QuareVel.JALROVEX.DeviceServices.Audiometer
             await _deviceCommandExecutionService.ExecuteAsync(switchOffCommand, cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
-                return DeviceErrorCode.Canceled;
+                return DeviceErrorCode.OperationCancelled;
 
-            return switchOffCommand.ExecutionState != DeviceCommandState.Succeeded ? DeviceErrorCode.AudiometerSwitchOffFailed : DeviceErrorCode.None;
+            return switchOffCommand.ExecutionState != DeviceCommandState.Performed ? DeviceErrorCode.CommandExecutionError : DeviceErrorCode.None;
         }
 
         #endregion IAudiometerService - IToneGeneratorStopService

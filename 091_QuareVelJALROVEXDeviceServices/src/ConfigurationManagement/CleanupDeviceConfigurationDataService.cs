@@ -21,26 +21,26 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
     private readonly IDeleteDeviceRecordByTypeService _deleteDeviceRecordByTypeService;
     private readonly IMessagingContainerManagerService _containerManagerService;
     /// <summary>
-    /// These are the configuration records that are always deleted. Duplicate entries in this list
-    /// are deleted more than once, because the loop walks the list as it is.
+    /// These are the configuration records that are always deleted: the ones the configuration
+    /// upload writes again.
     /// </summary>
     private readonly List<FlashDataRecordIdentifier> _flashDataRecordIdentifiers = new List<FlashDataRecordIdentifier>()
     {
-      FlashDataRecordIdentifier.DeviceBackgroundCountRead,
-      FlashDataRecordIdentifier.DeviceConfigurationConfigurationNameRead,
-      FlashDataRecordIdentifier.DeviceConfigurationConnectionSetupMinimumBaudRateRead,
-      FlashDataRecordIdentifier.DeviceConfigurationConnectionSetupMaximumBaudRateRead,
-      FlashDataRecordIdentifier.DeviceConfigurationConnectedToPCRead,
-      FlashDataRecordIdentifier.DeviceConfigurationDeviceSerialNumberRead,
-      FlashDataRecordIdentifier.DeviceConfigurationProtocolLevelRead,
-      FlashDataRecordIdentifier.DeviceConfigurationUpgradeCodeRead,
-      FlashDataRecordIdentifier.DeviceConfigurationFlowDirectionRead,
-      FlashDataRecordIdentifier.DeviceConfigurationDateFormatRead,
-      FlashDataRecordIdentifier.DeviceConfigurationIsIdNeeded1Read,
-      FlashDataRecordIdentifier.DeviceConfigurationIsIdNeeded2Read,
-      FlashDataRecordIdentifier.DeviceConfigurationLocalImportEnabledRead,
-      FlashDataRecordIdentifier.DeviceConfigurationDateFormatRead,
-      FlashDataRecordIdentifier.DeviceConfigurationLocalImportEnabledRead,
+      FlashDataRecordIdentifier.UserRecord,
+      FlashDataRecordIdentifier.UserProfile,
+      FlashDataRecordIdentifier.RaceType,
+      FlashDataRecordIdentifier.FacilityRecord,
+      FlashDataRecordIdentifier.LocationTypeRecord,
+      FlashDataRecordIdentifier.RiskIndicatorRecord,
+      FlashDataRecordIdentifier.PredefinedCommentRecord,
+      FlashDataRecordIdentifier.PatientFieldSetupRecord,
+      FlashDataRecordIdentifier.PatientFieldSetupRecordNoTracking,
+      FlashDataRecordIdentifier.InstrumentConfiguration,
+      FlashDataRecordIdentifier.AbrScreeningPreset,
+      FlashDataRecordIdentifier.AssrScreeningPreset,
+      FlashDataRecordIdentifier.AepsScreeningPreset,
+      FlashDataRecordIdentifier.DpoaeScreeningPreset,
+      FlashDataRecordIdentifier.PresetTeoae,
     };
 
     #endregion
@@ -75,19 +75,19 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
       }
 
       // Failed deletions go into this container and not into the return value.
-      var errorLogContainer = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messageContainerSourceId);
+      var errorLogContainer = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerSourceId);
 
       var flashRecordIdentifiers = _flashDataRecordIdentifiers;
       // The deletion rule record is removed only when data is not kept. The selected patient
       // identification is cleared only when all patients are also being deleted.
-      if (instrumentDataDeletionRule != InstrumentDataDeletionRule.KeepData)
+      if (instrumentDataDeletionRule != InstrumentDataDeletionRule.Manual)
       {
         // Union builds a new list, so the shared field list is never modified. Union also removes
         // the duplicate identifiers for this call.
-        flashRecordIdentifiers = flashRecordIdentifiers.Union(new[] { FlashDataRecordIdentifier.InstrumentDataDeletionRuleRead }).ToList();
+        flashRecordIdentifiers = flashRecordIdentifiers.Union(new[] { FlashDataRecordIdentifier.PatientStatusRecord }).ToList();
         if (deleteAllPatientsOnDevice)
         {
-          flashRecordIdentifiers = flashRecordIdentifiers.Union(new[] { FlashDataRecordIdentifier.DeviceConfigurationSelectedPatientIdentificationRead }).ToList();
+          flashRecordIdentifiers = flashRecordIdentifiers.Union(new[] { FlashDataRecordIdentifier.PatientScreeningInformation }).ToList();
         }
       }
 
@@ -100,7 +100,7 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
         // stopping.
         if (!hasDeletedConfigurationRecord)
         {
-          errorLogContainer.Add(AsagDeviceDataSynchronizationCategory.DeletingConfigurationDeleteFailed, string.Format(Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordTypeFailed_ConfigurationRecordTypeDeleteFailedMessage, flashRecordIdentifier));
+          errorLogContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeletedFlashRecordTypeFailed, string.Format(Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordTypeFailed_ConfigurationRecordTypeDeleteFailedMessage, flashRecordIdentifier));
         }
       }
 

@@ -56,7 +56,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
     /// <summary>
     /// Set of device types which don't support handling of the history within device firmware
     /// </summary>
-    private readonly DeviceType[] _trackingOnlyDeviceType = [DeviceType.Asag_xDS2, DeviceType.Asag_xDS3];
+    private readonly DeviceType[] _trackingOnlyDeviceType = [DeviceType.WirelessModemAccuScreen, DeviceType.WirelessModemSentieroAdvanced];
 
     public DeviceConfigurationUploadService(ILogFactoryService logFactoryService,
                                             ISwitchCommunicationSpeedService switchCommunicationSpeedService,
@@ -117,7 +117,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
 
         // Created before the try block so the finally block can still add entries on every exit
         // path.
-        var messageContainer = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messageContainerSourceId);
+        var messageContainer = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerSourceId);
 
         try
         {
@@ -129,7 +129,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             var deviceCommonConfiguration = _loadAlgoCommonSettingsService.Load();
             // A missing device type becomes None, which is not tracking-only, so such devices take
             // the full patient deletion path.
-            var deviceType = asagDevice.DeviceType.HasValue ? (DeviceType)asagDevice.DeviceType.Value : DeviceType.None;
+            var deviceType = asagDevice.DeviceType.HasValue ? (DeviceType)asagDevice.DeviceType.Value : DeviceType.Unknown;
             var deviceSupportsTrackingPatientsOnly = _trackingOnlyDeviceType.Contains(deviceType);
             byte[]? deviceRawData;
 
@@ -168,7 +168,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             // A failed clock set is only a warning, and the upload continues.
             if (!setDeviceDateTimeSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationWarning, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedSetDateTimeMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationInfo, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedSetDateTimeMessage);
             }
 
             var startDataTransactionSuccess = await _deviceDataTransactionService.StartAsync(communicationChannelService, cancellationToken);
@@ -176,7 +176,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             // Without a transaction nothing is removed or written, so the upload stops as failed.
             if (!startDataTransactionSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationFailed, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_CantPrepareTransactionMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_CantPrepareTransactionMessage);
                 return (false, null);
             }
 
@@ -189,13 +189,13 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
 
                 // Patients are removed only under RemoveAfterDataRead and only when there is at
                 // least one id. A failure here is a warning only.
-                if (deviceCommonConfiguration.DataDeletionRule == InstrumentDataDeletionRule.RemoveAfterDataRead && deletedPatientIds.Any())
+                if (deviceCommonConfiguration.DataDeletionRule == InstrumentDataDeletionRule.AfterSuccessfullDownload && deletedPatientIds.Any())
                 {
                     var removePatientAndTestsSuccess = await _devicePatientAndTestsCleanupService.TryCleanupByPatientIdsAsync(communicationChannelService, deletedPatientIds, messageContainerSourceId, cancellationToken);
 
                     if (!removePatientAndTestsSuccess)
                     {
-                        messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationWarning, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedToRemovePatientsAndTestsMessage);
+                        messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationInfo, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedToRemovePatientsAndTestsMessage);
                     }
                 }
             }
@@ -211,7 +211,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             // commit is sent.
             if (!cleanupDeviceSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationFailed, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedToRemoveConfigurationDataMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedToRemoveConfigurationDataMessage);
                 return (false, null);
             }
 
@@ -220,14 +220,14 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             // Orphan and garbage collection failures are recorded only. The upload continues.
             if (!emptyDeviceOrphanSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.GarbageCollectorEmptyOrphanFailed, StringResources.AsagDeviceDataSynchronizationCategory_GarbageCollectorEmptyOrphanFailed_FailedToEmptyOrphanMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.GarbageCollectorEmptyOrphanFailed, StringResources.AsagDeviceDataSynchronizationCategory_GarbageCollectorEmptyOrphanFailed_FailedToEmptyOrphanMessage);
             }
 
             var collectDeviceGarbageSuccess = await _deviceGarbageCollectorService.TryCollectAsync(communicationChannelService, cancellationToken);
 
             if (!collectDeviceGarbageSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.GarbageCollectorCollectFailed, null);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.GarbageCollectorFailed, null);
             }
 
             await _displayDeviceMessageService.TryDisplayMessageAsync(communicationChannelService, StringResources.DeviceConfiguration_DeviceUploadMessage, cancellationToken);
@@ -238,7 +238,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             // commit.
             if (!uploadFlashDataSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationFailed, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_FailedToUploadDeviceConfigMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_FailedToUploadDeviceConfigMessage);
                 return (false, null);
             }
 
@@ -255,7 +255,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
 
                 if (!transmissionSuccess)
                 {
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceReportTransferWarning, StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoUploadFailed);
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedCommentPhotoUploadFailed, StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoUploadFailed);
                 }
 
                 var commentPhotoTransactionSuccessCount = 0;
@@ -267,15 +267,15 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
                     switch (transmissionResult.TransmissionResult)
                     {
                         case CommentPhotoDeviceUploadResultStateType.Skipped:
-                            messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoUploadSkipped, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoUploadSkipped, transmissionResult.Id));
+                            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoUploadSkipped, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoUploadSkipped, transmissionResult.Id));
                             break;
 
-                        case CommentPhotoDeviceUploadResultStateType.ExistsOnDevice:
-                            messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoUploadExistsOnDeviceFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoUploadExistsOnDeviceFailed, transmissionResult.Id));
+                        case CommentPhotoDeviceUploadResultStateType.DeviceFileExistsFailed:
+                            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoUploadExistsOnDeviceFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoUploadExistsOnDeviceFailed, transmissionResult.Id));
                             break;
 
-                        case CommentPhotoDeviceUploadResultStateType.Failure:
-                            messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoUploadFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoUploadFailed, transmissionResult.Id));
+                        case CommentPhotoDeviceUploadResultStateType.UploadFailed:
+                            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoUploadFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoUploadFailed, transmissionResult.Id));
                             break;
 
                         default:
@@ -288,7 +288,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
                 // skipped and 1 failure report 3 successes.
                 if (transmittedCommentPhotoCollection.Any())
                 {
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceReportTransferInformation, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoUpload, commentPhotoTransactionSuccessCount));
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedCommentPhotoUpload, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoUpload, commentPhotoTransactionSuccessCount));
                 }
             }
             catch (Exception exception)
@@ -296,7 +296,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
                 _logger.Error(exception, "Failure while uploading comment photos");
                 // An exception is reported as a transfer failure, not a warning, but the overall
                 // upload continues.
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceReportTransferFailed, StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoUploadFailed);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedCommentPhotoUploadFailed, StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoUploadFailed);
             }
 
             // Runs inside the open transaction, after all writes and before the commit.
@@ -304,7 +304,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
 
             if (!deletedDuplicateDeviceRecordsSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DuplicateRecordHandlingFailed, null);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeleteDuplicatesFailed, null);
             }
 
             var endDataTransactionSuccess = await _deviceDataTransactionService.CommitAsync(communicationChannelService, cancellationToken);
@@ -312,10 +312,10 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             // and return below.
             if (!endDataTransactionSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationFailed_CommitFailed, null);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedConfigurationTransactionFailed, null);
             }
 
-            messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationUploadSucceeded, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationCompletedSuccessfully_UploadOkMessage);
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationCompletedSuccessfully, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationCompletedSuccessfully_UploadOkMessage);
 
             return (true, deviceRawData);
         }
@@ -333,7 +333,7 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
 
             if (!closeMessageWindowSuccess)
             {
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.HideDeviceMessageFailed, null);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CloseMessagePanelFailed, null);
             }
 
             // Restored last, after the close-window command has been sent.

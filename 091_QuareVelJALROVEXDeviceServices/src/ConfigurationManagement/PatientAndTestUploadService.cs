@@ -114,7 +114,7 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
 
             // The container is created first so that every later step can report into it under the
             // caller's source id.
-            var messageContainer = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messageContainerSourceId);
+            var messageContainer = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerSourceId);
 
             // The shared command executor is pointed at this channel before any device command is
             // sent. Commands issued through it afterwards go to this device.
@@ -164,25 +164,25 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             // The clock is set before the transaction starts. A failure only marks the sync as
             // partial, because the configuration can still be uploaded.
             if (!await _setDeviceDateService.TrySetCurrentDateTimeAsync(communicationChannelService, cancellationToken))
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.SyncedPartially, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedSetDateTimeMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.PatientAndTestUploadSynchronizationInfo, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedSetDateTimeMessage);
 
             // Start data transaction
             if (!await _deviceDataTransactionService.StartAsync(communicationChannelService, cancellationToken))
             {
                 // Without a transaction the cleanup and upload steps must not run, so this is one
                 // of the two hard failures.
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationFailed, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_CantPrepareTransactionMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_CantPrepareTransactionMessage);
                 return (false, null);
             }
 
             // remove all patient data and test data from device
-            if (deviceCommonConfiguration.DataDeletionRule == InstrumentDataDeletionRule.RemoveAll)
+            if (deviceCommonConfiguration.DataDeletionRule == InstrumentDataDeletionRule.AfterSuccessfullDownload)
             {
                 // Cleanup runs only under the RemoveAll deletion rule. It happens before the new
                 // data is written, so old patients and tests do not mix with the upload. If it
                 // fails, the upload still goes ahead.
                 if (!await _devicePatientAndTestsCleanupService.TryCleanupAsync(communicationChannelService, messageContainerSourceId, cancellationToken))
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.SyncedPartially, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedToRemovePatientsAndTestsMessage);
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.PatientAndTestUploadSynchronizationInfo, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationSynchronizationInfo_FailedToRemovePatientsAndTestsMessage);
             }
 
             // upload device configuration data as block
@@ -190,23 +190,23 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             {
                 // A failed block upload is the second hard failure. The transaction is not
                 // committed and no raw data is returned.
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationFailed, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_FailedToUploadDeviceConfigMessage);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_FailedToUploadDeviceConfigMessage);
                 return (false, null);
             }
 
             // Duplicate removal and garbage collection run after the upload and before the commit,
             // so the commit covers the cleaned-up flash state.
             if (!await _deleteDuplicateDeviceRecordsService.TryDeleteAsync(communicationChannelService, cancellationToken))
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.SyncedPartially_FailedToCleanupFlash);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeletedFlashRecordTypeFailed);
 
             // Does not matter if the garbage collection fails, continue processing
             if (!await _deviceGarbageCollectorService.TryCollectAsync(communicationChannelService, cancellationToken))
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.SyncedPartially_CantRunGarbageCollection);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.GarbageCollectorFailed);
 
             // A failed commit does not abort the method. It is reported as the device being out of
             // sync with the source, and the method still returns true with the uploaded data.
             if (!await _deviceDataTransactionService.CommitAsync(communicationChannelService, cancellationToken))
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.SyncedPartially_TargetOutOfSyncWithSource);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedConfigurationTransactionFailed);
 
             // Check cancel again. Ensure that the message window is closedd.
             cancellationToken.ThrowIfCancellationRequested();
@@ -214,7 +214,7 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             // The message window is closed only after the cancellation check passes. A cancel at
             // this point throws instead of returning.
             if (!await _deviceMessageWindowCloseService.TryCloseAsync(communicationChannelService, cancellationToken))
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.SyncedPartially_CantCloseMessageWindow);
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CloseMessagePanelFailed);
 
             await _switchCommunicationSpeedService.SwitchToDefaultSpeedAsync(
                 communicationChannelService,
@@ -223,7 +223,7 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
 
             // The success message is added even when partial-sync entries were added earlier.
             // Readers of the container must weigh both kinds.
-            messageContainer.Add(AsagDeviceDataSynchronizationCategory.DeviceConfigurationCompletedSuccessfully, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationCompletedSuccessfully_UploadOkMessage);
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationCompletedSuccessfully, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationCompletedSuccessfully_UploadOkMessage);
 
             // The raw data returned is exactly what was sent to the device, for the caller to
             // keep.

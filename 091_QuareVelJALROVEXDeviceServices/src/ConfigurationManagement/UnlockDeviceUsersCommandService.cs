@@ -63,7 +63,7 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
 
                 await _deviceCommandExecutionService.ExecuteAsync(resetUsersCommand, cancellationToken);
 
-                return resetUsersCommand.ExecutionState == DeviceCommandState.Succeeded;
+                return resetUsersCommand.ExecutionState == DeviceCommandState.Performed;
             }
             catch (Exception exception)
             {

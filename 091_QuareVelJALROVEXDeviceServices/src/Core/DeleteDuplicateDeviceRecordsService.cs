@@ -28,6 +28,6 @@ internal class DeleteDuplicateDeviceRecordsService : IDeleteDuplicateDeviceRecor
         // Exceptions from the executor, including cancellation, are not caught here and reach the
         // caller.
         await _deviceCommandExecutionService.ExecuteAsync(deleteDuplicateRecordsCommand, cancellationToken);
-        return deleteDuplicateRecordsCommand.ExecutionState == DeviceCommandState.Acknowledged;
+        return deleteDuplicateRecordsCommand.ExecutionState == DeviceCommandState.Performed;
     }
 }

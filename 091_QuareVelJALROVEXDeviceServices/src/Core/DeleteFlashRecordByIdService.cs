@@ -33,11 +33,11 @@ internal class DeleteFlashRecordByIdService : IDeleteDeviceRecordByIdService
         {
             var deleteBlockByTypeCommand = DeviceCommands.DeleteRecordByPrimaryId;
             // A null serializer result is sent as an empty payload rather than failing.
-            var payLoad = _deviceRawDataSerializationService.Serialize(flashRecordPrimaryIdentifier)?.ToList() ?? new List<byte>();
+            var payLoad = _deviceRawDataSerializationService.Serialize<Guid>(flashRecordPrimaryIdentifier)?.ToList() ?? new List<byte>();
             deleteBlockByTypeCommand.DeviceRawDataPayLoad = payLoad;
             await _deviceCommandExecutionService.ExecuteAsync(deleteBlockByTypeCommand, cancellationToken);
             
-            return deleteBlockByTypeCommand.ExecutionState == DeviceCommandState.Acknowledged;
+            return deleteBlockByTypeCommand.ExecutionState == DeviceCommandState.Performed;
         }
         catch (Exception)
         {
@@ -66,7 +66,7 @@ internal class DeleteFlashRecordByIdService : IDeleteDeviceRecordByIdService
             deleteBlockByTypeCommand.DeviceRawDataPayLoad = payLoad;
             await _deviceCommandExecutionService.ExecuteAsync(deleteBlockByTypeCommand, cancellationToken);
 
-            return deleteBlockByTypeCommand.ExecutionState == DeviceCommandState.Acknowledged;
+            return deleteBlockByTypeCommand.ExecutionState == DeviceCommandState.Performed;
         }
         catch (Exception)
         {

@@ -33,7 +33,7 @@ internal class DeleteFlashRecordByTypeService : IDeleteDeviceRecordByTypeService
 
         // Unknown names no record type on the device, so it counts as already deleted and nothing
         // is sent.
-        if (flashDataRecordIdentifier == FlashDataRecordIdentifier.Unknown) return true;
+        if (flashDataRecordIdentifier == FlashDataRecordIdentifier.Empty) return true;
 
         // The execution service is shared, so its channel must be set before every execute.
         // Otherwise the command could go out on a channel set by an earlier caller.
@@ -44,13 +44,13 @@ internal class DeleteFlashRecordByTypeService : IDeleteDeviceRecordByTypeService
             // delete data type from instrument
             var command = DeviceCommands.DeleteBlockType;
             // The identifier is narrowed to ushort, so only its low 16 bits reach the device.
-            var payloadData = _deviceRawDataSerializationService.Serialize((ushort)flashDataRecordIdentifier);
+            var payloadData = _deviceRawDataSerializationService.Serialize<ushort>((ushort)flashDataRecordIdentifier);
             // A null serialization result becomes an empty payload, not a null one.
             command.DeviceRawDataPayLoad = payloadData?.ToList() ?? [];
 
             await _deviceCommandExecutionService.ExecuteAsync(command, cancellationToken);
 
-            return command.ExecutionState == DeviceCommandState.Done;
+            return command.ExecutionState == DeviceCommandState.Performed;
         }
         catch (Exception)
         {

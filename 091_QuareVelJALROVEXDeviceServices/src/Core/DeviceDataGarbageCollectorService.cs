@@ -35,7 +35,7 @@ internal class DeviceDataGarbageCollectorService : ICollectDeviceDataGarbageServ
 
         await _deviceCommandExecutionService.ExecuteAsync(collectGarbageCommand, cancellationToken);
 
-        return collectGarbageCommand.ExecutionState == DeviceCommandState.Done;
+        return collectGarbageCommand.ExecutionState == DeviceCommandState.Performed;
     }
 
     /// <summary>
@@ -51,6 +51,6 @@ internal class DeviceDataGarbageCollectorService : ICollectDeviceDataGarbageServ
 
         await _deviceCommandExecutionService.ExecuteAsync(collectGarbageCommand, cancellationToken);
 
-        return collectGarbageCommand.ExecutionState == DeviceCommandState.Done;
+        return collectGarbageCommand.ExecutionState == DeviceCommandState.Performed;
     }
 }

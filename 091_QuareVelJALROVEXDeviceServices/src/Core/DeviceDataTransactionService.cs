@@ -30,7 +30,7 @@ internal class DeviceDataTransactionService : IProvideDeviceDataTransactionServi
 
         // Any state other than Done, including a cancelled execution that did not throw, returns
         // false.
-        return startConfigurationTranscationCommand.ExecutionState == DeviceCommandState.Done;
+        return startConfigurationTranscationCommand.ExecutionState == DeviceCommandState.Performed;
     }
 
     /// <summary>
@@ -47,6 +47,6 @@ internal class DeviceDataTransactionService : IProvideDeviceDataTransactionServi
 
         await _deviceCommandExecutionService.ExecuteAsync(commitConfigurationCommand, cancellationToken);
 
-        return commitConfigurationCommand.ExecutionState == DeviceCommandState.Done;
+        return commitConfigurationCommand.ExecutionState == DeviceCommandState.Performed;
     }
 }

@@ -64,7 +64,7 @@ internal class DownloadFlashDataService : IDownloadFlashDataService
 
             await _deviceCommandExecutionService.ExecuteAsync(getFlashCommand, cancellationToken);
 
-            if (getFlashCommand.ExecutionState == DeviceCommandState.Done)
+            if (getFlashCommand.ExecutionState == DeviceCommandState.Performed)
             {
                 var receivedData = getFlashCommand.ReceivedPayloadData.ToArray();
                 // Decompression runs only after a Done transfer. Otherwise result stays null.
@@ -75,7 +75,7 @@ internal class DownloadFlashDataService : IDownloadFlashDataService
         // check if compressed data has been received successfully
         // or if compression failed
         // or if compression is not selected in instrument settings
-        if (!synchronizationSettings.UseCompression || (getFlashCommand?.ExecutionState == DeviceCommandState.Error))
+        if (!synchronizationSettings.UseCompression || (getFlashCommand?.ExecutionState == DeviceCommandState.Failed))
         {
             // download device data in uncompressed form
             getFlashCommand = DeviceCommands.GetInstrumentFlash;
@@ -98,7 +98,7 @@ internal class DownloadFlashDataService : IDownloadFlashDataService
         }
 
         // If the plain fallback ran, this reflects that command and not the compressed one.
-        var ok = getFlashCommand?.ExecutionState == DeviceCommandState.Done;
+        var ok = getFlashCommand?.ExecutionState == DeviceCommandState.Performed;
         return (ok, result);
     }
 }

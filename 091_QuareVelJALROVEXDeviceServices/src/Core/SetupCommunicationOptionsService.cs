@@ -61,7 +61,7 @@ internal class SetupCommunicationOptionsService : ISetupCommunicationOptionsServ
             {
                 // The cast drops the fraction, so 1500 ms becomes 1 s and values below 1000 ms
                 // become 0.
-                var dataRawData = _deviceRawDataSerializationService.Serialize(UniqueFieldNumber.Heartbeat, (ushort)heartbeatTimeoutSec);
+                var dataRawData = _deviceRawDataSerializationService.Serialize<ushort>(UniqueFieldNumber.UFN_PC_BUSY_PERIOD_S, (ushort)heartbeatTimeoutSec);
                 if (dataRawData.Length != 0)
                 {
                     payloadData.AddRange(dataRawData);
@@ -71,7 +71,7 @@ internal class SetupCommunicationOptionsService : ISetupCommunicationOptionsServ
             {
                 // Encryption is only switched on here. When the setting is off, no encryption
                 // field is sent at all.
-                var dataRawData = _deviceRawDataSerializationService.Serialize(UniqueFieldNumber.EncryptionMode, (ushort)1);
+                var dataRawData = _deviceRawDataSerializationService.Serialize<ushort>(UniqueFieldNumber.UFN_PC_ENCRYPTION, (ushort)1);
                 if (dataRawData.Length != 0)
                 {
                     payloadData.AddRange(dataRawData);
@@ -92,21 +92,21 @@ internal class SetupCommunicationOptionsService : ISetupCommunicationOptionsServ
 
             // A device-reported Error is told apart from other non-Done outcomes, which map to
             // NotOk below.
-            if (setCommunicationOptionsCommand.ExecutionState == DeviceCommandState.Error)
+            if (setCommunicationOptionsCommand.ExecutionState == DeviceCommandState.Failed)
             {
-                return DeviceErrorCode.SetOperationValueFailure;
+                return DeviceErrorCode.CommandExecutionError;
             }
 
             return setCommunicationOptionsCommand.ExecutionState switch
             {
-                DeviceCommandState.Done => DeviceErrorCode.Nothing,
-                _ => DeviceErrorCode.NotOk
+                DeviceCommandState.Performed => DeviceErrorCode.None,
+                _ => DeviceErrorCode.CommonError
             };
         }
         catch (Exception e)
         {
             _logger.Error(e, "An exception has been raised while trying to set instrument communication parameters.");
-            return DeviceErrorCode.NotOk;
+            return DeviceErrorCode.CommonError;
         }
     }
 }

@@ -73,12 +73,12 @@ namespace QuareVel.JALROVEX.DeviceServices.Core
       var setConnectionSpeedCommand = DeviceCommands.SetBaudRate;
       // The payload is the target speed cast to uint and serialized. A null result from the
       // serializer becomes an empty payload instead of a null list.
-      setConnectionSpeedCommand.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize((uint)communicationChannelService.MaxSpeed)?.ToList() ?? new List<byte>();
+      setConnectionSpeedCommand.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize<uint>((uint)communicationChannelService.MaxSpeed)?.ToList() ?? new List<byte>();
       await _deviceCommandExecutionService.ExecuteAsync(setConnectionSpeedCommand, cancellationToken);
 
       // The local speed is switched only after the instrument confirms the command, so both ends
       // keep matching rates. On any other state the link stays at the old speed.
-      if (setConnectionSpeedCommand.ExecutionState == DeviceCommandState.Completed)
+      if (setConnectionSpeedCommand.ExecutionState == DeviceCommandState.Performed)
       {
         //switch communication speed
         communicationChannelService.Speed = communicationChannelService.MaxSpeed;
@@ -110,10 +110,10 @@ namespace QuareVel.JALROVEX.DeviceServices.Core
       _deviceCommandExecutionService.CommunicationChannelService = communicationChannelService;
 
       var setConnectionSpeedCommand = DeviceCommands.SetBaudRate;
-      setConnectionSpeedCommand.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize((uint)communicationChannelService.DefaultSpeed)?.ToList() ?? new List<byte>();
+      setConnectionSpeedCommand.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize<uint>((uint)communicationChannelService.DefaultSpeed)?.ToList() ?? new List<byte>();
       await _deviceCommandExecutionService.ExecuteAsync(setConnectionSpeedCommand, cancellationToken);
 
-      if (setConnectionSpeedCommand.ExecutionState == DeviceCommandState.Completed)
+      if (setConnectionSpeedCommand.ExecutionState == DeviceCommandState.Performed)
       {
         //switch communication speed
         communicationChannelService.Speed = communicationChannelService.DefaultSpeed;
@@ -143,10 +143,10 @@ namespace QuareVel.JALROVEX.DeviceServices.Core
       _deviceCommandExecutionService.CommunicationChannelService = communicationChannelService;
 
       var setConnectionSpeedCommand = DeviceCommands.SetBaudRate;
-      setConnectionSpeedCommand.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize((uint)communicationChannelSpeed)?.ToList() ?? new List<byte>();
+      setConnectionSpeedCommand.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize<uint>((uint)communicationChannelSpeed)?.ToList() ?? new List<byte>();
       await _deviceCommandExecutionService.ExecuteAsync(setConnectionSpeedCommand, cancellationToken);
 
-      if (setConnectionSpeedCommand.ExecutionState == DeviceCommandState.Completed)
+      if (setConnectionSpeedCommand.ExecutionState == DeviceCommandState.Performed)
       {
         //switch communication speed
         communicationChannelService.Speed = communicationChannelSpeed;

@@ -136,7 +136,7 @@ namespace QuareVel.JALROVEX.DeviceServices.Core
 
       // Only the last command executed decides the result. If the uncompressed fallback completes,
       // the earlier compressed failure is not reported.
-      return deviceCommand?.ExecutionState == DeviceCommandState.Completed;
+      return deviceCommand?.ExecutionState == DeviceCommandState.Performed;
     }
 
     #endregion

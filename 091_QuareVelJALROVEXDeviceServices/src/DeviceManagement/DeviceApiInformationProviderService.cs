@@ -78,17 +78,17 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceManagement
                 await _deviceCommandExecutionService.ExecuteAsync(getDeviceInformationCommand, cancellationToken);
                 // Any state other than acknowledged success, including a timeout, is reported as a
                 // protocol error and not as an exception.
-                if (getDeviceInformationCommand.ExecutionState != DeviceCommandState.SucceededByAcknowledge)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                if (getDeviceInformationCommand.ExecutionState != DeviceCommandState.Performed)
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
 
                 var rawData = getDeviceInformationCommand.ReceivedPayloadData.ToArray();
                 if (!rawData.Any())
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
 
                 // Cancellation is checked only between steps, so a result may still be returned
                 // after the token fires during the command itself.
                 if (cancellationToken.IsCancellationRequested)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Cancelled);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.OperationCancelled);
 
                 var deserializeResult = _deviceDataDeserializationService.Deserialize(rawData);
                 var deviceInformationFlashRecord = deserializeResult.GetEntities<DeviceInformationFlashRecord>();
@@ -97,27 +97,27 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceManagement
                 var instrumentInformation = _deviceInformationFlashRecordConverterService.Convert(deviceInformationFlashRecord).FirstOrDefault();
 
                 if (cancellationToken.IsCancellationRequested)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Cancelled);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.OperationCancelled);
 
                 if (instrumentInformation == null)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
                 // An unsupported type returns Undefined with a null device, so callers must check
                 // the device for null and not rely on the code alone to detect failure.
                 if (instrumentInformation.DeviceType != null && !_supportedDeviceTypeProviderService.IsSupported((DeviceType) instrumentInformation.DeviceType.Value))
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Undefined);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommonError);
                 if (instrumentInformation.DeviceType == null)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Undefined);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommonError);
 
                 // Undefined here marks success; it is the same code used for the rejections above,
                 // which differ only by the null device.
-                return new Tuple<AsagDevice, DeviceErrorCode>(instrumentInformation, DeviceErrorCode.Undefined);
+                return new Tuple<AsagDevice, DeviceErrorCode>(instrumentInformation, DeviceErrorCode.None);
             }
             catch (Exception e)
             {
                 // Every exception, including cancellation raised inside the awaited command, ends
                 // up as a logged protocol error.
                 _logger.Error(e, "An exception has been raised while trying to get instrument information");
-                return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
             }
         }
     }

@@ -68,7 +68,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceManagement
             _showRegisteredInstrumentsOnly = new Lazy<bool>(() =>
             {
                 var config = loadDeviceConfigurationService.Load();
-                return config.SynchronizationAvailabilityRule == InstrumentSynchronizationAvailabilityRule.Registered;
+                return config.SynchronizationAvailabilityRule == InstrumentSynchronizationAvailabilityRule.RegisteredInstrumentsOnly;
             });
         }
 
@@ -97,39 +97,39 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceManagement
                     getDeviceInformationCommand.DeviceRawDataPayLoad = commandPayload;
 
                 await _deviceCommandExecutionService.ExecuteAsync(getDeviceInformationCommand, cancellationToken);
-                if (getDeviceInformationCommand.ExecutionState != DeviceCommandState.SucceededByAcknowledge)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                if (getDeviceInformationCommand.ExecutionState != DeviceCommandState.Performed)
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
 
                 var rawData = getDeviceInformationCommand.ReceivedPayloadData.ToArray();
                 if (!rawData.Any())
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
 
                 if (cancellationToken.IsCancellationRequested)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Cancelled);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.OperationCancelled);
 
                 var deserializeResult = await _deviceDataDeserializationService.DeserializeAsync(rawData, cancellationToken);
                 var instrumentInformation = deserializeResult.GetEntities<AsagDevice>().FirstOrDefault();
 
                 if (cancellationToken.IsCancellationRequested)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Cancelled);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.OperationCancelled);
 
                 if (instrumentInformation == null)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
 
                 // The null check comes before the cast because DeviceType is nullable and .Value
                 // would throw.
                 if (instrumentInformation.DeviceType == null)
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Undefined);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommonError);
 
                 var deviceType = (DeviceType)instrumentInformation.DeviceType.Value;
                 if (!_supportedDeviceTypeProviderService.IsSupported(deviceType))
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Undefined);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommonError);
 
                 // With the Registered rule, an instrument without a serial is always rejected, and
                 // so is one the registration service does not confirm as registered.
                 if (_showRegisteredInstrumentsOnly?.Value == true
                     && (string.IsNullOrWhiteSpace(instrumentInformation.Serial) || !(await _deviceRegistrationService.IsRegisteredAsync(instrumentInformation.Serial, cancellationToken)).IsOperationSuccessful))
-                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.Undefined);
+                    return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommonError);
 
                 // A cached license is reused by serial so that the license query runs over the
                 // channel only once per instrument.
@@ -151,16 +151,15 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceManagement
                 // license resolution.
                 instrumentInformation.DeviceSynchronizationOptions = _deviceSyncOptionsConfigurationService.Configure(instrumentInformation, instrumentLicense);
 
-                // Undefined with a non-null device means success; the rejections above return the
-                // same code with a null device.
-                return new Tuple<AsagDevice, DeviceErrorCode>(instrumentInformation, DeviceErrorCode.Undefined);
+                // The rejections above return a null device with an error code.
+                return new Tuple<AsagDevice, DeviceErrorCode>(instrumentInformation, DeviceErrorCode.None);
             }
             catch (Exception e)
             {
                 // Exceptions from deserialization, registration or the license query are all
                 // logged and reported as a protocol error.
                 _logger.Error(e, "An exception has been raised while trying to get instrument information");
-                return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.ProtocollError);
+                return new Tuple<AsagDevice, DeviceErrorCode>(null, DeviceErrorCode.CommunicationError);
             }
         }
     }

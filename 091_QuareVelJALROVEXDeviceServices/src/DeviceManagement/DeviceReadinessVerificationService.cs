@@ -49,18 +49,18 @@ internal class DeviceReadinessVerificationService : IVerifyDeviceReadinessServic
 
         // Without an acknowledge the payload is not read at all; the caller gets
         // ERR_NoAcknowledgeByReadiness.
-        if (checkReadinessCommand.ExecutionState != DeviceCommandState.Acknowledged)
+        if (checkReadinessCommand.ExecutionState != DeviceCommandState.Performed)
         {
-            CreateContainerMessageByDeviceErrorCode(messageContainer, DeviceErrorCode.ERR_NoAcknowledgeByReadiness);
-            return DeviceErrorCode.ERR_NoAcknowledgeByReadiness;
+            CreateContainerMessageByDeviceErrorCode(messageContainer, DeviceErrorCode.CommunicationError);
+            return DeviceErrorCode.CommunicationError;
         }
 
         // An acknowledge with an empty payload still counts as ready, but gets a message saying
         // the device type was not reported.
         if (!checkReadinessCommand.ReceivedPayloadData.Any())
         {
-            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.VerificationDeviceReadyWithoutTypeInformation);
-            return DeviceErrorCode.NoError;
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceReadyWithoutTypeInformation);
+            return DeviceErrorCode.None;
         }
 
         // The payload is read as one ushort error code and compared against the numeric values of
@@ -68,23 +68,23 @@ internal class DeviceReadinessVerificationService : IVerifyDeviceReadinessServic
         var deserializedDeviceErrorCode = _deviceRawDataDeserializationService.Deserialize<ushort>(checkReadinessCommand.ReceivedPayloadData.ToArray());
         // In the switch below this code is matched by the ERR_BatteryLevelLowForOperation case, as
         // the comment there notes, so that message is added.
-        if (deserializedDeviceErrorCode == (int)DeviceErrorCode.ERR_DataLogger_NewAnonData)
+        if (deserializedDeviceErrorCode == (int)DeviceErrorCode.DeviceInMeasuringMode)
         {
-            CreateContainerMessageByDeviceErrorCode(messageContainer, DeviceErrorCode.ERR_DataLogger_NewAnonData);
-            return DeviceErrorCode.ERR_DataLogger_NewAnonData;
+            CreateContainerMessageByDeviceErrorCode(messageContainer, DeviceErrorCode.DeviceInMeasuringMode);
+            return DeviceErrorCode.DeviceInMeasuringMode;
         }
 
         // Matched in the switch by the ERR_BatteryLevelLowForStartOrStop case.
-        if (deserializedDeviceErrorCode == (int)DeviceErrorCode.ERR_DataLogger_ReconData)
+        if (deserializedDeviceErrorCode == (int)DeviceErrorCode.DeviceWaitsForUserLogin)
         {
-            CreateContainerMessageByDeviceErrorCode(messageContainer, DeviceErrorCode.ERR_DataLogger_ReconData);
-            return DeviceErrorCode.ERR_DataLogger_ReconData;
+            CreateContainerMessageByDeviceErrorCode(messageContainer, DeviceErrorCode.DeviceWaitsForUserLogin);
+            return DeviceErrorCode.DeviceWaitsForUserLogin;
         }
 
         // A cancel that comes in after the device answered still throws here instead of reporting
         // success.
         cancellationToken.ThrowIfCancellationRequested();
-        return DeviceErrorCode.NoError;
+        return DeviceErrorCode.None;
     }
 
     /// <summary>
@@ -94,19 +94,19 @@ internal class DeviceReadinessVerificationService : IVerifyDeviceReadinessServic
     {
         switch (deviceErrorCode)
         {
-            case DeviceErrorCode.ERR_NoAcknowledgeByReadiness:
-                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.VerificationDeviceReadyFailed);
+            case DeviceErrorCode.CommunicationError:
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceCommunicationError);
                 break;
-            case DeviceErrorCode.ERR_InitializationFailed:
-                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.VerificationInitializationOfAccelerationSensorFailed);
+            case DeviceErrorCode.CommonError:
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceGeneralError);
                 break;
-            case DeviceErrorCode.ERR_BatteryLevelLowForOperation: // ERR_DataLogger_NewAnonData
-                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.VerificationBatteryLevelForDataLoggingIsTooLow);
+            case DeviceErrorCode.DeviceInMeasuringMode: // ERR_DataLogger_NewAnonData
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceTemporarilyNotAvailable);
                 break;
-            case DeviceErrorCode.ERR_BatteryLevelLowForStartOrStop: // ERR_DataLogger_ReconData
-                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.VerificationBatteryLevelForRecorderIsTooLow);
+            case DeviceErrorCode.DeviceWaitsForUserLogin: // ERR_DataLogger_ReconData
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceUserLoginRequired);
                 break;
-            case DeviceErrorCode.NoError:
+            case DeviceErrorCode.None:
             default:
                 // do nothing
                 break;

@@ -30,70 +30,60 @@ internal class DeviceSynchronizationOptionsConfigurationService : IConfigureDevi
     /// Also writes the configuration-source result and message onto the device as a side effect,
     /// even when the result is None.
     /// </summary>
-    public DeviceSynchronizationOption Configure(JalrovexDevice device, License deviceLicenseInformation)
+    public DeviceSynchronizationOption Configure(AsagDevice device, License deviceLicenseInformation)
     {
-        var resultOptions = DeviceSynchronizationOption.None;
-        resultOptions |= DeviceSynchronizationOption.UpdateDeviceInformation;
-        resultOptions |= DeviceSynchronizationOption.CleanAndFillFlash;
-        resultOptions |= DeviceSynchronizationOption.SimulateSensorData;
-        resultOptions |= DeviceSynchronizationOption.SetMovingDirectionUsingLocation;
+        // Every device downloads and uploads patients and tests, takes its configuration and its
+        // firmware.
+        var resultOptions = DeviceSynchronizationOption.IsFirmwareUpdateAllowed
+                            | DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed
+                            | DeviceSynchronizationOption.IsPatientAndTestDataUploadAllowed
+                            | DeviceSynchronizationOption.IsPatientAndTestDataDownloadAllowed;
 
-        // Removing a flag that is not set has no effect, so the order of these type checks does
-        // not matter.
-        if (device.DeviceType == (int)JalrovexDeviceType.ReportOverFlash)
-            resultOptions &= ~DeviceSynchronizationOption.SetMovingDirectionUsingLocation;
-        if (device.DeviceType == (int)JalrovexDeviceType.Scenario) resultOptions |= DeviceSynchronizationOption.JalrovexScenarioChecks;
-
-        // Only these device types get RecordingAndStorage.
-        if (device.DeviceType == (int)JalrovexDeviceType.P3Prime ||
-            device.DeviceType == (int)JalrovexDeviceType.P3PrimeGen2 ||
-            device.DeviceType == (int)JalrovexDeviceType.P3PrimeAlc ||
-            device.DeviceType == (int)JalrovexDeviceType.P3PrimeRestraint ||
-            device.DeviceType == (int)JalrovexDeviceType.P3PrimeGen2Alc ||
-            device.DeviceType == (int)JalrovexDeviceType.P3PrimeGen2Restraint ||
-            device.DeviceType == (int)JalrovexDeviceType.PrintCorsetLevel ||
-            device.DeviceType == (int)JalrovexDeviceType.PrintCorsetLevelCalibrate ||
-            device.DeviceType == (int)JalrovexDeviceType.PrimeFlexWithInclinationSensor ||
-            device.DeviceType == (int)JalrovexDeviceType.PrimeFlexExtended)
-        {
-            resultOptions |= DeviceSynchronizationOption.RecordingAndStorage;
-        }
+        // Only the docking station takes docking station updates, and only the devices with user
+        // management lock and unlock their users.
+        if (device.DeviceType == (int)DeviceType.QScreen)
+            resultOptions |= DeviceSynchronizationOption.IsDockingStationUploadAllowed;
+        if (device.DeviceType == (int)DeviceType.QScreen || device.DeviceType == (int)DeviceType.Algo7I)
+            resultOptions |= DeviceSynchronizationOption.IsLockUnlockUsersSupported;
 
         var applicationHostVerificationResult = _applicationHostInformationVerificationService.IsSameInstallationAsLocal(device);
-        device.IsFromSameConfigurationSource = applicationHostVerificationResult.Item1 == ApplicationHostVerificationResult.HostIsSource;
+        device.IsFromSameConfigurationSource = applicationHostVerificationResult.Item1 == ApplicationHostVerificationResult.Valid;
         // Several verification messages are joined with one line break between each; a null or
         // empty list leaves the message null.
         device.ConfigurationSourceVerificationMessage = (applicationHostVerificationResult.Item2?.Any() ?? false) == true ? string.Join(Environment.NewLine, applicationHostVerificationResult.Item2) : null;
 
-        // When the host is the target location, every option is cleared, including the ones set by
-        // type.
-        if (applicationHostVerificationResult.Item1 == ApplicationHostVerificationResult.HostIsTargetLocation)
+        // When the installation can't be verified, every option is cleared, including the ones set
+        // by type.
+        if (applicationHostVerificationResult.Item1 == ApplicationHostVerificationResult.Failure)
         {
             resultOptions = DeviceSynchronizationOption.None;
             return resultOptions;
         }
 
+        // A device configured by another installation keeps that configuration.
+        if (applicationHostVerificationResult.Item1 is ApplicationHostVerificationResult.ForeignApplication
+            or ApplicationHostVerificationResult.DifferentDataLinking or ApplicationHostVerificationResult.DifferentDataStore)
+            resultOptions &= ~DeviceSynchronizationOption.IsDeviceConfigurationUploadAllowed;
+
         // Wireless devices return early, so the tracking-system and licence checks below never
         // apply to them.
         if (device.IsPathTrackWirelessDevice == true)
         {
-            resultOptions &= ~DeviceSynchronizationOption.VerifyDeviceReadiness;
-            resultOptions &= ~DeviceSynchronizationOption.SetMovingDirectionUsingLocation;
-            resultOptions &= ~DeviceSynchronizationOption.ForwardDataToWebTracking;
-            resultOptions &= ~DeviceSynchronizationOption.JalrovexScenarioChecks;
+            resultOptions &= ~DeviceSynchronizationOption.IsLockUnlockUsersSupported;
             return resultOptions;
         }
 
+        // The tracking system manages the patients, so none are uploaded to the device.
         if (_lazyTrackingSystemId.Value == Signatures.TrackingSystemPrisariaUk)
         {
-            resultOptions &= ~DeviceSynchronizationOption.ForwardDataToWebTracking;
+            resultOptions &= ~DeviceSynchronizationOption.IsPatientDataUploadAllowed;
         }
 
         // A null licence counts the same as having no communication licence.
         if (deviceLicenseInformation?.HasCommunicationLicense != true)
         {
-            resultOptions &= ~DeviceSynchronizationOption.JalrovexScenarioChecks;
-            resultOptions &= ~DeviceSynchronizationOption.SetMovingDirectionUsingLocation;
+            resultOptions &= ~DeviceSynchronizationOption.IsPatientAndTestDataDownloadAllowed;
+            resultOptions &= ~DeviceSynchronizationOption.IsPatientAndTestDataUploadAllowed;
         }
 
         return resultOptions;

@@ -43,7 +43,7 @@ internal class PingDeviceService : IPingDeviceService
             pingCommand.FirstAcknowledgeTimeout = maxTimeoutMs;
             await _deviceCommandExecutionService.ExecuteAsync(pingCommand, cancellationToken);
             
-            if (pingCommand.ExecutionState == DeviceCommandState.Acknowledged)
+            if (pingCommand.ExecutionState == DeviceCommandState.Performed)
             {
                 isPingSuccessfully = true;
                 break;

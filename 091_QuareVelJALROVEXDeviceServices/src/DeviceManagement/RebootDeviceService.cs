@@ -35,19 +35,19 @@ internal class RebootDeviceService : IRebootDeviceService
         await _deviceCommandExecutionService.ExecuteAsync(rebootCommand, cancellationToken);
         // A missing acknowledge is reported as RebootOfDeviceFailed and returned as
         // NotEnoughMemory.
-        if (rebootCommand.ExecutionState != DeviceCommandState.Acknowledged)
+        if (rebootCommand.ExecutionState != DeviceCommandState.Performed)
         {
             isRebootSuccessfully = false;
-            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.RebootOfDeviceFailed);
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.RebootDeviceFailed);
         }
         else
         {
             // Waits one second after the acknowledge before reporting success. A cancel during the
             // wait throws, and no success message is added.
             await Task.Delay(1000, cancellationToken);
-            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.RebootOfDeviceSucceeded);
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.RebootDevice);
         }
 
-        return isRebootSuccessfully ? DeviceErrorCode.NoError : DeviceErrorCode.NotEnoughMemory;
+        return isRebootSuccessfully ? DeviceErrorCode.None : DeviceErrorCode.CommandExecutionError;
     }
 }

@@ -37,10 +37,10 @@ internal class SetDeviceDateTimeService : ISetDeviceDateTimeService
             var setDateTimeCommand = DeviceCommands.SetDateTime;
             // The time is read once, when the payload is built, so any delay in sending the
             // command is not included.
-            var dateTimePayLoad = _deviceRawDataSerializationService.Serialize(UniqueFieldNumber.DateTime, _dateTimeInformationService.Now);
+            var dateTimePayLoad = _deviceRawDataSerializationService.Serialize<DateTime>(UniqueFieldNumber.InstrumentDateTime, _dateTimeInformationService.Now);
             setDateTimeCommand.DeviceRawDataPayLoad = dateTimePayLoad.ToList();
             await _deviceCommandExecutionService.ExecuteAsync(setDateTimeCommand, cancellationToken);
-            return setDateTimeCommand.ExecutionState == DeviceCommandState.Acknowledged;
+            return setDateTimeCommand.ExecutionState == DeviceCommandState.Performed;
         }
         catch (Exception e) when (e is not OperationCanceledException)
         {

@@ -35,19 +35,19 @@ internal class SwitchOffDeviceService : ISwitchOffDeviceService
         await _deviceCommandExecutionService.ExecuteAsync(rebootCommand, cancellationToken);
         // A missing acknowledge is reported as SwitchOffOfDeviceFailed and returned as
         // NotEnoughMemory.
-        if (rebootCommand.ExecutionState != DeviceCommandState.Acknowledged)
+        if (rebootCommand.ExecutionState != DeviceCommandState.Performed)
         {
             isRebootSuccessfully = false;
-            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.SwitchOffOfDeviceFailed);
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.SwitchOffDeviceFailed);
         }
         else
         {
             // Waits one second after the acknowledge before reporting success. A cancel during the
             // wait throws, and no success message is added.
             await Task.Delay(1000, cancellationToken);
-            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.SwitchOffOfDeviceSucceeded);
+            messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.SwitchOffDevice);
         }
 
-        return isRebootSuccessfully ? DeviceErrorCode.NoError : DeviceErrorCode.NotEnoughMemory;
+        return isRebootSuccessfully ? DeviceErrorCode.None : DeviceErrorCode.CommandExecutionError;
     }
 }

@@ -54,7 +54,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                 var displayTransferMessage = DeviceCommands.SetInstrumentTransferDialogMessage;
                 // The dialog is shown with an empty payload if the text converter returns null.
                 displayTransferMessage.DeviceRawDataPayLoad = _convertPcFlashDataValueService
-                    .GetByteArray(DataExchangeDataType.LanguageDependentText, deviceDisplayMessage)?.ToList() ?? new List<byte>();
+                    .GetByteArray(DataExchangeDataType.String, deviceDisplayMessage)?.ToList() ?? new List<byte>();
                 await _deviceCommandExecutionService.ExecuteAsync(displayTransferMessage, cancellationToken);
             }
 
@@ -68,7 +68,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
             copyCommand.BlockSize = 0x8000;
             await _deviceCommandExecutionService.ExecuteAsync(copyCommand, cancellationToken);
             // Only the Succeed state counts as a successful copy.
-            return copyCommand.ExecutionState == DeviceCommandState.Succeed;
+            return copyCommand.ExecutionState == DeviceCommandState.Performed;
         }
 
         public async Task<(bool IsDeviceConnectionOk, byte[] PhotoRawData)> TryCopyFromDeviceAsync(
@@ -82,14 +82,14 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                 // Display the file transfer dialog
                 var displayTransferMessage = DeviceCommands.SetInstrumentTransferDialogMessage;
                 displayTransferMessage.DeviceRawDataPayLoad = _convertPcFlashDataValueService
-                    .GetByteArray(DataExchangeDataType.LanguageDependentText, deviceDisplayMessage)?.ToList() ?? new List<byte>();
+                    .GetByteArray(DataExchangeDataType.String, deviceDisplayMessage)?.ToList() ?? new List<byte>();
                 await _deviceCommandExecutionService.ExecuteAsync(displayTransferMessage, cancellationToken);
             }
 
             var copyCommand = DeviceCommands.CopyFromFile;
             copyCommand.MaximumNumberOfPackageRetransmissions = 2;
             // The file name goes as ASCII bytes followed by one zero byte as terminator.
-            copyCommand.DeviceRawDataPayLoad = _convertPcFlashDataValueService.GetByteArray(DataExchangeDataType.ByteStreamAscii,
+            copyCommand.DeviceRawDataPayLoad = _convertPcFlashDataValueService.GetByteArray(DataExchangeDataType.StringAscii,
                                                    fileName)?.ToList() ??
                                                new List<byte>();
             copyCommand.DeviceRawDataPayLoad.Add(0);
@@ -97,7 +97,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
             await _deviceCommandExecutionService.ExecuteAsync(copyCommand, cancellationToken);
             // The received payload is returned even when the command failed, so callers must check
             // the flag first.
-            return (copyCommand.ExecutionState == DeviceCommandState.Succeed, copyCommand.ReceivedPayloadData.ToArray());
+            return (copyCommand.ExecutionState == DeviceCommandState.Performed, copyCommand.ReceivedPayloadData.ToArray());
         }
 
         public async Task<(bool IsDeviceConnectionOk, bool DoesFileExistOnDevice)> DoesFileExistOnDevice(
@@ -109,7 +109,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
             _deviceCommandExecutionService.CommunicationChannelService = communicationChannelService;
             var checkCommand = DeviceCommands.DoesFileExist;
             checkCommand.MaximumNumberOfPackageRetransmissions = 2;
-            checkCommand.DeviceRawDataPayLoad = _convertPcFlashDataValueService.GetByteArray(DataExchangeDataType.ByteStreamAscii,
+            checkCommand.DeviceRawDataPayLoad = _convertPcFlashDataValueService.GetByteArray(DataExchangeDataType.StringAscii,
                                                     fileName)?.ToList() ??
                                                 new List<byte>();
             checkCommand.DeviceRawDataPayLoad.Add(0);
@@ -120,7 +120,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
             // so an existing empty file reports false.
             var fileSize = _convertFlashToPcDataValueService.ToUInt32(buf, 0);
             var fileExists = fileSize != 0;
-            return (checkCommand.ExecutionState == DeviceCommandState.Succeed, fileExists);
+            return (checkCommand.ExecutionState == DeviceCommandState.Performed, fileExists);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
 
             try
             {
-                buffer.AddRange(_convertPcFlashDataValueService.GetByteArray(DataExchangeDataType.ByteStreamAscii, filename) ?? Array.Empty<byte>());
+                buffer.AddRange(_convertPcFlashDataValueService.GetByteArray(DataExchangeDataType.StringAscii, filename) ?? Array.Empty<byte>());
                 buffer.Add(0);
                 buffer.Add(0);
                 // Length is never negative, so the conversion to UInt32 cannot overflow.

@@ -70,7 +70,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                 // against 5000).
                 getDirectoryFilesCommand.FirstAcknowledgeTimeout = 5000;
                 await _deviceCommandExecutionService.ExecuteAsync(getDirectoryFilesCommand, cancellationToken);
-                if (getDirectoryFilesCommand.ExecutionState != DeviceCommandState.Succeed)
+                if (getDirectoryFilesCommand.ExecutionState != DeviceCommandState.Performed)
                 {
                     if (isStorageMediumQuickFormatExecuted)
                     {
@@ -83,7 +83,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                     _logger.Error("The system can't read the directory content of the external storage. The system is executing a quick format to solve this issue.");
                     var quickFormatCommand = DeviceCommands.QuickFormat;
                     await _deviceCommandExecutionService.ExecuteAsync(quickFormatCommand, cancellationToken);
-                    if (quickFormatCommand.ExecutionState != DeviceCommandState.Succeed)
+                    if (quickFormatCommand.ExecutionState != DeviceCommandState.Performed)
                     {
                         doQueryStorageMediumFiles = false;
                         continue;
@@ -134,7 +134,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                         checkedFiles++;
                         // A failed hash clears FileHash and the loop moves to the next file, so
                         // one failure does not stop the rest.
-                        if (getDirectoryFilesCommand.ExecutionState != DeviceCommandState.Succeed)
+                        if (getDirectoryFilesCommand.ExecutionState != DeviceCommandState.Performed)
                         {
                             _logger.Debug("Computing hash for file \"" + additionalFile.FileName + "\" failed.");
                             additionalFile.FileHash = null;

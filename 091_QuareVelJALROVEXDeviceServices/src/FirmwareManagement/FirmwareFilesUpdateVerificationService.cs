@@ -61,7 +61,7 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
 
             // The context is not null-checked. A null context throws NullReferenceException here,
             // not ArgumentNullException.
-            var messageService = _messagingContainerManager.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(asagDeviceSynchronizationContext.MessageServiceContainerId);
+            var messageService = _messagingContainerManager.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(asagDeviceSynchronizationContext.MessageServiceContainerId);
 
             var additionalFirmwarePackageFiles = firmwarePackage.AdditionalFiles;
 
@@ -87,7 +87,7 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
                     if (deviceStorageEntry == null)
                     {
                         isUpdateAvailable = true;
-                        messageService.Add(AsagDeviceDataSynchronizationCategory.SynchronizationMessage, additionalFirmwarePackageFile.Key ?? "");
+                        messageService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareAdditionalFileMissing, additionalFirmwarePackageFile.Key ?? "");
                         // The loop stops at the first missing or changed file, so only that one
                         // file is reported.
                         break;
@@ -104,7 +104,7 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
                     if (asagDeviceSynchronizationContext.DeviceSynchronizationSettings.ComputeFirmwareAdditionalFilesHash && firmwareFileChecksum != null && !firmwareFileChecksum.SequenceEqual(deviceFileChecksum))
                     {
                         isUpdateAvailable = true;
-                        messageService.Add(AsagDeviceDataSynchronizationCategory.SystemMessage, StringResources.FirmwareFilesUpdateVerificationService_AdditionalFileChecksumMismatch + " " + additionalFirmwarePackageFile.Key);
+                        messageService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareAdditionalFileChecksumMismatch, StringResources.FirmwareFilesUpdateVerificationService_AdditionalFileChecksumMismatch + " " + additionalFirmwarePackageFile.Key);
                         break;
                     }
                 }

@@ -63,23 +63,23 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
             // A missing package or a device that is not an AsagDevice means no update, with no
             // error.
             if (firmwarePackage == null)
-                return FirmwareUpdateAvailability.None;
+                return FirmwareUpdateAvailability.NoFirmwareUpdateAvailable;
 
             if (!(asagDeviceSynchronizationContext.Device is AsagDevice asagDevice))
-                return FirmwareUpdateAvailability.None;
+                return FirmwareUpdateAvailability.NoFirmwareUpdateAvailable;
 
             // Forcing only the additional files still gives DeviceFirmware, so a full update is
             // chosen instead of a files-only one.
             if (asagDeviceSynchronizationContext.DeviceSynchronizationSettings.ForceUpdateFirmware || asagDeviceSynchronizationContext.DeviceSynchronizationSettings.ForceUpdateFirmwareAdditionalFiles)
-                return FirmwareUpdateAvailability.DeviceFirmware;
+                return FirmwareUpdateAvailability.NewFirmwareAvailable;
 
             // UrgentBelow is checked before BuildNumber. For example, with UrgentBelow 120,
             // BuildNumber 130 and device build 110, the result is ForcedDeviceFirmware.
             if (firmwarePackage.UrgentBelow > asagDevice.FirmwareBuild)
-                return FirmwareUpdateAvailability.ForcedDeviceFirmware;
+                return FirmwareUpdateAvailability.UrgentFirmwareUpdateRequired;
 
             if (firmwarePackage.BuildNumber > asagDevice.FirmwareBuild)
-                return FirmwareUpdateAvailability.DeviceFirmware;
+                return FirmwareUpdateAvailability.NewFirmwareAvailable;
 
             // Without storage information the file check is skipped, so FileSystemFilesFirmware is
             // only returned when storage is known.
@@ -88,10 +88,10 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
                 var isAdditionalFirmwareUpdateAvailable = _additionalFirmwareFileUpdateVerificationService.IsAdditionalFirmwareFileUpdateAvailable(asagDeviceSynchronizationContext, deviceStorage, firmwarePackage);
 
                 if (isAdditionalFirmwareUpdateAvailable == true)
-                    return FirmwareUpdateAvailability.FileSystemFilesFirmware;
+                    return FirmwareUpdateAvailability.UpdatedAdditionalContentAvailable;
             }
 
-            return FirmwareUpdateAvailability.None;
+            return FirmwareUpdateAvailability.NoFirmwareUpdateAvailable;
         }
         #endregion IVerifyDeviceFirmwareUpdateService implementation
     }

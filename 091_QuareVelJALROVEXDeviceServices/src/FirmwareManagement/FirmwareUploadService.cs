@@ -114,19 +114,19 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
             // context's channel before any command is sent.
             _deviceCommandExecutionService.CommunicationChannelService = asagDeviceSynchronizationContext.CommunicationChannelService;
 
-            var messagingService  = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(asagDeviceSynchronizationContext.MessageServiceContainerId);
+            var messagingService  = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(asagDeviceSynchronizationContext.MessageServiceContainerId);
             var firmwareBuildInfo = $"{ StringResources.FirmwareUploadService_FirmwareBuildInfo } {firmwarePackage.BuildNumber} - {firmwarePackage.LanguagePack}, {firmwarePackage.Date:d}";
 
             var deviceInformationResult = await _deviceInformationService.TryGetAsync(asagDeviceSynchronizationContext.CommunicationChannelService, cancellationToken);
 
             // A null result and any error code both abort before anything is written to the
             // device. A null result is reported as a general error.
-            if((deviceInformationResult == null) || (deviceInformationResult.Item2 != DeviceErrorCode.NoError))
+            if((deviceInformationResult == null) || (deviceInformationResult.Item2 != DeviceErrorCode.None))
             {
-                messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
+                messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
                                      StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFailed_QueryDeviceInfoFailedMessage);
 
-                return deviceInformationResult?.Item2 ?? DeviceErrorCode.GeneralErrorCode;
+                return deviceInformationResult?.Item2 ?? DeviceErrorCode.CommonError;
             }
 
             var deviceInformation = deviceInformationResult.Item1;
@@ -137,10 +137,10 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
             // below 10 on a device known to be unplugged stops the update.
             if((batteryLoadInPercent < MinimumBatteryLoadPercent) && (deviceInformation?.IsPowerConnected == false))
             {
-                messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
+                messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
                                      StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFailed_InsufficientPowerToInstallMessage);
 
-                return DeviceErrorCode.DeviceBatteryLoadIsTooLow;
+                return DeviceErrorCode.FirmwareUpdateAvailableButInsufficientDevicePower;
             }
 
             await _displayDeviceMessageService.TryDisplayMessageAsync(asagDeviceSynchronizationContext.CommunicationChannelService,
@@ -224,7 +224,7 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
                     {
                         success = false;
 
-                        messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
+                        messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
                             string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFailed_FileUploadFailedMessage, firmwareFile.Key));
                     }
                     else
@@ -239,16 +239,16 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
 
                 if(firmwareFileUploadHasBeenNeeded)
                 {
-                    messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdate_FirmwareFilesCopiedSummary, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdate_FirmwareFilesCopiedSummary, firmwareFileUploadCounter));
+                    messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateInfo, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdate_FirmwareFilesCopiedSummary, firmwareFileUploadCounter));
                                      
                 }
 
                 if (!success)
                 {
-                    messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
+                    messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
                                          string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateCompletedWithIssues_NotAllFilesCopiedMessage, firmwareBuildInfo));
 
-                    return DeviceErrorCode.FileCopyError;
+                    return DeviceErrorCode.CopyAdditionalFirmwareFileError;
                 }
             }
 
@@ -308,7 +308,7 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
 
                 await _deviceCommandExecutionService.ExecuteAsync(deviceCommand, cancellationToken);
 
-                if (deviceCommand.ExecutionState == DeviceCommandState.FinalizedNormally)
+                if (deviceCommand.ExecutionState == DeviceCommandState.Performed)
                 {
                     firmwareUploaded = true;
                 }
@@ -324,7 +324,7 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
                                                                           asagDeviceSynchronizationContext.MessageServiceContainerId,
                                                                           cancellationToken);
 
-                deviceRebooted = rebootResult == DeviceErrorCode.NoError;
+                deviceRebooted = rebootResult == DeviceErrorCode.None;
             }
 
             //Switch the communication speed because the transmission time has an impact on heartbeat signals.
@@ -353,18 +353,18 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
             //On firmware upload there are different error codes which need to be evaluated.
             if (firmwareUploadHasBeenNeeded && !firmwareUploaded)
             {
-                messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
+                messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateFailed,
                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFailed_FirmwareUploadFailedMessage, firmwareBuildInfo));
 
-                return DeviceErrorCode.FirmwareUpgradeFailed;
+                return DeviceErrorCode.FirmwareUpdateFailed;
             }
 
             if (!pingSucceeded)
             {
-                messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
+                messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateCompletedWithIssues_NoResponseFromDeviceAfterReboot, firmwareBuildInfo));
 
-                return DeviceErrorCode.FirmwareErrorPingFailed;
+                return DeviceErrorCode.NoResponseAfterFirmwareUpdate;
             }
 
             //Switch the communication speed because the transmission time has an impact on heartbeat signals.
@@ -384,19 +384,19 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
             // The build check runs only when the final query succeeds. A failed final query, or no
             // upload at all, still ends in NoError. Without an upload, this still flags a device
             // whose build differs from the package, such as a newer build.
-            if (finalInformationResult is { Item2: DeviceErrorCode.NoError } && finalInformationResult.Item1.FirmwareBuild != firmwarePackage.BuildNumber)
+            if (finalInformationResult is { Item2: DeviceErrorCode.None } && finalInformationResult.Item1.FirmwareBuild != firmwarePackage.BuildNumber)
             {
-                messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
+                messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateCompletedWithIssues_FirmwareUploadedSuccessfullyButDeviceReportsDifferentBuildMessage, firmwareBuildInfo, finalInformationResult.Item1.FirmwareBuild));
 
-                return DeviceErrorCode.FirmwareUpgradeFailed;
+                return DeviceErrorCode.FirmwareUpdateFailed;
             }
 
             // A success message is added only when firmware was actually uploaded. A run that only
             // copied files ends with the copy summary alone.
-            if(firmwareUploaded) messagingService.Add(AsagDeviceDataSynchronizationCategory.FirmwareUpdatedCompletedSuccessfully_CompletedWithNoIssues, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdatedCompletedSuccessfully_CompletedWithNoIssuesMessage, firmwareBuildInfo));
+            if(firmwareUploaded) messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdatedCompletedSuccessfully, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdatedCompletedSuccessfully_CompletedWithNoIssuesMessage, firmwareBuildInfo));
 
-            return DeviceErrorCode.NoError;
+            return DeviceErrorCode.None;
         }
 
         #endregion

@@ -61,7 +61,7 @@ namespace QuareVel.JALROVEX.DeviceServices.LicenseManagement
 
             // A failed command and an empty payload both give null, so callers cannot tell "no
             // license" from "not reachable".
-            if (checkLicenseCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded)
+            if (checkLicenseCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
                 return null;
 
             var deviceRawDataPayload = checkLicenseCommand.ReceivedPayloadData.ToArray();

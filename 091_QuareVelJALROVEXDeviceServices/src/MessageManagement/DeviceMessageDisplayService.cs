@@ -74,7 +74,7 @@ namespace QuareVel.JALROVEX.DeviceServices.MessageManagement
 
             // Cancellation is not told apart here. Any state other than Succeeded, a cancelled one
             // included, gives false.
-            if (showMessageCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded)
+            if (showMessageCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
                 return false;
 
             return true;

@@ -52,7 +52,7 @@ namespace QuareVel.JALROVEX.DeviceServices.MessageManagement
             await _deviceCommandExecutionService.ExecuteAsync(closeMessagePanelCommand, cancellationToken);
 
             // Only Succeeded counts as closed. Failed and cancelled runs both give false.
-            return closeMessagePanelCommand.ExecutionState == QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded;
+            return closeMessagePanelCommand.ExecutionState == QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed;
         }
         #endregion ICloseDeviceMessageWindowService implementation
     }

@@ -77,7 +77,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             // Times the whole attempt, including early returns and exceptions; the finally block
             // always stops it and logs the elapsed milliseconds.
             var sw = new Stopwatch();
-            var messageContainer = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messagingSourceId);
+            var messageContainer = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messagingSourceId);
             // Starts as an empty result set so the photo step and the failure returns below always
             // have a non-null set, even when no flash data arrives or deserialization is skipped.
             var dataExchangeResultSet = _createDataExchangeResultSetService.Create();
@@ -94,7 +94,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 if (license is null ||
                     !license.HasCommunicationLicense)
                 {
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.DatadownloadFailed,
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DatadownloadFailed,
                                          StringResources.AsagDeviceDataSynchronizationCategory_DatadownloadFailed_NoCommunicationLicenseMessage);
                     return (DownloadSuccessful: false,
                             null,
@@ -117,7 +117,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
                 if (!downloadSuccessful)
                 {
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.DatadownloadFailed,
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DatadownloadFailed,
                                          StringResources.AsagDeviceDataSynchronizationCategory_DatadownloadFailed_UnencryptedDataDownloadFailed);
                     return (DownloadSuccessful: false,
                             null,
@@ -146,7 +146,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 {
                     _logger.Error(exc,
                                   "Failure while deserializing data");
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.FlashDataDeserializationFailed,
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.FlashDataDeserializationFailed,
                                          StringResources.AsagDeviceDataSynchronizationCategory_FlashDataDeserializationFailed_RawDataParsingFailedMessage);
                     // Unlike the licence and download failures, this returns the raw bytes and
                     // whatever set exists, so the caller can keep or inspect data that failed to
@@ -178,7 +178,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                     // download.
                     if (!isDownloaded)
                     {
-                        messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoDownloadFailed,
+                        messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoDownloadFailed,
                                              StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoDownloadFailed);
                     }
 
@@ -192,15 +192,15 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                         switch (photo?.TransmissionResult)
                         {
                             case CommentPhotoDeviceDownloadResultStateType.Skipped:
-                                messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoDownloadWarning,
+                                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoDownloadSkipped,
                                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoDownloadSkipped, photo.Id));
                                 break;
-                            case CommentPhotoDeviceDownloadResultStateType.EmptyData:
-                                messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoDownloadEmptyRawData,
+                            case CommentPhotoDeviceDownloadResultStateType.EmptyRawData:
+                                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoDownloadEmptyRawData,
                                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CommentPhotoDownloadEmptyRawData, photo.Id));
                                 break;
-                            case CommentPhotoDeviceDownloadResultStateType.Failed:
-                                messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoDownloadFailed,
+                            case CommentPhotoDeviceDownloadResultStateType.DownloadFailed:
+                                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CommentPhotoDownloadFailed,
                                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_DownloadFailed, photo.Id));
                                 break;
                             default:
@@ -213,7 +213,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                     // devices without photos get no photo message.
                     if (commentPhotoDeviceTransmissionResultInformations.Any())
                     {
-                        messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoDownload,
+                        messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedCommentPhotoDownload,
                                              string.Format(StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoDownload, photosSuccessfullyDownloaded));
                     }
                 }
@@ -221,7 +221,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 {
                     _logger.Error(exc,
                                   "Failure while downloading comment photos");
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.CommentPhotoDownloadError,
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedCommentPhotoDownloadFailed,
                                          StringResources.AsagDeviceDataSynchronizationCategory_CompletedCommentPhotoDownloadFailed);
                     // A photo exception fails the download but still hands back the decoded set
                     // and raw bytes, which are already valid at this point.
@@ -243,11 +243,11 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                     foreach (var patientInformation in dataExchangeResultSet.GetEntities<Dto.PatientManagement.DtoPatientInformation>()
                                                                             .Where(p => p.Patient is { PatientType: null } ||
                                                                                         (asagDevice.DeviceType == 30310 &&
-                                                                                         p.Patient is { PatientType: PatientType.Template })))
+                                                                                         p.Patient is { PatientType: PatientType.ManagedLocally })))
                     {
                         // The filter above allows only entries whose Patient matched a property
                         // pattern, which excludes null, so the null-forgiving operator holds here.
-                        patientInformation.Patient!.PatientType = PatientType.OpenPressure;
+                        patientInformation.Patient!.PatientType = PatientType.ManagedLocally;
                     }
                 }
 

@@ -94,7 +94,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
 			if (tryDownloadAllPatientsSucceeded is false)
 			{
-				return (DeviceErrorCode.KernelCommunicationError, null);
+				return (DeviceErrorCode.CommunicationError, null);
 			}
 
 
@@ -109,7 +109,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 				var receivedContentInformationList = receivedContentInformationEnumerable?.ToList() ?? new List<CommentPhotoDeviceTransmissionResultInformation<CommentPhotoDeviceDownloadResultStateType>>();
 				if (tryReceiveCommentPhotosSucceeded is false)
 				{
-					return (DeviceErrorCode.KernelCommunicationError, null);
+					return (DeviceErrorCode.CommunicationError, null);
 				}
 
 				foreach (var receivedContentInformation in receivedContentInformationList)
@@ -119,24 +119,20 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 						continue;
 					}
 
-					// Only these two result states stop the export; any other state, including
-					// unknown ones, is ignored.
+					// Only a failed download stops the export; any other state, including unknown
+					// ones, is ignored.
 					switch (receivedContentInformation.TransmissionResult)
 					{
-						case CommentPhotoDeviceDownloadResultStateType.MaximumPhotoCommentRecords:
+						case CommentPhotoDeviceDownloadResultStateType.DownloadFailed:
 						{
-							return (DeviceErrorCode.TransmissionTermination_CommentStoragesOverloaded, null);
-						}
-						case CommentPhotoDeviceDownloadResultStateType.NoAccessToDeviceStorage:
-						{
-							return (DeviceErrorCode.NoAccessToInstrumentData, null);
+							return (DeviceErrorCode.FlashDataError, null);
 						}
 					}
 				}
 			}
 			catch (Exception)
 			{
-				return (DeviceErrorCode.KernelCommunicationError, null);
+				return (DeviceErrorCode.CommunicationError, null);
 			}
 
 
@@ -144,12 +140,12 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 			var algoCommonSettings = _loadAlgoCommonSettingsService.Load();
 			// For any deletion rule other than AfterExport, patients and tests are left on the
 			// device and only garbage collection runs.
-			if (algoCommonSettings.DataDeletionRule == InstrumentDataDeletionRule.AfterExport)
+			if (algoCommonSettings.DataDeletionRule == InstrumentDataDeletionRule.AfterSuccessfullDownload)
 			{
 				var tryPatientAndTestCleanupSucceeded = await _devicePatientAndTestsCleanupService.TryCleanupAsync(communicationChannelService, sourceId, cancellationToken);
 				if (tryPatientAndTestCleanupSucceeded is false)
 				{
-					return (DeviceErrorCode.KernelCommunicationError, null);
+					return (DeviceErrorCode.CommunicationError, null);
 				}
 			}
 
@@ -158,7 +154,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 			var tryCollectGarbageSucceeded = await _deviceGarbageCollectorService.TryCollectAsync(communicationChannelService, cancellationToken);
 			if (tryCollectGarbageSucceeded is false)
 			{
-				return (DeviceErrorCode.KernelCommunicationError, null);
+				return (DeviceErrorCode.CommunicationError, null);
 			}
 
 

@@ -54,7 +54,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
             var deviceReadinessErrorCode = await _deviceReadinessVerificationService.VerifyAsync(communicationChannelService, sourceId, cancellationToken);
 
-            if (deviceReadinessErrorCode != DeviceErrorCode.NoError)
+            if (deviceReadinessErrorCode != DeviceErrorCode.None)
             {
                 return deviceReadinessErrorCode;
             }
@@ -105,7 +105,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
             if (!isPatientAndTestDataUploaded.success)
             {
-                return DeviceErrorCode.DataTransmissionError;
+                return DeviceErrorCode.CommunicationError;
             }
             
             // The reboot is reached only after the upload reported success, and its code becomes
@@ -127,7 +127,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
             var deviceReadinessErrorCode = await _deviceReadinessVerificationService.VerifyAsync(communicationChannelService, sourceId, cancellationToken);
 
-            if (deviceReadinessErrorCode != DeviceErrorCode.NoError)
+            if (deviceReadinessErrorCode != DeviceErrorCode.None)
             {
                 return deviceReadinessErrorCode;
             }
@@ -169,7 +169,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             // reboot.
             if (!isPatientAndTestDataUploaded.success)
             {
-                return DeviceErrorCode.DataTransmissionError;
+                return DeviceErrorCode.CommunicationError;
             }
 
             bool isCommentPhotoDataUploaded;
@@ -193,7 +193,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 // single result says UploadError.
                 if (!isCommentPhotoDataUploaded)
                 {
-                    return DeviceErrorCode.DataTransmissionError;
+                    return DeviceErrorCode.CommunicationError;
                 }
 
                 // Check whether any comment photo upload failed
@@ -204,16 +204,16 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                     if (result != null)
                     {
                         var transmissionResult = result.TransmissionResult;
-                        if (transmissionResult == CommentPhotoDeviceUploadResultStateType.UploadError)
+                        if (transmissionResult == CommentPhotoDeviceUploadResultStateType.UploadFailed)
                         {
-                            return DeviceErrorCode.PhotoCommentNotFinish;
+                            return DeviceErrorCode.CommandExecutionError;
                         }
                     }
                 }
             }
             catch (Exception)
             {
-                return DeviceErrorCode.DataTransmissionError;
+                return DeviceErrorCode.CommunicationError;
             }
             
             // The reboot runs only when patient data and every photo upload succeeded.
@@ -242,7 +242,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 // otherwise the caller gets null.
                 var asagDevice = deviceInformationTryResult != null &&
                                  deviceInformationTryResult.Item2 ==
-                                 DeviceErrorCode.NoError
+                                 DeviceErrorCode.None
                     ? deviceInformationTryResult.Item1 : null;
 
                 return asagDevice;

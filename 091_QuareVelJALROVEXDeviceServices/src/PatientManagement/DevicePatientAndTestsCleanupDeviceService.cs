@@ -64,19 +64,19 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             if (communicationChannel == null)
                 throw new ArgumentNullException(nameof(communicationChannel));
 
-            var messageContainer = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messageContainerSourceId);
+            var messageContainer = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerSourceId);
 
-            // Besides patient and test records, this list also clears the device and customer
-            // record types.
+            // The patient records, the records that belong to a patient, and the screening test
+            // records.
             var flashRecordsToDelete = new List<FlashDataRecordIdentifier>
                                        {
-                                           FlashDataRecordIdentifier.FLD_DEVICE, FlashDataRecordIdentifier.FLD_CUSTOMER, FlashDataRecordIdentifier.FLD_PATIENT, FlashDataRecordIdentifier.FLD_PATIENT_MEMO, FlashDataRecordIdentifier.FLD_TFP1, FlashDataRecordIdentifier.FLD_FVC, FlashDataRecordIdentifier.FLD_FVC_FLOWVOLUME, FlashDataRecordIdentifier.FLD_FVC_RAW, FlashDataRecordIdentifier.FLD_FVC_VOLUMETIME, FlashDataRecordIdentifier.FLD_FVCFILTERED, FlashDataRecordIdentifier.FLD_FVCFILTERED_FLOWVOLUME, FlashDataRecordIdentifier.FLD_FVCFILTERED_VOLUMETIME
+                                           FlashDataRecordIdentifier.PatientRecord, FlashDataRecordIdentifier.FreeTextCommentRecord, FlashDataRecordIdentifier.PredefinedCommentAssociationRecord, FlashDataRecordIdentifier.RiskIndicatorAssociationRecord, FlashDataRecordIdentifier.PatientStatusRecord, FlashDataRecordIdentifier.PatientScreeningInformation, FlashDataRecordIdentifier.AbrScreeningRecord, FlashDataRecordIdentifier.DpoaeScreeningRecord, FlashDataRecordIdentifier.TeoaeScreeningRecord, FlashDataRecordIdentifier.AlgoAbrRecord
                                        };
 
             foreach (var flashRecordIdentifier in flashRecordsToDelete)
             {
                 if (!await _deleteDeviceRecordByTypeService.TryDeleteAsync(communicationChannel, flashRecordIdentifier, cancellationToken))
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.CleanupPatientAndTestsFailed_ConfigurationStorageCleanupFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordTypeFailed_ConfigurationRecordTypeDeleteFailedMessage, flashRecordIdentifier));
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeletedFlashRecordByIdFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordTypeFailed_ConfigurationRecordTypeDeleteFailedMessage, flashRecordIdentifier));
             }
 
             return true;
@@ -98,22 +98,22 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             // even if the source is lazy.
             var patientIdsToDelete = patientIds.ToList();
 
-            var messageContainer = _containerManagerService.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messageContainerSourceId);
+            var messageContainer = _containerManagerService.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerSourceId);
 
             var deviceInformationResult = await _deviceInformationService.TryGetAsync(communicationChannel, cancellationToken);
             // If the device information query fails, only a message is added and the method keeps
             // going. A null device then fails every firmware check below, so batches stay at one
             // ID.
-            if (deviceInformationResult?.Item2 != DeviceErrorCode.Success)
-                messageContainer.Add(AsagDeviceDataSynchronizationCategory.UpdateAsagFirmwareFailed_QueryDeviceInformationFailed, StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFailed_QueryDeviceInfoFailedMessage);
+            if (deviceInformationResult?.Item2 != DeviceErrorCode.None)
+                messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceCommunicationError, StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFailed_QueryDeviceInfoFailedMessage);
             var device = deviceInformationResult?.Item1;
 
             var idsBlockSize = 1;
             // Only devices of these types with at least the given firmware build get the
             // configured block size. All other devices delete one ID per command.
-            var isAngioMateWithCleanupByPatientIdBlockSize = device?.DeviceType == (int)DeviceType.BluetoothAngioMate && device.FirmwareBuild >= 12291;
-            var isTablettWithCleanupByPatientIdBlockSize = device?.DeviceType == (int)DeviceType.Tabletts && device.FirmwareBuild >= 12562;
-            var isCompactFlashAdapterWithCleanupByPatientIdBlockSize = (device?.DeviceType == (int)DeviceType.CompactFlashAdapter || device?.DeviceType == (int)DeviceType.SmartCard || device?.DeviceType == (int)DeviceType.UsbAdapter || device?.DeviceType == (int)DeviceType.BluetoothAdapter || device?.DeviceType == (int)DeviceType.SerialAdapter || device?.DeviceType == (int)DeviceType.WirelessAdapter || device?.DeviceType == (int)DeviceType.NetworkAdapter || device?.DeviceType == (int)DeviceType.MemoryStick || device?.DeviceType == (int)DeviceType.DockingStation) && device.FirmwareBuild >= 12548;
+            var isAngioMateWithCleanupByPatientIdBlockSize = device?.DeviceType == (int)DeviceType.Algo7I && device.FirmwareBuild >= 12291;
+            var isTablettWithCleanupByPatientIdBlockSize = device?.DeviceType == (int)DeviceType.QScreen && device.FirmwareBuild >= 12562;
+            var isCompactFlashAdapterWithCleanupByPatientIdBlockSize = (device?.DeviceType == (int)DeviceType.Senti || device?.DeviceType == (int)DeviceType.Sentiero || device?.DeviceType == (int)DeviceType.SentiPlus || device?.DeviceType == (int)DeviceType.SentieroAdvanced || device?.DeviceType == (int)DeviceType.SentieroPlus || device?.DeviceType == (int)DeviceType.SentieroScreen || device?.DeviceType == (int)DeviceType.SentieroTymp || device?.DeviceType == (int)DeviceType.SentieroTympScreen || device?.DeviceType == (int)DeviceType.SentieroAbrScreen) && device.FirmwareBuild >= 12548;
             if (isAngioMateWithCleanupByPatientIdBlockSize || isTablettWithCleanupByPatientIdBlockSize || isCompactFlashAdapterWithCleanupByPatientIdBlockSize)
                 idsBlockSize = _loadDeviceSynchronizationSettingsService.Load().CleanupByPatientIdBlockSize;
 
@@ -125,7 +125,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
                 var idCollection = patientIdsToDelete.Skip(batchStart).Take(idsBlockSize);
                 if (!await _deleteDeviceRecordByIdService.TryDeleteAsync(communicationChannel, idCollection, cancellationToken))
-                    messageContainer.Add(AsagDeviceDataSynchronizationCategory.CleanupPatientAndTestsFailed_ConfigurationCleanupFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordIdFailed_ConfigurationRecordIdDeleteFailedMessage, $"{batchStart} - {batchStart + idsBlockSize}"));
+                    messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeletedFlashRecordTypeFailed, string.Format(StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordIdFailed_ConfigurationRecordIdDeleteFailedMessage, $"{batchStart} - {batchStart + idsBlockSize}"));
             }
 
             return true;

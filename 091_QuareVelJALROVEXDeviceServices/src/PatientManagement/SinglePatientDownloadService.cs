@@ -91,28 +91,28 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             // Cancellation is checked before the execution state, so a cancelled command is
             // reported as cancelled rather than as a communication failure.
             if (cancellationToken.IsCancellationRequested)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorOperationCanceled);
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.OperationCancelled);
 
-            if (checkReadinessCommand.ExecutionState != DeviceCommandState.SucceededWithAcknowledge)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorCommunicationFailed);
+            if (checkReadinessCommand.ExecutionState != DeviceCommandState.Performed)
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.CommunicationError);
 
             // A ready answer with no payload ends the call as Success with a fresh empty set, and
             // no license check or download happens.
             if (!checkReadinessCommand.ReceivedPayloadData.Any())
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(_createDataExchangeResultSetService.Create(), DeviceErrorCode.Success);
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(_createDataExchangeResultSetService.Create(), DeviceErrorCode.None);
 
             // The payload is read as a 16-bit device error code. Only the two prompt codes stop
             // the call here; any other value carries on to the license check.
             var deviceError = _deviceRawDataDeserializationService.Deserialize<ushort>(checkReadinessCommand.ReceivedPayloadData.ToArray());
-            if (deviceError == (int)DeviceErrorCode.ErrorDevicePromptDefaultSettings)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorDevicePromptDefaultSettings);
-            if (deviceError == (int)DeviceErrorCode.ErrorDevicePromptUnread)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorDevicePromptUnread);
+            if (deviceError == (int)DeviceErrorCode.DeviceInMeasuringMode)
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.DeviceInMeasuringMode);
+            if (deviceError == (int)DeviceErrorCode.DeviceWaitsForUserLogin)
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.DeviceWaitsForUserLogin);
 
             var licenseResult = await _deviceLicenseQueryService.GetLicenseAsync(communicationChannelService, cancellationToken);
             // A missing license result counts the same as having no communication license.
             if (licenseResult == null || !licenseResult.HasCommunicationLicense)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorLicenseMissing);
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.NoCommunicationLicense);
 
             //query patient by id
             var deviceRawData = _deviceRawDataSerializationService.Serialize<Guid>(patientId);
@@ -127,10 +127,10 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             await _deviceCommandExecutionService.ExecuteAsync(prepareFlashWithPatientCommand, cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorOperationCanceled);
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.OperationCancelled);
 
-            if (prepareFlashWithPatientCommand.ExecutionState != DeviceCommandState.SucceededWithAcknowledge)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorCommunicationFailed);
+            if (prepareFlashWithPatientCommand.ExecutionState != DeviceCommandState.Performed)
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.CommunicationError);
 
             // The variable is reused for the download command, so the checks below apply to the
             // download, not to the prepare step.
@@ -140,10 +140,10 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             await _deviceCommandExecutionService.ExecuteAsync(prepareFlashWithPatientCommand, cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorOperationCanceled);
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.OperationCancelled);
 
-            if (prepareFlashWithPatientCommand.ExecutionState != DeviceCommandState.SucceededWithAcknowledge)
-                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.ErrorCommunicationFailed);
+            if (prepareFlashWithPatientCommand.ExecutionState != DeviceCommandState.Performed)
+                return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(dataExchangeResultSet, DeviceErrorCode.CommunicationError);
 
             var receivedData = prepareFlashWithPatientCommand.ReceivedPayloadData.ToArray();
             // An empty download leaves the empty set created at the start, and the result becomes
@@ -167,7 +167,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             if (patientIds != null && patientIds.Any())
                 await _patientRelatedDataCopyService.CopyAsync(patientIds, dataExchangeResultSet, filteredDataExchangeResultSet, false, cancellationToken);
 
-            return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(filteredDataExchangeResultSet, DeviceErrorCode.Success);
+            return new Tuple<IDataExchangeResultSet, DeviceErrorCode>(filteredDataExchangeResultSet, DeviceErrorCode.None);
         }
 
         #endregion

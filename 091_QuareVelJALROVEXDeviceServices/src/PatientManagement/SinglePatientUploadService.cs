@@ -95,15 +95,15 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             // Cancellation is checked before the state after every command, so a cancelled run
             // reports OperationCanceled and not a connection failure.
             if (cancellationToken.IsCancellationRequested)
-                return DeviceErrorCode.OperationCanceled;
+                return DeviceErrorCode.OperationCancelled;
 
-            if (checkReadinessCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded)
-                return DeviceErrorCode.InstrumentNotConnected;
+            if (checkReadinessCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
+                return DeviceErrorCode.CommunicationError;
 
             // An empty readiness reply counts as Success and skips the upload, switch and screen
             // steps entirely.
             if (checkReadinessCommand.ReceivedPayloadData.Any() == false)
-                return DeviceErrorCode.Success;
+                return DeviceErrorCode.None;
 
             // A reply of only one byte keeps this at 0, so it matches neither error code below and
             // the upload goes on.
@@ -118,10 +118,10 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             }
 
             if ((int?)deviceErrorCodePayload == 0x8047)
-                return DeviceErrorCode.InstrumentNotReady;
+                return DeviceErrorCode.DeviceInMeasuringMode;
 
             if ((int?)deviceErrorCodePayload == 0x8046)
-                return DeviceErrorCode.InstrumentHardwareDamaged;
+                return DeviceErrorCode.CommonError;
 
             // The patient is wrapped in a result set because the serializer takes a result set,
             // not a single entity.
@@ -129,7 +129,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
 
             dataExchangeResultSet.AddEntity<QuareVel.PatientManagement.Model.Patient>(patient);
 
-            var deviceData = _deviceRawDataSerializationService.Serialize(asagDevice, dataExchangeResultSet);
+            var deviceData = _deviceRawDataSerializationService.Serialize(asagDevice, dataExchangeResultSet, asagDevice.Localizations, asagDevice.Language);
 
             var prepareFlashWithPatientCommand = QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommands.AppendToInstrumentFlash;
 
@@ -140,10 +140,10 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             await _deviceCommandExecutionService.ExecuteAsync(prepareFlashWithPatientCommand, cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
-                return DeviceErrorCode.OperationCanceled;
+                return DeviceErrorCode.OperationCancelled;
 
-            if (prepareFlashWithPatientCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded)
-                return DeviceErrorCode.InstrumentNotConnected;
+            if (prepareFlashWithPatientCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
+                return DeviceErrorCode.CommunicationError;
 
 
             // The order is fixed. The device takes the new patient only after switching to it, and
@@ -153,10 +153,10 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             await _deviceCommandExecutionService.ExecuteAsync(switchToLatestPatientCommand, cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
-                return DeviceErrorCode.OperationCanceled;
+                return DeviceErrorCode.OperationCancelled;
 
-            if (switchToLatestPatientCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded)
-                return DeviceErrorCode.InstrumentNotConnected;
+            if (switchToLatestPatientCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
+                return DeviceErrorCode.CommunicationError;
 
 
             var activatScreen = QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommands.ActivateScreen;
@@ -170,12 +170,12 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             await _deviceCommandExecutionService.ExecuteAsync(activatScreen, cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
-                return DeviceErrorCode.OperationCanceled;
+                return DeviceErrorCode.OperationCancelled;
 
-            if (activatScreen.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Succeeded)
-                return DeviceErrorCode.InstrumentNotConnected;
+            if (activatScreen.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
+                return DeviceErrorCode.CommunicationError;
 
-            return DeviceErrorCode.Success;
+            return DeviceErrorCode.None;
         }
 
         #endregion IUploadSinglePatientDataService implementation

@@ -28,6 +28,7 @@ namespace QuareVel.JALROVEX.Model.DeviceSynchronization
         DeviceFlashDataError =                   106,
         DeviceCommandExecutionError =            107,
         DeviceGeneralError =                     108,
+        DeviceReadyWithoutTypeInformation =      109,
 
         // test data download
         DataDownloadInfo =                       500,

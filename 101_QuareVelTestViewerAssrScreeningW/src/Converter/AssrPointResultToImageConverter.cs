@@ -19,9 +19,9 @@ namespace QuareVel.TestViewer.Assr.Screening.Wpf.Converter
         /// </summary>
         private readonly IReadOnlyDictionary<AssrPointResult, string> _imageNameDictionary = new Dictionary<AssrPointResult, string>()
         {
-            { AssrPointResult.None, nameof(IconResources.TestIncomplete) },
-            { AssrPointResult.TestPass, nameof(IconResources.TestPass) },
-            { AssrPointResult.TestRefer, nameof(IconResources.TestRefer) }
+            { AssrPointResult.Empty, nameof(IconResources.TestIncomplete) },
+            { AssrPointResult.Pass, nameof(IconResources.TestPass) },
+            { AssrPointResult.Referred, nameof(IconResources.TestRefer) }
         };
 
         /// <summary>
@@ -36,14 +36,14 @@ namespace QuareVel.TestViewer.Assr.Screening.Wpf.Converter
         {
             Initialize();
 
-            // Unknown values, nulls and results with no icon all fall back to the None image.
+            // Unknown values, nulls and results with no icon all fall back to the Empty image.
             if (value is AssrPointResult assrPointResult &&
                 _testResultImageDictionary.ContainsKey(assrPointResult))
             {
                 return _testResultImageDictionary[assrPointResult];
             }
 
-            return _testResultImageDictionary[AssrPointResult.None];
+            return _testResultImageDictionary[AssrPointResult.Empty];
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -7,8 +7,7 @@ using System.Windows.Media;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
 
 /// <summary>
-/// Maps a DeviceEarCode to a trace brush: left and air-conduction left are blue, right red, bone
-/// and middle left black.
+/// Maps a DeviceEarCode to a trace brush: left is blue, right red.
 /// </summary>
 public class DeviceEarToTraceColorConverter : IValueConverter
 {
@@ -32,12 +31,7 @@ public class DeviceEarToTraceColorConverter : IValueConverter
 
    private readonly IReadOnlyDictionary<DeviceEarCode, Color> _earColorDictionary = new Dictionary<DeviceEarCode, Color>
    {
-      {DeviceEarCode.Left, Colors.Blue},
-      {DeviceEarCode.ACLeft, Colors.Blue},
-      {DeviceEarCode.Right, Colors.Red},
-      {DeviceEarCode.ACRight, Colors.Red},
-      {DeviceEarCode.Boneleft, Colors.Black},
-      {DeviceEarCode.ACBoneleft, Colors.Black},
-      {DeviceEarCode.Middleleft, Colors.Black}
+      {DeviceEarCode.LeftEar, Colors.Blue},
+      {DeviceEarCode.RightEar, Colors.Red}
    };
 }

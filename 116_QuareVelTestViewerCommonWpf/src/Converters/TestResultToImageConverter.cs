@@ -12,19 +12,19 @@ using QuareVel.TestViewer.Common.Wpf.Resources;
 
 public class TestResultToImageConverter : IValueConverter
 {
-   private IReadOnlyDictionary<AsagTestResultDetail, string?> _imageNameDictionary
-      = new Dictionary<AsagTestResultDetail, string?>
+   private IReadOnlyDictionary<JalrovexTestResultDetail, string?> _imageNameDictionary
+      = new Dictionary<JalrovexTestResultDetail, string?>
       {
-         {AsagTestResultDetail.NotDetermined, "TestIncomplete"},
-         {AsagTestResultDetail.Pass, "TestPass"},
-         {AsagTestResultDetail.Refer, "TestRefer"}
+         {JalrovexTestResultDetail.Undefined, "TestIncomplete"},
+         {JalrovexTestResultDetail.Pass, "TestPass"},
+         {JalrovexTestResultDetail.Referred, "TestRefer"}
       };
 
    /// <summary>
    /// Built once per converter instance by Initialize; entries whose image resource is missing hold
    /// null.
    /// </summary>
-   private IReadOnlyDictionary<AsagTestResultDetail, BitmapImage?>? _testResultImageDictionary;
+   private IReadOnlyDictionary<JalrovexTestResultDetail, BitmapImage?>? _testResultImageDictionary;
 
    private bool _isInitialized;
    private object _initializationLocker = new();
@@ -35,7 +35,7 @@ public class TestResultToImageConverter : IValueConverter
       // use.
       Initialize();
 
-      if (value is AsagTestResultDetail resultDetail)
+      if (value is JalrovexTestResultDetail resultDetail)
       {
          if (_testResultImageDictionary?.ContainsKey(resultDetail) ?? false)
          {
@@ -44,7 +44,7 @@ public class TestResultToImageConverter : IValueConverter
       }
 
       // value invalid => incomplete
-      return _testResultImageDictionary?[AsagTestResultDetail.NotDetermined]!;
+      return _testResultImageDictionary?[JalrovexTestResultDetail.Undefined]!;
    }
 
    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -68,7 +68,7 @@ public class TestResultToImageConverter : IValueConverter
             return;
          }
 
-         var testResultImageDictionary = new Dictionary<AsagTestResultDetail, BitmapImage?>();
+         var testResultImageDictionary = new Dictionary<JalrovexTestResultDetail, BitmapImage?>();
          foreach (var imageNameKvp in _imageNameDictionary)
          {
             if (imageNameKvp.Value != null)

@@ -32,19 +32,21 @@ public class TestSettingTemplateSelector : DataTemplateSelector
 
         case "TestInformation":
 
-          // Test types other than DPOAE, TEOAE, ABR and ASSR drop to the end and get null.
+          // The test types set by TestSettingsViewerViewModel for DPOAE, TEOAE, ABR and ASSR tests;
+          // others drop to the end and get null.
           switch (test.TestType)
           {
-            case TestType.DPOAE:
+            case TestType.DpoaeDiagnostic:
               return DpoaeScreeningTestInformationTemplate;
 
-            case TestType.TEOAE:
+            case TestType.TeoaeQuick:
               return TeoaeScreeningTestInformationTemplate;
 
-            case TestType.ABR:
+            case TestType.AbrQuick:
               return AbrScreeningTestInformationTemplate;
 
-            case TestType.ASSR:
+            case TestType.Assr:
+            case TestType.AssrScreening:
               return AssrScreeningTestInformationTemplate;
           }
 

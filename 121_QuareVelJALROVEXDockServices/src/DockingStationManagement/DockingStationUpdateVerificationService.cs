@@ -36,7 +36,7 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
         private readonly ILoadQDockEpromInformationService _qDockEpromService;
         private readonly ILoadConfigurationService<QDockSynchronizationConfiguration> _loadDockingStationSynchronizationConfiguration;
         private readonly IMessagingContainerManagerService _messagingContainerManager;
-        private readonly Lazy<QDockSoftware> _lazyLatestDockPackage;
+        private readonly Lazy<Contracts.Model.DockPackages.QDockSoftware> _lazyLatestDockPackage;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DockingStationUpdateVerificationService"/> class.
@@ -74,7 +74,7 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
             this._logger = logFactoryService.Create(Constants.LoggerName);
             // The latest package is fetched once, on first use, and then reused by every later
             // check on this instance.
-            _lazyLatestDockPackage = new Lazy<QDockSoftware>(() => dockPackageProviderService.GetLatest(true));
+            _lazyLatestDockPackage = new Lazy<Contracts.Model.DockPackages.QDockSoftware>(() => dockPackageProviderService.GetLatest(true));
         }
 
         /// <inheritdoc />
@@ -119,8 +119,8 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
                     _logger.Error(exception, "Failure getting communication channel.");
                     // Reports a busy or missing station to the messaging container before
                     // rethrowing to the outer catch.
-                    var messagingService = _messagingContainerManager.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(serviceContainerId);
-                    messagingService.Add(AsagDeviceDataSynchronizationCategory.CommunicationError, DockResources.DockingStationUpdateVerificationService_DockingStationBusyOrNotFound);
+                    var messagingService = _messagingContainerManager.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(serviceContainerId);
+                    messagingService.Add(JalrovexDeviceDataSynchronizationCategory.CommunicationError, DockResources.DockingStationUpdateVerificationService_DockingStationBusyOrNotFound);
                     // Cancellation is excluded from the filter, so it propagates without this
                     // message.
                     throw;

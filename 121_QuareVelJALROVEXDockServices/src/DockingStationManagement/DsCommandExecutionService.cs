@@ -49,7 +49,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
     #region public members
 
     /// <inheritdoc />
-    public (DsCommandState CommandState, byte[] commandRespond) Execute(IJalrovexDeviceSynchronizationContext deviceSynchronizationContext, DsCommandBase dsCommand)
+    public (DsCommandState Result, byte[] ResultBytes) Execute(IAsagDeviceSynchronizationContext deviceSynchronizationContext, DsCommandBase dsCommand)
     {
         //get communication service
         var communicationService = deviceSynchronizationContext.CommunicationChannelService
@@ -160,7 +160,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
     }
 
     /// <inheritdoc />
-    public async Task<(DsCommandState CommandExecutionState, byte[] commandRespond)> ExecuteAsync(IJalrovexDeviceSynchronizationContext deviceSynchronizationContext, DsCommandBase dsCommand, CancellationToken cancellationToken)
+    public async Task<(DsCommandState Result, byte[] ResultBytes)> ExecuteAsync(IAsagDeviceSynchronizationContext deviceSynchronizationContext, DsCommandBase dsCommand, CancellationToken cancellationToken)
     {
         //get communication service
         var communicationChannelService = deviceSynchronizationContext.CommunicationChannelService

@@ -12,7 +12,6 @@ using QuareVel.TestViewer.Abr.Viewer.UiData;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Model;
 using QuareVel.Infrastructure.Logging.Services;
-using QuareVel.Resources;
 
 namespace QuareVel.TestViewer.Abr.Services
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms.DataVisualization.Charting;
-using QuareVel.TestViewer.Abr.Services.Resources;
 
 
 namespace QuareVel.TestViewer.Abr.Services

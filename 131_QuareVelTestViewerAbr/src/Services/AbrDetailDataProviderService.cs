@@ -2,14 +2,12 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DevExpress.Mvvm.Native;
 using QuareVel.AudiologyTestManagement.Extensions.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Abr.Contracts.Services;
 using QuareVel.TestViewer.Abr.Helper;
 using QuareVel.TestViewer.Abr.Viewer.UiData;
-using QuareVel.TestViewer.Abr.Services.Resources;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 
 

@@ -6,7 +6,6 @@ using QuareVel.AudiologyTestManagement.Extensions.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr.NormArea;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Extensions;
 using System.Windows.Forms.DataVisualization.Charting;
 using QuareVel.TestViewer.Abr.Contracts.Services;
 using QuareVel.TestViewer.Abr.Helper;
@@ -111,7 +110,7 @@ namespace QuareVel.TestViewer.Abr.Services
 
             // The merge options draw weighted averages, so the norm areas below are placed against
             // those traces and not the raw ones.
-            var list = traceSortOption == AbrTraceSortOption.SortAndMerge || traceSortOption == AbrTraceSortOption.SortAndMergeByStimulusLevelName
+            var list = traceSortOption == AbrTraceSortOption.WeightedAverage || traceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces
                            ? weightedAverageTraces?.Values
                            : uiAbrTraces?.Values;
 
@@ -136,27 +135,27 @@ namespace QuareVel.TestViewer.Abr.Services
             //NOTE: Inject the ore formated AbrTraces
             switch (traceSortOption)
             {
-                case AbrTraceSortOption.SortChronologically:
+                case AbrTraceSortOption.Chronologically:
                     _abrChartDataProviderService.InjectAbrTraceSeriesOrderedChronologically(testDetail, uiAbrTraces, scalingFactor, false, maxY, ref minX, ref maxX);
                     break;
 
-                case AbrTraceSortOption.SortByStimulusLevel:
+                case AbrTraceSortOption.ByStimulusLevel:
                     _abrChartDataProviderService.InjectAbrTraceSeriesOrderedByStimulusLevel(testDetail, uiAbrTraces, false /* isMergedTraces */, scalingFactor, false, maxY, ref minX, ref maxX);
                     break;
 
-                case AbrTraceSortOption.SortByStimulusLevelAndOverlap:
+                case AbrTraceSortOption.Overlapped:
                     _abrChartDataProviderService.InjectAbrTraceSeriesOverlappedAndOrderedByStimulusLevel(testDetail, uiAbrTraces, scalingFactor, false, maxY, ref minX, ref maxX);
                     break;
 
-                case AbrTraceSortOption.SortAndMerge:
+                case AbrTraceSortOption.WeightedAverage:
                     _abrChartDataProviderService.InjectAbrWeightedTraceSeriesByStimulusLevel(testDetail, weightedAverageTraces, false, scalingFactor, maxY, ref minX, ref maxX);
                     break;
 
-                case AbrTraceSortOption.SortByStimulusLevelName:
+                case AbrTraceSortOption.CustomizedAbrTraces:
                     _abrChartDataProviderService.InjectAbrTraceSeriesOrderedByStimulusLevel(testDetail, uiAbrTraces, true, scalingFactor, false, maxY, ref minX, ref maxX);
                     break;
 
-                case AbrTraceSortOption.SortAndMergeByStimulusLevelName:
+                case AbrTraceSortOption.CustomizedWeightedAverageTraces:
                     _abrChartDataProviderService.InjectAbrWeightedTraceSeriesByStimulusLevel(testDetail, weightedAverageTraces, true, scalingFactor, maxY, ref minX, ref maxX);
                     break;
             }

@@ -55,8 +55,8 @@ namespace QuareVel.TestViewer.Abr.Services
 
             result.AbrTraceSortOption = (int) abrViewModel.AbrTraceSortOption;
 
-            bool isWeightedChart = abrViewModel.AbrTraceSortOption == AbrTraceSortOption.User40Percent ||
-                                   abrViewModel.AbrTraceSortOption == AbrTraceSortOption.User60Percent;
+            bool isWeightedChart = abrViewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage ||
+                                   abrViewModel.AbrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces;
             // Positions come from the weighted traces for the two weighted sort options and from
             // the plain traces otherwise.
             result.AbrTracesYPositions = GetYStorePositions(isWeightedChart ? abrViewModel.UiWeightedAbrTraces : abrViewModel.UiAbrTraces);
@@ -201,7 +201,7 @@ namespace QuareVel.TestViewer.Abr.Services
             result.AbrTraceToShow = abrTestInformation.AbrTracesToShow;
 
             // ECochG always uses the latest-measurement sort, whatever chart type was saved.
-            result.AbrTraceSortOption = abrTestInformation.IsECochG() ? (int) AbrTraceSortOption.LatestMeasurement : abrTestInformation.SelectedAbrChartType ?? (int) AbrTraceSortOption.Chronological;
+            result.AbrTraceSortOption = abrTestInformation.IsECochG() ? (int) AbrTraceSortOption.Chronologically : abrTestInformation.SelectedAbrChartType ?? (int) AbrTraceSortOption.Chronologically;
 
             result.AbrTracesYPositions = abrTestInformation.AbrTracesYPositions;
 

@@ -1,4 +1,4 @@
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.Abr.Contracts.Services;
 using QuareVel.TestViewer.Abr.Contracts.Services.Layout;
 using QuareVel.TestViewer.Abr.Services.LatencyDiagram;

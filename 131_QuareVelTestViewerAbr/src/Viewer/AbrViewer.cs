@@ -17,10 +17,10 @@ using QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer;
 using QuareVel.TestViewer.Abr.Viewer.LatencyDetails;
 using QuareVel.TestViewer.Abr.Viewer.LatencyDiagram;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestComments;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestComments;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 using QuareVel.UserInterface.WindowsForms.Extensions;
 
 namespace QuareVel.TestViewer.Abr.Viewer

@@ -1,11 +1,11 @@
 using QuareVel.AudiologyTestManagement.Model.Abr;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.TestViewer.Abr.Viewer.AbrChartViewer;
 using QuareVel.TestViewer.Abr.Viewer.AbrChartViewerSetting;
 using QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer;
 using QuareVel.TestViewer.Abr.Viewer.LatencyDetails;
 using QuareVel.TestViewer.Abr.Viewer.LatencyDiagram;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers;
 using System;
 
 namespace QuareVel.TestViewer.Abr.Viewer

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -10,13 +10,16 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Assr;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Assr;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.FlashDataManagement.Contracts.Services.ValueConverter;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
+using SubReportContentType = QuareVel.UserInterface.Model.Reports.SubReports.SubReportContentType;
 
 namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 {
@@ -36,8 +39,8 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
         [NotNull]
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
                                                                                                     ReportPaperFormat.A4,
-                                                                                                    SubReportPageConsumption.New,
-                                                                                                    SubReports.SubReportContentType.AssrDetail, 
+                                                                                                    SubReportPageConsumption.HalfPage,
+                                                                                                    SubReportContentType.TestDetail, 
                                                                                                     typeof(AssrDetailReportA4),
                                                                                                     AssrTestInformation.TestTypeSignature);
 
@@ -120,18 +123,18 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             XRControl lastControl;
             switch (testDetail.Ear)
             {
-                // Binaural, Right and Unknown all print both ears, right first, then left; any
-                // other ear code prints only the table for that ear.
-                case DeviceEarCode.Binaural:
-                case DeviceEarCode.Right:
-                case DeviceEarCode.Unknown:
+                // Binaural, Right and an unknown ear all print both ears, right first, then left;
+                // any other ear code prints only the table for that ear.
+                case DeviceEarCode.BothEars:
+                case DeviceEarCode.RightEar:
+                case null:
                     {
                         var xrRightEarLabel = new XRLabel{Text = CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__RightEar};
                         // Adaptive tests stack the ear tables below the chart container, other
                         // tests directly below the settings label, each 10 units apart.
                         Detail.AddControlToBand(xrRightEarLabel, isAdaptiveTest ? (XRControl)winControlContainer2 : xrLabelTestSettings, 10);
 
-                        var xrRightEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.Right, testDetail, Font, _convertFlashToPcDataValueService);
+                        var xrRightEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.RightEar, testDetail, Font, _convertFlashToPcDataValueService);
                         // Keeps each ear table in one piece rather than splitting it across a page
                         // break.
                         xrRightEarTable.KeepTogether = true;
@@ -140,7 +143,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                         var xrLeftEarLabel = new XRLabel{Text = CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__LeftEar};
                         Detail.AddControlToBand(xrLeftEarLabel, xrRightEarTable, 10);
 
-                        var xrLeftEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.Left, testDetail, Font, _convertFlashToPcDataValueService);
+                        var xrLeftEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.LeftEar, testDetail, Font, _convertFlashToPcDataValueService);
                         xrLeftEarTable.KeepTogether = true;
                         Detail.AddControlToBand(xrLeftEarTable, xrLeftEarLabel, 10);
                         lastControl = xrLeftEarTable;

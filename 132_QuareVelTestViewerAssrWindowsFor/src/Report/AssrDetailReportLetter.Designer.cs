@@ -5,6 +5,8 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Model.Assr;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 {
@@ -16,7 +18,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 		/// The subreport information for this report
 		/// </summary>
 		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
-			ReportPaperFormat.Letter, SubReportPageConsumption.SinglePage, SubReportContentType.ReportDetail, typeof(AssrDetailReportLetter), AssrTestInformation.TestTypeSignature);
+			ReportPaperFormat.Letter, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(AssrDetailReportLetter), AssrTestInformation.TestTypeSignature);
 		#endregion
 
 

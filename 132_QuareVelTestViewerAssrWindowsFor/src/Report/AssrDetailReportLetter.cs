@@ -9,7 +9,7 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Assr;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Assr;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.FlashDataManagement.Contracts.Services.ValueConverter;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;

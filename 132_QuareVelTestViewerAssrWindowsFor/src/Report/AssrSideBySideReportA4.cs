@@ -12,7 +12,10 @@ using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
-using ParameterNames = QuareVel.Common.Signatures;
+using ParameterNames = QuareVel.Signatures;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
+using SubReportContentType = QuareVel.UserInterface.Model.Reports.SubReports.SubReportContentType;
 
 namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 {
@@ -23,8 +26,8 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.A4,
-            SubReportPageConsumption.Portrait,
-            SubReports.SubReportContentType.SideBySideReport,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof (AssrSideBySideReportA4),
             AssrTestInformation.TestTypeSignature);
 
@@ -133,8 +136,8 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             }
 
             // Both column headers get the same header box layout from the same test.
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, assrTestInformation);
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, assrTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, (AudiologyTestInformation)audiologyTestInformationEntry, assrTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, (AudiologyTestInformation)audiologyTestInformationEntry, assrTestInformation);
 
             string summaryText = AssrViewHelper.GetTestParameterSummary(assrTestInformation.GetAssrPointList(_convertFlashToPcDataValueService).ToList());
 
@@ -158,20 +161,20 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                 AssrViewHelper.InitializeAssrAdaptiveChart(_assrAdaptiveChart);
                 // For binaural tests the first chart shows the right ear and the second chart the
                 // left ear, matching the right/left column order.
-                if (assrTestInformation.Ear == DeviceEarCode.Binaural)
+                if (assrTestInformation.Ear == DeviceEarCode.BothEars)
                 {
                     AssrViewHelper.InitializeAssrAdaptiveChart(_assrAdaptiveChart2);
                     AssrViewHelper.UpdateAssrThresholdChart(
                                 assrTestInformation,
                                 _assrAdaptiveChart,
                                 _convertFlashToPcDataValueService,
-                                DeviceEarCode.Right
+                                DeviceEarCode.RightEar
                                 );
                     AssrViewHelper.UpdateAssrThresholdChart(
                         assrTestInformation,
                         _assrAdaptiveChart2,
                         _convertFlashToPcDataValueService,
-                        DeviceEarCode.Left
+                        DeviceEarCode.LeftEar
                         );
                 }
                 else
@@ -186,18 +189,18 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                                 assrTestInformation,
                                 _assrAdaptiveChart,
                                 _convertFlashToPcDataValueService,
-                                DeviceEarCode.Binaural
+                                DeviceEarCode.BothEars
                                 );
                 }
             }
 
-            if (assrTestInformation.Ear == DeviceEarCode.Binaural)
+            if (assrTestInformation.Ear == DeviceEarCode.BothEars)
             {
                 // Each table is placed 10 below the chart container when adaptive, and otherwise
                 // below the settings label, because the chart containers were removed from the
                 // band for non-adaptive tests.
                 XRTable table = AssrViewHelper.CreateDetailXrTable(
-                    DeviceEarCode.Right,
+                    DeviceEarCode.RightEar,
                     assrTestInformation,
                     Font,
                     _convertFlashToPcDataValueService);
@@ -211,7 +214,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                     10);
 
                 XRTable leftEarTable = AssrViewHelper.CreateDetailXrTable(
-                    DeviceEarCode.Left,
+                    DeviceEarCode.LeftEar,
                     assrTestInformation,
                     Font,
                     _convertFlashToPcDataValueService);

@@ -12,14 +12,17 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Assr;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Assr;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.FlashDataManagement.Contracts.Services.ValueConverter;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
-using static QuareVel.Common.Signatures;
+using static QuareVel.Signatures;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
+using SubReportContentType = QuareVel.UserInterface.Model.Reports.SubReports.SubReportContentType;
 
 namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 {
@@ -139,8 +142,8 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 
             #endregion
 
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, assrTestInformation);
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, assrTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, (AudiologyTestInformation)audiologyTestInformation, assrTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, (AudiologyTestInformation)audiologyTestInformation, assrTestInformation);
 
             // The point list is materialized once and passed to the summary.
             var parameterSetting = AssrViewHelper
@@ -169,19 +172,19 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                 AssrViewHelper.InitializeAssrAdaptiveChart(_assrAdaptiveChart);
 
                 // Both ears need two charts, one per ear, each filled only with that ear's data.
-                if (assrTestInformation.Ear == DeviceEarCode.Both)
+                if (assrTestInformation.Ear == DeviceEarCode.BothEars)
                 {
                     AssrViewHelper.InitializeAssrAdaptiveChart(_assrAdaptiveChart2);
                     AssrViewHelper.UpdateAssrThresholdChart(
                         assrTestInformation, _assrAdaptiveChart, _convertFlashToPcDataValueService,
-                        DeviceEarCode.Right);
+                        DeviceEarCode.RightEar);
                     AssrViewHelper.UpdateAssrThresholdChart(
                         assrTestInformation, _assrAdaptiveChart2, _convertFlashToPcDataValueService,
-                        DeviceEarCode.Left);
+                        DeviceEarCode.LeftEar);
                 }
                 else
                 {
-                    // With a single ear, the chart receives DeviceEarCode.Both so that all points
+                    // With a single ear, the chart receives DeviceEarCode.BothEars so that all points
                     // of the test land in the one remaining chart. The unused right-hand chart and
                     // header are removed.
                     Detail.RemoveControlFromBand(assrAdaptiveChartContainer2);
@@ -189,15 +192,15 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 
                     AssrViewHelper.UpdateAssrThresholdChart(
                         assrTestInformation, _assrAdaptiveChart, _convertFlashToPcDataValueService,
-                        DeviceEarCode.Both);
+                        DeviceEarCode.BothEars);
                 }
             }
 
             // Check which ear 
-            if (assrTestInformation.Ear == DeviceEarCode.Both)
+            if (assrTestInformation.Ear == DeviceEarCode.BothEars)
             {
                 var assrDetailTable = AssrViewHelper.CreateDetailXrTable(
-                    DeviceEarCode.Right,
+                    DeviceEarCode.RightEar,
                     assrTestInformation,
                     Font,
                     _convertFlashToPcDataValueService);
@@ -212,7 +215,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                         : (XRControl)assrAdaptiveChartContainer);
 
                 assrDetailTable = AssrViewHelper.CreateDetailXrTable(
-                    DeviceEarCode.Left,
+                    DeviceEarCode.LeftEar,
                     assrTestInformation,
                     Font,
                     _convertFlashToPcDataValueService);
@@ -294,9 +297,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation
             = new SubReportInformation(
-                ReportPaperFormat.Large,
-                SubReportPageConsumption.OneHalf,
-                QuareVel.UserInterface.Model.Reports.SubReports.SubReportContentType.AudiometryAssrSideBySide,
+                ReportPaperFormat.Letter,
+                SubReportPageConsumption.FullPage,
+                SubReportContentType.TestDetail,
                 typeof(AssrSideBySideReportLetter),
                 AssrTestInformation.TestTypeSignature);
 

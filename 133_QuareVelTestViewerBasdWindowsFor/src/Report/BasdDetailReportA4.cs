@@ -6,13 +6,13 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Extensions.Basd;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Basd;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.UserInterface.Contracts.Reports;
 using ITestInformation = QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation;
 using ReportParameterSet = QuareVel.UserInterface.Model.Reports.ReportParameterSet;
-using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReportInformation;
-using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReportPageConsumption;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using ReportPaperFormat = QuareVel.UserInterface.Model.Reports.ReportPaperFormat;
 using SubReportContentType = QuareVel.UserInterface.Model.Reports.SubReports.SubReportContentType;
 
@@ -47,7 +47,7 @@ namespace QuareVel.TestViewer.Basd.WindowsForms.Report
 		/// Same as the Letter entry except for the A4 paper format, so both sizes can be picked by
 		/// paper.
 		/// </summary>
-		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.QuarterPage, SubReportContentType.Detail, typeof(BasdDetailReportA4), BasdTestInformation.TestTypeSignature);
+		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(BasdDetailReportA4), BasdTestInformation.TestTypeSignature);
 
 		public BasdDetailReportA4()
 		{

@@ -6,13 +6,13 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Extensions.Basd;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Basd;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.UserInterface.Contracts.Reports;
 using ITestInformation = QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation;
 using ReportParameterSet = QuareVel.UserInterface.Model.Reports.ReportParameterSet;
-using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReportInformation;
-using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReportPageConsumption;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using ReportPaperFormat = QuareVel.UserInterface.Model.Reports.ReportPaperFormat;
 using SubReportContentType = QuareVel.UserInterface.Model.Reports.SubReports.SubReportContentType;
 
@@ -43,7 +43,7 @@ namespace QuareVel.TestViewer.Basd.WindowsForms.Report
 		/// Describes this section to the report builder: Letter paper, a quarter page, detail
 		/// content, for this test type.
 		/// </summary>
-		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letter, SubReportPageConsumption.QuarterPage, SubReportContentType.Detail, typeof(BasdDetailReportLetter), BasdTestInformation.TestTypeSignature);
+		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letter, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(BasdDetailReportLetter), BasdTestInformation.TestTypeSignature);
 
 		public BasdDetailReportLetter()
 		{

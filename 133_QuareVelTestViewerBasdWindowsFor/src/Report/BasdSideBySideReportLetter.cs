@@ -1,7 +1,7 @@
 using QuareVel.AudiologyTestManagement.Extensions.Basd;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Basd;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
@@ -13,6 +13,8 @@ using System.Drawing.Printing;
 using System.Linq;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Basd.WindowsForms.Report
 {
@@ -22,7 +24,7 @@ namespace QuareVel.TestViewer.Basd.WindowsForms.Report
         /// Registers this report as a half-page side-by-side sub report for Letter paper, picked
         /// for tests whose type signature is the Basd one.
         /// </summary>
-        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letterpaper, SubReportPageConsumption.OneHalf, SubReportContentType.SideBySide, typeof(BasdSideBySideReportLetter), BasdTestInformation.TestTypeSignature);
+        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letter, SubReportPageConsumption.FullPage, SubReportContentType.TestDetail, typeof(BasdSideBySideReportLetter), BasdTestInformation.TestTypeSignature);
 
         /// <summary>
         /// Fixed header width; the A4 variant uses the same value so both sizes lay out alike.
@@ -116,14 +118,15 @@ namespace QuareVel.TestViewer.Basd.WindowsForms.Report
                 return;
             }
 
-            FillFields(testInformation);
+            FillFields((AudiologyTestInformation)audiologyTestInformationObject, testInformation);
         }
 
         /// <summary>
         /// Fills the fields with the tested details.
         /// </summary>
+        /// <param name="audiologyTestInformation">The stored test the header box is laid out for.</param>
         /// <param name="testInformation">The test information.</param>
-        private void FillFields(BasdTestInformation testInformation)
+        private void FillFields(AudiologyTestInformation audiologyTestInformation, BasdTestInformation testInformation)
         {
             if (testInformation == null)
             {
@@ -132,7 +135,7 @@ namespace QuareVel.TestViewer.Basd.WindowsForms.Report
 
             // The header is laid out before the values so it reflects this test even when some
             // rows are hidden.
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrSideBySideReportHeaderLabel, testInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrSideBySideReportHeaderLabel, audiologyTestInformation, testInformation);
 
             var basdResult = testInformation.PrepareResult(GlobalTestHelper.FormatUnit);
 

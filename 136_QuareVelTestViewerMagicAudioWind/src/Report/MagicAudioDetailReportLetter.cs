@@ -6,14 +6,15 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Magic.Audio;
-using QuareVel.Common;
-using QuareVel.TestViewer.MagicAudio.Model;
+using QuareVel;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress;
-using QuareVel.UserInterface.SubReports.WithDevExpress.AudiologyTests.CommonTestInformation;
+using QuareVel.UserInterface.SubReports.WithDevExpress.AudiologyTests.Common;
 using QuareVel.UserInterface.SubReports.WithDevExpress.Comments.TestComments;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
 {
@@ -41,8 +42,8 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
                 ReportPaperFormat.Letter,
-                SubReportPageConsumption.One,
-                SubReportContentType.Detail,
+                SubReportPageConsumption.HalfPage,
+                SubReportContentType.TestDetail,
                 typeof(MagicAudioDetailReportLetter),
                 MagicAudioTestInformation.TestTypeSignature);
 
@@ -305,8 +306,8 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
                 ReportPaperFormat.A4,
-                SubReportPageConsumption.One,
-                SubReportContentType.Detail,
+                SubReportPageConsumption.HalfPage,
+                SubReportContentType.TestDetail,
                 typeof(MagicAudioDetailReportA4),
                 MagicAudioTestInformation.TestTypeSignature);
 

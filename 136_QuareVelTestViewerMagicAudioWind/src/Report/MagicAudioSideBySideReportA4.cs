@@ -12,7 +12,8 @@ using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
-using Common = QuareVel.Common.Signatures;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
 {
@@ -127,7 +128,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             // the header box and chart keep their designer content. The test detail id and the
             // audiology test information are only checked here and are not used further.
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(Common.ReportParameterTestDetailId, out object subReportTestDetailId) ||
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out object subReportTestDetailId) ||
                 !(subReportTestDetailId is Guid))
             {
                 // no proper value at hand, no refresh
@@ -135,7 +136,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             }
 
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(Common.ReportParameterAudiologyTestInformation, out object subReportAudiologyTestInformation) ||
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out object subReportAudiologyTestInformation) ||
                 !(subReportAudiologyTestInformation is AudiologyTestInformation))
             {
                 // no proper value at hand, no refresh
@@ -146,7 +147,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             // throws instead of skipping the refresh, so the report must always be handed this
             // parameter.
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(Common.ReportParameterTestDetailInformation, out object subReportTestDetailInformation) ||
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out object subReportTestDetailInformation) ||
                 !(subReportTestDetailInformation is ITestInformation))
             {
                 throw new ArgumentNullException("TestDetailInformation");
@@ -161,7 +162,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
 
             // The header box is filled first, then the chart is redrawn from the same
             // MagicAudioTestInformation instance.
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, subReportMagicAudioInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, (AudiologyTestInformation)subReportAudiologyTestInformation, subReportMagicAudioInformation);
             MagicAudioChartHelper.UpdateMagicAudioChart(subReportMagicAudioInformation, chart1, false);
         }
 
@@ -180,8 +181,8 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.A4,
-            SubReportPageConsumption.Double,
-            SubReportContentType.ToneThresholdAudiometry,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof (MagicAudioSideBySideReportA4),
             MagicAudioTestInformation.TestTypeSignature
             );

@@ -9,11 +9,13 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Magic.Audio;
 using QuareVel.AudiologyTestManagement.Model.Magic.Screen;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 namespace QuareVel.TestViewer.MagicScreen.WindowsForms.Report
 {
 	public class MagicScreenDetailReportA4 : XtraReport, IAcceptReportParameterSet
@@ -45,9 +47,9 @@ namespace QuareVel.TestViewer.MagicScreen.WindowsForms.Report
 			images.AddImage(AppResources.TestResultRefer);
 			images.AddImage(AppResources.TestResultSkipped);
 			testResultImage.Items.Clear();
-			testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = MagicSingleTestResult.Pass, ImageIndex = 0 });
-			testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = MagicSingleTestResult.Refer, ImageIndex = 1 });
-			testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = MagicSingleTestResult.Skipped, ImageIndex = 2 });
+			testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = MagicSingleTestResult.ValidResponse, ImageIndex = 0 });
+			testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = MagicSingleTestResult.InvalidResponse, ImageIndex = 1 });
+			testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { Value = MagicSingleTestResult.None, ImageIndex = 2 });
 			testResultImage.SmallImages = images;
 		}
 		protected override void Dispose(bool disposing) {
@@ -201,6 +203,6 @@ namespace QuareVel.TestViewer.MagicScreen.WindowsForms.Report
 			((ISupportInitialize)testResultImage).EndInit();
 			((ISupportInitialize)this).EndInit();
 		}
-		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.SinglePage, SubReportContentType.Watermarks, typeof(MagicScreenDetailReportA4), MagicScreenTestInformation.TestTypeSignature);
+		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(MagicScreenDetailReportA4), MagicScreenTestInformation.TestTypeSignature);
 	}
 }

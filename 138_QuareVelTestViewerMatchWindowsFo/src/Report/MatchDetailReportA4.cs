@@ -22,15 +22,15 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
         /// Registers this type as a full-page A4 landscape single-test detail report, matched
         /// through the MatchTest type signature.
         /// </summary>
-        public static readonly UserInterface.Model.Reports.SubReportInformation SubReportInformation =
-            new UserInterface.Model.Reports.SubReportInformation(
-                UserInterface.Model.Reports.ReportPaperFormat.A4Landscape,
-                UserInterface.Model.Reports.SubReportPageConsumption.FullPage,
-                UserInterface.Model.Reports.SubReports.SubReportContentType.SingleTestDetailReport,
-                type: typeof(MatchDetailReportA4),
+        public static readonly UserInterface.Model.Reports.SubReports.SubReportInformation SubReportInformation =
+            new UserInterface.Model.Reports.SubReports.SubReportInformation(
+                UserInterface.Model.Reports.ReportPaperFormat.A4,
+                UserInterface.Model.Reports.SubReports.SubReportPageConsumption.HalfPage,
+                UserInterface.Model.Reports.SubReports.SubReportContentType.TestDetail,
+                subReportType: typeof(MatchDetailReportA4),
                 MatchTestInformation.TestTypeSignature);
 
-        private readonly UserInterface.SubReports.WithDevExpress.AudiologyTests.CommonTestInformation
+        private readonly UserInterface.SubReports.WithDevExpress.AudiologyTests.Common
             .CommonTestInformationSubReportA4 _commonTestHeaderReport;
 
         private readonly UserInterface.SubReports.WithDevExpress.Comments.TestComments.TestCommentSubReportA4
@@ -61,7 +61,7 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
         /// </summary>
         /// <param name="commonTestHeaderReport"></param>
         /// <param name="commentsReport"></param>
-        public MatchDetailReportA4([NotNull] UserInterface.SubReports.WithDevExpress.AudiologyTests.CommonTestInformation
+        public MatchDetailReportA4([NotNull] UserInterface.SubReports.WithDevExpress.AudiologyTests.Common
                 .CommonTestInformationSubReportA4 commonTestHeaderReport,
             [NotNull] UserInterface.SubReports.WithDevExpress.Comments.TestComments.TestCommentSubReportA4 commentsReport) : this()
         {
@@ -112,14 +112,14 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
             // AudiologyTestInformation; otherwise labels, charts and table keep their designer
             // values.
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailId, out var selectedTestIdObject) ||
+                !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailId, out var selectedTestIdObject) ||
                 !(selectedTestIdObject is Guid))
             {
                 return;
             }
 
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterAudiologyTestInformation, out var paramValue) ||
+                !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterAudiologyTestInformation, out var paramValue) ||
                 !(paramValue is AudiologyTestInformation))
             {
                 return;
@@ -127,7 +127,7 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
 
             // Unlike the two checks above, which only leave the report unfilled, a missing or
             // non-ITestInformation detail entry throws and stops the print pass.
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailInformation, out var testDetailInformation) || !(testDetailInformation is ITestInformation))
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailInformation, out var testDetailInformation) || !(testDetailInformation is ITestInformation))
             {
                 throw new ArgumentNullException("TestDetailInformation");
             }
@@ -141,7 +141,7 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
 
             FillFields(matchTestInformation);
             MatchTestViewer.GenerateProgressChart(matchTestInformation, progrChart);
-            MatchTestViewer.GeneratePsychometricFunctionChart(matchTestInformation, psychChart, primaryParameterFixedLabelNumber: 9);
+            MatchTestViewer.GeneratePsychometricFunctionChart(matchTestInformation, psychChart, fontSize: 9);
             MatchTestViewer.GenerateInfoTable(matchTestInformation, itemTable);
         }
 

@@ -11,8 +11,9 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
     using UserInterface.Contracts.Reports;
     using UserInterface.Model.Reports;
     using UserInterface.Model.Reports.SubReports;
+    using SubReportInformation = UserInterface.Model.Reports.SubReports.SubReportInformation;
+    using SubReportPageConsumption = UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
     using UserInterface.Reports.DevExpress.Contracts.Services;
-    using UserInterface.SubReports.WithDevExpress.Reports;
     using AudiologyTestManagement.Model;
     using AudiologyTestManagement.Model.Match;
     using AudiologyTestManagement.Contracts.Model;
@@ -65,8 +66,8 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
         /// type; the Letter class fills the Letter slot.
         /// </summary>
         public static readonly SubReportInformation SubReportInformation =
-            new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.SharedPage,
-                SubReportContentType.SideBySideTestDetails, typeof(MatchSideBySideReportA4), MatchTestInformation.TestTypeSignature);
+            new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.FullPage,
+                SubReportContentType.TestDetail, typeof(MatchSideBySideReportA4), MatchTestInformation.TestTypeSignature);
 
         #region Methods
 
@@ -95,7 +96,7 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
         {
             // Without a Guid test id or an AudiologyTestInformation, the section keeps its
             // designer defaults. Only a missing or non-ITestInformation detail entry throws.
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailId, out object testId) || !(testId is Guid))
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailId, out object testId) || !(testId is Guid))
                 return;
 
             if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out object audiologyTestInformation) ||
@@ -115,15 +116,15 @@ namespace QuareVel.TestViewer.Match.WindowsForms.Report
 
             MatchTestViewer.GeneratePsychometricFunctionChart(matchTestInfo, discriminationChart, 8);
 
-            FillFields(matchTestInfo);
+            FillFields((AudiologyTestInformation)audiologyTestInformation, matchTestInfo);
         }
 
-        private void FillFields(MatchTestInformation testInformation)
+        private void FillFields(AudiologyTestInformation audiologyTestInformation, MatchTestInformation testInformation)
         {
             if (testInformation == null)
                 return;
 
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, testInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
 
             // The intelligibility caption shows only for fixed-mode tests, but its value label is
             // filled either way.

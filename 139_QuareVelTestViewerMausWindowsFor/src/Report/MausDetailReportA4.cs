@@ -4,10 +4,12 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Maus;
-using static QuareVel.Common.Signatures;
+using static QuareVel.Signatures;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Maus.WindowsForms.Report
 {
@@ -17,7 +19,7 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
     /// </summary>
     public class MausDetailReportA4 : DevExpress.XtraReports.UI.XtraReport, IAcceptReportParameterSet
     {
-        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.FullPage, SubReportContentType.TestDetailReport, typeof(MausDetailReportA4), MausTestInformation.TestTypeSignature);
+        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(MausDetailReportA4), MausTestInformation.TestTypeSignature);
         private bool _isDisposed = false;
 
         private System.ComponentModel.IContainer components;

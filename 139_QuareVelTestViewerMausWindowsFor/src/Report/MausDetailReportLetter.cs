@@ -8,6 +8,8 @@ using QuareVel.TestViewer.Maus.WindowsForms.Resources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -30,8 +32,8 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.Letter,
-            SubReportPageConsumption.Half,
-            SubReportContentType.MausDetails,
+            SubReportPageConsumption.HalfPage,
+            SubReportContentType.TestDetail,
             typeof(MausDetailReportLetter),
             MausTestInformation.TestTypeSignature);
 
@@ -125,21 +127,21 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
             // Without a Guid test detail id the page prints with designer defaults and no scores
             // filled in.
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailId, out object testDetailID) ||
+                !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailId, out object testDetailID) ||
                 !(testDetailID is Guid))
             {
                 return;
             }
 
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterAudiologyTestInformation, out object audiologyTestInformation) ||
+                !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterAudiologyTestInformation, out object audiologyTestInformation) ||
                 !(audiologyTestInformation is AudiologyTestInformation))
             {
                 return;
             }
 
             if (ReportParameterSet == null ||
-                !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailInformation, out object detailInformation) ||
+                !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailInformation, out object detailInformation) ||
                 !(detailInformation is ITestInformation))
             {
                 // Unlike the two checks above, a missing or wrongly typed detail entry throws

@@ -4,12 +4,14 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Maus;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Maus.WindowsForms.Resources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.TestViewer.Maus.WindowsForms.Report
@@ -25,8 +27,8 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
         public static readonly SubReportInformation SubReportInformation
             = new SubReportInformation(
                 ReportPaperFormat.A4,
-                SubReportPageConsumption.HalfPage,
-                SubReportContentType.SinglePageSideBySide,
+                SubReportPageConsumption.FullPage,
+                SubReportContentType.TestDetail,
                 typeof(MausSideBySideReportA4),
                 MausTestInformation.TestTypeSignature);
 

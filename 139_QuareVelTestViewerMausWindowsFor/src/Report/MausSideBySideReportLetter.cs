@@ -7,12 +7,14 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Maus;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Maus.WindowsForms.Resources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.TestViewer.Maus.WindowsForms.Report
@@ -180,9 +182,9 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
     // Required by the Windows Forms designer.
     private IContainer components = null;
 
-    public static readonly SubReportInformation SubReportInformation = new(ReportPaperFormat.A4,
-                                                                           SubReportPageConsumption.Letter,
-                                                                           SubReportContentType.LandscapeRightSided,
+    public static readonly SubReportInformation SubReportInformation = new(ReportPaperFormat.Letter,
+                                                                           SubReportPageConsumption.FullPage,
+                                                                           SubReportContentType.TestDetail,
                                                                            typeof(MausSideBySideReportLetter),
                                                                            MausTestInformation.TestTypeSignature);
 

@@ -1,17 +1,17 @@
 using System;
 using System.Linq;
 using DevExpress.XtraReports.UI;
-using QuareVel.Common;
-using QuareVel.Language;
+using QuareVel;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Sun;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Sun;
 using QuareVel.TestViewer.Sun.WindowsForms.Resources;
-using QuareVel.UserInterface.Reports.DevExpress.Reports;
 
 namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
 {
@@ -127,7 +127,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             // HL.
             if (testInformation.LevelMode != null)
             {
-                if (testInformation.LevelMode == SunLevelMode.Adaptiv)
+                if (testInformation.LevelMode == SunLevelMode.Adaptive)
                 {
                     sma = true;
 
@@ -222,11 +222,11 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             // fallback above, is shown as unknown and yellow.
             switch (testResult)
             {
-                case SunTestResult.TestResultDiagnosticValidResponse:
+                case SunTestResult.ValidResponse:
                     resultValue.Text =
                         ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticValidResponse + " - green";
                     break;
-                case SunTestResult.TestResultDiagnosticInvalidResponse:
+                case SunTestResult.InvalidResponse:
                     resultValue.Text =
                         ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticInvalidResponse + " - red";
                     break;
@@ -257,7 +257,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
         ///     The sub report information.
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4,
-            SubReportPageConsumption.FullPage, SubReportContentType.TestResult, typeof(SunDetailReportA4),
+            SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(SunDetailReportA4),
             SunTestInformation.TestTypeSignature);
 
         private bool _isDisposed;

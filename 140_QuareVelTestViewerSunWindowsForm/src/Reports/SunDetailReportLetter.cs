@@ -6,12 +6,13 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Extensions.Sun;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Sun;
-using QuareVel.Common;
-using QuareVel.Modularisation;
+using QuareVel;
 using QuareVel.TestViewer.Sun.WindowsForms.Resources;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Sun.WindowsForms.Reports {
 	/// <summary>Summary description for SunDetailReportLetter.</summary>
@@ -22,7 +23,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports {
         /// Registers this class as the one-page Letter-format detail subreport for the SUN test
         /// type.
         /// </summary>
-        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letter, SubReportPageConsumption.OnePage, SubReportContentType.SubDetailReport, typeof(SunDetailReportLetter), SunTestInformation.TestTypeSignature);
+        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letter, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(SunDetailReportLetter), SunTestInformation.TestTypeSignature);
 
 
         public SunDetailReportLetter() {
@@ -65,17 +66,17 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports {
 		private void OnBeforePrint(object sender, PrintEventArgs e) {
             // Without a Guid test detail id there is nothing to print, so the page is left as
             // designed and the method returns silently.
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailId, out var reportParameterTestDetailId) || !(reportParameterTestDetailId is Guid)) {
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailId, out var reportParameterTestDetailId) || !(reportParameterTestDetailId is Guid)) {
                 return;
             }
 
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterAudiologyTestInformation, out var reportParameterAudiologyTestInformation) || !(reportParameterAudiologyTestInformation is AudiologyTestInformation)) {
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterAudiologyTestInformation, out var reportParameterAudiologyTestInformation) || !(reportParameterAudiologyTestInformation is AudiologyTestInformation)) {
                 return;
             }
 
             // Unlike the checks above, a missing or wrongly typed detail information entry aborts
             // printing with an exception instead of a silent return.
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailInformation, out var reportParameterSunTestInformation) || !(reportParameterSunTestInformation is QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation)) {
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailInformation, out var reportParameterSunTestInformation) || !(reportParameterSunTestInformation is QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation)) {
                 throw new ArgumentNullException("TestDetailInformation");
             }
 
@@ -169,10 +170,10 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports {
 
             // Defaults to unknown (yellow) when the stored result is absent or cannot be read as a
             // SunTestResult.
-            SunTestResult sunTestResult = SunTestResult.DiagnosticUnknownResponse;
+            SunTestResult sunTestResult = SunTestResult.None;
             try {
                 if(testInformation.TestResult.HasValue) {
-                    sunTestResult = testInformation.TestResult.Value;
+                    sunTestResult = (SunTestResult)testInformation.TestResult.Value;
                 }
             }
             catch(InvalidCastException) { }
@@ -180,10 +181,10 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports {
             // The colour word printed after the result matches the traffic-light colour: green
             // valid, red invalid, yellow for everything else.
             switch ( sunTestResult ) {
-                case SunTestResult.DiagnosticValidResponse:
+                case SunTestResult.ValidResponse:
                     this.resultValue.Text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticValidResponse + " - green";
                     break;
-                case SunTestResult.DiagnosticInvalidResponse:
+                case SunTestResult.InvalidResponse:
                     this.resultValue.Text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticInvalidResponse + " - red";
                     break;
                 default:

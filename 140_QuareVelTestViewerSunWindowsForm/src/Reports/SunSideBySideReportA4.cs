@@ -6,19 +6,21 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Sun;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Sun;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
-using Signatures = QuareVel.Common.Signatures;
+using Signatures = QuareVel.Signatures;
 
 namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
 {
     public partial class SunSideBySideReportA4: XtraReport, IAcceptReportParameterSet
     {
-        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.OnePage, SubReportContentType.ResultSummary, typeof(SunSideBySideReportA4), SunTestInformation.TestTypeSignature);
+        public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.FullPage, SubReportContentType.TestDetail, typeof(SunSideBySideReportA4), SunTestInformation.TestTypeSignature);
         private readonly IProvideSideBySideReportLayoutService _sideBySideReportLayoutService;
         private bool _isDisposed;
 
@@ -64,14 +66,14 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             // Sun tests.
             if (ti == null) return;
 
-            FillFields(ti);
+            FillFields((AudiologyTestInformation)ati_obj, ti);
         }
 
-        private void FillFields(SunTestInformation testInformation)
+        private void FillFields(AudiologyTestInformation audiologyTestInformation, SunTestInformation testInformation)
         {
             if (testInformation == null) return;
 
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, testInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
             var isAdaptive = false;
             if (testInformation.LevelMode.HasValue && testInformation.LevelMode == SunLevelMode.Adaptive)
             {
@@ -119,11 +121,11 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             {
                 // Zero selects low-pass noise. Any other non-null value selects broadband, which
                 // is the same text used when the value is null.
-                noiseValue.Text = (testInformation.UseOldBroadBandNoise == 0 ? Model.ModelExtensionResources.SunTestViewer_NoiseType_LowPassNoise : Model.ModelExtensionResources.SunTestViewer_NoiseType_BroadBandNoise);
+                noiseValue.Text = (testInformation.UseOldBroadBandNoise == 0 ? ModelExtensionResources.SunTestViewer_NoiseType_LowPassNoise : ModelExtensionResources.SunTestViewer_NoiseType_BroadBandNoise);
             }
             else
             {
-                noiseValue.Text = Model.ModelExtensionResources.SunTestViewer_NoiseType_BroadBandNoise;
+                noiseValue.Text = ModelExtensionResources.SunTestViewer_NoiseType_BroadBandNoise;
             }
             
 
@@ -147,13 +149,13 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             xrLanguageValue.Text = testInformation.GetLanguageName();
             charactersValue.Text = testInformation.GetCharacterSetName();
 
-            var testResult = SunTestResult.Unknown;
+            var testResult = SunTestResult.None;
 
             try
             {
                 if (testInformation.TestResult.HasValue)
                 {
-                    testResult = testInformation.TestResult.Value;
+                    testResult = (SunTestResult)testInformation.TestResult.Value;
                 }
             }
             catch (InvalidCastException)
@@ -162,11 +164,11 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
 
             switch (testResult)
             {
-                case SunTestResult.Valid:
+                case SunTestResult.ValidResponse:
                     resultValue.Text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticValidResponse
                         + " - green";
                     break;
-                case SunTestResult.Invalid:
+                case SunTestResult.InvalidResponse:
                     resultValue.Text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticInvalidResponse
                          + " - red";
                     break;

@@ -10,15 +10,16 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Sun;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Sun;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 using QuareVel.UserInterface.WindowsForms;
-using QuareVel.UserInterface.WindowsForms.Reports;
-using ModelResources = QuareVel.AudiologyTestManagement.Model.Resources;
+using ModelResources = QuareVel.ModelResources;
 // ReSharper disable once RedundantNameQualifier
 
 namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
@@ -36,8 +37,8 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.Letter,
-            SubReportPageConsumption.HalfPage,
-            SubReportContentType.SunSideBySide,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof(SunSideBySideReportLetter),
             SunTestInformation.TestTypeSignature);
 
@@ -134,21 +135,21 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             // Filling is deferred to BeforePrint because ReportParameterSet is assigned after
             // construction.
             if (ReportParameterSet == null
-                || !ReportParameterSet.TryGetValue(Common.Signatures.ReportParameterTestDetailId, out var idAsObject)
+                || !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out var idAsObject)
                 || !(idAsObject is Guid))
             {
                 return;
             }
 
             if (ReportParameterSet == null
-                || !ReportParameterSet.TryGetValue(Common.Signatures.ReportParameterAudiologyTestInformation, out var informationAsObject)
+                || !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out var informationAsObject)
                 || !(informationAsObject is AudiologyTestInformation))
             {
                 return;
             }
 
             if (ReportParameterSet == null
-                || !ReportParameterSet.TryGetValue(Common.Signatures.ReportParameterTestDetailInformation, out var detailInformationObject)
+                || !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out var detailInformationObject)
                 || !(detailInformationObject is ITestInformation))
             {
                 // A missing or wrongly typed detail information is the only parameter failure that
@@ -163,17 +164,17 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             if (testDetailInformation == null)
             { return; }
 
-            FillFields(testDetailInformation);
+            FillFields((AudiologyTestInformation)informationAsObject, testDetailInformation);
 
         }
 
-        private void FillFields(SunTestInformation testInformation)
+        private void FillFields(AudiologyTestInformation audiologyTestInformation, SunTestInformation testInformation)
         {
             if (testInformation == null)
             { return; }
 
             // The header box layout is applied before the field values are set.
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, testInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
 
             var isAdaptiveTest = false;
             ///设置分贝值及Adaptive|
@@ -270,7 +271,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             charactersValue.Text = testInformation.GetCharacterSetName();
 
             #region 测试结果
-            SunTestResult sunResult = SunTestResult.Unknown;
+            SunTestResult sunResult = SunTestResult.None;
             // An unconvertible stored result is treated as Unknown rather than stopping the print.
             try
             {
@@ -283,10 +284,10 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             catch (InvalidCastException) { }
             switch (sunResult)
             {
-                case SunTestResult.Green:
+                case SunTestResult.ValidResponse:
                     resultValue.Text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticValidResponse + " - green";
                     break;
-                case SunTestResult.Red:
+                case SunTestResult.InvalidResponse:
                     resultValue.Text = ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__DiagnosticInvalidResponse + " - red";
                     break;
                 // Unknown and any value other than Green or Red are shown as the yellow outcome.

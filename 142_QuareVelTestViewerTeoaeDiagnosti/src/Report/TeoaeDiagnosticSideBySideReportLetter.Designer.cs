@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using DevExpress.XtraReports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms.Report
 {
@@ -192,8 +194,8 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms.Report
         #endregion
 
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.Letter,
-            SubReportPageConsumption.OnePage,
-            SubReportContentType.TestDetailControl,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof(TeoaeDiagnosticSideBySideReportLetter),
             AudiologyTestManagement.Model.TeoaeDiagnostic.TeoaeDiagnosticTestInformation.TestTypeSignature);
     }

@@ -5,7 +5,7 @@ using QuareVel.Infrastructure.Annotations;
 
 using DevExpress.XtraReports.UI;
 
-using static QuareVel.Common.Signatures;
+using static QuareVel.Signatures;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 
@@ -104,17 +104,18 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms.Report
                 return;
             }
 
-            CreateGraph(info);
+            ReportParameterSet.TryGetValue(ReportParameterAudiologyTestInformation, out var audiologyTestInformation);
+            CreateGraph(audiologyTestInformation as AudiologyTestInformation, info);
         }
 
-        private void CreateGraph(TeoaeDiagnosticTestInformation teoaeDiagnosticTestInformation)
+        private void CreateGraph(AudiologyTestInformation audiologyTestInformation, TeoaeDiagnosticTestInformation teoaeDiagnosticTestInformation)
         {
             if (teoaeDiagnosticTestInformation == null)
             {
                 return;
             }
 
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, teoaeDiagnosticTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, teoaeDiagnosticTestInformation);
             // "##0" keeps at least one digit and no decimals: 12.6 gives "13 %", and 0 gives "0
             // %".
             artefactValue.Text      = string.Format("{0:##0} %", teoaeDiagnosticTestInformation.Artefact);

@@ -6,12 +6,13 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model.TeoaeDiagnostic;
 using QuareVel.AudiologyTestManagement.Model.TeoaeQuick;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.TestViewer.Teoae.Common.WindowsForms.TestViewer;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms.Report
 {
@@ -27,8 +28,8 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms.Report
 		/// </summary>
 		public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
 			ReportPaperFormat.Letter,
-			SubReportPageConsumption.Partial,
-			SubReportContentType.InformationPartial,
+			SubReportPageConsumption.HalfPage,
+			SubReportContentType.TestDetail,
 			typeof(TeoaeQuickDetailReportLetter),
 			TeoaeQuickTestInformation.TestTypeSignature
 		);

@@ -10,6 +10,8 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
     using QuareVel.UserInterface.Contracts.Reports;
     using QuareVel.UserInterface.Model.Reports;
     using QuareVel.UserInterface.Model.Reports.SubReports;
+    using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+    using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
     public class UstDetailReportA4 : XtraReport, IAcceptReportParameterSet
     {
@@ -44,14 +46,14 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
         private void OnBeforePrint(object sender, PrintEventArgs e)
         {
             if (ReportParameterSet is null
-                || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailId, out object tmpTestId)
+                || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailId, out object tmpTestId)
                 || !(tmpTestId is Guid))
             {
                 return;
             }
 
             if (ReportParameterSet is null
-                || !ReportParameterSet.TryGetValue(QuareVel.Common.Signatures.ReportParameterTestDetailInformation, out object tmpTestInfo)
+                || !ReportParameterSet.TryGetValue(QuareVel.Signatures.ReportParameterTestDetailInformation, out object tmpTestInfo)
                 || !(tmpTestInfo is QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation))
             {
                 throw new ArgumentNullException("TestDetailInformation");
@@ -114,7 +116,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
         
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.A4,
-            SubReportPageConsumption.Complete,
+            SubReportPageConsumption.HalfPage,
             SubReportContentType.TestDetail,
             typeof(UstDetailReportA4),
             UstTestInformation.TestTypeSignature);

@@ -10,7 +10,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model.Ust;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.AudiologyTestManagement.Model;
@@ -29,9 +29,9 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
         /// Create testViewer Sub Report Information
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
-            ReportPaperFormat.A4Portrait,
-            SubReportPageConsumption.Complete,
-            SubReports.SubReportContentType.UstDetailReport,
+            ReportPaperFormat.Letter,
+            SubReportPageConsumption.HalfPage,
+            SubReports.SubReportContentType.TestDetail,
             typeof(UstDetailReportLetter),
             UstTestInformation.TestTypeSignature);
 

@@ -4,11 +4,13 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model.Ust;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.TestViewer.Ust.WindowsForms.Report
@@ -150,9 +152,9 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
       /// The sub report information
       /// </summary>
       public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
-         ReportPaperFormat.A4Port,
-         SubReportPageConsumption.DoubleThird,
-         SubReportContentType.Result,
+         ReportPaperFormat.A4,
+         SubReportPageConsumption.FullPage,
+         SubReportContentType.TestDetail,
          typeof(UstSideBySideReportA4),
          UstTestInformation.TestTypeSignature);
 

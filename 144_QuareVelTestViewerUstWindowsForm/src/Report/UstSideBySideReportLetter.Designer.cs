@@ -7,10 +7,12 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
     using DevExpress.XtraReports.UI;
 
     using QuareVel.AudiologyTestManagement.Model.Ust;
-    using QuareVel.Common;
+    using QuareVel;
     using QuareVel.UserInterface.Contracts.Reports;
     using QuareVel.UserInterface.Model.Reports;
     using QuareVel.UserInterface.Model.Reports.SubReports;
+    using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+    using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
     using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
     using Infrastructure.Annotations;
 
@@ -126,7 +128,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
 
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.Letter,
-            SubReportPageConsumption.Half,
+            SubReportPageConsumption.FullPage,
             SubReportContentType.TestDetail,
             typeof(UstSideBySideReportLetter),
             UstTestInformation.TestTypeSignature);

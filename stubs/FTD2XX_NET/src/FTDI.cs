@@ -1,7 +1,11 @@
 // Stand-in for FTDI's FTD2XX_NET driver wrapper, written from the calls that the program makes.
-// No FTDI driver or USB bus is reachable here: the device count is 0, opening reports
-// FT_DEVICE_NOT_FOUND, and every port operation reports FT_DEVICE_NOT_OPENED.
+// No FTDI driver or USB bus is reachable here: the bus holds only the simulated devices that a
+// test's own call attaches (FTDI.Attach), so without one the device count is 0 and opening reports
+// FT_DEVICE_NOT_FOUND. An open port passes the bytes it writes to its device and keeps what the
+// device sends until it is read; a port and a device at different baud rates lose the bytes.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace FTD2XX_NET;
@@ -31,6 +35,9 @@ public class FTDI
     /// </summary>
     public class FT_DEVICE_INFO_NODE
     {
+        /// <summary>
+        /// Bit 0 is set while the device is open by another handle.
+        /// </summary>
         public uint Flags;
         /// <summary>
         /// Vendor id in the high 16 bits, product id in the low 16 bits.
@@ -48,57 +55,192 @@ public class FTDI
         }
     }
 
+    private static readonly List<SimulatedFtdiDevice> Bus = new();
+
+    private readonly Queue<byte> _received = new();
+    private SimulatedFtdiDevice _device;
+    private EventWaitHandle _receiveEvent;
+    private uint _baudRate;
+
     /// <summary>
-    /// No device can be opened here, so no handle is ever open.
+    /// Plugs a simulated device into the bus; only a test's own call does this.
     /// </summary>
-    public bool IsOpen => false;
+    public static void Attach(SimulatedFtdiDevice device)
+    {
+        lock (Bus)
+            Bus.Add(device ?? throw new ArgumentNullException(nameof(device)));
+    }
+
+    /// <summary>
+    /// Unplugs the device; a port open on it loses it.
+    /// </summary>
+    public static void Detach(SimulatedFtdiDevice device)
+    {
+        lock (Bus)
+        {
+            Bus.Remove(device);
+            if (device?.Port != null)
+                device.Port._device = null;
+            if (device != null)
+                device.Port = null;
+        }
+    }
+
+    public bool IsOpen => _device != null;
 
     public FT_STATUS GetNumberOfDevices(ref uint devcount)
     {
-        devcount = 0;
+        lock (Bus)
+            devcount = (uint)Bus.Count;
         return FT_STATUS.FT_OK;
     }
 
     /// <summary>
-    /// Fills the list with the attached devices; with none attached there is nothing to fill.
+    /// Fills the list with the attached devices, in the order they were attached.
     /// </summary>
-    public FT_STATUS GetDeviceList(FT_DEVICE_INFO_NODE[] devicelist) => FT_STATUS.FT_OK;
+    public FT_STATUS GetDeviceList(FT_DEVICE_INFO_NODE[] devicelist)
+    {
+        lock (Bus)
+            for (var i = 0; i < Math.Min(devicelist.Length, Bus.Count); i++)
+            {
+                var device = Bus[i];
+                devicelist[i] = new FT_DEVICE_INFO_NODE
+                {
+                    Flags = device.Port != null ? 1u : 0u,
+                    ID = device.ID,
+                    LocId = device.LocId,
+                    SerialNumber = device.SerialNumber,
+                    Description = device.Description
+                };
+            }
 
-    public FT_STATUS OpenByIndex(uint index) => FT_STATUS.FT_DEVICE_NOT_FOUND;
+        return FT_STATUS.FT_OK;
+    }
 
-    public FT_STATUS OpenByLocation(uint location) => FT_STATUS.FT_DEVICE_NOT_FOUND;
+    public FT_STATUS OpenByIndex(uint index)
+    {
+        lock (Bus)
+            return Open(index < Bus.Count ? Bus[(int)index] : null);
+    }
 
-    public FT_STATUS Close() => FT_STATUS.FT_DEVICE_NOT_OPENED;
+    public FT_STATUS OpenByLocation(uint location)
+    {
+        lock (Bus)
+            return Open(Bus.FirstOrDefault(d => d.LocId == location));
+    }
 
+    private FT_STATUS Open(SimulatedFtdiDevice device)
+    {
+        if (device == null)
+            return FT_STATUS.FT_DEVICE_NOT_FOUND;
+        // A device serves one handle at a time.
+        if (device.Port != null)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        device.Port = this;
+        _device = device;
+        return FT_STATUS.FT_OK;
+    }
+
+    public FT_STATUS Close()
+    {
+        lock (Bus)
+        {
+            if (_device == null)
+                return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            _device.Port = null;
+            _device = null;
+            return FT_STATUS.FT_OK;
+        }
+    }
+
+    /// <summary>
+    /// The simulated devices have no virtual COM port driver, so the name is empty.
+    /// </summary>
     public FT_STATUS GetCOMPort(out string ComPortName)
     {
         ComPortName = string.Empty;
-        return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
     }
 
-    public FT_STATUS Purge(uint purgemask) => FT_STATUS.FT_DEVICE_NOT_OPENED;
+    public FT_STATUS Purge(uint purgemask)
+    {
+        if (!IsOpen)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        if ((purgemask & FT_PURGE.FT_PURGE_RX) != 0)
+            lock (_received)
+                _received.Clear();
+        return FT_STATUS.FT_OK;
+    }
 
-    public FT_STATUS SetBaudRate(uint BaudRate) => FT_STATUS.FT_DEVICE_NOT_OPENED;
+    public FT_STATUS SetBaudRate(uint BaudRate)
+    {
+        if (!IsOpen)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        _baudRate = BaudRate;
+        return FT_STATUS.FT_OK;
+    }
 
-    public FT_STATUS SetEventNotification(uint eventmask, EventWaitHandle eventhandle) => FT_STATUS.FT_DEVICE_NOT_OPENED;
+    public FT_STATUS SetEventNotification(uint eventmask, EventWaitHandle eventhandle)
+    {
+        if (!IsOpen)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        _receiveEvent = (eventmask & FT_EVENTS.FT_EVENT_RXCHAR) != 0 ? eventhandle : null;
+        return FT_STATUS.FT_OK;
+    }
 
-    public FT_STATUS GetModemStatus(ref byte ModemStatus) => FT_STATUS.FT_DEVICE_NOT_OPENED;
+    /// <summary>
+    /// Bit 0x20 is the DSR line.
+    /// </summary>
+    public FT_STATUS GetModemStatus(ref byte ModemStatus)
+    {
+        var device = _device;
+        if (device == null)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        ModemStatus = device.DataSetReady ? (byte)0x20 : (byte)0;
+        return FT_STATUS.FT_OK;
+    }
 
     public FT_STATUS GetRxBytesAvailable(ref uint RxQueue)
     {
-        RxQueue = 0;
-        return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        lock (_received)
+            RxQueue = (uint)_received.Count;
+        return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
     }
 
     public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
     {
         numBytesRead = 0;
-        return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        if (!IsOpen)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        lock (_received)
+            while (numBytesRead < numBytesToRead && numBytesRead < dataBuffer.Length && _received.Count > 0)
+                dataBuffer[numBytesRead++] = _received.Dequeue();
+        return FT_STATUS.FT_OK;
     }
 
     public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
     {
         numBytesWritten = 0;
-        return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        var device = _device;
+        if (device == null)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        var data = dataBuffer.Take(numBytesToWrite).ToArray();
+        numBytesWritten = (uint)data.Length;
+        if (device.BaudRate == _baudRate)
+            device.Write(data);
+        return FT_STATUS.FT_OK;
+    }
+
+    /// <summary>
+    /// Bytes the device sends arrive in the receive queue and raise the receive event.
+    /// </summary>
+    internal void Deliver(SimulatedFtdiDevice device, byte[] data)
+    {
+        if (device.BaudRate != _baudRate)
+            return;
+        lock (_received)
+            foreach (var value in data)
+                _received.Enqueue(value);
+        _receiveEvent?.Set();
     }
 }

@@ -8,7 +8,6 @@ using QuareVel.SiteManagement.Model;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.TrackingManagement.Model;
 using QuareVel.UserManagement.Model;
-using QuareVel.WpfApplication.Extensions.Model.Dtos;
 
 namespace QuareVel.ANNA.Services.PatientManagement.Initialization;
 
@@ -45,17 +44,15 @@ internal class AustraliaQueenslandInitializeSeedComponentService : IInitializeSe
                 applicationInitializationConfiguration,
                 cancellationToken);
 
-        // The generic argument names the seed provider interface the runner should use for this
-        // component.
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<CommonSystemConfiguration>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.CommonSystemConfigurationComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,
                 cancellationToken);
 
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<FeatureManagement.FeatureConfiguration>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.FeatureConfigurationComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,
@@ -69,28 +66,28 @@ internal class AustraliaQueenslandInitializeSeedComponentService : IInitializeSe
                 cancellationToken);
 
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<SiteFacilityManagementConfiguration>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.SiteFacilityManagementConfigurationComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,
                 cancellationToken);
 
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<UserManagementConfiguration>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.UserManagementConfigurationComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,
                 cancellationToken);
 
         await _runInitializeSeedComponentService
-           .RunSeedComponentAsync<IProvideComponentSeedService<AlgoCommonSettings>>(
+           .RunSeedComponentAsync(
                ServiceSignature.AlgoCommonSettingsComponentSeedService,
                Signatures.FactoryDefaultSettings,
                applicationInitializationConfiguration,
                cancellationToken);
 
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<TrackingSystemConfiguration>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.TrackingSystemConfigurationComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,
@@ -99,14 +96,14 @@ internal class AustraliaQueenslandInitializeSeedComponentService : IInitializeSe
         // The two test viewer settings are seeded last, using providers that are not registered in
         // this module.
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<DtoAbrScreeningWpfTestViewerSettings>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.AbrScreeningWpfTestViewerSettingsComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,
                 cancellationToken);
 
         await _runInitializeSeedComponentService
-            .RunSeedComponentAsync<IProvideComponentSeedService<DtoAlgoAbrScreeningWpfTestViewerSettings>>(
+            .RunSeedComponentAsync(
                 ServiceSignature.AlgoAbrScreeningWpfTestViewerSettingsComponentSeedService,
                 Signatures.FactoryDefaultSettings,
                 applicationInitializationConfiguration,

@@ -69,12 +69,12 @@ namespace QuareVel.ANNA.Services.Services.ApplicationManagement
             try
             {
                 // An empty stored tracking system id is checked first and reported as
-                // NotAvailable, so a first start is never reported as Changed.
+                // TrackingSystemEmpty, so a first start is never reported as Changed.
                 return _commonApplicationInitializationService.IsCurrentTrackingSystemEmpty()
-                    ? CurrentTrackingSystemState.NotAvailable
+                    ? CurrentTrackingSystemState.TrackingSystemEmpty
                     : _commonApplicationInitializationService.IsCurrentTrackingSystemChanged(applicationInitializationConfiguration)
-                        ? CurrentTrackingSystemState.Changed
-                        : CurrentTrackingSystemState.Same;
+                        ? CurrentTrackingSystemState.TrackingSystemChanged
+                        : CurrentTrackingSystemState.TrackingSystemUnchanged;
             }
             catch(Exception exception)
             {

@@ -58,14 +58,14 @@ namespace QuareVel.ANNA.Services.Services.ApplicationManagement
 
                 // A missing (null) job result counts as a failure, and the method returns without
                 // throwing, so the caller carries on with seeding.
-                if(dataStoreRepairResults.Any(x => x.Value?.Result != JobExecutionResult.Success))
+                if(dataStoreRepairResults.Any(x => x.Value?.Result != JobExecutionResult.Successfully))
                     return;
 
                 //Run maintenance jobs to verify data store, write data store maintenance execution info if specified by app config
                 var dataStoreVerificationResults = await _runMaintenanceJobService.RunMaintenanceAsync(false, Signatures.DataStoreVerificationJob, CancellationToken.None);
 
                 // A failed verification also ends the method quietly instead of raising an error.
-                if(dataStoreVerificationResults.Any(x => x.Value?.Result != JobExecutionResult.Success))
+                if(dataStoreVerificationResults.Any(x => x.Value?.Result != JobExecutionResult.Successfully))
                     return;
             }
             catch(Exception exception)

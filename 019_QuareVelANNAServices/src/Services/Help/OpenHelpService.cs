@@ -2,12 +2,12 @@ namespace QuareVel.ANNA.Services.Services.Help
 {
     using System.IO;
     using ANNA.Services.Contracts.Help;
-    using ApplicationManagement.Contracts.Services;
+    using global::QuareVel.ApplicationManagement.Contracts.Services;
     using Configuration.Contracts.Services;
     using Infrastructure.Shell;
     using SystemConfigurationManagement.Model;
     using UserManagement.Contracts.Services;
-    using ApplicationManagement.Model;
+    using global::QuareVel.ApplicationManagement.Model;
 
     /// <summary>
     /// Service for opening help files.

@@ -111,13 +111,13 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement
         {
             switch (iconImageSize)
             {
-                case IconImageSize.Smallest:
+                case IconImageSize.ImageSize32:
                     return DeviceImageSize.Smallest;
 
-                case IconImageSize.Medium:
+                case IconImageSize.ImageSize64:
                     return DeviceImageSize.Medium;
 
-                case IconImageSize.Large:
+                case IconImageSize.ImageSize128:
                     return DeviceImageSize.Large;
 
                 // Any unmapped size falls back to the smallest image rather than failing.

@@ -21,12 +21,12 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement
         /// </summary>
         private readonly (string, DataLoadOption)[] _options =
         [
-            (ModelResources.PatientDataLoadOptionsProviderService_Options_Search_Name, DataLoadOption.Search),
-            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_24_hours_Name, DataLoadOption.Last24Hours),
-            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_7_days_Name, DataLoadOption.LastWeek),
-            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_30_days_Name, DataLoadOption.LastMonth),
-            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_90_days_Name, DataLoadOption.Last90Days),
-            (ModelResources.PatientDataLoadOptionsProviderService_Options_All_Patients_Name, DataLoadOption.All)
+            (ModelResources.PatientDataLoadOptionsProviderService_Options_Search_Name, DataLoadOption.ExecuteSearch),
+            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_24_hours_Name, DataLoadOption.AutoLoadLast24Hours),
+            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_7_days_Name, DataLoadOption.AutoLoadLast7Days),
+            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_30_days_Name, DataLoadOption.AutoLoadLast30Days),
+            (ModelResources.PatientDataLoadOptionsProviderService_Options_Last_90_days_Name, DataLoadOption.AutoLoadLast90Days),
+            (ModelResources.PatientDataLoadOptionsProviderService_Options_All_Patients_Name, DataLoadOption.AutoLoadAll)
         ];
     }
 }

@@ -55,8 +55,8 @@ internal class PatientsSearchService : ISearchPatientsService
 
         // The resolver call and the configuration load run here in the constructor, so a failing
         // resolve or load fails construction; only reading Value is deferred.
-        _lazyMedicalRecordNumberInformationService = new Lazy<IMedicalRecordNumberInformationService>(
-            typeResolverService.Resolve<IMedicalRecordNumberInformationService>(loadMedicalRecordNumberConfigurationService.Load().MedicalRecordType));
+        var medicalRecordNumberInformationService = typeResolverService.Resolve<IMedicalRecordNumberInformationService>(loadMedicalRecordNumberConfigurationService.Load().MedicalRecordType);
+        _lazyMedicalRecordNumberInformationService = new Lazy<IMedicalRecordNumberInformationService>(() => medicalRecordNumberInformationService);
         _logger = logFactoryService.Create(Constants.LoggerName);
     }
 

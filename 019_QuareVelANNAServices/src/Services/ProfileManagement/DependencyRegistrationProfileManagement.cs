@@ -33,11 +33,11 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
 
             #region Seed Execute Maintenance Menu Permission (Legacy support for <see cref="JobExecutionType">Legacy (Job Execution Type: `150`)</see>)
 
-            // Each job is registered twice: once under the shared JobExecutionType.Legacy key, so
+            // Each job is registered twice: once under the shared JobExecutionType.ApplicationMaintenance key, so
             // that lookups by the legacy execution type still find it, and once under its own
             // signature. Keep the two calls together when adding or removing a job.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedExecuteMaintenancePermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             // The boolean result of TryRegister is discarded throughout this method, so a
             // registration that is refused, for example because of a duplicate key, goes unnoticed
@@ -54,7 +54,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             // Signature the service reports in its JobInformation for lookups by signature to line
             // up.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, FixFactoryDefaultEnhancedScreeningPresetsService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, FixFactoryDefaultEnhancedScreeningPresetsService>(
                 Signatures.FixDefaultEnhancedScreeningPresetsJob,
@@ -67,7 +67,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             // Same Legacy-plus-signature pairing. The null second argument is passed for every
             // registration in this method.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedEditAuditTrailConfigurationAccessPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedEditAuditTrailConfigurationAccessPermissionService>(
                 Signatures.SeedEditAuditTrailConfigurationAccessPermissionJob,
@@ -80,7 +80,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             // This job swaps the combined add-and-edit patient permission for separate add and
             // edit permissions. It shares the Legacy key with all the other jobs in this method.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, ReplaceAddEditPatientAccessPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             // This signature is the one ReplaceAddEditPatientAccessPermissionService puts in its
             // JobInformation.Signature, so the two values must stay the same.
@@ -97,7 +97,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             // The QScreen, Sentiero and Algo groups below follow the same two-registration
             // pattern. Each signature key is the one written in its own call.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAddEditPatientAccessPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAddEditPatientAccessPermissionService>(
                 Signatures.SeedQScreenAllowEnhancedScreeningAccessPermissionJob,
@@ -110,7 +110,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             // Same Legacy-plus-signature pairing for the QScreen enhanced screening permission
             // job.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowEnhancedScreeningPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowEnhancedScreeningPermissionService>(
                 Signatures.SeedQScreenAllowEnhancedScreeningAccessPermissionJob,
@@ -121,7 +121,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             #region Seed QScreen Edit Empty Patient Access Permission (Legacy support for <see cref="JobExecutionType">Legacy (Job Execution Type: `150`)</see>)
 
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenEditEmptyPatientPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenEditEmptyPatientPermissionService>(
                 Signatures.SeedQScreenEditEmptyPatientAccessPermissionJob,
@@ -133,7 +133,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
 
             // Same pairing for the QScreen photo camera permission job.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowUsageOfPhotoCameraPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowUsageOfPhotoCameraPermissionService>(
                 Signatures.SeedQScreenAllowUsagePhotoCameraAccessPermissionJob,
@@ -144,7 +144,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             #region Seed QScreen Allow Usage of QR and Barcode Scanner Access Permission (Legacy support for <see cref="JobExecutionType">Legacy (Job Execution Type: `150`)</see>)
 
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowUsageOfQrAndBarcodeScannerPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowUsageOfQrAndBarcodeScannerPermissionService>(
                 Signatures.SeedQScreenAllowUsagePhotoCameraAccessPermissionJob,
@@ -160,7 +160,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
 
             // Sentiero jobs follow the same two-registration pattern.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedSentieroAddEditPatientAccessPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedSentieroAddEditPatientAccessPermissionService>(
                 Signatures.SeedSentieroEditEmptyPatientAccessPermissionJob,
@@ -171,7 +171,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             #region Seed Sentiero Edit Empty Patient Access Permission (Legacy support for <see cref="JobExecutionType">Legacy (Job Execution Type: `150`)</see>)
 
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedSentieroEditEmptyPatientPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedSentieroEditEmptyPatientPermissionService>(
                 Signatures.SeedSentieroEditEmptyPatientAccessPermissionJob,
@@ -187,7 +187,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
 
             // Algo jobs follow the same two-registration pattern.
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedAlgoAddEditPatientAccessPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedAlgoAddEditPatientAccessPermissionService>(
                 Signatures.SeedAlgoAddPatientAccessPermissionJob,
@@ -198,7 +198,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
             #region Seed Algo Edit Empty Patient Access Permission (Legacy support for <see cref="JobExecutionType">Legacy (Job Execution Type: `150`)</see>)
 
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedAlgoEditEmptyPatientAccessPermissionService>(
-                JobExecutionType.Legacy,
+                JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedAlgoEditEmptyPatientAccessPermissionService>(
                 Signatures.SeedAlgoEditEmptyPatientAccessPermissionJob,

@@ -75,13 +75,13 @@ namespace QuareVel.ANNA.Services.Services.SystemMaintenance
 
                 if (isPatientAndTestDataStorePackSuccessful == DataStorePackResult.Success)
                 {
-                    messageContainer.Add(SystemMaintenanceMessageCategory.PatientTestDatabasePackSuccessful, null);
+                    messageContainer.Add(SystemMaintenanceMessageCategory.PatientAndTestDataStorePackedSuccessfully, null);
                 }
                 else if (isPatientAndTestDataStorePackSuccessful != DataStorePackResult.OperationNotSupported)
                 {
                     // OperationNotSupported adds no message, so a database without a pack provider
                     // is skipped silently.
-                    messageContainer.Add(SystemMaintenanceMessageCategory.PatientTestDatabasePackFailed, null);
+                    messageContainer.Add(SystemMaintenanceMessageCategory.PatientAndTestDataStorePackingFailed, null);
                 }
 
                 // Pack the configuration database.
@@ -90,11 +90,11 @@ namespace QuareVel.ANNA.Services.Services.SystemMaintenance
 
                 if (isConfigurationDataStorePackSuccessful == DataStorePackResult.Success)
                 {
-                    messageContainer.Add(SystemMaintenanceMessageCategory.ConfigurationDatabasePackSuccessful, null);
+                    messageContainer.Add(SystemMaintenanceMessageCategory.ConfigurationDataStorePackedSuccessfully, null);
                 }
                 else if (isConfigurationDataStorePackSuccessful != DataStorePackResult.OperationNotSupported)
                 {
-                    messageContainer.Add(SystemMaintenanceMessageCategory.ConfigurationDatabasePackFailed, null);
+                    messageContainer.Add(SystemMaintenanceMessageCategory.ConfigurationDataStorePackingFailed, null);
                 }
 
                 // Pack the audit trail database.
@@ -103,11 +103,11 @@ namespace QuareVel.ANNA.Services.Services.SystemMaintenance
 
                 if (isAuditTrailDataStorePackSuccessful == DataStorePackResult.Success)
                 {
-                    messageContainer.Add(SystemMaintenanceMessageCategory.AuditTrailDatabasePackSuccessful, null);
+                    messageContainer.Add(SystemMaintenanceMessageCategory.AuditTrailDataStorePackedSuccessfully, null);
                 }
                 else if (isAuditTrailDataStorePackSuccessful != DataStorePackResult.OperationNotSupported)
                 {
-                    messageContainer.Add(SystemMaintenanceMessageCategory.AuditTrailDatabasePackFailed, null);
+                    messageContainer.Add(SystemMaintenanceMessageCategory.AuditTrailDataStorePackingFailed, null);
                 }
 
                 // Update the container.
@@ -123,7 +123,7 @@ namespace QuareVel.ANNA.Services.Services.SystemMaintenance
                 // allow Success.
                 if (dataStorePackResults.Any(pr => pr == DataStorePackResult.Failure))
                 {
-                    _messagingContainerManager.SetSummary(messageSourceId, SystemMaintenanceMessageSummary.WholeDataStorePackingFailed);
+                    _messagingContainerManager.SetSummary(messageSourceId, SystemMaintenanceMessageSummary.DataStorePackingFailed);
 
                     return DataStorePackResult.Failure;
                 }
@@ -132,7 +132,7 @@ namespace QuareVel.ANNA.Services.Services.SystemMaintenance
                 // container is then deleted so no empty report remains.
                 if (messageContainer.Any())
                 {
-                    _messagingContainerManager.SetSummary(messageSourceId, SystemMaintenanceMessageSummary.WholeDataStorePacked);
+                    _messagingContainerManager.SetSummary(messageSourceId, SystemMaintenanceMessageSummary.DataStorePackingSuccessfully);
                 }
                 else
                 {

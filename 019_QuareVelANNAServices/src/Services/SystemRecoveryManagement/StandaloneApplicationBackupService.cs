@@ -96,11 +96,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
                 {
                     // The configured folder text goes into the error message; null becomes an
                     // empty string so the message always has a value.
-                    messageContainer.Add(SystemRecoveryMessageCategory.Error, localDataStoreBackupConfiguration.BackupFolder ?? "");
+                    messageContainer.Add(SystemRecoveryMessageCategory.DataStoreBackupFolderMissing, localDataStoreBackupConfiguration.BackupFolder ?? "");
 
                     // Update container.
 
-                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.CouldNotBackupLocalDatabases);
+                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupFailed);
 
                     // No database is attempted when the folder is blank or missing, so no
                     // per-database messages are recorded.
@@ -115,11 +115,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
                 // result for every one.
                 if (isPatientAndTestDataStoreBackupSuccessful)
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.PatientTestDatabaseBackupSuccessful, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.PatientAndTestDataStoreBackedUpSuccessfully, null);
                 }
                 else
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.PatientTestDatabaseBackupFailed, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.PatientAndTestDataStoreBackupFailed, null);
                 }
 
                 // Backup the configuration database.
@@ -128,11 +128,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 if (isConfigurationDataStoreBackupSuccessful)
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDatabaseBackupSuccessful, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDataStoreBackedUpSuccessfully, null);
                 }
                 else
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDatabaseBackupFailed, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDataStoreBackupFailed, null);
                 }
 
                 // Backup the audit trail database.
@@ -141,11 +141,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 if (isAuditTrailDataStoreBackupSuccessful)
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDatabaseBackupSuccessful, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDataStoreBackedUpSuccessfully, null);
                 }
                 else
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDatabaseBackupFailed, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDataStoreBackupFailed, null);
                 }
 
                 // Any single failure makes the whole run fail, although the successful backups
@@ -156,14 +156,14 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
                 {
                     // Update container.
 
-                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.CouldNotBackupLocalDatabases);
+                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupFailed);
 
                     return false;
                 }
 
                 // Update container with success.
 
-                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.AllLocalDatabasesBackedUp);
+                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupSuccessfully);
 
                 return true;
             }
@@ -175,7 +175,7 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 // Update container.
 
-                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.CouldNotBackupLocalDatabases);
+                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupFailed);
 
                 // Exceptions are logged and turned into a failed summary, so callers only see the
                 // boolean. An exception thrown by BackupLocalDataStore ends the run, and databases
@@ -217,11 +217,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
                     !_fileSystemOperationService.DoesFolderExist(localDataStoreBackupConfiguration.BackupFolder))
                 {
                     // Same as the sync path: null becomes an empty string for the message.
-                    messageContainer.Add(SystemRecoveryMessageCategory.Error, localDataStoreBackupConfiguration.BackupFolder ?? "");
+                    messageContainer.Add(SystemRecoveryMessageCategory.DataStoreBackupFolderMissing, localDataStoreBackupConfiguration.BackupFolder ?? "");
 
                     // Update container.
 
-                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.CouldNotBackupLocalDatabases);
+                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupFailed);
 
                     return false;
                 }
@@ -232,11 +232,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 if (isPatientAndTestDataStoreBackupSuccessful)
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.PatientTestDatabaseBackupSuccessful, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.PatientAndTestDataStoreBackedUpSuccessfully, null);
                 }
                 else
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.PatientTestDatabaseBackupFailed, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.PatientAndTestDataStoreBackupFailed, null);
                 }
 
                 // Backup the configuration database.
@@ -245,11 +245,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 if (isConfigurationDataStoreBackupSuccessful)
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDatabaseBackupSuccessful, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDataStoreBackedUpSuccessfully, null);
                 }
                 else
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDatabaseBackupFailed, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.ConfigurationDataStoreBackupFailed, null);
                 }
 
                 // Backup the audit trail database.
@@ -258,11 +258,11 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 if (isAuditTrailDataStoreBackupSuccessful)
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDatabaseBackupSuccessful, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDataStoreBackedUpSuccessfully, null);
                 }
                 else
                 {
-                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDatabaseBackupFailed, null);
+                    messageContainer.Add(SystemRecoveryMessageCategory.AuditTrailDataStoreBackupFailed, null);
                 }
 
                 // Any single failure fails the run; the per-database messages already added
@@ -273,14 +273,14 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
                 {
                     // Update container.
 
-                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.CouldNotBackupLocalDatabases);
+                    _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupFailed);
 
                     return false;
                 }
 
                 // Update container with success.
 
-                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.AllLocalDatabasesBackedUp);
+                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupSuccessfully);
 
                 return true;
             }
@@ -292,7 +292,7 @@ namespace QuareVel.ANNA.Services.Services.SystemRecoveryManagement
 
                 // Update container.
 
-                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.CouldNotBackupLocalDatabases, e);
+                _messagingContainerManager.SetSummary(messageSourceId, SystemRecoveryMessageSummary.DataStoreBackupFailed, e);
 
                 // Cancellation surfacing as an exception also ends up here and is reported as a
                 // failed backup.

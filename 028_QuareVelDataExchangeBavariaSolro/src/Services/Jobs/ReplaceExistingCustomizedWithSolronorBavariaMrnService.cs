@@ -125,16 +125,16 @@ public class ReplaceExistingCustomizedWithSolronorBavariaMrnService : IProvideAs
       _saveMedicalRecordNumberConfigurationService.Save(medicalRecordNumberConfiguration);
 
       // Add a message to the messaging service for further processing.
-      messagingService.Add(ReplaceSolronorBavariaMrnCategory.ReplacementSucceeded, null);
+      messagingService.Add(ReplaceSolronorBavariaMrnCategory.PatientConfigurationUpdatedSuccessfully, null);
       // This flag is ORed in, so a Failure flag, once set, would still make HasJobFailures report
       // a failure.
-      jobExecutionInformation.Result |= JobExecutionResult.Success;
+      jobExecutionInformation.Result |= JobExecutionResult.Successfully;
       messagingResults = messagingService.Any();
     }
     catch (Exception ex)
     {
       // Add a message to the messaging service for further processing.
-      messagingService.Add(ReplaceSolronorBavariaMrnCategory.ReplacementFailed, ex.ToString());
+      messagingService.Add(ReplaceSolronorBavariaMrnCategory.PatientConfigurationUpdateFailed, ex.ToString());
       _logger.Error(ex, "Failure while updating MRN for SOLRONOR");
       jobExecutionInformation.Result |= JobExecutionResult.Failure;
     }
@@ -158,7 +158,7 @@ public class ReplaceExistingCustomizedWithSolronorBavariaMrnService : IProvideAs
         if (!hasErrors)
         {
           // Create a summary for the message container to help with which kind of toast message will be presented.
-          _containerManagerService.SetSummary(containerId, ReplaceSolronorBavariaMrnSummary.ReplaceSolronorBavariaMrnSucceeded);
+          _containerManagerService.SetSummary(containerId, ReplaceSolronorBavariaMrnSummary.ReplaceSolronorBavariaMrnSuccessfully);
         }
         else
         {
@@ -178,28 +178,23 @@ public class ReplaceExistingCustomizedWithSolronorBavariaMrnService : IProvideAs
   /// <summary>
   /// Decides whether the scheduler has to run the job. The job is treated as needed only when a
   /// customized MRN format is active under the SOLRONOR Bavaria tracking system, and every other case
-  /// reports Satisfied.
+  /// reports NotRequired.
   /// </summary>
   private JobRequirementState IsCustomizedMrnForSolronorActive()
   {
     TrackingSystemConfiguration trackingSystemConfiguration = _loadTrackingSystemConfigurationService.Load();
     // Sites that use a different tracking system never need the switch.
     if(trackingSystemConfiguration.TrackingSystemConfigurationId != Signatures.DataExchangeBavariaSolronor)
-        return JobRequirementState.Satisfied;
+        return JobRequirementState.NotRequired;
 
     MedicalRecordTypes medicalRecordType = _loadMedicalRecordNumberConfigurationService.Load().MedicalRecordType;
 
     // The MRN format already is the SOLRONOR Bavaria standard.
     if (medicalRecordType == MedicalRecordTypes.SolronorBavaria)
-        return JobRequirementState.Satisfied;
-
-    // The CountDown MRN type is also left as it is, so the job only replaces formats other than
-    // SolronorBavaria and CountDown.
-    if (medicalRecordType == MedicalRecordTypes.CountDown)
-        return JobRequirementState.Satisfied;
+        return JobRequirementState.NotRequired;
 
     // A customized MRN format is active, the replacement is required.
-    return JobRequirementState.NotApplicable;
+    return JobRequirementState.Required;
   }
 
   /// <summary>

@@ -59,7 +59,7 @@ internal class CreatePatientExportMessageService : ICreatePatientExportMessageSe
   /// rejected tracking and rejected screening, for example, the category is
   /// PatientRejectedTracking.
   /// </summary>
-  public (BavariaSolronorDataExchangeMessageCategory Category, string? Result) Create(SinglePatientDataExportResult singlePatientExportSummary)
+  public (BavariaSolronorDataExchangeMessageCategory, string?) Create(SinglePatientDataExportResult singlePatientExportSummary)
   {
     if (singlePatientExportSummary is null)
       throw new ArgumentNullException(nameof(singlePatientExportSummary));
@@ -184,19 +184,19 @@ internal class CreatePatientExportMessageService : ICreatePatientExportMessageSe
     // done it.
     _testTypePrefix = string.Empty;
     AppendTestSummary(sbTestResultSummary,
-      _testTypeNameService.Get(TestType.Abr),
+      _testTypeNameService.Get(TestType.AbrScreening),
       singlePatientExportSummary.LeftEarAbrPassedTests,
       singlePatientExportSummary.LeftEarAbrIncompleteTests,
       singlePatientExportSummary.LeftEarAbrReferTests);
 
     AppendTestSummary(sbTestResultSummary,
-      _testTypeNameService.Get(TestType.Dpoae),
+      _testTypeNameService.Get(TestType.DpoaeScreening),
       singlePatientExportSummary.LeftEarDpoaePassedTests,
       singlePatientExportSummary.LeftEarDpoaeIncompleteTests,
       singlePatientExportSummary.LeftEarDpoaeReferTests);
 
     AppendTestSummary(sbTestResultSummary,
-      _testTypeNameService.Get(TestType.Teoae),
+      _testTypeNameService.Get(TestType.TeoaeScreening),
       singlePatientExportSummary.LeftEarTeoaePassedTests,
       singlePatientExportSummary.LeftEarTeoaeIncompleteTests,
       singlePatientExportSummary.LeftEarTeoaeReferTests);
@@ -208,19 +208,19 @@ internal class CreatePatientExportMessageService : ICreatePatientExportMessageSe
   {
     StringBuilder sbTestResultSummary = new();
     AppendTestSummary(sbTestResultSummary,
-      _testTypeNameService.Get(TestType.Abr),
+      _testTypeNameService.Get(TestType.AbrScreening),
       singlePatientExportSummary.RightEarAbrPassedTests,
       singlePatientExportSummary.RightEarAbrIncompleteTests,
       singlePatientExportSummary.RightEarAbrReferTests);
 
     AppendTestSummary(sbTestResultSummary,
-      _testTypeNameService.Get(TestType.Dpoae),
+      _testTypeNameService.Get(TestType.DpoaeScreening),
       singlePatientExportSummary.RightEarDpoaePassedTests,
       singlePatientExportSummary.RightEarDpoaeIncompleteTests,
       singlePatientExportSummary.RightEarDpoaeReferTests);
 
     AppendTestSummary(sbTestResultSummary,
-      _testTypeNameService.Get(TestType.Teoae),
+      _testTypeNameService.Get(TestType.TeoaeScreening),
       singlePatientExportSummary.RightEarTeoaePassedTests,
       singlePatientExportSummary.RightEarTeoaeIncompleteTests,
       singlePatientExportSummary.RightEarTeoaeReferTests);
@@ -251,7 +251,7 @@ internal class CreatePatientExportMessageService : ICreatePatientExportMessageSe
     string seperator = string.Empty;
     if (passedTests > 0)
     {
-      sb.Append($"{seperator}{passedTests} {_testResultTextProviderService.Get(AudiologyTestResult.Passed)}");
+      sb.Append($"{seperator}{passedTests} {_testResultTextProviderService.Get(AudiologyTestResult.Pass)}");
       seperator = _testResultSeparatorComma;
     }
 

@@ -47,7 +47,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services.Patients
 
         #region IEvaluateBavariaSolronorPatientScreeningStateService
 
-        public (PatientScreeningState LeftEarScreeningState, PatientScreeningState RightEarScreeningState) GetPatientScreeningState(ISolronorDataExchangeContext dataExchangeContext, DtoExportPatientData patientData, DateTime asOfDate)
+        public (PatientScreeningState, PatientScreeningState) GetPatientScreeningState(ISolronorDataExchangeContext dataExchangeContext, DtoExportPatientData patientData, DateTime asOfDate)
         {
             if (dataExchangeContext == null) throw new ArgumentNullException(nameof(dataExchangeContext));
             if (patientData == null) throw new ArgumentNullException(nameof(patientData));

@@ -22,7 +22,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services.Seeding
 
                 MedicalRecordNumberConfiguration = new MedicalRecordNumberConfiguration
                 {
-                    MedicalRecordType = MedicalRecordTypes.Local,
+                    MedicalRecordType = MedicalRecordTypes.SolronorBavaria,
                     FormatString = "0000 0000 00000",
                     RegionCode = null,
                 },

@@ -19,9 +19,9 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services.Tests
         /// Nullable element arrays let Contains take the null ETestType produced when the test
         /// itself is null; null never matches, so a null test is never a screening.
         /// </summary>
-        private readonly TestType?[] _abrScreeningTestTypes = new[] { TestType.Abr, TestType.Nst };
-        private readonly TestType?[] _teoaeScreeningTestTypes = new[] { TestType.Teoae, TestType.Toae };
-        private readonly TestType?[] _dpoaeScreeningTestTypes = new[] { TestType.Dpoae };
+        private readonly TestType?[] _abrScreeningTestTypes = new TestType?[] { TestType.AbrScreening, TestType.AbrScreening };
+        private readonly TestType?[] _teoaeScreeningTestTypes = new TestType?[] { TestType.TeoaeScreening, TestType.TeoaeScreening };
+        private readonly TestType?[] _dpoaeScreeningTestTypes = new TestType?[] { TestType.DpoaeScreening };
 
         #endregion
 

@@ -60,7 +60,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services.Xml
 
         #region IValidateBavariaSolronorXmlDataService
 
-        public (bool DocumentIsValid, IEnumerable<string> ValidationFailureMessages) Validate(byte[] serializedXmlDocument)
+        public (bool, IEnumerable<string>) Validate(byte[] serializedXmlDocument)
         {
             if (serializedXmlDocument == null) throw new ArgumentNullException(nameof(serializedXmlDocument));
             // An empty array is rejected, which matches the serializer's empty-array result for no
@@ -127,7 +127,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services.Xml
         private XmlSchemaSet LoadSchemaSet()
         {
             var executingAssembly = _assemblyService.Get();
-            if (executingAssembly == default(Assembly)) throw new InvalidOperationException("Executing assembly can't be found");
+            if (executingAssembly == default(System.Reflection.Assembly)) throw new InvalidOperationException("Executing assembly can't be found");
 
             var medicalImportSchemaSet = _xmlSchemaSetLoadService.Load(executingAssembly, new List<string> { BavariaSolronorSchemaResourceFile });
             return medicalImportSchemaSet ?? throw new InvalidOperationException("SchemaSet for XML data is missing.");

@@ -18,30 +18,29 @@ internal class AudiologyTestInformationConverterService(IProvideStringPrefixFact
 
     public AudiologyTestInformation Get(PatientStruct patientStruct)
     {
-        // An undefined screening ear means both ears were tested; any value other than Undefined,
-        // Left or Right maps to TestObject.Undefined.
-        var testObject = patientStruct.ScreeningEar == ScreeningEar.Undefined
-                                 ? TestObject.Both
+        // Both, Left and Right map to the tested ears; no screening ear maps to TestObject.None.
+        var testObject = patientStruct.ScreeningEar == ScreeningEar.Both
+                                 ? TestObject.BothEars
                                  : patientStruct.ScreeningEar == ScreeningEar.Left
-                                     ? TestObject.LeftOnly
+                                     ? TestObject.LeftEar
                                      : patientStruct.ScreeningEar == ScreeningEar.Right
-                                         ? TestObject.RightOnly
-                                         : TestObject.Undefined;
-        // Only Pass, Refer and Unknown map to a result; any other value leaves the ear result null
+                                         ? TestObject.RightEar
+                                         : TestObject.None;
+        // Only Pass, Refer and Incomplete map to a result; any other value leaves the ear result null
         // rather than guessing.
         var leftEarResult = patientStruct.ResultLeft == ScreeningResult.Pass
                                 ? AudiologyTestResult.Pass
                                 : patientStruct.ResultLeft == ScreeningResult.Refer
                                     ? AudiologyTestResult.Refer
-                                    : patientStruct.ResultLeft == ScreeningResult.Unknown
-                                        ? AudiologyTestResult.Inconclusive
+                                    : patientStruct.ResultLeft == ScreeningResult.Incomplete
+                                        ? AudiologyTestResult.Incomplete
                                         : default(AudiologyTestResult?);
         var rightEarResult = patientStruct.ResultRight == ScreeningResult.Pass
                                  ? AudiologyTestResult.Pass
                                  : patientStruct.ResultRight == ScreeningResult.Refer
                                      ? AudiologyTestResult.Refer
-                                     : patientStruct.ResultRight == ScreeningResult.Unknown
-                                         ? AudiologyTestResult.Inconclusive
+                                     : patientStruct.ResultRight == ScreeningResult.Incomplete
+                                         ? AudiologyTestResult.Incomplete
                                          : default(AudiologyTestResult?);
 
         var testName = new StringBuilder();
@@ -64,11 +63,11 @@ internal class AudiologyTestInformationConverterService(IProvideStringPrefixFact
             testName.Append(stringPrefixService.Get());
             testName.Append(StringResources.QuareVel__Algo3i__Model__AudiologyTestInformation__AlgoAbr__AlgoScreeningMethod__Simultaneous);
         }
-        else if (screeningOrder == ScreeningOrder.BothEars)
+        else if (screeningOrder == ScreeningOrder.Sequential)
         {
-            // For a both-ears order the chosen ear still decides the method; an Undefined ear
-            // means the ears were screened one after another.
-            if (patientStruct.ScreeningEar == ScreeningEar.Undefined)
+            // For a sequential order the chosen ear still decides the method; both ears means
+            // the ears were screened one after another.
+            if (patientStruct.ScreeningEar == ScreeningEar.Both)
             {
                 // The values 2, 4, 8 and 32 are distinct single bits, so left-only, right-only,
                 // sequential and simultaneous never collide.
@@ -107,7 +106,7 @@ internal class AudiologyTestInformationConverterService(IProvideStringPrefixFact
             // Identity
             Id = patientStruct.TestId,
             PatientId = patientStruct.PatientId,
-            TestType = TestTypes.ABR,
+            TestType = (short)AudiologyTestManagement.Model.Enums.TestType.AbrScreening,
             TestTypeSignature = TestTypeSignatures.Algo3IAabr,
             TestObject = (short)testObject,
             // Screening results
@@ -119,7 +118,7 @@ internal class AudiologyTestInformationConverterService(IProvideStringPrefixFact
             TestName = testName.ToString(),
             TestProcedure = parameterBitfield,
             // Raw data
-            TestRawDataType = RawDataTypes.Algo3IAabr,
+            TestRawDataType = (int)AudiologyTestInformationRawDataType.Algo3I,
             TestRawData = patientStruct.RawData,
             TestRawDataSerializerId = Signatures.SerializerAlgo3iDataWithTestDetails,
             TestRawDataSerializerConfigurationId = null,

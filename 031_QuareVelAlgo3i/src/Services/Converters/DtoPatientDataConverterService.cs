@@ -21,9 +21,9 @@ internal class DtoPatientDataConverterService(ICreatePatientService patientFacto
         var patient = _patientCreationService.CreatePatient(patientStruct.PatientId, patientStruct.FirstName, patientStruct.LastName);
 
         patient.PatientRecordNumber = patientStruct.MedRecNumber;
-        // Only the association whose relation is Is describes the patient's own person; other
+        // Only the association whose relation is Patient describes the patient's own person; other
         // contacts are left untouched.
-        var pca = patient.PatientContactAssociations?.FirstOrDefault(pca => pca != null && pca.RelationToPatient == ContactRelationType.Is);
+        var pca = patient.PatientContactAssociations?.FirstOrDefault(pca => pca != null && pca.RelationToPatient == ContactRelationType.Patient);
         // Without a self contact the patient is still returned and PatientContact is null.
         if (pca?.Contact != null)
         {

@@ -218,7 +218,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                 break;
 
             case HeaderTransmissionResult.DeviceTransmissionNotStarted:
-                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DatadownloadNotStarted,
+                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.HeaderDownloadFailedDeviceTransmissionNotStarted,
                                      StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_ExportNotStartedOnDevice
                                     );
                 break;
@@ -238,7 +238,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                 // Bytes 1 and 2 are read one by one as chars, e.g. bytes 0x41 0x42 give "AB".
                 var protocol = new string(receivedData.GetRange(1, 2).Select(b => (char)b).ToArray());
 
-                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DatadownloadInfo,
+                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.HeaderDownloadInfo,
                                      string.Format(
                                          StringResources
                                              .Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedProtocolInHeaderSuccessfully,
@@ -263,7 +263,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
 
                 if (dataFormat.HasValue)
                 {
-                    messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DatadownloadInfo,
+                    messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.HeaderDownloadInfo,
                                          string.Format(
                                              StringResources
                                                  .Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedDataFormatInHeaderSuccessfully,
@@ -272,7 +272,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                 }
                 else
                 {
-                    messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DatadownloadInfo,
+                    messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.HeaderDownloadInfo,
                                          string.Format(
                                              StringResources
                                                  .Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedDataFormatInHeaderNotValid,
@@ -280,7 +280,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                                         );
                 }
 
-                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DatadownloadHeaderReceived,
+                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.HeaderDownloadSuccess,
                     StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedHeaderSuccessfully
                 );
 
@@ -381,7 +381,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
         );
         var receivedRecords = 0;
 
-        messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DataTransmissionStarted,
+        messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.StartDataDownload,
                              StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_StartingDataDownload);
 
         _logger.Debug($"[Algo3iPatientDownload] Starting data download");
@@ -412,12 +412,12 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
         {
             case DataTransmissionResult.CrcFailed:
                 messageContainer.Add(
-                    Algo3IDeviceDataSynchronizationCategory.DataTransmissionCrcFailed,
+                    Algo3IDeviceDataSynchronizationCategory.DatadownloadFailed,
                     StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_DataDownloadCrcFailed);
                 break;
 
             case DataTransmissionResult.DeviceTransmissionFail:
-                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DataTransmissionFailed,
+                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DatadownloadFailed,
                                      StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_DataDownloadCommunicationFailed
                                     );
                 break;
@@ -426,7 +426,7 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                 // Bytes per second, given in KiB. For example, 4096 bytes over 2.0 s gives 4096 /
                 // 2 / 1024 = 2.00.
                 var downloadSpeed = Math.Round(receivedData.Count / totalTransmissionSeconds / 1024, 2);
-                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.DataTransmissionSucceeded,
+                messageContainer.Add(Algo3IDeviceDataSynchronizationCategory.CompletedDataDownload,
                                      string.Format(StringResources
                                                        .Algo3IDeviceDataSynchronizationCategory_DatadownloadInfo_ReceivedDataSuccessfully,
                                                    receivedRecords, downloadSpeed

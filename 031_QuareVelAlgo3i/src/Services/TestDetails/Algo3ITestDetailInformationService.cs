@@ -15,7 +15,7 @@ internal class Algo3ITestDetailInformationService : IProvideTestDetailInformatio
             return false;
         }
 
-        return abrTestInformation.Ear == Algo3IDeviceEarCode.Binaural;
+        return abrTestInformation.Ear == Algo3IDeviceEarCode.BothEars;
     }
 
     public bool IsLeftEarTestAvailable(ITestInformation testDetailInformation)
@@ -28,8 +28,8 @@ internal class Algo3ITestDetailInformationService : IProvideTestDetailInformatio
 
         // A binaural test counts as having a left ear test, so both ear queries answer true for
         // it.
-        return (abrTestInformation.Ear == Algo3IDeviceEarCode.Left) ||
-            (abrTestInformation.Ear == Algo3IDeviceEarCode.Binaural);
+        return (abrTestInformation.Ear == Algo3IDeviceEarCode.LeftEar) ||
+            (abrTestInformation.Ear == Algo3IDeviceEarCode.BothEars);
     }
 
     public ITestInformation GetLeftEarTest(ITestInformation testDetailInformation)
@@ -53,8 +53,8 @@ internal class Algo3ITestDetailInformationService : IProvideTestDetailInformatio
             return false;
         }
 
-        return (abrTestInformation.Ear == Algo3IDeviceEarCode.Right) ||
-             (abrTestInformation.Ear == Algo3IDeviceEarCode.Binaural);
+        return (abrTestInformation.Ear == Algo3IDeviceEarCode.RightEar) ||
+             (abrTestInformation.Ear == Algo3IDeviceEarCode.BothEars);
     }
 
     public ITestInformation GetRightEarTest(ITestInformation testDetailInformation)

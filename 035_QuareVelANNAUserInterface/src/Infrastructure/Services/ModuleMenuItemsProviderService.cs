@@ -200,12 +200,12 @@ namespace QuareVel.ANNA.UserInterface.Infrastructure.Services
             // null configuration behaves as all features disabled.
             var featureConfiguration = _loadFeatureConfigurationService.Load();
             // The preset device-type service is looked up for the current application system first
-            // and falls back to the registration for ApplicationSystem.Undefined, so a system
+            // and falls back to the registration for ApplicationSystem.None, so a system
             // without its own registration still gets a service. Resolve on the fallback key is
             // reached only when the specific key is not resolvable.
             var supportedMeasurementPresetDeviceTypesService = _typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem)
                                                                 ? _typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem)
-                                                                : _typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.Undefined);
+                                                                : _typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.None);
             // A null service, or a null sequence from it, yields an empty list, which then selects
             // the single-entry devices branch below.
             var supportedDeviceTypes = supportedMeasurementPresetDeviceTypesService?.GetSupportedDeviceTypes().ToList() ?? [];

@@ -16,9 +16,9 @@ namespace QuareVel.ANNA.UserInterface.Services.IconPacks
         }
 
         /// <summary>
-        /// Wraps an already created value, so the Lazy adds no deferred work.
+        /// Reads the resource manager on first use.
         /// </summary>
         private readonly Lazy<ResourceManager> _resourceManager =
-            new(ZalrorioIconPackResources.ResourceManager);
+            new(() => ZalrorioIconPackResources.ResourceManager);
     }
 }

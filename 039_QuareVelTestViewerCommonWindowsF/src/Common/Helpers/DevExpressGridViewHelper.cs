@@ -91,7 +91,7 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common.Helpers {
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private static void PopupMenuShowing ( object sender, PopupMenuShowingEventArgs e ) {
+		public static void PopupMenuShowing ( object sender, PopupMenuShowingEventArgs e ) {
 			// Only the column header menu is emptied. All other grid menus are left as they are.
 			if ( e.MenuType != GridMenuType.Column ) {
 				return;

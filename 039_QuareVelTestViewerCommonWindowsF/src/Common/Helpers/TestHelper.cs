@@ -41,6 +41,17 @@ public static class TestHelper
         return result;
     }
 
+    /// <summary>
+    /// The same sides for a test of the program's model, whose ear codes carry the same values.
+    /// </summary>
+    public static bool IsRightSide(QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation? testInformation) =>
+        (DeviceEarCode?)(int?)testInformation?.Ear is DeviceEarCode.RightEar or DeviceEarCode.RightLoudspeaker or
+            DeviceEarCode.BothEars or DeviceEarCode.BothLoudspeakers or DeviceEarCode.BothEarsObsolete;
+
+    public static bool IsLeftSide(QuareVel.AudiologyTestManagement.Contracts.Model.ITestInformation? testInformation) =>
+        (DeviceEarCode?)(int?)testInformation?.Ear is DeviceEarCode.LeftEar or DeviceEarCode.LeftLoudspeaker or
+            DeviceEarCode.BothEars or DeviceEarCode.BothLoudspeakers or DeviceEarCode.BothEarsObsolete;
+
     public static string GetStimulusTypeName(this int? stimulusType, IProvideEnumFormatterService enumFormatterService)
     {
         // Only 0 means "no stimulus" and gives empty text. Null is passed on to the formatter.
@@ -92,6 +103,12 @@ public static class TestHelper
     /// Null means no option can be enabled. Otherwise true only when every bit of the option is
     /// set.
     /// </summary>
+    /// <summary>
+    /// The same check for the option flags of the program's model.
+    /// </summary>
+    public static bool IsAbrOptionEnabled(int? abrOption, QuareVel.AudiologyTestManagement.Model.Abr.AbrOptions option) =>
+        abrOption.HasValue && ((QuareVel.AudiologyTestManagement.Model.Abr.AbrOptions)abrOption.Value).HasFlag(option);
+
     public static bool IsAbrOptionEnabled(int? abrOption, AbrOptions option)
     {
         if (!abrOption.HasValue)

@@ -1,5 +1,7 @@
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
 using QuareVel.AudiologyTestManagement.Contracts.Services.TestDetails;
+using QuareVel.AudiologyTestManagement.Contracts.Services;
+using QuareVel.AudiologyTestManagement.Model;
 
 namespace QuareVel.TestViewer.Common.WindowsForms.Services.Extensions;
 
@@ -30,4 +32,14 @@ public static class ProvideTestResultTextServiceExtensions
                 return TestViewerResources.PATH_TestUnknownResult;
         }
     }
+
+    /// <summary>
+    ///     The same image for a result detail of the program's model, whose pass and referred values carry the same names.
+    /// </summary>
+    public static Bitmap GetTestResultImage(this IProvideTestResultTextService provideTestResultTextService, AudiologyTestResultDetail? testDetailResult) => testDetailResult switch
+    {
+        AudiologyTestResultDetail.Pass => TestViewerResources.PATH_TestPass,
+        AudiologyTestResultDetail.Referred => TestViewerResources.PATH_TestRefer,
+        _ => TestViewerResources.PATH_TestUnknownResult
+    };
 }

@@ -11,6 +11,7 @@ using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 using QuareVel.ScreeningReports.Extensions;
 
 namespace QuareVel.ScreeningReports.SubReports.LogoWithAddress

@@ -87,11 +87,11 @@ public partial class PatientDemographicsPrintSubReport : XtraReport, IAcceptRepo
 		if (_viewModel.ShowBlankFormFields)
 		{
 			// Use box style labels for blank form fields
-			_xrLabelPatientPatientRecordNumber?.ApplyBlankFormField(boxWidth: 300);
+			_xrLabelPatientPatientRecordNumber?.ApplyBlankFormField(width: 300);
 
-			_xrLabelPatientContactFullName?.ApplyBlankFormField(boxWidth: 300);
-			_xrLabelPatientContactDateOfBirth?.ApplyBlankFormField(boxWidth: 300);
-			_xrLabelPatientContactGender?.ApplyBlankFormField(boxWidth: 300);
+			_xrLabelPatientContactFullName?.ApplyBlankFormField(width: 300);
+			_xrLabelPatientContactDateOfBirth?.ApplyBlankFormField(width: 300);
+			_xrLabelPatientContactGender?.ApplyBlankFormField(width: 300);
 		}
 
 		// Blank forms never show a barcode or QR code, even when the system supports them, because
@@ -106,7 +106,7 @@ public partial class PatientDemographicsPrintSubReport : XtraReport, IAcceptRepo
 				{
 					BarCodeFormat.Code39 => new Code39Generator(),
 
-					BarCodeFormat.Code39NoCheckSum => new Code39Generator
+					BarCodeFormat.Code39NoChecksum => new Code39Generator
 					{
 						CalcCheckSum = false
 					},
@@ -115,7 +115,7 @@ public partial class PatientDemographicsPrintSubReport : XtraReport, IAcceptRepo
 
 					BarCodeFormat.Code128 => new Code128Generator(),
 
-					BarCodeFormat.Interleaved2Of5 => new Interleaved2of5Generator
+					BarCodeFormat.Interleaved2of5 => new Interleaved2of5Generator
 					{
 						CalcCheckSum = false
 					},

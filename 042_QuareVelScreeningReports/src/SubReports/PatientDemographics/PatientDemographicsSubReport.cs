@@ -126,8 +126,8 @@ namespace QuareVel.ScreeningReports.SubReports.PatientDemographics
                         case BarCodeFormat.Code39:
                             _xrBarCodePatientId.Symbology = new Code39Generator();
                             break;
-                        case BarCodeFormat.Code39Plus7Checks:
-                            // This format and Code_2of5 turn off the checksum the generator would
+                        case BarCodeFormat.Code39NoChecksum:
+                            // This format and Interleaved2of5 turn off the checksum the generator would
                             // compute.
                             _xrBarCodePatientId.Symbology = new Code39Generator { CalcCheckSum = false };
                             break;
@@ -137,7 +137,7 @@ namespace QuareVel.ScreeningReports.SubReports.PatientDemographics
                         case BarCodeFormat.Code128:
                             _xrBarCodePatientId.Symbology = new Code128Generator();
                             break;
-                        case BarCodeFormat.Code_2of5:
+                        case BarCodeFormat.Interleaved2of5:
                             _xrBarCodePatientId.Symbology = new Interleaved2of5Generator { CalcCheckSum = false };
                             break;
                         default:

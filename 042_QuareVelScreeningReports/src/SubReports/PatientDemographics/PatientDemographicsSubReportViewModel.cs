@@ -10,6 +10,7 @@ using QuareVel.PatientManagement.Model;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.ScreeningReports.Services.Converters;
 using QuareVel.SystemConfigurationManagement.Model;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.CommentManagement.Model;
 

@@ -4,7 +4,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.ScreeningReports.SubReports.TestDetailsHeader;
-using QuareVel.ScreeningReports.SubReports.TestWatermark;
 using QuareVel.TestViewer.Common.Wpf.Report.View;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
@@ -106,7 +105,7 @@ public partial class ScreeningResultTestDetailReportSubReport : XtraReport, IAcc
         {
             detailBand1.KeepTogether = false;
 
-            var subReport = _typeResolverService.Resolve<TestDetailsTestParameterHeaderPrintSubReport>(); // Standard report. Shows all details.
+            var subReport = _typeResolverService.Resolve<TestDetailsHeaderSubReport>(); // Standard report. Shows all details.
             subReport.ReportParameterSet = ReportParameterSet;
             _sbTestHeader.ReportSource = subReport;
         }

@@ -7,7 +7,6 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
-using QuareVel.AudiologyTestManagement.Model.Extensions;
 using QuareVel.CommentManagement.Model;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.IoC.Contracts.Services;
@@ -181,7 +180,7 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
             IEnumerable<IGrouping<Guid, KeyValuePair<AudiologyTestInformation[], (IEnumerable<FreeTextComment>, IEnumerable<PredefinedCommentAssociation>)>>>
                 testTypeNameGroups = reportParameterAudiologyTestInformationList
                 .Where(data => data.Key.All(ati => ati.SequenceGroupId == null) && data.Key.FirstOrDefault()?.TestTypeSignature != null)
-                .GroupBy(data => data.Key.First().TestTypeSignature!.Value)
+                .GroupBy(data => data.Key.First().TestTypeSignature)
                 .ToList();
 
             foreach (IGrouping<Guid, KeyValuePair<AudiologyTestInformation[], (IEnumerable<FreeTextComment>, IEnumerable<PredefinedCommentAssociation>)>> testTypeNameGroup in testTypeNameGroups)

@@ -226,8 +226,8 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
 
                 // The items in audiologicalScreeningTests without SequenceGroupId and with a TestTypeSignature will be grouped by TestTypeSignature
                 var groupedByTestTypeSignature = audiologicalScreeningTests
-                    .Where(data => data.Key.All(ati => !ati.SequenceGroupId.HasValue) && (data.Key.FirstOrDefault()?.TestTypeSignature.HasValue == true))
-                    .GroupBy(data => data.Key.First().TestTypeSignature!.Value).ToList();
+                    .Where(data => data.Key.All(ati => !ati.SequenceGroupId.HasValue) && (data.Key.FirstOrDefault() is { } first && first.TestTypeSignature != Guid.Empty))
+                    .GroupBy(data => data.Key.First().TestTypeSignature).ToList();
 
                 foreach (var subreportTestData in groupedByTestTypeSignature)
                 {

@@ -1,6 +1,5 @@
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.ScreeningReports.SubReports.ScreeningResultTestDetail;
-using QuareVel.SubReports.ScreeningResultUebersicht;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Contracts.Reports.Services;
 using QuareVel.UserInterface.Model.Reports;
@@ -131,7 +130,7 @@ public partial class SinglePatientScreeningResultTestDetailSubReport : XtraRepor
             var subReport = _typeResolverService.Resolve<ScreeningResultTestDetailReportSubReport>();
             // The page break flag is false for the first non-empty group and true for every later
             // one, so the first group's section never carries a page break.
-            this.AppendSubReportAssignParameterSet(subReport, reportParameterSetSubReport, ReportContentPosition.WithinBody, addPageBreakAfterReport: reportSubPositionIndex > 1);
+            this.AppendSubReportAssignParameterSet(subReport, reportParameterSetSubReport, ReportContentPosition.Detail, appendPageBreak: reportSubPositionIndex > 1);
         }
     }
 

@@ -97,7 +97,7 @@ public class SideBySideTestDetailsHeaderSubReportViewModel : ObservableEntity, I
             .Resolve<IDeserializeTestDetailDataService>(audiologyTestInformation.TestRawDataSerializerId);
 
         ITestInformation testInformation = deserializeTestDetailDataService
-            .Deserialize(audiologyTestInformation.TestRawData);
+            .Deserialize(audiologyTestInformation.TestRawData, audiologyTestInformation.TestRawDataType, audiologyTestInformation.TestRawDataSerializerConfigurationId);
         if (testInformation == null) return;
 
         string instrumentName = GetInstrumentName(audiologyTestInformation, testInformation);
@@ -122,7 +122,7 @@ public class SideBySideTestDetailsHeaderSubReportViewModel : ObservableEntity, I
         SideBySideSubReportTestDetailData reportData = new()
         {
             TestDescription = audiologyTestInformation.TestName,
-            TestDate = audiologyTestInformation.TestDate?.ToString(CultureInfo.InstalledUICulture) ?? string.Empty,
+            TestDate = audiologyTestInformation.TestDate.ToString(CultureInfo.InstalledUICulture),
             Result = resultText,
             Instrument = instrumentName,
             Examiner = audiologyTestInformation.UserName
@@ -164,7 +164,7 @@ public class SideBySideTestDetailsHeaderSubReportViewModel : ObservableEntity, I
         // A non-blank Serial on the interface wins. Otherwise the runtime type is probed by
         // reflection for a property named InstrumentSerialNumber, so a rename of that property
         // silently yields null.
-        if (!string.IsNullOrWhiteSpace(testInformation?.Serial)) return testInformation.Serial;
+        if (testInformation is InstrumentManagement.Contracts.Model.IProvideSerialInformation { Serial: var serialInformation } && !string.IsNullOrWhiteSpace(serialInformation)) return serialInformation;
 
         var serial = testInformation?
             .GetType()
@@ -177,13 +177,13 @@ public class SideBySideTestDetailsHeaderSubReportViewModel : ObservableEntity, I
     {
         System.Text.StringBuilder instrumentNameStringBuffer = new();
 
-        if (audiologyTestInformation.TestTypeSignature.HasValue)
+        if (audiologyTestInformation.TestTypeSignature != Guid.Empty)
         {
             if (_typeResolverService
-                .IsResolvable<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature.Value))
+                .IsResolvable<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature))
             {
                 var testInstrumentFriendlyNameProvider = _typeResolverService
-                    .Resolve<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature.Value);
+                    .Resolve<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature);
 
                 string deviceFriendlyName = testDetailInformation != null
                     ? testInstrumentFriendlyNameProvider.GetDeviceFriendlyName(testDetailInformation)
@@ -213,7 +213,7 @@ public class SideBySideTestDetailsHeaderSubReportViewModel : ObservableEntity, I
         {
             // Transducer labels are added only for ASAG test details; other detail types keep just
             // the device part, even when the transducer service resolves.
-            if (testDetailInformation is ASAG.Model.AudiologyTestInformation.IAsagTestInformation asagDetailTestInformation)
+            if (testDetailInformation is JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation asagDetailTestInformation)
             {
                 var provideTransducerDetailInformationService = _typeResolverService
                     .Resolve<IProvideTransducerDetailInformationService>();

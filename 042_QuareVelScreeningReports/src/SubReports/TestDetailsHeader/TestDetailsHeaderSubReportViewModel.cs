@@ -103,7 +103,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
                 var deserializerService = _typeResolverService.ResolveOrFactoryDefault<IDeserializeTestDetailDataService>(leftEarTestToAppend.TestRawDataSerializerId);
                 if (leftEarTestToAppend.TestRawData != null)
                 {
-                    var deserializedLeftEarTestInformation = deserializerService.Deserialize(leftEarTestToAppend.TestRawData);
+                    var deserializedLeftEarTestInformation = deserializerService.Deserialize(leftEarTestToAppend.TestRawData, leftEarTestToAppend.TestRawDataType, leftEarTestToAppend.TestRawDataSerializerConfigurationId);
                     if (deserializedLeftEarTestInformation != null)
                     {
                         var leftEarResultImageBytes = _audiologyTestResultImageBytesProviderService.Get(leftEarTestToAppend.ELeftEarTestResult);
@@ -130,7 +130,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
                 var deserializerService = _typeResolverService.ResolveOrFactoryDefault<IDeserializeTestDetailDataService>(rightEarTestToAppend.TestRawDataSerializerId);
                 if (rightEarTestToAppend.TestRawData != null)
                 {
-                    var deserializedRightEarTestInformation = deserializerService.Deserialize(rightEarTestToAppend.TestRawData);
+                    var deserializedRightEarTestInformation = deserializerService.Deserialize(rightEarTestToAppend.TestRawData, rightEarTestToAppend.TestRawDataType, rightEarTestToAppend.TestRawDataSerializerConfigurationId);
                     if (deserializedRightEarTestInformation != null)
                     {
                         var rightEarResultImageBytes = _audiologyTestResultImageBytesProviderService.Get(rightEarTestToAppend.ERightEarTestResult);
@@ -150,7 +150,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
             AudiologyTestInformation baseTestInformationToAppend;
             // A single test is used as it stands, whatever ear it belongs to.
             if (audiologyTestInformationList.Length > 1)
-                baseTestInformationToAppend = audiologyTestInformationList.FirstOrDefault(t => t.ETestObject == TestObject.BinauralEars);
+                baseTestInformationToAppend = audiologyTestInformationList.FirstOrDefault(t => t.ETestObject == TestObject.BothEars);
             else
                 baseTestInformationToAppend = audiologyTestInformationList.FirstOrDefault();
 
@@ -165,7 +165,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
             reportData.Protocol = !string.IsNullOrWhiteSpace(baseTestInformationToAppend.TestName) ? baseTestInformationToAppend.TestName : "-";
             // The date is formatted with the installed UI culture, not the configured system
             // language used for the other texts; a missing date gives an empty string.
-            reportData.TestDate = baseTestInformationToAppend.TestDate?.ToString(CultureInfo.InstalledUICulture) ?? string.Empty;
+            reportData.TestDate = baseTestInformationToAppend.TestDate.ToString(CultureInfo.InstalledUICulture);
             reportData.LeftEarResultImage = leftEarResultImage;
             reportData.RightEarResultImage = rightEarResultImage;
             reportData.EarName = earName;
@@ -220,9 +220,9 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
             // Without a test type signature or a resolvable instrument service the first line
             // stays empty, and only transducer labels can follow.
             if (audiologyTestInformation.TestTypeSignature != null)
-                if (_typeResolverService.IsResolvable<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature.Value))
+                if (_typeResolverService.IsResolvable<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature))
                 {
-                    var typeService = _typeResolverService.Resolve<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature.Value);
+                    var typeService = _typeResolverService.Resolve<IProvideTestInstrumentInformationService>(audiologyTestInformation.TestTypeSignature);
                     var deviceName = testDetailInformation != null ? typeService.GetDeviceFriendlyName(testDetailInformation) : null;
                     // Serial and device type are looked up only when no friendly name is
                     // available.
@@ -235,7 +235,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
             // service is registered.
             if (!_typeResolverService.IsResolvable<IProvideTransducerDetailInformationService>())
                 return instrumentNameBuilder.ToString();
-            if (testDetailInformation is not IAsagTestInformation asagTestInformation) return instrumentNameBuilder.ToString();
+            if (testDetailInformation is not IJalrovexTestInformation asagTestInformation) return instrumentNameBuilder.ToString();
             var serviceTransducer = _typeResolverService.Resolve<IProvideTransducerDetailInformationService>();
 
             var transducerDetails = serviceTransducer.GetTransducerLabelsWithSerial(asagTestInformation)?.ToList();

@@ -11,5 +11,5 @@ public interface IProvideAssrAutoStartOptionService
     /// Gets an enumerable containing all possible Assr auto start options.
     /// </summary>
     /// <param name="cultureInfo">The culture to be used to retrieve the localized text.</param>
-    IEnumerable<(bool AutoStartOn, string AutoStartOnText)> GetAssrAutoStartOptions(CultureInfo? cultureInfo = default);
+    IEnumerable<(bool Value, string Text)> GetAssrAutoStartOptions(CultureInfo? cultureInfo = default);
 }

@@ -11,5 +11,5 @@ public interface IProvideAssrLevelOptionService
     /// Gets an enumerable containing all possible Assr levels.
     /// </summary>
     /// <param name="cultureInfo">The culture to be used to retrieve the localized text.</param>
-    IEnumerable<(ushort AssrLevel, string AssrLevelText)> GetAssrLevels(CultureInfo? cultureInfo = default);
+    IEnumerable<(ushort Value, string Text)> GetAssrLevels(CultureInfo? cultureInfo = default);
 }

@@ -11,5 +11,5 @@ public interface IProvideAssrMeasuringTimeOptionService
     /// Gets an enumerable containing all possible Assr measuring time.
     /// </summary>
     /// <param name="cultureInfo">The culture to be used to retrieve the localized text.</param>
-    IEnumerable<(ushort AssrMeasuringTime, string AssrMeasuringTimeText)> GetAssrMeasuringTimeOptions(CultureInfo? cultureInfo = default);
+    IEnumerable<(ushort assrMeasuringTimeLevel, string measuringTimeTranslation)> GetAssrMeasuringTimeOptions(CultureInfo? cultureInfo = default);
 }

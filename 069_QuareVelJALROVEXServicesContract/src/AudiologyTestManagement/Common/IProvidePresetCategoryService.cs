@@ -11,5 +11,5 @@ public interface IProvidePresetCategoryService
     /// Gets an enumerable containing all possible preset category options.
     /// </summary>
     /// <param name="cultureInfo">The culture to be used to retrieve the localized text.</param>
-    IEnumerable<(ushort PresetCategory, string PresetCategoryText)> GetCategories(CultureInfo? cultureInfo = default);
+    IEnumerable<(ushort Value, string Text)> GetCategories(CultureInfo? cultureInfo = default);
 }

@@ -11,5 +11,5 @@ public interface IProvidePresetStatusOptionService
     /// Gets an enumerable containing all possible preset status options.
     /// </summary>
     /// <param name="cultureInfo">The culture to be used to retrieve the localized text.</param>
-    IEnumerable<(bool PresetStatusOn, string PresetStatusOnText)> GetPresetStatusOptions(CultureInfo? cultureInfo = default);
+    IEnumerable<(bool IsActive, string Text)> GetPresetStatusOptions(CultureInfo? cultureInfo = default);
 }

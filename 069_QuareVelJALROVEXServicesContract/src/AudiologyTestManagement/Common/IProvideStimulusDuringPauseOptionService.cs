@@ -11,5 +11,5 @@ public interface IProvideStimulusDuringPauseOptionService
     /// Gets an enumerable containing all possible stimulus during pause options.
     /// </summary>
     /// <param name="cultureInfo">The culture to be used to retrieve the localized text.</param>
-    IEnumerable<(bool StimulusDuringPauseOn, string StimulusDuringPauseText)> GetStimulusDuringPauseOptions(CultureInfo? cultureInfo = default);
+    IEnumerable<(bool IsEnabled, string Text)> GetStimulusDuringPauseOptions(CultureInfo? cultureInfo = default);
 }

@@ -49,6 +49,7 @@ using QuareVel.UserManagement.Contracts.Services;
 using QuareVel.UserManagement.Model;
 using ResourceFiles;
 using ContactType = QuareVel.DataExchange.XML.ContactType;
+using PatientType = QuareVel.DataExchange.XML.PatientType;
 using ExportSelection = QuareVel.DataExchange.Model.ExportSelection;
 using TrackingConsentType = QuareVel.DataExchange.XML.TrackingConsentType;
 
@@ -60,16 +61,19 @@ public class XmlExportToFileService : IXmlExportToFileService
     /// </summary>
     private static readonly ExportCharacteristics XmlExportCharacteristics = new(
         Constants.DataExchangeAnnaXimple,
-        new List<ExportSelection> { ExportSelection.UnexportedOnly, ExportSelection.PreviouslyExportedAlso, ExportSelection.CancelledTestsToo },
-        ExportRelevantData.Patient | ExportRelevantData.Test | ExportRelevantData.Screeners,
-        ExportRelevantPatientParts.All & ~ExportRelevantPatientParts.PatientDocuments,
-        ExportRelevantTestParts.TestBase | ExportRelevantTestParts.TestComments | ExportRelevantTestParts.TestTransducer);
+        new List<ExportSelection> { ExportSelection.ChangedPatientsAndTests, ExportSelection.AllPatientsAndTests, ExportSelection.SelectedPatientsAndTests },
+        ExportRelevantData.NewPatients | ExportRelevantData.ChangedPatients | ExportRelevantData.NewTests | ExportRelevantData.ChangedTests,
+        ExportRelevantPatientParts.PatientContact | ExportRelevantPatientParts.PatientAddress | ExportRelevantPatientParts.MotherContact | ExportRelevantPatientParts.MotherAddress
+        | ExportRelevantPatientParts.CaregiverContact | ExportRelevantPatientParts.CaregiverAddress | ExportRelevantPatientParts.Pediatrician | ExportRelevantPatientParts.PediatricianContact
+        | ExportRelevantPatientParts.PediatricianAddress | ExportRelevantPatientParts.Audiologist | ExportRelevantPatientParts.AudiologistContact | ExportRelevantPatientParts.AudiologistAddress
+        | ExportRelevantPatientParts.PredefinedCommentAssociations | ExportRelevantPatientParts.FreeTextComments | ExportRelevantPatientParts.RiskIndicatorAssociations,
+        ExportRelevantTestParts.Test | ExportRelevantTestParts.PredefinedCommentAssociations | ExportRelevantTestParts.FreeTextComments);
 
     /// <summary>
     /// Tests of any other type are skipped in SetTests and are therefore never marked as exported.
     /// </summary>
     private static readonly IReadOnlyCollection<TestType> SupportedTestTypes =
-        new List<TestType> { TestType.TransientlyEvokedOto, TestType.DistortionProductOtoOae, TestType.AudioEnhancementAbr, TestType.AutomatedAuditoryBrainstemResponseScreen };
+        new List<TestType> { TestType.TeoaeScreening, TestType.DpoaeScreening, TestType.AbrScreening, TestType.AssrScreening };
 
     private readonly ILogger _logger;
     private readonly IExportSupporter _exportSupporter;
@@ -334,7 +338,7 @@ public class XmlExportToFileService : IXmlExportToFileService
 
         // ToDictionary throws on a repeated id. The throw reaches the catch in ExportToFile, and
         // the whole export fails.
-        Dictionary<Guid, RaceType> allRaces = _loadRaceTypeListService.Load()
+        Dictionary<Guid, RaceType> allRaces = _loadRaceTypeListService.Load(null)
             .ToDictionary(r => r.Id);
 
         List<RaceTypeType> exportedRaceTypes = new();
@@ -370,7 +374,7 @@ public class XmlExportToFileService : IXmlExportToFileService
             return;
         }
 
-        Dictionary<Guid, NurseryType> allNurseryTypes = _loadNurseryTypeListService.Load()
+        Dictionary<Guid, NurseryType> allNurseryTypes = _loadNurseryTypeListService.Load(null)
             .ToDictionary(n => n.Id);
 
         List<NurseryTypeType> exportedNurseryTypes = new();
@@ -568,11 +572,11 @@ public class XmlExportToFileService : IXmlExportToFileService
                 string? nameTranslation = null;
                 // The name stays null when no translation for the base language is found, and the
                 // Resource is then written without text.
-                _cultureAwareDictionaryService.TryGetValue(ref translations, baseLanguage, ref nameTranslation);
+                _cultureAwareDictionaryService.TryGetValue(ref translations, baseLanguage, out nameTranslation);
 
                 IDictionary<string, string> descriptionTranslations = translationInfo.DescriptionTranslations ?? new Dictionary<string, string>();
                 string? descriptionTranslation = null;
-                _cultureAwareDictionaryService.TryGetValue(ref descriptionTranslations, baseLanguage, ref descriptionTranslation);
+                _cultureAwareDictionaryService.TryGetValue(ref descriptionTranslations, baseLanguage, out descriptionTranslation);
 
                 Resource translation = new()
                 {
@@ -971,28 +975,28 @@ public class XmlExportToFileService : IXmlExportToFileService
             DateTime maximalModified;
             switch (testType)
             {
-                case TestType.TransientlyEvokedOto:
+                case TestType.TeoaeScreening:
                     TeTestType teTestType = new();
-                    maximalModified = FillBaseData(teTestType, audiologyTest.TestDate.Value, audiologyTest, probeInformation, instrumentMap, usedStuff);
+                    maximalModified = FillBaseData(teTestType, audiologyTest.TestDate, audiologyTest, probeInformation, instrumentMap, usedStuff);
                     exportTestContainer.Add(teTestType);
                     break;
 
-                case TestType.DistortionProductOtoOae:
+                case TestType.DpoaeScreening:
                     DpTestType dpTestType = new();
-                    maximalModified = FillBaseData(dpTestType, audiologyTest.TestDate.Value, audiologyTest, probeInformation, instrumentMap, usedStuff);
+                    maximalModified = FillBaseData(dpTestType, audiologyTest.TestDate, audiologyTest, probeInformation, instrumentMap, usedStuff);
                     exportTestContainer.Add(dpTestType);
                     break;
 
-                case TestType.AudioEnhancementAbr:
+                case TestType.AbrScreening:
                     AbrTestType abrTestType = new();
-                    maximalModified = FillBaseData(abrTestType, audiologyTest.TestDate.Value, audiologyTest, probeInformation, instrumentMap, usedStuff);
+                    maximalModified = FillBaseData(abrTestType, audiologyTest.TestDate, audiologyTest, probeInformation, instrumentMap, usedStuff);
                     FillAbrData(abrTestType, probeInformation as AlgoAbrTestInformation);
                     exportTestContainer.Add(abrTestType);
                     break;
 
-                case TestType.AutomatedAuditoryBrainstemResponseScreen:
+                case TestType.AssrScreening:
                     AssrTestType assrTestType = new();
-                    maximalModified = FillBaseData(assrTestType, audiologyTest.TestDate.Value, audiologyTest, probeInformation, instrumentMap, usedStuff);
+                    maximalModified = FillBaseData(assrTestType, audiologyTest.TestDate, audiologyTest, probeInformation, instrumentMap, usedStuff);
                     exportTestContainer.Add(assrTestType);
                     break;
 
@@ -1071,7 +1075,7 @@ public class XmlExportToFileService : IXmlExportToFileService
         // 11:30, and Created 10:00 with no Modified gives 10:00.
         DateTime maxModified = patientAudiologyTest.Modified ?? patientAudiologyTest.Created;
 
-        SetTestResult(exportTest, patientAudiologyTest.ETestResult);
+        SetTestResult(exportTest, patientAudiologyTest.ETestObject == TestObject.RightEar ? patientAudiologyTest.ERightEarTestResult : patientAudiologyTest.ELeftEarTestResult);
         SetTestObject(exportTest, patientAudiologyTest.ETestObject);
         SetInstrument(exportTest, patientAudiologyTest.InstrumentId, instrumentMap);
 
@@ -1286,13 +1290,13 @@ public class XmlExportToFileService : IXmlExportToFileService
             {
                 switch (deviceType.Value)
                 {
-                    case DeviceType.TongueDepressor:
+                    case DeviceType.Senti:
                         return "Senti";
 
-                    case DeviceType.OffsetSenti:
+                    case DeviceType.SentiPlus:
                         return "Senti Plus";
 
-                    case DeviceType.RealSentiero:
+                    case DeviceType.Sentiero:
                         return "Sentiero";
                     
                     case DeviceType.SentieroScreen:
@@ -1301,13 +1305,13 @@ public class XmlExportToFileService : IXmlExportToFileService
                     case DeviceType.SentieroTymp:
                        return "Sentiero Tymp";
 
-                    case DeviceType.SentieroAdvance:
+                    case DeviceType.SentieroAdvanced:
                         return "Sentiero Advanced";
 
                     case DeviceType.SentieroTympScreen:
                         return "Sentiero Tymp Screen";
                     
-                    case DeviceType.SentieroAbr:
+                    case DeviceType.SentieroAbrScreen:
                         return "Sentiero ABR";
                     
                     case DeviceType.SentieroPlus:
@@ -1331,10 +1335,10 @@ public class XmlExportToFileService : IXmlExportToFileService
             AudiologyTestResult.Pass => TestResultType.Pass,
             AudiologyTestResult.Refer => TestResultType.Refer,
             AudiologyTestResult.Incomplete => TestResultType.Incomplete,
-            AudiologyTestResult.DiagnosticRefer => TestResultType.Diagnostic,
-            AudiologyTestResult.DiagnosticPass => TestResultType.DiagnosticValidResponse,
-            AudiologyTestResult.DiagnosticInvalid => TestResultType.DiagnosticInvalidResponse,
-            AudiologyTestResult.DiagnosticIncomplete => TestResultType.DiagnosticIncompleteResponse,
+            AudiologyTestResult.Diagnostic => TestResultType.Diagnostic,
+            AudiologyTestResult.DiagnosticValidResponse => TestResultType.DiagnosticValidResponse,
+            AudiologyTestResult.DiagnosticInvalidResponse => TestResultType.DiagnosticInvalidResponse,
+            AudiologyTestResult.DiagnosticIncompleteResponse => TestResultType.DiagnosticIncompleteResponse,
             _ => null
         };
 
@@ -1424,17 +1428,17 @@ public class XmlExportToFileService : IXmlExportToFileService
         // element is omitted.
         EthnicityType? GetEthnicityType(Ethnicity? ethnicity)
         {
-            if (ethnicity == Ethnicity.NotDefined)
+            if (ethnicity == Ethnicity.Unknown)
             {
                 return EthnicityType.Unknown;
             }
 
-            if (ethnicity == Ethnicity.Yes)
+            if (ethnicity == Ethnicity.Hispanic)
             {
                 return EthnicityType.Hispanic;
             }
 
-            if (ethnicity == Ethnicity.No)
+            if (ethnicity == Ethnicity.NotHispanic)
             {
                 return EthnicityType.NotHispanic;
             }
@@ -1446,27 +1450,27 @@ public class XmlExportToFileService : IXmlExportToFileService
         // EducationLevelSpecified.
         EducationLevelType? GetEducationLevelType(EducationLevel? educationLevel)
         {
-            if (educationLevel == EducationLevel.NotDefined)
+            if (educationLevel == EducationLevel.Unknown)
             {
                 return EducationLevelType.Unknown;
             }
 
-            if (educationLevel == EducationLevel.ElementarySchool)
+            if (educationLevel == EducationLevel.SomeDegree)
             {
                 return EducationLevelType.SomeDegree;
             }
 
-            if (educationLevel == EducationLevel.LowerSecondary)
+            if (educationLevel == EducationLevel.BelowHighSchool)
             {
                 return EducationLevelType.BelowHighSchool;
             }
 
-            if (educationLevel == EducationLevel.UpperSecondary)
+            if (educationLevel == EducationLevel.HighSchool)
             {
                 return EducationLevelType.HighSchool;
             }
 
-            if (educationLevel == EducationLevel.TertiaryEducation)
+            if (educationLevel == EducationLevel.College)
             {
                 return EducationLevelType.College;
             }
@@ -1562,9 +1566,9 @@ public class XmlExportToFileService : IXmlExportToFileService
         GenderType? exportedGender = gender switch
         {
             Gender.Male => GenderType.Male,
-            Gender.Diverse => GenderType.Indeterminate,
+            Gender.Indeterminate => GenderType.Indeterminate,
             Gender.Female => GenderType.Female,
-            Gender.NotDefined => GenderType.Empty,
+            Gender.Empty => GenderType.Empty,
             _ => null
         };
 
@@ -1676,7 +1680,7 @@ public class XmlExportToFileService : IXmlExportToFileService
             QuareVel.PatientManagement.Model.TrackingConsentType.FullTracking => TrackingConsentType.FullTracking,
             QuareVel.PatientManagement.Model.TrackingConsentType.SimpleTracking => TrackingConsentType.SimpleTracking,
             QuareVel.PatientManagement.Model.TrackingConsentType.NoTracking => TrackingConsentType.NoTracking,
-            QuareVel.PatientManagement.Model.TrackingConsentType.NotDefined => TrackingConsentType.Unknown,
+            QuareVel.PatientManagement.Model.TrackingConsentType.Unknown => TrackingConsentType.Unknown,
             _ => null
         };
 
@@ -1695,7 +1699,7 @@ public class XmlExportToFileService : IXmlExportToFileService
         {
             ScreeningConsentType.Yes => YesNoUnknownType.Yes,
             ScreeningConsentType.No => YesNoUnknownType.No,
-            ScreeningConsentType.NotDefined => YesNoUnknownType.Unknown,
+            ScreeningConsentType.Unknown => YesNoUnknownType.Unknown,
             _ => null
         };
 
@@ -1865,7 +1869,7 @@ public class XmlExportToFileService : IXmlExportToFileService
             usedStuff.AddPredefinedComment(predefinedCommentId);
             usedStuff.AddUserId(userAccountId);
 
-            DateTime predefinedCommentModified = predefinedCommentAssociation.Modified;
+            DateTime predefinedCommentModified = predefinedCommentAssociation.Modified ?? predefinedCommentAssociation.Created;
             PredefinedCommentAssociationType exportedPredefinedCommentAssociation = new()
             {
                 ReferenceId = GetTargetValue(predefinedCommentAssociation.ReferenceId),

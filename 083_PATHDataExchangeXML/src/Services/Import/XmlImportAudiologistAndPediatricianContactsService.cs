@@ -9,6 +9,7 @@ using QuareVel.Dto.ContactManagement;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.PatientManagement.Model;
+using ContactType = QuareVel.DataExchange.XML.ContactType;
 using PATH.DataExchange.XML.Contracts.Services.Import;
 using PATH.DataExchange.XML.Model;
 using PATH.DataExchange.XML.ResourceFiles;
@@ -52,15 +53,15 @@ namespace PATH.DataExchange.XML.Services.Import
         {
             // Known IDs are loaded once per call; contacts of either relation type count as
             // existing, whichever type the imported record has.
-            var existingAudiologistContacts = _loadContactService.LoadByRelationType(ContactRelationType.Audiologist).Entities.Select(nt => nt.Id);
-            var existingPediatricianContacts = _loadContactService.LoadByRelationType(ContactRelationType.Physician).Entities.Select(nt => nt.Id);
+            var existingAudiologistContacts = _loadContactService.LoadByRelationType(ContactRelationType.Audiologist, false).Entities.Select(nt => nt.Id);
+            var existingPediatricianContacts = _loadContactService.LoadByRelationType(ContactRelationType.Pediatrician, false).Entities.Select(nt => nt.Id);
 
             Ethnicity? MapEthnicityType(EthnicityType? ethnicityType)
             {
                 if (ethnicityType != null)
                 {
-                    // A zero enum value maps to NotDefined; any value not listed maps to null.
-                    if (ethnicityType == 0) return Ethnicity.NotDefined;
+                    // A zero enum value maps to Unknown; any value not listed maps to null.
+                    if (ethnicityType == 0) return Ethnicity.Unknown;
                     if (ethnicityType == EthnicityType.Hispanic) return Ethnicity.Hispanic;
                     if (ethnicityType == EthnicityType.NotHispanic) return Ethnicity.NotHispanic;
                 }
@@ -71,12 +72,12 @@ namespace PATH.DataExchange.XML.Services.Import
             {
                 if (educationLevelType != null)
                 {
-                    if (educationLevelType == 0) return EducationLevel.NotDefined;
-                    // SomeDegree is stored as ProfessionalSchoolDegree; unlisted values give null.
-                    if (educationLevelType == EducationLevelType.SomeDegree) return EducationLevel.ProfessionalSchoolDegree;
+                    if (educationLevelType == 0) return EducationLevel.Unknown;
+                    // unlisted values give null.
+                    if (educationLevelType == EducationLevelType.SomeDegree) return EducationLevel.SomeDegree;
                     if (educationLevelType == EducationLevelType.BelowHighSchool) return EducationLevel.BelowHighSchool;
-                    if (educationLevelType == EducationLevelType.HighSchool) return EducationLevel.HighSchoolOrEquivalentEducation;
-                    if (educationLevelType == EducationLevelType.College) return EducationLevel.VocationalCollegeUniversityOrEquivalentEducation;
+                    if (educationLevelType == EducationLevelType.HighSchool) return EducationLevel.HighSchool;
+                    if (educationLevelType == EducationLevelType.College) return EducationLevel.College;
                 }
                 return null;
             }
@@ -85,11 +86,10 @@ namespace PATH.DataExchange.XML.Services.Import
             {
                 // Unlike the other mappers there is no null guard: a null input matches none of
                 // the cases and returns null.
-                if (genderType == GenderType.Empty) return Gender.NotDefined;
+                if (genderType == GenderType.Empty) return Gender.Empty;
                 if (genderType == GenderType.Female) return Gender.Female;
                 if (genderType == GenderType.Male) return Gender.Male;
-                // Indeterminate is stored as Surrogate.
-                if (genderType == GenderType.Indeterminate) return Gender.Surrogate;
+                if (genderType == GenderType.Indeterminate) return Gender.Indeterminate;
                 return null;
             }
 
@@ -102,11 +102,11 @@ namespace PATH.DataExchange.XML.Services.Import
 
                 if (contactTypeRelation == ContactTypeType.Physician)
                 {
-                    return ContactRelationType.Physician;
+                    return ContactRelationType.Pediatrician;
                 }
 
                 // Any contact type other than audiologist or physician is saved with relation Any.
-                return ContactRelationType.Any;
+                return ContactRelationType.Unknown;
             }
 
             // The set starts with existing IDs and grows with each saved contact, so a repeated ID

@@ -33,6 +33,8 @@ using Signatures = QuareVel.Signatures;
 using TrackingConsentType = QuareVel.PatientManagement.Model.TrackingConsentType;
 using XmlTrackingConsentType = QuareVel.DataExchange.XML.TrackingConsentType;
 using YesNoUnknownType = QuareVel.DataExchange.XML.YesNoUnknownType;
+using PatientType = QuareVel.DataExchange.XML.PatientType;
+using ContactType = QuareVel.DataExchange.XML.ContactType;
 
 namespace PATH.DataExchange.XML.Services.Import
 {
@@ -253,7 +255,7 @@ namespace PATH.DataExchange.XML.Services.Import
                     {
                         var testTypesToEvaluate = new[]
                         {
-                            TestType.Ae, TestType.Ass, TestType.Te, TestType.Dp
+                            TestType.AbrScreening, TestType.AssrScreening, TestType.TeoaeScreening, TestType.DpoaeScreening
                         };
 
                         // Nulls are replaced with empty arrays so that the Union chain below
@@ -554,28 +556,28 @@ namespace PATH.DataExchange.XML.Services.Import
 
             if (importPatientTests.DpTests?.Any() == true)
             {
-                var testType = TestType.Dp;
+                var testType = TestType.DpoaeScreening;
                 IEnumerable<BaseTestType> oldDpTestCase = importPatientTests.DpTests;
                 dpTiTestsImported = ImportTests(in patientId, in testType, in oldDpTestCase, in isValidPredefinedCommentId, currentInstrumentIds);
             }
 
             if (importPatientTests.TeTests?.Any() == true)
             {
-                var testType = TestType.Te;
+                var testType = TestType.TeoaeScreening;
                 IEnumerable<BaseTestType> oldTeTestCase = importPatientTests.TeTests;
                 teTestsImported = ImportTests(in patientId, in testType, in oldTeTestCase, in isValidPredefinedCommentId, currentInstrumentIds);
             }
 
             if (importPatientTests.AbrTests?.Any() == true)
             {
-                var testType = TestType.Ae;
+                var testType = TestType.AbrScreening;
                 IEnumerable<BaseTestType> abrOldTestCase = importPatientTests.AbrTests;
                 abrTiTestsImported = ImportTests(in patientId, in testType, in abrOldTestCase, in isValidPredefinedCommentId, currentInstrumentIds);
             }
 
             if (importPatientTests.AssrTests?.Any() == true)
             {
-                var testType = TestType.Ass;
+                var testType = TestType.AssrScreening;
                 IEnumerable<BaseTestType> assrOldTestCase = importPatientTests.AssrTests;
                 assrTestsImported = ImportTests(in patientId, in testType, in assrOldTestCase, in isValidPredefinedCommentId, currentInstrumentIds);
             }
@@ -622,7 +624,7 @@ namespace PATH.DataExchange.XML.Services.Import
                     {
                         TestDetailId = testId,
                         ETestType = testType,
-                        TestTypeSignature = ConvertToGuid(importTest.TestTypeSignature),
+                        TestTypeSignature = ConvertToGuid(importTest.TestTypeSignature) ?? Guid.Empty,
                         TestDate = importTest.TestDate,
                         PatientId = patientId,
                         BinauralTestDetailId = ConvertToGuid(importTest.BinauralTestReferenceId),
@@ -645,15 +647,15 @@ namespace PATH.DataExchange.XML.Services.Import
                     // Unknown result values map to NoTestResult instead of failing the test.
                     var testResult = importTest.TestResult switch
                     {
-                        TestResultType.Empty => AudiologyTestResult.NoTestResult,
+                        TestResultType.Empty => AudiologyTestResult.Empty,
                         TestResultType.Pass => AudiologyTestResult.Pass,
                         TestResultType.Refer => AudiologyTestResult.Refer,
                         TestResultType.Incomplete => AudiologyTestResult.Incomplete,
                         TestResultType.Diagnostic => AudiologyTestResult.Diagnostic,
-                        TestResultType.DiagnosticValidResponse => AudiologyTestResult.ValidResponse,
-                        TestResultType.DiagnosticInvalidResponse => AudiologyTestResult.InvalidResponse,
-                        TestResultType.DiagnosticIncompleteResponse => AudiologyTestResult.IncompleteResponse,
-                        _ => AudiologyTestResult.NoTestResult,
+                        TestResultType.DiagnosticValidResponse => AudiologyTestResult.DiagnosticValidResponse,
+                        TestResultType.DiagnosticInvalidResponse => AudiologyTestResult.DiagnosticInvalidResponse,
+                        TestResultType.DiagnosticIncompleteResponse => AudiologyTestResult.DiagnosticIncompleteResponse,
+                        _ => AudiologyTestResult.Empty,
                     };
 
                     // The result is written to the ear or ears the test object names. For
@@ -661,7 +663,7 @@ namespace PATH.DataExchange.XML.Services.Import
                     switch (importTest.TestObject)
                     {
                         case TestObjectType.None:
-                            patientTest.ETestObject = TestObject.NoObject;
+                            patientTest.ETestObject = TestObject.None;
                             break;
                         case TestObjectType.LeftEar:
                             patientTest.ETestObject = TestObject.LeftEar;
@@ -908,7 +910,7 @@ namespace PATH.DataExchange.XML.Services.Import
                 {
                     AssociationId = Guid.NewGuid(),
                     ReferenceId = referenceId,
-                    CreationDate = importDate,
+                    CreationDate = importDate ?? importPredefinedCommentAssociation.Created,
                     Created = importPredefinedCommentAssociation.Created,
                     Modified = importPredefinedCommentAssociation.Modified,
                     PredefinedCommentId = predefinedCommentId
@@ -1004,7 +1006,7 @@ namespace PATH.DataExchange.XML.Services.Import
                     if (riskValue != importRiskValue)
                     {
                         var removeResult = _deletePatientRiskIndicatorService.DeletePatientRiskIndicator(riskId, patientId);
-                        if (!removeResult.isSuccess)
+                        if (!removeResult.Item1)
                         {
                             _logger.Warning($"Could not remove risk ({riskId}, {riskValue}) for patient {patientId} before updating to {importRiskValue}.");
                             // If the delete fails, the old value stays and the new value is not
@@ -1015,9 +1017,9 @@ namespace PATH.DataExchange.XML.Services.Import
                         // Set once the delete has succeeded, even if the re-add below fails.
                         updated = true;
 
-                        // Unknown maps to NoRiskValue. For an existing indicator, this means
+                        // An Unknown value means, for an existing indicator,
                         // deletion only, with no replacement.
-                        if (importRiskValue != RiskIndicatorValueType.NoRiskValue)
+                        if (importRiskValue != RiskIndicatorValueType.Unknown)
                         {
                             existingRisk.EPatientRiskIndicatorValue = importRiskValue;
                             // The timestamps come from the import, so the re-added indicator
@@ -1025,7 +1027,7 @@ namespace PATH.DataExchange.XML.Services.Import
                             existingRisk.Modified = importRisk.Modified;
                             existingRisk.Created = importRisk.Created;
                             var saveResult = _savePatientRiskIndicatorService.AddPatientRiskIndicator(existingRisk);
-                            if (!saveResult.isSuccess)
+                            if (!saveResult.Item1)
                             {
                                 _logger.Warning($"Could not update risk ({riskId}, {importRiskValue}) for patient {patientId}.");
                             }
@@ -1033,7 +1035,7 @@ namespace PATH.DataExchange.XML.Services.Import
                         }
                     }
                 }
-                else if (importRiskValue != RiskIndicatorValueType.NoRiskValue)
+                else if (importRiskValue != RiskIndicatorValueType.Unknown)
                 {
                     existingRisk = new PatientRiskIndicator
                     {
@@ -1045,12 +1047,12 @@ namespace PATH.DataExchange.XML.Services.Import
                     };
 
                     var saveResult = _savePatientRiskIndicatorService.AddPatientRiskIndicator(existingRisk);
-                    if (!saveResult.isSuccess)
+                    if (!saveResult.Item1)
                     {
                         _logger.Warning($"Could not save risk ({riskId}, {importRiskValue}) for patient {patientId}.");
                     }
 
-                    updated |= saveResult.isSuccess;
+                    updated |= saveResult.Item1;
                 }
             }
 
@@ -1058,7 +1060,7 @@ namespace PATH.DataExchange.XML.Services.Import
         }
 
         /// <summary>
-        /// Yes maps to Risk, No to NoRisk and Unknown to NoRiskValue. Null or any other value gives
+        /// Yes, No and Unknown map to Yes, No and Unknown. Null or any other value gives
         /// null, which the caller ignores.
         /// </summary>
         private static RiskIndicatorValueType? ConvertRiskValue(RiskFactorValueType? importRiskValue)
@@ -1068,11 +1070,11 @@ namespace PATH.DataExchange.XML.Services.Import
                 switch (importRiskValue)
                 {
                     case RiskFactorValueType.Yes:
-                        return RiskIndicatorValueType.Risk;
+                        return RiskIndicatorValueType.Yes;
                     case RiskFactorValueType.No:
-                        return RiskIndicatorValueType.NoRisk;
+                        return RiskIndicatorValueType.No;
                     case RiskFactorValueType.Unknown:
-                        return RiskIndicatorValueType.NoRiskValue;
+                        return RiskIndicatorValueType.Unknown;
                 }
             }
 
@@ -1107,8 +1109,8 @@ namespace PATH.DataExchange.XML.Services.Import
             return contactTypeType switch
             {
                 ContactTypeType.Patient => ContactRelationType.Patient,
-                ContactTypeType.Caregiver => ContactRelationType.Caregiver,
-                ContactTypeType.Mother => ContactRelationType.Mother,
+                ContactTypeType.Caregiver => ContactRelationType.PreferredContact,
+                ContactTypeType.Mother => ContactRelationType.BirthMother,
                 _ => null
             };
         }
@@ -1149,19 +1151,19 @@ namespace PATH.DataExchange.XML.Services.Import
                     }
                     if (educationLevelType == EducationLevelType.SomeDegree)
                     {
-                        return EducationLevel.SomeDegreeUk;
+                        return EducationLevel.SomeDegree;
                     }
                     if (educationLevelType == EducationLevelType.BelowHighSchool)
                     {
-                        return EducationLevel.BelowHighSchoolUk;
+                        return EducationLevel.BelowHighSchool;
                     }
                     if (educationLevelType == EducationLevelType.HighSchool)
                     {
-                        return EducationLevel.HighSchoolUk;
+                        return EducationLevel.HighSchool;
                     }
                     if (educationLevelType == EducationLevelType.College)
                     {
-                        return EducationLevel.CollegeUk;
+                        return EducationLevel.College;
                     }
                 }
                 return null;
@@ -1271,11 +1273,11 @@ namespace PATH.DataExchange.XML.Services.Import
                     dtoPatient.PatientContact = contact;
                     break;
 
-                case ContactRelationType.Mother:
+                case ContactRelationType.BirthMother:
                     dtoPatient.MotherContact = contact;
                     break;
 
-                case ContactRelationType.Caregiver:
+                case ContactRelationType.PreferredContact:
                     dtoPatient.CaregiverContact = contact;
                     break;
             }
@@ -1285,11 +1287,11 @@ namespace PATH.DataExchange.XML.Services.Import
         {
             switch (relationType)
             {
-                case ContactRelationType.Mother:
+                case ContactRelationType.BirthMother:
                     dtoPatient.MotherContactAddress = address;
                     break;
 
-                case ContactRelationType.Caregiver:
+                case ContactRelationType.PreferredContact:
                     dtoPatient.CaregiverContactAddress = address;
                     break;
             }
@@ -1306,10 +1308,10 @@ namespace PATH.DataExchange.XML.Services.Import
                 case ContactRelationType.Patient:
                     return (true, dtoPatient.PatientContact, null);
 
-                case ContactRelationType.Mother:
+                case ContactRelationType.BirthMother:
                     return (true, dtoPatient.MotherContact, dtoPatient.MotherContactAddress);
 
-                case ContactRelationType.Caregiver:
+                case ContactRelationType.PreferredContact:
                     return (true, dtoPatient.CaregiverContact, dtoPatient.CaregiverContactAddress);
 
                 default:
@@ -1340,7 +1342,7 @@ namespace PATH.DataExchange.XML.Services.Import
                     // An explicit empty gender becomes Unknown, which differs from an unspecified
                     // gender: that gives null and leaves the stored value unchanged.
                     case GenderType.Empty:
-                        return Gender.Unknown;
+                        return Gender.Empty;
                 }
             }
 
@@ -1372,10 +1374,10 @@ namespace PATH.DataExchange.XML.Services.Import
 
             return importTrackingConsent switch
             {
-                XmlTrackingConsentType.FullTracking => TrackingConsentType.FullConsent,
-                XmlTrackingConsentType.SimpleTracking => TrackingConsentType.SimpleConsent,
-                XmlTrackingConsentType.NoTracking => TrackingConsentType.NoConsent,
-                XmlTrackingConsentType.Unknown => TrackingConsentType.Uknown,
+                XmlTrackingConsentType.FullTracking => TrackingConsentType.FullTracking,
+                XmlTrackingConsentType.SimpleTracking => TrackingConsentType.SimpleTracking,
+                XmlTrackingConsentType.NoTracking => TrackingConsentType.NoTracking,
+                XmlTrackingConsentType.Unknown => TrackingConsentType.Unknown,
                 _ => null
             };
         }
@@ -1389,9 +1391,9 @@ namespace PATH.DataExchange.XML.Services.Import
 
             return importConsentState switch
             {
-                ConsentStateType.Full => ConsentStatus.FullConsent,
-                ConsentStateType.Screening => ConsentStatus.ScreeningConsent,
-                ConsentStateType.None => ConsentStatus.NoConsent,
+                ConsentStateType.Full => ConsentStatus.Full,
+                ConsentStateType.Screening => ConsentStatus.Screening,
+                ConsentStateType.None => ConsentStatus.None,
                 _ => null
             };
         }

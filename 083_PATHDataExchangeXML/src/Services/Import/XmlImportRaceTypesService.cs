@@ -53,7 +53,7 @@ namespace PATH.DataExchange.XML.Services.Import
         public HashSet<Guid> Import(RaceTypeType[] importRaceTypes,
             IMessagingService<XmlDataExchangeMessageCategory> messagingService)
         {
-            var existingRaceTypes = _loadRaceTypeListService.Load()
+            var existingRaceTypes = _loadRaceTypeListService.Load(null)
                 .Select(rt => rt.Id)
                 .ToList();
 

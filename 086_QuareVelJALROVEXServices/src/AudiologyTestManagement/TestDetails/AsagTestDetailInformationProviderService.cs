@@ -33,7 +33,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.TestDetails
         /// <inheritdoc />
         public bool IsBothEarsTest(ITestInformation testDetailInformation)
         {
-            // Inputs that are not IAsagTestInformation, including null, count as not both ears
+            // Inputs that are not IJalrovexTestInformation, including null, count as not both ears
             // instead of throwing.
             if (!TryGetAsagTestInformation(testDetailInformation, out var asagTestInformation) || asagTestInformation == null)
             {
@@ -108,12 +108,12 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.TestDetails
         }
 
         /// <summary>
-        /// This succeeds only when the input implements IAsagTestInformation. A true result
+        /// This succeeds only when the input implements IJalrovexTestInformation. A true result
         /// therefore guarantees a non-null out value, and a null input gives false.
         /// </summary>
-        private bool TryGetAsagTestInformation(ITestInformation testDetailInformation, out IAsagTestInformation asagTestInformation)
+        private bool TryGetAsagTestInformation(ITestInformation testDetailInformation, out IJalrovexTestInformation asagTestInformation)
         {
-            asagTestInformation = testDetailInformation as IAsagTestInformation;
+            asagTestInformation = testDetailInformation as IJalrovexTestInformation;
             if (asagTestInformation == null)
             {
                 return false;

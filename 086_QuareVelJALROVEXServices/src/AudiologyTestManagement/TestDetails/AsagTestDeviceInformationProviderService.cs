@@ -118,7 +118,7 @@ internal class AsagTestDeviceInformationProviderService : IProvideTestInstrument
     {
         // Only ASAG test records carry an instrument serial; any other record type, or a record
         // without a serial, yields null.
-        if (testDetailInformation is not IAsagTestInformation asagTestInfo ||
+        if (testDetailInformation is not IJalrovexTestInformation asagTestInfo ||
             asagTestInfo.InstrumentSerialNumber is null)
         {
             return null;
@@ -129,7 +129,7 @@ internal class AsagTestDeviceInformationProviderService : IProvideTestInstrument
 
     public string? GetDeviceTypeName(ITestInformation testDetailInformation)
     {
-        if (testDetailInformation is not IAsagTestInformation asagTestInfo
+        if (testDetailInformation is not IJalrovexTestInformation asagTestInfo
             || asagTestInfo.InstrumentSerialNumber is null)
         {
             return null;
@@ -148,7 +148,7 @@ internal class AsagTestDeviceInformationProviderService : IProvideTestInstrument
     {
         string? friendlyName = null;
 
-        if (testDetailInformation is not IAsagTestInformation asagTestInfo ||
+        if (testDetailInformation is not IJalrovexTestInformation asagTestInfo ||
             asagTestInfo.InstrumentSerialNumber is null)
         {
             return null;

@@ -1,9 +1,9 @@
 namespace QuareVel.JALROVEX.Services.FileSystemManagement.Internal;
 
-using ASAG.Model.Contracts.FlashData;
-using ASAG.Model.FileSystem;
-using ASAG.Services.Contracts.FileSystemManagement.Internal;
-using ASAG.Services.Contracts.FlashDataManagement;
+using QuareVel.JALROVEX.Model.Contracts.FlashData;
+using QuareVel.JALROVEX.Model.FileSystem;
+using QuareVel.JALROVEX.Services.Contracts.FileSystemManagement.Internal;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement;
 using System;
 using System.Collections.Generic;
 using System.Linq;

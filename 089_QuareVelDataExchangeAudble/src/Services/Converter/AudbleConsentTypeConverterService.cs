@@ -16,33 +16,33 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
     public class AudbleConsentTypeConverterService : IConvertConsentStatusType
     {
         /// <summary>
-        /// The NoConsent entry doubles as the fallback for any unmapped input, so removing it makes
+        /// The None entry doubles as the fallback for any unmapped input, so removing it makes
         /// every outbound conversion throw KeyNotFoundException.
         /// </summary>
         private readonly Dictionary<ConsentStatus, (ConsentStatusId consentStatusId, ConsentStatusValue consentStatusValue)> _pathToAudbleMap = new Dictionary<ConsentStatus, (ConsentStatusId consentStatusId, ConsentStatusValue consentStatusValue)>
         {
             {
-                PatientManagement.Model.ConsentStatus.NoConsent,
+                PatientManagement.Model.ConsentStatus.None,
                 (ConsentStatusId.Item290, ConsentStatusValue.Empty)
             },
             {
-                PatientManagement.Model.ConsentStatus.ScreeningConsent,
+                PatientManagement.Model.ConsentStatus.Screening,
                 (ConsentStatusId.Item293, ConsentStatusValue.ScreeningOnly)
             },
             {
-                PatientManagement.Model.ConsentStatus.FullConsent,
+                PatientManagement.Model.ConsentStatus.Full,
                 (ConsentStatusId.Item292, ConsentStatusValue.Full)
             }
         };
 
-        public (bool success, ConsentStatusType audbleConsentStatusType) TryConvertToAudble(ConsentStatus? pathConsentStatus)
+        public (bool, ConsentStatusType) TryConvertToAudble(ConsentStatus? pathConsentStatus)
         {
-            // Starts from the NoConsent pair so a failed conversion still returns a complete
+            // Starts from the None pair so a failed conversion still returns a complete
             // object with both id and value set.
             var audbleConsentStatusType = new ConsentStatusType
             {
-                id = _pathToAudbleMap[ConsentStatus.NoConsent].consentStatusId,
-                Value = _pathToAudbleMap[ConsentStatus.NoConsent].consentStatusValue
+                id = _pathToAudbleMap[ConsentStatus.None].consentStatusId,
+                Value = _pathToAudbleMap[ConsentStatus.None].consentStatusValue
             };
 
             // A null input or an enum member not in the map gives false with the empty default
@@ -63,7 +63,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         /// Unlike the outbound direction, a null argument throws instead of returning false; only
         /// Value is read, so the id is ignored.
         /// </summary>
-        public (bool success, ConsentStatus? pathConsentStatus) TryConvert(ConsentStatusType audbleConsentStatusType)
+        public (bool, ConsentStatus?) TryConvert(ConsentStatusType audbleConsentStatusType)
         {
             if (audbleConsentStatusType == null)
             {
@@ -73,9 +73,9 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
             // Anything other than the three known values yields false with a null status.
             return audbleConsentStatusType.Value switch
             {
-                ConsentStatusValue.Empty => (true, PatientManagement.Model.ConsentStatus.NoConsent),
-                ConsentStatusValue.Full => (true, PatientManagement.Model.ConsentStatus.FullConsent),
-                ConsentStatusValue.ScreeningOnly => (true, PatientManagement.Model.ConsentStatus.ScreeningConsent),
+                ConsentStatusValue.Empty => (true, PatientManagement.Model.ConsentStatus.None),
+                ConsentStatusValue.Full => (true, PatientManagement.Model.ConsentStatus.Full),
+                ConsentStatusValue.ScreeningOnly => (true, PatientManagement.Model.ConsentStatus.Screening),
                 _ => (false, null)
             };
         }

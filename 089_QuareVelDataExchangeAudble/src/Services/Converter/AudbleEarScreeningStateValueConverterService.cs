@@ -12,40 +12,40 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
     internal class AudbleEarScreeningStateValueConverterService : IConvertAudbleEarScreeningStateValueService
     {
         /// <summary>
-        /// The None entry is read as the fallback for every call, so it must stay in the map or
+        /// The Empty entry is read as the fallback for every call, so it must stay in the map or
         /// each conversion throws.
         /// </summary>
-        private readonly Dictionary<AsagTestResultDetail, (EarScreeningStateId earScreeningStateId, EarScreeningStateValue earScreeningStateValue)> _pathToAudble = new Dictionary<AsagTestResultDetail, (EarScreeningStateId earScreeningStateId, EarScreeningStateValue earScreeningStateValue)>
+        private readonly Dictionary<JalrovexTestResultDetail, (EarScreeningStateId earScreeningStateId, EarScreeningStateValue earScreeningStateValue)> _pathToAudble = new Dictionary<JalrovexTestResultDetail, (EarScreeningStateId earScreeningStateId, EarScreeningStateValue earScreeningStateValue)>
         {
             {
-                AsagTestResultDetail.None,
+                JalrovexTestResultDetail.Empty,
                 (EarScreeningStateId.Item110, EarScreeningStateValue.Empty)
             },
             {
-                AsagTestResultDetail.Pass,
+                JalrovexTestResultDetail.Pass,
                 (EarScreeningStateId.Item115, EarScreeningStateValue.Pass)
             },
             {
-                AsagTestResultDetail.Refer,
+                JalrovexTestResultDetail.Referred,
                 (EarScreeningStateId.Item114, EarScreeningStateValue.Refer)
             },
             {
-                AsagTestResultDetail.Halted,
+                JalrovexTestResultDetail.Abort,
                 (EarScreeningStateId.Item122, EarScreeningStateValue.Halted)
             },
             {
-                AsagTestResultDetail.ExcessiveAmbientNoise,
+                JalrovexTestResultDetail.CalibrationNoisy,
                 (EarScreeningStateId.Item119, EarScreeningStateValue.ExcessiveAmbientNoise)
             }
         };
 
-        public (bool success, EarScreeningStateType audbleEarScreeningStateType) TryConvert(AsagTestResultDetail? audiologyTestResultDetail)
+        public (bool, EarScreeningStateType) TryConvert(JalrovexTestResultDetail? audiologyTestResultDetail)
         {
-            // The returned object always carries the None pair when conversion fails, never null.
+            // The returned object always carries the Empty pair when conversion fails, never null.
             var audbleEarScreeningType = new EarScreeningStateType
             {
-                id = _pathToAudble[AsagTestResultDetail.None].earScreeningStateId,
-                Value = _pathToAudble[AsagTestResultDetail.None].earScreeningStateValue
+                id = _pathToAudble[JalrovexTestResultDetail.Empty].earScreeningStateId,
+                Value = _pathToAudble[JalrovexTestResultDetail.Empty].earScreeningStateValue
             };
 
             // Result details without an entry here, and null, give false; adding a new detail

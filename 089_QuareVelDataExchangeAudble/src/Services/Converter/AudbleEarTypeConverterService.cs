@@ -21,20 +21,20 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
                 (EarId.Item10, EarValue.Empty)
             },
             {
-                audiologytestmanagement.Model.Enums.TestObject.Left,
+                audiologytestmanagement.Model.Enums.TestObject.LeftEar,
                 (EarId.Item11, EarValue.Left)
             },
             {
-                audiologytestmanagement.Model.Enums.TestObject.Right,
+                audiologytestmanagement.Model.Enums.TestObject.RightEar,
                 (EarId.Item12, EarValue.Right)
             },
             {
-                audiologytestmanagement.Model.Enums.TestObject.Binaural,
+                audiologytestmanagement.Model.Enums.TestObject.BothEars,
                 (EarId.Item13, EarValue.Both)
             }
         };
 
-        public (bool success, EarType audbleEarType) TryConvert(audiologytestmanagement.Model.Enums.TestObject? testObject)
+        public (bool, EarType) TryConvert(audiologytestmanagement.Model.Enums.TestObject? testObject)
         {
             var audblEarType = new EarType
             {

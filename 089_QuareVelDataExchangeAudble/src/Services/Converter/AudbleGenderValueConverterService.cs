@@ -13,7 +13,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         private readonly Dictionary<pathmanagementmodel.Gender, (GenderId genderId, GenderValue genderValue)> _pathToAudble = new Dictionary<pathmanagementmodel.Gender, (GenderId genderId, GenderValue genderValue)>
         {
             {
-                pathmanagementmodel.Gender.Unknown,
+                pathmanagementmodel.Gender.Empty,
                 (GenderId.Item230, GenderValue.Empty)
             },
             {
@@ -25,9 +25,9 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
                 (GenderId.Item233, GenderValue.Male)
             },
             {
-                // Other maps outbound to the exchange Unknown value, but inbound Unknown is not
-                // mapped back, so Other does not survive a round trip.
-                pathmanagementmodel.Gender.Other,
+                // Indeterminate maps outbound to the exchange Unknown value, but inbound Unknown is not
+                // mapped back, so Indeterminate does not survive a round trip.
+                pathmanagementmodel.Gender.Indeterminate,
                 (GenderId.Item231, GenderValue.Unknown)
             }
         };
@@ -36,25 +36,25 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         /// A null argument falls through to the discard arm through the null-conditional, returning
         /// false rather than throwing, unlike the consent and intensive care converters.
         /// </summary>
-        public (bool success, pathmanagementmodel.Gender? pathGender) TryConvert(GenderType audbleGender)
+        public (bool, pathmanagementmodel.Gender?) TryConvert(GenderType audbleGender)
         {
             return audbleGender?.Value switch
             {
                 GenderValue.Female => (true, pathmanagementmodel.Gender.Female),
                 GenderValue.Male => (true, pathmanagementmodel.Gender.Male),
-                GenderValue.Empty => (true, pathmanagementmodel.Gender.Unknown),
+                GenderValue.Empty => (true, pathmanagementmodel.Gender.Empty),
                 _ => (false, null),
             };
         }
 
 
-        public (bool success, GenderType audbleGender) TryConvertToAudble(pathmanagementmodel.Gender? pathGender)
+        public (bool, GenderType) TryConvertToAudble(pathmanagementmodel.Gender? pathGender)
         {
-            // Fallback is the Unknown pair, read from the map, so that entry must remain.
+            // Fallback is the Empty pair, read from the map, so that entry must remain.
             var audbleGender = new GenderType
             {
-                id = _pathToAudble[pathmanagementmodel.Gender.Unknown].genderId,
-                Value = _pathToAudble[pathmanagementmodel.Gender.Unknown].genderValue
+                id = _pathToAudble[pathmanagementmodel.Gender.Empty].genderId,
+                Value = _pathToAudble[pathmanagementmodel.Gender.Empty].genderValue
             };
 
             if (!pathGender.HasValue || !_pathToAudble.ContainsKey(pathGender.Value))

@@ -12,9 +12,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
     internal class AudbleLeftEarTestResultConverterService : IConvertAudbleLeftEarTestResultService
     {
         /// <summary>
-        /// Example: Incomplete, IncompleteNoResponse and IncompleteTwinInterference all become the
-        /// same Incomplete pair; PassUsingBehavior becomes Pass and BehaviorReferred becomes Refer,
-        /// so that detail is lost.
+        /// NotTested, Incomplete, Refer and Pass each map to their exchange pair.
         /// </summary>
         private readonly Dictionary<audiologytestmanagement.Model.Enums.AudiologyTestResult, (LeftTestResultId leftTestResultId, LeftTestResultValue leftTestResultValue)> _pathToAudble = new Dictionary<audiologytestmanagement.Model.Enums.AudiologyTestResult, (LeftTestResultId leftTestResultId, LeftTestResultValue leftTestResultValue)>
         {
@@ -27,32 +25,16 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
                 (LeftTestResultId.Item32, LeftTestResultValue.Incomplete)
             },
             {
-                audiologytestmanagement.Model.Enums.AudiologyTestResult.IncompleteNoResponse,
-                (LeftTestResultId.Item32, LeftTestResultValue.Incomplete)
-            },
-            {
-                audiologytestmanagement.Model.Enums.AudiologyTestResult.IncompleteTwinInterference,
-                (LeftTestResultId.Item32, LeftTestResultValue.Incomplete)
-            },
-            {
                 audiologytestmanagement.Model.Enums.AudiologyTestResult.Refer,
-                (LeftTestResultId.Item33, LeftTestResultValue.Refer)
-            },
-            {
-                audiologytestmanagement.Model.Enums.AudiologyTestResult.BehaviorReferred,
                 (LeftTestResultId.Item33, LeftTestResultValue.Refer)
             },
             {
                 audiologytestmanagement.Model.Enums.AudiologyTestResult.Pass,
                 (LeftTestResultId.Item34, LeftTestResultValue.Pass)
             },
-            {
-                audiologytestmanagement.Model.Enums.AudiologyTestResult.PassUsingBehavior,
-                (LeftTestResultId.Item34, LeftTestResultValue.Pass)
-            }
         };
 
-        public (bool success, LeftTestResultType audbleLeftTestResultType) TryConvert(audiologytestmanagement.Model.Enums.AudiologyTestResult? pathAudiologyTestResult)
+        public (bool, LeftTestResultType) TryConvert(audiologytestmanagement.Model.Enums.AudiologyTestResult? pathAudiologyTestResult)
         {
             // NotTested supplies the empty default and must stay in the map, or every call throws.
             var audbleLeftTestResultType = new LeftTestResultType

@@ -31,7 +31,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         };
 
 
-        public (bool success, NICUStatusType audbleNicuStatus) TryConvertToAudble(pathmanagementmodel.NicuStatus? pathNicuStatus)
+        public (bool, NICUStatusType) TryConvertToAudble(pathmanagementmodel.NicuStatus? pathNicuStatus)
         {
             // Default is built from literals, so the map can omit an empty entry without throwing.
             var audbleNicuStatus = new NICUStatusType
@@ -62,7 +62,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         /// A null argument throws; an Empty or unknown exchange value gives false with a null
         /// status.
         /// </summary>
-        public (bool success, pathmanagementmodel.NicuStatus? pathNicu) TryConvert(NICUStatusType audbleNicuStatus)
+        public (bool, pathmanagementmodel.NicuStatus?) TryConvert(NICUStatusType audbleNicuStatus)
         {
             if (audbleNicuStatus == null)
             {

@@ -115,8 +115,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         /// screening record. Fields with no matching model property come back as free-text comments
         /// for the same patient ID. The extension argument is not read here.
         /// </summary>
-        public (Boolean isSuccessful, Patient? patient,
-            IEnumerable<FreeTextComment>? freeTextComments) TryConvert(
+        public (Boolean, Patient?, IEnumerable<FreeTextComment>?) TryConvert(
             PatientModelType audblePatient,
             HiTrack_PatientModelType? hiTrackPatientExtension)
         {
@@ -182,15 +181,15 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
 
             var motherContact = _createPatientService.GetOrCreateContact(
                 audblePatientModel,
-                ContactRelationType.Mother,
+                ContactRelationType.BirthMother,
                 true);
 
             var caregiverContact = _createPatientService.GetOrCreateContact(
                 audblePatientModel,
-                ContactRelationType.Caregiver,
+                ContactRelationType.PreferredContact,
                 true);
 
-            audblePatientModel.PatientType = PatientType.Regular;
+            audblePatientModel.PatientType = PatientType.ManagedLocally;
             audblePatientModel.PatientRecordNumber = _fromAudbleDataValueConverterService
                 .GetValue(audblePatient.PatientId, true);
             audblePatientModel.HospitalId = _fromAudbleDataValueConverterService
@@ -206,10 +205,10 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
 
                 // Screening and tracking consent are set only together, and only on a successful
                 // conversion. On failure the model defaults remain.
-                if (screeningConsent.isSuccessful == true)
+                if (screeningConsent.isConverted == true)
                 {
-                    audblePatientModel.ScreeningConsent = screeningConsent.screeningConsent;
-                    audblePatientModel.TrackingConsent = screeningConsent.trackingConsent;
+                    audblePatientModel.ScreeningConsent = screeningConsent.screeningConsentType;
+                    audblePatientModel.TrackingConsent = screeningConsent.trackingConsentType;
                 }
 
                 // Consent state is converted from the same ConsentStatus independently. One
@@ -217,9 +216,9 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
                 var consentState = _mrcConsentStateConverterService.TryConvert(
                     audblePatient.ConsentStatus);
 
-                if (consentState.isSuccessful)
+                if (consentState.isConverted)
                 {
-                    audblePatientModel.ConsentState = consentState.consentState;
+                    audblePatientModel.ConsentState = consentState.convertedValue;
                 }
             }
 
@@ -227,9 +226,9 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
             {
                 var nicuStatus = _convertAudbleNicuStatusValueService.TryConvert(
                     audblePatient.NICUStatus);
-                if (nicuStatus.isSuccessful)
+                if (nicuStatus.isConverted)
                 {
-                    audblePatientModel.NicuStatus = nicuStatus.nicuStatus;
+                    audblePatientModel.NicuStatus = nicuStatus.convertedValue;
                 }
             }
 
@@ -269,9 +268,9 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
 
             var audbleValue = audblePatient.Gender;
             var convertedGender = _convertAudbleGenderValueService.TryConvert(audbleValue);
-            if (convertedGender.isSuccessful)
+            if (convertedGender.isConverted)
             {
-                patientContact.Gender = convertedGender.gender;
+                patientContact.Gender = convertedGender.convertedValue;
             }
 
             AddFreeCommentForValue(
@@ -466,7 +465,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
         /// the DTO itself must be non-null. Contacts and addresses may be null and then leave their
         /// fields unset.
         /// </summary>
-        public (Boolean isSuccessful, PatientModelType? audblePatient, HiTrack_PatientModelType? hiTrackPatientExtension) TryConvert(
+        public (Boolean, PatientModelType?, HiTrack_PatientModelType?) TryConvert(
             DtoExportPatientData patient)
         {
             if (patient is null)
@@ -530,14 +529,14 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
 
             audblePatient.NICUStatus = _convertAudbleNicuStatusValueService.TryConvertToAudble(
                 patient.Patient.NicuStatus)
-                .nicuStatus;
+                .convertedValue;
 
             var consentStatus = _mrcConsentStateConverterService.TryConvertToAudble(
                 patient.Patient.ConsentState);
 
-            if (consentStatus.isSuccessful)
+            if (consentStatus.isConverted)
             {
-                audblePatient.ConsentStatus = consentStatus.consentStatus;
+                audblePatient.ConsentStatus = consentStatus.convertedValue;
             }
 
             if (patient.PatientContact is not null)
@@ -578,7 +577,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
 
                 audblePatient.Gender = _convertAudbleGenderValueService.TryConvertToAudble(
                     patient.PatientContact.Gender)
-                    .gender;
+                    .convertedValue;
 
                 // A nationality code missing from the country table exports an empty string, not
                 // the raw code.

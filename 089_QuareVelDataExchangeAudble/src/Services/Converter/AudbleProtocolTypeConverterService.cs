@@ -13,20 +13,16 @@ internal class AudbleProtocolTypeConverterService : IConvertAudbleProtocolTypeSe
 #pragma warning restore CA1812 // Avoid uninstantiated internal classes
 {
     /// <summary>
-    /// Abr and AlgoAbr both become ABR, and DiagnosticAbr and DiagnosticTeoae both become
-    /// DIAGNOSTIC. A test type that is missing here falls through to the UNKNOWN result.
+    /// AbrDiagnostic and TeoaeDiagnostic both become DIAGNOSTIC. A test type that is missing here falls through to the UNKNOWN result.
     /// </summary>
     private readonly Dictionary<TestType, (ProtocolId, ProtocolValue)> _pathToAudble = new()
                                                                                        {
-                                                                                           { TestType.Abr, (ProtocolId.Item250, ProtocolValue.ABR) },
-                                                                                           { TestType.AlgoAbr, (ProtocolId.Item250, ProtocolValue.ABR) },
-                                                                                           { TestType.DiagnosticAbr, (ProtocolId.Item253, ProtocolValue.DIAGNOSTIC) },
-                                                                                           { TestType.Dpoae, (ProtocolId.Item251, ProtocolValue.DPOAE) },
+                                                                                           { TestType.AbrScreening, (ProtocolId.Item250, ProtocolValue.ABR) },
+                                                                                           { TestType.AbrDiagnostic, (ProtocolId.Item253, ProtocolValue.DIAGNOSTIC) },
+                                                                                           { TestType.DpoaeScreening, (ProtocolId.Item251, ProtocolValue.DPOAE) },
                                                                                            { TestType.DpoaeDiagnostic, (ProtocolId.Item254, ProtocolValue.DPOAE_DIAGNOSTIC) },
-                                                                                           { TestType.DiagnosticDpoae, (ProtocolId.Item254, ProtocolValue.DPOAE_DIAGNOSTIC) },
-                                                                                           { TestType.Teoae, (ProtocolId.Item252, ProtocolValue.TEOAE) },
-                                                                                           { TestType.ScreeningTeoae, (ProtocolId.Item252, ProtocolValue.TEOAE) },
-                                                                                           { TestType.DiagnosticTeoae, (ProtocolId.Item253, ProtocolValue.DIAGNOSTIC) }
+                                                                                           { TestType.TeoaeScreening, (ProtocolId.Item252, ProtocolValue.TEOAE) },
+                                                                                           { TestType.TeoaeDiagnostic, (ProtocolId.Item253, ProtocolValue.DIAGNOSTIC) }
                                                                                        };
 
     public (bool, ProtocolType) Convert(TestType? cybeVoType)

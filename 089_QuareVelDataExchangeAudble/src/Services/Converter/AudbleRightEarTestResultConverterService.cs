@@ -13,34 +13,29 @@ internal class AudbleRightEarTestResultConverterService : IConvertAudbleRightEar
 #pragma warning restore CA1812 // Avoid uninstantiated internal classes
 {
     /// <summary>
-    /// The Undetermined entry also serves as the fallback value, so removing it would make every
-    /// call throw when the default is built. DpoaeOnly, AbrOrTeoaeOrDpoae and AbrOnly all map to
-    /// Incomplete.
+    /// The NotTested entry also serves as the fallback value, so removing it would make every
+    /// call throw when the default is built.
     /// </summary>
     private readonly Dictionary<AudiologyTestResult, (RightTestResultId, RightTestResultValue)> _pathToAudble = new()
                                                                                                                 {
-                                                                                                                    { AudiologyTestResult.Undetermined, (RightTestResultId.Item50, RightTestResultValue.Empty) },
-                                                                                                                    { AudiologyTestResult.DpoaeOnly, (RightTestResultId.Item52, RightTestResultValue.Incomplete) },
-                                                                                                                    { AudiologyTestResult.AbrOrTeoaeOrDpoae, (RightTestResultId.Item52, RightTestResultValue.Incomplete) },
-                                                                                                                    { AudiologyTestResult.AbrOnly, (RightTestResultId.Item52, RightTestResultValue.Incomplete) },
+                                                                                                                    { AudiologyTestResult.NotTested, (RightTestResultId.Item50, RightTestResultValue.Empty) },
+                                                                                                                    { AudiologyTestResult.Incomplete, (RightTestResultId.Item52, RightTestResultValue.Incomplete) },
                                                                                                                     { AudiologyTestResult.Refer, (RightTestResultId.Item53, RightTestResultValue.Refer) },
-                                                                                                                    { AudiologyTestResult.ReferTeoaeDpoae, (RightTestResultId.Item53, RightTestResultValue.Refer) },
                                                                                                                     { AudiologyTestResult.Pass, (RightTestResultId.Item54, RightTestResultValue.Pass) },
-                                                                                                                    { AudiologyTestResult.PassTeoaeDpoae, (RightTestResultId.Item54, RightTestResultValue.Pass) }
                                                                                                                 };
 
     public (bool, RightTestResultType) TryConvert(AudiologyTestResult? pathAudiologyTestResult)
     {
-        // The default is read from the Undetermined entry rather than hard-coded, so a failed
-        // conversion yields the same pair as an explicit Undetermined (Item50 / Empty).
+        // The default is read from the NotTested entry rather than hard-coded, so a failed
+        // conversion yields the same pair as an explicit NotTested (Item50 / Empty).
         var audbleRightTestResult = new RightTestResultType
                                     {
-                                        id    = _pathToAudble[AudiologyTestResult.Undetermined].Item1,
-                                        Value = _pathToAudble[AudiologyTestResult.Undetermined].Item2
+                                        id    = _pathToAudble[AudiologyTestResult.NotTested].Item1,
+                                        Value = _pathToAudble[AudiologyTestResult.NotTested].Item2
                                     };
 
         // On a null or unmapped result this returns false with the Empty pair. Callers must check
-        // the flag to tell a failure apart from a real Undetermined.
+        // the flag to tell a failure apart from a real NotTested.
         if (!pathAudiologyTestResult.HasValue || !_pathToAudble.ContainsKey(pathAudiologyTestResult.Value))
         {
             return (false, audbleRightTestResult);

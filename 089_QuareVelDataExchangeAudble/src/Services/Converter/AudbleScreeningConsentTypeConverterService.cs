@@ -10,7 +10,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter;
 /// </summary>
 public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConsentTypeService
 {
-    public (bool Success, ConsentStatusType Value) TryConvert(ScreeningConsentType? screeningConsentType,
+    public (bool, ConsentStatusType) TryConvert(ScreeningConsentType? screeningConsentType,
                                                               TrackingConsentType?   trackingConsentType)
     {
         var audbleConsentStatusType = new ConsentStatusType
@@ -25,12 +25,12 @@ public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConse
         }
 
         // Preferred succeeds but exports Empty, so Empty on export does not mean failure.
-        if (screeningConsentType == ScreeningConsentType.Preferred)
+        if (screeningConsentType == ScreeningConsentType.No)
         {
             return (true, audbleConsentStatusType);
         }
 
-        if (screeningConsentType == ScreeningConsentType.Undetermined)
+        if (screeningConsentType == ScreeningConsentType.Unknown)
         {
             audbleConsentStatusType.Value = ConsentStatusValue.Unknown;
 
@@ -39,7 +39,7 @@ public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConse
 
         // Consent with any tracking other than ScreeningAndConsultationProviderApproved, for
         // example ScreeningOnly, returns false with Empty.
-        if (screeningConsentType == ScreeningConsentType.Consent && trackingConsentType == TrackingConsentType.ScreeningAndConsultationProviderApproved)
+        if (screeningConsentType == ScreeningConsentType.Yes && trackingConsentType == TrackingConsentType.FullTracking)
         {
             audbleConsentStatusType.Value = ConsentStatusValue.Full;
 
@@ -49,7 +49,7 @@ public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConse
         return (false, audbleConsentStatusType);
     }
 
-    public (bool Success, ScreeningConsentType? screeningConsentType, TrackingConsentType? trackingConsentType) TryConvert(ConsentStatusType audbleConsentStatusType)
+    public (bool, ScreeningConsentType?, TrackingConsentType?) TryConvert(ConsentStatusType audbleConsentStatusType)
     {
         // Unlike the export direction, a null input throws here instead of returning false.
         if (audbleConsentStatusType is null)
@@ -60,11 +60,11 @@ public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConse
         switch (audbleConsentStatusType.Value)
         {
             case ConsentStatusValue.Unknown:
-                return (true, ScreeningConsentType.Undetermined, TrackingConsentType.None);
+                return (true, ScreeningConsentType.Unknown, TrackingConsentType.Unknown);
             case ConsentStatusValue.Full:
-                return (true, ScreeningConsentType.Consent, TrackingConsentType.ScreeningAndConsultationProviderApproved);
+                return (true, ScreeningConsentType.Yes, TrackingConsentType.FullTracking);
             case ConsentStatusValue.ScreeningOnly:
-                return (true, ScreeningConsentType.Consent, TrackingConsentType.ScreeningOnly);
+                return (true, ScreeningConsentType.Yes, TrackingConsentType.NoTracking);
         }
 
         // Unlisted statuses, including Empty, give (false, null, null).

@@ -13,10 +13,10 @@ internal class ScreeningMethodTypeConverterService : IConvertScreeningMethodType
 {
     private readonly Dictionary<AlgoScreeningMethod, (ScreeningMethodId, ScreeningMethodValue)> _pathToAudbleMap = new()
                                                                                                                    {
-                                                                                                                       { AlgoScreeningMethod.LeftOnly, (ScreeningMethodId.Item211, ScreeningMethodValue.LeftOnly) },
-                                                                                                                       { AlgoScreeningMethod.RightOnly, (ScreeningMethodId.Item212, ScreeningMethodValue.RightOnly) },
-                                                                                                                       { AlgoScreeningMethod.LeftRightSequential, (ScreeningMethodId.Item213, ScreeningMethodValue.LeftRightSequentialy) },
-                                                                                                                       { AlgoScreeningMethod.LeftRightSimultaneous, (ScreeningMethodId.Item214, ScreeningMethodValue.LeftRightSimultaneous) }
+                                                                                                                       { AlgoScreeningMethod.SRSSM_LEFT, (ScreeningMethodId.Item211, ScreeningMethodValue.LeftOnly) },
+                                                                                                                       { AlgoScreeningMethod.SRSSM_RIGHT, (ScreeningMethodId.Item212, ScreeningMethodValue.RightOnly) },
+                                                                                                                       { AlgoScreeningMethod.SRSSM_SEQN, (ScreeningMethodId.Item213, ScreeningMethodValue.LeftRightSequentialy) },
+                                                                                                                       { AlgoScreeningMethod.SRSSM_SIMUL, (ScreeningMethodId.Item214, ScreeningMethodValue.LeftRightSimultaneous) }
                                                                                                                    };
 
     /// <summary>
@@ -38,25 +38,25 @@ internal class ScreeningMethodTypeConverterService : IConvertScreeningMethodType
 
         // The branch order sets precedence. Any value containing the LeftRightSimultaneous bit
         // wins before the other checks run.
-        if (pathScreeningMethod.Value.HasFlag(AlgoScreeningMethod.LeftRightSimultaneous))
+        if (pathScreeningMethod.Value.HasFlag(AlgoScreeningMethod.SRSSM_SIMUL))
         {
-            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.LeftRightSimultaneous].Item1;
-            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.LeftRightSimultaneous].Item2;
+            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_SIMUL].Item1;
+            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_SIMUL].Item2;
         }
-        else if (pathScreeningMethod.Value == AlgoScreeningMethod.LeftRightSequential)
+        else if (pathScreeningMethod.Value == AlgoScreeningMethod.SRSSM_SEQN)
         {
-            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.LeftRightSequential].Item1;
-            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.LeftRightSequential].Item2;
+            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_SEQN].Item1;
+            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_SEQN].Item2;
         }
-        else if (pathScreeningMethod.Value.HasFlag(AlgoScreeningMethod.LeftOnly))
+        else if (pathScreeningMethod.Value.HasFlag(AlgoScreeningMethod.SRSSM_LEFT))
         {
-            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.LeftOnly].Item1;
-            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.LeftOnly].Item2;
+            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_LEFT].Item1;
+            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_LEFT].Item2;
         }
-        else if (pathScreeningMethod.Value.HasFlag(AlgoScreeningMethod.RightOnly))
+        else if (pathScreeningMethod.Value.HasFlag(AlgoScreeningMethod.SRSSM_RIGHT))
         {
-            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.RightOnly].Item1;
-            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.RightOnly].Item2;
+            audbleScreeningMethodType.id    = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_RIGHT].Item1;
+            audbleScreeningMethodType.Value = _pathToAudbleMap[AlgoScreeningMethod.SRSSM_RIGHT].Item2;
         }
 
         return (true, audbleScreeningMethodType);

@@ -23,9 +23,7 @@ using QuareVel.DataExchange.Audble.Contracts.Services.Initialization;
 using QuareVel.DataExchange.Audble.Model;
 using QuareVel.DataExchange.Audble.Model.MessageHub;
 using QuareVel.DataExchange.Audble.Model.Version2_0;
-using QuareVel.DataExchange.Audble.Model.Version2_0.Support;
 using QuareVel.DataExchange.Audble.ResourceFiles;
-using QuareVel.DataExchange.Audble.Services.Converter.ToAudble.Support;
 using QuareVel.DataExchange.Contracts.Services.Export;
 using QuareVel.DataExchange.Model;
 using QuareVel.Dto.DataExchange;
@@ -34,7 +32,7 @@ using QuareVel.FileSystem.Contracts.Services;
 using QuareVel.Infrastructure;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.Messaging.Contracts.Services;
-using QuareVel.PatientManagement.PatientManagementMessageIds;
+using QuareVel.PatientManagement;
 using QuareVel.RiskIndicatorManagement.Contracts.Services;
 using QuareVel.RiskIndicatorManagement.Model;
 using QuareVel.SystemConfigurationManagement.Model;
@@ -114,11 +112,12 @@ internal class AudbleXmlExportService : IExportAudbleDataService
     /// </summary>
     private static readonly ExportCharacteristics AudbleExportCharacteristics = new(
         Signatures.DataExchangeZalrorioAudble,
-        new List<ExportSelection> { ExportSelection.AllPatients, ExportSelection.ChangedPatientsAndTests, ExportSelection.SelectedPatients },
-        ExportRelevantData.IncludePatientInformationData | ExportRelevantData.IncludePatientRiskFactorData | ExportRelevantData.IncludeTestData,
-        ExportRelevantPatientParts.Contact | ExportRelevantPatientParts.Patient
-            | ExportRelevantPatientParts.Physician | ExportRelevantPatientParts.Guardian | ExportRelevantPatientParts.Clinic,
-        ExportRelevantTestParts.AudiometricExams | ExportRelevantTestParts.DpoaeAndTeoaeExams | ExportRelevantTestParts.BidirectionalMiddleEarExams);
+        new List<ExportSelection> { ExportSelection.AllPatientsAndTests, ExportSelection.ChangedPatientsAndTests, ExportSelection.SelectedPatientsAndTests },
+        ExportRelevantData.NewPatients | ExportRelevantData.ChangedPatients | ExportRelevantData.NewTests | ExportRelevantData.ChangedTests,
+        ExportRelevantPatientParts.PatientContact | ExportRelevantPatientParts.PatientAddress | ExportRelevantPatientParts.MotherContact
+            | ExportRelevantPatientParts.CaregiverContact | ExportRelevantPatientParts.Pediatrician | ExportRelevantPatientParts.PediatricianContact
+            | ExportRelevantPatientParts.RiskIndicatorAssociations,
+        ExportRelevantTestParts.Test);
 
     /// <summary>
     /// Runs the whole export: checks, loading, conversion, writing the file and marking records as
@@ -126,7 +125,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
     /// Exceptions are thrown only for a null configuration, or from steps outside the guarded
     /// blocks.
     /// </summary>
-    public async Task<(AudbleDataExchangeSummary Summary, AudbleDataExchangeSummaryData Data)> ExportAsync(
+    public async Task<(AudbleDataExchangeSummary, AudbleDataExchangeSummaryData)> ExportAsync(
         string presetName, AudbleExportConfigurationSetting exportConfiguration, Guid messageContainerSourceId,
         CancellationToken cancellationToken)
     {
@@ -146,21 +145,21 @@ internal class AudbleXmlExportService : IExportAudbleDataService
         // all necessary DataAccess services available.
         if (AudbleExportCharacteristics.SupportedSelections.Contains((ExportSelection) exportConfiguration.ExportSelection) == false)
         {
-            messageContainerService?.Add(AudbleDataExchangeMessageCategory.ExportModeNotSupported, $"{AudbleResources.Audble_Label_ExportSelection} {exportConfiguration.ExportSelection}");
+            messageContainerService?.Add(AudbleDataExchangeMessageCategory.PreConditionError_SelectionInvalid, $"{AudbleResources.Audble_Label_ExportSelection} {exportConfiguration.ExportSelection}");
             return new(AudbleDataExchangeSummary.Error, new(presetName));
         }
 
         // 2nd step: check whether we have an output folder name, and actually whether that does exist.
         if (string.IsNullOrWhiteSpace(exportConfiguration.ExportDirectory) || _fileSystemOperationsService.IsDirectoryNameValid(exportConfiguration.ExportDirectory) == false)
         {
-            messageContainerService?.Add(AudbleDataExchangeMessageCategory.OutputFolderNameInvalid, $"{AudbleResources.Audble_Label_ExportSelection} \"{exportConfiguration.ExportDirectory}\"");
+            messageContainerService?.Add(AudbleDataExchangeMessageCategory.PreConditionError_OutputFolderInvalid, $"{AudbleResources.Audble_Label_ExportSelection} \"{exportConfiguration.ExportDirectory}\"");
             return new(AudbleDataExchangeSummary.Error, new(presetName));
         }
 
         if (_fileSystemOperationsService.DoesFolderExist(exportConfiguration.ExportDirectory) == false)
         {
             _logger.Error($"Export configuraion folder \"{exportConfiguration.ExportDirectory}\" for Audble doesn't exist");
-            messageContainerService?.Add(AudbleDataExchangeMessageCategory.OutputFolderNotExist, $"{AudbleResources.Audble_Label_ExportSelection} \"{exportConfiguration.ExportDirectory}\"");
+            messageContainerService?.Add(AudbleDataExchangeMessageCategory.PreConditionError_OutputFolderNotExist, $"{AudbleResources.Audble_Label_ExportSelection} \"{exportConfiguration.ExportDirectory}\"");
             return new(AudbleDataExchangeSummary.Error, new(presetName));
         }
 
@@ -169,25 +168,25 @@ internal class AudbleXmlExportService : IExportAudbleDataService
         // A null result is treated the same as a failed load.
         if (exportData?.IsOperationSuccessful != true)
         {
-            messageContainerService?.Add(AudbleDataExchangeMessageCategory.FailureWhileLoadingExportData);
+            messageContainerService?.Add(AudbleDataExchangeMessageCategory.Error_FailureWhileLoadingExportData);
             return new(AudbleDataExchangeSummary.Error, new(presetName));
         }
 
         // With no entities nothing is written and nothing is marked, and the result is
-        // SkippedNoData rather than Error.
+        // SkippedWithoutStarting rather than Error.
         if (exportData.Entities.Any() == false)
         {
             var exportFilterModeMessage = default(string);
 
             // An explanatory message is added only for the selected-patients mode. For the other
             // modes the message detail stays null.
-            if (exportFilterMode == ExportSelection.SelectedPatients)
+            if (exportFilterMode == ExportSelection.SelectedPatientsAndTests)
             {
                 exportFilterModeMessage = AudbleResources.Audble_ExportMessage_NoPatientSelected;
             }
 
-            messageContainerService?.Add(AudbleDataExchangeMessageCategory.NoPatientTestDataToExport, exportFilterModeMessage);
-            return new(AudbleDataExchangeSummary.SkippedNoData, new(presetName)
+            messageContainerService?.Add(AudbleDataExchangeMessageCategory.Info_NoPatientTestDataToExport, exportFilterModeMessage);
+            return new(AudbleDataExchangeSummary.SkippedWithoutStarting, new(presetName)
             {
                 ExportDataSelection = exportFilterMode,
                 NumberOfExportedTests = 0,
@@ -226,7 +225,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                         }
                         else
                         {
-                            messageContainerService.Add(AudbleDataExchangeMessageCategory.RiskIndicatorMissingTranslation, $"{ri.RiskIndicator.Id}");
+                            messageContainerService.Add(AudbleDataExchangeMessageCategory.PreConditionError_MissingIndicatorDefinition, $"{ri.RiskIndicator.Id}");
                         }
                     }
                 }
@@ -235,7 +234,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
             {
                 _logger.Error(loadException, "Failure while loading risk indicators.");
 
-                messageContainerService.Add(AudbleDataExchangeMessageCategory.RiskIndicatorLoadFailure);
+                messageContainerService.Add(AudbleDataExchangeMessageCategory.PreConditionError_LoadIndicator);
                 return new(AudbleDataExchangeSummary.Error, new(presetName));
             }
         }
@@ -259,7 +258,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                 // A patient that fails conversion contributes no tests. Its tests are not added to
                 // the skipped-test set, so SkippedTests does not include them.
                 skippedPatientInventory.Add(patient.Patient.Id);
-                messageContainerService.Add(AudbleDataExchangeMessageCategory.SkippedTestRecordWithConversionFailure, _patientInformationSummaryService.GetFullSummary(patient));
+                messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_PatientConversionFailure, _patientInformationSummaryService.GetFullSummary(patient));
                 continue;
             }
 
@@ -298,12 +297,12 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                             // Right partner and a Right test takes a Left partner. A partner
                             // marked for the same ear, or not found among this patient's tests,
                             // leaves the test unpaired.
-                            if (testToExport.ETestObject == TestObject.Left && matchingTestForBothEars is not null && matchingTestForBothEars.ETestObject == TestObject.Right)
+                            if (testToExport.ETestObject == TestObject.LeftEar && matchingTestForBothEars is not null && matchingTestForBothEars.ETestObject == TestObject.RightEar)
                             {
                                 otherEarTestToExport = matchingTestForBothEars;
                             }
 
-                            else if (testToExport.ETestObject == TestObject.Right && matchingTestForBothEars is not null && matchingTestForBothEars.ETestObject == TestObject.Left)
+                            else if (testToExport.ETestObject == TestObject.RightEar && matchingTestForBothEars is not null && matchingTestForBothEars.ETestObject == TestObject.LeftEar)
                             {
                                 otherEarTestToExport = matchingTestForBothEars;
                             }
@@ -312,18 +311,18 @@ internal class AudbleXmlExportService : IExportAudbleDataService
 
                     var leftEarTestToExport = default(AudiologyTestInformation?);
                     var rightEarTestToExport = default(AudiologyTestInformation?);
-                    if (testToExport.ETestObject == TestObject.Left)
+                    if (testToExport.ETestObject == TestObject.LeftEar)
                     {
                         leftEarTestToExport = testToExport;
                     }
-                    else if (testToExport.ETestObject == TestObject.Right)
+                    else if (testToExport.ETestObject == TestObject.RightEar)
                     {
                         rightEarTestToExport = testToExport;
                     }
                     else
                     {
                         skippedTestInventory.Add(testToExport.TestDetailId);
-                        messageContainerService.Add(AudbleDataExchangeMessageCategory.SkippedTestRecordWithUnsupportedTestObject, _testSummaryService.Get(testToExport, patient));
+                        messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_UnsupportedTestRecord, _testSummaryService.Get(testToExport, patient));
                         continue;
                     }
 
@@ -331,18 +330,18 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                     // because only opposite ears were accepted above.
                     if (otherEarTestToExport is not null)
                     {
-                        if (otherEarTestToExport.ETestObject == TestObject.Left)
+                        if (otherEarTestToExport.ETestObject == TestObject.LeftEar)
                         {
                             leftEarTestToExport = otherEarTestToExport;
                         }
-                        else if (otherEarTestToExport.ETestObject == TestObject.Right)
+                        else if (otherEarTestToExport.ETestObject == TestObject.RightEar)
                         {
                             rightEarTestToExport = otherEarTestToExport;
                         }
                         else
                         {
                             skippedTestInventory.Add(otherEarTestToExport.TestDetailId);
-                            messageContainerService.Add(AudbleDataExchangeMessageCategory.SkippedTestRecordWithUnsupportedTestObject, _testSummaryService.Get(otherEarTestToExport, patient));
+                            messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_UnsupportedTestRecord, _testSummaryService.Get(otherEarTestToExport, patient));
                         }
                     }
 
@@ -358,12 +357,12 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                         // partner.
                         if (leftEarTestToExport is not null && skippedTestInventory.Contains(leftEarTestToExport.TestDetailId) == false)
                         {
-                            messageContainerService.Add(AudbleDataExchangeMessageCategory.SkippedTestRecordWithConversionFailure, _testSummaryService.Get(leftEarTestToExport, patient));
+                            messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_TestRecordConversionFailure, _testSummaryService.Get(leftEarTestToExport, patient));
                             skippedTestInventory.Add(leftEarTestToExport.TestDetailId);
                         }
                         if (rightEarTestToExport is not null && skippedTestInventory.Contains(rightEarTestToExport.TestDetailId) == false)
                         {
-                            messageContainerService.Add(AudbleDataExchangeMessageCategory.SkippedTestRecordWithConversionFailure, _testSummaryService.Get(rightEarTestToExport, patient));
+                            messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_TestRecordConversionFailure, _testSummaryService.Get(rightEarTestToExport, patient));
                             skippedTestInventory.Add(rightEarTestToExport.TestDetailId);
                         }
                         continue;
@@ -388,7 +387,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
             {
                 // A patient with no tests is still written with an empty TestData array and
                 // reported as exported without tests.
-                messageContainerService.Add(AudbleDataExchangeMessageCategory.PatientWithoutTestExported, _testSummaryService.Get(new List<AudiologyTestInformation>(), patient));
+                messageContainerService.Add(AudbleDataExchangeMessageCategory.WithoutInfo_NoPatientTestDataToExport, _testSummaryService.Get(new List<AudiologyTestInformation>(), patient));
             }
 
             var patientRiskFactorsList = new List<MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair>();
@@ -405,17 +404,17 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                     // The translation map may be empty. How a missing name is handled is up to the
                     // converter.
                     var riskFactorConversionResult = _audblePatientRiskFactorConverterService.TryConvert(patientRiskFactor, riskIndicatorNameTranslations);
-                    if (riskFactorConversionResult.Success is true)
+                    if (riskFactorConversionResult.isConverted is true)
                     {
-                        patientRiskFactorsList.Add(riskFactorConversionResult.Converted);
+                        patientRiskFactorsList.Add(riskFactorConversionResult.convertedValue);
                     }
                     else
                     {
                         _logger.Error($"Risk factor with ID \"{patientRiskFactor.RiskIndicatorId}\" of patient ID \"{patientRiskFactor.PatientId}\" could not be converted to Audble XML");
                         // A value of TextNotAvailable is logged but not reported to the user.
-                        if (patientRiskFactor.EPatientRiskIndicatorValue != RiskIndicatorValueType.TextNotAvailable)
+                        if (patientRiskFactor.EPatientRiskIndicatorValue != RiskIndicatorValueType.Unknown)
                         {
-                            messageContainerService.Add(AudbleDataExchangeMessageCategory.RiskIndicatorConversionFailure, $"{patientRiskFactor?.RiskIndicatorId}");
+                            messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_PatientRiskFactorConversionFailure, $"{patientRiskFactor?.RiskIndicatorId}");
                         }
                     }
                 }
@@ -445,12 +444,12 @@ internal class AudbleXmlExportService : IExportAudbleDataService
             var exportedTests = patient.Tests?.Where(x => x is not null && exportedTestsInventory.ContainsKey(x.TestDetailId))?.ToList();
             if (exportedTests is not null && exportedTests.Any())
             {
-                messageContainerService.Add(AudbleDataExchangeMessageCategory.PatientWithTestExported, _testSummaryService.Get(exportedTests, patient));
+                messageContainerService.Add(AudbleDataExchangeMessageCategory.Ok_WithoutInfoNoPatientTestDataToExport, _testSummaryService.Get(exportedTests, patient));
             }
             var skippedTests = patient?.Tests?.Where(x => x is not null && skippedTestInventory.Contains(x.TestDetailId))?.ToList();
             if (skippedTests is not null && skippedTests.Any())
             {
-                messageContainerService.Add(AudbleDataExchangeMessageCategory.SkippedTestRecord, _testSummaryService.Get(skippedTests, patient));
+                messageContainerService.Add(AudbleDataExchangeMessageCategory.Skipped_TestRecordConversionFailure, _testSummaryService.Get(skippedTests, patient));
             }
         }
 
@@ -505,10 +504,10 @@ internal class AudbleXmlExportService : IExportAudbleDataService
             var selectionText = string.Empty;
             switch (exportFilterMode)
             {
-                case ExportSelection.AllPatients:
+                case ExportSelection.AllPatientsAndTests:
                     selectionText = "All Patients";
                     break;
-                case ExportSelection.SelectedPatients:
+                case ExportSelection.SelectedPatientsAndTests:
                     selectionText = "Selected Patients";
                     break;
                 case ExportSelection.ChangedPatientsAndTests:
@@ -517,7 +516,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                 case ExportSelection.NewTests:
                     selectionText = "New Tests";
                     break;
-                case ExportSelection.None:
+                case ExportSelection.Unknown:
                 default:
                     break;
             }
@@ -546,7 +545,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
         {
             _logger.Error(exportException, "Falure while writing data to Audble file.");
 
-            messageContainerService.Add(AudbleDataExchangeMessageCategory.FailureWhileWritingExportData, exportException.ToString());
+            messageContainerService.Add(AudbleDataExchangeMessageCategory.Error_FailureWhileWritingExportData, exportException.ToString());
             return new(AudbleDataExchangeSummary.Error, new(presetName)
             {
                 ExportDataSelection = (ExportSelection) exportConfiguration.ExportSelection,
@@ -570,7 +569,7 @@ internal class AudbleXmlExportService : IExportAudbleDataService
                 ? _messageIdServices.FirstOrDefault(s => s?.MessageCategoryId == PatientManagementMessageIds.CategoryId)?.GetMessageTextOrDefault(markAsExportResult.PatientDataAccessMessageId.Value)
                 : default;
 
-            messageContainerService.Add(AudbleDataExchangeMessageCategory.FailureWhileMarkingExportedRecords, failureDetail);
+            messageContainerService.Add(AudbleDataExchangeMessageCategory.Error_FailureWhileMarkingExportedRecords, failureDetail);
             return new(AudbleDataExchangeSummary.Error, new(presetName)
             {
                 ExportDataSelection = (ExportSelection) exportConfiguration.ExportSelection,

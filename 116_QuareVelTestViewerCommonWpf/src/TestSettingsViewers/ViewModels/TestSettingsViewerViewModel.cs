@@ -339,7 +339,7 @@ namespace QuareVel.TestViewer.Common.Wpf.TestSettingsViewers.ViewModels
             // Only test type code 0x80A2 is treated as the quick variant. Every other DPOAE code
             // skips the overall criterion, the as-fast-as-possible flag and the recalibration
             // count, so those stay at their defaults.
-            var isDpoaeQuick = dpoaeTestInformation.TestTypeCode == 0x80A2;
+            var isDpoaeQuick = dpoaeTestInformation.TestTypeCode == JALROVEX.Model.FlashData.FlashDataRecordIdentifier.DpoaeQuickRecord;
             dpoaeTestInformationItemModel.IsDpoaeQuick = isDpoaeQuick;
 
             if (isDpoaeQuick)
@@ -376,22 +376,22 @@ namespace QuareVel.TestViewer.Common.Wpf.TestSettingsViewers.ViewModels
                 // check.
                 abrTestInformationItemModel.AgeGroupDescription = abrQuickTestInformation.AgeGroup == null || abrQuickTestInformation.AgeGroup == 255
                    ? StringResources.TestSettingsView_Undefined
-                   : this._ageGroupProviderService.GetAgeGroupName((ASAG.Model.AudiologyTestInformation.Abr.NormArea.NormAreaPatientType)abrQuickTestInformation.AgeGroup);
+                   : this._ageGroupProviderService.GetAgeGroupName((JALROVEX.Model.AudiologyTestInformation.Abr.NormArea.NormAreaPatientType)abrQuickTestInformation.AgeGroup);
             }
 
             // Polarity and stimulus type are set only when the raw value is a defined enum member.
             // An unknown or null code leaves the property unset instead of passing an undefined
             // value to the name provider.
             if (abrQuickTestInformation.StimulusPolarity != null &&
-                Enum.IsDefined(typeof(ASAG.Model.AudiologyTestInformation.Abr.AbrStimulusPolarity), abrQuickTestInformation.StimulusPolarity.Value))
+                Enum.IsDefined(typeof(JALROVEX.Model.AudiologyTestInformation.Abr.AbrStimulusPolarity), abrQuickTestInformation.StimulusPolarity.Value))
             {
-                abrTestInformationItemModel.AbrStimulusPolarity = this._abrStimulusPolarityProviderService.GetStimulusPolarityName((ASAG.Model.AudiologyTestInformation.Abr.AbrStimulusPolarity)abrQuickTestInformation.StimulusPolarity.Value);
+                abrTestInformationItemModel.AbrStimulusPolarity = this._abrStimulusPolarityProviderService.GetStimulusPolarityName((JALROVEX.Model.AudiologyTestInformation.Abr.AbrStimulusPolarity)abrQuickTestInformation.StimulusPolarity.Value);
             }
 
             if (abrQuickTestInformation.StimulusType != null &&
-                Enum.IsDefined(typeof(ASAG.Model.AudiologyTestInformation.Abr.AbrStimulusType), abrQuickTestInformation.StimulusType.Value))
+                Enum.IsDefined(typeof(JALROVEX.Model.AudiologyTestInformation.Abr.AbrStimulusType), abrQuickTestInformation.StimulusType.Value))
             {
-                abrTestInformationItemModel.AbrStimulusType = this._abrStimulusTypeProviderService.GetStimulusTypeName((ASAG.Model.AudiologyTestInformation.Abr.AbrStimulusType)abrQuickTestInformation.StimulusType.Value);
+                abrTestInformationItemModel.AbrStimulusType = this._abrStimulusTypeProviderService.GetStimulusTypeName((JALROVEX.Model.AudiologyTestInformation.Abr.AbrStimulusType)abrQuickTestInformation.StimulusType.Value);
             }
         }
 
@@ -418,7 +418,7 @@ namespace QuareVel.TestViewer.Common.Wpf.TestSettingsViewers.ViewModels
                 // The chirp label always comes from the fixed stimulus type 101, whatever the test
                 // recorded. It is upper-cased only when the provider returns a name; a null name
                 // leaves just the band width and a trailing space.
-                assrTestInformationItemModel.BandWidthAndChirp = this._assrStimulusBandWidthService.GetAssrStimulusBandWidth((int)assrTestSetting.AdaptiveMode) + " " + this._abrStimulusTypeProviderService.GetStimulusTypeName((ASAG.Model.AudiologyTestInformation.Abr.AbrStimulusType)101)
+                assrTestInformationItemModel.BandWidthAndChirp = this._assrStimulusBandWidthService.GetAssrStimulusBandWidth((int)assrTestSetting.AdaptiveMode) + " " + this._abrStimulusTypeProviderService.GetStimulusTypeName((JALROVEX.Model.AudiologyTestInformation.Abr.AbrStimulusType)101)
                 ?.ToUpper();
             }
             else
@@ -449,7 +449,7 @@ namespace QuareVel.TestViewer.Common.Wpf.TestSettingsViewers.ViewModels
         /// </summary>
         private void AddCommonAsagTestInformation(
             TestInformationItemModel testInformationItemModel,
-            ASAG.Model.AudiologyTestInformation.IAsagTestInformation commonTestInformation)
+            JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation commonTestInformation)
         {
             this.AddCommonTestInformation(testInformationItemModel, commonTestInformation);
             // The displayed name is chosen from the stored name, the type code and the test type

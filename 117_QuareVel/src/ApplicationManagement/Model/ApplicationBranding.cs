@@ -15,5 +15,8 @@ public enum ApplicationBranding
 	Zalrorio1,
 	Zalrorio2,
 	Zalrorio3,
-	Zalrorio4
+	Zalrorio4,
+	PathQ,
+	Madsen,
+	Inventis
 }

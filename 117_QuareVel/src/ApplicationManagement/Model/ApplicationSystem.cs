@@ -19,5 +19,6 @@ public enum ApplicationSystem
 	AriaSiteManager,
 	TorneniaAlgoManager,
 	TorneniaLateralFlowManager,
-	TorneniaTmaManager
+	TorneniaTmaManager,
+	QAnalytics
 }

@@ -48,5 +48,13 @@ namespace QuareVel.AudiologyTestManagement.Model
         public abstract Guid DetailTestTypeSignature { get; }
 
         public abstract TestType TestType { get; }
+
+        /// <summary>Both TestType enums hold the same values.</summary>
+        Enums.TestType ITestInformation.TestType => (Enums.TestType)TestType;
+
+        /// <summary>These records keep no common duration and no binaural partner.</summary>
+        int? ITestInformation.Duration => null;
+
+        Guid? ITestInformation.BinauralTestInformationId => null;
     }
 }

@@ -1,7 +1,7 @@
 namespace QuareVel.PatientManagement.Model
 {
     /// <summary>
-    /// Explicit values run from 0 to 4; Code39 is the default.
+    /// Explicit values run from 0 to 5; Code39 is the default.
     /// </summary>
     public enum BarCodeFormat
     {
@@ -10,5 +10,6 @@ namespace QuareVel.PatientManagement.Model
         Code93 = 2,
         Code128 = 3,
         Interleaved2of5 = 4,
+        InternationalParentChild = 5,
     }
 }

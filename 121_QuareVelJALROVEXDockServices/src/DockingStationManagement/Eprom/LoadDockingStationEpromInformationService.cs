@@ -43,7 +43,7 @@ internal class LoadDockingStationEpromInformationService : ILoadQDockEpromInform
     /// <param name="deviceSynchronizationContext">The device synchronization context.</param>
     /// <returns>Eprom contents.</returns>
     /// <exception cref="System.Exception">Failure while reading eprom data.</exception>
-    public (bool succesfull, IQDockEpromInformation? epromInformation) Load(IAsagDeviceSynchronizationContext deviceSynchronizationContext)
+    public (bool loaded, IQDockEpromInformation? epromInformation) Load(IAsagDeviceSynchronizationContext deviceSynchronizationContext)
     {
         // Channels that cannot read an EPROM are reported as failure rather than an error.
         if (deviceSynchronizationContext.CommunicationChannelService is not ILoadCommunicationChannelEpromService loadChannelService)

@@ -11,11 +11,13 @@ using QuareVel.TestViewer.Abr.Model;
 using QuareVel.TestViewer.Abr.Services;
 using QuareVel.TestViewer.Abr.Services.LatencyDiagram;
 using QuareVel.TestViewer.Abr.Viewer.UiData;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
 {
@@ -96,8 +98,8 @@ namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
 		public static readonly SubReportInformation SubReportInformation = new
 			SubReportInformation(
 				ReportPaperFormat.A4,
-				SubReportPageConsumption.OnePage,
-				SubReportContentType.AbrTestDetailReport,
+				SubReportPageConsumption.HalfPage,
+				SubReportContentType.TestDetail,
 				typeof(AbrDetailReportA4),
 				QuareVel.AudiologyTestManagement.Model.Abr.AbrQuickTestInformation.TestTypeSignature);
 

@@ -1,7 +1,7 @@
 using QuareVel.AudiologyTestManagement.Extensions.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr.NormArea;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Abr.Contracts.Services;
 using QuareVel.TestViewer.Abr.Model;
@@ -15,6 +15,8 @@ using QuareVel.UserInterface.Reports.DevExpress.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
 {
@@ -151,9 +153,9 @@ namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
         /// </summary>
         public static readonly SubReportInformation SubReportInformation =
             new SubReportInformation(
-                ReportPaperFormat.Format_A4,
-                SubReportPageConsumption.Half,
-                SubReportContentType.Content,
+                ReportPaperFormat.Letter,
+                SubReportPageConsumption.HalfPage,
+                SubReportContentType.TestDetail,
                 typeof(AbrDetailReportLetter),
                 AbrQuickTestInformation.TestTypeSignature);
 

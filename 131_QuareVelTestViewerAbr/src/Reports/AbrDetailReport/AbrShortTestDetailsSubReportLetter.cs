@@ -6,12 +6,11 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Abr.Model;
 using QuareVel.TestViewer.Abr.Services;
 using QuareVel.TestViewer.Abr.Viewer.UiData;
-using QuareVel.UserInterface.Common.WindowsForms;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 

@@ -10,7 +10,7 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr.NormArea;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Abr.Contracts.Services;
 using QuareVel.TestViewer.Abr.Model;
@@ -22,6 +22,8 @@ using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
   /// <summary>
@@ -35,7 +37,7 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
     /// AbrQuickTestInformation signature.
     /// </summary>
     public static readonly SubReportInformation SubReportInformation =
-      new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.TwoPageForAudiogramNonesenseTest, SubReportContentType.TestResult, typeof(AbrSideBySideReportA4), AbrQuickTestInformation.TestTypeSignature);
+      new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.FullPage, SubReportContentType.TestDetail, typeof(AbrSideBySideReportA4), AbrQuickTestInformation.TestTypeSignature);
 
     private readonly AbrViewerSettingsProviderService _abrSettingsService;
     private readonly IProvideUiReportAbrDetailDataService _abrUiReportAbrDetailDataProviderService;

@@ -9,7 +9,7 @@ using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Extensions.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr.NormArea;
-using QuareVel.Common;
+using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Abr.Model;
 using QuareVel.TestViewer.Abr.Services;
@@ -19,6 +19,8 @@ using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
     public partial class AbrSideBySideReportLetter : XtraReport, IAcceptReportParameterSet {
@@ -34,9 +36,9 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
         /// This registers the report as a DinA4 letter-sized diagram table for the ABR test type.
         /// </summary>
         public static readonly SubReportInformation SubReportInformation =
-            new SubReportInformation(ReportPaperFormat.DinA4,
-                                     SubReportPageConsumption.Letter,
-                                     SubReportContentType.DiagramTable,
+            new SubReportInformation(ReportPaperFormat.Letter,
+                                     SubReportPageConsumption.FullPage,
+                                     SubReportContentType.TestDetail,
                                      typeof(AbrSideBySideReportLetter),
                                      AbrQuickTestInformation.TestTypeSignature);
 

@@ -2,7 +2,6 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.AudiologyTestManagement.Model.Abr.NormArea;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.TestViewer.Abr.Properties;
 using QuareVel.TestViewer.Abr.Services.NormArea;
 using QuareVel.TestViewer.Abr.Viewer.UiData;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;

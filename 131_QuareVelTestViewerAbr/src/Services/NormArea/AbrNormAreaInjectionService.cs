@@ -75,9 +75,9 @@ namespace QuareVel.TestViewer.Abr.Services.NormArea
             if (uiAbrTrace == null || abrQuickTestInformation == null)
                 return;
 
-            // Both inverted sort options reverse the chart, and the vertical position has to
-            // follow that orientation.
-            var isChartInvertedOrTraceInverted = abrTraceSortOption == AbrTraceSortOption.LevelInverted || abrTraceSortOption == AbrTraceSortOption.LatencyInverted;
+            // The customized sort options draw the traces at their saved positions, and the norm
+            // area has to follow them there.
+            var isChartInvertedOrTraceInverted = abrTraceSortOption == AbrTraceSortOption.CustomizedAbrTraces || abrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces;
             // The trace's vertical band runs from this position to the position plus the trace
             // height, so the norm area covers exactly the trace's own area.
             var xPos = _abrChartDataProviderService.GetYPosition(isChartInvertedOrTraceInverted, uiAbrTrace.YPositionSaved, uiAbrTrace.YPositionTemporary, uiAbrTrace.YPositionAutomaticCalculation ?? 0);

@@ -7,7 +7,7 @@ using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Model;
 using QuareVel.Infrastructure.Logging.Services;
 using QuareVel.PatientManagement;
-using QuareVel.ProfileManagement.Contracts.Services;
+using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
 using QuareVel.TestViewer.Abr.Helper;
 using QuareVel.TestViewer.Abr.Services;
 using QuareVel.TestViewer.Abr.Viewer.UiData;
@@ -1057,8 +1057,8 @@ public class AbrChartViewer : UserControl
 
         // Must pick the same dictionary as AddChartSeries, so that positions refer to the drawn
         // traces.
-        if (this._viewModel.AbrTraceSortOption == AbrTraceSortOption.MaxMinAmplitude ||
-            this._viewModel.AbrTraceSortOption == AbrTraceSortOption.Weighting)
+        if (this._viewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage ||
+            this._viewModel.AbrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces)
         {
             for (var i = 0; i < this._viewModel.UiWeightedAbrTraces.Count; i++)
             {
@@ -1299,8 +1299,8 @@ public class AbrChartViewer : UserControl
 
             // Weighting and MaxMinAmplitude draw the weighted dictionary. HighlightAbrTraceSeries
             // uses the same rule.
-            if (this._viewModel.AbrTraceSortOption == AbrTraceSortOption.Weighting ||
-                this._viewModel.AbrTraceSortOption == AbrTraceSortOption.MaxMinAmplitude)
+            if (this._viewModel.AbrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces ||
+                this._viewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage)
             {
                 uiAbrTraces = this._viewModel?.UiWeightedAbrTraces;
             }

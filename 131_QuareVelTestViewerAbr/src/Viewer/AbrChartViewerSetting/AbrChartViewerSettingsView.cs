@@ -175,15 +175,15 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrChartViewerSetting
                 return;
 
             // An unrecognised sender falls back to ByTime.
-            var sortMode = AbrTraceSortOption.ByTime;
+            var sortMode = AbrTraceSortOption.Chronologically;
 
             if (sender == _buttonAbrTraceOrderChronologically)
             {
-                sortMode = AbrTraceSortOption.ByTime;
+                sortMode = AbrTraceSortOption.Chronologically;
             }
             else if (sender == _buttonAbrTraceOrderByLevel)
             {
-                sortMode = AbrTraceSortOption.ByLevel;
+                sortMode = AbrTraceSortOption.ByStimulusLevel;
             }
             else if (sender == _buttonAbrTraceOrderOverlapped)
             {
@@ -195,14 +195,14 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrChartViewerSetting
             }
             else if (sender == _buttonAbrTraceCustomView)
             {
-                // One button covers two modes. It asks for CustomizedWeightedAverage when the
-                // test's selected chart type is CustomizedWeightedAverageTraces, and
-                // CustomizedSorting otherwise.
-                sortMode = AbrTraceSortOption.CustomizedSorting;
+                // One button covers two modes. It asks for CustomizedWeightedAverageTraces when
+                // the test's selected chart type is CustomizedWeightedAverageTraces, and
+                // CustomizedAbrTraces otherwise.
+                sortMode = AbrTraceSortOption.CustomizedAbrTraces;
 
-                if (_viewModel?.AbrTestEntity?.SelectedAbrChartType == (int)AbrChartType.CustomizedWeightedAverageTraces)
+                if (_viewModel?.AbrTestEntity?.SelectedAbrChartType == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces)
                 {
-                    sortMode = AbrTraceSortOption.CustomizedWeightedAverage;
+                    sortMode = AbrTraceSortOption.CustomizedWeightedAverageTraces;
                 }
             }
 
@@ -362,7 +362,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrChartViewerSetting
                     {
                         // In both weighted-average modes the wave toggles and the patient type are
                         // disabled. Every other sort option enables them.
-                        ApplyNormAreaConfigurability(_viewModel.AbrTraceSortOption != AbrTraceSortOption.WeightedAverage && _viewModel.AbrTraceSortOption != AbrTraceSortOption.CustomizedWeightedAverage);
+                        ApplyNormAreaConfigurability(_viewModel.AbrTraceSortOption != AbrTraceSortOption.WeightedAverage && _viewModel.AbrTraceSortOption != AbrTraceSortOption.CustomizedWeightedAverageTraces);
                     });
                 }
             }

@@ -8,10 +8,8 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using QuareVel.AudiologyTestManagement.Model.Abr;
-using QuareVel.Model;
 using QuareVel.TestViewer.Abr.Viewer.UiData;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
-using QuareVel.TestViewer.Common.WindowsForms.Common.Services;
 using QuareVel.UserInterface.WindowsForms.Extensions;
 
 namespace QuareVel.TestViewer.Abr.Viewer.LatencyDetails

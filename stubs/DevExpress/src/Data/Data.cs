@@ -4,3 +4,13 @@ namespace DevExpress.Data;
 public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
 
 public enum ColumnSortOrder { None, Ascending, Descending }
+
+/// <summary>
+/// Names a data source and its fields as a report designer shows them.
+/// </summary>
+public interface IDisplayNameProvider
+{
+	string GetDataSourceDisplayName();
+
+	string GetFieldDisplayName(string[] fieldAccessors);
+}

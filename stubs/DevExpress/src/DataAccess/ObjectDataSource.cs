@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace DevExpress.DataAccess.ObjectBinding;
 
-public class ObjectDataSource : Component
+public class ObjectDataSource : Component, ISupportInitialize
 {
 	public ObjectDataSource() { }
 
@@ -17,4 +17,8 @@ public class ObjectDataSource : Component
 	public Type DataSourceType { get; set; }
 
 	public string DataMember { get; set; } = string.Empty;
+
+	public void BeginInit() { }
+
+	public void EndInit() { }
 }

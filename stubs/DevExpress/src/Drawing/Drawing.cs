@@ -34,6 +34,11 @@ namespace DevExpress.Drawing
 			Unit = unit;
 		}
 
+		public DXFont(string name, float size, DXFontStyle style, DXGraphicsUnit unit, DXFontAdditionalProperty[] additionalProperties) : this(name, size, style)
+		{
+			Unit = unit;
+		}
+
 		public DXGraphicsUnit Unit { get; } = DXGraphicsUnit.Point;
 
 		public string Name { get; }
@@ -47,6 +52,20 @@ namespace DevExpress.Drawing
 		public static implicit operator Font(DXFont font) => font?.ToFont();
 
 		public static implicit operator DXFont(Font font) => font == null ? null : new(font.Name, font.Size, (DXFontStyle)(int)font.Style);
+	}
+
+	/// <summary>A named font setting beyond name, size and style (such as the GDI character set).</summary>
+	public class DXFontAdditionalProperty
+	{
+		public DXFontAdditionalProperty(string name, object value)
+		{
+			Name = name;
+			Value = value;
+		}
+
+		public string Name { get; }
+
+		public object Value { get; }
 	}
 
 	/// <summary>Page margins in report units (hundredths of an inch).</summary>

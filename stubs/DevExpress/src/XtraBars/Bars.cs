@@ -4,6 +4,10 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
 {
+	public class ItemClickEventArgs : System.EventArgs
+	{
+	}
+
 	public class BarDockControl : Control
 	{
 	}

@@ -123,6 +123,34 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
+	/// <summary>An on/off switch: its value is a bool, and each change of it raises Toggled.</summary>
+	public class ToggleSwitch : BaseEdit
+	{
+		public event EventHandler Toggled;
+
+		public new RepositoryItemToggleSwitch Properties { get; } = new();
+
+		protected override RepositoryItem PropertiesItem => Properties;
+
+		public bool IsOn
+		{
+			get => EditValue is true;
+			set => EditValue = value;
+		}
+
+		protected override void OnEditValueChanged()
+		{
+			base.OnEditValueChanged();
+			Toggled?.Invoke(this, EventArgs.Empty);
+		}
+
+		protected override void OnClick(EventArgs e)
+		{
+			if (!Properties.ReadOnly) IsOn = !IsOn;
+			base.OnClick(e);
+		}
+	}
+
 	public class CheckEdit : BaseEdit
 	{
 		public event EventHandler CheckedChanged;
@@ -277,6 +305,8 @@ namespace DevExpress.XtraEditors.Controls
 
 		public ImageComboBoxItem(string description, int imageIndex) : this(description, null, imageIndex) { }
 
+		public ImageComboBoxItem(object value, int imageIndex) : this(Convert.ToString(value), value, imageIndex) { }
+
 		public ImageComboBoxItem(string description, object value, int imageIndex)
 		{
 			Description = description;
@@ -382,6 +412,13 @@ namespace DevExpress.XtraEditors.Repository
 		public bool AllowScrollViaMouseDrag { get; set; }
 	}
 
+	public class RepositoryItemToggleSwitch : RepositoryItem
+	{
+		public string OnText { get; set; } = string.Empty;
+
+		public string OffText { get; set; } = string.Empty;
+	}
+
 	public class RepositoryItemCheckEdit : RepositoryItem
 	{
 		public string Caption { get; set; } = string.Empty;
@@ -425,5 +462,7 @@ namespace DevExpress.XtraEditors.Repository
 		{
 			foreach (var item in items) Add(item);
 		}
+
+		public RepositoryItem this[string name] => this.FirstOrDefault(item => item.Name == name);
 	}
 }

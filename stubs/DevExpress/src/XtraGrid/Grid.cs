@@ -184,6 +184,8 @@ namespace DevExpress.XtraGrid.Columns
 
 		public string FieldNameSortGroup { get; set; } = string.Empty;
 
+		public object Tag { get; set; }
+
 		public bool Visible
 		{
 			get => _visible;
@@ -286,6 +288,13 @@ namespace DevExpress.XtraGrid.Columns
 		public GridColumn this[string fieldName] => this.FirstOrDefault(column => column.FieldName == fieldName);
 
 		public GridColumn ColumnByName(string name) => this.FirstOrDefault(column => column.Name == name);
+
+		public GridColumn Add()
+		{
+			var column = new GridColumn();
+			Add(column);
+			return column;
+		}
 
 		protected override void InsertItem(int index, GridColumn item)
 		{

@@ -157,7 +157,7 @@ namespace DevExpress.XtraLayout
 	{
 		public Control Control { get; set; }
 
-		public Control ControlAlignment { get; set; }
+		public ContentAlignment ControlAlignment { get; set; }
 
 		public bool TrimClientAreaToControl { get; set; } = true;
 

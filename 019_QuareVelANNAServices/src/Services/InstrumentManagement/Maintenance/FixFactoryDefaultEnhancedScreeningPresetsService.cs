@@ -3,8 +3,8 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
     using JobManagement.Services;
     using Logger.Contracts.Services;
     using Calendar.Contracts.Services;
-    using InstrumentManagement.Contracts.Services;
-    using InstrumentManagement.Model;
+    using global::QuareVel.InstrumentManagement.Contracts.Services;
+    using global::QuareVel.InstrumentManagement.Model;
     using DataStore.Contracts.Services;
     using Messaging.Contracts.Services;
     using UserManagement.Contracts.Services;
@@ -12,8 +12,8 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
     using ANNA.Dto.Resources;
     using ANNA.Dto.InstrumentManagement.MessageHub.Maintenance;
     using ANNA.DataLayer.Contracts.Services.InstrumentManagement.InstrumentPresets;
-    using AuditTrail.Business.Contracts.Services;
-    using AuditTrail.Contracts.Model;
+    using global::QuareVel.AuditTrail.Business.Contracts.Services;
+    using global::QuareVel.AuditTrail.Contracts.Model;
 
     /// <summary>
     /// Async job service to fix default enhanced screening presets.
@@ -147,10 +147,10 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
                 {
                     // An empty result is a success, so the finally block commits the read-only
                     // transaction and no summary is overwritten with Failed.
-                    jobExecutionInformation.Result |= JobExecutionResult.Successful;
+                    jobExecutionInformation.Result |= JobExecutionResult.Successfully;
 
-                    messageContainer.Add(FixFactoryDefaultEnhancedScreeningPresetsCategory.NoTestPresetsTaggedForUpdate);
-                    _containerManagerService.SetSummary(messageContainerSourceId, FixFactoryDefaultEnhancedScreeningPresetsSummary.Info, attachment: null);
+                    messageContainer.Add(FixFactoryDefaultEnhancedScreeningPresetsCategory.NoPresetsAffected);
+                    _containerManagerService.SetSummary(messageContainerSourceId, FixFactoryDefaultEnhancedScreeningPresetsSummary.Skipped, data: null);
 
                     // Returning from inside try still runs the finally block, which commits the
                     // first transaction before the method exits.
@@ -261,11 +261,11 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
 
                 // The count is formatted with N0, so 1234 presets are reported as "1,234" in the
                 // current culture; it includes null entries.
-                messageContainer.Add(FixFactoryDefaultEnhancedScreeningPresetsCategory.TestPresetsWereTaggedForUpdate, attachment: $"{StringResources.FixFactoryDefaultEnhancedScreeningPresetsMessageCategory_AffecteTestPresetsUpdated} {affectedTestPresetsHavingNoCategory.Count:N0}");
+                messageContainer.Add(FixFactoryDefaultEnhancedScreeningPresetsCategory.AffectedPresetsUpdated, message: $"{StringResources.FixFactoryDefaultEnhancedScreeningPresetsMessageCategory_AffecteTestPresetsUpdated} {affectedTestPresetsHavingNoCategory.Count:N0}");
 
                 // Successful is set only after the update returns, so any exception above leaves
                 // the flag unset and leads to a rollback.
-                jobExecutionInformation.Result |= JobExecutionResult.Successful;
+                jobExecutionInformation.Result |= JobExecutionResult.Successfully;
             }
             catch (Exception ex)
             {

@@ -22,7 +22,7 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.MeasurementPreset
             // default provider, which lists no device types.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedMeasurementPresetDeviceTypesService, DefaultSupportedMeasurementPresetDeviceTypesProviderService>(ApplicationSystem.QAnalytics);
             // Qlink resolves the provider that supports presets for the Path3002 only.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedMeasurementPresetDeviceTypesService, QLinkSupportedMeasurementPresetDeviceTypesProviderService>(ApplicationSystem.Qlink);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedMeasurementPresetDeviceTypesService, QLinkSupportedMeasurementPresetDeviceTypesProviderService>(ApplicationSystem.QLink);
         }
     }
 }

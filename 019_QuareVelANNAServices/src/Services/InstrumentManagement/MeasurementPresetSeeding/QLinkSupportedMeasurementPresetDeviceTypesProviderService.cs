@@ -9,11 +9,11 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.MeasurementPreset
     internal class QLinkSupportedMeasurementPresetDeviceTypesProviderService : IProvideSupportedMeasurementPresetDeviceTypesService
     {
         /// <summary>
-        /// Only Path3002 is supported; it offers four preset types: ABR, ASSR, AEPs and DPOAE.
+        /// Only QScreen is supported; it offers four preset types: ABR, ASSR, AEPs and DPOAE.
         /// </summary>
         private static readonly IReadOnlyDictionary<DeviceType, IEnumerable<Guid>> SupportedDevicePresetTypes = new Dictionary<DeviceType, IEnumerable<Guid>>()
         {
-            { DeviceType.Path3002, new Guid[] { Signatures.InstrumentMeasurementPresetAbr, Signatures.InstrumentMeasurementPresetAssr, Signatures.InstrumentMeasurementPresetAeps, Signatures.InstrumentMeasurementPresetDpoae } }
+            { DeviceType.QScreen, new Guid[] { Signatures.InstrumentMeasurementPresetAbr, Signatures.InstrumentMeasurementPresetAssr, Signatures.InstrumentMeasurementPresetAeps, Signatures.InstrumentMeasurementPresetDpoae } }
         };
 
         public IEnumerable<DeviceType> GetSupportedDeviceTypes() => SupportedDevicePresetTypes.Keys;

@@ -20,7 +20,6 @@ using QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset.Ass
 using QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset.Dpoae;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.ProjectTemplate.Services.Services.ApplicationConventions;
 using QuareVel.Serialization.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 
@@ -83,12 +82,12 @@ internal class SeedMeasurementPresetsService : ISeedDataService
             var mainApplicationSystem = applicationSystemInformation.ApplicationSystem;
 
             // Prefers a registration keyed by the main application system and falls back to the
-            // one keyed by ApplicationSystem.Undefined. If neither exists the result is null and
+            // one keyed by ApplicationSystem.None. If neither exists the result is null and
             // nothing is seeded.
             var supportedMeasurementPresetDeviceTypesService = _typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(mainApplicationSystem)
             ? _typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(mainApplicationSystem)
-            : _typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.Undefined)
-                ? _typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.Undefined)
+            : _typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.None)
+                ? _typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.None)
                 : default;
 
             if (supportedMeasurementPresetDeviceTypesService is null)

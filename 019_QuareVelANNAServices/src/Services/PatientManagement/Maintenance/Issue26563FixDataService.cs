@@ -128,7 +128,7 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.Maintenance
                 {
                     jobExecutionInformation.Result |= JobExecutionResult.Successfully;
                     containerService.Add(Issue26563MessageCategory.NoPatientsAffected, Dto.Resources.StringResources.Issue26563MessageCategory_NoPatientsAffected);
-                    _containerManagerService.SetSummary(messageContainerSourceId, Issue26563MessageSummary.NoChangesRequired);
+                    _containerManagerService.SetSummary(messageContainerSourceId, Issue26563MessageSummary.Skipped);
                     return jobExecutionInformation;
                 }
 
@@ -137,7 +137,7 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.Maintenance
             {
                 // The failure flag is set before rethrowing so that the finally block rolls back
                 // and posts the failed summary.
-                jobExecutionInformation.Result |= JobExecutionResult.WithFailures;
+                jobExecutionInformation.Result |= JobExecutionResult.Failure;
                 _logger.Error(exception, "Failure while running maintenance update for issue 26563.");
                 throw;
             }
@@ -211,9 +211,9 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.Maintenance
                 await _patientScreeningConsentUpdateService.UpdateAsync(affectedPatientsIds, cancellationToken);
                 // The count uses N0 formatting, so for example 1234 patients are shown as "1,234"
                 // under an English culture.
-                containerService.Add(Issue26563MessageCategory.AffectedPatients, $"{Dto.Resources.StringResources.Issue26563MessageCategory_AffectedPatientsUpdated} {affectedPatientsIds.Count:N0}");
-                containerService.Add(Issue26563MessageCategory.PatientAuditLogTemplate, null);
-                containerService.Add(Issue26563MessageCategory.AuditEvidenceHint, null);
+                containerService.Add(Issue26563MessageCategory.AffectedPatientsUpdated, $"{Dto.Resources.StringResources.Issue26563MessageCategory_AffectedPatientsUpdated} {affectedPatientsIds.Count:N0}");
+                containerService.Add(Issue26563MessageCategory.TrackingExportNotification, null);
+                containerService.Add(Issue26563MessageCategory.AuditTrailNotification, null);
                 // Success is flagged only after the update completes, so the finally block commits
                 // only a fully applied fix.
                 jobExecutionInformation.Result |= JobExecutionResult.Successfully;
@@ -222,7 +222,7 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.Maintenance
             }
             catch (Exception exception)
             {
-                jobExecutionInformation.Result |= JobExecutionResult.WithFailures;
+                jobExecutionInformation.Result |= JobExecutionResult.Failure;
                 _logger.Error(exception, "Failure while running maintenance update for issue 26563.");
                 throw;
             }
@@ -262,11 +262,11 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.Maintenance
                 logDataService.StartTransaction(null);
                 // read the tracking system configured
                 if (_loadTrackingSystemConfigurationService.Load().TrackingSystemConfigurationId != Signatures.TrackingSystemHiTrack)
-                    return JobRequirementState.Skip;
+                    return JobRequirementState.NotRequired;
 
                 // This uses the synchronous candidate query, the counterpart of the GetAsync call
                 // used in RunAsync.
-                return _loadPatientScreeningConsentCandidates.Get().Any() ? JobRequirementState.Required : JobRequirementState.Skip;
+                return _loadPatientScreeningConsentCandidates.Get().Any() ? JobRequirementState.Required : JobRequirementState.NotRequired;
             }
             catch (Exception exception)
             {
@@ -300,7 +300,7 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.Maintenance
             if(jobExecutionInformation.Result == null) return false;
             // Result is a flags value, so a failure is reported even when Successfully is also
             // set.
-            return (jobExecutionInformation.Result & JobExecutionResult.WithFailures) != 0;
+            return (jobExecutionInformation.Result & JobExecutionResult.Failure) != 0;
         }
 
         #endregion

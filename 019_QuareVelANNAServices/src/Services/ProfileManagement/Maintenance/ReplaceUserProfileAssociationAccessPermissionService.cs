@@ -170,7 +170,7 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
                 // Nothing holds the old permission, so the job counts as done. Because the return
                 // comes before messages are flagged, the empty container is deleted and the empty
                 // transaction is committed.
-                jobExecutionInformation.Result |= JobExecutionResult.Successful | JobExecutionResult.CompletedAlready;
+                jobExecutionInformation.Result |= JobExecutionResult.Successfully | JobExecutionResult.NotRequired;
                 return jobExecutionInformation;
             }
 
@@ -217,15 +217,15 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
                 // added, so the container is deleted.
                 if(!addAccessPermissionResult.IsOperationSuccessful)
                 {
-                    messageContainer.Add(SeedNewAccessPermissionCategory.AddingAccessPermissionFailed, $"{StringResources.UserProfileText} {profileName}: {newAccessPermissionNames}");
-                    jobExecutionInformation.Result |= JobExecutionResult.Successful | JobExecutionResult.CompletedWithFailures;
+                    messageContainer.Add(SeedNewAccessPermissionCategory.SeededNewAccessPermissionFailed, $"{StringResources.UserProfileText} {profileName}: {newAccessPermissionNames}");
+                    jobExecutionInformation.Result |= JobExecutionResult.Successfully | JobExecutionResult.Failure;
                     return jobExecutionInformation;
                 }
                     
                 // A success is reported only when the profile really changed; a profile that
                 // already held the new permissions adds no message.
                 if(addAccessPermissionResult.MessageId == ProfileManagementMessageIds.ProfileModified)
-                    messageContainer.Add(SeedNewAccessPermissionCategory.AddingAccessPermissionSuccessful, $"{StringResources.UserProfileText} {profileName}: {newAccessPermissionNames}");
+                    messageContainer.Add(SeedNewAccessPermissionCategory.SeededNewAccessPermissionSuccessfully, $"{StringResources.UserProfileText} {profileName}: {newAccessPermissionNames}");
 
                 // Delete old permission
                 var deleteAccessPermissionAssociation = new ProfileAccessPermissionAssociation
@@ -255,7 +255,7 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
                             errorMessageText.AppendLine(localizedMessage);
                     }
 
-                    messageContainer.Add(SeedNewAccessPermissionCategory.CannotReplaceAccessPermission, errorMessageText.ToString());
+                    messageContainer.Add(SeedNewAccessPermissionCategory.RemoveExistingAccessPermissionFromProfileFailed, errorMessageText.ToString());
                 }
             }
 
@@ -267,14 +267,14 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
             {
                 // A reload failure returns before messages are flagged, so the rollback happens
                 // but this message is dropped together with the container.
-                messageContainer.Add(SeedNewAccessPermissionCategory.ReloadingAuthenticationInformationFailed);
-                jobExecutionInformation.Result |= JobExecutionResult.Successful | JobExecutionResult.CompletedWithFailures;
+                messageContainer.Add(SeedNewAccessPermissionCategory.ReloadCurrentUserInformationFailed);
+                jobExecutionInformation.Result |= JobExecutionResult.Successfully | JobExecutionResult.Failure;
                 return jobExecutionInformation;
             }
             else
             {
-                messageContainer.Add(SeedNewAccessPermissionCategory.ReloadingAuthenticationInformationSuccessful);
-                jobExecutionInformation.Result |= JobExecutionResult.Successful | JobExecutionResult.Completed;
+                messageContainer.Add(SeedNewAccessPermissionCategory.ReloadCurrentUserInformationSuccessfully);
+                jobExecutionInformation.Result |= JobExecutionResult.Successfully;
             }
             
             // Only a run that reaches this point keeps its container; every earlier return and
@@ -285,14 +285,14 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
         {
             // Any exception, including cancellation, sets the failure flag so the finally block
             // rolls back every change.
-            messageContainer.Add(SeedNewAccessPermissionCategory.SeedingFailure, ex.ToString());
+            messageContainer.Add(SeedNewAccessPermissionCategory.Failure, ex.ToString());
 
             _logger.Error(ex, "Failure while seeding a new profile permission.");
-            jobExecutionInformation.Result |= JobExecutionResult.Successful | JobExecutionResult.CompletedWithFailures;
+            jobExecutionInformation.Result |= JobExecutionResult.Successfully | JobExecutionResult.Failure;
         }
         finally
         {
-            // Committing depends only on the CompletedWithFailures flag; a result with no value
+            // Committing depends only on the Failure flag; a result with no value
             // counts as having no failures.
             var hasFailures = HasJobFailures(jobExecutionInformation);
             
@@ -304,9 +304,9 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
             if(addedMessagesToMessageContainer)
             {
                 if(!hasFailures)
-                    _containerManagerService.SetSummary(messageContainerSourceId, SeedNewAccessPermissionSummary.SeedingSuccessfully, newAccessPermissionNames.ToString());
+                    _containerManagerService.SetSummary(messageContainerSourceId, SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientSuccessfully, newAccessPermissionNames.ToString());
                 else
-                    _containerManagerService.SetSummary(messageContainerSourceId, SeedNewAccessPermissionSummary.SeedingFailed, newAccessPermissionNames.ToString());
+                    _containerManagerService.SetSummary(messageContainerSourceId, SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientFailed, newAccessPermissionNames.ToString());
             }
             else
             {
@@ -332,14 +332,14 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
     {
         // Determine if any profile still holds the permission to replace
         var accessPermissionAssociations = _loadProfileAccessPermissionAssociationListService.LoadByAccessPermissionId(new[]{AccessPermissionIdToReplace}).ToList();
-        var requirementState = accessPermissionAssociations.Any() ? JobRequirementState.Executable : JobRequirementState.Executed;
+        var requirementState = accessPermissionAssociations.Any() ? JobRequirementState.Required : JobRequirementState.NotRequired;
         return requirementState;
     }
     private bool HasJobFailures(JobExecutionInformation jobExecutionInformation)
     {
         if(jobExecutionInformation is null) throw new ArgumentNullException(nameof(jobExecutionInformation));
         // A null Result gives false here, which the finally block treats as a success.
-        return jobExecutionInformation.Result?.HasFlag(JobExecutionResult.CompletedWithFailures) == true;
+        return jobExecutionInformation.Result?.HasFlag(JobExecutionResult.Failure) == true;
     }
 
     #endregion

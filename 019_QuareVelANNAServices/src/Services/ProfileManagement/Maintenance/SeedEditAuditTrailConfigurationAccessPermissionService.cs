@@ -62,7 +62,7 @@ internal class SeedEditAuditTrailConfigurationAccessPermissionService : SeedNewA
 
         // The profile list is given already built and is not computed lazily; it wraps a single
         // fixed administrative profile id.
-        LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(new List<Guid>
+        LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(() => new List<Guid>
         {
             Signatures.AdministrativeProfileId
         });
@@ -81,8 +81,8 @@ internal class SeedEditAuditTrailConfigurationAccessPermissionService : SeedNewA
     {
         AuditTrailPermissions.EditAuditTrailConfiguration
     };
-    protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedingEditAuditTrailConfigurationPermissionSuccessfully;
-    protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedingEditAuditTrailConfigurationPermissionFailed;
+    protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedEditAuditTrailConfigurationSuccessfully;
+    protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedEditAuditTrailConfigurationFailed;
 
     #endregion
     #region IProvideAsyncJobService Implementation

@@ -62,7 +62,7 @@ internal class SeedExecuteMaintenancePermissionService : SeedNewAccessPermission
 
         // Only the administrative profile is seeded; any other profile has to be given this
         // permission by hand.
-        LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(new List<Guid>
+        LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(() => new List<Guid>
         {
             Signatures.AdministrativeProfileId
         });
@@ -81,8 +81,8 @@ internal class SeedExecuteMaintenancePermissionService : SeedNewAccessPermission
         {
             JobManagement.JobManagementPermissions.RunMaintenanceJobs,
         };
-    protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedingExecuteMaintenanceJobPermissionSuccessfully;
-    protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedingExecuteMaintenanceJobPermissionFailed;
+    protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedRunMaintenanceJobsSuccessfully;
+    protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedRunMaintenanceJobsFailed;
 
     #endregion
     #region IProvideAsyncJobService Implementation

@@ -116,7 +116,7 @@ internal abstract class SeedNewAccessPermissionServiceBase
     /// </summary>
     public async Task<JobExecutionInformation> RunAsync(JobInformation jobInformation, CancellationToken cancellationToken)
     {
-        // The result starts with no flags; only failure paths add HasFailures, and the finally
+        // The result starts with no flags; only failure paths add Failure, and the finally
         // block reads it to pick commit or rollback.
         JobExecutionInformation jobExecutionResult = new JobExecutionInformation(jobInformation);
 
@@ -181,19 +181,19 @@ internal abstract class SeedNewAccessPermissionServiceBase
                 }
 
                 var result = await _addAccessPermissionToProfileService.SeedAsync(itemId, accessPermissionIds, cancellationToken);
-                // The first failed profile aborts the job; HasFailures makes the finally block
+                // The first failed profile aborts the job; Failure makes the finally block
                 // roll back every profile already seeded in this run.
                 if (!result.IsOperationSuccessful)
                 {
-                    messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.BuildDataStoreToProfileFailure, $"{StringResources.UserProfileText} {profileName}: {accessPermissionNames}");
-                    jobExecutionResult.Result |= JobExecutionResult.HasFailures;
+                    messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.SeededNewAccessPermissionFailed, $"{StringResources.UserProfileText} {profileName}: {accessPermissionNames}");
+                    jobExecutionResult.Result |= JobExecutionResult.Failure;
                     return jobExecutionResult;
                 }
 
                 // Only profiles actually changed get a success message; profiles that already held
                 // the permission add nothing.
                 if (result.MessageId == ProfileManagementMessageIds.ProfileModified)
-                    messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.BuildDataStoreToProfileSuccess, $"{StringResources.UserProfileText} {profileName}: {accessPermissionNames}");
+                    messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.SeededNewAccessPermissionSuccessfully, $"{StringResources.UserProfileText} {profileName}: {accessPermissionNames}");
             }
 
             #endregion
@@ -206,15 +206,15 @@ internal abstract class SeedNewAccessPermissionServiceBase
                 var result = await _reloadUserAuthenticationService.ReloadAsync(cancellationToken);
                 if (!result.IsOperationSuccessful)
                 {
-                    messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.BuildReloadUserPermissionsFailure);
-                    jobExecutionResult.Result |= JobExecutionResult.HasFailures;
+                    messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.ReloadCurrentUserInformationFailed);
+                    jobExecutionResult.Result |= JobExecutionResult.Failure;
                     return jobExecutionResult;
                 }
 
-                messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.BuildReloadUserPermissionsSuccess);
+                messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.ReloadCurrentUserInformationSuccessfully);
                 // A successful run is marked with warnings rather than left unflagged, which still
                 // counts as no failure for the commit decision.
-                jobExecutionResult.Result |= JobExecutionResult.HasWarnings;
+                jobExecutionResult.Result |= JobExecutionResult.Warning;
                 // Always true here, since a success message was just added; isSucceeded stays
                 // false on every earlier return or exception.
                 isSucceeded = messagingService.Any();
@@ -226,9 +226,9 @@ internal abstract class SeedNewAccessPermissionServiceBase
         {
             // The exception text goes into the container, but isSucceeded is false on this path,
             // so the container is deleted in finally and only the log keeps the error.
-            messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.GeneralError, ex.ToString());
+            messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.Failure, ex.ToString());
             _logger.Error(ex, "Failure while seeding a new profile permission.");
-            jobExecutionResult.Result |= JobExecutionResult.HasFailures;
+            jobExecutionResult.Result |= JobExecutionResult.Failure;
         }
         finally
         {
@@ -259,19 +259,19 @@ internal abstract class SeedNewAccessPermissionServiceBase
     }
 
     /// <summary>
-    /// Returns IsNotRequired when there is nothing to seed or every permission is already granted.
+    /// Returns NotRequired when there is nothing to seed or every permission is already granted.
     /// </summary>
     protected virtual JobRequirementState IsSeedMissing()
     {
         Guid[] accessPermissionIds = AccessPermissionIds?.ToArray() ?? Array.Empty<Guid>();
         if (!accessPermissionIds.Any())
-            return JobRequirementState.IsNotRequired;
+            return JobRequirementState.NotRequired;
 
         try
         {
             return _verifyIsAccessPermissionGrantedService.IsAccessPermissionGranted(accessPermissionIds)
-                ? JobRequirementState.IsNotRequired
-                : JobRequirementState.IsRequired;
+                ? JobRequirementState.NotRequired
+                : JobRequirementState.Required;
         }
         catch (Exception ex)
         {
@@ -279,7 +279,7 @@ internal abstract class SeedNewAccessPermissionServiceBase
             // silently skipped.
             _logger.Error(ex, "Failure while checking is seeding of Execute Maintenance Permissions is required.");
 
-            return JobRequirementState.IsRequired;
+            return JobRequirementState.Required;
         }
     }
 
@@ -291,6 +291,6 @@ internal abstract class SeedNewAccessPermissionServiceBase
         if (!jobExecutionInformation.Result.HasValue)
             return false;
 
-        return jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.HasFailures);
+        return jobExecutionInformation.Result.Value.HasFlag(JobExecutionResult.Failure);
     }
 }

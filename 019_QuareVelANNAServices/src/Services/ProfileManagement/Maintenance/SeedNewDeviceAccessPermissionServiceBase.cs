@@ -75,7 +75,7 @@ internal abstract class SeedNewDeviceAccessPermissionServiceBase : SeedNewAccess
             }
         }
         if (!hasSupportedDevice)
-            return JobRequirementState.IsNotRequired;
+            return JobRequirementState.NotRequired;
 
         // With a supported device present, the base decides from whether the permissions are
         // already granted.

@@ -44,10 +44,10 @@ internal class BavariaSolronorAdditionalDataConverterService : IConvertBavariaSo
             ChildId = $"{exportPatient.Patient.Id}"
         };
 
-        // Child details and mother contact are filled only for AllMyData, NoConsent or no tracking
-        // consent recorded; OnlyMyself and OnlyNecessary leave every field but ChildId unset.
-        if (exportPatient.Patient.TrackingConsent == TrackingConsentType.AllMyData ||
-            exportPatient.Patient.TrackingConsent == TrackingConsentType.NoConsent ||
+        // Child details and mother contact are filled only for FullTracking, Unknown or no tracking
+        // consent recorded; NoTracking and SimpleTracking leave every field but ChildId unset.
+        if (exportPatient.Patient.TrackingConsent == TrackingConsentType.FullTracking ||
+            exportPatient.Patient.TrackingConsent == TrackingConsentType.Unknown ||
             exportPatient.Patient.TrackingConsent == null)
         {
             // An unparsable or out-of-range weight comes back as an empty string, not null.
@@ -60,7 +60,7 @@ internal class BavariaSolronorAdditionalDataConverterService : IConvertBavariaSo
             // Pregnancy Day is not used, because not used by the core system
             additionalData.PregnancyWeekDay = null;
 
-            additionalData.Sibling = _siblingStateConverterService.Convert(exportPatient.Patient?.BirthOrder).siblingType;
+            additionalData.Sibling = _siblingStateConverterService.Convert(exportPatient.Patient?.BirthOrder).siblingBirthOrder;
 
             // A null patient or flag counts as not rejected, so the field is always Yes or No
             // here.

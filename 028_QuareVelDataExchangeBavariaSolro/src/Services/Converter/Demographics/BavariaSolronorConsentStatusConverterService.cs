@@ -16,7 +16,7 @@ internal class BavariaSolronorConsentStatusConverterService : IConvertBavariaSol
     private readonly Dictionary<(ScreeningConsentType? screeningConsentStatus, TrackingConsentType? trackingConsentStatus), ConsentStatusValueType> _pathToBavariaSolronorMap;
 
     /// <inheritdoc/>
-    public (bool isConverted, ConsentStatusValueType consentStatus) TryGet(ScreeningConsentType? pathScreeningConsentStatus, TrackingConsentType? pathTrackingConsentStatus)
+    public (bool, ConsentStatusValueType) TryGet(ScreeningConsentType? pathScreeningConsentStatus, TrackingConsentType? pathTrackingConsentStatus)
     {
         var bavariaSolronorConsentStatus = ConsentStatusValueType.Empty;
 
@@ -32,34 +32,34 @@ internal class BavariaSolronorConsentStatusConverterService : IConvertBavariaSol
 
     public BavariaSolronorConsentStatusConverterService()
     {
-        // Screening consent decides the result: none gives Empty, NoScreening gives Rejected,
-        // PartnerSurvey gives Full and NA gives Unknown. OnlyMyself tracking overrides this and
+        // Screening consent decides the result: none gives Empty, No gives Rejected,
+        // Yes gives Full and Unknown gives Unknown. NoTracking overrides this and
         // always gives Empty.
         _pathToBavariaSolronorMap = new Dictionary<(ScreeningConsentType?, TrackingConsentType?), ConsentStatusValueType>()
         {
             { (null, null), ConsentStatusValueType.Empty },
-            { (null, TrackingConsentType.NoConsent), ConsentStatusValueType.Empty },
-            { (null, TrackingConsentType.OnlyMyself), ConsentStatusValueType.Empty },
-            { (null, TrackingConsentType.OnlyNecessary), ConsentStatusValueType.Empty },
-            { (null, TrackingConsentType.AllMyData), ConsentStatusValueType.Empty },
+            { (null, TrackingConsentType.Unknown), ConsentStatusValueType.Empty },
+            { (null, TrackingConsentType.NoTracking), ConsentStatusValueType.Empty },
+            { (null, TrackingConsentType.SimpleTracking), ConsentStatusValueType.Empty },
+            { (null, TrackingConsentType.FullTracking), ConsentStatusValueType.Empty },
 
-            { (ScreeningConsentType.NoScreening, null), ConsentStatusValueType.Rejected },
-            { (ScreeningConsentType.NoScreening, TrackingConsentType.NoConsent), ConsentStatusValueType.Rejected },
-            { (ScreeningConsentType.NoScreening, TrackingConsentType.OnlyMyself), ConsentStatusValueType.Empty },
-            { (ScreeningConsentType.NoScreening, TrackingConsentType.OnlyNecessary), ConsentStatusValueType.Rejected },
-            { (ScreeningConsentType.NoScreening, TrackingConsentType.AllMyData), ConsentStatusValueType.Rejected },
+            { (ScreeningConsentType.No, null), ConsentStatusValueType.Rejected },
+            { (ScreeningConsentType.No, TrackingConsentType.Unknown), ConsentStatusValueType.Rejected },
+            { (ScreeningConsentType.No, TrackingConsentType.NoTracking), ConsentStatusValueType.Empty },
+            { (ScreeningConsentType.No, TrackingConsentType.SimpleTracking), ConsentStatusValueType.Rejected },
+            { (ScreeningConsentType.No, TrackingConsentType.FullTracking), ConsentStatusValueType.Rejected },
 
-            { (ScreeningConsentType.PartnerSurvey, null), ConsentStatusValueType.Full },
-            { (ScreeningConsentType.PartnerSurvey, TrackingConsentType.NoConsent), ConsentStatusValueType.Full },
-            { (ScreeningConsentType.PartnerSurvey, TrackingConsentType.OnlyMyself), ConsentStatusValueType.Empty },
-            { (ScreeningConsentType.PartnerSurvey, TrackingConsentType.OnlyNecessary), ConsentStatusValueType.Full },
-            { (ScreeningConsentType.PartnerSurvey, TrackingConsentType.AllMyData), ConsentStatusValueType.Full },
+            { (ScreeningConsentType.Yes, null), ConsentStatusValueType.Full },
+            { (ScreeningConsentType.Yes, TrackingConsentType.Unknown), ConsentStatusValueType.Full },
+            { (ScreeningConsentType.Yes, TrackingConsentType.NoTracking), ConsentStatusValueType.Empty },
+            { (ScreeningConsentType.Yes, TrackingConsentType.SimpleTracking), ConsentStatusValueType.Full },
+            { (ScreeningConsentType.Yes, TrackingConsentType.FullTracking), ConsentStatusValueType.Full },
 
-            { (ScreeningConsentType.NA, null), ConsentStatusValueType.Unknown },
-            { (ScreeningConsentType.NA, TrackingConsentType.NoConsent), ConsentStatusValueType.Unknown },
-            { (ScreeningConsentType.NA, TrackingConsentType.OnlyMyself), ConsentStatusValueType.Empty },
-            { (ScreeningConsentType.NA, TrackingConsentType.OnlyNecessary), ConsentStatusValueType.Unknown },
-            { (ScreeningConsentType.NA, TrackingConsentType.AllMyData), ConsentStatusValueType.Unknown },
+            { (ScreeningConsentType.Unknown, null), ConsentStatusValueType.Unknown },
+            { (ScreeningConsentType.Unknown, TrackingConsentType.Unknown), ConsentStatusValueType.Unknown },
+            { (ScreeningConsentType.Unknown, TrackingConsentType.NoTracking), ConsentStatusValueType.Empty },
+            { (ScreeningConsentType.Unknown, TrackingConsentType.SimpleTracking), ConsentStatusValueType.Unknown },
+            { (ScreeningConsentType.Unknown, TrackingConsentType.FullTracking), ConsentStatusValueType.Unknown },
         };
     }
 }

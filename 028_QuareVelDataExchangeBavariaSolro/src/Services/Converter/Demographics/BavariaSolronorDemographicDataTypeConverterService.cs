@@ -80,16 +80,16 @@ internal class BavariaSolronorDemographicDataTypeConverterService : IConvertDemo
             bavariaSolronorDemographicDataType.MedicalRecordNumber = _bavariaSolronorDataValueConverterService.GetMinNumericString(StringFieldLength8, $"{patientRecordNumber:0000000000000}");
         }
 
-        // Only a null, NONE or GRANTED tracking consent releases names, birth data, address, phone
+        // Only a null, Unknown or FullTracking tracking consent releases names, birth data, address, phone
         // and multiple-birth status. Any other value leaves all of these unset.
-        if (exportPatient.Patient.TrackingConsent is null or TrackingConsentType.NONE or TrackingConsentType.GRANTED)
+        if (exportPatient.Patient.TrackingConsent is null or TrackingConsentType.Unknown or TrackingConsentType.FullTracking)
         {
             bavariaSolronorDemographicDataType.FirstName = _bavariaSolronorDataValueConverterService.GetString(StringFieldLength50, exportPatient.PatientContact?.Forename1);
             bavariaSolronorDemographicDataType.LastName = _bavariaSolronorDataValueConverterService.GetString(StringFieldLength50, exportPatient.PatientContact?.Surname);
             bavariaSolronorDemographicDataType.Birthdate = exportPatient.PatientContact?.DateOfBirth;
             // The Success flag is ignored, so a missing or unmapped gender is sent as Empty.
             bavariaSolronorDemographicDataType.Gender =
-                _bavariaSolronorGenderConverterService.TryConvertToBavariaSolronor(exportPatient.PatientContact?.Gender).Gender;
+                _bavariaSolronorGenderConverterService.TryConvertToBavariaSolronor(exportPatient.PatientContact?.Gender).bavariaSolronorGender;
             bavariaSolronorDemographicDataType.Nationality = _bavariaSolronorDataValueConverterService.GetString(StringFieldLength30, exportPatient.PatientContact?.Nationality);
             // The caregiver's forename and surname are passed together with a single space as the
             // separator.
@@ -138,10 +138,10 @@ internal class BavariaSolronorDemographicDataTypeConverterService : IConvertDemo
             // This sits inside the consent block, so Mehrling stays unset when tracking consent
             // withholds data.
             var siblingState = _bavariaSolronorSiblingStateConverterService.Convert(exportPatient.Patient?.BirthOrder);
-            bavariaSolronorDemographicDataType.Mehrling = siblingState.Mehrling;
+            bavariaSolronorDemographicDataType.Mehrling = siblingState.isSibling;
         }
 
-        bavariaSolronorDemographicDataType.ConsentStatus = _bavariaSolronorConsentStatusConverterService.TryGet(exportPatient.Patient.ScreeningConsent, exportPatient.Patient.TrackingConsent).ConsentStatusType;
+        bavariaSolronorDemographicDataType.ConsentStatus = _bavariaSolronorConsentStatusConverterService.TryGet(exportPatient.Patient.ScreeningConsent, exportPatient.Patient.TrackingConsent).bavariaSolronorConsentStatus;
         // This is a placeholder. BavariaSolronorPatientConverterService overwrites it with the result
         // computed from the risk indicators.
         bavariaSolronorDemographicDataType.RiskFactorsPresence = RiskFactorsPresenceValueType.Unknown;

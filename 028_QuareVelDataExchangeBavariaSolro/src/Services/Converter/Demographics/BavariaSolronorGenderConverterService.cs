@@ -10,7 +10,7 @@ internal class BavariaSolronorGenderConverterService : IConvertBavariaSolronorGe
     /// Success is false for a null gender or an unmapped enum value. UNKNOWN counts as success but
     /// still maps to Empty.
     /// </summary>
-    public (bool Success, GenderValueType Gender) TryConvertToBavariaSolronor(Gender? pathGender)
+    public (bool, GenderValueType) TryConvertToBavariaSolronor(Gender? pathGender)
     {
         if (!pathGender.HasValue)
         {
@@ -19,13 +19,13 @@ internal class BavariaSolronorGenderConverterService : IConvertBavariaSolronorGe
 
         switch (pathGender.Value)
         {
-            case Gender.UNKNOWN:
+            case Gender.Empty:
                 return (true, GenderValueType.Empty);
-            case Gender.MALE:
+            case Gender.Male:
                 return (true, GenderValueType.Male);
-            case Gender.FEMALE:
+            case Gender.Female:
                 return (true, GenderValueType.Female);
-            case Gender.DIVERSE:
+            case Gender.Indeterminate:
                 return (true, GenderValueType.Divers);
             default:
                 return (false, GenderValueType.Empty);

@@ -27,13 +27,13 @@ internal class BavariaSolronorRiskIndicatorValueConverterService : IConvertBavar
 
         switch (value)
         {
-            case RiskIndicatorValueType.NegativeValue:
+            case RiskIndicatorValueType.No:
                 return RiskFactorValueType.False;
 
-            case RiskIndicatorValueType.PositiveValue:
+            case RiskIndicatorValueType.Yes:
                 return RiskFactorValueType.True;
 
-            case RiskIndicatorValueType.UnknownValue:
+            case RiskIndicatorValueType.Unknown:
                 return RiskFactorValueType.Unknown;
         }
 

@@ -24,7 +24,7 @@ internal class BavariaSolronorRiskIndicatorsConverterService : IConvertBavariaSo
     /// <summary>
     /// Returns null factors and Unknown presence when there is nothing to map.
     /// </summary>
-    public (IEnumerable<MedicalRecordsPatientTestRecordPatientRiskFactor> RiskFactors, RiskFactorsPresenceValueType RiskFactorsPresence) Convert(
+    public (IEnumerable<MedicalRecordsPatientTestRecordPatientRiskFactor>, RiskFactorsPresenceValueType) Convert(
         IEnumerable<PatientRiskIndicator> patientRiskIndicators)
     {
         // The input is materialised once so it is not enumerated more than once.

@@ -11,10 +11,10 @@ internal class BavariaSolronorEarTypeConverterService : IConvertBavariaSolronorE
 {
 	private readonly Dictionary<TestObject, EarType> _pathToBavariaSolronorMap = new Dictionary<TestObject, EarType>
 	{
-		{ TestObject.Undefined, EarType.Empty },
-		{ TestObject.Left, EarType.Left },
-		{ TestObject.Right, EarType.Right },
-		{ TestObject.Both, EarType.Both },
+		{ TestObject.None, EarType.Empty },
+		{ TestObject.LeftEar, EarType.Left },
+		{ TestObject.RightEar, EarType.Right },
+		{ TestObject.BothEars, EarType.Both },
 	};
 
 	/// <summary>

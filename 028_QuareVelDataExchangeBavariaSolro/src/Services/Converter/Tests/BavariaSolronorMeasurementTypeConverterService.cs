@@ -39,10 +39,10 @@ internal class BavariaSolronorMeasurementTypeConverterService : IConvertBavariaS
 		};
 
 		// Without a test date both date and time stay at their defaults.
-		if ( audiologyTestInformation.TestDate.HasValue )
+		if ( audiologyTestInformation.TestDate != default )
 		{
-			result.MeasurementDate = audiologyTestInformation.TestDate.Value.Date;
-			result.MeasurementTime = audiologyTestInformation.TestDate.Value;
+			result.MeasurementDate = audiologyTestInformation.TestDate.Date;
+			result.MeasurementTime = audiologyTestInformation.TestDate;
 		}
 
 		result.MeasurementType1 = _bavariaSolronorMeasurementTypeTypeConverterService.Convert( audiologyTestInformation.ETestType );
@@ -51,12 +51,12 @@ internal class BavariaSolronorMeasurementTypeConverterService : IConvertBavariaS
 
 		// Only the tested ears get a result; an untested ear keeps the default result of the
 		// measurement type.
-		if ( audiologyTestInformation.ETestObject == TestObject.Left || audiologyTestInformation.ETestObject == TestObject.Both )
+		if ( audiologyTestInformation.ETestObject == TestObject.LeftEar || audiologyTestInformation.ETestObject == TestObject.BothEars )
 		{
 			result.LeftResult = _bavariaSolronorTestResultConverterService.Convert( audiologyTestInformation.ELeftEarTestResult );
 		}
 
-		if ( audiologyTestInformation.ETestObject == TestObject.Right || audiologyTestInformation.ETestObject == TestObject.Both )
+		if ( audiologyTestInformation.ETestObject == TestObject.RightEar || audiologyTestInformation.ETestObject == TestObject.BothEars )
 		{
 			result.RightResult = _bavariaSolronorTestResultConverterService.Convert( audiologyTestInformation.ERightEarTestResult );
 		}

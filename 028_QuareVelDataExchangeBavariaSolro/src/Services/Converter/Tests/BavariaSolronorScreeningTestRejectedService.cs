@@ -33,7 +33,7 @@ internal class BavariaSolronorScreeningTestRejectedService : IConvertBavariaSolr
 		}
 
 		// Any consent value other than Denied is rejected.
-		if ( patientData.Patient.ScreeningConsent != ScreeningConsentType.Denied )
+		if ( patientData.Patient.ScreeningConsent != ScreeningConsentType.No )
 		{
 			throw new ArgumentOutOfRangeException( "ScreeningConsent" );
 		}

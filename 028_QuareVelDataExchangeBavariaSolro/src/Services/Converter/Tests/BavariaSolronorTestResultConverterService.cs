@@ -10,19 +10,16 @@ namespace QuareVel.DataExchange.BavariaSolronor.Services.Converter.Tests;
 internal class BavariaSolronorTestResultConverterService : IConvertBavariaSolronorTestResultService
 {
 	/// <summary>
-	/// Several source results collapse into one: automatic and overridden outcomes count as PASS
-	/// and REFER, undecided and deleted count as INCOMPLETE.
+	/// Several source results collapse into one: uncertain and not completed count as INCOMPLETE.
 	/// </summary>
 	private readonly Dictionary<AudiologyTestResult, EarResultType> _pathToBavariaSolronorMap = new Dictionary<AudiologyTestResult, EarResultType>
 	{
-		{ AudiologyTestResult.Undefined, EarResultType.EMPTY },
+		{ AudiologyTestResult.Empty, EarResultType.EMPTY },
 		{ AudiologyTestResult.Pass, EarResultType.PASS },
-		{ AudiologyTestResult.AutomaticallyPassed, EarResultType.PASS },
 		{ AudiologyTestResult.Refer, EarResultType.REFER },
-		{ AudiologyTestResult.OverriddenRefer, EarResultType.REFER },
 		{ AudiologyTestResult.Incomplete, EarResultType.INCOMPLETE },
-		{ AudiologyTestResult.Undecided, EarResultType.INCOMPLETE },
-		{ AudiologyTestResult.CompletedEarDeleted, EarResultType.INCOMPLETE },
+		{ AudiologyTestResult.Uncertain, EarResultType.INCOMPLETE },
+		{ AudiologyTestResult.NotCompleted, EarResultType.INCOMPLETE },
 	};
 
 	public EarResultType Convert( AudiologyTestResult? audiologyTestResult )

@@ -8,17 +8,14 @@ using QuareVel.DataExchange.BavariaSolronor.Model;
 namespace QuareVel.DataExchange.BavariaSolronor.Services.Converter.Tests;
 
 /// <summary>
-/// Maps the left and right ear variants of a test onto one measurement kind, since the export does
-/// not keep the side.
+/// Maps a test type onto its measurement kind; the export does not keep the side.
 /// </summary>
 internal class BavariaSolronorTestTypeTypeConverterService : IConvertBavariaSolronorMeasurementTypeTypeService
 {
     private readonly Dictionary<TestType, MeasurementTypeType> _pathToBavariaSolronorMap = new ()
     {
-        { TestType.ABRLeft, MeasurementTypeType.ABR },
-        { TestType.ABRRight, MeasurementTypeType.ABR },
-        { TestType.TEOAELeft, MeasurementTypeType.TEOAE },
-        { TestType.TEOAERight, MeasurementTypeType.TEOAE },
+        { TestType.AbrScreening, MeasurementTypeType.ABR },
+        { TestType.TeoaeScreening, MeasurementTypeType.TEOAE },
         { TestType.DPOAE, MeasurementTypeType.DPOAE },
     };
 

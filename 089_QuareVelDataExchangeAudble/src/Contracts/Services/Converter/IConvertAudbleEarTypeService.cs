@@ -13,5 +13,5 @@ internal interface IConvertAudbleEarTypeService
     /// </summary>
     /// <param name="testObject">The test object.</param>
     /// <returns>If the conversion was successful <c>true</c> and the converted value, otherwise <c>false</c>.</returns>
-    (bool isConverted, EarType? earType) TryConvert(TestObject? testObject);
+    (bool isConverted, EarType? convertedValue) TryConvert(TestObject? testObject);
 }

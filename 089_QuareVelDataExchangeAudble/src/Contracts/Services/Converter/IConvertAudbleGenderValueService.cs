@@ -13,12 +13,12 @@ internal interface IConvertAudbleGenderValueService {
     /// </summary>
     /// <param name="audbleGender">The audble gender.</param>
     /// <returns>Tuple with the conversion result flag and the patient management gender. </returns>
-    public (bool isConverted, Gender? gender) TryConvert(GenderType audbleGender);
+    public (bool isConverted, Gender? convertedValue) TryConvert(GenderType audbleGender);
 
     /// <summary>
     /// Converts a <see cref="Gender"/> to a <see cref="GenderType"/>.
     /// </summary>
     /// <param name="pathGender">The patient management gender.</param>
     /// <returns>Tuple with the conversion result flag and the Audble gender. </returns>
-    public (bool isConverted, GenderType? gender) TryConvertToAudble(Gender? pathGender);
+    public (bool isConverted, GenderType? convertedValue) TryConvertToAudble(Gender? pathGender);
 }

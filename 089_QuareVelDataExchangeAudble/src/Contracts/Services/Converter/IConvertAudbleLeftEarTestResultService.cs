@@ -13,5 +13,5 @@ internal interface IConvertAudbleLeftEarTestResultService {
     /// </summary>
     /// <param name="pathAudiologyTestResult">The audiology test result.</param>
     /// <returns>If the conversion was successful <c>true</c> and the converted value, otherwise <c>false</c>.</returns>
-    (bool isConverted, LeftTestResultType? audbleAudiologyTestResult) TryConvert(AudiologyTestResult? pathAudiologyTestResult);
+    (bool isConverted, LeftTestResultType? convertedValue) TryConvert(AudiologyTestResult? pathAudiologyTestResult);
 }

@@ -13,12 +13,12 @@ internal interface IConvertAudbleNicuStatusService {
     /// </summary>
     /// <param name="audbleNicuStatus">The Audible NICU status.</param>
     /// <returns>Tuple with the conversion result flag and the patient management nicu status. </returns>
-    public (bool isConverted, NicuStatus? nicuStatus) TryConvert(NICUStatusType audbleNicuStatus);
+    public (bool isConverted, NicuStatus? convertedValue) TryConvert(NICUStatusType audbleNicuStatus);
 
     /// <summary>
     /// Tries to convert a <see cref="NicuStatus"/> to a <see cref="NICUStatusType"/>.
     /// </summary>
     /// <param name="pathNicuStatus">The patient management nicu status.</param>
     /// <returns>Tuple with the conversion result flag and the Audble nicu status. </returns>
-    public (bool isConverted, NICUStatusType? nicuStatus) TryConvertToAudble(NicuStatus? pathNicuStatus);
+    public (bool isConverted, NICUStatusType? convertedValue) TryConvertToAudble(NicuStatus? pathNicuStatus);
 }

@@ -13,5 +13,5 @@ internal interface IConvertAudbleProtocolTypeService
     /// </summary>
     /// <param name="cybeVoType">The test type.</param>
     /// <returns>If the conversion was successful <c>true</c> and the converted value, otherwise <c>false</c>.</returns>
-    public (bool isConverted, ProtocolType? protocolResult) Convert(TestType? cybeVoType);
+    public (bool isConverted, ProtocolType? convertedValue) Convert(TestType? cybeVoType);
 }

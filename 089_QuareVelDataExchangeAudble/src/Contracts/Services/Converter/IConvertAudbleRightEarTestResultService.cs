@@ -13,5 +13,5 @@ internal interface IConvertAudbleRightEarTestResultService {
     /// </summary>
     /// <param name="pathAudiologyTestResult">The audiology test result.</param>
     /// <returns>If the conversion was successful <c>true</c> and the converted value, otherwise <c>false</c>.</returns>
-    (bool isConverted, RightTestResultType? audbleAudiologyTestResult) TryConvert(AudiologyTestResult? pathAudiologyTestResult);
+    (bool isConverted, RightTestResultType? convertedValue) TryConvert(AudiologyTestResult? pathAudiologyTestResult);
 }

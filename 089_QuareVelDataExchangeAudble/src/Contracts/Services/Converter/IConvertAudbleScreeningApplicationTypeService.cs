@@ -12,5 +12,5 @@ internal interface IConvertAudbleScreeningApplicationTypeService {
     /// </summary>
     /// <param name="abrStimulusLevel">The stimulus level in db, when a value was recorded.</param>
     /// <returns>Tuple with the conversion result flag and the Audble screening application type. </returns>
-    public (bool isConverted, ScreeningApplicationType? screeningApplicationType) TryConvert(int? abrStimulusLevel);
+    public (bool isConverted, ScreeningApplicationType? convertedValue) TryConvert(int? abrStimulusLevel);
 }

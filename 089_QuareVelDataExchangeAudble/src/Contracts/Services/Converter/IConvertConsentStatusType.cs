@@ -13,7 +13,7 @@ internal interface IConvertConsentStatusType {
     /// </summary>
     /// <param name="audbleConsentStatusType">The Audble consent status type.</param>
     /// <returns>Tuple with the conversion result flag and the consent status. </returns>
-    public (bool isConverted, ConsentStatus? consentStatus) TryConvert(
+    public (bool isConverted, ConsentStatus? convertedValue) TryConvert(
         ConsentStatusType audbleConsentStatusType);
 
     /// <summary>
@@ -22,6 +22,6 @@ internal interface IConvertConsentStatusType {
     /// </summary>
     /// <param name="pathConsentStatus">The consent status.</param>
     /// <returns>Tuple with the conversion result flag and the Audble consent status type. </returns>
-    public (bool isConverted, ConsentStatusType? audbleConsentStatusType) TryConvertToAudble(
+    public (bool isConverted, ConsentStatusType? convertedValue) TryConvertToAudble(
         ConsentStatus? pathConsentStatus);
 }

@@ -25,7 +25,7 @@ internal interface IConvertScreeningConsentTypeService {
     /// <param name="screeningConsentType">The screening consent state.</param>
     /// <param name="trackingConsentType">The tracking consent state.</param>
     /// <returns>Tuple with the conversion result flag and the Audble consent status type. </returns>
-    (bool isConverted, ConsentStatusType? audbleConsentStatusType) TryConvert(
+    (bool isConverted, ConsentStatusType? convertedValue) TryConvert(
         ScreeningConsentType? screeningConsentType,
         TrackingConsentType? trackingConsentType);
 }

@@ -13,5 +13,5 @@ internal interface IConvertScreeningMethodTypeService
     /// </summary>
     /// <param name="pathScreeningMethod">The screening method.</param>
     /// <returns>If the conversion was successful <c>true</c> and the converted value, otherwise <c>false</c>.</returns>
-    (bool isConverted, ScreeningMethodType? screeningMethodType) TryConvert(AlgoScreeningMethod? pathScreeningMethod);
+    (bool isConverted, ScreeningMethodType? convertedValue) TryConvert(AlgoScreeningMethod? pathScreeningMethod);
 }

@@ -16,12 +16,12 @@ internal class AudblePatientRiskFactorConverterService : IConvertToAudblePatient
     private readonly Dictionary<RiskIndicatorValueType, (RiskFactorValueId riskId, RiskFactorValueValue riskValue)> _pathToAudbleMap = new()
     {
         { RiskIndicatorValueType.Unknown, (RiskFactorValueId.Item411, RiskFactorValueValue.Unknown) },
-        { RiskIndicatorValueType.False, (RiskFactorValueId.Item412, RiskFactorValueValue.False) },
-        { RiskIndicatorValueType.True, (RiskFactorValueId.Item413, RiskFactorValueValue.True) },
+        { RiskIndicatorValueType.No, (RiskFactorValueId.Item412, RiskFactorValueValue.False) },
+        { RiskIndicatorValueType.Yes, (RiskFactorValueId.Item413, RiskFactorValueValue.True) },
     };
 
     /// <inheritdoc />
-    public (bool success, MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair? result) TryConvert(
+    public (bool, MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair?) TryConvert(
         PatientRiskIndicator patientRisk,
         IReadOnlyDictionary<Guid, string> allRiskIndicatorTranslations
     )

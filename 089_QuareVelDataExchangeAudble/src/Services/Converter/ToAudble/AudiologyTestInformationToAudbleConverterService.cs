@@ -5,13 +5,11 @@ using QuareVel.DataExchange.Audble.Contracts.Services;
 using QuareVel.DataExchange.Audble.Contracts.Services.Converter;
 using QuareVel.DataExchange.Audble.Contracts.Services.Converter.ToAudble;
 using QuareVel.DataExchange.Audble.Contracts.Services.Initialization;
-using QuareVel.DataExchange.Audble.Exceptions;
 using QuareVel.DataExchange.Audble.Model.Version2_0;
 using QuareVel.FacilityManagement.Contracts.Services;
 using QuareVel.IoC.Contracts.Services;
+using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.AlgoAbr;
 using QuareVel.LocationManagement.Contracts.Services;
-using QuareVel.Model.Audiometry.AlgoAbr;
-using QuareVel.Model.Audiometry.Common;
 using QuareVel.SiteManagement.Contracts.Services;
 using QuareVel.UserManagement.Contracts.Services;
 using Algo3IAbrTestInformation = QuareVel.Algo3I.Contracts.Model.Algo3IAbrTestInformation;
@@ -266,19 +264,19 @@ internal class AudiologyTestInformationToAudbleConverterService :
             rightEarAudiologyTestInformation != null)
         {
             audbleTestModel.EarType = _earTypeConverterService.TryConvert(
-                    TestObject.Ear_Both)
+                    TestObject.BothEars)
                 .convertedValue;
         }
         else if (leftEarAudiologyTestInformation != null)
         {
             audbleTestModel.EarType = _earTypeConverterService.TryConvert(
-                    TestObject.Ear_Left)
+                    TestObject.LeftEar)
                 .convertedValue;
         }
         else
         {
             audbleTestModel.EarType = _earTypeConverterService.TryConvert(
-                    TestObject.Ear_Right)
+                    TestObject.RightEar)
                 .convertedValue;
         }
 
@@ -295,11 +293,11 @@ internal class AudiologyTestInformationToAudbleConverterService :
         // Also, we don't want the to have the default date time. Test date is a mandator field.
         if (audiologyTestInformation.TestDate != null)
         {
-            audbleTestModel.TestDateTime = audiologyTestInformation.TestDate.Value;
+            audbleTestModel.TestDateTime = audiologyTestInformation.TestDate;
             // The offset is worked out for the test date itself and not for the current moment, so
             // a date in the other daylight-saving period gets its own offset.
             var offsetDateTime = _utcDateTimeOffsetProviderService
-                .GetOffsetFromLocalDateTime(audiologyTestInformation.TestDate.Value);
+                .GetOffsetFromLocalDateTime(audiologyTestInformation.TestDate);
 
             // Hours and Minutes share the sign of the offset, so -3:30 is written as "-3" and
             // "-30".
@@ -456,7 +454,7 @@ internal class AudiologyTestInformationToAudbleConverterService :
 
         // For A5i.Version => 3.0.0.0, like for the A3i, we want to locally retrieved test results
         // Therefore, we update the test outcome as properties of the single-ear test information.
-        if (leftEarAudiologyTestInformation?.TestObject == (int)TestObject.Ear_Left)
+        if (leftEarAudiologyTestInformation?.TestObject == (int)TestObject.LeftEar)
         {
             audbleTestModel.Left_Result =
                 _leftEarTestResultConverterService.TryConvert(
@@ -464,7 +462,7 @@ internal class AudiologyTestInformationToAudbleConverterService :
                     .convertedValue;
         }
 
-        if (rightEarAudiologyTestInformation?.TestObject == (int)TestObject.Ear_Right)
+        if (rightEarAudiologyTestInformation?.TestObject == (int)TestObject.RightEar)
         {
             audbleTestModel.Right_Result =
                 _rightEarTestResultConverterService.TryConvert(
@@ -763,7 +761,7 @@ internal class AudiologyTestInformationToAudbleConverterService :
 
         // Any ear code other than Left or Right is treated as a two-ear test, with ScreeningOrder
         // choosing between sequential and simultaneous.
-        if (preciseTestDetails.Ear == Algo3IDeviceEarCode.Left)
+        if (preciseTestDetails.Ear == Algo3IDeviceEarCode.LeftEar)
         {
             audblA3iAbrType.Method = new ScreeningMethodType
             {
@@ -771,7 +769,7 @@ internal class AudiologyTestInformationToAudbleConverterService :
                 Value = ScreeningMethodValue.LeftOnly
             };
         }
-        else if (preciseTestDetails.Ear == Algo3IDeviceEarCode.Right)
+        else if (preciseTestDetails.Ear == Algo3IDeviceEarCode.RightEar)
         {
             audblA3iAbrType.Method = new ScreeningMethodType
             {

@@ -39,6 +39,10 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
         STSFixed               = 0x7A,
         DPOAE                  = 0x7B,
         DPOAFE                 = 0x7C,
-        DPAFD                  = 0x7D
+        DPAFD                  = 0x7D,
+        Dpgram                 = 0x7E,
+        Oaereport              = 0x7F,
+        UpDownSubThreshold     = 0x80,
+        UpDownSubThresholdBoundary = 0x81
     }
 }

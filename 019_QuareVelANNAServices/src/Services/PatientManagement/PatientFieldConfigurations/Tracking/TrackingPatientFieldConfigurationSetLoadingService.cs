@@ -2,9 +2,8 @@ namespace QuareVel.ANNA.Services.Services.PatientManagement.PatientFieldConfigur
 
 using System;
 using System.Linq;
-using Infrastructure.Extensions;
-using PatientManagement.Contracts.Services.FieldConfigurations.Tracking;
-using PatientManagement.Model.FieldConfigurations;
+using global::QuareVel.PatientManagement.Contracts.Services.FieldConfigurations.Tracking;
+using global::QuareVel.PatientManagement.Model.FieldConfigurations;
 
 /// <summary>
 /// Builds the field layout from tracking-system defaults overlaid with saved user field settings.

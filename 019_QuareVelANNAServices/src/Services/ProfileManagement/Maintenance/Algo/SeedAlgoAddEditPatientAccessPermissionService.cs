@@ -5,7 +5,6 @@ using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.ANNA.Dto.ProfileManagement.Maintenance;
 using QuareVel.ANNA.Dto.Resources;
 using QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance;
-using QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Base;
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement.Discovery;
 using QuareVel.Calendar.Contracts.Services;
@@ -34,7 +33,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
         /// </summary>
         protected override HashSet<DeviceType> SupportedDeviceTypes { get; } = new HashSet<DeviceType>
         {
-            DeviceType.Device6i7i
+            DeviceType.Algo7I
         };
 
         public SeedAlgoAddEditPatientAccessPermissionService(ILogFactoryService logFactoryService,
@@ -70,7 +69,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
             // The profile query runs here, once, in the constructor, and its distinct list is
             // wrapped in an already-evaluated Lazy. Profiles created after this service is built
             // do not join this run.
-            LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList());
+            LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
         }
 
         /// <summary>
@@ -88,13 +87,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
             Algo7iPermissions.Algo7iAddPatients
         };
 
-        protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedAlgoAddPatientPermission_AccessPermissionAddedSuccessfully;
+        protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedAlgoAddPatientSuccessfully;
 
         /// <summary>
         /// Reported as the failure outcome, but its name says the permission was already there, so
         /// a "failed" run can just mean there was nothing to add.
         /// </summary>
-        protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedAlgoAddPatientPermission_AccessPermissionAlreadyAvailable;
+        protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedAlgoAddPatientFailed;
 
         public JobInformation JobInformation { get; }
 

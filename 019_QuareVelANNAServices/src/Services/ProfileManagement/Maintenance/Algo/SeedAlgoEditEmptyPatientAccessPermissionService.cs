@@ -5,7 +5,6 @@ using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.ANNA.Dto.ProfileManagement.Maintenance;
 using QuareVel.ANNA.Dto.Resources;
 using QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance;
-using QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Base;
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement.Discovery;
 using QuareVel.Calendar.Contracts.Services;
@@ -34,7 +33,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
         /// </summary>
         protected override HashSet<DeviceType> SupportedDeviceTypes { get; } = new HashSet<DeviceType>
         {
-            DeviceType.Device6i7i
+            DeviceType.Algo7I
         };
 
         public SeedAlgoEditEmptyPatientAccessPermissionService(ILogFactoryService logFactoryService,
@@ -68,7 +67,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
 
             // The profile list is evaluated eagerly here and frozen for the life of this instance.
             // Lazy only wraps a list that already exists.
-            LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList());
+            LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
         }
 
         /// <summary>
@@ -85,13 +84,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
             Algo7iPermissions.Algo7iEditPatientWithoutTests
         };
 
-        protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedAlgoEditEmptyPatientPermission_AccessPermissionAddedSuccessfully;
+        protected override SeedNewAccessPermissionSummary SeedingSuccessfully => SeedNewAccessPermissionSummary.SeedAlgoEditPatientsWithoutTestsSuccessfully;
 
         /// <summary>
         /// The failure summary means the permission was already available, not that an error
         /// happened.
         /// </summary>
-        protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedAlgoEditEmptyPatientPermission_AccessPermissionAlreadyAvailable;
+        protected override SeedNewAccessPermissionSummary SeedingFailed => SeedNewAccessPermissionSummary.SeedAlgoEditPatientsWithoutTestsFailed;
 
         public JobInformation JobInformation { get; }
 

@@ -14,7 +14,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 	using DataStore.Contracts;
 	using DataStore.Contracts.Services;
 	using Extensions.Contracts.Services;
-	using InstrumentManagement.Model.Platform.QScreen;
+	using global::QuareVel.InstrumentManagement.Model.Platform.QScreen;
 	using Logger.Contracts;
 	using Logger.Contracts.Services;
 	using Messaging.Contracts.Services;
@@ -24,12 +24,11 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 	using ANNA.Dto.ProfileManagement.Maintenance;
 	using ANNA.Dto.Resources;
 	using ANNA.Services.Contracts;
-	using Properties;
 	using UserManagement.Contracts.Services;
 	using UserManagement.Contracts.Services.Authentication;
-	using ASAG.Model.DeviceManagement;
-	using ASAG.Services.Contracts.DeviceManagement.Discovery;
-	using AuditTrail.Contracts.Model;
+	using JALROVEX.Model.DeviceManagement;
+	using JALROVEX.Services.Contracts.DeviceManagement.Discovery;
+	using global::QuareVel.AuditTrail.Contracts.Model;
 	using JobManagement;
 	using JobManagement.Services;
 
@@ -96,7 +95,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 			// The value-taking Lazy constructor is used here, so GetProfiles runs now, during
 			// construction. Profiles created afterwards are not included, and any exception from
 			// GetProfiles surfaces when the service is built.
-			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList());
+			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
 		}
 
 		protected override Guid AuditTrailJobSignature
@@ -120,13 +119,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 		/// <summary>
 		/// Summary value reported when the permission was granted.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreen_AddEditPatientAccessPermissionSuccessful; }
+		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreenAddPatientSuccessfully; }
 
 
 		/// <summary>
 		/// Summary value reported when granting failed.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreen_AddEditPatientAccessPermissionFailed; }
+		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreenAddPatientFailed; }
 
 
 		#region Implementation of IProvideAsyncJobService

@@ -23,12 +23,11 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 	using ANNA.Dto.ProfileManagement.Maintenance;
 	using ANNA.Dto.Resources;
 	using ANNA.Services.Contracts;
-	using Properties;
 	using UserManagement.Contracts.Services;
 	using UserManagement.Contracts.Services.Authentication;
-	using ASAG.Model.DeviceManagement;
-	using ASAG.Services.Contracts.DeviceManagement.Discovery;
-	using AuditTrail.Contracts.Model;
+	using JALROVEX.Model.DeviceManagement;
+	using JALROVEX.Services.Contracts.DeviceManagement.Discovery;
+	using global::QuareVel.AuditTrail.Contracts.Model;
 	using JobManagement;
 	using JobManagement.Services;
 
@@ -114,13 +113,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 		/// <summary>
 		/// Summary value reported when the permission was granted.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreen_AllowEnhancedScreeningAccessPermissionSuccessful; }
+		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreenAllowEnhancedScreeningSuccessfully; }
 
 
 		/// <summary>
 		/// Summary value reported when granting failed.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreen_AllowEnhancedScreeningAccessPermissionFailed; }
+		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreenAllowEnhancedScreeningFailed; }
 
 
 		#region Implementation of IProvideAsyncJobService

@@ -26,10 +26,9 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 	using ANNA.Dto.ProfileManagement.Maintenance;
 	using ANNA.Dto.Resources;
 	using ANNA.Services.Contracts;
-	using Properties;
-	using ASAG.Model.DeviceManagement;
-	using ASAG.Services.Contracts.DeviceManagement.Discovery;
-	using AuditTrail.Contracts.Model;
+	using JALROVEX.Model.DeviceManagement;
+	using JALROVEX.Services.Contracts.DeviceManagement.Discovery;
+	using global::QuareVel.AuditTrail.Contracts.Model;
 	using JobManagement;
 	using JobManagement.Services;
 
@@ -96,7 +95,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 			// Lazy receives a ready list, so profiles are read eagerly in the constructor.
 			// Failures from GetProfiles therefore appear at construction time, and profiles added
 			// later are not covered.
-			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList());
+			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
 		}
 
 		protected override Guid AuditTrailJobSignature
@@ -118,13 +117,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 		/// <summary>
 		/// Summary value reported when the permission was granted.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreenUseQrAndBarcodeScannerSuccessful; }
+		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.QScreenSeedAllowUseOfQrAndBarcodeScannerSuccessfully; }
 
 
 		/// <summary>
 		/// Summary value reported when granting failed.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreenUseQrAndBarcodeScannerFailed; }
+		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.QScreenSeedAllowUseOfQrAndBarcodeScannerFailed; }
 
 
 		#region Implementation of IProvideAsyncJobService

@@ -26,10 +26,9 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 	using ANNA.Dto.ProfileManagement.Maintenance;
 	using ANNA.Dto.Resources;
 	using ANNA.Services.Contracts;
-	using Properties;
-	using ASAG.Model.DeviceManagement;
-	using ASAG.Services.Contracts.DeviceManagement.Discovery;
-	using AuditTrail.Contracts.Model;
+	using JALROVEX.Model.DeviceManagement;
+	using JALROVEX.Services.Contracts.DeviceManagement.Discovery;
+	using global::QuareVel.AuditTrail.Contracts.Model;
 	using JobManagement;
 	using JobManagement.Services;
 
@@ -115,13 +114,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 		/// <summary>
 		/// Summary value reported when the permission was granted.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreenEditEmptyPatientPermissionSuccessful; }
+		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedQScreenEditPatientsWithoutTestsSuccessfully; }
 
 
 		/// <summary>
 		/// Summary value reported when granting failed.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreenEditEmptyPatientPermissionFailed; }
+		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedQScreenEditPatientsWithoutTestsFailed; }
 
 
 		#region Implementation of IProvideAsyncJobService

@@ -2,6 +2,7 @@ using QuareVel.ANNA.Dto.Resources;
 using QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance;
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement.Discovery;
+using DeviceType = QuareVel.JALROVEX.Model.DeviceManagement.DeviceType;
 using QuareVel.AuditTrail.Contracts.Model;
 using QuareVel.Calendar.Contracts.Services;
 using QuareVel.DataStore.Contracts.Services;
@@ -68,12 +69,12 @@ internal class SeedSentieroAddEditPatientAccessPermissionService
 
     protected override DtoModel.SeedNewAccessPermissionSummary SeedingSuccessfully
     {
-        get { return DtoModel.SeedNewAccessPermissionSummary.QScreenAddEditPatientsSuccess; }
+        get { return DtoModel.SeedNewAccessPermissionSummary.SeedQScreenAddPatientSuccessfully; }
     }
 
     protected override DtoModel.SeedNewAccessPermissionSummary SeedingFailed
     {
-        get { return DtoModel.SeedNewAccessPermissionSummary.QScreenAddEditPatientsFailed; }
+        get { return DtoModel.SeedNewAccessPermissionSummary.SeedQScreenAddPatientFailed; }
     }
 
     public SeedSentieroAddEditPatientAccessPermissionService(
@@ -110,7 +111,7 @@ internal class SeedSentieroAddEditPatientAccessPermissionService
         };
         // The value is built before Lazy is created, so only retrieval is deferred; Distinct keeps
         // a profile from being seeded twice.
-        LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList());
+        LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
     }
 
     public async Task<JobExecutionInformation> RunAsync(CancellationToken cancellationToken)

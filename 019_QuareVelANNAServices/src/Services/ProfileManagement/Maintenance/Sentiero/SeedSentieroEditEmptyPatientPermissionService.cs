@@ -14,7 +14,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Sentiero
 	using DataStore.Contracts;
 	using DataStore.Contracts.Services;
 	using Extensions.Contracts.Services;
-	using InstrumentManagement.Model.Platform.Sentiero;
+	using global::QuareVel.InstrumentManagement.Model.Platform.Sentiero;
 	using Logger.Contracts;
 	using Logger.Contracts.Services;
 	using Messaging.Contracts.Services;
@@ -26,10 +26,10 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Sentiero
 	using ANNA.Dto.ProfileManagement.Maintenance;
 	using ANNA.Dto.Resources;
 	using ANNA.Services.Contracts;
-	using Properties;
-	using ASAG.Model.DeviceManagement;
-	using ASAG.Services.Contracts.DeviceManagement.Discovery;
-	using AuditTrail.Contracts.Model;
+	using JALROVEX.Model.DeviceManagement;
+	using JALROVEX.Services.Contracts.DeviceManagement.Discovery;
+	using DeviceType = global::QuareVel.JALROVEX.Model.DeviceManagement.DeviceType;
+	using global::QuareVel.AuditTrail.Contracts.Model;
 	using JobManagement;
 	using JobManagement.Services;
 
@@ -47,8 +47,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Sentiero
 		/// </summary>
 		protected override HashSet<DeviceType> SupportedDeviceTypes { get; } = 
 		[
-			DeviceType.Sentiero,
-			DeviceType.UnifiedApi
+			DeviceType.Sentiero
 		];
 
 		public SeedSentieroEditEmptyPatientPermissionService(
@@ -118,13 +117,13 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Sentiero
 		/// <summary>
 		/// Summary value reported when the permission was granted.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedSentieroEditEmptyPatientPermissionSuccessful; }
+		protected override SeedNewAccessPermissionSummary SeedingSuccessfully { get => SeedNewAccessPermissionSummary.SeedSentieroEditPatientsWithoutTestsSuccessfully; }
 
 
 		/// <summary>
 		/// Summary value reported when granting failed.
 		/// </summary>
-		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedSentieroEditEmptyPatientPermissionFailed; }
+		protected override SeedNewAccessPermissionSummary SeedingFailed { get => SeedNewAccessPermissionSummary.SeedSentieroEditPatientsWithoutTestsFailed; }
 
 
 		#region Implementation of IProvideAsyncJobService

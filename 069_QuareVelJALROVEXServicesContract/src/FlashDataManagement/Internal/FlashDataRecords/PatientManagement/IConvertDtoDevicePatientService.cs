@@ -7,7 +7,6 @@ namespace QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.Flas
 
 public interface IConvertDtoDevicePatientService
 {
-    IEnumerable<DtoDevicePatient> Convert(IEnumerable<PatientFlashRecord> devicePatients);
     /// <summary>
     /// Risk indicators and the device culture are needed for the records; the reverse direction
     /// needs neither.

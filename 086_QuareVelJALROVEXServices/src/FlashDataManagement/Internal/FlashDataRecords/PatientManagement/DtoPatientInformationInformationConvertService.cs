@@ -1,4 +1,3 @@
-using QuareVel.JALROVEX.Model.FlashDataRecords.Audiometries;
 using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
 using QuareVel.Dto.PatientManagement;

@@ -4,13 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using ASAG.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
 
-using ASAG.Model.FlashDataRecords.PatientManagement;
+using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 
-using PatientManagement.Contracts.Services;
-using PatientManagement.Contracts.Services.MedicalRecordNumbers;
-using PatientManagement.Model;
+using QuareVel.PatientManagement.Contracts.Services;
+using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
+using QuareVel.PatientManagement.Model;
 
 /// <summary>
 /// Represents the patient converter service.

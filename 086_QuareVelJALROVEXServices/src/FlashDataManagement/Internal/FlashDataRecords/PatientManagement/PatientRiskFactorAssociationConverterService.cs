@@ -3,9 +3,9 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
 using System;
 using System.Collections.Generic;
 
-using ASAG.Model.FlashDataRecords.PatientManagement;
-using ASAG.Model.FlashDataRecords.RiskIndicatorManagement;
-using ASAG.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
+using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
+using QuareVel.JALROVEX.Model.FlashDataRecords.RiskIndicatorManagement;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
 using Hashing.Md5.Contracts.Services;
 using RiskIndicatorManagement.Model;
 

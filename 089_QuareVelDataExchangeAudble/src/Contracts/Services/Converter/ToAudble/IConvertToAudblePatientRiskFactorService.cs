@@ -18,7 +18,7 @@ public interface IConvertToAudblePatientRiskFactorService {
     /// <exception cref="ArgumentNullException">
     /// <paramref name="allRiskIndicatorTranslations" /> is null.
     /// </exception>
-    public (bool isConverted, MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair audbleRiskFactorValuePair) TryConvert(
+    public (bool isConverted, MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair convertedValue) TryConvert(
         PatientRiskIndicator patientRisk , 
         IReadOnlyDictionary<Guid,string> allRiskIndicatorTranslations);
 }

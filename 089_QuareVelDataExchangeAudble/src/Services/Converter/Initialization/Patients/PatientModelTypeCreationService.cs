@@ -53,7 +53,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter.Initialization.Patient
                 BirthLocation = string.Empty,
                 BirthOrder = string.Empty,
                 GestationalAge = string.Empty,
-                Gender = _audbleGenderValueConverterService.TryConvertToAudble(null).result,
+                Gender = _audbleGenderValueConverterService.TryConvertToAudble(null).convertedValue,
                 Address1 = string.Empty,
                 Address2 = string.Empty,
                 City = string.Empty,
@@ -86,8 +86,8 @@ namespace QuareVel.DataExchange.Audble.Services.Converter.Initialization.Patient
                 NotScreenedReasons = string.Empty,
                 Other = string.Empty,
                 DischargeDate = default,
-                NICUStatus = _audbleNicuStateConverterService.TryConvertToAudble(null).result,
-                ConsentStatus = _audbleConsentStateConverterService.TryConvertToAudble(null).result,
+                NICUStatus = _audbleNicuStateConverterService.TryConvertToAudble(null).convertedValue,
+                ConsentStatus = _audbleConsentStateConverterService.TryConvertToAudble(null).convertedValue,
                 IsInpatient = new IsInpatientType
                 {
                     id = IsInpatientId.Item310,
@@ -98,12 +98,12 @@ namespace QuareVel.DataExchange.Audble.Services.Converter.Initialization.Patient
                     id = RiskFactorsPresenceId.Item330,
                     Value = RiskFactorsPresenceValue.Unknown
                 },
-                LE_AbrResult = _leftEarTestResultConverterService.TryConvert(null).result,
-                RE_AbrResult = _rightEarTestResultConverterService.TryConvert(null).result,
-                LE_TEResult = _leftEarTestResultConverterService.TryConvert(null).result,
-                RE_TEResult = _rightEarTestResultConverterService.TryConvert(null).result,
-                LE_DPResult = _leftEarTestResultConverterService.TryConvert(null).result,
-                RE_DPResult = _rightEarTestResultConverterService.TryConvert(null).result,
+                LE_AbrResult = _leftEarTestResultConverterService.TryConvert(null).convertedValue,
+                RE_AbrResult = _rightEarTestResultConverterService.TryConvert(null).convertedValue,
+                LE_TEResult = _leftEarTestResultConverterService.TryConvert(null).convertedValue,
+                RE_TEResult = _rightEarTestResultConverterService.TryConvert(null).convertedValue,
+                LE_DPResult = _leftEarTestResultConverterService.TryConvert(null).convertedValue,
+                RE_DPResult = _rightEarTestResultConverterService.TryConvert(null).convertedValue,
                 LatestTestDate = default,
                 Diagnostics = new DiagnosticsType
                 {

@@ -165,8 +165,11 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
 
             lock (_portLocker)
             {
-                // The configured speed falls back to DefaultSpeed when it is not set.
-                Speed = configuration.Speed ?? DefaultSpeed;
+                // The configured speeds become the channel's default and maximum speed; an unset
+                // one keeps the channel's value.
+                DefaultSpeed = configuration.Speed ?? DefaultSpeed;
+                MaxSpeed = configuration.MaxSpeed ?? MaxSpeed;
+                Speed = DefaultSpeed;
 
                 var isOpenPortSuccessful = false;
                 var isDriverportOpen = false;

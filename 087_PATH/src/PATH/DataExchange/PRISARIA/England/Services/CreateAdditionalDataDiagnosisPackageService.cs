@@ -22,7 +22,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services
         /// Only entries with a non-blank key and a non-blank value go into the archive. The result
         /// is paired with the zip archive content signature so the caller can tag the data.
         /// </summary>
-        public (Guid ContentTagId, byte[] ContentData) Create(Dictionary<string, string> contentElements)
+        public (Guid, byte[]) Create(Dictionary<string, string> contentElements)
         {
             if (contentElements == null)
             {

@@ -1,5 +1,4 @@
 using QuareVel.AudiologyTestManagement.Model.Enums;
-using QuareVel.DataExchange.Model.Reports;
 
 namespace PATH.DataExchange.PRISARIA.England.Model.Reports;
 

@@ -47,7 +47,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
         /// Validate text against eSP XSD
         /// </summary>
         /// <param name="messageText">Text to validate</param>
-        public (bool validationResult, string validationError) ValidateSyncAllRequest(string messageText)
+        public (bool, string) ValidateSyncAllRequest(string messageText)
         {
             return Validate(
                 messageText,
@@ -58,7 +58,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
         /// Validate text against eSP XSD
         /// </summary>
         /// <param name="messageText">Text to validate</param>
-        public (bool validationResult, string validationError) ValidateSyncAllResponse(string messageText)
+        public (bool, string) ValidateSyncAllResponse(string messageText)
         {
             // The first error text is kept so that, when both schemas reject the message, the
             // caller sees the failure against the unmodified schema.

@@ -62,7 +62,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
         /// </summary>
         /// <param name="dataExchangeContext">The data exchange context to use.</param>
         /// <returns>True, if OK, else false</returns>
-        public (bool isSuccess, DataUploadSoap SoapClient) Get(IS4HDataExchangeContext dataExchangeContext)
+        public (bool, DataUploadSoap) Get(IS4HDataExchangeContext dataExchangeContext)
         {
             // Unlike the settings verifier, a null context is rejected here before any validation
             // is attempted.
@@ -98,7 +98,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
         /// <param name="dataExchangeContext">The data exchange context to use.</param>
         /// <param name="cancellationToken">Cancellation token for the background operation.</param>
         /// <returns>True, if OK, else false</returns>
-        public async Task<(bool isSuccess, DataUploadSoap SoapClient)> GetAsync(
+        public async Task<(bool, DataUploadSoap)> GetAsync(
             IS4HDataExchangeContext dataExchangeContext,
             CancellationToken cancellationToken)
         {

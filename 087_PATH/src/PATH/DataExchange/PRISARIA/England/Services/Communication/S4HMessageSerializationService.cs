@@ -63,7 +63,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
         /// <typeparam name="T">The target type to serialize from.</typeparam>
         /// <param name="s4HMessage">The typed object to serialize.</param>
         /// <returns>String xml and hash representation of serialized eSP message.</returns>
-        public (string serializedMessage, Guid? serializedMessageHashGuid) Serialize<T>(T s4HMessage) where T: class, new()
+        public (string, Guid?) Serialize<T>(T s4HMessage) where T: class, new()
         {
             // A null message gives an empty string and no hash instead of an exception.
             if (s4HMessage == null)

@@ -53,7 +53,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
         /// when there is nothing to send; false carries a localized message plus details.
         /// Communication exceptions are tracked, then rethrown wrapped in a DataExchangeException.
         /// </summary>
-        public async Task<(bool result, EspDataExchangeMessageCategory failureCategory, string failureMessage, string failureDetails)> SendPatientWithTestAsync(Guid s4HTransmissionId, LocalExportPatientCandidate localPatient, AudiologyTestInformation localTest, eSPTestResults s4HTestResultRecords, string s4HSerializationMessage, Guid? s4HTransmissionCheckSum, IS4HDataExchangeContext s4HDataExchangeContext, CancellationToken cancellationToken)
+        public async Task<(bool, EspDataExchangeMessageCategory, string, string)> SendPatientWithTestAsync(Guid s4HTransmissionId, LocalExportPatientCandidate localPatient, AudiologyTestInformation localTest, eSPTestResults s4HTestResultRecords, string s4HSerializationMessage, Guid? s4HTransmissionCheckSum, IS4HDataExchangeContext s4HDataExchangeContext, CancellationToken cancellationToken)
         {
             // An empty transmission ID is rejected because the ID is sent as the header id and
             // must come back as the acknowledgement MessageRef.

@@ -60,7 +60,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
         /// <returns>
         /// An  <see cref="IEnumerable{T1}" /> of <see cref="ValueTuple{T1,T2}" /> object.
         /// </returns>
-        public IEnumerable<(Guid siteId, string code)> GetCodesFromActiveSites()
+        public IEnumerable<(Guid, string)> GetCodesFromActiveSites()
         {
             // The load passes withActiveOnly false, so inactive sites are yielded as well. Because
             // this is an iterator, the load runs on each enumeration.

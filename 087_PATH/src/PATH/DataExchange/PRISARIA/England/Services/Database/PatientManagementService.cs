@@ -4,6 +4,7 @@ using PATH.DataExchange.PRISARIA.England.Model.Internals;
 using PATH.DataExchange.PRISARIA.England.Services.Export;
 using QuareVel;
 using QuareVel.AudiologyTestManagement.Model;
+using Enums = QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.DataExchange.Contracts.Services.Export;
 using QuareVel.DataExchange.Model;
 using QuareVel.Dto.DataExchange;
@@ -253,6 +254,28 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
             catch (Exception e)
             {
                 _logger.Error(e, "Could not delete patient");
+            }
+
+            return false;
+        }
+
+        /// <inheritdoc />
+        public bool UpdatePatientScreeningInformation(Guid patientId)
+        {
+            try
+            {
+                // After tests were removed, the screening state is evaluated again from the tests
+                // that remain, for the screening test types that the export handles.
+                var result = _evaluatePatientScreeningInformationService.Evaluate(
+                    new[] { patientId },
+                    new[] { Enums.TestType.AbrScreening, Enums.TestType.AssrScreening, Enums.TestType.TeoaeScreening, Enums.TestType.DpoaeScreening },
+                    Array.Empty<Enums.TestSequenceType>());
+
+                return result?.IsOperationSuccessful == true;
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e, "Could not update patient screening information");
             }
 
             return false;

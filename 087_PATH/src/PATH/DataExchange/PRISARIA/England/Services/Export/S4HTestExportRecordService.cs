@@ -22,7 +22,7 @@ using QuareVel.Logger.Contracts.Services;
 using QuareVel.Serialization.Contracts.Services;
 using QuareVel.UserManagement.Contracts.Services;
 using AudiologyTestType = QuareVel.AudiologyTestManagement.Model.Enums.TestType;
-using IAsagTestInformation = QuareVel.JALROVEX.Model.AudiologyTestInformation.IAsagTestInformation;
+using IAsagTestInformation = QuareVel.JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation;
 using TestType = QuareVel.DataExchange.PRISARIA.England.TestType;
 
 namespace PATH.DataExchange.PRISARIA.England.Services.Export

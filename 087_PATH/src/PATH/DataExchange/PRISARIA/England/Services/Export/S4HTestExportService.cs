@@ -52,7 +52,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
         /// The first flag is false once a connection failure aborted the run; the second is true if
         /// any test failed or cleanup threw.
         /// </summary>
-        public async Task<(bool allAttemptedPatientsHaveBeenTransferred, bool problemOccurred, string transmissionFilePrefix)> ExportAsync (IS4HDataExchangeContext dataExchangeContext, CancellationToken cancellationToken)
+        public async Task<(bool, bool, string)> ExportAsync (IS4HDataExchangeContext dataExchangeContext, CancellationToken cancellationToken)
         {
             bool problemOccurred = false;
             bool abortTransmission = false;

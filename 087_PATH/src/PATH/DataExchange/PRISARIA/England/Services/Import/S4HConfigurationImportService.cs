@@ -9,7 +9,7 @@ using PATH.DataExchange.PRISARIA.England.Contracts.Services.Communication;
 using PATH.DataExchange.PRISARIA.England.Contracts.Services.Import;
 using PATH.DataExchange.PRISARIA.England.Model;
 using PATH.DataExchange.PRISARIA.England.ResourceFiles;
-using QuareVel.Signatures;
+using static QuareVel.Signatures;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
@@ -197,7 +197,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
                 // the (sub) services below will be conducted from other data context instances.
                 // therefore, starting the transaction here is essential to ensure that the
                 // entire configuration update is performed *atomically* (see #2625).
-                var dataStore = _dataStoreFactoryService.Get<IProvideDataStoreService>(DataStoreConfigurations.PathMasterData);
+                var dataStore = _dataStoreFactoryService.Get<IProvideDataStoreService>(DataStoreConfigurations);
                 // This flag is set only after Commit returns. Every early return and every
                 // exception therefore triggers the rollback in the finally block.
                 bool importCommitted = false;

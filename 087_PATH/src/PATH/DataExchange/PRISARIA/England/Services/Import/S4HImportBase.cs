@@ -3,9 +3,8 @@ using QuareVel.Calendar.Contracts.Services;
 using QuareVel.Extensions;
 using QuareVel.Hashing.Md5.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
-using QuareVel.Model;
 using PATH.DataExchange.PRISARIA.England.Model;
-using QuareVel.Signatures;
+using static QuareVel.Signatures;
 
 namespace PATH.DataExchange.PRISARIA.England.Services.Import
 {

@@ -6,7 +6,6 @@ using PATH.DataExchange.PRISARIA.England.Contracts.Services.Export;
 using PATH.DataExchange.PRISARIA.England.Contracts.Services.Import;
 using PATH.DataExchange.PRISARIA.England.Model;
 using PATH.DataExchange.PRISARIA.England.ResourceFiles;
-using PATH.DataExchange.PRISARIA.England.Services.Base;
 using QuareVel.Calendar.Contracts.Services;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Culture.Contracts.Services;

@@ -48,7 +48,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 
 		#region Methods
 
-		public (bool success, Guid siteId) ImportSiteFacilityAndLocationTypes(IS4HDataExchangeContext dataExchangeContext, espSyncAllResponse receivedS4HConfigurationData)
+		public (bool, Guid) ImportSiteFacilityAndLocationTypes(IS4HDataExchangeContext dataExchangeContext, espSyncAllResponse receivedS4HConfigurationData)
 		{
 			var failureResult = (success: false, Guid.Empty);
 			var siteImportResult = ImportHomeSite(dataExchangeContext);

@@ -1,4 +1,3 @@
-using QuareVel.DataExchange.PRISARIA.Contracts.Services.Communication;
 using System.Threading;
 using System.Threading.Tasks;
 

@@ -11,7 +11,6 @@ using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.Culture;
 using QuareVel.DataExchange.PRISARIA.England;
-using QuareVel.DataTransferObjects.S4H;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.UserManagement.Model;
 

@@ -1,6 +1,5 @@
 using System.Text;
 using QuareVel.AudiologyTestManagement.Model;
-using QuareVel.DataAccessLayer.Contracts.UserAccountManagement.Services.UserAccounts;
 using QuareVel.DataExchange.PRISARIA.England;
 using QuareVel.Extensions.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
