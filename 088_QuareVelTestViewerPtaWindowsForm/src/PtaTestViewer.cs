@@ -265,10 +265,10 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
             }
 
             // Update ear pictures (left or right side or both).
-            _devExpressLayoutHelper.SetVisible(_rightEarImage, testInformation.IsRightSide());
+            _devExpressLayoutHelper.SetVisible(_rightEarImage, TestHelper.IsRightSide(testInformation));
             // Each ear image is shown only for its own side. Both show for a test that covers both
             // sides, and neither shows if IsRightSide and IsLeftSide are both false.
-            _devExpressLayoutHelper.SetVisible(_leftEarImage, testInformation.IsLeftSide());
+            _devExpressLayoutHelper.SetVisible(_leftEarImage, TestHelper.IsLeftSide(testInformation));
 
             // Update test result header via detailed test name.
             if (TestResultHeader is not null)
@@ -278,16 +278,13 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
                 TestResultHeader.Text = _detailTestNameService.GetTestNameByOrderedPreferredCriteria(
                     testInformation.TestName,
                     testInformation.TestTypeCode,
-                    TestType.PureToneAudiometry);
+                    TestType.Audiogram);
             }
 
             // Update the chart.
             PtaViewerHelper.UpdatePtaChart(
                 testInformation,
-                ptaChart,
-                showFreqFieldValues: true,
-                showHearingLossTypeFields: false,
-                showHearingLossValuesFields: true);
+                ptaChart);
 
             // Update the audio result table.
             PtaViewerHelper.UpdateAudioResultTable(

@@ -272,10 +272,10 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 			// therefore throws NullReferenceException at this line.
 			switch (testDetail.Ear)
 			{
-				case DeviceEarCode.Left:
+				case DeviceEarCode.LeftEar:
 					colorSeries = Color.Blue;
 					break;
-				case DeviceEarCode.Right:
+				case DeviceEarCode.RightEar:
 					colorSeries = Color.Red;
 					break;
 				default:
@@ -341,11 +341,11 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 					// not Left, including LeftOptional, falls to the right-ear symbol.
 					if (testDetail.ProbeType is >= 2929 and <= 2930)
 					{
-						defaultResult = testDetail.Ear == DeviceEarCode.Left ? AudiogramThresholdResult.LeftEarBoneThreshold : AudiogramThresholdResult.RightEarBoneThreshold;
+						defaultResult = testDetail.Ear == DeviceEarCode.LeftEar ? AudiogramThresholdResult.BoneConductLeftMastoid : AudiogramThresholdResult.BoneConductRightMastoid;
 					}
 					else
 					{
-						defaultResult = testDetail.Ear == DeviceEarCode.Left ? AudiogramThresholdResult.LeftEarAirThreshold : AudiogramThresholdResult.RightEarAirThreshold;
+						defaultResult = testDetail.Ear == DeviceEarCode.LeftEar ? AudiogramThresholdResult.AirConductLeft : AudiogramThresholdResult.AirConductRight;
 					}
 
 					AddMarker(defaultResult, point, shadedCurve);
@@ -497,8 +497,8 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 		/// <param name="testDetails">the result to display</param>
 		public static void UpdateAudioResultTable(GridControl gridControl, BandedGridView bandedGridView, List<PtaTestInformation> testDetails)
 		{
-			bandedGridView.InitializeGridView();
-			bandedGridView.SetReadOnly();
+			DevExpressGridViewHelper.InitializeGridView(bandedGridView);
+			DevExpressGridViewHelper.SetReadOnly(bandedGridView);
 
 			if (testDetails == null || !testDetails.Any())
 			{
@@ -515,12 +515,12 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 
 			foreach (var testResult in testDetails)
 			{
-				if (testResult.Ear == DeviceEarCode.Left || testResult.Ear == DeviceEarCode.LeftOptional)
+				if (testResult.Ear == DeviceEarCode.LeftEar || testResult.Ear == DeviceEarCode.LeftLoudspeaker)
 				{
 					showLeft = true;
 				}
 
-				if (testResult.Ear == DeviceEarCode.Right || testResult.Ear == DeviceEarCode.RightOptional)
+				if (testResult.Ear == DeviceEarCode.RightEar || testResult.Ear == DeviceEarCode.RightLoudspeaker)
 				{
 					showRight = true;
 				}
@@ -789,11 +789,11 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 				// names then become "AirConductionValue" and so on, which do not exist, so the
 				// indexer silently drops those values.
 				var channel = string.Empty;
-				if (testInformation.Ear == DeviceEarCode.Left || testInformation.Ear == DeviceEarCode.LeftOptional)
+				if (testInformation.Ear == DeviceEarCode.LeftEar || testInformation.Ear == DeviceEarCode.LeftLoudspeaker)
 				{
 					channel = "Left";
 				}
-				else if (testInformation.Ear == DeviceEarCode.Right || testInformation.Ear == DeviceEarCode.RightOptional)
+				else if (testInformation.Ear == DeviceEarCode.RightEar || testInformation.Ear == DeviceEarCode.RightLoudspeaker)
 				{
 					channel = "Right";
 				}
@@ -806,7 +806,7 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 					var row = new PtaResultTableRow();
 
 					var frequencyCent = testInformation.AudiogramFrequencyList[freqIndex];
-					row.Frequency = frequencyCent.GetFrequencyText(suffix: false);
+					row.Frequency = GlobalTestHelper.GetFrequencyText(frequencyCent, useShortText: true);
 					string propertyName;
 
 					if (showAirThreshold)
@@ -1047,91 +1047,91 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 			// not-heard image.
 			switch (result)
 			{
-				case AudiogramThresholdResult.LeftEarAirThreshold:
+				case AudiogramThresholdResult.AirConductLeft:
 					point.MarkerImage = ImageNameLeftEarAirThreshold;
 					break;
 
-				case AudiogramThresholdResult.LeftEarAirMask:
+				case AudiogramThresholdResult.AirConductLeftMask:
 					point.MarkerImage = ImageNameLeftEarAirMask;
 					break;
 
-				case AudiogramThresholdResult.LeftEarAirMaskNotHeard:
+				case AudiogramThresholdResult.AirConductLeftMaskNotHeard:
 					point.MarkerImage = ImageNameLeftEarAirMaskNotHeard;
 					break;
 
-				case AudiogramThresholdResult.LeftEarAirNotHeard:
+				case AudiogramThresholdResult.AirConductLeftNotHeard:
 					point.MarkerImage = ImageNameLeftEarAirNotHeared;
 					break;
 
-				case AudiogramThresholdResult.RightEarAirThreshold:
+				case AudiogramThresholdResult.AirConductRight:
 					point.MarkerImage = ImageNameRightEarAirThreshold;
 					break;
 
-				case AudiogramThresholdResult.RightEarAirMask:
+				case AudiogramThresholdResult.AirConductRightMask:
 					point.MarkerImage = ImageNameRightEarAirMask;
 					break;
 
-				case AudiogramThresholdResult.RightEarAirMaskNotHeard:
+				case AudiogramThresholdResult.AirConductRightMaskNotHeared:
 					point.MarkerImage = ImageNameRightEarAirMaskNotHeard;
 					break;
 
-				case AudiogramThresholdResult.RightEarAirNotHeard:
+				case AudiogramThresholdResult.AirConductRightNotHeard:
 					point.MarkerImage = ImageNameRightEarAirNotHeared;
 					break;
 
-				case AudiogramThresholdResult.BoneForehead:
+				case AudiogramThresholdResult.BoneConductForehead:
 					point.MarkerImage = ImageNameBoneForehead;
 					break;
 
-				case AudiogramThresholdResult.BoneForeheadNotHeard:
+				case AudiogramThresholdResult.BoneConductForeheadNotHeard:
 					point.MarkerImage = ImageNameBoneForeheadNotHeard;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneForeheadMask:
+				case AudiogramThresholdResult.BoneConductLeftForeheadMask:
 					point.MarkerImage = ImageNameLeftEarBoneForeheadMask;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneForeheadMaskNotHeard:
+				case AudiogramThresholdResult.BoneConductLeftForeheadMaskNotHeard:
 					point.MarkerImage = ImageNameLeftEarBoneForeheadMaskNotHeard;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneThreshold:
+				case AudiogramThresholdResult.BoneConductLeftMastoid:
 					point.MarkerImage = ImageNameLeftEarBoneThreshold;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneMastoidMask:
+				case AudiogramThresholdResult.BoneConductLeftMastoidMask:
 					point.MarkerImage = ImageNameLeftEarBoneMastoidMask;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneMastoidMaskNotHeard:
+				case AudiogramThresholdResult.BoneConductLeftMastoidMaskNotHeard:
 					point.MarkerImage = ImageNameLeftEarBoneMastoidMaskNotHeard;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneNotHeard:
+				case AudiogramThresholdResult.BoneConductLeftMastoidNotHeard:
 					point.MarkerImage = ImageNameLeftEarBoneNotHeard;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneForeheadMask:
+				case AudiogramThresholdResult.BoneConductRightForeheadMask:
 					point.MarkerImage = ImageNameRightEarBoneForeheadMask;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneForeheadMaskNotHeard:
+				case AudiogramThresholdResult.BoneConductRightForeheadMaskNotHeard:
 					point.MarkerImage = ImageNameRightEarBoneForeheadMaskNotHeard;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneThreshold:
+				case AudiogramThresholdResult.BoneConductRightMastoid:
 					point.MarkerImage = ImageNameRightEarBoneThreshold;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneMastoidMask:
+				case AudiogramThresholdResult.BoneConductRightMastoidMask:
 					point.MarkerImage = ImageNameRightEarBoneMastoidMask;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneMastoidMaskNotHeard:
+				case AudiogramThresholdResult.BoneConductRightMastoidMaskNotHeard:
 					point.MarkerImage = ImageNameRightEarBoneMastoidMaskNotHeard;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneNotHeard:
+				case AudiogramThresholdResult.BoneConductRightMastoidNotHeard:
 					point.MarkerImage = ImageNameRightEarBoneNotHeard;
 					break;
 
@@ -1139,85 +1139,85 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 					point.MarkerImage = ImageNameNotHeard;
 					break;
 
-				case AudiogramThresholdResult.RightEarNotHeard:
+				case AudiogramThresholdResult.NotHeardRight:
 					point.MarkerImage = ImageNameRightEarNotHeard;
 					break;
 
-				case AudiogramThresholdResult.LeftEarNotHeard:
+				case AudiogramThresholdResult.NotHearedLeft:
 					point.MarkerImage = ImageNameLeftEarNotHeard;
 					break;
 
-				case AudiogramThresholdResult.AUDIOGRAM_LOUDSPEAKER_LEFT:
+				case AudiogramThresholdResult.LoudspeakerLeft:
 					point.MarkerImage = ImageNameAudiogramLoudspeakerLeft;
 					break;
 
-				case AudiogramThresholdResult.AUDIOGRAM_LOUDSPEAKER_RIGHT:
+				case AudiogramThresholdResult.LoudspeakerRight:
 					point.MarkerImage = ImageNameAudiogramLoudspeakerRight;
 					break;
 
-				case AudiogramThresholdResult.AUDIOGRAM_LOUDSPEAKER_BOTH:
+				case AudiogramThresholdResult.LoudspeakerBoth:
 					point.MarkerImage = ImageNameAudiogramLoudspeakerBoth;
 					break;
 
-				case AudiogramThresholdResult.NHS_EARPHONE_LEFT:
-				case AudiogramThresholdResult.NHS_EARPHONE_RIGHT:
-				case AudiogramThresholdResult.AUDIOGRAM_EARPHONE_INSERT_LEFT_RIGHT:
+				case AudiogramThresholdResult.LoudspeakerLeftNotHeard:
+				case AudiogramThresholdResult.LoudspeakerRightNotHeard:
+				case AudiogramThresholdResult.LoudspeakerBothNotHeard:
 					point.MarkerImage = ImageNameNotHeard;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneThresholdIso:
+				case AudiogramThresholdResult.BoneConductRightMastoidIso:
 					point.MarkerImage = ImageNameRightEarBoneThresholdIso;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneThresholdIso:
+				case AudiogramThresholdResult.BoneConductLeftMastoidIso:
 					point.MarkerImage = ImageNameLeftEarBoneThresholdIso;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneMastoidMaskIso:
+				case AudiogramThresholdResult.BoneConductRightMastoidMaskIso:
 					point.MarkerImage = ImageNameRightEarBoneMastoidMaskIso;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneMastoidMaskIso:
+				case AudiogramThresholdResult.BoneConductLeftMastoidMaskIso:
 					point.MarkerImage = ImageNameLeftEarBoneMastoidMaskIso;
 					break;
 
-				case AudiogramThresholdResult.ARROW_UP_BLACK:
+				case AudiogramThresholdResult.ArrowUpBlack:
 					point.MarkerImage = ImageNamepfeilHochSw;
 					break;
 
-				case AudiogramThresholdResult.ARROW_UP_RED:
+				case AudiogramThresholdResult.ArrowUpRed:
 					point.MarkerImage = ImageNamepfeilHochRot;
 					break;
 
-				case AudiogramThresholdResult.ARROW_UP_BLUE:
+				case AudiogramThresholdResult.ArrowUpBlue:
 					point.MarkerImage = ImageNamepfeilHochBlau;
 					break;
 
-				case AudiogramThresholdResult.ARROW_BOTH_SIDE_RIGHTWARD:
+				case AudiogramThresholdResult.UclRight:
 					point.MarkerImage = ImageNameuRt;
 					break;
 
-				case AudiogramThresholdResult.ARROW_BOTH_SIDE_LEFTWARD:
+				case AudiogramThresholdResult.UclLeft:
 					point.MarkerImage = ImageNameuBl;
 					break;
 
-				case AudiogramThresholdResult.ARROW_BOTH_SIDE_BLACK:
+				case AudiogramThresholdResult.UclBoth:
 					point.MarkerImage = ImageNameuSw;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneNotHeardIso:
+				case AudiogramThresholdResult.BcRMastoidNotHeardIso:
 					point.MarkerImage = ImageNameRightEarBoneNotHeardIso;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneNotHeardIso:
+				case AudiogramThresholdResult.BcLMastoidNotHeardIso:
 					point.MarkerImage = ImageNameLeftEarBoneNotHearedIso;
 					break;
 
-				case AudiogramThresholdResult.RightEarBoneMastoidMaskNotHeardIso:
+				case AudiogramThresholdResult.BcRMastoidMaskNotHeardIso:
 					point.MarkerImage = ImageNameRightEarBoneMastoidMaskNotHeardIso;
 					break;
 
-				case AudiogramThresholdResult.LeftEarBoneMastoidMaskNotHeardIso:
+				case AudiogramThresholdResult.BcLMastoidMaskNotHeardIso:
 					point.MarkerImage = ImageNameLeftEarBoneMastoidMaskNotHeardIso;
 					break;
 			}
@@ -1546,8 +1546,8 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 			// "Not heard" codes are recognised by two enum ranges, so the ordering of
 			// AudiogramThresholdResult must keep those members contiguous. Any code outside the
 			// ranges gives an empty string.
-			if (result is >= (int)AudiogramThresholdResult.RightEarAirNotHeard and <= (int)AudiogramThresholdResult.LeftEarNotHeard ||
-			    result is >= (int)AudiogramThresholdResult.NHS_EARPHONE_LEFT and <= (int)AudiogramThresholdResult.AUDIOGRAM_EARPHONE_INSERT_LEFT_RIGHT)
+			if (result is >= (int)AudiogramThresholdResult.AirConductRightNotHeard and <= (int)AudiogramThresholdResult.NotHearedLeft ||
+			    result is >= (int)AudiogramThresholdResult.LoudspeakerRightNotHeard and <= (int)AudiogramThresholdResult.LoudspeakerBothNotHeard)
 			{
 				resultText = AppResources.PtaViewerHelper_GetResultText_NR;
 			}

@@ -30,8 +30,8 @@ namespace QuareVel.TestViewer.Etf.WindowsForms
         private readonly XtraTabControl _testInformation = new XtraTabControl { Dock = DockStyle.Fill };
         private readonly XtraTabPage _tabTestSettings = new XtraTabPage { Name = "tabTestSettings" };
         private readonly XtraTabPage _tabComments = new XtraTabPage { Name = "tabComments" };
-        private readonly PictureEdit _rightEarImage = new PictureEdit { Image = AppResources.Right_Ear };
-        private readonly PictureEdit _leftEarImage = new PictureEdit { Image = AppResources.Left_Ear };
+        private readonly PictureEdit _rightEarImage = new PictureEdit { Name = "_rightEarImage", Image = AppResources.Right_Ear };
+        private readonly PictureEdit _leftEarImage = new PictureEdit { Name = "_leftEarImage", Image = AppResources.Left_Ear };
         private readonly LabelControl _labelEcv = new LabelControl { Name = "labelEcv" };
         private readonly Chart _chart = new Chart { Name = "chart1" };
 

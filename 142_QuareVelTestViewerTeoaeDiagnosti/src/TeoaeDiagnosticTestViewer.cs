@@ -8,6 +8,7 @@ using QuareVel.Infrastructure.Annotations;
 using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
+using QuareVel.TestViewer.Common.WindowsForms.Services.Extensions;
 using QuareVel.TestViewer.Teoae.Common.WindowsForms;
 using QuareVel.TestViewer.Contracts.Services.TestViewers;
 using QuareVel.TestViewer.Contracts.Viewers;

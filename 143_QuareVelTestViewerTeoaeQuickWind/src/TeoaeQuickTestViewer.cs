@@ -23,6 +23,7 @@ using QuareVel.UserInterface.WindowsForms.Extensions;
 using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
+using QuareVel.TestViewer.Common.WindowsForms.Services.Extensions;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
 using QuareVel.TestViewer.Teoae.Common.WindowsForms;
 
@@ -240,7 +241,7 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms
 			int calculation = 100 * (testDetail.Teoae ?? 0) / 8;
 			teoaeProgress.EditValue = Math.Min(calculation, 100);
 
-			TestResult testResult;
+			AudiologyTestResultDetail testResult;
 
 			// The value assigned to testResult is never read. The label and the image below are
 			// both taken from testDetail.TestResult directly.
@@ -549,7 +550,7 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms
 
 					// The signal series is red for the left ear and blue for every other ear code.
 					// The noise series is always light gray.
-					if (testDetail.Ear == DeviceEarCode.Left)
+					if (testDetail.Ear == DeviceEarCode.LeftEar)
 					{
 						signalSeries.Color = Color.Red;
 					}

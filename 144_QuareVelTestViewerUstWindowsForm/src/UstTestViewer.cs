@@ -257,21 +257,21 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                 // Masking on switches the X axis from a presentation level of 0 to 100 to a
                 // signal-to-noise range of -30 to 30. The grid interval becomes 5, while the tick
                 // marks and labels stay at 10.
-                if (testInformation.MaskingMode == MaskingModeEnum.On)
+                if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
                 {
                     chartArea.AxisX.MajorGrid.Interval = 5;
                     chartArea.AxisX.Maximum = 30;
                     chartArea.AxisX.Minimum = -30;
                 }
 
-                if (testInformation.TestCategory == SpeechTestCategories.Nva)
+                if (testInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
                 {
                     chart.Titles.Add(UstViewerHelper.ustNvaHeader);
                     chart.Titles.Last().Font = new Font("Microsoft Sans Serif", 10);
                     chartArea.AxisY.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisX.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisY.Title = UstViewerHelper.ustNvaScore;
-                    if (testInformation.MaskingMode == MaskingModeEnum.On)
+                    if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
                     {
                         chartArea.AxisX.Title = UstViewerHelper.ustNvaSnr;
                     }
@@ -287,7 +287,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                     chartArea.AxisY.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisX.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisY.Title = UstViewerHelper.ustFbgScore;
-                    if (testInformation.MaskingMode == MaskingModeEnum.On)
+                    if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
                         chartArea.AxisX.Title = UstViewerHelper.ustFbgSnr;
                     else
                         chartArea.AxisX.Title = UstViewerHelper.ustFbgLevel;
@@ -299,7 +299,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
 
             // A bilateral test is drawn in blue and every other ear in red. The marker colour
             // depends on the same choice.
-            var manualModeEnabled = testInformation.Ear == DeviceEarCode.Bilateral;
+            var manualModeEnabled = testInformation.Ear == DeviceEarCode.BothEars;
             var manualLinesColor = manualModeEnabled ? Color.Blue : Color.Red;
 
             var markerStyle = MarkerStyle.Circle;
@@ -312,10 +312,10 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             {
                 switch (testInformation.Ear)
                 {
-                    case DeviceEarCode.Right:
-                    case DeviceEarCode.Bilateral:
+                    case DeviceEarCode.RightEar:
+                    case DeviceEarCode.BothEars:
                         {
-                            markerStyle = testInformation.MaskingMode == MaskingModeEnum.Off
+                            markerStyle = testInformation.MaskingMode == MaskingModeEnum.maskOff
                                 ? MarkerStyle.Square
                                 : MarkerStyle.Cross;
 
@@ -325,10 +325,10 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                             break;
                         }
 
-                    case DeviceEarCode.Left:
-                    case DeviceEarCode.QuietLeft:
+                    case DeviceEarCode.LeftEar:
+                    case DeviceEarCode.LeftLoudspeaker:
                         {
-                            markerStyle = testInformation.MaskingMode == MaskingModeEnum.Off
+                            markerStyle = testInformation.MaskingMode == MaskingModeEnum.maskOff
                                 ? MarkerStyle.Triangle
                                 : MarkerStyle.Circle;
                             break;
@@ -357,7 +357,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             var NvaListDb = UstViewerHelper.NvaListQuietDb;
             var NvaListPc = UstViewerHelper.NvaListQuietPc;
 
-            if (testInformation.MaskingMode == MaskingModeEnum.On)
+            if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
             {
                 NvaListDb = UstViewerHelper.NvaListNoiseDb;
                 NvaListPc = UstViewerHelper.NvaListNoisePc;
@@ -420,7 +420,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             byte[] _UstSymbols = testInformation.UstSymbols;
             int[] dbArray = _fixedLevelModeSpeechLevelList;
 
-            if (testInformation.MaskingMode == MaskingModeEnum.On)
+            if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
             {
                 for (int i = 0; i < _fixedLevelModeSpeechLevelList.Length; i++)
                 {
@@ -474,7 +474,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             chart.Series.Clear();
             // Reference curves are shown only for the Nva category and for the Freiburger test.
             // Other tests show the measured points alone.
-            if (testInformation.TestCategory == SpeechTestCategories.Nva || UstViewerHelper.isFreiburger(testInformation.TestName))
+            if (testInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test || UstViewerHelper.isFreiburger(testInformation.TestName))
             {
                 chart.Series.Add(refSeries);
             }
@@ -584,7 +584,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             // For the Nva test and the Freiburger test, the generic level texts set above are
             // replaced by the best-score values and by test-specific captions. Other tests keep
             // the generic texts.
-            if (testInformation.TestCategory == SpeechTestCategories.Nva)
+            if (testInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
             {
                 this.TestResultHeader.Text = UstViewerHelper.ustNvaTestName;
                 string voiceHearingLevel;

@@ -116,10 +116,10 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
 
             // Shifts the threshold by the norm 50% level. NVA quiet: 30.0 - 25.7 = 4.3, shown as 4
             // dB. Fixed masking: -8.0 - (-10.1) = 2.1, shown as 2 dB.
-            if (ti.TestCategory == SpeechTestCategories.Nva)
+            if (ti.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
             {
                 // NVA test category; newer test, so level and snr can directly read out
-                if (ti.MaskingMode == MaskingModeEnum.Fixed)
+                if (ti.MaskingMode != MaskingModeEnum.maskOff)
                 {
                     // fixed masking
                     th -= NvaNoise50;
@@ -159,7 +159,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                     thScore[cnt] = 100 * ti.FixedLevelModeNrCorrectItemsList[lx] / ti.FixedLevelModeNrTotalItemsList[lx];
                     // With fixed masking the level is the SNR, e.g. speech 65 minus noise 60 gives
                     // 5 dB.
-                    if (ti.MaskingMode == MaskingModeEnum.Fixed)
+                    if (ti.MaskingMode != MaskingModeEnum.maskOff)
                     {
                         // fixed masking
                         thLev[cnt] = ti.FixedLevelModeSpeechLevelList[lx] - ti.FixedLevelModeNoiseLevelList[lx];

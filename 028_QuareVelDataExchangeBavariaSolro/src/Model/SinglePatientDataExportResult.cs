@@ -70,10 +70,10 @@ namespace QuareVel.DataExchange.BavariaSolronor.Model
                 // Null entries are skipped.
                 if(test is null) continue;
 
-                // On a repeat Id the later of the two dates is kept, but the test object is always
+                // On a repeat test id the later of the two dates is kept, but the test object is always
                 // replaced by the one passed now. For example, a stored 10:00 entry updated with
                 // 09:00 keeps 10:00 and takes the new object.
-                this.SkippedTestInventory.AddOrUpdate(test.Id, (latestModificationDate, test), (k, v) =>
+                this.SkippedTestInventory.AddOrUpdate(test.TestDetailId, (latestModificationDate, test), (k, v) =>
                 {
                     return latestModificationDate > v.latestModificationDate 
                         ? (latestModificationDate, test) 
@@ -86,7 +86,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Model
         {
             // Same merge rule as skipped tests: the later date wins, and the newest object is
             // always stored.
-            this.ExportedTestsInventory.AddOrUpdate(audiologyTestInformation.Id, (latestModificationDate, audiologyTestInformation), (k, v) =>
+            this.ExportedTestsInventory.AddOrUpdate(audiologyTestInformation.TestDetailId, (latestModificationDate, audiologyTestInformation), (k, v) =>
             {
                 return latestModificationDate > v.latestModificationDate 
                     ? (latestModificationDate, audiologyTestInformation) 

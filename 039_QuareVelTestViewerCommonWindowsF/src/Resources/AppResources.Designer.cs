@@ -610,5 +610,32 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Resources {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to UstScore.
+        /// </summary>
+        public static string UstScore {
+            get {
+                return ResourceManager.GetString("UstScore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ust_MaskingLevel.
+        /// </summary>
+        public static string Ust_MaskingLevel {
+            get {
+                return ResourceManager.GetString("Ust_MaskingLevel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ust_Score_Percent.
+        /// </summary>
+        public static string Ust_Score_Percent {
+            get {
+                return ResourceManager.GetString("Ust_Score_Percent", resourceCulture);
+            }
+        }
     }
 }

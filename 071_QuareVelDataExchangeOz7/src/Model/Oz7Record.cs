@@ -8,7 +8,7 @@ namespace QuareVel.DataExchange.Oz7.Model;
 /// One row of the fixed-column Oz7 file; only properties marked as columns are written, in declared
 /// order.
 /// </summary>
-[DataExchangeRecordAttribute(dataExchangeSystem: DataExchangeSystem.Oz7)]
+[DataExchangeRecordAttribute(dataExchangeSystem: DataExchangeSystem.Oz)]
 public class Oz7Record
 {
   /// <summary>

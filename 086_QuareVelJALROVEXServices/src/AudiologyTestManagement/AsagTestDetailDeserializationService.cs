@@ -71,82 +71,65 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                     // records is read as the kind of its first one. With no identifiers,
                     // FirstOrDefault gives 0, which reaches the default branch unless 0 is a
                     // listed identifier.
-                    case FlashDataRecordIdentifier.AbrQuick:
-                    case FlashDataRecordIdentifier.AbrQuick_2:
-                    case FlashDataRecordIdentifier.AbrQuick_7:
-                    case FlashDataRecordIdentifier.AbrQuick_Pro:
+                    case FlashDataRecordIdentifier.QuickAbrRecord:
                         // Each branch returns only the first item the reader yields, and null if
                         // it yields none; further items of the same type are dropped.
                         return _flashDataReaderService.Get<AbrQuickTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.AlgoAbr:
+                    case FlashDataRecordIdentifier.AlgoAbrRecord:
                         return _flashDataReaderService.Get<AlgoAbrTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Assr:
-                    case FlashDataRecordIdentifier.Assr_Pro:
+                    case FlashDataRecordIdentifier.AssrRecord:
                         return _flashDataReaderService.Get<AssrTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Basd:
+                    case FlashDataRecordIdentifier.BasdRecord:
                         return _flashDataReaderService.Get<BasdTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Match:
+                    case FlashDataRecordIdentifier.MatchRecord:
                         return _flashDataReaderService.Get<MatchTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.DpoaeDiagnostic:
-                    case FlashDataRecordIdentifier.DpoaeDiagnostic_7:
-                    case FlashDataRecordIdentifier.DpoaeDiagnostic_Pro:
+                    case FlashDataRecordIdentifier.DpoaeDiagnosticRecord:
                         return _flashDataReaderService.Get<DpoaeDiagnosticTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.DpoaeThreshold:
+                    case FlashDataRecordIdentifier.DpoaeThresholdRecord:
                         return _flashDataReaderService.Get<DpoaeThresholdTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Etf:
-                    case FlashDataRecordIdentifier.Etf_7:
+                    case FlashDataRecordIdentifier.EtfNonPerforatedRecord:
                         return _flashDataReaderService.Get<EtfTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Magic_Audio:
+                    case FlashDataRecordIdentifier.MagicAudioRecord:
                         return _flashDataReaderService.Get<MagicAudioTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Magic_Screen:
+                    case FlashDataRecordIdentifier.MagicScreenRecord:
                         return _flashDataReaderService.Get<MagicScreenTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Maus:
+                    case FlashDataRecordIdentifier.MausRecord:
                         return _flashDataReaderService.Get<MausTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Mire:
+                    case FlashDataRecordIdentifier.MireRecord:
                         return _flashDataReaderService.Get<MireTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Pta:
+                    case FlashDataRecordIdentifier.PtaRecord:
                         return _flashDataReaderService.Get<PtaTestInformation>(flashData).FirstOrDefault();
 
                     // All four reflex modes share one information type, so the mode is not visible
                     // from the returned type alone.
-                    case FlashDataRecordIdentifier.Reflex_Ascending:
-                    case FlashDataRecordIdentifier.Reflex_Descending:
-                    case FlashDataRecordIdentifier.Reflex_Spontaneous:
-                    case FlashDataRecordIdentifier.Reflex_Threshold:
+                    case FlashDataRecordIdentifier.ReflexRecord:
                         return _flashDataReaderService.Get<ReflexTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Sun:
+                    case FlashDataRecordIdentifier.SunRecord:
                         return _flashDataReaderService.Get<SunTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.TeoaeDiagnostic:
-                    case FlashDataRecordIdentifier.TeoaeDiagnostic_7:
-                    case FlashDataRecordIdentifier.TeoaeDiagnostic_Pro:
+                    case FlashDataRecordIdentifier.TeoaeDiagnosticRecord:
                         return _flashDataReaderService.Get<TeoaeDiagnosticTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.TeoaeQuick:
-                    case FlashDataRecordIdentifier.TeoaeQuick_2:
-                    case FlashDataRecordIdentifier.TeoaeQuick_Pro:
+                    case FlashDataRecordIdentifier.TeoaeQuickRecord:
                         return _flashDataReaderService.Get<TeoaeQuickTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Tymp:
-                    case FlashDataRecordIdentifier.Tymp_2:
+                    case FlashDataRecordIdentifier.TympRecord:
                         return _flashDataReaderService.Get<TympTestInformation>(flashData).FirstOrDefault();
 
-                    case FlashDataRecordIdentifier.Ust:
-                    case FlashDataRecordIdentifier.Ust_Os:
-                    case FlashDataRecordIdentifier.Ust_Sq:
+                    case FlashDataRecordIdentifier.UstRecord:
                         return _flashDataReaderService.Get<UstTestInformation>(flashData).FirstOrDefault();
 
                     // default

@@ -35,15 +35,15 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                 case JalrovexTestResultDetail.CalibrationNoisy:
                 case JalrovexTestResultDetail.ProbeError:
                 case JalrovexTestResultDetail.ProtocolError:
-                    return AudiologyTestResult.TestNotFinished;
+                    return AudiologyTestResult.Incomplete;
 
                 case JalrovexTestResultDetail.Unclear:
-                    return AudiologyTestResult.Unclear;
+                    return AudiologyTestResult.Uncertain;
 
                 // Any unlisted code, including codes added later, is treated as an unfinished
                 // test, never as Pass or Refer.
                 default:
-                    return AudiologyTestResult.TestNotFinished;
+                    return AudiologyTestResult.Incomplete;
             }
         }
     }

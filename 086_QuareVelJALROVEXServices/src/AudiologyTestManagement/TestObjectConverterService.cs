@@ -6,24 +6,24 @@ using QuareVel.AudiologyTestManagement.Model.Enums;
 namespace QuareVel.JALROVEX.Services.AudiologyTestManagement;
 
 /// <summary>
-/// Maps device ear codes to test objects. A null code or any unlisted code gives Unknown.
+/// Maps device ear codes to test objects. A null code or any unlisted code gives None.
 /// </summary>
 internal class TestObjectConverterService : IConvertTestObjectService
 {
     /// <summary>
-    /// The primary ear counts as left and the secondary ear as right; both binaural variants
-    /// collapse to BinauralEars.
+    /// The left loudspeaker counts as left and the right loudspeaker as right; every both-sides
+    /// code collapses to BothEars.
     /// </summary>
     public TestObject Convert(DeviceEarCode? ear) =>
         ear switch
         {
-            DeviceEarCode.LeftEar or DeviceEarCode.PrimaryEar => TestObject.LeftEar,
+            DeviceEarCode.LeftEar or DeviceEarCode.LeftLoudspeaker => TestObject.LeftEar,
 
-            DeviceEarCode.RightEar or DeviceEarCode.SecondaryEar => TestObject.RightEar,
+            DeviceEarCode.RightEar or DeviceEarCode.RightLoudspeaker => TestObject.RightEar,
 
-            DeviceEarCode.BinauralEarRight or DeviceEarCode.BinauralEarLeft
-                or DeviceEarCode.Both => TestObject.BinauralEars,
+            DeviceEarCode.BothEars or DeviceEarCode.BothLoudspeakers
+                or DeviceEarCode.BothEarsObsolete => TestObject.BothEars,
 
-            _ => TestObject.Unknown
+            _ => TestObject.None
         };
 }

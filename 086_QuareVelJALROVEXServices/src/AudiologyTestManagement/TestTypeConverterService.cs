@@ -21,80 +21,80 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
             // or a record can get a category and a signature that disagree.
             switch (flashRecordIdentifier)
             {
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAudioScreenAssrScreen1E:
+                case FlashDataRecordIdentifier.AssrQuickRecord:
                     return TestType.AssrScreening;
 
                 // Both OAE level kinds count as a threshold category here. The signature converter
                 // maps them to CybeVoDpoae, not to CybeVoDpoaeThreshold.
-                case FlashDataRecordIdentifier.FlashRecordEchoTestOaeLevelType:
-                case FlashDataRecordIdentifier.FlashRecordEchoTestOaeLevelTypeBasic:
-                case FlashDataRecordIdentifier.FlashRecordEchoTestThresholdTypeCompact:
+                case FlashDataRecordIdentifier.DpoaeFineStructureRecord:
+                case FlashDataRecordIdentifier.DpoaeQuickRecord:
+                case FlashDataRecordIdentifier.DpoaeThresholdRecord:
                     return TestType.DpoaeThreshold;
 
-                case FlashDataRecordIdentifier.FlashRecordEchoTestOaeLevelTypeVersion:
-                case FlashDataRecordIdentifier.FlashRecordOaeTestTypeDpoaeScreen1E:
+                case FlashDataRecordIdentifier.DpoaeDiagnosticRecord:
+                case FlashDataRecordIdentifier.DpoaeScreeningRecord:
                     return TestType.Dpoae;
 
                 // All four ABR "Type2" kinds, with or without a version, are reflex tests and not
                 // ABR.
-                case FlashDataRecordIdentifier.FlashRecordAbrTestNormalType2Version:
-                case FlashDataRecordIdentifier.FlashRecordAbrTestNormalType2VersionMissing:
-                case FlashDataRecordIdentifier.FlashRecordAbrTestType2Version:
-                case FlashDataRecordIdentifier.FlashRecordAbrTestType2VersionMissing:
+                case FlashDataRecordIdentifier.ReflexRecord:
+                case FlashDataRecordIdentifier.ReflexDecayRecord:
+                case FlashDataRecordIdentifier.ReflexLatencyRecord:
+                case FlashDataRecordIdentifier.EReflexRecord:
                     return TestType.Reflex;
 
-                case FlashDataRecordIdentifier.FlashRecordOaeTestFreqTypeScreen:
-                case FlashDataRecordIdentifier.FlashRecordOaeTestFreqTypeScreenMissing2:
+                case FlashDataRecordIdentifier.TeoaeQuickRecord:
+                case FlashDataRecordIdentifier.TeoaeScreeningRecord:
                     return TestType.Teoae;
 
-                case FlashDataRecordIdentifier.FlashRecordOaeTestFreqTypeScreenMissing1:
+                case FlashDataRecordIdentifier.TeoaeDiagnosticRecord:
                     return TestType.TeoaeDiagnostic;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTest2:
+                case FlashDataRecordIdentifier.MatchRecord:
                     return TestType.MatchTest;
 
                 // Audio screening and speech records both become Pta. Their signatures differ:
                 // MagicAudio and Pta.
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAudioScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSpeech1E:
+                case FlashDataRecordIdentifier.MagicAudioRecord:
+                case FlashDataRecordIdentifier.PtaRecord:
                     return TestType.Pta;
 
                 // ABR screen 3E counts as plain Abr, but 2E counts as AbrThreshold. Its signature
                 // groups 3E with 2E instead.
-                case FlashDataRecordIdentifier.FlashRecordAbrTestTypeAbrScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAbrScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAbrScreen3E:
+                case FlashDataRecordIdentifier.AbrScreeningRecord:
+                case FlashDataRecordIdentifier.AlgoAbrRecord:
+                case FlashDataRecordIdentifier.QuickAbrRecord:
                     return TestType.Abr;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAbrScreen2E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSrtAbrScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSrtAbrScreen2E:
+                case FlashDataRecordIdentifier.AbrRecord:
+                case FlashDataRecordIdentifier.EAbrRecord:
+                case FlashDataRecordIdentifier.ECochGRecord:
                     return TestType.AbrThreshold;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAssrScreen1E:
+                case FlashDataRecordIdentifier.AssrRecord:
                     return TestType.Assr;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSun1E:
+                case FlashDataRecordIdentifier.SunRecord:
                     return TestType.Sun;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSuppressionTuning1E:
+                case FlashDataRecordIdentifier.UstRecord:
                     return TestType.Ust;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeMausScreen1E:
+                case FlashDataRecordIdentifier.MausRecord:
                     return TestType.MausScreen;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeEtfScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeEtfScreen2E:
+                case FlashDataRecordIdentifier.EtfNonPerforatedRecord:
+                case FlashDataRecordIdentifier.EtfPerforatedRecord:
                     return TestType.Etf;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeTympScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeTympScreen2E:
+                case FlashDataRecordIdentifier.TympRecord:
+                case FlashDataRecordIdentifier.EtfPatulousRecord:
                     return TestType.Tymp;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeMireScreen1E:
+                case FlashDataRecordIdentifier.MireRecord:
                     return TestType.Mire;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeBasdScreen1E:
+                case FlashDataRecordIdentifier.BasdRecord:
                     return TestType.Basd;
             }
 

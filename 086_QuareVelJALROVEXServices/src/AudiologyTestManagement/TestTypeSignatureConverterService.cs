@@ -23,99 +23,99 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
             {
                 // Kinds from the "AbrTestType", "OaeTestType" and "OaeTestFreq...Missing2"
                 // families map to AccuScreen3 signatures. Their neighbours map to CybeVo ones.
-                case FlashDataRecordIdentifier.FlashRecordAbrTestTypeAbrScreen1E:
+                case FlashDataRecordIdentifier.AbrScreeningRecord:
                     return TestTypeSignatures.AccuScreen3AbrScreening;
 
-                case FlashDataRecordIdentifier.FlashRecordOaeTestTypeDpoaeScreen1E:
+                case FlashDataRecordIdentifier.DpoaeScreeningRecord:
                     return TestTypeSignatures.AccuScreen3DpoaeScreening;
 
-                case FlashDataRecordIdentifier.FlashRecordOaeTestFreqTypeScreenMissing2:
+                case FlashDataRecordIdentifier.TeoaeScreeningRecord:
                     return TestTypeSignatures.AccuScreen3TeoaeScreening;
 
                 // The versioned OAE level kind shares its signature with the unversioned level
                 // kinds below. Its category is Dpoae, while theirs is DpoaeThreshold.
-                case FlashDataRecordIdentifier.FlashRecordEchoTestOaeLevelTypeVersion:
+                case FlashDataRecordIdentifier.DpoaeDiagnosticRecord:
                     return TestTypeSignatures.CybeVoDpoae;
 
-                case FlashDataRecordIdentifier.FlashRecordEchoTestOaeLevelType:
-                case FlashDataRecordIdentifier.FlashRecordEchoTestOaeLevelTypeBasic:
+                case FlashDataRecordIdentifier.DpoaeFineStructureRecord:
+                case FlashDataRecordIdentifier.DpoaeQuickRecord:
                     return TestTypeSignatures.CybeVoDpoae;
 
                 // The compact threshold kind is the only OAE level kind with the threshold
                 // signature.
-                case FlashDataRecordIdentifier.FlashRecordEchoTestThresholdTypeCompact:
+                case FlashDataRecordIdentifier.DpoaeThresholdRecord:
                     return TestTypeSignatures.CybeVoDpoaeThreshold;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeMagicScreen1E:
+                case FlashDataRecordIdentifier.MagicScreenRecord:
                     return TestTypeSignatures.CybeVoMagicScreen;
 
-                case FlashDataRecordIdentifier.FlashRecordAbrTestNormalType2Version:
-                case FlashDataRecordIdentifier.FlashRecordAbrTestNormalType2VersionMissing:
-                case FlashDataRecordIdentifier.FlashRecordAbrTestType2Version:
-                case FlashDataRecordIdentifier.FlashRecordAbrTestType2VersionMissing:
+                case FlashDataRecordIdentifier.ReflexRecord:
+                case FlashDataRecordIdentifier.ReflexDecayRecord:
+                case FlashDataRecordIdentifier.ReflexLatencyRecord:
+                case FlashDataRecordIdentifier.EReflexRecord:
                     return TestTypeSignatures.CybeVoReflex;
 
                 // The category converter maps this kind to Pta, but it gets the MagicAudio
                 // signature, not CybeVoPta.
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAudioScreen1E:
+                case FlashDataRecordIdentifier.MagicAudioRecord:
                     return TestTypeSignatures.CybeVoMagicAudio;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSun1E:
+                case FlashDataRecordIdentifier.SunRecord:
                     return TestTypeSignatures.CybeVoSun;
 
-                case FlashDataRecordIdentifier.FlashRecordOaeTestFreqTypeScreen:
+                case FlashDataRecordIdentifier.TeoaeQuickRecord:
                     return TestTypeSignatures.CybeVoTeoaeScreening;
 
-                case FlashDataRecordIdentifier.FlashRecordOaeTestFreqTypeScreenMissing1:
+                case FlashDataRecordIdentifier.TeoaeDiagnosticRecord:
                     return TestTypeSignatures.CybeVoTeoaeDiagnostic;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSpeech1E:
+                case FlashDataRecordIdentifier.PtaRecord:
                     return TestTypeSignatures.CybeVoPta;
 
                 // AbrScreen1E is the only ABR screen kind with this signature. The 2E, 3E and SRT
                 // kinds share CybeVoAbr.
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAbrScreen1E:
+                case FlashDataRecordIdentifier.AlgoAbrRecord:
                     return TestTypeSignatures.Algo7IAabr;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAbrScreen2E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAbrScreen3E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSrtAbrScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSrtAbrScreen2E:
+                case FlashDataRecordIdentifier.AbrRecord:
+                case FlashDataRecordIdentifier.QuickAbrRecord:
+                case FlashDataRecordIdentifier.EAbrRecord:
+                case FlashDataRecordIdentifier.ECochGRecord:
                     return TestTypeSignatures.CybeVoAbr;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAssrScreen1E:
+                case FlashDataRecordIdentifier.AssrRecord:
                     return TestTypeSignatures.CybeVoAssr;
 
                 // The combined audio/ASSR screen has its own signature, separate from
                 // CybeVoAssr.
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeAudioScreenAssrScreen1E:
+                case FlashDataRecordIdentifier.AssrQuickRecord:
                     return TestTypeSignatures.PathAssrScreening;
 
                 // The suppression tuning and ultra-high speech kinds share one signature. Only
                 // suppression tuning has a category (Ust).
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeSuppressionTuning1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeUltHighSpeech1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeUltHighSpeech2E:
+                case FlashDataRecordIdentifier.UstRecord:
+                case FlashDataRecordIdentifier.LiveSpeechRecord:
+                case FlashDataRecordIdentifier.CdPlayerRecord:
                     return TestTypeSignatures.CybeVoUst;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTest2:
+                case FlashDataRecordIdentifier.MatchRecord:
                     return TestTypeSignatures.CybeVoMatch;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeMausScreen1E:
+                case FlashDataRecordIdentifier.MausRecord:
                     return TestTypeSignatures.CybeVoMaus;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeEtfScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeEtfScreen2E:
+                case FlashDataRecordIdentifier.EtfNonPerforatedRecord:
+                case FlashDataRecordIdentifier.EtfPerforatedRecord:
                     return TestTypeSignatures.CybeVoEtf;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeTympScreen1E:
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeTeoaeTympScreen2E:
+                case FlashDataRecordIdentifier.TympRecord:
+                case FlashDataRecordIdentifier.EtfPatulousRecord:
                     return TestTypeSignatures.CybeVoTymp;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeMireScreen1E:
+                case FlashDataRecordIdentifier.MireRecord:
                     return TestTypeSignatures.CybeVoMire;
 
-                case FlashDataRecordIdentifier.FlashRecordAudxTestTypeBasdScreen1E:
+                case FlashDataRecordIdentifier.BasdRecord:
                     return TestTypeSignatures.CybeVoBasd;
             }
 

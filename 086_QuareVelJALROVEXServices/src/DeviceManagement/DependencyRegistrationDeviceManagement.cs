@@ -38,7 +38,7 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsagDeviceSummaryService, AsagDeviceSummaryService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsagInstrumentTypeService, AsagInstrumentSignatureProviderService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideDeviceCapabilitiesService, DeviceCapabilitiesProviderService>();
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISynchronizationAsagDeviceService, AsagDeviceSynchronizationService>();
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISynchronizationAsagDeviceService, JalrovexDeviceSynchronizationService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IAsagDeviceSynchronizationContextFactoryService, AsagDeviceSynchronizationContextFactoryService>();
         }
 

@@ -23,7 +23,7 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     value = DeviceServiceResources.Common_OperationCancelledByUser;
                     break;
 
-                case DeviceErrorCode.DeviceDoesNotAllowCommunication:
+                case DeviceErrorCode.NoCommunicationLicense:
                     // The licence message and the distributor hint are joined with the platform
                     // newline, so the text spans two lines.
                     value = DeviceServiceResources.Device_NoCommunicationLicense + Environment.NewLine + DeviceServiceResources.Common_ContactDistributer;
@@ -33,19 +33,19 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     value = DeviceServiceResources.Device_WaitsForUserLogin;
                     break;
 
-                case DeviceErrorCode.DeviceMeasuringMode:
+                case DeviceErrorCode.DeviceInMeasuringMode:
                     value = DeviceServiceResources.Device_InMeaseringMode;
                     break;
 
-                case DeviceErrorCode.DeviceComError:
+                case DeviceErrorCode.CommunicationError:
                     value = DeviceServiceResources.Device_CommunicationError;
                     break;
 
-                case DeviceErrorCode.DeviceFlashProcessingError:
+                case DeviceErrorCode.FlashDataError:
                     value = DeviceServiceResources.Device_FlashDataError;
                     break;
 
-                case DeviceErrorCode.DeviceCommonError:
+                case DeviceErrorCode.CommonError:
                     value = DeviceServiceResources.Device_CommonError;
                     break;
             }

@@ -105,12 +105,12 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     // the device answered but returned no bytes.
                     if (!operationSucceeded)
                     {
-                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Failure;
+                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.DownloadFailed;
                         continue;
                     }
                     if (photoRawData == null || !photoRawData.Any())
                     {
-                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.NotFound;
+                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.EmptyRawData;
                         continue;
                     }
 
@@ -126,7 +126,7 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     // unchanged.
                     dataExchangeResultSet.AddEntity(photoFreeTextCommentFlashRecord);
 
-                    downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Success;
+                    downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Successful;
                 }
                 // Reached only if the loop finished; an empty list means no comment qualified.
                 return (true, resultList);
@@ -199,14 +199,14 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                         // and the result is Unknown, so a failed check never causes an upload.
                         if (!operationSucceeded || !hasPhoto.HasValue)
                         {
-                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Unknown;
+                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.UploadFailed;
                             continue;
                         }
                         if (hasPhoto.GetValueOrDefault())
                         {
                             // The device already has a photo for this id, so it is Omitted. Only
                             // forceUpload overwrites it.
-                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Omitted;
+                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Skipped;
                             continue;
                         }
                     }
@@ -216,11 +216,11 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     var operationSucceeded2 = await _commentPhotoDeviceCommunicationProviderService.SendDeviceCommentPhotoAsync(communicationChannelService, photoFreeTextCommentFlashRecord.PrimaryRecordId.Value, photoFreeTextCommentFlashRecord.PhotoRawData, cancellationToken);
                     if (!operationSucceeded2)
                     {
-                        uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Failure;
+                        uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.UploadFailed;
                         continue;
                     }
 
-                    uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Success;
+                    uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Successful;
                 }
                 return (true, resultList);
             }

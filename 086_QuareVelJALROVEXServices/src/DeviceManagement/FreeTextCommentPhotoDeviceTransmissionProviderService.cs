@@ -112,7 +112,7 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
 
                         if (hasEntryInDatabase)
                         {
-                            downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Omitted;
+                            downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Skipped;
                             continue;
                         }
                     }
@@ -122,19 +122,19 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     var (operationSucceeded, photoRawData) = await _commentPhotoDeviceCommunicationProviderService.GetDeviceCommentPhotoAsync(communicationChannelService, freeTextComment.Id, cancellationToken);
                     if (!operationSucceeded)
                     {
-                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Failure;
+                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.DownloadFailed;
                         continue;
                     }
                     if (photoRawData == null || !photoRawData.Any())
                     {
-                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.NotFound;
+                        downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.EmptyRawData;
                         continue;
                     }
 
                     //Add to result set
                     freeTextComment.PhotoRawData = photoRawData;
 
-                    downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Success;
+                    downloadResultInformation.TransmissionResult = CommentPhotoDeviceDownloadResultStateType.Successful;
                 }
                 return (true, resultList);
             }
@@ -201,12 +201,12 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                         // device state.
                         if (!operationSucceeded || !hasPhoto.HasValue)
                         {
-                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Unknown;
+                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.UploadFailed;
                             continue;
                         }
                         if (hasPhoto.GetValueOrDefault())
                         {
-                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Omitted;
+                            uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Skipped;
                             continue;
                         }
                     }
@@ -216,11 +216,11 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                     var operationSucceeded2 = await _commentPhotoDeviceCommunicationProviderService.SendDeviceCommentPhotoAsync(communicationChannelService, freeTextComment.Id, freeTextComment.PhotoRawData, cancellationToken);
                     if (!operationSucceeded2)
                     {
-                        uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Failure;
+                        uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.UploadFailed;
                         continue;
                     }
 
-                    uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Success;
+                    uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.Successful;
                 }
                 return (true, resultList);
             }

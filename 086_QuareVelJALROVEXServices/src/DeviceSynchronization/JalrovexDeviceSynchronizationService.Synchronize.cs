@@ -47,7 +47,7 @@ internal partial class JalrovexDeviceSynchronizationService
                 await _communicationChannelFactoryService.GetWhenAvailable(asagSynchronizationContext.DeviceConnectionString, cancellationToken);
             var communicationChannel = asagSynchronizationContext.CommunicationChannelService;
             if (communicationChannel == null
-                || await _deviceReadinessVerificationService.VerifyAsync(communicationChannel, messageContainerId, cancellationToken) != DeviceErrorCode.NoError)
+                || await _deviceReadinessVerificationService.VerifyAsync(communicationChannel, messageContainerId, cancellationToken) != DeviceErrorCode.None)
                 return Fail(messageContainerId, synchronizationSummaryData);
 
             ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.CheckingDeviceFirmware);
@@ -66,7 +66,7 @@ internal partial class JalrovexDeviceSynchronizationService
             ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.InitializingCommunication);
             await _jalrovexCommunicationOptionsSetupService.ApplyOptionsAsync(communicationChannel, messageContainerId, cancellationToken);
             var (deviceInformation, deviceInformationResult) = await _jalrovexDeviceInformationService.TryGetAsync(communicationChannel, cancellationToken);
-            if (deviceInformation == null || deviceInformationResult != DeviceErrorCode.NoError)
+            if (deviceInformation == null || deviceInformationResult != DeviceErrorCode.None)
                 return Fail(messageContainerId, synchronizationSummaryData);
             asagDevice = deviceInformation;
             synchronizationSummaryData.AsagDevice = asagDevice;
@@ -123,7 +123,7 @@ internal partial class JalrovexDeviceSynchronizationService
         catch (OperationCanceledException)
         {
             ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.Cancelling);
-            synchronizationMessages.Add(JalrovexDeviceDataSynchronizationCategory.Failed, StringResources.DeviceSynchronization_OperationCancelled1
+            synchronizationMessages.Add(JalrovexDeviceDataSynchronizationCategory.DeviceGeneralError, StringResources.DeviceSynchronization_OperationCancelled1
                 + Environment.NewLine + StringResources.DeviceSynchronization_OperationCancelled2);
             return Fail(messageContainerId, synchronizationSummaryData);
         }

@@ -236,14 +236,14 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
                 .CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerId);
 
             synchronizationMessage
-                .Add(JalrovexDeviceDataSynchronizationCategory.Failed, StringResources.DeviceSynchronization_OperationCancelled1
+                .Add(JalrovexDeviceDataSynchronizationCategory.DeviceGeneralError, StringResources.DeviceSynchronization_OperationCancelled1
                     + Environment.NewLine + StringResources.DeviceSynchronization_OperationCancelled2);
 
             // indicate that operation has failed
             _messagingContainerManager
                 .SetSummary(
                     messageContainerId,
-                    JalrovexDeviceSynchronizationSummary.Failed,
+                    JalrovexDeviceSynchronizationSummary.DeviceSynchronizationFailed,
                     synchronizationSummaryData, false);
 
             #endregion
@@ -254,7 +254,7 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
             _messagingContainerManager
                 .SetSummary(
                     messageContainerId,
-                    JalrovexDeviceSynchronizationSummary.Failed,
+                    JalrovexDeviceSynchronizationSummary.DeviceSynchronizationFailed,
                     synchronizationSummaryData, false);
         }
 
@@ -282,7 +282,7 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
                 _jalrovexFirmwareUploadService.UploadAsync(jalrovexDeviceSynchronizationContext, firmwarePackage, deviceStorageInformation, cancellationToken);
 
             // check if update was successful
-            if (firmwareUpdateSucceeded != DeviceErrorCode.NoError)
+            if (firmwareUpdateSucceeded != DeviceErrorCode.None)
             {
                 // Unlike the docking station check, the summary data here is the device itself
                 // rather than a AsagDeviceSynchronizationSummaryData, and no category message
@@ -290,7 +290,7 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
                 _messagingContainerManager
                     .SetSummary(
                         jalrovexDeviceSynchronizationContext.MessageServiceContainerId,
-                        JalrovexDeviceSynchronizationSummary.Failed,
+                        JalrovexDeviceSynchronizationSummary.DeviceSynchronizationFailed,
                         jalrovexClient, false);
 
                 // Any error code other than NoError counts as a failed update; exceptions from

@@ -206,78 +206,74 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                     switch (flashRecordIdentifier)
                     {
                         // User
-                        case FlashDataRecordIdentifier.UserFlashRecord:
+                        case FlashDataRecordIdentifier.UserRecord:
                             IEnumerable<UserFlashRecord> userFlashRecords =
-                                _flashDataReaderService.Get<UserFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.UserFlashRecord });
+                                _flashDataReaderService.Get<UserFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.UserRecord });
                             IEnumerable<User> users = _userConverterService.Convert(userFlashRecords);
                             AppendDataExchangeResultSet(result, users);
                             break;
 
                         // Device
-                        case FlashDataRecordIdentifier.ExaminedApparatusInformationFlashRecord:
+                        case FlashDataRecordIdentifier.InstrumentInformation:
                             IEnumerable<DeviceInformationFlashRecord> deviceInformationFlashRecords =
-                                _flashDataReaderService.Get<DeviceInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.ExaminedApparatusInformationFlashRecord });
+                                _flashDataReaderService.Get<DeviceInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.InstrumentInformation });
                             IEnumerable<AsagDevice> devices = _deviceInformationConvertService.Convert(deviceInformationFlashRecords);
                             AppendDataExchangeResultSet(result, devices);
                             break;
 
                         // License
-                        case FlashDataRecordIdentifier.LicenseInformationFlashRecord:
+                        case FlashDataRecordIdentifier.LicenseInformation:
                             IEnumerable<LicenseInformationFlashRecord> deviceLicenseFlashRecords =
-                                _flashDataReaderService.Get<LicenseInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.LicenseInformationFlashRecord });
+                                _flashDataReaderService.Get<LicenseInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.LicenseInformation });
                             IEnumerable<License> licenses = _deviceLicenseConverterService.Convert(deviceLicenseFlashRecords);
                             AppendDataExchangeResultSet(result, licenses);
                             break;
 
                         // Patient
-                        case FlashDataRecordIdentifier.PatientInformationFlashRecord:
+                        case FlashDataRecordIdentifier.PatientRecord:
                             IEnumerable<PatientFlashRecord> patientFlashRecords =
-                                _flashDataReaderService.Get<PatientFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientInformationFlashRecord });
+                                _flashDataReaderService.Get<PatientFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientRecord });
                             IEnumerable<DtoPatientInformation> patients = _patientConverterService.Convert(patientFlashRecords);
                             AppendDataExchangeResultSet(result, patients);
                             break;
-                        case FlashDataRecordIdentifier.PatientTodoInformationFlashRecord:
+                        case FlashDataRecordIdentifier.PatientScreeningInformation:
                             IEnumerable<PatientTodoInformationFlashRecord> patientScreeningFlashRecords =
-                                _flashDataReaderService.Get<PatientTodoInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientTodoInformationFlashRecord });
+                                _flashDataReaderService.Get<PatientTodoInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientScreeningInformation });
                             IEnumerable<PatientScreeningInformation> patientScreenings = _patientScreeningInformationConverterService.Convert(patientScreeningFlashRecords);
                             AppendDataExchangeResultSet(result, patientScreenings);
                             break;
-                        case FlashDataRecordIdentifier.PatientStatusInformationFlashRecord:
+                        case FlashDataRecordIdentifier.PatientStatusRecord:
                             IEnumerable<PatientStatusInformationFlashRecord> patientStatusInformationFlashRecords =
-                                _flashDataReaderService.Get<PatientStatusInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientStatusInformationFlashRecord });
+                                _flashDataReaderService.Get<PatientStatusInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientStatusRecord });
                             IEnumerable<PatientStatusInformation> patientStatuses = _patientStatusInformationConverterService.Convert(patientStatusInformationFlashRecords);
                             AppendDataExchangeResultSet(result, patientStatuses);
                             break;
 
                         // Comment
-                        case FlashDataRecordIdentifier.FreeTextCommentFlashRecord:
+                        case FlashDataRecordIdentifier.FreeTextCommentRecord:
                             IEnumerable<FreeTextCommentFlashRecord> freeTextCommentFlashRecords =
-                                _flashDataReaderService.Get<FreeTextCommentFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.FreeTextCommentFlashRecord });
+                                _flashDataReaderService.Get<FreeTextCommentFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.FreeTextCommentRecord });
                             IEnumerable<FreeTextComment> freeTextComments = _freeTextCommentConverterService.Convert(freeTextCommentFlashRecords);
                             AppendDataExchangeResultSet(result, freeTextComments);
                             break;
-                        case FlashDataRecordIdentifier.PredefinedCommentAssociationFlashRecord:
+                        case FlashDataRecordIdentifier.PredefinedCommentAssociationRecord:
                             IEnumerable<PredefinedCommentAssociationFlashRecord> predefinedCommentAssociationFlashRecords =
-                                _flashDataReaderService.Get<PredefinedCommentAssociationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PredefinedCommentAssociationFlashRecord });
+                                _flashDataReaderService.Get<PredefinedCommentAssociationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PredefinedCommentAssociationRecord });
                             IEnumerable<PredefinedCommentAssociation> predefinedCommentAssociations = _predefinedCommentAssociationConverterService.Convert(predefinedCommentAssociationFlashRecords);
                             AppendDataExchangeResultSet(result, predefinedCommentAssociations);
                             break;
 
                         // Risk indicator
-                        case FlashDataRecordIdentifier.RiskIndicatorAssociationFlashRecord:
+                        case FlashDataRecordIdentifier.RiskIndicatorAssociationRecord:
                             IEnumerable<RiskIndicatorAssociationFlashRecord> patientRiskFactorFlashRecords =
-                                _flashDataReaderService.Get<RiskIndicatorAssociationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.RiskIndicatorAssociationFlashRecord });
+                                _flashDataReaderService.Get<RiskIndicatorAssociationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.RiskIndicatorAssociationRecord });
                             IEnumerable<PatientRiskIndicator> patientRiskFactors = _patientRiskFactorAssociationConverterService.Convert(patientRiskFactorFlashRecords);
                             AppendDataExchangeResultSet(result, patientRiskFactors);
                             break;
 
                         // To be ignored
-                        case FlashDataRecordIdentifier.TestSessionOverviewFlashRecord:
-                        case FlashDataRecordIdentifier.AnalysisInformationFlashRecord:
-                        case FlashDataRecordIdentifier.AnaliticsRecord:
-                        case FlashDataRecordIdentifier.SoftwareSecretAgreeFlashRecord:
-                        case FlashDataRecordIdentifier.SoftwareSecretIdFlashRecord:
-                        case FlashDataRecordIdentifier.SoftwareSecretOkFlashRecord:
+                        case FlashDataRecordIdentifier.MessageOfTheDayRecord:
+                        case FlashDataRecordIdentifier.IgnoreMeRecord:
                             break;
 
                         // Other (eventually test details)
@@ -359,9 +355,9 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                         // The cast unboxes the converter's object. It works only if the converter
                         // returns null or a boxed value of exactly T, for example a boxed byte
                         // when T is byte. Any other boxed type throws InvalidCastException.
-                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Byte, flashDataField.RawData);
+                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt8, flashDataField.RawData);
                     case TypeCode.SByte:
-                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.SByte, flashDataField.RawData);
+                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int8, flashDataField.RawData);
                     case TypeCode.UInt16:
                         return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt16, flashDataField.RawData);
                     case TypeCode.UInt32:
@@ -375,11 +371,11 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                     case TypeCode.Int64:
                         return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, flashDataField.RawData);
                     case TypeCode.Decimal:
-                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, flashDataField.RawData);
+                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData);
                     case TypeCode.Double:
                         return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, flashDataField.RawData);
                     case TypeCode.Single:
-                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, flashDataField.RawData);
+                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData);
                     default: throw new InvalidOperationException($"Type {typeof(T)} is not supported!");
                 }
             }
@@ -438,7 +434,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                     .SelectMany(t =>
                         t?.GetCustomAttributes(typeof(DataExchangeRecordAttribute), false)
                             .Cast<DataExchangeRecordAttribute>()
-                            .Where(dra => dra != null && dra.DataExchangeSystem == DataExchangeSystem.Annam && dra.Identifier != null)
+                            .Where(dra => dra != null && dra.DataExchangeSystem == DataExchangeSystem.PathFlashDataRecord && dra.Identifier != null)
                             .Select(dra => new { FlashRecordIdentifier = (FlashDataRecordIdentifier)Convert.ToUInt32(dra.Identifier), Type = t })
                     )
                     .Where(k => k != null && k.Type != null)

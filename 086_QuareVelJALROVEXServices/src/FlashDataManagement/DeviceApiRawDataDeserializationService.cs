@@ -53,7 +53,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
         /// </summary>
         public IDataExchangeResultSet Deserialize(byte[] deviceRawData)
         {
-            if (!_flashDataLoadService.TryLoad(deviceRawData, out var flashData))
+            if (!_flashDataLoadService.TryLoad(deviceRawData, false, out var flashData))
             {
                 throw new InvalidOperationException("Raw data can't be transformed into flash data format.");
             }
@@ -81,23 +81,23 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * Tests
                      */
                     // 32991
-                    case FlashDataRecordIdentifier.AudiometerTestResult:
+                    case FlashDataRecordIdentifier.DpoaeScreeningPreset:
                         // AudiometerTestResult records are read with the
                         // Type1077DpoaeScreeningPreset layout, so the case name and the record
                         // type differ.
-                        var audiometerTestResultRecords = _flashDataReaderService.Get<Type1077DpoaeScreeningPreset>(flashData, FlashDataRecordIdentifier.AudiometerTestResult);
+                        var audiometerTestResultRecords = _flashDataReaderService.Get<Type1077DpoaeScreeningPreset>(flashData, new[] { FlashDataRecordIdentifier.DpoaeScreeningPreset });
                         AppendDataExchangeResultSet(result, audiometerTestResultRecords);
                         break;
 
                     /*
                      * User
                      */
-                    case FlashDataRecordIdentifier.UserFlashRecord:
-                        var userFlashRecords = _flashDataReaderService.Get<UserFlashRecord>(flashData, FlashDataRecordIdentifier.UserFlashRecord);
+                    case FlashDataRecordIdentifier.UserRecord:
+                        var userFlashRecords = _flashDataReaderService.Get<UserFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.UserRecord });
                         AppendDataExchangeResultSet(result, userFlashRecords);
                         break;
-                    case FlashDataRecordIdentifier.UserProfileFlashRecord:
-                        var userProfileFlashRecords = _flashDataReaderService.Get<UserProfileFlashRecord>(flashData, FlashDataRecordIdentifier.UserProfileFlashRecord);
+                    case FlashDataRecordIdentifier.UserProfile:
+                        var userProfileFlashRecords = _flashDataReaderService.Get<UserProfileFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.UserProfile });
                         AppendDataExchangeResultSet(result, userProfileFlashRecords);
                         break;
 
@@ -106,13 +106,13 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * Site
                      */
                     // 41216
-                    case FlashDataRecordIdentifier.FacilityFlashRecord:
-                        var facilityFlashRecords = _flashDataReaderService.Get<FacilityFlashRecord>(flashData, FlashDataRecordIdentifier.FacilityFlashRecord);
+                    case FlashDataRecordIdentifier.FacilityRecord:
+                        var facilityFlashRecords = _flashDataReaderService.Get<FacilityFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.FacilityRecord });
                         AppendDataExchangeResultSet(result, facilityFlashRecords);
                         break;
                     // 41472
-                    case FlashDataRecordIdentifier.LocationTypeFlashRecord:
-                        var locationTypeFlashRecords = _flashDataReaderService.Get<LocationTypeFlashRecord>(flashData, FlashDataRecordIdentifier.LocationTypeFlashRecord);
+                    case FlashDataRecordIdentifier.LocationTypeRecord:
+                        var locationTypeFlashRecords = _flashDataReaderService.Get<LocationTypeFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.LocationTypeRecord });
                         AppendDataExchangeResultSet(result, locationTypeFlashRecords);
                         break;
 
@@ -120,13 +120,13 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * Device
                      */
                     // 30464
-                    case FlashDataRecordIdentifier.DeviceInformationFlashRecord:
-                        var deviceInformationRecords = _flashDataReaderService.Get<DeviceInformationFlashRecord>(flashData, FlashDataRecordIdentifier.DeviceInformationFlashRecord);
+                    case FlashDataRecordIdentifier.InstrumentInformation:
+                        var deviceInformationRecords = _flashDataReaderService.Get<DeviceInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.InstrumentInformation });
                         AppendDataExchangeResultSet(result, deviceInformationRecords);
                         break;
                     // 41056
-                    case FlashDataRecordIdentifier.DeviceConfigurationFlashRecord:
-                        var deviceConfigurationRecords = _flashDataReaderService.Get<DeviceConfigurationFlashRecord>(flashData, FlashDataRecordIdentifier.DeviceConfigurationFlashRecord);
+                    case FlashDataRecordIdentifier.InstrumentConfiguration:
+                        var deviceConfigurationRecords = _flashDataReaderService.Get<DeviceConfigurationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.InstrumentConfiguration });
                         AppendDataExchangeResultSet(result, deviceConfigurationRecords);
                         break;
 
@@ -134,10 +134,10 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * License
                      */
                     // 53248
-                    case FlashDataRecordIdentifier.LicenseInformationFlashRecord:
+                    case FlashDataRecordIdentifier.LicenseInformation:
                         // Licence records are not appended as read; they first go through the
                         // licence converter, and only its output is added.
-                        var licenseInformationRecords = _flashDataReaderService.Get<LicenseInformationFlashRecord>(flashData, FlashDataRecordIdentifier.LicenseInformationFlashRecord);
+                        var licenseInformationRecords = _flashDataReaderService.Get<LicenseInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.LicenseInformation });
                         var deviceLicenseRecords = _deviceLicenseConverterService.Convert(licenseInformationRecords);
                         AppendDataExchangeResultSet(result, deviceLicenseRecords);
                         break;
@@ -146,8 +146,8 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * RiskIndicator
                      */
                     // 30720
-                    case FlashDataRecordIdentifier.RiskIndicatorFlashRecord:
-                        var riskIndicatorRecords = _flashDataReaderService.Get<RiskIndicatorFlashRecord>(flashData, FlashDataRecordIdentifier.RiskIndicatorFlashRecord);
+                    case FlashDataRecordIdentifier.RiskIndicatorRecord:
+                        var riskIndicatorRecords = _flashDataReaderService.Get<RiskIndicatorFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.RiskIndicatorRecord });
                         AppendDataExchangeResultSet(result, riskIndicatorRecords);
                         break;
 
@@ -155,8 +155,8 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * Comment
                      */
                     // 29696
-                    case FlashDataRecordIdentifier.PredefinedCommentFlashRecord:
-                        var predefinedCommentRecords = _flashDataReaderService.Get<PredefinedCommentFlashRecord>(flashData, FlashDataRecordIdentifier.PredefinedCommentFlashRecord);
+                    case FlashDataRecordIdentifier.PredefinedCommentRecord:
+                        var predefinedCommentRecords = _flashDataReaderService.Get<PredefinedCommentFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PredefinedCommentRecord });
                         AppendDataExchangeResultSet(result, predefinedCommentRecords);
                         break;
 
@@ -165,23 +165,23 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      */
 
                     // 41040
-                    case FlashDataRecordIdentifier.PatientConfigurationFlashRecord:
-                        var patientConfigurationRecords = _flashDataReaderService.Get<PatientConfigurationFlashRecord>(flashData, FlashDataRecordIdentifier.PatientConfigurationFlashRecord);
+                    case FlashDataRecordIdentifier.PatientFieldSetupRecord:
+                        var patientConfigurationRecords = _flashDataReaderService.Get<PatientConfigurationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientFieldSetupRecord });
                         AppendDataExchangeResultSet(result, patientConfigurationRecords);
                         break;
                     // 28928
-                    case FlashDataRecordIdentifier.PatientFlashRecord:
-                        var patientFlashRecords = _flashDataReaderService.Get<PatientFlashRecord>(flashData, FlashDataRecordIdentifier.PatientFlashRecord);
+                    case FlashDataRecordIdentifier.PatientRecord:
+                        var patientFlashRecords = _flashDataReaderService.Get<PatientFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientRecord });
                         AppendDataExchangeResultSet(result, patientFlashRecords);
                         break;
                     // 30752
-                    case FlashDataRecordIdentifier.PatientTodoInformationFlashRecord:
-                        var patientTodoInformationFlashRecords = _flashDataReaderService.Get<PatientTodoInformationFlashRecord>(flashData, FlashDataRecordIdentifier.PatientTodoInformationFlashRecord);
+                    case FlashDataRecordIdentifier.PatientScreeningInformation:
+                        var patientTodoInformationFlashRecords = _flashDataReaderService.Get<PatientTodoInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientScreeningInformation });
                         AppendDataExchangeResultSet(result, patientTodoInformationFlashRecords);
                         break;
                     // 53504
-                    case FlashDataRecordIdentifier.PatientStatusInformationFlashRecord:
-                        var patientStatusInformationFlashRecords = _flashDataReaderService.Get<PatientStatusInformationFlashRecord>(flashData, FlashDataRecordIdentifier.PatientStatusInformationFlashRecord);
+                    case FlashDataRecordIdentifier.PatientStatusRecord:
+                        var patientStatusInformationFlashRecords = _flashDataReaderService.Get<PatientStatusInformationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PatientStatusRecord });
                         AppendDataExchangeResultSet(result, patientStatusInformationFlashRecords);
                         break;
 
@@ -189,13 +189,13 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * Comment
                      */
                     // 29952
-                    case FlashDataRecordIdentifier.FreeTextCommentFlashRecord:
-                        var freeTextCommentFlashRecords = _flashDataReaderService.Get<FreeTextCommentFlashRecord>(flashData, FlashDataRecordIdentifier.FreeTextCommentFlashRecord);
+                    case FlashDataRecordIdentifier.FreeTextCommentRecord:
+                        var freeTextCommentFlashRecords = _flashDataReaderService.Get<FreeTextCommentFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.FreeTextCommentRecord });
                         AppendDataExchangeResultSet(result, freeTextCommentFlashRecords);
                         break;
                     // 30208
-                    case FlashDataRecordIdentifier.PredefinedCommentAssociationFlashRecord:
-                        var predefinedCommentAssociationFlashRecords = _flashDataReaderService.Get<PredefinedCommentAssociationFlashRecord>(flashData, FlashDataRecordIdentifier.PredefinedCommentAssociationFlashRecord);
+                    case FlashDataRecordIdentifier.PredefinedCommentAssociationRecord:
+                        var predefinedCommentAssociationFlashRecords = _flashDataReaderService.Get<PredefinedCommentAssociationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.PredefinedCommentAssociationRecord });
                         AppendDataExchangeResultSet(result, predefinedCommentAssociationFlashRecords);
                         break;
 
@@ -203,16 +203,16 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      * RiskIndicator
                      */
                     // 30736
-                    case FlashDataRecordIdentifier.RiskIndicatorAssociationFlashRecord:
-                        var riskIndicatorAssociationFlashRecords = _flashDataReaderService.Get<RiskIndicatorAssociationFlashRecord>(flashData, FlashDataRecordIdentifier.RiskIndicatorAssociationFlashRecord);
+                    case FlashDataRecordIdentifier.RiskIndicatorAssociationRecord:
+                        var riskIndicatorAssociationFlashRecords = _flashDataReaderService.Get<RiskIndicatorAssociationFlashRecord>(flashData, new[] { FlashDataRecordIdentifier.RiskIndicatorAssociationRecord });
                         AppendDataExchangeResultSet(result, riskIndicatorAssociationFlashRecords);
                         break;
 
                     // 32980
-                    case FlashDataRecordIdentifier.AlgoAbrTestInformationFlashRecord:
+                    case FlashDataRecordIdentifier.AlgoAbrRecord:
                         // This case shares the flow of the others: the records are read by their
                         // identifier and appended unchanged.
-                        var testInformationRecords = _flashDataReaderService.Get<AlgoAbrTestInformation>(flashData, FlashDataRecordIdentifier.AlgoAbrTestInformationFlashRecord);
+                        var testInformationRecords = _flashDataReaderService.Get<AlgoAbrTestInformation>(flashData, new[] { FlashDataRecordIdentifier.AlgoAbrRecord });
                         AppendDataExchangeResultSet(result, testInformationRecords);
                         break;
                 }
@@ -254,31 +254,31 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                     // Each TypeCode maps to a DataExchangeDataType of the same width and sign.
                     // Boolean and Char have no case and fall to the default throw.
                     case TypeCode.Byte:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Byte, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt8, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.SByte:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.SByte, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int8, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.UInt16:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UShort, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt16, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.UInt32:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt32, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.UInt64:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.ULong, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt64, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Int16:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Short, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int16, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Int32:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int32, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Int64:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Long, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Decimal:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Double:
                         value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, dataCardDownloadTransactionDataFieldRecord!.RawData!);
@@ -287,7 +287,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                         // Single is decoded as Decimal, not as its own type, so the unboxing cast
                         // at the end only succeeds if the converter returns a boxed float for that
                         // input.
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     default:
                         throw new InvalidOperationException($"Type {typeof(T)} is not supported!");
@@ -315,7 +315,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
             }
 
             // Only text types are accepted here; numeric fields go through the generic overload.
-            if (dataExchangeDataType != DataExchangeDataType.Char && dataExchangeDataType != DataExchangeDataType.String)
+            if (dataExchangeDataType != DataExchangeDataType.StringAscii && dataExchangeDataType != DataExchangeDataType.String)
             {
                 throw new ArgumentOutOfRangeException(nameof(dataExchangeDataType));
             }

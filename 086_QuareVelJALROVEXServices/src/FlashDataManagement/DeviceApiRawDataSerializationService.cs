@@ -172,11 +172,11 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement {
 				switch (Type.GetTypeCode(typeof(T))) {
 
 					case TypeCode.Byte:
-						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.Byte, value);
+						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.UInt8, value);
 						break;
 
 					case TypeCode.SByte:
-						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.SByte, value);
+						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.Int8, value);
 						break;
 
 					case TypeCode.UInt16:
@@ -204,7 +204,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement {
 						break;
 
 					case TypeCode.Decimal:
-						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.Decimal, value);
+						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.Float, value);
 						break;
 
 					case TypeCode.Double:
@@ -212,7 +212,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement {
 						break;
 
 					case TypeCode.Single:
-						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.Decimal, value);
+						data = _pcToFlashDataConversionService.GetByteArray(DataExchangeDataType.Float, value);
 						break;
 
 					default:

@@ -191,81 +191,81 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
 
                     switch (flashDataRecordIdentifier)
                     {
-                        case FlashDataRecordIdentifier.User:
+                        case FlashDataRecordIdentifier.UserRecord:
                         {
                             // Each case asks the reader only for its own identifier, so every
                             // iteration reads a disjoint set of records.
                             var flashRecords = _flashDataReaderService.Get<UserFlashRecord>(flashData,
-                                new[] {FlashDataRecordIdentifier.User});
+                                new[] {FlashDataRecordIdentifier.UserRecord});
                             var entities = _userConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
                             break;
-                        case FlashDataRecordIdentifier.DeviceInfo:
+                        case FlashDataRecordIdentifier.InstrumentInformation:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<DeviceInformationFlashRecord>(flashData,
-                                    new[] {FlashDataRecordIdentifier.DeviceInfo});
+                                    new[] {FlashDataRecordIdentifier.InstrumentInformation});
                             var entities = _deviceInformationConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
 
                             break;
-                        case FlashDataRecordIdentifier.LicenseInfo:
+                        case FlashDataRecordIdentifier.LicenseInformation:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<LicenseInformationFlashRecord>(flashData,
-                                    new[] {FlashDataRecordIdentifier.LicenseInfo});
+                                    new[] {FlashDataRecordIdentifier.LicenseInformation});
                             var entities = _deviceLicenseConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
                             break;
-                        case FlashDataRecordIdentifier.PatientInfo:
+                        case FlashDataRecordIdentifier.PatientRecord:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<PatientFlashRecord>(flashData,
-                                    new[] { FlashDataRecordIdentifier.PatientInfo });
+                                    new[] { FlashDataRecordIdentifier.PatientRecord });
                             var entities = _patientConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
 
                             break;
-                        case FlashDataRecordIdentifier.PatientStatusInfo:
+                        case FlashDataRecordIdentifier.PatientStatusRecord:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<PatientStatusInformationFlashRecord>(flashData,
-                                    new[] { FlashDataRecordIdentifier.PatientStatusInfo });
+                                    new[] { FlashDataRecordIdentifier.PatientStatusRecord });
                             var entities = _patientStatusInformationConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
 
                             break;
-                        case FlashDataRecordIdentifier.FreeTextComment:
+                        case FlashDataRecordIdentifier.FreeTextCommentRecord:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<FreeTextCommentFlashRecord>(flashData,
-                                    new[] { FlashDataRecordIdentifier.FreeTextComment });
+                                    new[] { FlashDataRecordIdentifier.FreeTextCommentRecord });
                             var entities = _freeTextCommentConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
 
                             break;
-                        case FlashDataRecordIdentifier.PredefinedCommentAssociation:
+                        case FlashDataRecordIdentifier.PredefinedCommentAssociationRecord:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<PredefinedCommentAssociationFlashRecord>(flashData,
-                                    new[] { FlashDataRecordIdentifier.PredefinedCommentAssociation });
+                                    new[] { FlashDataRecordIdentifier.PredefinedCommentAssociationRecord });
                             var entities = _predefinedCommentAssociationConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
 
                             break;
 
-                        case FlashDataRecordIdentifier.RiskIndicatorAssociation:
+                        case FlashDataRecordIdentifier.RiskIndicatorAssociationRecord:
                         {
                             var flashRecords =
                                 _flashDataReaderService.Get<RiskIndicatorAssociationFlashRecord>(flashData,
-                                    new[] { FlashDataRecordIdentifier.RiskIndicatorAssociation });
+                                    new[] { FlashDataRecordIdentifier.RiskIndicatorAssociationRecord });
                             var entities = _patientRiskFactorAssociationConverterService.Convert(flashRecords);
                             AppendDataExchangeResultSet(dataExchangeResultSet, entities);
                         }
@@ -273,14 +273,8 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                             break;
                         // These identifiers are dropped silently with no log entry, unlike unknown
                         // identifiers in the default branch.
-                        case FlashDataRecordIdentifier.DeviceCapabilities:
-                        case FlashDataRecordIdentifier.Pattern:
-                        case FlashDataRecordIdentifier.PatientIdentifier:
-                        case FlashDataRecordIdentifier.AddUpTemporaryFile:
-                        case FlashDataRecordIdentifier.AddUpTemporaryFilePermanentPartAppending:
-                        case FlashDataRecordIdentifier.UpdateTemporaryFile:
-                        case FlashDataRecordIdentifier.UpdateTemporaryFilePermanentFileRecordIdChanging:
-                        case FlashDataRecordIdentifier.UpdateTemporaryFilePermanentFilePartUpdating:
+                        case FlashDataRecordIdentifier.MessageOfTheDayRecord:
+                        case FlashDataRecordIdentifier.IgnoreMeRecord:
                             // Nop. Those records are not supported on PC side due to FAT file size limitations.
                             break;
                         default:
@@ -349,17 +343,17 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
             var value = typeof(T).IsPrimitive && !typeof(T).IsEnum
                 ? Type.GetTypeCode(typeof(T)) switch
                 {
-                     TypeCode.Byte => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Byte, flashDataField.RawData),
-                     TypeCode.SByte => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Sbyte, flashDataField.RawData),
-                     TypeCode.UInt16 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Ushort, flashDataField.RawData),
-                     TypeCode.UInt32 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Uint, flashDataField.RawData),
-                     TypeCode.UInt64 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Ulong, flashDataField.RawData),
-                     TypeCode.Int16 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Short, flashDataField.RawData),
-                     TypeCode.Int32 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int, flashDataField.RawData),
-                     TypeCode.Int64 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Long, flashDataField.RawData),
-                     TypeCode.Decimal => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, flashDataField.RawData),
+                     TypeCode.Byte => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt8, flashDataField.RawData),
+                     TypeCode.SByte => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int8, flashDataField.RawData),
+                     TypeCode.UInt16 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt16, flashDataField.RawData),
+                     TypeCode.UInt32 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt32, flashDataField.RawData),
+                     TypeCode.UInt64 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt64, flashDataField.RawData),
+                     TypeCode.Int16 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int16, flashDataField.RawData),
+                     TypeCode.Int32 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int32, flashDataField.RawData),
+                     TypeCode.Int64 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, flashDataField.RawData),
+                     TypeCode.Decimal => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData),
                      TypeCode.Double => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, flashDataField.RawData),
-                     TypeCode.Single => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Decimal, flashDataField.RawData),
+                     TypeCode.Single => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData),
                     _ => throw new InvalidOperationException($"Type {typeof(T)} is not supported!")
                 }
                 : throw new InvalidOperationException($"Type {typeof(T)} is not supported!");
@@ -379,7 +373,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
 
             // Only the two string data types are accepted. The check runs before any parsing, so a
             // wrong type fails even for unreadable data.
-            if (dataExchangeDataType != DataExchangeDataType.String && dataExchangeDataType != DataExchangeDataType.DoublePrecisionString)
+            if (dataExchangeDataType != DataExchangeDataType.String && dataExchangeDataType != DataExchangeDataType.StringAscii)
             {
                 throw new ArgumentOutOfRangeException(nameof(dataExchangeDataType));
             }
@@ -407,12 +401,12 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
         {
             // ToDictionary throws ArgumentException if two listed types carry Asag attributes with
             // the same identifier, so every identifier may be claimed by only one type. Only
-            // attributes for DataExchangeSystem.Asag count, and inherited attributes are included
+            // attributes for DataExchangeSystem.PathFlashDataRecord count, and inherited attributes are included
             // as well.
             return DirectConversionTypes
                 .SelectMany(t => t?.GetCustomAttributes(typeof(DataExchangeRecordAttribute), true)
                     .Cast<DataExchangeRecordAttribute>()
-                    .Where(item => item != null && item.DataExchangeSystem == DataExchangeSystem.Asag && item.Identifier != null) 
+                    .Where(item => item != null && item.DataExchangeSystem == DataExchangeSystem.PathFlashDataRecord && item.Identifier != null) 
                     .Select(dra => new
 
                     {

@@ -618,7 +618,7 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 						// The nullable value is passed on as it is. This method does not decide
 						// how a null value is encoded.
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentByte, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.UInt8, value);
 						break;
 					}
 				case TypeCode.SByte:
@@ -630,19 +630,19 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 				case TypeCode.UInt16:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentInt16, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.UInt16, value);
 						break;
 					}
 				case TypeCode.UInt32:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentInt32, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.UInt32, value);
 						break;
 					}
 				case TypeCode.UInt64:
 					{
 						result = this._pcToFlashDataConversionService.GetByteArray(
-							QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentInt64, value);
+							QuareVel.DataExchange.Model.DataExchangeDataType.UInt64, value);
 						break;
 					}
 				case TypeCode.Int16:
@@ -665,7 +665,7 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 					}
 				case TypeCode.Decimal:
 					{
-						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Real,
+						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Float,
 							value);
 						break;
 					}
@@ -677,7 +677,7 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 					}
 				case TypeCode.Single:
 					{
-						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Real,
+						result = this._pcToFlashDataConversionService.GetByteArray(QuareVel.DataExchange.Model.DataExchangeDataType.Float,
 							value);
 						break;
 					}
@@ -695,13 +695,13 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 		if (value is Guid)
 		{
 			result = this._pcToFlashDataConversionService.GetByteArray(
-				QuareVel.DataExchange.Model.DataExchangeDataType.InstrumentGuid, value);
+				QuareVel.DataExchange.Model.DataExchangeDataType.Guid, value);
 		}
 		else if (value is DateTime)
 		{
 			// DateTime values are passed with the UTC date time data type.
 			result = this._pcToFlashDataConversionService.GetByteArray(
-				QuareVel.DataExchange.Model.DataExchangeDataType.UtcDateTime, value);
+				QuareVel.DataExchange.Model.DataExchangeDataType.DateTime, value);
 		}
 		else
 		{

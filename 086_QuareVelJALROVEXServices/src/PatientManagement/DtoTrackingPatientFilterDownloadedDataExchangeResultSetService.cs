@@ -38,7 +38,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
         }
 
         /// <summary>
-        /// The patient type check keeps a patient only if its type is Human or Vet and the device's
+        /// The patient type check keeps a patient only if its type is ManagedLocally or ManagedByTrackingSystem and the device's
         /// flags include that type. A patient with no Patient object never passes.
         /// </summary>
         public void Filter<T>(AsagDevice device, IDataExchangeResultSet sourceDataExchangeResultSet, IDataExchangeResultSet targetDataExchangeResultSet, IMessagingService<T> messagingService)
@@ -48,8 +48,8 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
 
             // Get IDs of the patients matching the device supported patient type
             
-            var patientIds = dtoPatients.Where(p => ((device.SupportedPatientType & DeviceSupportedPatientType.Human) == DeviceSupportedPatientType.Human && (p.Patient?.PatientType == PatientType.Human)) ||
-                                                   ((device.SupportedPatientType & DeviceSupportedPatientType.Vet) == DeviceSupportedPatientType.Vet && (p.Patient?.PatientType == PatientType.Vet)))
+            var patientIds = dtoPatients.Where(p => ((device.SupportedPatientType & DeviceSupportedPatientType.ManagedLocally) == DeviceSupportedPatientType.ManagedLocally && (p.Patient?.PatientType == PatientType.ManagedLocally)) ||
+                                                   ((device.SupportedPatientType & DeviceSupportedPatientType.ManagedByTrackingSystem) == DeviceSupportedPatientType.ManagedByTrackingSystem && (p.Patient?.PatientType == PatientType.ManagedByTrackingSystem)))
                                         .Select(p => p.Patient.Id).ToList();
 
             // An empty id list skips the copy entirely, yet the count message and the user copy
@@ -71,7 +71,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                 // Counts every test in the source, not only those of the kept patients.
                 var totalNumberOfTests = sourceDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
                 synchronizationCategoryMessagingService.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo,
-                    string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage,
+                    string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage,
                         patientIds.Count, totalNumberOfTests));
             }
 
@@ -95,8 +95,8 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
         {
             
             // Filter patients based on device supported patient type
-            var dtoPatients = sourceDataExchangeResultSet.GetEntities<DtoPatientInformation>().Where(p => ((device.SupportedPatientType & DeviceSupportedPatientType.Human) == DeviceSupportedPatientType.Human && (p.Patient?.PatientType == PatientType.Human)) ||
-                                                                                                          ((device.SupportedPatientType & DeviceSupportedPatientType.Vet) == DeviceSupportedPatientType.Vet && (p.Patient?.PatientType == PatientType.Vet)));
+            var dtoPatients = sourceDataExchangeResultSet.GetEntities<DtoPatientInformation>().Where(p => ((device.SupportedPatientType & DeviceSupportedPatientType.ManagedLocally) == DeviceSupportedPatientType.ManagedLocally && (p.Patient?.PatientType == PatientType.ManagedLocally)) ||
+                                                                                                          ((device.SupportedPatientType & DeviceSupportedPatientType.ManagedByTrackingSystem) == DeviceSupportedPatientType.ManagedByTrackingSystem && (p.Patient?.PatientType == PatientType.ManagedByTrackingSystem)));
 
             // Get patient IDs from the filtered DtoPatientInformation
             var patientIds = dtoPatients.Select(p => p.Patient.Id).ToList();
@@ -113,7 +113,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             {
                 var totalNumberOfTests = sourceDataExchangeResultSet.GetEntities<AudiologyTestInformation>().Count();
                 synchronizationCategoryMessagingService.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo,
-                    string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage,
+                    string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage,
                         patientIds.Count, totalNumberOfTests));
             }
 

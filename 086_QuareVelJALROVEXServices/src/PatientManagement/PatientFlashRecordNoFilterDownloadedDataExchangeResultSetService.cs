@@ -63,7 +63,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
 
                 // The counts come from the target set after copying, so entities it held
                 // beforehand are included too.
-                dataDownloadMessageProvider.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
+                dataDownloadMessageProvider.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
             }
         }
 
@@ -101,7 +101,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                     .GetEntityTypes()
                     .Aggregate(0, (acc, type) => acc + (typeof(IJalrovexTestInformation).IsAssignableFrom(type!) ? targetDataExchangeResultSet.GetEntities(type).Count() : 0));
 
-                dataDownloadMessageProvider.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
+                dataDownloadMessageProvider.Add(JalrovexDeviceDataSynchronizationCategory.DataDownloadInfo, string.Format(Resources.DeviceServiceResources.DtoPatientFilterDeviceDataSynchronizationCategory_DataDownloadInfo_NumberOfDownloadedPatientsAndTestsMessage, patientsCount, testsCount));
             }
 
             return Task.CompletedTask;

@@ -6,24 +6,25 @@ namespace QuareVel.DataExchange.Services
     class DataExchangeDataTypeInformationProviderService: IProvideDataExchangeDataTypeInformationService
     {
         /// <summary>
-        /// Maps a nullable or array data type to its element type, e.g. Int32Nullable to Int32 and
-        /// ByteArray to Byte; any other type is returned unchanged.
+        /// Maps an array data type to its element type, e.g. UInt8Array to UInt8; any other type is
+        /// returned unchanged.
         /// </summary>
         public DataExchangeDataType GetPrimitiveType(DataExchangeDataType dataExchangeDataType)
         {
             return dataExchangeDataType switch
             {
-                DataExchangeDataType.BooleanNullable => DataExchangeDataType.Boolean,
-                DataExchangeDataType.Int16Nullable => DataExchangeDataType.Int16,
-                DataExchangeDataType.Int32Nullable => DataExchangeDataType.Int32,
-                DataExchangeDataType.Int64Nullable => DataExchangeDataType.Int64,
-                DataExchangeDataType.DoubleNullable => DataExchangeDataType.Double,
-                DataExchangeDataType.DecimalNullable => DataExchangeDataType.Decimal,
-                DataExchangeDataType.GuidNullable => DataExchangeDataType.Guid,
-                DataExchangeDataType.SByteNullable => DataExchangeDataType.SByte,
-                DataExchangeDataType.ByteArray => DataExchangeDataType.Byte,
-                DataExchangeDataType.UInt64Nullable => DataExchangeDataType.UInt64,
-                DataExchangeDataType.LongNullable => DataExchangeDataType.Long,
+                DataExchangeDataType.StringArray => DataExchangeDataType.String,
+                DataExchangeDataType.Int8Array => DataExchangeDataType.Int8,
+                DataExchangeDataType.UInt8Array => DataExchangeDataType.UInt8,
+                DataExchangeDataType.Int16Array => DataExchangeDataType.Int16,
+                DataExchangeDataType.UInt16Array => DataExchangeDataType.UInt16,
+                DataExchangeDataType.Int32Array => DataExchangeDataType.Int32,
+                DataExchangeDataType.UInt32Array => DataExchangeDataType.UInt32,
+                DataExchangeDataType.Int64Array => DataExchangeDataType.Int64,
+                DataExchangeDataType.UInt64Array => DataExchangeDataType.UInt64,
+                DataExchangeDataType.FloatArray => DataExchangeDataType.Float,
+                DataExchangeDataType.DateArray => DataExchangeDataType.Date,
+                DataExchangeDataType.DateTimeArray => DataExchangeDataType.DateTime,
                 _ => dataExchangeDataType,
             };
         }

@@ -191,7 +191,7 @@ namespace QuareVel.DataExchange.Stream
             // CurrentFileName: If it is undefined, a provided stream must exist.
             if (CurrentFileName != null)
             {
-                OutputFormat = DataExchangeFormatType.Text;
+                OutputFormat = DataExchangeFormatType.File;
                 // The output counts as new when the file is overwritten or does not exist yet;
                 // appending to an existing file gives false.
                 IsNewStream = (!Options.Append || !_fileSystemOperationsService.DoesFileExist(CurrentFileName));

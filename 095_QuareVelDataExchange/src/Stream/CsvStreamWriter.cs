@@ -81,7 +81,7 @@ namespace QuareVel.DataExchange.Stream
 		{
 			if (CurrentFileName != null)
 			{
-				OutputFormat = DataExchangeFormatType.Csv;
+				OutputFormat = DataExchangeFormatType.File;
 				// A header is written only to a new stream: when appending to a file that already
 				// exists, IsNewStream becomes false and WriteHeader does nothing.
 				IsNewStream = !Options.Append || !_fileSystemOperationsService.DoesFileExist(CurrentFileName);

@@ -117,11 +117,11 @@ internal class UserLoginViewModel : FocusRequesterViewModel<AddUserLoginFocusReq
         {
             return _authResult switch
             {
-                AuthenticationResult.UserNameNotFound => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
-                AuthenticationResult.UserPasswordNotSet => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
-                AuthenticationResult.UserPasswordMismatch => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
-                AuthenticationResult.UserNotActive => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
-                AuthenticationResult.UserLockedOut => StringResources.Login_UserLockedMessage_LoginResultKindConverter_TextBlock_Text,
+                AuthenticationResult.BadUserOrPassword => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
+                AuthenticationResult.FailureUserAccountCorrupt => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
+                AuthenticationResult.Failure => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
+                AuthenticationResult.FailureDataStoreConnectionProblem => StringResources.Login_LoginFailedMessage_LoginResultKindConverter_TextBlock_Text,
+                AuthenticationResult.UserAccountIsLocked => StringResources.Login_UserLockedMessage_LoginResultKindConverter_TextBlock_Text,
                 _ => null,
             };
         }
@@ -272,7 +272,7 @@ internal class UserLoginViewModel : FocusRequesterViewModel<AddUserLoginFocusReq
             var (authenticationResult, login) = _authenticateUserService.AutoLoginUser(userConfig.AutoLoginUserId.Value);
             AuthResult = authenticationResult?.AuthenticationResult;
 
-            if (AuthResult == AuthenticationResult.Successful && login is not null)
+            if (AuthResult == AuthenticationResult.Successfully && login is not null)
             {
                 DoLogin(login);
             }
@@ -324,7 +324,7 @@ internal class UserLoginViewModel : FocusRequesterViewModel<AddUserLoginFocusReq
             // the login command until a new one is typed.
             Password = null;
 
-            if (AuthResult == AuthenticationResult.Successful && login is not null)
+            if (AuthResult == AuthenticationResult.Successfully && login is not null)
             {
                 DoLogin(login);
             }

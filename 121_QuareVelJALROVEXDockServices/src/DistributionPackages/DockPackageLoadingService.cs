@@ -316,13 +316,13 @@ internal class DockPackageLoadingService : ILoadDockPackageService
                 switch (qPackage.Type)
                 {
                     case Model.FileType.BridgeWare:
-                        newPackage.PackageType = DockSoftwarePackageType.ApplicfationToApplication;
+                        newPackage.PackageType = DockSoftwarePackageType.BridgeWare;
                         break;
                     case Model.FileType.DirectPrint:
                         newPackage.PackageType = DockSoftwarePackageType.DirectPrint;
                         break;
                     case Model.FileType.Package:
-                        newPackage.PackageType = DockSoftwarePackageType.QDockSoftware;
+                        newPackage.PackageType = DockSoftwarePackageType.Packages;
                         break;
                 }
 

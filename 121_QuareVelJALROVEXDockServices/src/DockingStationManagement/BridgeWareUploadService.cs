@@ -75,7 +75,7 @@ internal class BridgeWareUploadService : IUploadBridgeWareService
             dsCommand.AddCommandParametersAsInt32(_dataChunkService.TotalSize, _dataChunkService.TotalChunks, _dataChunkService.ChunkSize);
 
             var result = _dsCommandExecutionService.Execute(deviceSynchronizationContext, dsCommand);
-            if (result.responseStatus != DsCommandState.Successfully)
+            if (result.Result != DsCommandState.Successfully)
             {
                 return false;
             }
@@ -109,7 +109,7 @@ internal class BridgeWareUploadService : IUploadBridgeWareService
                 uploadDataPackageCommand.AddCommandParameterAsByteSpan(chunk);
 
                 var result = _dsCommandExecutionService.Execute(deviceSynchronizationContext, uploadDataPackageCommand);
-                if (result.responseStatus != DsCommandState.Successfully)
+                if (result.Result != DsCommandState.Successfully)
                 {
                     // A failed chunk is resent with the same number; the counter resets after
                     // every success, so the retry limit applies per chunk.
@@ -155,7 +155,7 @@ internal class BridgeWareUploadService : IUploadBridgeWareService
             // Cancellation during execution surfaces as an exception and is caught below, so the
             // method returns false instead of throwing.
             cancellationToken.ThrowIfCancellationRequested();
-            if (result.responseStatus != DsCommandState.Successfully)
+            if (result.Result != DsCommandState.Successfully)
             {
                 return false;
             }
@@ -188,7 +188,7 @@ internal class BridgeWareUploadService : IUploadBridgeWareService
 
                 var result = await _dsCommandExecutionService.ExecuteAsync(deviceSynchronizationContext, uploadDataPackageCommand, cancellationToken);
                 cancellationToken.ThrowIfCancellationRequested();
-                if (result.responseStatus != DsCommandState.Successfully)
+                if (result.Result != DsCommandState.Successfully)
                 {
                     failedChunks++;
                 }

@@ -120,7 +120,7 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
                     // Reports a busy or missing station to the messaging container before
                     // rethrowing to the outer catch.
                     var messagingService = _messagingContainerManager.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(serviceContainerId);
-                    messagingService.Add(JalrovexDeviceDataSynchronizationCategory.CommunicationError, DockResources.DockingStationUpdateVerificationService_DockingStationBusyOrNotFound);
+                    messagingService.Add(JalrovexDeviceDataSynchronizationCategory.DeviceCommunicationError, DockResources.DockingStationUpdateVerificationService_DockingStationBusyOrNotFound);
                     // Cancellation is excluded from the filter, so it propagates without this
                     // message.
                     throw;

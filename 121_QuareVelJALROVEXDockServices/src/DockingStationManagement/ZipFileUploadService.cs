@@ -114,7 +114,7 @@ internal class ZipFileUploadService : IUploadDockingStationZipFileService
         // Captured after the init command, so the speed in force during initialization is the one
         // put back afterwards.
         CommunicationSpeedType savedSpeed = communicationChannelService.Speed;
-        const CommunicationSpeedType hardCodedMaxSpeed = CommunicationSpeedType._2000000;
+        const CommunicationSpeedType hardCodedMaxSpeed = CommunicationSpeedType.Bps2000000;
 
         try
         {
@@ -230,7 +230,7 @@ internal class ZipFileUploadService : IUploadDockingStationZipFileService
         }
 
         CommunicationSpeedType savedSpeed = communicationChannelService.Speed;
-        const CommunicationSpeedType hardCodedMaxSpeed = CommunicationSpeedType._2000000;
+        const CommunicationSpeedType hardCodedMaxSpeed = CommunicationSpeedType.Bps2000000;
 
         try
         {

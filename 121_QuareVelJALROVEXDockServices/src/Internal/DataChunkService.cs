@@ -65,8 +65,8 @@ internal class DataChunkService<T> : IProvideDataChunkService<T>
             T[] resizedSegmentArray = new T[ChunkSize];
             segmentArray.CopyTo(resizedSegmentArray);
             var diff = ChunkSize - segmentArray.Count;
-            Array.Fill(resizedSegmentArray, default(T), segmentArray.Count, diff);
-            segmentArray = resizedSegmentArray;
+            Array.Clear(resizedSegmentArray, segmentArray.Count, diff);
+            segmentArray = new ArraySegment<T>(resizedSegmentArray);
         }
 
         return segmentArray;

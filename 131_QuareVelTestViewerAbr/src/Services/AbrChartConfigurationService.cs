@@ -142,8 +142,8 @@ namespace QuareVel.TestViewer.Abr.Services
                 // Both weighted sort options draw from the weighted dictionary; every other option
                 // uses the plain traces, so the order of the chosen dictionary decides the drawing
                 // order.
-                if (abrViewerSettings.AbrTraceSortOption == (int)AbrTraceSortType.Weigthed
-                    || abrViewerSettings.AbrTraceSortOption == (int)AbrTraceSortType.WeightedSequence)
+                if (abrViewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.WeightedAverage
+                    || abrViewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces)
                 {
                     traces = weightedTraces;
                 }

@@ -39,7 +39,7 @@ namespace QuareVel.TestViewer.Abr.Services
             var dict = new Dictionary<MarkerTuple, string>();
             var markerStateStringDictionary = new Dictionary<JewettMarkerState, string>() {
                 { JewettMarkerState.Active, "green" },
-                { JewettMarkerState.AutoSet, "black" },
+                { JewettMarkerState.ActiveAutoSetByInstrument, "black" },
                 { JewettMarkerState.Inactive, "gray" },
             };
 
@@ -65,7 +65,7 @@ namespace QuareVel.TestViewer.Abr.Services
                 {
                     // ECochG keys start at 0 and map one to one onto ecgSuffix. Example: AutoSet
                     // with number 2 gives "marker_ecg_black_SP".
-                    var ecgKey = new MarkerTuple(markerPosition, markerState, JewettMarkerMode.Ecog);
+                    var ecgKey = new MarkerTuple(markerPosition, markerState, JewettMarkerMode.ECochG);
                     dict[ecgKey] = EcgMarkerPrefix + markerColor + "_" + ecgSuffix[markerPosition];
                 }
             }
@@ -86,7 +86,7 @@ namespace QuareVel.TestViewer.Abr.Services
             new Dictionary<QuareVel.AudiologyTestManagement.Model.Abr.JewettMarkerState, Color?>
             {
                 { JewettMarkerState.Active, JewettMarkerColors.ActiveMarker },
-                { JewettMarkerState.AutoSet, JewettMarkerColors.AutoSetMarker },
+                { JewettMarkerState.ActiveAutoSetByInstrument, JewettMarkerColors.AutoSetMarker },
                 { JewettMarkerState.Inactive, JewettMarkerColors.InactiveMarker },
             };
 
@@ -352,11 +352,11 @@ namespace QuareVel.TestViewer.Abr.Services
         public Color GetSeriesColor(DeviceEarCode? earCode, int? testTypeCode, int numberOfValidAbrTraces)
         {
             var colorToUse = Color.Black;
-            if (earCode == DeviceEarCode.Left)
+            if (earCode == DeviceEarCode.LeftEar)
             {
                 colorToUse = Color.Red;
             }
-            else if (earCode == DeviceEarCode.Right)
+            else if (earCode == DeviceEarCode.RightEar)
             {
                 colorToUse = Color.Blue;
             }
@@ -914,10 +914,10 @@ namespace QuareVel.TestViewer.Abr.Services
             // Inactive markers get an image only when showInvalidMarker is set. Otherwise null is
             // returned and foreColor stays null.
             if (jewettFlag == JewettMarkerState.Active ||
-                jewettFlag == JewettMarkerState.AutoSet ||
+                jewettFlag == JewettMarkerState.ActiveAutoSetByInstrument ||
                 (jewettFlag == JewettMarkerState.Inactive && showInvalidMarker))
             {
-                if (markerMode != JewettMarkerMode.None)
+                if (markerMode != JewettMarkerMode.NoMarkers)
                 {
                     var jewettMarkerDict = JewettMarkerTexts.Value;
                     var tuple = new MarkerTuple(jewettNumber, jewettFlag, markerMode);
@@ -927,7 +927,7 @@ namespace QuareVel.TestViewer.Abr.Services
                         // A failed lookup in ECochG mode clamps the number into 0..6 and retries,
                         // so an out-of-range number reuses the first or last ECochG image. In
                         // other modes the retry uses -1, which is the ABR key with no suffix.
-                        var ecgIndex = markerMode == JewettMarkerMode.Ecog ? Math.Max(0, Math.Min(6, jewettNumber)) : -1;
+                        var ecgIndex = markerMode == JewettMarkerMode.ECochG ? Math.Max(0, Math.Min(6, jewettNumber)) : -1;
                         tuple = new MarkerTuple(ecgIndex, jewettFlag, markerMode);
                         jewettMarkerDict.TryGetValue(tuple, out markerText);
                     }

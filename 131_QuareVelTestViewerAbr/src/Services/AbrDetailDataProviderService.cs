@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using QuareVel.Extensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using QuareVel.AudiologyTestManagement.Extensions.Abr;
@@ -73,7 +74,7 @@ namespace QuareVel.TestViewer.Abr.Services
                                      ? AbrViewerResources.AbrQuickViewer_DbValueEhl
                                      : isEAbr || isECochG
                                          ? "{0}"
-                                         : TestHelper.IsAbrOptionEnabled(testOptions, AbrOptions.Cointrast)
+                                         : TestHelper.IsAbrOptionEnabled(testOptions, AbrOptions.RateMode)
                                              ? AbrViewerResources.AbrQuickViewer_RateValueHz
                                              : AbrViewerResources.AbrQuickViewer_DbValueNhl;
 
@@ -203,10 +204,10 @@ namespace QuareVel.TestViewer.Abr.Services
             {
                 // For reports a marker counts only in the two active states; on screen any state
                 // other than NoMarker counts.
-                return flag == JewettMarkerState.ActiveMarkerVisible || flag == JewettMarkerState.ActiveMarkerHidden;
+                return flag == JewettMarkerState.Active || flag == JewettMarkerState.ActiveAutoSetByInstrument;
             }
             
-            return flag != JewettMarkerState.NoMarker;
+            return flag != JewettMarkerState.Removed;
         }
         
 

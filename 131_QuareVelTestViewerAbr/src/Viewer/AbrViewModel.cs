@@ -544,7 +544,7 @@ namespace QuareVel.TestViewer.Abr.Viewer
         private void ChangeNormArea(object patientType)
         {
             var selectedPatientType = (NameValueObject<string, NormAreaPatientType>)patientType;
-            var stimulusType = (AbrStimulusType)(AbrTestEntity.StimulusType ?? (int)AbrStimulusType.Click_PCU);
+            var stimulusType = (AbrStimulusType)(AbrTestEntity.StimulusType ?? (int)AbrStimulusType.Click);
             var normAreaSet = _normAreaService.GetNormAreas(AbrTestEntity.TransducerTypeList, stimulusType)?.FirstOrDefault(set => set.PatientType == selectedPatientType.Value);
             SelectedNormAreaPatientType = selectedPatientType;
             if (normAreaSet == null || normAreaSet == SelectedNormAreaSet)

@@ -98,16 +98,16 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
             if (!(myTestInformation is MausTestInformation testInformation))
                 return;
             
-            FillFields(testInformation);
+            FillFields((AudiologyTestInformation)source, testInformation);
         }
 
-        private void FillFields(MausTestInformation testInformation)
+        private void FillFields(AudiologyTestInformation audiologyTestInformation, MausTestInformation testInformation)
         {
             if (testInformation == null)
                 return;
 
             // apply layout
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, testInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
             
             var scores = MausTestViewer.CalculateResultScores(testInformation);
             var ageRef = testInformation.AgeRef.Value;

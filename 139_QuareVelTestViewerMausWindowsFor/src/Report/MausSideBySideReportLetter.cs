@@ -108,19 +108,19 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
         return;
       }
 
-      FillFields(maus);
+      FillFields((AudiologyTestInformation)objectAudiologyTestInformation, maus);
     }
 
     #region
 
-    private void FillFields(MausTestInformation testInformation)
+    private void FillFields(AudiologyTestInformation audiologyTestInformation, MausTestInformation testInformation)
     {
       if (testInformation == null)
       {
         return;
       }
 
-      _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, testInformation);
+      _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
 
       var scores = MausTestViewer.CalculateResultScores(testInformation);
       var age = testInformation.AgeRef.Value;

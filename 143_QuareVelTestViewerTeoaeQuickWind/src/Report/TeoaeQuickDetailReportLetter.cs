@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model.TeoaeDiagnostic;

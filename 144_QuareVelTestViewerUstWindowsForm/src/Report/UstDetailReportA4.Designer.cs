@@ -81,7 +81,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
             WordUnderstandingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.WordUnderstandingLevel);
             UstTestViewer.DrawUstChart(ustResultChart, ustTestInformation, false);
 
-            if (ustTestInformation.TestCategory == SpeechTestCategories.NVA)
+            if (ustTestInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
             {
                 ustResultGraphLabel.Text = UstViewerHelper.ustNvaTestName;
                 speechThresholdLabel.Text = UstViewerHelper.ustNvaThresh;

@@ -13,6 +13,9 @@ using QuareVel.AudiologyTestManagement.Model.Ust;
 using QuareVel;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
+using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.AudiologyTestManagement.Model;
 using DevExpress.XtraReports.UI;
 using QuareVel.UserInterface.Reports.DevExpress;
@@ -31,7 +34,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
         public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
             ReportPaperFormat.Letter,
             SubReportPageConsumption.HalfPage,
-            SubReports.SubReportContentType.TestDetail,
+            SubReportContentType.TestDetail,
             typeof(UstDetailReportLetter),
             UstTestInformation.TestTypeSignature);
 
@@ -123,7 +126,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
             UstTestViewer.DrawUstChart(ustResultChart, ustTestInformation, false);
 
             // check if this is the new UST test (added NVA Spraak test)
-            if (ustTestInformation.TestCategory == SpeechTestCategories.Nva)
+            if (ustTestInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
             {
                 // update general display labels
                 ustResultGraphLabel.Text = UstViewerHelper.ustNvaTestName;

@@ -4,6 +4,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model.Ust;
+using QuareVel.AudiologyTestManagement.Model;
 using QuareVel;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.UserInterface.Contracts.Reports;
@@ -80,17 +81,18 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
          // InitializeComponent in place.
          if (!(testInformationParam is UstTestInformation ustTestInformation))
             return;
-         CreateGraph(ustTestInformation);
+         ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out var audiologyTestInformation);
+         CreateGraph(audiologyTestInformation as AudiologyTestInformation, ustTestInformation);
       }
 
       /// <summary>Populates the graph with the charts.</summary>
-      private void CreateGraph(UstTestInformation ustTestInformation)
+      private void CreateGraph(AudiologyTestInformation audiologyTestInformation, UstTestInformation ustTestInformation)
       {
          if (ustTestInformation == null)
             return;
          // The header layout is applied before the variant branches below, so those branches can
          // still replace the header text.
-         _sideBySideReportLayoutService.ApplyHeaderBoxLayout(resultGraphHeader, ustTestInformation);
+         _sideBySideReportLayoutService.ApplyHeaderBoxLayout(resultGraphHeader, audiologyTestInformation, ustTestInformation);
          UstTestViewer.DrawUstChart(ustResultChart, ustTestInformation, true);
 
          // These three values are the default; both variant branches below overwrite the two level
@@ -98,7 +100,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
          speachThresholdValue.Text = UstViewerHelper.SetThresholdText(ustTestInformation);
          voiceHearingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.VoiceHearingLevel);
          wordUnderstandingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.WordUnderstandingLevel);
-         if (ustTestInformation.TestCategory == SpeechTestCategories.Nva)
+         if (ustTestInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
          {
             resultGraphHeader.Text = UstViewerHelper.ustNvaTestName;
             speechThresholdLabel.Text = UstViewerHelper.ustNvaThresh;

@@ -7,6 +7,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
     using DevExpress.XtraReports.UI;
 
     using QuareVel.AudiologyTestManagement.Model.Ust;
+    using QuareVel.AudiologyTestManagement.Model;
     using QuareVel;
     using QuareVel.UserInterface.Contracts.Reports;
     using QuareVel.UserInterface.Model.Reports;
@@ -82,24 +83,25 @@ namespace QuareVel.TestViewer.Ust.WindowsForms.Report
                 return;
             }
 
-            CreateGraph(testInformation);
+            ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out var audiologyTestInformation);
+            CreateGraph(audiologyTestInformation as AudiologyTestInformation, testInformation);
         }
 
-        private void CreateGraph(UstTestInformation ustTestInformation)
+        private void CreateGraph(AudiologyTestInformation audiologyTestInformation, UstTestInformation ustTestInformation)
         {
             if (ustTestInformation is null)
             {
                 return;
             }
 
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(resultGraphHeader, ustTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(resultGraphHeader, audiologyTestInformation, ustTestInformation);
             UstTestViewer.DrawUstChart(ustResultChart, ustTestInformation, true);
 
             speachThresholdValue.Text = UstViewerHelper.SetThresholdText(ustTestInformation);
             voiceHearingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.VoiceHearingLevel);
             wordUnderstandingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.WordUnderstandingLevel);
 
-            if (ustTestInformation.TestCategory == SpeechTestCategories.NVA)
+            if (ustTestInformation.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
             {
                 resultGraphHeader.Text = UstViewerHelper.ustNvaTestName;
                 speechThresholdLabel.Text = UstViewerHelper.ustNvaThresh;

@@ -2,7 +2,8 @@
 // No FTDI driver or USB bus is reachable here: the bus holds only the simulated devices that a
 // test's own call attaches (FTDI.Attach), so without one the device count is 0 and opening reports
 // FT_DEVICE_NOT_FOUND. An open port passes the bytes it writes to its device and keeps what the
-// device sends until it is read; a port and a device at different baud rates lose the bytes.
+// device sends until it is read; a port and a device at different baud rates lose the bytes. The
+// user area of the converter's EEPROM is the device's.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +17,8 @@ public class FTDI
     {
         FT_OK,
         FT_DEVICE_NOT_FOUND,
-        FT_DEVICE_NOT_OPENED
+        FT_DEVICE_NOT_OPENED,
+        FT_INVALID_PARAMETER
     }
 
     public static class FT_PURGE
@@ -228,6 +230,43 @@ public class FTDI
         numBytesWritten = (uint)data.Length;
         if (device.BaudRate == _baudRate)
             device.Write(data);
+        return FT_STATUS.FT_OK;
+    }
+
+    /// <summary>
+    /// The size of the user area in the converter's EEPROM.
+    /// </summary>
+    public FT_STATUS EEUserAreaSize(ref uint UASize)
+    {
+        var device = _device;
+        if (device == null)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        UASize = (uint)device.UserArea.Length;
+        return FT_STATUS.FT_OK;
+    }
+
+    public FT_STATUS EEReadUserArea(byte[] UserAreaDataBuffer, ref uint numBytesRead)
+    {
+        var device = _device;
+        numBytesRead = 0;
+        if (device == null)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        numBytesRead = (uint)Math.Min(UserAreaDataBuffer.Length, device.UserArea.Length);
+        Array.Copy(device.UserArea, UserAreaDataBuffer, numBytesRead);
+        return FT_STATUS.FT_OK;
+    }
+
+    /// <summary>
+    /// Writes the user area; data longer than the area is refused.
+    /// </summary>
+    public FT_STATUS EEWriteUserArea(byte[] UserAreaDataBuffer)
+    {
+        var device = _device;
+        if (device == null)
+            return FT_STATUS.FT_DEVICE_NOT_OPENED;
+        if (UserAreaDataBuffer.Length > device.UserArea.Length)
+            return FT_STATUS.FT_INVALID_PARAMETER;
+        Array.Copy(UserAreaDataBuffer, device.UserArea, UserAreaDataBuffer.Length);
         return FT_STATUS.FT_OK;
     }
 

@@ -46,6 +46,11 @@ public abstract class SimulatedFtdiDevice
     /// </summary>
     public bool DataSetReady { get; set; } = true;
 
+    /// <summary>
+    /// The user area of the converter's EEPROM.
+    /// </summary>
+    public byte[] UserArea { get; } = new byte[64];
+
     internal FTDI Port { get; set; }
 
     internal void Write(byte[] data)

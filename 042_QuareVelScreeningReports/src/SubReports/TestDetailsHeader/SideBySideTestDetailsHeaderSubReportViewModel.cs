@@ -107,14 +107,16 @@ public class SideBySideTestDetailsHeaderSubReportViewModel : ObservableEntity, I
         var cultureInfo = new CultureInfo(GetSystemLanguage());
         var resourceManager = ReportResources.ResourceManager;
         // The not-available text is the default. It is replaced only when a result-text service is
-        // registered for the detail test type signature.
+        // registered for the detail test type signature (with the factory default settings, as the
+        // devices register theirs).
         string resultText = resourceManager
             .GetString("TestDetailsSubReport_SideEar_NotAvailableResult_Text", cultureInfo);
 
-        if (_typeResolverService.IsResolvable<IProvideTestDetailResultTextService>(testInformation.DetailTestTypeSignature))
+        var resultTextKey = (Signatures.FactoryDefaultSettings, testInformation.DetailTestTypeSignature);
+        if (_typeResolverService.IsResolvable<IProvideTestDetailResultTextService>(resultTextKey))
         {
             IProvideTestDetailResultTextService provideTestDetailResultTextService = _typeResolverService
-                .Resolve<IProvideTestDetailResultTextService>(testInformation.DetailTestTypeSignature);
+                .Resolve<IProvideTestDetailResultTextService>(resultTextKey);
 
             resultText = provideTestDetailResultTextService.GetCommonName(testInformation);
         }

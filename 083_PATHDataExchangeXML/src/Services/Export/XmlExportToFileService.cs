@@ -34,6 +34,7 @@ using QuareVel.FileSystem.Contracts.Services;
 using QuareVel.FreeTextCommentManagement.Contracts.Services;
 using QuareVel.InstrumentManagement.Contracts.Services;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.LocationManagement.Contracts.Services;
 using QuareVel.Messaging.Contracts.Services;
@@ -87,7 +88,7 @@ public class XmlExportToFileService : IXmlExportToFileService
     private readonly ILoadFacilityListService _loadFacilityListService;
     private readonly ILoadFacilityLocationTypeAssociationListService _loadFacilityLocationTypeAssociationListService;
     private readonly ILoadLocationListService _loadLocationListService;
-    private readonly IDeserializeTestDetailDataService _deserializeTestDetailDataService;
+    private readonly ITypeResolverService _typeResolverService;
     private readonly IProvideStaticResourcesService _resourceService;
     private readonly ICultureAwareDictionaryService _cultureAwareDictionaryService;
     private readonly IProvideFileSystemOperationsService _fileSystemOperationsService;
@@ -111,7 +112,7 @@ public class XmlExportToFileService : IXmlExportToFileService
         ILoadRiskIndicatorListService loadRiskIndicatorService,
         ILoadRaceTypeListService loadRaceTypeListService,
         ILoadNurseryTypeService loadNurseryTypeListService,
-        IDeserializeTestDetailDataService deserializeTestDetailDataService,
+        ITypeResolverService typeResolverService,
         IProvideStaticResourcesService resourceService,
         ICultureAwareDictionaryService cultureAwareDictionaryService,
         IProvideFileSystemOperationsService fileSystemOperationsService)
@@ -134,7 +135,7 @@ public class XmlExportToFileService : IXmlExportToFileService
         _loadRiskIndicatorService = loadRiskIndicatorService ?? throw new ArgumentNullException(nameof(loadRiskIndicatorService));
         _loadRaceTypeListService = loadRaceTypeListService ?? throw new ArgumentNullException(nameof(loadRaceTypeListService));
         _loadNurseryTypeListService = loadNurseryTypeListService ?? throw new ArgumentNullException(nameof(loadNurseryTypeListService));
-        _deserializeTestDetailDataService = deserializeTestDetailDataService ?? throw new ArgumentNullException(nameof(deserializeTestDetailDataService));
+        _typeResolverService = typeResolverService ?? throw new ArgumentNullException(nameof(typeResolverService));
         _resourceService = resourceService ?? throw new ArgumentNullException(nameof(resourceService));
         _cultureAwareDictionaryService = cultureAwareDictionaryService ?? throw new ArgumentNullException(nameof(cultureAwareDictionaryService));
         _fileSystemOperationsService = fileSystemOperationsService ?? throw new ArgumentNullException(nameof(fileSystemOperationsService));
@@ -960,7 +961,8 @@ public class XmlExportToFileService : IXmlExportToFileService
             AsagTestInformationBase? probeInformation;
             try
             {
-                probeInformation = _deserializeTestDetailDataService.Deserialize(
+                // The deserializer is the one registered for the test's serializer.
+                probeInformation = _typeResolverService.Resolve<IDeserializeTestDetailDataService>(audiologyTest.TestRawDataSerializerId).Deserialize(
                     audiologyTest.TestRawData,
                     audiologyTest.TestRawDataType,
                     audiologyTest.TestRawDataSerializerConfigurationId) as AsagTestInformationBase;

@@ -50,12 +50,13 @@ namespace QuareVel.UserManagement.Services
                 // and user deletions commit or roll back together.
                 databaseStoreService.StartTransaction();
 
-                // The check runs inside the open transaction; on rejection the method returns
-                // without Commit or Rollback, so the transaction is left to the data store
-                // service.
+                // The check runs inside the open transaction, which a rejection rolls back.
                 var result = VerifyDeletionPrerequisites(userId);
                 if (!result.success)
+                {
+                    databaseStoreService.Rollback();
                     return result;
+                }
 
                 // deletion: instrument association, user
                 _deleteInstrumentUserAssociationDataAccessService.DeleteInstrumentUserAssociationsByUserId(userId);
@@ -102,7 +103,10 @@ namespace QuareVel.UserManagement.Services
                 // has no async form in use.
                 var result = VerifyDeletionPrerequisites(userId);
                 if (!result.success)
+                {
+                    databaseStoreService.Rollback();
                     return result;
+                }
 
                 // deletion: instrument association, user
                 await _deleteInstrumentUserAssociationDataAccessService.DeleteInstrumentUserAssociationsByUserIdAsync(userId, cancellationToken);

@@ -93,6 +93,7 @@ namespace QuareVel.UserManagement.Services
                     var verifyAddUserPrerequisites = VerifyAddUserPrerequisites(user);
                     if (!verifyAddUserPrerequisites.Success)
                     {
+                        dataStoreService.Rollback();
                         return verifyAddUserPrerequisites;
                     }
                 }
@@ -159,6 +160,7 @@ namespace QuareVel.UserManagement.Services
                     var verifyAddUserPrerequisites = VerifyAddUserPrerequisites(user);
                     if (!verifyAddUserPrerequisites.Success)
                     {
+                        dataStoreService.Rollback();
                         return verifyAddUserPrerequisites;
                     }
                 }
@@ -217,6 +219,7 @@ namespace QuareVel.UserManagement.Services
                 var verificationResult = VerifyUpdateUserPrerequisites(user);
                 if (!verificationResult.Success)
                 {
+                    dataStoreService.Rollback();
                     return verificationResult;
                 }
                 
@@ -294,6 +297,7 @@ namespace QuareVel.UserManagement.Services
                 var verificationResult = VerifyUpdateUserPrerequisites(user);
                 if (!verificationResult.Success)
                 {
+                    databaseStoreService.Rollback();
                     return verificationResult;
                 }
                 

@@ -16,7 +16,7 @@ internal class MainsFrequencyOptionProviderService : Contracts.AudiologyTestMana
     /// </summary>
     private readonly IEnumerable<(InstrumentMainsFrequencyConfiguration, string)> _mainsFrequencyOptions = new List<(InstrumentMainsFrequencyConfiguration, string)>
     {
-        (InstrumentMainsFrequencyConfiguration.AutoDetect, nameof(AsagModelResources.MainsFrequencyConfiguration_Auto)),
+        (InstrumentMainsFrequencyConfiguration.Auto, nameof(AsagModelResources.MainsFrequencyConfiguration_Auto)),
         (InstrumentMainsFrequencyConfiguration.FiftyHz, nameof(AsagModelResources.MainsFrequencyConfiguration_Fifty_Hz)),
         (InstrumentMainsFrequencyConfiguration.SixtyHz, nameof(AsagModelResources.MainsFrequencyConfiguration_Sixty_Hz))
     };

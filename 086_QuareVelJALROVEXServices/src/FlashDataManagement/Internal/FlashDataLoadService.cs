@@ -316,8 +316,8 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal
             FlashDataRecordValidationResult flashDataRecordValidity = _flashDataRecordValidationService.Validate(flashDataRecord);
 
             bool isRecordSizeValid = (flashDataRecordValidity & FlashDataRecordValidationResult.RecordSizeMismatch) == FlashDataRecordValidationResult.RecordSizeMismatch;
-            bool isSyncValueValid = (flashDataRecordValidity & FlashDataRecordValidationResult.SyncValueMismatch) == FlashDataRecordValidationResult.SyncValueMismatch;
-            bool doFieldSizesMatch = (flashDataRecordValidity & FlashDataRecordValidationResult.FieldSizeMismatch) == FlashDataRecordValidationResult.FieldSizeMismatch;
+            bool isSyncValueValid = (flashDataRecordValidity & FlashDataRecordValidationResult.InvalidRecordSyncValue) == FlashDataRecordValidationResult.InvalidRecordSyncValue;
+            bool doFieldSizesMatch = (flashDataRecordValidity & FlashDataRecordValidationResult.FlashRecordHasFieldSizeMismatches) == FlashDataRecordValidationResult.FlashRecordHasFieldSizeMismatches;
             if (isRecordSizeValid || isSyncValueValid || doFieldSizesMatch)
             {
                 _logger.Error($"Flash data mismatch: Record Size Mismatch=\"{isRecordSizeValid}\"; Sync Value Mismatch=\"{isSyncValueValid}\"; Field Size Mismatch: \"{doFieldSizesMatch}\"");
@@ -325,7 +325,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal
 
             // Records whose obsoletion flag fails validation are dropped unless obsolete data was
             // requested.
-            bool isObseletionFlagInvalid = (flashDataRecordValidity & FlashDataRecordValidationResult.ObsoletionFlagInvalid) == FlashDataRecordValidationResult.ObsoletionFlagInvalid;
+            bool isObseletionFlagInvalid = (flashDataRecordValidity & FlashDataRecordValidationResult.FlashMarkRecordIsInvalid) == FlashDataRecordValidationResult.FlashMarkRecordIsInvalid;
             if (!readObsoleteData && isObseletionFlagInvalid)
             {
                 return;

@@ -65,21 +65,21 @@ namespace QuareVel.DataExchange.Services.Export
                     databaseStoreService.StartTransaction();
 
                     IEnumerable<DtoOz7ExportData>? rs = null;
-                    if (exportSelection == ExportSelection.All)
+                    if (exportSelection == ExportSelection.AllPatientsAndTests)
                     {
                         rs = await _loadO7ExportDataService.GetAllTestsOfAllPatientsAsync(cancellationToken);
                     }
-                    else if (exportSelection == ExportSelection.Changed)
+                    else if (exportSelection == ExportSelection.ChangedPatientsAndTests)
                     {
                         // Changed selection is not supported for OZ7; the exception is caught
                         // below, the transaction rolled back and a failed result returned.
                         throw new NotSupportedException();
                     }
-                    else if (exportSelection == ExportSelection.Unexported)
+                    else if (exportSelection == ExportSelection.NewTests)
                     {
                         rs = await _loadO7ExportDataService.GetUnexportedTestsOfAllPatientsDataAsync(cancellationToken);
                     }
-                    else if (exportSelection == ExportSelection.Selected)
+                    else if (exportSelection == ExportSelection.SelectedPatientsAndTests)
                     {
                         // The selected ids are copied into a list at this point, so later changes
                         // to the selection do not affect this load.
@@ -106,7 +106,7 @@ namespace QuareVel.DataExchange.Services.Export
             {
                 databaseStoreService.StartTransaction();
 
-                if (exportSelection == ExportSelection.All)
+                if (exportSelection == ExportSelection.AllPatientsAndTests)
                 {
                     var dtoResult = await _loadAllExportPatientAndTestsService.GetAsync(exportCharacteristics, cancellationToken);
                     if (!dtoResult.IsOperationSuccessful)
@@ -114,14 +114,14 @@ namespace QuareVel.DataExchange.Services.Export
                     // Entities of another type than T give an empty list with a success flag.
                     return new DataExchangeResultEntities<T>(isOperationSuccessful: true, dtoResult.Entities as IEnumerable<T> ?? new List<T>());
                 }
-                if (exportSelection == ExportSelection.Selected)
+                if (exportSelection == ExportSelection.SelectedPatientsAndTests)
                 {
                     var dtoResult = await _loadSelectedExportPatientsService.GetAsync(exportCharacteristics, cancellationToken);
                     if (!dtoResult.IsOperationSuccessful)
                         return new DataExchangeResultEntities<T>(false);
                     return new DataExchangeResultEntities<T>(isOperationSuccessful: true, dtoResult.Entities as IEnumerable<T> ?? new List<T>());
                 }
-                if (exportSelection == ExportSelection.Changed)
+                if (exportSelection == ExportSelection.ChangedPatientsAndTests)
                 {
                     var dtoResult = await _loadChangedExportPatientAndTestsService.GetAsync(exportCharacteristics, cancellationToken);
                     if (!dtoResult.IsOperationSuccessful)

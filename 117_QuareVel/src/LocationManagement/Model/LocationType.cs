@@ -20,5 +20,7 @@ namespace QuareVel.LocationManagement.Model
         public virtual DateTime Created { get; set; }
 
         public virtual DateTime Modified { get; set; }
+
+        public virtual int? OrderNumber { get; set; }
     }
 }

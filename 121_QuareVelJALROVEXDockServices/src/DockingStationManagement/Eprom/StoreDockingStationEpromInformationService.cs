@@ -51,7 +51,7 @@ internal class StoreDockingStationEpromInformationService : IStoreQDockEpromInfo
         {
             return (false);
         }
-        else if (deviceSynchronizationContext.CommunicationChannelService is not IStoreCommunicationChannelEpromService storeChannelService)
+        if (deviceSynchronizationContext.CommunicationChannelService is not IStoreCommunicationChannelEpromService storeChannelService)
         {
             return (false);
         }

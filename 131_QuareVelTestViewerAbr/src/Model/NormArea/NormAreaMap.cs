@@ -16,10 +16,10 @@ namespace QuareVel.TestViewer.Abr.Model.NormArea
         /// </summary>
         public NormAreaMap AddEntries(NormAreaPatientType patientType, AbrStimulusType stimulusType, Guid headPhoneId, Guid insertEarPhoneId, Guid earProbeId, Guid boneId)
         {
-            AddEntry(patientType, stimulusType, GenericTransducerType.HeadPhone, headPhoneId);
-            AddEntry(patientType, stimulusType, GenericTransducerType.InsertPhone, insertEarPhoneId);
+            AddEntry(patientType, stimulusType, GenericTransducerType.Headphone, headPhoneId);
+            AddEntry(patientType, stimulusType, GenericTransducerType.InsertEarPhone, insertEarPhoneId);
             AddEntry(patientType, stimulusType, GenericTransducerType.EarProbe, earProbeId);
-            AddEntry(patientType, stimulusType, GenericTransducerType.Bone, boneId);
+            AddEntry(patientType, stimulusType, GenericTransducerType.BoneConductor, boneId);
             return this;
         }
 

@@ -342,7 +342,7 @@ namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
 			this.Margins = new System.Drawing.Printing.Margins(60, 60, 40, 40);
 			this.PageHeight = 1169;
 			this.PageWidth = 827;
-			this.PaperKind = System.Drawing.Printing.PaperKind.A4;
+			this.PaperKind = DevExpress.Drawing.Printing.DXPaperKind.A4;
 			this.Version = "19.1";
 			((System.ComponentModel.ISupportInitialize)(this.xrTableRecordOptions)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.xrTable1)).EndInit();

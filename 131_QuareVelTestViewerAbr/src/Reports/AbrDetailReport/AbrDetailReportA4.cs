@@ -200,14 +200,14 @@ namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
 				this.AppendSubReport(
 					_abrShortTestDetailSubReportA4,
 					ReportParameterSet,
-					ReportContentPosition.Append,
+					ReportContentPosition.Detail,
 					-1,
 					false);
 			} else {
 				this.AppendSubReport(
 					_abrTestDetailSubReportA4,
 					ReportParameterSet,
-					ReportContentPosition.Append,
+					ReportContentPosition.Detail,
 					-1,
 					false);
 			}

@@ -294,14 +294,14 @@ namespace QuareVel.TestViewer.Abr.Reports.AbrDetailReport
                     this.AppendSubReport(
                         _abrShortTestDetailSubReportLetter,
                         ReportParameterSet,
-                        ReportContentPosition.External);
+                        ReportContentPosition.Detail);
                 }
                 else
                 {
                     this.AppendSubReport(
                         _abrTestDetailSubReportLetter,
                         ReportParameterSet,
-                        ReportContentPosition.External);
+                        ReportContentPosition.Detail);
                 }
             }
         }

@@ -133,7 +133,8 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
 
       #endregion
 
-      _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, uiAbrTrace);
+      ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out var audiologyTestInformation);
+      _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation as AudiologyTestManagement.Model.AudiologyTestInformation, uiAbrTrace);
 
       Dictionary<int, UiAbrTrace> abrTraces;
 
@@ -391,7 +392,7 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
       this.Margins = new System.Drawing.Printing.Margins(60, 417, 40, 40);
       this.PageHeight = 1169;
       this.PageWidth = 827;
-      this.PaperKind = System.Drawing.Printing.PaperKind.A4;
+      this.PaperKind = DevExpress.Drawing.Printing.DXPaperKind.A4;
       this.Version = "19.1";
       ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
 

@@ -110,7 +110,8 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
 
             var abrViewerSettings = _abrSettingsService.CreateSettingsFromTestInformation(abrTestDetailInformation);
 
-            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, abrTestDetailInformation);
+            ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out var audiologyTestInformation);
+            _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation as AudiologyTestManagement.Model.AudiologyTestInformation, abrTestDetailInformation);
 
             #region Create And Assign Diagrams
 

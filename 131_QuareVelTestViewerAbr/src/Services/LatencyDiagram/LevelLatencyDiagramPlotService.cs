@@ -36,7 +36,7 @@ namespace QuareVel.TestViewer.Abr.Services.LatencyDiagram {
             yChartAreaForLatencyDiagram.AxisX.MajorGrid.Enabled = false;
             yChartAreaForLatencyDiagram.AxisX.Maximum = 95;
             yChartAreaForLatencyDiagram.AxisX.Minimum = 0;
-            yChartAreaForLatencyDiagram.AxisX.Title = TestHelper.IsAbrOptionEnabled(testDetail.Options, AbrOptions.AbrLoudnessInHzCalibration) ? AbrViewerResources.AbrViewerRateHz : AbrViewerResources.AbrViewerLeveldBnHL;
+            yChartAreaForLatencyDiagram.AxisX.Title = TestHelper.IsAbrOptionEnabled(testDetail.Options, AbrOptions.RateMode) ? AbrViewerResources.AbrViewerRateHz : AbrViewerResources.AbrViewerLeveldBnHL;
             yChartAreaForLatencyDiagram.AxisX.MajorTickMark.Enabled = true;
             yChartAreaForLatencyDiagram.AxisX.MajorTickMark.Interval = 10;
             yChartAreaForLatencyDiagram.AxisX.LabelStyle.Enabled = true;
@@ -80,7 +80,7 @@ namespace QuareVel.TestViewer.Abr.Services.LatencyDiagram {
             var stimulusLevel = testDetail.StimulusLevel;
             var normArea = normAreaSet;
         
-            var rateModeEnabled = TestHelper.IsAbrOptionEnabled(testDetail.Options, AbrOptions.AbrLoudnessInHzCalibration);
+            var rateModeEnabled = TestHelper.IsAbrOptionEnabled(testDetail.Options, AbrOptions.RateMode);
             // The standard norm area is looked up only when no set is passed in. If both are
             // missing, no bands are drawn.
             if (normAreaSet == null) {
@@ -137,7 +137,7 @@ namespace QuareVel.TestViewer.Abr.Services.LatencyDiagram {
                 var wavesSeries = new Series[3];
                 for (var i = 0; i < 3; i++) {
                     // Any ear other than Right is drawn red.
-                    wavesSeries[i] = new Series() { Name = "Wave " + waveLabels[i], ChartType = SeriesChartType.Point, Color = testDetail.Ear == DeviceEarCode.Right ? System.Drawing.Color.Blue : Color.Red, MarkerStyle = markerStyles[i], MarkerSize=8};
+                    wavesSeries[i] = new Series() { Name = "Wave " + waveLabels[i], ChartType = SeriesChartType.Point, Color = testDetail.Ear == DeviceEarCode.RightEar ? System.Drawing.Color.Blue : Color.Red, MarkerStyle = markerStyles[i], MarkerSize=8};
                 }
 
                 for (var i = 0; i < testDetail.NumberOfTraces; i++) {
@@ -150,7 +150,7 @@ namespace QuareVel.TestViewer.Abr.Services.LatencyDiagram {
                             // Index j matches waveLabels, so flag and latency 0, 1, 2 belong to
                             // waves I, III and V.
                             for (var j = 0; j < 3; j++) {
-                                if (jvs[j] == JewettMarkerState.Assigned || jvs[j] == JewettMarkerState.AssignedAutomatic) {
+                                if (jvs[j] == JewettMarkerState.Active || jvs[j] == JewettMarkerState.ActiveAutoSetByInstrument) {
                                     // X is this trace's entry in stimulusLevel, so that array
                                     // needs at least NumberOfTraces entries. The latency is
                                     // divided by ten, so a stored 56 plots at 5.6 on the 0 to 13 Y

@@ -68,18 +68,18 @@ namespace QuareVel.TestViewer.Abr.Services.NormArea
 
             List<AbrStimulusType> stimulusTypes = new List<AbrStimulusType>
             {
-                AbrStimulusType.Click_RCU,
-                AbrStimulusType.Click_PCU,
-                AbrStimulusType.Tone_RCU,
-                AbrStimulusType.Tone_PCU,
-                AbrStimulusType.Chirp_RCU,
-                AbrStimulusType.Chirp_PCU,
-                AbrStimulusType.StackedChirp_PCU,
-                AbrStimulusType.StackedChirp_RCU,
-                AbrStimulusType.OsseoChirp_PCU,
-                AbrStimulusType.OsseoChirp_RCU,
-                AbrStimulusType.BallotChirp_PCU,
-                AbrStimulusType.BallotChirp_RCU
+                AbrStimulusType.Click,
+                AbrStimulusType.Chirp,
+                AbrStimulusType.HiChirp,
+                AbrStimulusType.LoChirp,
+                AbrStimulusType.MidChirp,
+                AbrStimulusType.ToneBurst500,
+                AbrStimulusType.ToneBurst750,
+                AbrStimulusType.ToneBurst1000,
+                AbrStimulusType.ToneBurst1500,
+                AbrStimulusType.ToneBurst2000,
+                AbrStimulusType.ToneBurst3000,
+                AbrStimulusType.ToneBurst4000
             };
 
             // fill the collection
@@ -117,12 +117,12 @@ namespace QuareVel.TestViewer.Abr.Services.NormArea
         {
             IEnumerable<NormAreaSet> resultSet = NormAreas;
 
-            if (genericTransducerType != GenericTransducerType.NotSpecified)
+            if (genericTransducerType != GenericTransducerType.NotValid)
             {
                 resultSet = resultSet.Where(n => n.GenericTransducerType == genericTransducerType);
             }
 
-            if (stimulusType != AbrStimulusType.NotSpecified)
+            if (stimulusType != AbrStimulusType.Empty)
             {
                 resultSet = resultSet.Where(n => n.StimulusType == stimulusType);
             }
@@ -196,7 +196,7 @@ namespace QuareVel.TestViewer.Abr.Services.NormArea
 
                         genericTransducerTypes.Add(genericTransducerType);
 
-                        if (genericTransducerType == GenericTransducerType.Probe)
+                        if (genericTransducerType == GenericTransducerType.EarProbe)
                         {
                             probeTypeChosen = true;
                         }
@@ -216,7 +216,7 @@ namespace QuareVel.TestViewer.Abr.Services.NormArea
 
             if (probeTypeChosen)
             {
-                genericType = GenericTransducerType.Probe;
+                genericType = GenericTransducerType.EarProbe;
             }
 
             return GetNormAreas(genericType, stimulusType).ToObservableCollection();
@@ -240,9 +240,9 @@ namespace QuareVel.TestViewer.Abr.Services.NormArea
             if (abrQuickTestInformation.StimulusType != null && (abrQuickTestInformation.TransducerTypeList?.Any() ?? false) &&
                 !abrQuickTestInformation.IsQuickAbr() && !abrQuickTestInformation.IsECochG())
             {
-                // The stimulus is already known to be non-null here, so the Click_PCU fallback is
+                // The stimulus is already known to be non-null here, so the Click fallback is
                 // never taken.
-                AbrStimulusType stimulusType = (AbrStimulusType) (abrQuickTestInformation.StimulusType ?? (int) AbrStimulusType.Click_PCU);
+                AbrStimulusType stimulusType = (AbrStimulusType) (abrQuickTestInformation.StimulusType ?? (int) AbrStimulusType.Click);
 
                 var normAreas = GetNormAreas(abrQuickTestInformation.TransducerTypeList, stimulusType);
                 var patientTypes = _normAreaPatientTypeProviderService.GetPatientTypes();

@@ -6,7 +6,7 @@ using QuareVel.Infrastructure.Annotations;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Model;
 using QuareVel.Infrastructure.Logging.Services;
-using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.Model;
 using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
 using QuareVel.TestViewer.Abr.Helper;
 using QuareVel.TestViewer.Abr.Services;
@@ -282,7 +282,7 @@ public class AbrChartViewer : UserControl
                     // the minimum for all of this attempts to normalize ABR1 and ABR-C/E
                     // ABR1 --> min = leftmost datapoint
                     // ABR-S/C/E --> min = 0
-                    double leftBound = markerMode == JewettMarkerMode.Global
+                    double leftBound = markerMode == JewettMarkerMode.ECochG
                         ? selectedSeries.Points[0].XValue
                         : 0;
 
@@ -307,7 +307,7 @@ public class AbrChartViewer : UserControl
                         HasMouseMoved = false
                     };
 
-                    if (markerMode == JewettMarkerMode.Global)
+                    if (markerMode == JewettMarkerMode.ECochG)
                     {
                         // Add data for other series to "OtherSeries" and "OtherValidities".
                         // They should move together when one is moved.
@@ -379,8 +379,8 @@ public class AbrChartViewer : UserControl
 
         // Stimuli mode never allows changes, and global mode allows them only when StimulusLevel
         // is 2. Every other mode allows them.
-        return markerMode != JewettMarkerMode.Stimuli
-               && (markerMode != JewettMarkerMode.Global || rateMode == 2);
+        return markerMode != JewettMarkerMode.NoMarkers
+               && (markerMode != JewettMarkerMode.ECochG || rateMode == 2);
     }
 
     /// <summary>
@@ -570,10 +570,10 @@ public class AbrChartViewer : UserControl
         // Markers that stay put keep their flag.
         InactivateMovingFlags(currentFlags, oldIndices, jewettIndices);
         AbrChartDataProviderService.SetJewettMarkers(moveInfo.SelectedSeries, jewettIndices, currentFlags, markerMode,
-            isMoving: true, oldIndices);
+            showInvalid: true, oldIndices);
 
         // move other traces' Jewett markers
-        if (markerMode == JewettMarkerMode.Global)
+        if (markerMode == JewettMarkerMode.ECochG)
         {
             // Other traces are compared against the selected trace's previous indices and get its
             // new indices, so in global mode all traces are expected to share marker indices.
@@ -585,7 +585,7 @@ public class AbrChartViewer : UserControl
                 currentFlags = moveInfo.OtherValidities[traceNumber];
                 InactivateMovingFlags(currentFlags, oldIndices, jewettIndices);
                 AbrChartDataProviderService.SetJewettMarkers(series, jewettIndices, currentFlags, markerMode,
-                    isMoving: true, oldIndices);
+                    showInvalid: true, oldIndices);
             }
         }
 
@@ -626,7 +626,7 @@ public class AbrChartViewer : UserControl
         {
             if (newIndices[index] != currentIndices[index])
             {
-                currentFlags[index] = JewettMarkerState.Invalid;
+                currentFlags[index] = JewettMarkerState.Inactive;
             }
         }
     }
@@ -854,7 +854,7 @@ public class AbrChartViewer : UserControl
 
         // In individual mode markers stay ordered and at least MinimalJewettDistance apart, and
         // neighbours are pushed along.
-        if (moveInfo.MarkerMode == JewettMarkerMode.Individual)
+        if (moveInfo.MarkerMode == JewettMarkerMode.Abr)
         {
             // when moving down
             if (directionThree >= 0)
@@ -868,7 +868,7 @@ public class AbrChartViewer : UserControl
 
         // In global mode there is no spacing rule. A move is refused only when another marker
         // already sits on exactly the target X.
-        if (moveInfo.MarkerMode == JewettMarkerMode.Global)
+        if (moveInfo.MarkerMode == JewettMarkerMode.ECochG)
         {
             if (Array.IndexOf(jewettXValues, targetXValue) >= 0)
             {
@@ -1010,20 +1010,20 @@ public class AbrChartViewer : UserControl
             return;
         }
 
-        if (this._viewModel.AbrTestEntity?.AudiologyTestInformation != null)
+        if (this._viewModel.AudiologyTestInformation != null)
         {
-            this._labelHeader.Text = this._viewModel.AbrTestEntity?.AudiologyTestInformation.TestName;
+            this._labelHeader.Text = this._viewModel.AudiologyTestInformation.TestName;
         }
 
         this._devExpressLayoutHelper.SetVisible(
-            this._picutureEditRightEar, this._viewModel.AbrTestEntity.IsRightSide());
+            this._picutureEditRightEar, TestHelper.IsRightSide(this._viewModel.AbrTestEntity));
 
         this._devExpressLayoutHelper.SetVisible(
-            this._pictureEditLeftEar, this._viewModel.AbrTestEntity.IsLeftSide());
+            this._pictureEditLeftEar, TestHelper.IsLeftSide(this._viewModel.AbrTestEntity));
 
         // Mouse handlers are attached only when the test allows Jewett movement and the user holds
         // ModifyTests. Without them the chart cannot be dragged, toggled or highlighted.
-        if (this._viewModel.AbrTestEntity.IsJewettMovementAllowed() &&
+        if (AbrQuickTestHelper.IsJewettMovementAllowed(this._viewModel.AbrTestEntity) &&
             this._accessPermissionVerificationService.HasPermission(PatientManagementPermissions.ModifyTests))
         {
             this._abrChart.MouseClick += this.OnJewettMarkerClicked;

@@ -52,7 +52,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer
         {
             InitializeComponent();
 
-            gridView1.PopupMenuShowing += OnPopupMenuShowing;
+            gridView1.PopupMenuShowing += DevExpressGridViewHelper.PopupMenuShowing;
 
             // Columns are fixed in place and cannot be hidden by the user. Visibility is set only
             // by UpdateDetailData.
@@ -171,6 +171,14 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer
         {
             TextEdit textEdit = sender as TextEdit;
             return textEdit?.Text;
+        }
+
+        /// <summary>
+        /// The trace style chosen in the image combo box; null when none is chosen.
+        /// </summary>
+        private static int? GetComboValue(object sender)
+        {
+            return (sender as BaseEdit)?.EditValue as int?;
         }
 
         private void OnTraceLabelEnter(object sender, EventArgs e)
@@ -333,7 +341,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer
                 bool isQuickAbr = entity?.IsQuickAbr() == true;
                 bool isECochG = entity?.IsECochG() == true;
                 AudiologyTestResultDetail? testResult = entity?.TestResult;
-                var hideMaskingLevel = TestHelper.IsAbrOptionEnabled(entity?.Options, AbrOptions.QuickAbr);
+                var hideMaskingLevel = TestHelper.IsAbrOptionEnabled(entity?.Options, AbrOptions.RateMode);
                 bool showAverageReject = _viewModel.AbrTestEntity?.AbrRejectedFramesList != null;
 
                 // A fresh BindingContext gives the grid its own position over the list instead of
@@ -372,7 +380,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer
                         case AudiologyTestResultDetail.Pass:
                             testResultLabel.Appearance.Image = AppResources.TestResultPass;
                             break;
-                        case AudiologyTestResultDetail.Refer:
+                        case AudiologyTestResultDetail.Referred:
                             testResultLabel.Appearance.Image = AppResources.TestResultRefer;
                             break;
                         // Any result other than Pass or Refer shows the skipped image.

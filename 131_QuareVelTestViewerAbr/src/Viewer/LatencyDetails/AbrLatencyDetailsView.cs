@@ -52,7 +52,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.LatencyDetails
             DevExpressGridViewHelper.InitializeGridView(bandedGridView1);
 
             bandedGridView1.RowCellStyle += OnRowCellStyle;
-            bandedGridView1.PopupMenuShowing += OnPopupMenuShowing;
+            bandedGridView1.PopupMenuShowing += DevExpressGridViewHelper.PopupMenuShowing;
             // Every column is locked read-only and fixed in place except the visibility checkbox,
             // the only cell the user may change.
             foreach (var obj in bandedGridView1.Columns)
@@ -190,7 +190,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.LatencyDetails
 
             // With presentation rate correction on, the first data column shows rate instead of
             // level, so its caption is swapped to match.
-            if (TestHelper.IsAbrOptionEnabled(_viewModel?.AbrTestEntity?.Options, AbrOptions.ApplyPresentationRateCorrection))
+            if (TestHelper.IsAbrOptionEnabled(_viewModel?.AbrTestEntity?.Options, AbrOptions.RateMode))
             {
                 (bandedGridView1.Columns.ColumnByName(levelColumn.Name) as GridColumn).Caption =
                     AbrViewerResources.AbrQuickViewer_Rate;

@@ -107,7 +107,8 @@ namespace DevExpress.Xpf.Core
         public object[] Records { get; }
     }
 
-    public class HeaderItemControl : System.Windows.Controls.ContentControl
+    /// <summary>A button in the window header; its Command runs on click.</summary>
+    public class HeaderItemControl : System.Windows.Controls.Button
     {
     }
 }

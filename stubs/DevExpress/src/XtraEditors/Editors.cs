@@ -342,6 +342,11 @@ namespace DevExpress.XtraEditors.Controls
 		{
 			foreach (var item in items) Add(item);
 		}
+
+		public void AddRange(System.Collections.ICollection items)
+		{
+			foreach (var item in items) Add(item);
+		}
 	}
 }
 

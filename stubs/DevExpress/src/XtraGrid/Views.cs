@@ -71,7 +71,9 @@ namespace DevExpress.XtraGrid.Views.Base
 	/// <summary>A view with columns: it reads a cell's value from the row by the column's field name.</summary>
 	public class ColumnView : BaseView
 	{
-		public ColumnView() => Columns = new GridColumnCollection(this);
+		public ColumnView() => Columns = CreateColumnCollection();
+
+		protected virtual GridColumnCollection CreateColumnCollection() => new(this);
 
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 
@@ -398,6 +400,11 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 	{
 		public GridBandCollection Bands { get; } = new();
 
+		/// <summary>The view's columns, which are banded columns.</summary>
+		public new BandedGridViewColumnCollection Columns => (BandedGridViewColumnCollection)base.Columns;
+
+		protected override GridColumnCollection CreateColumnCollection() => new BandedGridViewColumnCollection(this);
+
 		public GridOptionsBand OptionsBand { get; } = new();
 	}
 
@@ -449,9 +456,28 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
 	public class GridBandCollection : System.Collections.ObjectModel.Collection<GridBand>
 	{
+		public GridBand Add()
+		{
+			var band = new GridBand();
+			Add(band);
+			return band;
+		}
+
 		public void AddRange(GridBand[] bands)
 		{
 			foreach (var band in bands) Add(band);
+		}
+	}
+
+	public class BandedGridViewColumnCollection : GridColumnCollection
+	{
+		internal BandedGridViewColumnCollection(BandedGridView view) : base(view) { }
+
+		public new BandedGridColumn Add()
+		{
+			var column = new BandedGridColumn();
+			Add(column);
+			return column;
 		}
 	}
 

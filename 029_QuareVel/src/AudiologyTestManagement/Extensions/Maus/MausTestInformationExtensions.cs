@@ -135,7 +135,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Maus
             return result;
         }
 
-        private static int GetResultCode([NotNull] this MausTestInformation mausTestInformation, int rawValue, int? ageRef, int index)
+        public static int GetResultCode([NotNull] this MausTestInformation mausTestInformation, int rawValue, int? ageRef, int index)
         {
             // The index must be in 0..5, and ageRef must be 0, 1 or 2 (the three age bands), or
             // the matrix access throws.

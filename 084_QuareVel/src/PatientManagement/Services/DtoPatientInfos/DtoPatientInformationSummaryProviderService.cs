@@ -94,7 +94,7 @@ class DtoPatientInformationSummaryProviderService : IProvideDtoPatientInformatio
 			{
 				// The label used here is the mother's date of birth label, although the value
 				// shown is the social security number.
-				sb.Append($"{provideStringPrefixService.Get()}{FieldLabelResources.PatientField_MotherContactDateOfBirth}: {dtoPatientInformation.MotherContact.SocialSecurityNumber}");
+				sb.Append($"{provideStringPrefixService.Get()}{FieldLabelResources.PatientField_MotherSocialSecurityNumber}: {dtoPatientInformation.MotherContact.SocialSecurityNumber}");
 			}
 
 			if (!string.IsNullOrWhiteSpace(dtoPatientInformation.MotherContact?.Surname))

@@ -112,7 +112,10 @@ namespace QuareVel.UserManagement.Services.Seeds
                 }
 
                 // Create a database instance for the administrative user.
-                var userAdminLoginName = _lazyModelResourceManager.Value.GetString("User_Admin_LoginName",culture) ?? _lazyModelResourceManager.Value.GetString("User_Admin_LoginName", new CultureInfo(_defaultUserLanguageCode)) ?? _defaultAdminLoginName;
+                var userAdminLoginName = _lazyModelResourceManager.Value.GetString("User_Admin_LoginName",culture) ?? _lazyModelResourceManager.Value.GetString("User_Admin_LoginName", new CultureInfo(_defaultUserLanguageCode));
+                // A blank resource text counts as missing, as an absent one does.
+                if (string.IsNullOrEmpty(userAdminLoginName))
+                    userAdminLoginName = _defaultAdminLoginName;
                 
                 // Ids, profiles and salts are fixed, so every run produces the same seed accounts,
                 // and the seeding service compares them with existing users by Id.
@@ -130,7 +133,10 @@ namespace QuareVel.UserManagement.Services.Seeds
                 users.Add(userAdmin);
 
                 // Create a database instance for the standard user.
-                var userScreenerLoginName = _lazyModelResourceManager.Value.GetString("User_Screener_LoginName", culture) ?? _lazyModelResourceManager.Value.GetString("User_Screener_LoginName", new CultureInfo(_defaultUserLanguageCode)) ?? _defaultScreenerLoginName;
+                var userScreenerLoginName = _lazyModelResourceManager.Value.GetString("User_Screener_LoginName", culture) ?? _lazyModelResourceManager.Value.GetString("User_Screener_LoginName", new CultureInfo(_defaultUserLanguageCode));
+                // A blank resource text counts as missing, as an absent one does.
+                if (string.IsNullOrEmpty(userScreenerLoginName))
+                    userScreenerLoginName = _defaultScreenerLoginName;
                 
                 var userStandard = new User
                 {

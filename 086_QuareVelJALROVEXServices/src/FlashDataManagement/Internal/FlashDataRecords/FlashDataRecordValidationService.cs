@@ -30,7 +30,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 // Field data must be present and have an even length; anything else marks the
                 // record as InvalidData.
                 if (field.RawData == null || (field.RawData.Length % 2) != 0)
-                    result |= FlashDataRecordValidationResult.InvalidData;
+                    result |= FlashDataRecordValidationResult.FlashRecordHasFieldSizeMismatches;
             }
 
             // Check record and field sizes
@@ -40,26 +40,26 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 // onwards; older firmware passes the size check regardless.
                 if (flashDataRecord.FirmwareVersion >= 7556)
                 {
-                    result |= FlashDataRecordValidationResult.SizeMismatch;
+                    result |= FlashDataRecordValidationResult.RecordSizeMismatch;
                     flashDataRecord.HasRecordSizeMismatch = true;
                 }
             }
 
             if (flashDataRecord.Sync != 0xC3C3)
-                result |= FlashDataRecordValidationResult.UnSynchronized;
+                result |= FlashDataRecordValidationResult.InvalidRecordSyncValue;
             
             // Only 0x00F0 counts as Valid; any unlisted state is treated like the Method12
             // outdated marker.
             if (flashDataRecord.ObsoletionState == 0xFF00)
-                result |= FlashDataRecordValidationResult.MarkedAsOutdatedByMethod12Transaction;
+                result |= FlashDataRecordValidationResult.FlashMarkRecordIsInvalid;
             else if (flashDataRecord.ObsoletionState == 0xFFF0)
-                result |= FlashDataRecordValidationResult.MarkedAsOutdatedByMethod17Transaction;
+                result |= FlashDataRecordValidationResult.FlashMarkRecordIsValidAndTransferred;
             else if (flashDataRecord.ObsoletionState == 0xFFFF)
-                result |= FlashDataRecordValidationResult.MarkedAsOutdatedByFallbackValue;
+                result |= FlashDataRecordValidationResult.FlashMarkRecordIsValidAndNotTransferred;
             else if (flashDataRecord.ObsoletionState == 0x00F0)
-                result |= FlashDataRecordValidationResult.Valid;
+                result |= FlashDataRecordValidationResult.FlashMarkRecordIsValidMask;
             else
-                result |= FlashDataRecordValidationResult.MarkedAsOutdatedByMethod12Transaction;
+                result |= FlashDataRecordValidationResult.FlashMarkRecordIsInvalid;
 
             return result;
         }

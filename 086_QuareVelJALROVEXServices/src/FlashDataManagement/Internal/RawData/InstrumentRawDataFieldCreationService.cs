@@ -48,7 +48,7 @@ internal class InstrumentRawDataFieldCreationService : ICreateInstrumentRawDataF
 
         // An unknown type or a missing property cannot be read or encoded, so the field is
         // rejected.
-        if (entityTypeInformation.DataExchangeDataType == DataExchangeDataType.Unknown || entityTypeInformation.PropertyInfo == null)
+        if (entityTypeInformation.DataExchangeDataType == DataExchangeDataType.Empty || entityTypeInformation.PropertyInfo == null)
         {
             return false;
         }
@@ -114,7 +114,7 @@ internal class InstrumentRawDataFieldCreationService : ICreateInstrumentRawDataF
     /// </summary>
     public bool TryCreate(ushort uniqueFieldNumber, DataExchangeDataType dataType, object pcFieldPayLoad, out byte[] rawData)
     {
-        if (dataType == DataExchangeDataType.Unknown)
+        if (dataType == DataExchangeDataType.Empty)
         {
             rawData = [];
             return false;

@@ -93,6 +93,12 @@ internal sealed class ReportRenderer
 			rows = new[] { parentRow };
 		}
 
+		// A report (not a detail report band) whose data source holds no row prints its detail once.
+		if (rows.Count == 0 && report is XtraReport)
+		{
+			rows = new object[] { null };
+		}
+
 		object firstRow = rows.FirstOrDefaultRow();
 		var bands = report.Bands.ToList();
 

@@ -156,7 +156,10 @@ public class XRControl : Component
 
 	#region Look
 
-	public DXFont Font { get; set; }
+	/// <summary>Ambient, as in the controls of forms: a control without a font of its own has its parent's, Arial 9.75 at the top.</summary>
+	public DXFont Font { get => _font ?? Parent?.Font ?? new DXFont("Arial", 9.75f); set => _font = value; }
+
+	private DXFont _font;
 
 	public Color ForeColor { get; set; } = Color.Black;
 
@@ -185,7 +188,7 @@ public class XRControl : Component
 	public ValueSuppressType ProcessNullValues { get; set; }
 
 	/// <summary>The font that applies: the control's own, else its parent's.</summary>
-	public DXFont EffectiveFont => Font ?? Parent?.EffectiveFont ?? new DXFont("Arial", 9.75f);
+	public DXFont EffectiveFont => Font;
 
 	#endregion
 

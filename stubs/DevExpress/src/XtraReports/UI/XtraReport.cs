@@ -73,6 +73,10 @@ public partial class XtraReport : XtraReportBase, System.ComponentModel.ISupport
 
 	public void EndInit() { }
 
+	public void SuspendLayout() { }
+
+	public void ResumeLayout() { }
+
 	/// <summary>Prints the bands with their data into pages of bricks.</summary>
 	public void CreateDocument()
 	{

@@ -16,6 +16,7 @@ using QuareVel.Dto.InstrumentManagement;
 using QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.AudiologyTestManagement;
 using AudiologyTestInformation = QuareVel.AudiologyTestManagement.Model.AudiologyTestInformation;
+using DeviceEarCode = QuareVel.JALROVEX.Model.AudiologyTestInformation.DeviceEarCode;
 using AlgoScreeningMethod = QuareVel.JALROVEX.Model.AudiologyTestInformation.AlgoAbr.AlgoScreeningMethod;
 
 namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecords.AudiologyTest
@@ -107,29 +108,29 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             var test = new AudiologyTestInformation
             {
                 Id = testFlashRecord.PrimaryRecordId ?? Guid.NewGuid(),
-                PatientId = testFlashRecord.ReferenceId,
+                PatientId = testFlashRecord.ReferenceId.GetValueOrDefault(),
                 BinauralTestDetailId = testFlashRecord.BinauralTestInformationId,
                 SequenceGroupId = testFlashRecord.SequenceGroupId,
                 SequenceGroupType = (int?)testFlashRecord.SequenceGroupType,
                 TestType = (short)_testTypeConverterService.Convert(testFlashRecord.TestTypeCode),
                 TestTypeSignature = _testTypeSignatureConverterService.Convert(testFlashRecord.TestTypeCode),
                 TestObject = (short)_testObjectConverterService.Convert(testFlashRecord.Ear),
-                LeftEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.Left ||
-                                                                            testFlashRecord.Ear == DeviceEarCode.LeftRight ||
-                                                                            testFlashRecord.Ear == DeviceEarCode.LeftRightDouble ||
+                LeftEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.LeftEar ||
+                                                                            testFlashRecord.Ear == DeviceEarCode.LeftLoudspeaker ||
+                                                                            testFlashRecord.Ear == DeviceEarCode.BothLoudspeakers ||
                                                                             (int)testFlashRecord.Ear.GetValueOrDefault() == 0x7077 ||
-                                                                            testFlashRecord.Ear == DeviceEarCode.Both)
+                                                                            testFlashRecord.Ear == DeviceEarCode.BothEars)
                 ? (short)_asagTestResultConverterService.Convert(testFlashRecord.TestResult.Value)
                 : null,
-                RightEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.Right ||
-                                                                             testFlashRecord.Ear == DeviceEarCode.RightRight ||
-                                                                             testFlashRecord.Ear == DeviceEarCode.LeftRightDouble ||
+                RightEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.RightEar ||
+                                                                             testFlashRecord.Ear == DeviceEarCode.RightLoudspeaker ||
+                                                                             testFlashRecord.Ear == DeviceEarCode.BothLoudspeakers ||
                                                                              (int)testFlashRecord.Ear.GetValueOrDefault() == 0x7077 ||
-                                                                             testFlashRecord.Ear == DeviceEarCode.Both)
+                                                                             testFlashRecord.Ear == DeviceEarCode.BothEars)
                 ? (short)_asagTestResultConverterService.Convert(testFlashRecord.TestResult.Value)
                 : null,
                 Duration = testFlashRecord.Duration,
-                TestDate = testFlashRecord.TestTimeStamp,
+                TestDate = testFlashRecord.TestTimeStamp.GetValueOrDefault(),
                 FacilityId = testFlashRecord.FacilityId,
                 FacilityLocationId = testFlashRecord.LocationId,
                 TestRawDataType = 100,

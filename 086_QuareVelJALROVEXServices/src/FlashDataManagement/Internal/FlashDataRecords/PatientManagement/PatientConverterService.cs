@@ -122,15 +122,15 @@ internal class PatientConverterService : IConvertPatientService
         // 21507 - Limited Tracking - Only Awaiting Screening and Screened
         if (patientFlashRecord.TrackingConsent == 21505)
         {
-            patient.TrackingConsent = TrackingConsentType.FULL_TRACKING;
+            patient.TrackingConsent = TrackingConsentType.FullTracking;
         }
         else if (patientFlashRecord.TrackingConsent == 21506)
         {
-            patient.TrackingConsent = TrackingConsentType.NO_TRACKING;
+            patient.TrackingConsent = TrackingConsentType.NoTracking;
         }
         else if (patientFlashRecord.TrackingConsent == 21507)
         {
-            patient.TrackingConsent = TrackingConsentType.LIMITED_TRACKING;
+            patient.TrackingConsent = TrackingConsentType.SimpleTracking;
         }
 
         // Only the exact value 1 marks an external patient; every other value, including 0, falls

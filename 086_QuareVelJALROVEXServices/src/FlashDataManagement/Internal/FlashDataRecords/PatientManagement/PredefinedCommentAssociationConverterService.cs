@@ -80,7 +80,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 ReferenceId = predefinedCommentAssociation.ReferenceId,
                 PredefinedCommentId = predefinedCommentAssociation.PredefinedCommentId,
                 UserId = predefinedCommentAssociation.UserAccountId,
-                CreationDate = predefinedCommentAssociation.CreationDate ?? predefinedCommentAssociation.Created
+                CreationDate = predefinedCommentAssociation.CreationDate != default ? predefinedCommentAssociation.CreationDate : predefinedCommentAssociation.Created
             };
             
             return devicePredefinedCommentAssociation;
@@ -113,7 +113,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 predefinedCommentAssociation.ReferenceId = predefinedCommentAssociationFlashRecord.ReferenceId.Value;
             }
             predefinedCommentAssociation.PredefinedCommentId = predefinedCommentAssociationFlashRecord.PredefinedCommentId;
-            predefinedCommentAssociation.CreationDate = predefinedCommentAssociationFlashRecord.CreationDate;
+            predefinedCommentAssociation.CreationDate = predefinedCommentAssociationFlashRecord.CreationDate.GetValueOrDefault();
             predefinedCommentAssociation.UserAccountId = predefinedCommentAssociationFlashRecord.UserId;
             
             return predefinedCommentAssociation;

@@ -21,7 +21,8 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
     /// FTDI D2XX channel: opens by location or index, optionally waits for DSR, writes under the
     /// port lock and reads on a background worker signalled by the driver's receive event.
     /// </summary>
-    public class FtdiUniversalSerialBusChannelCommunicationService : CommunicationChannelBaseService
+    public class FtdiUniversalSerialBusChannelCommunicationService : CommunicationChannelBaseService,
+        ILoadCommunicationChannelEpromService, IStoreCommunicationChannelEpromService
     {
         private readonly IProvideSettingStringBuilderService _connectionStringBuilderService;
         private readonly ILoadConfigurationService<FtdiConfigurationSettings> _usbConfigurationService;
@@ -570,6 +571,38 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
         public override string ToString()
         {
             return ConnectionString;
+        }
+
+        /// <summary>
+        /// Reads the user area of the open converter's EEPROM.
+        /// </summary>
+        public (bool, byte[]) Load()
+        {
+            lock (_portLocker)
+            {
+                uint userAreaSize = 0;
+                if (_ftdiPort?.IsOpen != true || _ftdiPort.EEUserAreaSize(ref userAreaSize) != FT_STATUS.FT_OK)
+                {
+                    return (false, null);
+                }
+
+                var userArea = new byte[userAreaSize];
+                uint bytesRead = 0;
+                return _ftdiPort.EEReadUserArea(userArea, ref bytesRead) == FT_STATUS.FT_OK
+                    ? (true, userArea.Take((int)bytesRead).ToArray())
+                    : (false, null);
+            }
+        }
+
+        /// <summary>
+        /// Writes the user area of the open converter's EEPROM.
+        /// </summary>
+        public bool Store(byte[] epromRawData)
+        {
+            lock (_portLocker)
+            {
+                return _ftdiPort?.IsOpen == true && _ftdiPort.EEWriteUserArea(epromRawData) == FT_STATUS.FT_OK;
+            }
         }
 
         /// <summary>

@@ -140,8 +140,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                                                             ? (int?)null
                                                             : (int)deviceInformationFlashRecord.EncryptionMode) == 1,
                                  SupportedPatientType =
-                                     DeviceSupportedPatientType
-                                         .Unknown /* Not part of 4.2.x dataset, so cannot be set with current implementation */,
+                                     default(DeviceSupportedPatientType) /* Not part of 4.2.x dataset, so cannot be set with current implementation */,
                                  Language = deviceInformationFlashRecord.InstrumentLanguage
                              };
 
@@ -227,15 +226,15 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             switch (deviceInformationFlashRecord.InstrumentStatus)
             {
                 case 1:
-                    asagDevice.HealthInformation = DeviceServiceResources.DeviceHealthStatus_FlashRuntimeError;
+                    asagDevice.HealthInformation = Resources.DeviceServiceResources.DeviceHealthStatus_FlashRuntimeError;
                     asagDevice.IsHealthy = false;
                     break;
                 case 2:
-                    asagDevice.HealthInformation = DeviceServiceResources.DeviceHealthStatus_IncompleteConfiguration;
+                    asagDevice.HealthInformation = Resources.DeviceServiceResources.DeviceHealthStatus_IncompleteConfiguration;
                     asagDevice.IsHealthy = false;
                     break;
                 case 0:
-                    asagDevice.HealthInformation = DeviceServiceResources.DeviceHealthStatus_Ok;
+                    asagDevice.HealthInformation = Resources.DeviceServiceResources.DeviceHealthStatus_Ok;
                     asagDevice.IsHealthy = true;
                     break;
             }
@@ -253,12 +252,12 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 deviceInformationFlashRecord.InstrumentType == 29969)
             {
                 asagDevice.ManufacturerName = "Jaltatec";
-                asagDevice.ManufacturerCode = (int?)AsagInstrumentManufacturer.Jaltatec;
+                asagDevice.ManufacturerCode = (int?)ManufacturerType.Jaltatec;
             }
             else
             {
                 asagDevice.ManufacturerName = "Northwind Devices Ltd";
-                asagDevice.ManufacturerCode = (int?)AsagInstrumentManufacturer.QuareVel;
+                asagDevice.ManufacturerCode = (int?)ManufacturerType.QuareVel;
             }
 
             // The cast assumes the patient count fits in an int.

@@ -37,16 +37,16 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             // written as 4.
             switch (patientManagementConfiguration.TodoAutoRemovalRule)
             {
-                case TodoListAutoremovalRule.AfterOldest:
+                case TodoListAutoremovalRule.AutoRemoveOneEarTested:
                     deviceConfigurationFLashRecord.ToDoListRemovalRule = 0x00;
                     break;
-                case TodoListAutoremovalRule.AfterAny:
+                case TodoListAutoremovalRule.AutoRemoveOneEarPass:
                     deviceConfigurationFLashRecord.ToDoListRemovalRule = 0x01;
                     break;
-                case TodoListAutoremovalRule.AfterTested:
+                case TodoListAutoremovalRule.AutoRemoveBothEarsTested:
                     deviceConfigurationFLashRecord.ToDoListRemovalRule = 0x02;
                     break;
-                case TodoListAutoremovalRule.AfterExported:
+                case TodoListAutoremovalRule.AutoRemoveBothEarsPass:
                     deviceConfigurationFLashRecord.ToDoListRemovalRule = 0x03;
                     break;
                 default:
@@ -77,24 +77,24 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             switch (deviceConfigurationFLashRecord.ToDoListRemovalRule)
             {
                 case 0x00:
-                    patientManagementConfiguration.TodoAutoRemovalRule = TodoListAutoremovalRule.AfterOldest;
+                    patientManagementConfiguration.TodoAutoRemovalRule = TodoListAutoremovalRule.AutoRemoveOneEarTested;
                     break;
                 case 0x01:
                     patientManagementConfiguration.TodoAutoRemovalRule =
-                        TodoListAutoremovalRule.AfterAny;
+                        TodoListAutoremovalRule.AutoRemoveOneEarPass;
                     break;
                 case 0x02:
                     patientManagementConfiguration.TodoAutoRemovalRule =
-                        TodoListAutoremovalRule.AfterTested;
+                        TodoListAutoremovalRule.AutoRemoveBothEarsTested;
                     break;
                 case 0x03:
                     patientManagementConfiguration.TodoAutoRemovalRule =
-                        TodoListAutoremovalRule.AfterExported;
+                        TodoListAutoremovalRule.AutoRemoveBothEarsPass;
                     break;
                 // Code 4, null and unknown codes all read back as Never, so Never round-trips via
                 // code 4.
                 default:
-                    patientManagementConfiguration.TodoAutoRemovalRule = TodoListAutoremovalRule.Never;
+                    patientManagementConfiguration.TodoAutoRemovalRule = TodoListAutoremovalRule.AutoRemoveNone;
                     break;
             }
         }

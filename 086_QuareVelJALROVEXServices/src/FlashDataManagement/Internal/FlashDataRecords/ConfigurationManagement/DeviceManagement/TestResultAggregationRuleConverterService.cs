@@ -28,19 +28,19 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             // from an earlier conversion.
             deviceConfigurationFLashRecord.TestResultAggregation = default;
 
-            if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.Best)
+            if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.BestTestResultWins)
             {
                 switch (patientManagementConfiguration.BestAudiologyTestResultAggregationOption)
                 {
-                    case BestAudiologyTestResultAggregationOption.Best:
+                    case BestAudiologyTestResultAggregationOption.PassIncompleteRefer:
                         deviceConfigurationFLashRecord.TestResultAggregation = 1;
                         break;
 
-                    case BestAudiologyTestResultAggregationOption.Last:
+                    case BestAudiologyTestResultAggregationOption.PassRefer:
                         deviceConfigurationFLashRecord.TestResultAggregation = 2;
                         break;
 
-                    case BestAudiologyTestResultAggregationOption.All:
+                    case BestAudiologyTestResultAggregationOption.PassReferIncomplete:
                         deviceConfigurationFLashRecord.TestResultAggregation = 0;
                         break;
                     // An unknown sub-option returns early and leaves the field at its default
@@ -51,15 +51,15 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
 
             // Only one of the two blocks can match, because the overall option is tested against
             // Best and then Last.
-            if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.Last)
+            if (patientManagementConfiguration.OverallScreeningTestResultAggregation == OverallScreeningTestResultAggregation.LastTestResultWins)
             {
                 switch (patientManagementConfiguration.LastAudiologyTestResultAggregationOption)
                 {
-                    case LastAudiologyTestResultAggregationOption.Best:
+                    case LastAudiologyTestResultAggregationOption.None:
                         deviceConfigurationFLashRecord.TestResultAggregation = 3;
                         break;
 
-                    case LastAudiologyTestResultAggregationOption.Last:
+                    case LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests:
                         deviceConfigurationFLashRecord.TestResultAggregation = 4;
                         break;
 
@@ -88,28 +88,28 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             switch (deviceConfigurationFLashRecord.TestResultAggregation)
             {
                 case 1:
-                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.Best;
-                    patientManagementConfiguration.BestAudiologyTestResultAggregationOption = BestAudiologyTestResultAggregationOption.Best;
+                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.BestTestResultWins;
+                    patientManagementConfiguration.BestAudiologyTestResultAggregationOption = BestAudiologyTestResultAggregationOption.PassIncompleteRefer;
                     patientManagementConfiguration.LastAudiologyTestResultAggregationOption = defaultConfig.LastAudiologyTestResultAggregationOption;
                     break;
                 case 2:
-                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.Best;
-                    patientManagementConfiguration.BestAudiologyTestResultAggregationOption = BestAudiologyTestResultAggregationOption.Last;
+                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.BestTestResultWins;
+                    patientManagementConfiguration.BestAudiologyTestResultAggregationOption = BestAudiologyTestResultAggregationOption.PassRefer;
                     patientManagementConfiguration.LastAudiologyTestResultAggregationOption = defaultConfig.LastAudiologyTestResultAggregationOption;
                     break;
                 case 0:
-                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.Best;
-                    patientManagementConfiguration.BestAudiologyTestResultAggregationOption = BestAudiologyTestResultAggregationOption.All;
+                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.BestTestResultWins;
+                    patientManagementConfiguration.BestAudiologyTestResultAggregationOption = BestAudiologyTestResultAggregationOption.PassReferIncomplete;
                     patientManagementConfiguration.LastAudiologyTestResultAggregationOption = defaultConfig.LastAudiologyTestResultAggregationOption;
                     break;
                 case 3:
-                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.Last;
-                    patientManagementConfiguration.LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.Best;
+                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.LastTestResultWins;
+                    patientManagementConfiguration.LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.None;
                     patientManagementConfiguration.BestAudiologyTestResultAggregationOption = defaultConfig.BestAudiologyTestResultAggregationOption;
                     break;
                 case 4:
-                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.Last;
-                    patientManagementConfiguration.LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.Last;
+                    patientManagementConfiguration.OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.LastTestResultWins;
+                    patientManagementConfiguration.LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests;
                     patientManagementConfiguration.BestAudiologyTestResultAggregationOption = defaultConfig.BestAudiologyTestResultAggregationOption;
                     break;
                 // Any other code resets all three options to the defaults of a new configuration.

@@ -49,19 +49,19 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 RetestFrequencies = (ushort?)setting.RetestFrequencies,
                 Criterion = (short?)((short)setting.PassCriterion | (short?)(setting.AutoStop ? (short)0x0100 : (short)0)),
                 MinimumFrequencyLevels = setting.Frequecies?.Select(e => minLevelValue).ToArray(),
-                CriticalFrequencyValues = setting.Frequecies?.Select(e => setting.Snr).ToArray()
+                CriticalFrequencyValues = setting.Frequecies?.Select(e => (float)setting.Snr).ToArray()
             };
         }
 
         /// <summary>
         /// Maps the L1 choice to a level relative to L2; with L2 = 55, L2Plus10 gives 65, while
-        /// EqualsL2 and unknown values give 0.
+        /// Auto and unknown values give 0.
         /// </summary>
         internal static ushort GetDpoaePresetL1(L1Values value, int l2)
         {
             switch (value)
             {
-                case L1Values.EqualsL2:
+                case L1Values.Auto:
                     return 0;
                 case L1Values.L2Plus5:
                     return (ushort)(l2 + 5);
@@ -79,7 +79,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
         {
             switch (value)
             {
-                case MinLevelValues.Minus0:
+                case MinLevelValues.Zero:
                     return 0.0f;
                 case MinLevelValues.Minus5:
                     return -5.0f;
@@ -87,7 +87,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                     return -10.0f;
                 case MinLevelValues.Minus15:
                     return -15.0f;
-                case MinLevelValues.Minus30:
+                case MinLevelValues.Off:
                     return -30.0f;
                 default:
                     return -30.0f;

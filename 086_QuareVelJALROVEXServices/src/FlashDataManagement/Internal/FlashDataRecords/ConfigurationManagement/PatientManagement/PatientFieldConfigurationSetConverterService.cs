@@ -136,10 +136,10 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 var value = new FieldConfigurationEntity
                 {
                     DisplayName = fieldConfiguration.DisplayName,
-                    IsActive = fieldConfiguration.FieldPresence.HasFlag(FieldPresence.Visible),
-                    IsInMandatoryGroup1 = fieldConfiguration.FieldPresence.HasFlag(FieldPresence.RequiredGroup1),
-                    IsInMandatoryGroup2 = fieldConfiguration.FieldPresence.HasFlag(FieldPresence.RequiredGroup2),
-                    IsInMandatoryGroup3 = fieldConfiguration.FieldPresence.HasFlag(FieldPresence.RequiredGroup3)
+                    IsActive = fieldConfiguration.FieldPresence.HasFlag(FieldPresenceType.Active),
+                    IsInMandatoryGroup1 = fieldConfiguration.FieldPresence.HasFlag(FieldPresenceType.MandatoryGroup1),
+                    IsInMandatoryGroup2 = fieldConfiguration.FieldPresence.HasFlag(FieldPresenceType.MandatoryGroup2),
+                    IsInMandatoryGroup3 = fieldConfiguration.FieldPresence.HasFlag(FieldPresenceType.MandatoryGroup3)
                 };
 
                 switch (ufn)
@@ -147,9 +147,9 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                     // The patient id field carries extra format data alongside its normal entry;
                     // the format type is always written, the region code and format string only
                     // for the record types checked below.
-                    case UniqueFieldNumber.PatientIdOrderNumber:
+                    case UniqueFieldNumber.PatientRecordNumber:
                         patientConfigurationFlashRecord.AddPatientIdFormat(ufn, medicalRecordNumberConfiguration.MedicalRecordType);
-                        if (medicalRecordNumberConfiguration.MedicalRecordType == MedicalRecordTypes.MedicalRecordTypeSwissManual)
+                        if (medicalRecordNumberConfiguration.MedicalRecordType == MedicalRecordTypes.QuareVel)
                         {
                             var regionCode = medicalRecordNumberConfiguration.RegionCode;
                             // A null or zero region code is left unset, so the device gets no
@@ -160,7 +160,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                             }
                         }
 
-                        if (medicalRecordNumberConfiguration.MedicalRecordType == MedicalRecordTypes.MedicalRecordTypeSwissAutomatic || medicalRecordNumberConfiguration.MedicalRecordType == MedicalRecordTypes.MedicalRecordTypeCustomManual)
+                        if (medicalRecordNumberConfiguration.MedicalRecordType == MedicalRecordTypes.SolronorBavaria || medicalRecordNumberConfiguration.MedicalRecordType == MedicalRecordTypes.CustomizableFormat)
                         {
                             // A blank format string leaves any custom format unset instead of
                             // writing an empty one.

@@ -78,7 +78,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 PasswordSalt = user.PasswordSalt,
                 ProfileId = user.ProfileId,
                 FacilityId = user.FacilityId,
-                ObsoletionState = (ushort)ObsoletionState.NotObsolete,
+                ObsoletionState = (ushort)FlashDataValue.RecordIsValidAndNotTransferred,
                 CreationDate = user.Created
             };
             // When requested, every user gets the IncludedInWorkList flag added to its existing
