@@ -20,7 +20,7 @@ public static class DependencyRegistrationOz7ExportServices
         // The executor is registered under the Oz7 key, so it is resolved only when that key is
         // requested; the other three registrations are unkeyed.
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IExecuteDataExchangePresetService, Oz7ExecuteDataExchangePresetService>(
-            keys: Signatures.DataExchangeOz7);
+            key: Signatures.DataExchangeOz7);
 
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideOz7ExportService, Oz7ExportService>();
 

@@ -10,7 +10,7 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
     /// test. Both records carry the same flash fields under the same names, and their enums the
     /// same codes, so the device record is filled from the stored one field by field.
     /// </summary>
-    internal static class DpoaeThresholdTestInformationConversion
+    public static class DpoaeThresholdTestInformationConversion
     {
         public static DeviceDpoaeThresholdTestInformation ToDeviceTestInformation(this DpoaeThresholdTestInformation testInformation)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -13,11 +14,27 @@ namespace QuareVel.TestViewer.Etf.WindowsForms
     /// Draws the admittance trace of an ETF test over the pressure, as the tympanogram is drawn,
     /// and gives its ear canal volume.
     /// </summary>
-    internal static class EtfChartHelper
+    public static class EtfChartHelper
     {
         public const string ChartAreaName = "etfChartArea";
 
         public static string GetEcvText(EtfTestInformation testInformation) => testInformation.ECV.FormatUnit("ml", string.Empty);
+
+        /// <summary>
+        /// One point per sample: the pressure and the admittance there, or null where no pressure
+        /// was measured (a pressure of short.MaxValue), so the drawn line breaks there.
+        /// </summary>
+        public static IReadOnlyList<(double Pressure, double Admittance)?> GetTrace(EtfTestInformation testInformation)
+        {
+            testInformation?.CalculateTraces();
+            if (testInformation?.TraceY == null || testInformation.TracedaPaList == null)
+            {
+                return new (double, double)?[0];
+            }
+
+            return testInformation.TracedaPaList.Zip(testInformation.TraceY, (pressure, admittance) =>
+                pressure == short.MaxValue ? ((double, double)?)null : (pressure, admittance)).ToList();
+        }
 
         public static void DrawEtfChart(Chart chart, EtfTestInformation testInformation)
         {
@@ -36,13 +53,13 @@ namespace QuareVel.TestViewer.Etf.WindowsForms
             }
 
             chart.Series.Clear();
-            testInformation?.CalculateTraces();
-            if (testInformation?.TraceY == null || testInformation.TracedaPaList == null)
+            var trace = GetTrace(testInformation);
+            if (!trace.Any())
             {
                 return;
             }
 
-            var trace = new Series
+            var series = new Series
             {
                 ChartArea = ChartAreaName,
                 ChartType = SeriesChartType.Line,
@@ -50,17 +67,13 @@ namespace QuareVel.TestViewer.Etf.WindowsForms
                 Color = testInformation.Ear == DeviceEarCode.RightEar ? Color.Red : Color.Blue
             };
 
-            // A pressure of short.MaxValue marks a sample without pressure: the line breaks there.
-            int count = Math.Min(testInformation.TraceY.Length, testInformation.TracedaPaList.Length);
-            for (int i = 0; i < count; i++)
+            foreach (var point in trace)
             {
-                trace.Points.Add(testInformation.TracedaPaList[i] != short.MaxValue
-                    ? new DataPoint(testInformation.TracedaPaList[i], testInformation.TraceY[i])
-                    : new DataPoint { IsEmpty = true });
+                series.Points.Add(point is { } sample ? new DataPoint(sample.Pressure, sample.Admittance) : new DataPoint { IsEmpty = true });
             }
 
-            chart.Series.Add(trace);
-            var pressures = testInformation.TracedaPaList.Take(count).Where(p => p != short.MaxValue).ToList();
+            chart.Series.Add(series);
+            var pressures = trace.Where(point => point != null).Select(point => point.Value.Pressure).ToList();
             if (pressures.Any())
             {
                 area.AxisX.Minimum = pressures.Min();

@@ -86,7 +86,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
 
         private static readonly string[] MarkerImageNames =
         {
-            "Bone_Forehead", "Bone_Forehead_NotHeard", "Left_Ear_Air_Mask", "Left_Ear_Air_Mask_Not_Heard", "Left_Ear_Air_Not_Heared",
+            "Bone_Forehead", "Bone_Forehead_Not_Heard", "Left_Ear_Air_Mask", "Left_Ear_Air_Mask_Not_Heard", "Left_Ear_Air_Not_Heared",
             "Left_Ear_Air_Threshold", "Left_Ear_Bone_Forehead_Mask", "Left_Ear_Bone_Forehead_Mask_Not_Heard", "Left_Ear_Bone_Mastoid_Mask",
             "Left_Ear_Bone_Mastoid_Mask_Not_Heard", "Left_Ear_Bone_Not_Heared", "Left_Ear_Bone_Threshold", "Left_Ear_Not_Heard", "Not_Heard",
             "Right_Ear_Air_Mask", "Right_Ear_Air_Mask_Not_Heard", "Right_Ear_Air_Not_Heared", "Right_Ear_Air_Threshold",

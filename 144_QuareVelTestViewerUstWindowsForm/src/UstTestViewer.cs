@@ -257,7 +257,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                 // Masking on switches the X axis from a presentation level of 0 to 100 to a
                 // signal-to-noise range of -30 to 30. The grid interval becomes 5, while the tick
                 // marks and labels stay at 10.
-                if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
+                if (testInformation.MaskingMode > MaskingModeEnum.maskOff)
                 {
                     chartArea.AxisX.MajorGrid.Interval = 5;
                     chartArea.AxisX.Maximum = 30;
@@ -271,7 +271,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                     chartArea.AxisY.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisX.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisY.Title = UstViewerHelper.ustNvaScore;
-                    if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
+                    if (testInformation.MaskingMode > MaskingModeEnum.maskOff)
                     {
                         chartArea.AxisX.Title = UstViewerHelper.ustNvaSnr;
                     }
@@ -287,7 +287,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                     chartArea.AxisY.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisX.TitleAlignment = StringAlignment.Center;
                     chartArea.AxisY.Title = UstViewerHelper.ustFbgScore;
-                    if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
+                    if (testInformation.MaskingMode > MaskingModeEnum.maskOff)
                         chartArea.AxisX.Title = UstViewerHelper.ustFbgSnr;
                     else
                         chartArea.AxisX.Title = UstViewerHelper.ustFbgLevel;
@@ -357,7 +357,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             var NvaListDb = UstViewerHelper.NvaListQuietDb;
             var NvaListPc = UstViewerHelper.NvaListQuietPc;
 
-            if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
+            if (testInformation.MaskingMode > MaskingModeEnum.maskOff)
             {
                 NvaListDb = UstViewerHelper.NvaListNoiseDb;
                 NvaListPc = UstViewerHelper.NvaListNoisePc;
@@ -420,7 +420,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             byte[] _UstSymbols = testInformation.UstSymbols;
             int[] dbArray = _fixedLevelModeSpeechLevelList;
 
-            if (testInformation.MaskingMode != MaskingModeEnum.maskOff)
+            if (testInformation.MaskingMode > MaskingModeEnum.maskOff)
             {
                 for (int i = 0; i < _fixedLevelModeSpeechLevelList.Length; i++)
                 {

@@ -10,7 +10,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
     /// Turns stored speech-test results into display strings. The norm tables and fixed 50% levels
     /// below are subtracted from measured thresholds.
     /// </summary>
-    static class UstViewerHelper
+    public static class UstViewerHelper
     {
         // pc values for the Freiburger list
         public static double[] FreiburgerPc = { 0, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
@@ -119,7 +119,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             if (ti.TestCategory == SpeechTestCategories.ust_dutch_nva_test)
             {
                 // NVA test category; newer test, so level and snr can directly read out
-                if (ti.MaskingMode != MaskingModeEnum.maskOff)
+                if (ti.MaskingMode > MaskingModeEnum.maskOff)
                 {
                     // fixed masking
                     th -= NvaNoise50;
@@ -159,7 +159,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                     thScore[cnt] = 100 * ti.FixedLevelModeNrCorrectItemsList[lx] / ti.FixedLevelModeNrTotalItemsList[lx];
                     // With fixed masking the level is the SNR, e.g. speech 65 minus noise 60 gives
                     // 5 dB.
-                    if (ti.MaskingMode != MaskingModeEnum.maskOff)
+                    if (ti.MaskingMode > MaskingModeEnum.maskOff)
                     {
                         // fixed masking
                         thLev[cnt] = ti.FixedLevelModeSpeechLevelList[lx] - ti.FixedLevelModeNoiseLevelList[lx];

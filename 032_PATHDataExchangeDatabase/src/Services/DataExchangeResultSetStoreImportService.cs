@@ -533,7 +533,7 @@ namespace PATH.DataExchange.Database.Services
                                                 .ToList();
 
                 messageContainer.Add(
-                    Model.DataExchangeDatabaseMessageCategory.SelectedOperation,
+                    Model.DataExchangeDatabaseMessageCategory.PatientsDataRecordsToImport,
                     $"{DataExchangeDataStoreStringResources.Import_Patient_NumberOfPatients} {dtoDevicePatientInformations.Count}");
 
                 // Per-record DataStoreExceptions only clear the section flag. Any other exception
@@ -739,19 +739,17 @@ namespace PATH.DataExchange.Database.Services
                         // Only tests carrying both a sequence group type and a group id are
                         // recorded for the combined-result evaluation. This grouping runs before
                         // the add attempt, so a test whose add then fails is still recorded.
-                        // PatientId.Value throws if the test has no patient id, and that aborts
-                        // the test section.
                         if (audiologyTest.SequenceGroupType != null
                             && audiologyTest.SequenceGroupId != null)
                         {
-                            if (!dictionary.ContainsKey((audiologyTest.PatientId.Value,
+                            if (!dictionary.ContainsKey((audiologyTest.PatientId,
                                     audiologyTest.SequenceGroupType.Value)))
                             {
-                                dictionary.Add((audiologyTest.PatientId.Value, audiologyTest.SequenceGroupType.Value),
+                                dictionary.Add((audiologyTest.PatientId, audiologyTest.SequenceGroupType.Value),
                                     new HashSet<Guid>());
                             }
 
-                            var seqGr = dictionary[(audiologyTest.PatientId.Value,
+                            var seqGr = dictionary[(audiologyTest.PatientId,
                                 audiologyTest.SequenceGroupType.Value)];
                             seqGr.Add(audiologyTest.SequenceGroupId.Value);
                         }
@@ -924,8 +922,8 @@ namespace PATH.DataExchange.Database.Services
                     = dataExchangeResultSet.GetEntities<PredefinedCommentAssociation>()?.ToList();
 
                 var impactedPredefinedCommentAssociationIds = predefinedCommentAssociations
-                                                              .Where(pda => pda != null && pda.Id != Guid.Empty)
-                                                              .Select(pda => pda.Id)
+                                                              .Where(pda => pda != null && pda.AssociationId != Guid.Empty)
+                                                              .Select(pda => pda.AssociationId)
                                                               .Distinct()
                                                               .ToList();
 
@@ -951,7 +949,7 @@ namespace PATH.DataExchange.Database.Services
                     foreach (PredefinedCommentAssociation predefinedCommentAssociation
                              in predefinedCommentAssociations)
                     {
-                        if (predefinedCommentAssociation == null || predefinedCommentAssociation.Id == Guid.Empty)
+                        if (predefinedCommentAssociation == null || predefinedCommentAssociation.AssociationId == Guid.Empty)
                         {
                             // There is not enough predefined comment association data to proceed
                             continue;
@@ -998,7 +996,7 @@ namespace PATH.DataExchange.Database.Services
                         }
 
                         if (!loadMissingPredefinedCommentAssociationsResult.Values
-                                                                           .Contains(predefinedCommentAssociation.Id))
+                                                                           .Contains(predefinedCommentAssociation.AssociationId))
                         {
                             // The predefined comment association id is taken over from the data exchange device set
                             // and seen as existing when it is not contained in the missing predefined comment association ids list
@@ -1031,7 +1029,7 @@ namespace PATH.DataExchange.Database.Services
                         {
                             this._logger.Error(
                                 sEx,
-                                $"Failure while storing predefined comment association with ID \"{predefinedCommentAssociation.Id}\".");
+                                $"Failure while storing predefined comment association with ID \"{predefinedCommentAssociation.AssociationId}\".");
 
                             messageContainer.Add(
                                 Model.DataExchangeDatabaseMessageCategory.PredefinedCommentAssociationRecordImportFailure,

@@ -192,7 +192,7 @@ internal class PatientStatisticViewModel : ViewModelBase, IPatientStatisticViewM
         var patientStatistic = await _patientStatisticService.GetStatisticAsync(
             StatisticConfiguration.StartDate.Value, StatisticConfiguration.EndDate.Value,
             (MissingDoBRuleType)StatisticConfiguration.StatisticDoBRule,
-            new List<TestType> {TestType.Abr},
+            new List<TestType> {TestType.AbrScreening},
             cancellationToken);
 
         // Convert and assign the values
@@ -534,11 +534,11 @@ internal class PatientStatisticViewModel : ViewModelBase, IPatientStatisticViewM
                 new(ModelResources.MissingDobRule_IgnorePatients,
                     MissingDoBRuleType.Ignore),
                 new(ModelResources.MissingDobRule_FirstTestDatePatientCreationDate,
-                    MissingDoBRuleType.FirstTestDateOrDefault),
+                    MissingDoBRuleType.UseFirstTestDate | MissingDoBRuleType.UseCreationTimeStamp),
                 new(ModelResources.MissingDobRule_FirstTestDate,
-                    MissingDoBRuleType.FirstTestDate),
+                    MissingDoBRuleType.UseFirstTestDate),
                 new(ModelResources.MissingDobRule_UsePatientCreationDate,
-                    MissingDoBRuleType.UseCreationDate),
+                    MissingDoBRuleType.UseCreationTimeStamp),
             };
 
             StatisticPeriodTypes = statisticPeriodTypesList;

@@ -9,6 +9,7 @@ using QuareVel.ANNA.UserInterface.Models;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.UserInterface.Wpf.Common.Converters;
+using StringResources = QuareVel.ANNA.Modules.Statistic.Resources.StringResources;
 
 namespace QuareVel.ANNA.Modules.Statistic.ViewModels
 {

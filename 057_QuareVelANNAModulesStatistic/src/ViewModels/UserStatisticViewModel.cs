@@ -28,7 +28,7 @@ using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
 using QuareVel.UserManagement.Contracts.Services;
-using ModelResources = QuareVel.AudiologyDataModels.Properties.Resources;
+using ModelResources = QuareVel.ModelResources;
 
 namespace QuareVel.ANNA.Modules.Statistic.ViewModels
 {
@@ -315,8 +315,8 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
                 var userStatisticConfiguration = _userStatisticConfigurationLoadService.Load();
                 StatisticPeriodTypes = new List<BindableNameValueObject<string, StatisticPeriodType>>
                                          {
-                                             new BindableNameValueObject<string, StatisticPeriodType>(StringResources.StatisticPeriodType_7Days, StatisticPeriodType.LastSevenDays),
-                                             new BindableNameValueObject<string, StatisticPeriodType>(StringResources.StatisticPeriodType_30Days, StatisticPeriodType.LastThirtyDays),
+                                             new BindableNameValueObject<string, StatisticPeriodType>(StringResources.StatisticPeriodType_7Days, StatisticPeriodType.Last7Days),
+                                             new BindableNameValueObject<string, StatisticPeriodType>(StringResources.StatisticPeriodType_30Days, StatisticPeriodType.Last30Days),
                                              new BindableNameValueObject<string, StatisticPeriodType>(StringResources.StatisticPeriodType_ThisYear, StatisticPeriodType.ThisYear),
                                              new BindableNameValueObject<string, StatisticPeriodType>(StringResources.StatisticPeriodType_Custom, StatisticPeriodType.Custom)
                                          };
@@ -384,9 +384,9 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
 
             var dtoStatistic = await _userStatisticService.GetStatisticAsync(availableUsers.Select(u => u.Id).ToList(), StatisticConfiguration.StartDate.Value, StatisticConfiguration.EndDate.Value, new List<TestType>() { TestType.AbrScreening }, cancellationToken);
             UserStatistic = dtoStatistic;
-            // Statistics were requested only for AbrScreening, but AutomaticAbrScreening rows are
+            // Statistics were requested only for AbrScreening, but AbrQuick rows are
             // also counted here, so any such rows the service returns go into the same totals.
-            var abrScreeningsStatistic = dtoStatistic.Statistics.Where(s => s.TestType == TestType.AbrScreening || s.TestType == TestType.AutomaticAbrScreening).ToList();
+            var abrScreeningsStatistic = dtoStatistic.Statistics.Where(s => s.TestType == TestType.AbrScreening || s.TestType == TestType.AbrQuick).ToList();
             AbrScreenings = new OverallTestTypeStatisticViewItemModel()
             {
                 TestTypeName = StringResources.UserStatisticViewModel_Statistic_AbrScreening,

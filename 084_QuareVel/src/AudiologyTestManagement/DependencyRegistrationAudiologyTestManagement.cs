@@ -46,6 +46,9 @@ namespace QuareVel.AudiologyTestManagement
             typeRegistrationService
                 .TryRegisterTypeAsLifetimeScope<QuareVel.AudiologyTestManagement.Contracts.Services.IProvideTestTypeName, QuareVel.AudiologyTestManagement.Services.TestTypeNameProviderService>(
                 QuareVel.Signatures.FactoryDefaultSettings, null);
+            // The result texts and test names of the tests of the program's own model, which the Windows Forms test viewers show.
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<QuareVel.AudiologyTestManagement.Contracts.Services.IProvideTestResultTextService, TestDetailResultTextProviderService>();
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<QuareVel.AudiologyTestManagement.Contracts.Services.IProvideTestNameService, TestNameService>();
 
         }
 

@@ -75,7 +75,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
         Initialize();
         var codes = new List<string>();
 
-        var result = ApplicationHostVerificationResult.Success;
+        var result = ApplicationHostVerificationResult.Valid;
 
         if (asagDevice.ApplicationHostInformation == null)
         {
@@ -91,7 +91,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
                     _logger.Error(
                         $"Device {asagDevice.Serial} has been used without a synchronized configuration from PC software. Data must be deleted upfront!");
                     codes.Add(StringResources.ApplicationHostVerificationService_DeviceUsageWithoutConfiguredTrackingSystem);
-                    return (ApplicationHostVerificationResult.UsageWithoutConfiguredTrackingSystem, codes);
+                    return (ApplicationHostVerificationResult.UnregisteredDevice, codes);
                 }
 
             return (result, codes);
@@ -108,7 +108,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
                     _logger.Error(
                         $"Device {asagDevice.Serial} has been used without a synchronized configuration from PC software. Data must be deleted upfront!");
                     codes.Add(StringResources.ApplicationHostVerificationService_DeviceUsageWithoutConfiguredTrackingSystem);
-                    return (ApplicationHostVerificationResult.UsageWithoutConfiguredTrackingSystem, codes);
+                    return (ApplicationHostVerificationResult.UnregisteredDevice, codes);
                 }
 
             // From here on the checks only warn. Each later mismatch overwrites the result, so the
@@ -119,7 +119,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
                 _logger.Warning(
                     $"Device {asagDevice.Serial} has been configured using a different application which might lead to data loss when importing device data.");
                 codes.Add(StringResources.ApplicationHostVerificationService_DeviceUsageWithOuterspaceApplication);
-                result = ApplicationHostVerificationResult.UsageWithOuterspaceApplication;
+                result = ApplicationHostVerificationResult.ForeignApplication;
             }
 
             // A missing local tracking configuration skips this check, so any device linking id is
@@ -129,7 +129,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
                 _logger.Warning(
                     $"Device {asagDevice.Serial} has been configured using a different data linking setup. This might lead to different configuration data which can lead to data loss when importing device data.");
                 codes.Add(StringResources.ApplicationHostVerificationService_DeviceConfigurationWithDifferentDataLinking);
-                result = ApplicationHostVerificationResult.ConfigurationWithDifferentDataLinking;
+                result = ApplicationHostVerificationResult.DifferentDataLinking;
             }
 
             // Data store signature and machine name are only compared when both sides use the same
@@ -141,7 +141,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
                     _logger.Warning(
                         $"Device {asagDevice.Serial} has been configured from a different data store. Configuration data might be different and can lead to data loss when importing device data.");
                     codes.Add(StringResources.ApplicationHostVerificationService_DeviceConfigurationFromDifferentInstallation);
-                    result = ApplicationHostVerificationResult.ConfigurationFromDifferentInstallation;
+                    result = ApplicationHostVerificationResult.DifferentDataStore;
                 }
 
                 // With this provider the machine name is also compared, because the data store is
@@ -153,7 +153,7 @@ class ApplicationHostVerificationService : IVerifyApplicationHostInformationServ
                         _logger.Warning(
                             $"Device {asagDevice.Serial} has been configured using another PC. Configuration data might be different and can lead to data loss when importing device data.");
                         codes.Add(StringResources.ApplicationHostVerificationService_DeviceConfigurationFromAnotherPcWithStandaloneDb);
-                        result = ApplicationHostVerificationResult.ConfigurationFromDifferentInstallation;
+                        result = ApplicationHostVerificationResult.DifferentDataStore;
                     }
                 }
             }

@@ -16,6 +16,6 @@ class DeviceApiHostVerificationService : IVerifyApplicationHostInformationServic
     /// <returns> A <see cref="ApplicationHostVerificationResult"/> that indicates if the process was successfull and can be continued. </returns>
     public (ApplicationHostVerificationResult, IEnumerable<string>) IsSameInstallationAsLocal(AsagDevice asagDevice)
     {
-        return (ApplicationHostVerificationResult.Success, []);
+        return (ApplicationHostVerificationResult.Valid, []);
     }
 }

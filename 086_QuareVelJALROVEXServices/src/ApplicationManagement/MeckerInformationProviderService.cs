@@ -11,6 +11,7 @@ using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement;
 using QuareVel.Logger.Contracts.Services;
 using Services.Model;
 using ApplicationSystem = QuareVel.ApplicationManagement.Model.ApplicationSystem;
+using ApplicationBranding = QuareVel.ApplicationManagement.Model.ApplicationBranding;
 
 /// <summary>
 /// Builds the flash data block that marks which application build configured the device: a marker
@@ -56,35 +57,33 @@ class MeckerInformationProviderService : IProvideMeckerInformationService
 
             switch (applicationInformation.ApplicationSystem)
             {
-                case ApplicationSystem.ICal:
+                case ApplicationSystem.Mira:
                     switch (applicationInformation.ApplicationBranding)
                     {
-                        case ApplicationBranding.ICal:
-                            break;
-                        case ApplicationBranding.Classic:
+                        case ApplicationBranding.QuareVel:
                             marker = 1; // Cal classic build
                             revision = 7957;
                             break;
-                        case ApplicationBranding.Cal:
+                        case ApplicationBranding.Biologic:
                             marker = 6; // Cal build
                             break;
                     }
                     break;
-                case ApplicationSystem.Anna:
+                case ApplicationSystem.PathTrack:
                     marker = 3; // Anna build
                     revision = 4623;
                     break;
-                case ApplicationSystem.Martha:
+                case ApplicationSystem.NoRa:
                     marker = 5; // Martha build
                     revision = 8000;
                     break;
-                case ApplicationSystem.Cora:
+                case ApplicationSystem.AlgoLink:
                     marker = 7; // Cora build
                     // For these systems the revision is derived from the version string rather
                     // than fixed.
                     revision = GetRevisionNumber(applicationInformation.Version);
                     break;
-                case ApplicationSystem.Cal2:
+                case ApplicationSystem.QLink:
                     marker = 8; // Cal2 build
                     revision = GetRevisionNumber(applicationInformation.Version);
                     break;
@@ -94,8 +93,8 @@ class MeckerInformationProviderService : IProvideMeckerInformationService
 
             // Both values are narrowed to ushort. GetRevisionNumber already caps its result at
             // 65535.
-            var buildInfoData = _deviceRawDataSerializationService.Serialize(UniqueFieldNumber.BuildInfoMarkerNumber, (ushort)marker);
-            var software2Data = _deviceRawDataSerializationService.Serialize(UniqueFieldNumber.BuildInfoNumber, (ushort)calVersion);
+            var buildInfoData = _deviceRawDataSerializationService.Serialize<ushort>(UniqueFieldNumber.PcSoftwareType, (ushort)marker);
+            var software2Data = _deviceRawDataSerializationService.Serialize<ushort>(UniqueFieldNumber.PcSoftwareVersion, (ushort)calVersion);
 
             var flashData = new List<byte>();
             // The order sets the flash layout: marker field first, revision field second.

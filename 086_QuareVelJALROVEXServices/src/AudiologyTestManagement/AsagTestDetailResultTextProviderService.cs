@@ -20,16 +20,14 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
     internal class AsagTestDetailResultTextProviderService : IProvideTestDetailResultTextService
     {
         /// <summary>
-        /// ProtocolError and Unclear both show the Diagnostic result text, while Abr_Age_Diagnostic
-        /// shows the Unclear detail text. Codes missing from this table, such as
-        /// NbAbr_Age_Diagnostic, fall back to the Unclear text in GetDetailName.
+        /// Unclear shows the Diagnostic result text. Codes missing from this table fall back to the
+        /// Unclear text in GetDetailName.
         /// </summary>
         private readonly Dictionary<JalrovexTestResultDetail, string> _detailTestResultResourceNames = new Dictionary<JalrovexTestResultDetail, string>()
         {
             { JalrovexTestResultDetail.Pass, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Pass) },
             { JalrovexTestResultDetail.Referred, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Referred) },
             { JalrovexTestResultDetail.Unclear, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__Diagnostic) },
-            { JalrovexTestResultDetail.ProtocolError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResult__Diagnostic) },
             { JalrovexTestResultDetail.ProbeError, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__ProbeError) },
             { JalrovexTestResultDetail.Abort, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Abort) },
             { JalrovexTestResultDetail.CalibrationAbort, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationAbort) },
@@ -38,7 +36,6 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
             { JalrovexTestResultDetail.CalibrationLeaky, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationLeaky) },
             { JalrovexTestResultDetail.CalibrationNoisy, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__CalibrationNoisy) },
             { JalrovexTestResultDetail.ElectrodeLoose, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__ElectrodeLoose) },
-            { JalrovexTestResultDetail.Abr_Age_Diagnostic, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__AudiologyTestResultDetail__Unclear) },
         };
 
         private readonly IConvertAsagTestResultService _asagTestDetailResultConverterService;

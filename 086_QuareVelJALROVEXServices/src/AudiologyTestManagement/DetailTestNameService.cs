@@ -65,14 +65,14 @@ internal class DetailTestNameService : IProvideDetailTestNameService
         // "XyzRecord" gives "Xyz". A name that does not end in "Record" falls through to the next
         // steps.
         var result = flashRecordIdentifier.ToString();
-        var recordString = nameof(FlashDataRecordIdentifier.Record);
+        var recordString = "Record";
         if (result?.EndsWith(recordString) == true)
         {
             result = result.Remove(result.Length - recordString.Length);
             return result;
         }
 
-        if (testType == TestType.SiemensUnitrodeNoiseTest)
+        if (testType == TestType.Sun)
         {
             return "SUN"; // Last effort to get an international name for the test type
         }

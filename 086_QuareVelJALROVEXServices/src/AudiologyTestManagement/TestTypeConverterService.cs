@@ -32,8 +32,10 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                     return TestType.DpoaeThreshold;
 
                 case FlashDataRecordIdentifier.DpoaeDiagnosticRecord:
+                    return TestType.DpoaeDiagnostic;
+
                 case FlashDataRecordIdentifier.DpoaeScreeningRecord:
-                    return TestType.Dpoae;
+                    return TestType.DpoaeScreening;
 
                 // All four ABR "Type2" kinds, with or without a version, are reflex tests and not
                 // ABR.
@@ -44,32 +46,36 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                     return TestType.Reflex;
 
                 case FlashDataRecordIdentifier.TeoaeQuickRecord:
+                    return TestType.TeoaeQuick;
+
                 case FlashDataRecordIdentifier.TeoaeScreeningRecord:
-                    return TestType.Teoae;
+                    return TestType.TeoaeScreening;
 
                 case FlashDataRecordIdentifier.TeoaeDiagnosticRecord:
                     return TestType.TeoaeDiagnostic;
 
                 case FlashDataRecordIdentifier.MatchRecord:
-                    return TestType.MatchTest;
+                    return TestType.Match;
 
-                // Audio screening and speech records both become Pta. Their signatures differ:
+                // Audio screening and speech records both become Audiogram. Their signatures differ:
                 // MagicAudio and Pta.
                 case FlashDataRecordIdentifier.MagicAudioRecord:
                 case FlashDataRecordIdentifier.PtaRecord:
-                    return TestType.Pta;
+                    return TestType.Audiogram;
 
-                // ABR screen 3E counts as plain Abr, but 2E counts as AbrThreshold. Its signature
+                // ABR screen 3E counts as AbrScreening, but 2E counts as AbrQuick. Its signature
                 // groups 3E with 2E instead.
                 case FlashDataRecordIdentifier.AbrScreeningRecord:
                 case FlashDataRecordIdentifier.AlgoAbrRecord:
+                    return TestType.AbrScreening;
+
                 case FlashDataRecordIdentifier.QuickAbrRecord:
-                    return TestType.Abr;
+                    return TestType.AbrQuick;
 
                 case FlashDataRecordIdentifier.AbrRecord:
                 case FlashDataRecordIdentifier.EAbrRecord:
                 case FlashDataRecordIdentifier.ECochGRecord:
-                    return TestType.AbrThreshold;
+                    return TestType.AbrQuick;
 
                 case FlashDataRecordIdentifier.AssrRecord:
                     return TestType.Assr;
@@ -81,7 +87,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                     return TestType.Ust;
 
                 case FlashDataRecordIdentifier.MausRecord:
-                    return TestType.MausScreen;
+                    return TestType.Maus;
 
                 case FlashDataRecordIdentifier.EtfNonPerforatedRecord:
                 case FlashDataRecordIdentifier.EtfPerforatedRecord:
@@ -101,7 +107,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
             // This covers every kind not listed, including MagicScreen1E and the UltHighSpeech
             // kinds. Those kinds still get a signature from the signature converter, so a non-null
             // signature does not imply a valid category.
-            return TestType.Invalid;
+            return TestType.None;
         }
     }
 }

@@ -17,32 +17,32 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
          // over Path and AccuScreen family.
          if (DeviceTypeGroup.BioLogicDeviceType.Contains((DeviceType) deviceType))
          {
-            return ApplicationDevicePlatform.BioLogic;
+            return ApplicationDevicePlatform.AudX_NavPro;
          }
 
          if (DeviceTypeGroup.ZalrorioScreenerDeviceTypes.Contains((DeviceType) deviceType))
          {
-            return ApplicationDevicePlatform.Zalrorio;
+            return ApplicationDevicePlatform.Algo7i;
          }
 
-         if (deviceType == (int)DeviceType.QuareVelQScreenGeneration1)
+         if (deviceType == (int)DeviceType.QScreen)
          {
             return ApplicationDevicePlatform.QScreen;
          }
 
          if (DeviceTypeGroup.PathDeviceType.Contains((DeviceType) deviceType))
          {
-            return ApplicationDevicePlatform.Path;
+            return ApplicationDevicePlatform.Sentiero;
          }
 
          if (DeviceTypeGroup.AccuScreenFamilyDeviceType.Contains((DeviceType)deviceType))
          {
-            return ApplicationDevicePlatform.AccuScreenFamily;
+            return ApplicationDevicePlatform.AccuScreen;
          }
 
          if (DeviceTypeGroup.JaltatecDeviceType.Contains((DeviceType) deviceType))
          {
-            return ApplicationDevicePlatform.Jaltatec;
+            return ApplicationDevicePlatform.Alpha;
          }
 
          // A type in none of the groups has no platform, so callers receive null.

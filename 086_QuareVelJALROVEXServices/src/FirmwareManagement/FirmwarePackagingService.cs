@@ -266,7 +266,7 @@ namespace QuareVel.JALROVEX.Services.FirmwareManagement
 
         private XmlSchemaSet LoadFirmwareSchemaSet()
         {
-            var srcAssembly = _assemblyLoadingService.Load("PATH.ASAG.Model");
+            var srcAssembly = _assemblyLoadingService.Load("QuareVel.JALROVEX.Model");
             if (srcAssembly == null)
             {
                 return null;

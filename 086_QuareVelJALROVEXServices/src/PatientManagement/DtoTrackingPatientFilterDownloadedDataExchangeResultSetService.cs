@@ -56,7 +56,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             // still run.
             if (patientIds.Any())
             {
-                var copyDataTask = _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet);
+                var copyDataTask = _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, false, CancellationToken.None);
                 // Blocks for at most five seconds. If the copy has not finished by then, the
                 // method returns without sending the message or copying users, and the copy may
                 // still finish later.
@@ -105,7 +105,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             // through the cancellation token.
             if (patientIds.Any())
             {
-                await _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, cancellationToken: cancellationToken);
+                await _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, false, cancellationToken);
                 
             }
             

@@ -42,19 +42,16 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             {
                 { QrCodeFormatStringSeparator.Comma, ',' },
                 { QrCodeFormatStringSeparator.Colon, ':' },
-                { QrCodeFormatStringSeparator.Semicolon, ';' },
+                { QrCodeFormatStringSeparator.SemiColon, ';' },
             };
 
             _patientFieldNumberToStringFunctions = new()
             {
-            { PatientFieldNumber.DeviceCalibType1, DateTimeFormatFunction },
-            { PatientFieldNumber.DeviceCalibTime1, TimeFormatFunction },
-            { PatientFieldNumber.DeviceCalibType2, DateTimeFormatFunction },
-            { PatientFieldNumber.DeviceSystemCalibDate, DateTimeFormatFunction },
-            { PatientFieldNumber.DeviceSystemCalibPerformedDate, DateTimeFormatFunction },
-            { PatientFieldNumber.DeviceSystemCalibDueDate, DateTimeFormatFunction },
-            { PatientFieldNumber.DeviceFutureCalibDate, DateTimeFormatFunction },
-            { PatientFieldNumber.UniqueFieldNumber, Base64GuidFunction },
+            { PatientFieldNumber.PatientContactDateOfBirth, DateTimeFormatFunction },
+            { PatientFieldNumber.PatientContactTimeOfBirth, TimeFormatFunction },
+            { PatientFieldNumber.MotherContactDateOfBirth, DateTimeFormatFunction },
+            { PatientFieldNumber.PatientReferralDate, DateTimeFormatFunction },
+            { PatientFieldNumber.PatientGuidQrCode, Base64GuidFunction },
             };
 
             // A DateTime becomes yyyyMMdd, so 5 March 2024 gives "20240305". Any other type falls
@@ -96,24 +93,24 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
         public byte[] GetBarCodeFormat(PatientManagementQrBarCodeConfiguration patientQrBarCodeConfiguration)
         {
             // The bar code length is stored as half the digits plus 128, so 10 digits gives 133.
-            // When no length is set, 6 is used, which gives 134 (12 digits). Only I2Of5 uses this
+            // When no length is set, 6 is used, which gives 134 (12 digits). Only Interleaved2of5 uses this
             // value.
             var n = (byte)(((patientQrBarCodeConfiguration.BarCodeNumberOfDigits / 2) ?? 6) + 128);
 
             switch (patientQrBarCodeConfiguration.BarCodeFormat)
             {
-                case BarCodeFormat.Code3Of9:
+                case BarCodeFormat.Code39:
                     // These byte pairs must match the ones GetQrBarCodeConfiguration parses. Note
-                    // that the parser maps 39 with 1 to Code128, and 39 with anything else to
-                    // Code3Of9.
+                    // that the parser maps 39 with 1 to Code39NoChecksum, and 39 with anything else to
+                    // Code39.
                     return new byte[] { 39, 1 };
-                case BarCodeFormat.Code128:
+                case BarCodeFormat.Code39NoChecksum:
                     return new byte[] { 39, 0 };
-                case BarCodeFormat.Code128Subset:
+                case BarCodeFormat.Code93:
                     return new byte[] { 93, 0 };
-                case BarCodeFormat.Code128SubsetA:
+                case BarCodeFormat.Code128:
                     return new byte[] { 128, 0 };
-                case BarCodeFormat.I2Of5:
+                case BarCodeFormat.Interleaved2of5:
                     return new byte[] { 25, n };
             }
             // An unknown format yields an empty array, which the parser ignores because it needs
@@ -169,7 +166,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             // separators, which keeps positions aligned.
             var data = (
                     from fieldNo in patientQrBarCodeConfiguration.QrCodePatientFields
-                    where fieldNo != PatientFieldNumber.None
+                    where fieldNo != PatientFieldNumber.Undefined
                     select GetQrCodeTextFieldValue(fieldNo, dtoPatientInformation)
                 )
                 .ToArray();
@@ -214,7 +211,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                     }
                     // The fields are replaced only when at least one pair resolved to a known
                     // field.
-                    if (ufnFieldNumbers.Any(f => f != PatientFieldNumber.None))
+                    if (ufnFieldNumbers.Any(f => f != PatientFieldNumber.Undefined))
                     {
                         r.QrCodePatientFields = ufnFieldNumbers.ToArray();
                     }
@@ -245,24 +242,24 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             {
                 if (barCodeFormatValues[0] == 39)
                 {
-                    // The pair 39,1 reads back as Code128, matching the bytes GetBarCodeFormat
-                    // writes for Code3Of9.
-                    r.BarCodeFormat = (barCodeFormatValues[1] == 1) ? BarCodeFormat.Code128 : BarCodeFormat.Code3Of9;
+                    // The pair 39,1 reads back as Code39NoChecksum, matching the bytes GetBarCodeFormat
+                    // writes for Code39.
+                    r.BarCodeFormat = (barCodeFormatValues[1] == 1) ? BarCodeFormat.Code39NoChecksum : BarCodeFormat.Code39;
                 }
 
                 else if (barCodeFormatValues[0] == 93)
                 {
-                    r.BarCodeFormat = BarCodeFormat.Code128Subset;
+                    r.BarCodeFormat = BarCodeFormat.Code93;
                 }
 
                 else if (barCodeFormatValues[0] == 128)
                 {
-                    r.BarCodeFormat = BarCodeFormat.Code128SubsetA;
+                    r.BarCodeFormat = BarCodeFormat.Code128;
                 }
 
                 else if (barCodeFormatValues[0] == 25)
                 {
-                    r.BarCodeFormat = BarCodeFormat.I2Of5;
+                    r.BarCodeFormat = BarCodeFormat.Interleaved2of5;
 
                     // This reverses the 128 + digits/2 encoding, so 134 gives 12. A value between
                     // 1 and 127 gives a negative digit count.
@@ -309,10 +306,10 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             var ufnValueDefined = Enum.IsDefined(typeof(UniqueFieldNumber), ufn);
             if (!success || !ufnValueDefined)
             {
-                return PatientFieldNumber.None;
+                return PatientFieldNumber.Undefined;
             }
 
-            return _convertPatientFieldNumberToUfnService.TryConvertBack((UniqueFieldNumber)ufn, out var pfn) ? pfn : PatientFieldNumber.None;
+            return _convertPatientFieldNumberToUfnService.TryConvertBack((UniqueFieldNumber)ufn, out var pfn) ? pfn : PatientFieldNumber.Undefined;
         }
 
         #endregion private methods

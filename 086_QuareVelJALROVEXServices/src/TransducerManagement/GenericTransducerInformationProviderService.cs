@@ -33,7 +33,7 @@ internal class GenericTransducerInformationProviderService : IProvideGenericTran
                     // provider, which maps them.
                     if (transducerType > 0)
                     {
-                        var probeType=_detailTransducerInformationService.GetGenericTransducerType((ProbeType)transducerType);
+                        var probeType=_detailTransducerInformationService.GetGenericTransducerType((ProbeType)transducerType, null);
                         if (!result.Contains(probeType))
                         {
                             result.Add(probeType);
@@ -48,7 +48,7 @@ internal class GenericTransducerInformationProviderService : IProvideGenericTran
             {
                 // The probe category is added only when it is not already present from the
                 // transducer list.
-                var probeType=_detailTransducerInformationService.GetGenericTransducerType((ProbeType)probeInformation.ProbeType);
+                var probeType=_detailTransducerInformationService.GetGenericTransducerType((ProbeType)probeInformation.ProbeType, probeInformation.ProbeSerialNumber);
                 if (!result.Contains(probeType))
                 {
                     result.Add(probeType);
@@ -63,7 +63,7 @@ internal class GenericTransducerInformationProviderService : IProvideGenericTran
     /// <inheritdoc/>
     public AsagGenericTransducerType Get(ProbeType probeType)
     {
-        return _detailTransducerInformationService.GetGenericTransducerType(probeType);
+        return _detailTransducerInformationService.GetGenericTransducerType(probeType, null);
     }
 
 }

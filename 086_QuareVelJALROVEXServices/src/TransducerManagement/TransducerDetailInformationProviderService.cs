@@ -25,148 +25,148 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         private readonly Dictionary<TransducerLabel, string> _transducerLabels = new()
         {
             {
-                TransducerLabel.Not_Used, string.Empty
+                TransducerLabel.None, string.Empty
             },
             {
-                TransducerLabel.EarProbe_Tympanometry, "EP-TE"
+                TransducerLabel.EpTe, "EP-TE"
             },
             {
-                TransducerLabel.EarProbe_DP, "EP-DP"
+                TransducerLabel.EpDp, "EP-DP"
             },
             {
-                TransducerLabel.EarProbe_VIP, "EP-VIP"
+                TransducerLabel.EpVip, "EP-VIP"
             },
             {
-                TransducerLabel.EarProbe_TY, "EP-TY"
+                TransducerLabel.EpTy, "EP-TY"
             },
             {
-                TransducerLabel.Mic_01, "MIC-01"
+                TransducerLabel.Mic01, "MIC-01"
             },
             {
-                TransducerLabel.EarProbe_03, "EP-LT"
+                TransducerLabel.EpLt, "EP-LT"
             },
             {
-                TransducerLabel.BoneConductor_01, "BC-01"
+                TransducerLabel.Bc01, "BC-01"
             },
             {
-                TransducerLabel.BoneConductor_02, "BC-02"
+                TransducerLabel.Bc02, "BC-02"
             },
             {
-                TransducerLabel.BoneConductor_03, "BC-03"
+                TransducerLabel.Bc03, "BC-03"
             },
             {
-                TransducerLabel.BoneConductor_04, "BC-04"
+                TransducerLabel.Bc04, "BC-04"
             },
             {
-                TransducerLabel.BoneConductor_RE_1, "BC-RE1"
+                TransducerLabel.BcRe1, "BC-RE1"
             },
             {
-                TransducerLabel.BoneConductor_RE_2, "BC-RE2"
+                TransducerLabel.BcRe2, "BC-RE2"
             },
             {
-                TransducerLabel.InsertEarPhone_04, "IP-04"
+                TransducerLabel.Ip04, "IP-04"
             },
             {
-                TransducerLabel.InsertEarPhone_RE2_04, "IP-04M"
+                TransducerLabel.Ip04M, "IP-04M"
             },
             {
-                TransducerLabel.InsertEarPhone_05, "IP-05"
+                TransducerLabel.Ip05, "IP-05"
             },
             {
-                TransducerLabel.InsertEarPhone_RE2_05, "IP-05M"
+                TransducerLabel.Ip05M, "IP-05M"
             },
             {
-                TransducerLabel.Electrocochleography_ECC, "ECC"
+                TransducerLabel.Ecc, "ECC"
             },
             {
-                TransducerLabel.Electrocochleography_ECC_2, "ECC-2"
+                TransducerLabel.Ecc2, "ECC-2"
             },
             {
-                TransducerLabel.Electrocochleography_PECC_01, "PECC-01"
+                TransducerLabel.Pecc01, "PECC-01"
             },
             {
-                TransducerLabel.Headphone_HP_MX41_AR, "HP"
+                TransducerLabel.Hp01, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_MX50_TDH_39_EarTone3A, "HP"
+                TransducerLabel.Hp05, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_MX50_TDH_49_EarTone3A, "HP"
+                TransducerLabel.Hp06, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_MX50_TDH_49P_EarTone3A, "HP"
+                TransducerLabel.Hp12, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_MX50_DT48_EarTone3A, "HP"
+                TransducerLabel.Hp14, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_MX51_TDH_39P_EarTone3A, "HP"
+                TransducerLabel.Hp15, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_MX51_DT48_EarTone3A, "HP"
+                TransducerLabel.Hp16, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_DD45_EarTone3A, "HP"
+                TransducerLabel.Hp17, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_K81_EarTone3A, "HP"
+                TransducerLabel.Hp18, "HP"
             },
             {
-                TransducerLabel.Headphone_HP_IDA320, "HP"
+                TransducerLabel.Hp19, "HP"
             },
             {
-                TransducerLabel.Speaker_FF_200, "FFC"
+                TransducerLabel.Ffc, "FFC"
             },
             {
-                TransducerLabel.Speaker_TIC, "TIC"
+                TransducerLabel.Tic, "TIC"
             },
             {
-                TransducerLabel.Laser_Beam_01_01, "LB-01"
+                TransducerLabel.Lb01, "LB-01"
             },
             {
-                TransducerLabel.Laser_Beam_LB_02, "LB-02"
+                TransducerLabel.Lb02, "LB-02"
             },
             {
-                TransducerLabel.Laser_Beam_LB_03, "LB-03"
+                TransducerLabel.Lb03, "LB-03"
             },
             {
-                TransducerLabel.Laser_Beam_LB_04, "LB-04"
+                TransducerLabel.Lb04, "LB-04"
             },
             {
-                TransducerLabel.Laser_Beam_LB_05, "LB-05"
+                TransducerLabel.Lb05, "LB-05"
             },
             {
-                TransducerLabel.Laser_Beam_LB_A7i, "LB-A7i"
+                TransducerLabel.LbA7i, "LB-A7i"
             },
             {
-                TransducerLabel.Laser_Beam_QS1, "LB-QS1"
+                TransducerLabel.LbQs1, "LB-QS1"
             },
             {
-                TransducerLabel.Photo_Breath_01, "PB-01"
+                TransducerLabel.Pb01, "PB-01"
             },
             {
-                TransducerLabel.Photo_Breath_PB_02, "PB-02"
+                TransducerLabel.Pb02, "PB-02"
             },
             {
-                TransducerLabel.Linear_Position_01, "LP-01"
+                TransducerLabel.Lp01, "LP-01"
             },
             {
-                TransducerLabel.Linear_Position_LP_02, "LP-02"
+                TransducerLabel.Lp02, "LP-02"
             },
             {
-                TransducerLabel.ECG_EC_03, "EC-03"
+                TransducerLabel.Ec03, "EC-03"
             },
             {
-                TransducerLabel.QuasiSinusControl_TriggerBox_QST_01, "EC-04"
+                TransducerLabel.Ec04, "EC-04"
             },
             {
-                TransducerLabel.QuasiSinusControl_TriggerBox_REQST_01, "EC-04"
+                TransducerLabel.Ec05, "EC-04"
             },
             {
-                TransducerLabel.ABR_Analog_Device_ABR_S_01, "ABR-S"
+                TransducerLabel.AbrS, "ABR-S"
             },
             {
-                TransducerLabel.ABR_Analog_Device_ABR_L_01, "ABR-L"
+                TransducerLabel.AbrL, "ABR-L"
             }
         };
 
@@ -207,148 +207,148 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         };
 
         /// <summary>
-        /// Ranges are not disjoint. Universal_QD_eart_ear_2, BC_Vibrator_01, BC_03, A9xx and
-        /// HP_QD_eart_RCA_Cable_IL each enclose narrower blocks. Because GetSerialBlock returns
+        /// Ranges are not disjoint. Sn1xxxxxx, Sn5xxxxxx, Sn7xxxxxx, Sn8xxxxxx and
+        /// Sn9xxxxxx each enclose narrower blocks. Because GetSerialBlock returns
         /// None for any serial matched twice, adding a range that overlaps an existing one changes
         /// the result for every serial in the shared span. For example, 9350000 lies in both
-        /// HP_QD_eart_RCA_Cable_IL and FFC_Cable_01, so it yields None.
+        /// Sn9xxxxxx and Sn93xxxxx, so it yields None.
         /// </summary>
         private readonly Dictionary<TransducerSerialBlock, (long start, long end)> _transducerSerialBlockRanges = new()
         {
             {
-                TransducerSerialBlock.EP10_01,
+                TransducerSerialBlock.Sn1xxx,
                 (1000, 1999)
             },
             {
-                TransducerSerialBlock.EP30_01,
+                TransducerSerialBlock.Sn2xxx,
                 (2000, 2999)
             },
             {
-                TransducerSerialBlock.EP10_TE,
+                TransducerSerialBlock.Sn3xxx,
                 (3000, 3999)
             },
             {
-                TransducerSerialBlock.EP10_DP,
+                TransducerSerialBlock.Sn4xxx,
                 (4000, 4999)
             },
             {
-                TransducerSerialBlock.MIC_Calibration_1_mPa,
+                TransducerSerialBlock.Sn5xxx,
                 (5000, 5999)
             },
             {
-                TransducerSerialBlock.EP30_LE,
+                TransducerSerialBlock.Sn7xxx,
                 (7000, 7999)
             },
             {
-                TransducerSerialBlock.PECC,
+                TransducerSerialBlock.Sn8xxx,
                 (8000, 8999)
             },
             {
-                TransducerSerialBlock.Universal_QD_eart_ear,
+                TransducerSerialBlock.Sn3xxxx,
                 (30000, 39999)
             },
             {
-                TransducerSerialBlock.Universal_QD_eart_ear_2,
+                TransducerSerialBlock.Sn1xxxxxx,
                 (1000000, 1999999)
             },
             {
-                TransducerSerialBlock.EP25_01,
+                TransducerSerialBlock.Sn17xxxxx,
                 (1700000, 1799999)
             },
             {
-                TransducerSerialBlock.Universal_eart_ear,
+                TransducerSerialBlock.Sn2xxxxxx,
                 (2000000, 2999999)
             },
             {
-                TransducerSerialBlock.EP25_LE,
+                TransducerSerialBlock.Sn27xxxxx,
                 (2700000, 2799999)
             },
             {
-                TransducerSerialBlock.EP25_03,
+                TransducerSerialBlock.Sn33xxxxx,
                 (3300000, 3399999)
             },
             {
-                TransducerSerialBlock.EP25_VIP,
+                TransducerSerialBlock.Sn36xxxxx,
                 (3600000, 3699999)
             },
             {
-                TransducerSerialBlock.A3XX_ICE,
+                TransducerSerialBlock.Sn37xxxxx,
                 (3700000, 3799999)
             },
             {
-                TransducerSerialBlock.EP40,
+                TransducerSerialBlock.Sn38xxxxx,
                 (3800000, 3899999)
             },
             {
-                TransducerSerialBlock.TY_002,
+                TransducerSerialBlock.Sn43xxxxx,
                 (4300000, 4399999)
             },
             {
-                TransducerSerialBlock.Reverse_EP25_VIP,
+                TransducerSerialBlock.Sn47xxxxx,
                 (4700000, 4799999)
             },
             {
-                TransducerSerialBlock.BC_Vibrator_01,
+                TransducerSerialBlock.Sn5xxxxxx,
                 (5000000, 5999999)
             },
             {
-                TransducerSerialBlock.BC_RE1_4939_71,
+                TransducerSerialBlock.Sn53xxxxx,
                 (5300000, 5399999)
             },
             {
-                TransducerSerialBlock.BC_002,
+                TransducerSerialBlock.Sn57xxxxx,
                 (5700000, 5799999)
             },
             {
-                TransducerSerialBlock.BC_Vibrator_2_01,
+                TransducerSerialBlock.Sn60xxxxx,
                 (6000000, 6099999)
             },
             {
-                TransducerSerialBlock.BC_RE1_4939_012,
+                TransducerSerialBlock.Sn625xxxx,
                 (6250000, 6259999)
             },
             {
-                TransducerSerialBlock.BC_02,
+                TransducerSerialBlock.Sn63xxxxx,
                 (6300000, 6399999)
             },
             {
-                TransducerSerialBlock.BC_04B,
+                TransducerSerialBlock.Sn65xxxxx,
                 (6500000, 6599999)
             },
             {
-                TransducerSerialBlock.BC_03,
+                TransducerSerialBlock.Sn7xxxxxx,
                 (7000000, 7999999)
             },
             {
-                TransducerSerialBlock.BC_03_RE1_4941_L,
+                TransducerSerialBlock.Sn70xxxxx,
                 (7000000, 7249999)
             },
             {
-                TransducerSerialBlock.BC_03_RE1_4941_R,
+                TransducerSerialBlock.Sn725xxxx,
                 (7250000, 7259999)
             },
             {
-                TransducerSerialBlock.Laser_Beam_03,
+                TransducerSerialBlock.Sn75xxxxx,
                 (7500000, 7599999)
             },
             {
-                TransducerSerialBlock.A9xx,
+                TransducerSerialBlock.Sn8xxxxxx,
                 (8000000, 8999999)
             },
             {
-                TransducerSerialBlock.A8,
+                TransducerSerialBlock.Sn80xxxxx,
                 (8000000, 8099999)
             },
             {
-                TransducerSerialBlock.HP_QD_eart_RCA_Cable_IL,
+                TransducerSerialBlock.Sn9xxxxxx,
                 (9000000, 9999999)
             },
             {
-                TransducerSerialBlock.FFC_Cable_01,
+                TransducerSerialBlock.Sn93xxxxx,
                 (9300000, 9399999)
             },
             {
-                TransducerSerialBlock.HP_QD_Male_Male_CAble_RCA,
+                TransducerSerialBlock.Sn95xxxxx,
                 (9500000, 9599999)
             }
         };
@@ -363,92 +363,6 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         private readonly List<(ProbeType probeType, TransducerLabel transducerLabel, TransducerSerialBlock transducerSerialBlock, AsagGenericTransducerType asagGenericTransducerType)>
             _transducerTypes = new List<(ProbeType probeType, TransducerLabel transducerLabel, TransducerSerialBlock transducerSerialBlock, AsagGenericTransducerType asagGenericTransducerType)>
             {
-                (ProbeType.EP10_01_ClearTube_1m, TransducerLabel.EarProbe_Tympanometry, TransducerSerialBlock.Universal_eart_ear, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_01_ClearTube_2m, TransducerLabel.EarProbe_Tympanometry, TransducerSerialBlock.A8, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_01_ClearTube_3m, TransducerLabel.EarProbe_Tympanometry, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TE_1m, TransducerLabel.EarProbe_DP, TransducerSerialBlock.Universal_QD_eart_ear_2, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TE_2m, TransducerLabel.EarProbe_DP, TransducerSerialBlock.TY_002, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TE_2m, TransducerLabel.EarProbe_DP, TransducerSerialBlock.BC_RE1_4939_71, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TE_3m, TransducerLabel.EarProbe_DP, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TE_T1m, TransducerLabel.EarProbe_DP, TransducerSerialBlock.BC_03, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_DP_1m, TransducerLabel.EarProbe_VIP, TransducerSerialBlock.EP25_03, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_DP_1m, TransducerLabel.EarProbe_VIP, TransducerSerialBlock.BC_02, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_DP_2m, TransducerLabel.EarProbe_VIP, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TY, TransducerLabel.EarProbe_TY, TransducerSerialBlock.FFC_Cable_01, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_TN, TransducerLabel.EarProbe_TY, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.MIC, TransducerLabel.Mic_01, TransducerSerialBlock.A9xx, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP10_LP, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.CM_01, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.CM_02, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.EarProbe),
-                (ProbeType.CustomProbe_LT_41, TransducerLabel.EarProbe_03, TransducerSerialBlock.Reverse_EP25_VIP, AsagGenericTransducerType.EarProbe),
-                (ProbeType.CustomProbe_LT_41, TransducerLabel.EarProbe_03, TransducerSerialBlock.BC_002, AsagGenericTransducerType.EarProbe),
-                (ProbeType.CustomProbe_LT_NEW_LT, TransducerLabel.EarProbe_03, TransducerSerialBlock.EP25_01, AsagGenericTransducerType.EarProbe),
-                (ProbeType.EP20, TransducerLabel.EarProbe_03, TransducerSerialBlock.EP25_LE, AsagGenericTransducerType.EarProbe),
-                (ProbeType.BC_01, TransducerLabel.BoneConductor_01, TransducerSerialBlock.BC_RE1_4939_012, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_01, TransducerLabel.BoneConductor_01, TransducerSerialBlock.BC_04B, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_01, TransducerLabel.BoneConductor_01, TransducerSerialBlock.None, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_03, TransducerLabel.BoneConductor_03, TransducerSerialBlock.BC_03_RE1_4941_R, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_03, TransducerLabel.BoneConductor_03, TransducerSerialBlock.Laser_Beam_03, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_03, TransducerLabel.BoneConductor_03, TransducerSerialBlock.None, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_RE, TransducerLabel.BoneConductor_RE_1, TransducerSerialBlock.BC_Vibrator_2_01, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.BC_MM_RE, TransducerLabel.BoneConductor_RE_2, TransducerSerialBlock.BC_03_RE1_4941_L, AsagGenericTransducerType.BoneConductor),
-                (ProbeType.IP_01, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_03, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_051, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_04, TransducerLabel.InsertEarPhone_04, TransducerSerialBlock.HP_QD_eart_RCA_Cable_IL, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_042, TransducerLabel.InsertEarPhone_RE2_04, TransducerSerialBlock.HP_QD_eart_RCA_Cable_IL, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_02, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_041, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_05, TransducerLabel.InsertEarPhone_05, TransducerSerialBlock.HP_QD_eart_RCA_Cable_IL, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_05, TransducerLabel.InsertEarPhone_05, TransducerSerialBlock.HP_QD_Male_Male_CAble_RCA, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_052, TransducerLabel.InsertEarPhone_RE2_05, TransducerSerialBlock.HP_QD_eart_RCA_Cable_IL, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.IP_052, TransducerLabel.InsertEarPhone_RE2_05, TransducerSerialBlock.HP_QD_Male_Male_CAble_RCA, AsagGenericTransducerType.InsertEarPhone),
-                (ProbeType.ECC, TransducerLabel.Electrocochleography_ECC, TransducerSerialBlock.Universal_QD_eart_ear, AsagGenericTransducerType.Headphone),
-                (ProbeType.ECC_2, TransducerLabel.Electrocochleography_ECC_2, TransducerSerialBlock.Universal_QD_eart_ear, AsagGenericTransducerType.Headphone),
-                (ProbeType.ECC_01, TransducerLabel.Electrocochleography_PECC_01, TransducerSerialBlock.Universal_QD_eart_ear, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_Custom, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_Generic, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX41_AR, TransducerLabel.Headphone_HP_MX41_AR, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX50_TDH_49P_EarTone3A, TransducerLabel.Headphone_HP_MX50_TDH_49P_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX50_TDH_49_EarTone3A, TransducerLabel.Headphone_HP_MX50_TDH_49_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_DD45_EarTone3A, TransducerLabel.Headphone_HP_DD45_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX51_DT48_EarTone3A, TransducerLabel.Headphone_HP_MX51_DT48_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_IDA320, TransducerLabel.Headphone_HP_IDA320, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX50_DT48_EarTone3A, TransducerLabel.Headphone_HP_MX50_DT48_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX50_DT48_EarTone3A, TransducerLabel.Headphone_HP_MX51_TDH_39P_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_IMG_K81, TransducerLabel.Headphone_HP_K81_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_Custom_02, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX50_TDH_39_EarTone3A, TransducerLabel.Headphone_HP_MX50_TDH_39_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_MX51_TDH_39P_EarTone3A, TransducerLabel.Headphone_HP_MX50_TDH_39_EarTone3A, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Headphone),
-                (ProbeType.HP_Custom_01, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.Headphone),
-                (ProbeType.FF_200, TransducerLabel.Speaker_FF_200, TransducerSerialBlock.BC_Vibrator_01, AsagGenericTransducerType.Speaker),
-                (ProbeType.FF_150, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.Speaker),
-                (ProbeType.NR, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.Other),
-                (ProbeType.TIC, TransducerLabel.Speaker_TIC, TransducerSerialBlock.BC_03, AsagGenericTransducerType.Other),
-                (ProbeType.LB_01, TransducerLabel.Laser_Beam_01_01, TransducerSerialBlock.EP10_01, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_01A, TransducerLabel.Laser_Beam_01_01, TransducerSerialBlock.EP10_01, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_01B, TransducerLabel.Laser_Beam_01_01, TransducerSerialBlock.EP10_01, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_02, TransducerLabel.Laser_Beam_LB_02, TransducerSerialBlock.EP30_01, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_02A, TransducerLabel.Laser_Beam_LB_02, TransducerSerialBlock.EP30_01, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_02B, TransducerLabel.Laser_Beam_LB_02, TransducerSerialBlock.EP30_01, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_03, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_04, TransducerLabel.Laser_Beam_LB_04, TransducerSerialBlock.EP10_DP, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_04A, TransducerLabel.Laser_Beam_LB_04, TransducerSerialBlock.EP10_DP, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_05, TransducerLabel.Laser_Beam_LB_05, TransducerSerialBlock.MIC_Calibration_1_mPa, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_05A, TransducerLabel.Laser_Beam_LB_05, TransducerSerialBlock.MIC_Calibration_1_mPa, AsagGenericTransducerType.NotValid),
-                (ProbeType.LB_A7i, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.Photo_Breath_01, TransducerLabel.Photo_Breath_01, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.Photo_Breath_01, TransducerLabel.Photo_Breath_PB_02, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.SE, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.LP_01, TransducerLabel.Linear_Position_01, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.LP_01, TransducerLabel.Linear_Position_LP_02, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.NT, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.LN, TransducerLabel.Not_Used, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.CustomProbe_EC_2941, TransducerLabel.ECG_EC_03, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.QuasiSinusControl_TriggerBox_QST_01, TransducerLabel.QuasiSinusControl_TriggerBox_QST_01, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.QuasiSinusControl_TriggerBox_REQST_01, TransducerLabel.QuasiSinusControl_TriggerBox_REQST_01, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.ABR_A, TransducerLabel.ABR_Analog_Device_ABR_S_01, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid),
-                (ProbeType.ABR_Analog_Device_ABR_L_01, TransducerLabel.ABR_Analog_Device_ABR_L_01, TransducerSerialBlock.None, AsagGenericTransducerType.NotValid)
             };
 
         // ReSharper restore InconsistentNaming
@@ -479,12 +393,11 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         /// <inheritdoc />
         public string? GetTransducerLabel(ProbeType probeType, long? probeSerial, CultureInfo? cultureInfo)
         {
-            // The first matching row wins. For example, EP10_TE_2m appears twice, and the row with
-            // TY_002 is the one used.
+            // The first matching row wins.
             var transducerType = _transducerTypes.FirstOrDefault(t => t.probeType == probeType);
 
             var transducerLabel = transducerType.transducerLabel;
-            // An absent key yields null from the default KeyValuePair. Not_Used maps to an empty
+            // An absent key yields null from the default KeyValuePair. None maps to an empty
             // string rather than null.
             var transducerLabelForCulture = _transducerLabels.FirstOrDefault(l => l.Key == transducerLabel).Value;
 
@@ -564,12 +477,12 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
         public TransducerSerialBlock GetSerialBlock(long transducerSerialNumber)
         {
             // Ranges are inclusive at both ends. Several ranges nest inside wider ones, so a
-            // serial can match more than one block. For example, 7100000 falls in both BC_03
-            // (7000000–7999999) and BC_03_RE1_4941_L (7000000–7249999).
+            // serial can match more than one block. For example, 7100000 falls in both Sn7xxxxxx
+            // (7000000–7999999) and Sn70xxxxx (7000000–7249999).
             var serialBlocks = _transducerSerialBlockRanges.Where(tsb => tsb.Value.start <= transducerSerialNumber && tsb.Value.end >= transducerSerialNumber)
                 .ToDictionary(i => i.Key, i => i.Value);
             // Only a serial that falls in exactly one range gets a block. For example, 6255000
-            // matches only BC_RE1_4939_012 (6250000–6259999), so that block is returned.
+            // matches only Sn625xxxx (6250000–6259999), so that block is returned.
             if (serialBlocks.Count == 1)
             {
                 return serialBlocks.First().Key;
@@ -629,7 +542,7 @@ namespace QuareVel.JALROVEX.Services.TransducerManagement
                 var transducerType = _transducerTypes.FirstOrDefault(tt => tt.probeType == probeType);
                 var transducerLabel = transducerType.transducerLabel;
 
-                // Types whose label is Not_Used, or that have no entry in the label table,
+                // Types whose label is None, or that have no entry in the label table,
                 // contribute nothing. The output can therefore be shorter than the type list.
                 if (!_transducerLabels.TryGetValue(transducerLabel, out var transducerLabelForCulture) || string.IsNullOrWhiteSpace(transducerLabelForCulture))
                 {

@@ -13,6 +13,8 @@ public class ApplicationHostInformation
 
     public string ApplicationSha { get; set; }
 
+    public string DeviceApiSdkVersionNumber { get; set; }
+
     public Guid? DataLinkingId { get; set; }
 
     public Guid? DataStoreProviderId { get; set; }

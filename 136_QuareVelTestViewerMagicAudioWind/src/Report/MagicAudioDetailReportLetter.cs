@@ -65,7 +65,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             // list, so a symbol added or renamed here needs the same change there to keep Letter
             // and A4 output alike.
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead"));
-            chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead_NotHeard"));
+            chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead_Not_Heard"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Mask"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Mask_Not_Heard"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Not_Heared"));
@@ -323,7 +323,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             // has run. This list must match the one in MagicAudioDetailReportLetter.
             this.BeforePrint += OnBeforePrint;
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead"));
-            chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead_NotHeard"));
+            chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead_Not_Heard"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Mask"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Mask_Not_Heard"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Not_Heared"));

@@ -41,7 +41,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             // chart1 exists only after InitializeComponent has run, so the marker images are added
             // afterwards. Each name must match a resource that GetNamedImageFromResource can load.
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead"));
-            chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead_NotHeard"));
+            chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Bone_Forehead_Not_Heard"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Mask"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Mask_Not_Heard"));
             chart1.Images.Add(MagicAudioChartHelper.GetNamedImageFromResource("Left_Ear_Air_Not_Heared"));

@@ -8,6 +8,7 @@ using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Dto.DataExchange.Oz7;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.PatientManagement.Model;
+using TestTypes = QuareVel.AudiologyTestManagement.Model.Enums.TestType;
 
 namespace QuareVel.DataAccessLayer.Tsql.DataExchangeManagement.Oz7;
 
@@ -269,9 +270,10 @@ internal class LoadOz7ExportDataAccessService : ILoadOz7ExportDataAccessService
             sqlBuilder.Append($" LEFT JOIN {testColumns.Name} AS {testAlias}");
         }
         sqlBuilder.Append($"   ON {testAlias}.{testColumns.GetColumnName(nameof(AudiologyTestInformation.PatientId))} = {patientAlias}.{patientColumns.GetColumnName(nameof(Patient.Id))}");
-        // Only these three test types are exported. Because the filter sits in the ON clause,
-        // under a LEFT JOIN a patient with other test types is kept, with NULL test columns.
-        sqlBuilder.Append($"  AND {testAlias}.{testColumns.GetColumnName(nameof(AudiologyTestInformation.TestType))} IN ({(int)AudiologyTestType.Add}, {(int)AudiologyTestType.FinalFormat}, {(int)AudiologyTestType.Free})");
+        // Only the test types that have an Oz7 test code are exported. Because the filter sits in
+        // the ON clause, under a LEFT JOIN a patient with other test types is kept, with NULL test
+        // columns.
+        sqlBuilder.Append($"  AND {testAlias}.{testColumns.GetColumnName(nameof(AudiologyTestInformation.TestType))} IN ({(int)TestTypes.AbrScreening}, {(int)TestTypes.AbrDiagnostic})");
 
         if (loadFilter.HasFlag(OzLoadFilter.NewPatients) || loadFilter.HasFlag(OzLoadFilter.ChangedPatients) ||
             loadFilter.HasFlag(OzLoadFilter.NewTests) || loadFilter.HasFlag(OzLoadFilter.ChangedTests))

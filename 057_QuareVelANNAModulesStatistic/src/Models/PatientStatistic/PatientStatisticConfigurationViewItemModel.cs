@@ -149,11 +149,11 @@ namespace QuareVel.ANNA.Modules.Statistic.Models.PatientStatistic
             this._dateTimeInformationService = dateTimeInformationService ?? throw new ArgumentNullException(nameof(dateTimeInformationService));
 
             //Reference data
-            this.StartDate = new StateDataType<DateTime?>();
-            this.EndDate = new StateDataType<DateTime?>();
+            this.StartDate = new StateDataType<DateTime?>(null);
+            this.EndDate = new StateDataType<DateTime?>(null);
 
             //State date
-            this.StatisticPeriod = new StateDataType<StatisticPeriodType?>() { Value = statisticPeriodType };
+            this.StatisticPeriod = new StateDataType<StatisticPeriodType?>(null) { Value = statisticPeriodType };
             // The period is committed before StartDate and EndDate are set, so the constructor
             // starts unchanged and setting the dates does not count as an edit.
             this.StatisticPeriod.Commit();
@@ -333,7 +333,7 @@ namespace QuareVel.ANNA.Modules.Statistic.Models.PatientStatistic
 
             if (sender == this.StatisticPeriod)
             {
-                // For example, if today is 10 March, LastSevenDays gives 4 March at 00:00 to 10
+                // For example, if today is 10 March, Last7Days gives 4 March at 00:00 to 10
                 // March at 23:59:59.999.
                 var today = this._dateTimeInformationService.EndOfToday;
 
@@ -342,16 +342,16 @@ namespace QuareVel.ANNA.Modules.Statistic.Models.PatientStatistic
 
                 switch (this.StatisticPeriod.Value)
                 {
-                    case StatisticPeriodType.LastSevenDays:
+                    case StatisticPeriodType.Last7Days:
                         newStartDate = this.GetBeginOfDay(today.Subtract(new TimeSpan(6, 0, 0, 0)));
                         newEndDate = this.GetEndOfDay(today);
                         break;
-                    case StatisticPeriodType.LastFourWeeks:
-                        // LastFourWeeks goes back 29 days, so the range covers 30 calendar days.
+                    case StatisticPeriodType.Last30Days:
+                        // Last30Days goes back 29 days, so the range covers 30 calendar days.
                         newStartDate = this.GetBeginOfDay(today.Subtract(new TimeSpan(29, 0, 0, 0)));
                         newEndDate = this.GetEndOfDay(today);
                         break;
-                    case StatisticPeriodType.CurrentYear:
+                    case StatisticPeriodType.ThisYear:
                         var monthStart = this._dateTimeInformationService.EndOfToday;
                         // Goes back Month-1 months to reach January. For example, from 15 August
                         // it steps back 7 months to 15 January, and the first of that month starts

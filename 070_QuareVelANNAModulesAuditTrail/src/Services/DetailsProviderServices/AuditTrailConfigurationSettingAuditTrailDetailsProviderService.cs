@@ -15,13 +15,14 @@ namespace QuareVel.ANNA.Modules.AuditTrail.Services.DetailsProviderServices
     {
         #region Properties
         /// <summary>
-        /// A session qualifies only when every entry is an insert; a session with no entries also
-        /// passes, because All is true on an empty sequence, and then yields no rows.
+        /// A session qualifies only when every entry is an update, as the configuration save writes
+        /// it; a session with no entries also passes, because All is true on an empty sequence, and
+        /// then yields no rows.
         /// </summary>
         public Func<DtoAuditTrailInformation, bool> Filter =>
                                     dto => dto != null
                                     && dto.Session.Origin == AuditTrailSignatures.SessionChangeAuditTrailConfiguration
-                                    && dto.Entries.All(e => e.Operation == AuditTrailOperation.Insert);
+                                    && dto.Entries.All(e => e.Operation == AuditTrailOperation.Update);
         #endregion
 
         #region IProvideAuditTrailDetailsService Implementation

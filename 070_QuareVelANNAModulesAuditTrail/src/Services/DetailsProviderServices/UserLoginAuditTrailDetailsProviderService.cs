@@ -28,8 +28,8 @@ namespace QuareVel.ANNA.Modules.AuditTrail.Services.DetailsProviderServices
 
             // Load is called here, in the constructor, and its result is wrapped, so the user list
             // is fetched once per service instance, not on each lookup.
-            _lazyUsers = new Lazy<IEnumerable<User>>(
-                loadUserListService.Load(false));
+            var users = loadUserListService.Load(false);
+            _lazyUsers = new Lazy<IEnumerable<User>>(() => users);
         }
 
         /// <summary>

@@ -173,7 +173,7 @@ internal class DtoOz7ExportDataToOz7RecordConverterService
       {
         case QuareVel.AudiologyTestManagement.Model.Enums.AudiologyTestResult.Pass:
           return 1;
-        case QuareVel.AudiologyTestManagement.Model.Enums.AudiologyTestResult.Fail:
+        case QuareVel.AudiologyTestManagement.Model.Enums.AudiologyTestResult.Refer:
           return 2;
       }
     }
@@ -182,19 +182,17 @@ internal class DtoOz7ExportDataToOz7RecordConverterService
   }
 
   /// <summary>
-  /// Oz7 codes: vestibular 1, basic 2, diagnostics 3; zero with false means the test is not
-  /// exported.
+  /// Oz7 codes: vestibular 1 (no test type of the program), basic 2 (ABR screening), diagnostics 3
+  /// (ABR diagnostic); zero with false means the test is not exported.
   /// </summary>
   private (bool, ushort) ConvertToOz7TestCode(QuareVel.AudiologyTestManagement.Model.Enums.TestType testType)
   {
     switch (testType)
     {
-      case QuareVel.AudiologyTestManagement.Model.Enums.TestType.Basic:
+      case QuareVel.AudiologyTestManagement.Model.Enums.TestType.AbrScreening:
         return (true, 2);
-      case QuareVel.AudiologyTestManagement.Model.Enums.TestType.Diagnostics:
+      case QuareVel.AudiologyTestManagement.Model.Enums.TestType.AbrDiagnostic:
         return (true, 3);
-      case QuareVel.AudiologyTestManagement.Model.Enums.TestType.Vestibular:
-        return (true, 1);
       default:
         return (false, 0); // not convertable
     }

@@ -28,13 +28,13 @@ internal class Oz7ExportService : IProvideOz7ExportService
    private static readonly QuareVel.DataExchange.Model.ExportCharacteristics Oz7ExportCharacteristics = new(Signatures.DataExchangeOz7,
       new List<ExportSelection>
       {
-         ExportSelection.Patients,
-         ExportSelection.Tests,
-         ExportSelection.PatientsAndTests,
+         ExportSelection.SelectedPatientsAndTests,
+         ExportSelection.NewTests,
+         ExportSelection.AllPatientsAndTests,
       },
-      ExportRelevantData.PatientsWithUnexportedOrModifiedTestsMarkedForExport,
-      ExportRelevantPatientParts.PatientsWithUnexportedOrModifiedTestsMarkedForExport,
-      ExportRelevantTestParts.UnexportedOrModifiedTestsWhosePatientsAreMarkedForExport);
+      ExportRelevantData.NewTests | ExportRelevantData.ChangedTests,
+      ExportRelevantPatientParts.PatientContact,
+      ExportRelevantTestParts.Test);
 
    private readonly ILogger _logger;
    private readonly IConvertDtoOz7ExportDataToOz7RecordService _oz7RecordConvertService;
@@ -88,7 +88,7 @@ internal class Oz7ExportService : IProvideOz7ExportService
 
       if (!Oz7ExportCharacteristics.SupportedSelections.Contains((ExportSelection)exportConfiguration.ExportSelection))
       {
-         messages.Add(Oz7DataExchangeMessageCategory.NotSupportedExportSelection, $"{StringResources.Oz7ExportService_Label_ExportSelection} {exportConfiguration.ExportSelection}");
+         messages.Add(Oz7DataExchangeMessageCategory.ExportDataSelectionInvalid, $"{StringResources.Oz7ExportService_Label_ExportSelection} {exportConfiguration.ExportSelection}");
          return (Oz7DataExchangeSummary.Error, new Oz7DataExchangeSummaryData());
       }
 
@@ -120,11 +120,11 @@ internal class Oz7ExportService : IProvideOz7ExportService
       }
 
       // An empty result is reported as skipped, not as an error; the reminder text is added only
-      // for the Patients or Tests selection, not for PatientsAndTests.
+      // for the selected patients or new tests selections, not for all patients and tests.
       if (!exportDataResult.Entities.Any())
       {
          string? reminderMessage = null;
-         if (selection is ExportSelection.Tests or ExportSelection.Patients)
+         if (selection is ExportSelection.NewTests or ExportSelection.SelectedPatientsAndTests)
          {
             reminderMessage = StringResources.Oz7ExportService_Message_NoTestDataReminder;
          }
@@ -160,7 +160,7 @@ internal class Oz7ExportService : IProvideOz7ExportService
          foreach (var dataset in exportDataResult.Entities)
          {
             var conversionResult = _oz7RecordConvertService.TryConvert(dataset);
-            if (!conversionResult.success || conversionResult.oz7Record == null)
+            if (!conversionResult.success || conversionResult.record == null)
             {
                // A patient can have several tests, so the patient is listed once while each failed
                // test is counted.
@@ -178,7 +178,7 @@ internal class Oz7ExportService : IProvideOz7ExportService
             // remaining tests; only failures outside this block end the whole export.
             try
             {
-               writer.Write(conversionResult.oz7Record);
+               writer.Write(conversionResult.record);
                messages.Add(Oz7DataExchangeMessageCategory.ExportedTestSuccessfully, GetTestInformationAsString(dataset));
                exportedRecordsCount++;
                // The first dataset seen for a patient supplies the modification time used when
@@ -251,13 +251,13 @@ internal class Oz7ExportService : IProvideOz7ExportService
       // Only tests actually written, and their patients, are passed for marking, so tests that
       // failed conversion or writing stay unexported and are offered again next time.
       var exportResult = _exportSupporter.MarkAsExported(Oz7ExportCharacteristics, exportedPatients, exportedTests);
-      if (!exportResult.success)
+      if (!exportResult.MarkingSuccessful)
       {
          // Message text is looked up only when the marking result carries a message ID, and only
          // from the service for the patient management category; otherwise the message is added
          // without text.
-         var exportText = exportResult.exportCountHandlingInformationMessageId != null
-            ? _messageIdServices.FirstOrDefault(s => s?.MessageCategoryId == PatientManagementMessageIds.CategoryId)?.GetMessageTextOrDefault(exportResult.exportCountHandlingInformationMessageId.Value)
+         var exportText = exportResult.PatientDataAccessMessageId != null
+            ? _messageIdServices.FirstOrDefault(s => s?.MessageCategoryId == PatientManagementMessageIds.CategoryId)?.GetMessageTextOrDefault(exportResult.PatientDataAccessMessageId.Value)
             : null;
          messages.Add(Oz7DataExchangeMessageCategory.FailureWhileMarkingExportedRecords, exportText);
          return (Oz7DataExchangeSummary.Error, new Oz7DataExchangeSummaryData
@@ -279,8 +279,8 @@ internal class Oz7ExportService : IProvideOz7ExportService
       };
 
       // Partly successful when any test was skipped; for example 5 written and 1 skipped gives
-      // PartlySuccessful with SkippedTests 1.
-      return (data.SkippedTests == 0 ? Oz7DataExchangeSummary.Successful : Oz7DataExchangeSummary.PartlySuccessful, data);
+      // WithProblems with SkippedTests 1.
+      return (data.SkippedTests == 0 ? Oz7DataExchangeSummary.Ok : Oz7DataExchangeSummary.WithProblems, data);
 
    }
 

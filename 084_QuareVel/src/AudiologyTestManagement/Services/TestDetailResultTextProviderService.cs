@@ -94,7 +94,7 @@ namespace QuareVel.AudiologyTestManagement.Services
                 string detailResultDescriptor = $"({detailTestResultName})";
                 if (!string.IsNullOrWhiteSpace(commonTestResultName))
                 {
-                    testResultTextStringBuilder.AppendWithPrefix(", ", detailResultDescriptor);
+                    testResultTextStringBuilder.Append(", ").Append(detailResultDescriptor);
                 }
                 else
                 {

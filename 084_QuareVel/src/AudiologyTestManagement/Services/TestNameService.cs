@@ -1,6 +1,7 @@
 using System;
 using QuareVel.AudiologyTestManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.FlashDataManagement.Contracts.Services;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.Infrastructure.Annotations;

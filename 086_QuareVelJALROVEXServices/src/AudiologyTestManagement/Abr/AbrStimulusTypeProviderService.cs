@@ -23,12 +23,12 @@ internal class AbrStimulusTypeProviderService : IProvideAbrStimulusTypeService
 
     private readonly Dictionary<AbrStimulusType, string> _abrStimulusTypeDictionary = new()
     {
-        { Undefined, null },
+        { Empty, null },
         { Click, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__Click) },
         { Chirp, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__Chirp) },
-        { ChirpHi, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__HiChirp) },
-        { ChirpLo, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__LoChirp) },
-        { ChirpMid, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__MidChirp) },
+        { HiChirp, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__HiChirp) },
+        { LoChirp, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__LoChirp) },
+        { MidChirp, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__MidChirp) },
         { ToneBurst500, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__ToneBurst500) },
         { ToneBurst750, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__ToneBurst750) },
         { ToneBurst1000, nameof(ModelResources.QuareVel__AudiologyTestManagement__Model__Abr__AbrStimulusType__ToneBurst1000) },

@@ -23,7 +23,7 @@ internal class AgeGroupProviderService : IProvideAgeGroupService
     {
         { NormAreaPatientType.None, nameof(AsagModelResources.NormAreaFactory_PatientType_None) },
         {
-            NormAreaPatientType.NewBorn72Hour,
+            NormAreaPatientType.NewBorn,
             nameof(AsagModelResources.NormAreaFactory_PatientType_NewBorn)
         },
         {

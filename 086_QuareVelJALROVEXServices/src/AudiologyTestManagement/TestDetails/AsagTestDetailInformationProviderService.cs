@@ -40,7 +40,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.TestDetails
                 return false;
             }
 
-            return _asagTestObjectConverterService.Convert(asagTestInformation.Ear) == TestObject.Both;
+            return _asagTestObjectConverterService.Convert(asagTestInformation.Ear) == TestObject.BothEars;
         }
 
         /// <inheritdoc />
@@ -67,7 +67,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.TestDetails
             // Both the left-only and the both-ears results qualify. The record itself is returned,
             // not a per-ear split.
             if (_asagTestObjectConverterService.Convert(asagTestInformation?.Ear) != TestObject.LeftEar
-                && _asagTestObjectConverterService.Convert(asagTestInformation?.Ear) != TestObject.Both)
+                && _asagTestObjectConverterService.Convert(asagTestInformation?.Ear) != TestObject.BothEars)
             {
                 return null;
             }
@@ -99,7 +99,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.TestDetails
             // Both the right-only and the both-ears results qualify. For a both-ears test this
             // returns the same object as GetLeftEarTest.
             if (_asagTestObjectConverterService.Convert(asagTestInformation?.Ear) != TestObject.RightEar
-                && _asagTestObjectConverterService.Convert(asagTestInformation?.Ear) != TestObject.Both)
+                && _asagTestObjectConverterService.Convert(asagTestInformation?.Ear) != TestObject.BothEars)
             {
                 return null;
             }

@@ -27,79 +27,79 @@ internal class AsagTestDeviceInformationProviderService : IProvideTestInstrument
         new Dictionary<DeviceSerialBlock, (ulong, ulong, DeviceLabel, string)>
         {
             {
-                DeviceSerialBlock.PreDonoScreener,
+                DeviceSerialBlock.Sn1xxxxx,
                 (100_000u, 199_999, DeviceLabel.Senti, "Senti")
             },
             {
-                DeviceSerialBlock.Clario,
+                DeviceSerialBlock.Sn2xxxxx,
                 (200_000u, 249_999, DeviceLabel.Sentiero, "Sentiero")
             },
             {
-                DeviceSerialBlock.AudxSwitch,
+                DeviceSerialBlock.Sn25xxxx,
                 (250_000u, 259_999, DeviceLabel.AuDX, "AuDX")
             },
             {
-                DeviceSerialBlock.AudxProSwitch,
+                DeviceSerialBlock.Sn26xxxx,
                 (260_000u, 269_999, DeviceLabel.AuDXPro, "AuDX Pro")
             },
             {
-                DeviceSerialBlock.ClarioScreenerSwitch,
-                (280_000u, 289_999, DeviceLabel.ClarioScreening, "Sentiero Screening")
+                DeviceSerialBlock.Sn28xxxx,
+                (280_000u, 289_999, DeviceLabel.SentieroScreening, "Sentiero Screening")
             },
             {
-                DeviceSerialBlock.SenteiroScreener,
-                (290_000u, 299_999, DeviceLabel.SenteiScreening, "Sentiero Screening")
+                DeviceSerialBlock.Sn29xxxx,
+                (290_000u, 299_999, DeviceLabel.SentieroScreening2, "Sentiero Screening")
             },
             {
-                DeviceSerialBlock.SenteroAdvancedSwitch,
+                DeviceSerialBlock.Sn3xxxxx,
                 (300_000u, 349_999, DeviceLabel.SentieroAdvanced, "Sentiero Advanced")
             },
             {
-                DeviceSerialBlock.NavPro,
+                DeviceSerialBlock.Sn35xxxx,
                 (350_000u, 359_999, DeviceLabel.NavProOne, "NavPro One")
             },
             {
-                DeviceSerialBlock.SentieroScreenerAdvancedSwitch,
-                (380_000u, 389_999, DeviceLabel.SentieroScreeningAdvanced, "Sentiero Advanced Screening")
+                DeviceSerialBlock.Sn38xxxx,
+                (380_000u, 389_999, DeviceLabel.SentieroAdvancedScreening, "Sentiero Advanced Screening")
             },
             {
-                DeviceSerialBlock.DesktopSwitch,
+                DeviceSerialBlock.Sn4xxxxx,
                 (400_000u, 449_999, DeviceLabel.SentiDesktop, "Senti Desktop")
             },
             {
-                DeviceSerialBlock.DesktopFlexSwitch,
-                (450_000u, 450_999, DeviceLabel.SentiDesktopFlex, "Senti Desktop Flex")
+                DeviceSerialBlock.Sn45xxxx,
+                (450_000u, 450_999, DeviceLabel.SentiDesktopFlex1, "Senti Desktop Flex")
             },
             {
-                DeviceSerialBlock.DesktopCartFlexSwitch,
-                (451_000u, 459_999, DeviceLabel.SentiDesktopFlexCart, "Senti Desktop Flex")
+                DeviceSerialBlock.Sn451xxx,
+                (451_000u, 459_999, DeviceLabel.SentiDesktopFlex2, "Senti Desktop Flex")
             },
             {
-                DeviceSerialBlock.ClarioDesktopSwitchAud,
-                (530_000u, 539_999, DeviceLabel.SentieroDesktopAudioDataSwitch, "Sentiero Desktop (Synedor)")
+                DeviceSerialBlock.Sn53xxxx,
+                (530_000u, 539_999, DeviceLabel.SentieroDesktopSynedor, "Sentiero Desktop (Synedor)")
             },
             {
-                DeviceSerialBlock.ClarioDesktopSwitchPath,
+                DeviceSerialBlock.Sn55xxxx,
                 (550_000u, 559_999, DeviceLabel.SentieroDesktop, "Sentiero Desktop")
             },
             {
-                DeviceSerialBlock.AudxProFlexSwitch,
+                DeviceSerialBlock.Sn56xxxx,
                 (560_000u, 569_999, DeviceLabel.AuDXProFlex, "AuDX Pro Flex")
             },
             {
-                DeviceSerialBlock.SentieroDesktopScreenerSwitch,
+                DeviceSerialBlock.Sn58xxxx,
                 (580_000u, 589_999, DeviceLabel.SentieroDesktopScreening, "Sentiero Desktop Screening")
             },
             {
-                DeviceSerialBlock.Algo7i,
+                DeviceSerialBlock.Sn7xxxxx,
                 (700_000u, 799_999, DeviceLabel.Algo7i, "ALGO 7i")
             },
             {
-                DeviceSerialBlock.Qscreen,
-                (900_000u, 949_999, DeviceLabel.Qscreen, "QSCREEN")
+                DeviceSerialBlock.Sn9xxxxx,
+                (900_000u, 949_999, DeviceLabel.QScreen, "QSCREEN")
             },
             {
-                DeviceSerialBlock.QDock,
+                DeviceSerialBlock.Sn95xxxx,
                 (950_000u, 959_999, DeviceLabel.QDock, "QDock")
             }
         };

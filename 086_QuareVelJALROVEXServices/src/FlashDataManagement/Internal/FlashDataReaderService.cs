@@ -240,7 +240,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal
                                 // These limits only raise debug messages and never reject a value.
                                 if (_logger.IsDebugEnabled)
                                 {
-                                    if (fieldInfo.DataExchangeDataType == QuareVel.DataExchange.Model.DataExchangeDataType.RawData && payloadSizeToUse > 2048)
+                                    if (fieldInfo.DataExchangeDataType == QuareVel.DataExchange.Model.DataExchangeDataType.UInt8Array && payloadSizeToUse > 2048)
                                     {
                                         _logger.Debug("Detected suspicious field: Record Type 0x{0:X4} UFN 0x{1:X4} Length {2} Allowed {3}", flashDataRecord.RecordIdentifier, ufnField.UniqueFieldNumber, payloadSizeToUse, 2048);
                                     }

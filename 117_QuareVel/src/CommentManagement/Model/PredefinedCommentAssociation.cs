@@ -11,6 +11,12 @@ namespace QuareVel.CommentManagement.Model
 
         public virtual Guid ReferenceId { get; set; }
 
+        /// <summary>The patient the reference leads to, when known (as on a free text comment).</summary>
+        public virtual Guid? PatientId { get; set; }
+
+        /// <summary>The test the reference leads to, when it is a test comment.</summary>
+        public virtual Guid? AudiologyTestInformationId { get; set; }
+
         public virtual Guid PredefinedCommentId { get; set; }
 
         public virtual Guid? UserAccountId { get; set; }

@@ -18,11 +18,26 @@ public abstract class CommandBase<T> : IDelegateCommand
         _canExecute = canExecute;
     }
 
-    public event EventHandler? CanExecuteChanged;
+    private EventHandler? _canExecuteChanged;
+
+    /// <summary>Raised by RaiseCanExecuteChanged and, as WPF requeries its commands, by the command manager.</summary>
+    public event EventHandler? CanExecuteChanged
+    {
+        add
+        {
+            _canExecuteChanged += value;
+            CommandManager.RequerySuggested += value;
+        }
+        remove
+        {
+            _canExecuteChanged -= value;
+            CommandManager.RequerySuggested -= value;
+        }
+    }
 
     public virtual bool CanExecute(T parameter) => _canExecute?.Invoke(parameter) ?? true;
 
-    public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+    public void RaiseCanExecuteChanged() => _canExecuteChanged?.Invoke(this, EventArgs.Empty);
 
     bool ICommand.CanExecute(object? parameter) => CanExecute(Convert(parameter));
 

@@ -120,7 +120,7 @@ public class GridControl : ItemsControl
         set => SetValue(SelectionModeProperty, value);
     }
 
-    public IList SelectedItems { get; }
+    public IList SelectedItems { get; set; }
 
     private static void SetDataControl(DataViewBase? view, GridControl grid)
     {

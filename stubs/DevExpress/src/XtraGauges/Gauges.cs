@@ -162,6 +162,9 @@ namespace DevExpress.XtraGauges.Win
 {
 	public class GaugeControl : Control, ISupportInitialize
 	{
+		/// <summary>A gauge draws over its parent, so its background may be transparent.</summary>
+		public GaugeControl() => SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+
 		public List<IGauge> Gauges { get; } = new();
 
 		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }

@@ -101,9 +101,13 @@ public class VistaDBConnection : DbConnection
         }, "PackDatabase");
     }
 
+    /// <summary>
+    /// The file is locked at the transaction's first write, not at its start, so two connections
+    /// of one process may each hold a transaction that has not written yet.
+    /// </summary>
     protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
     {
-        var transaction = Run(() => _inner.BeginTransaction(), "BeginTransaction");
+        var transaction = Run(() => _inner.BeginTransaction(deferred: true), "BeginTransaction");
         Transaction = new VistaDBTransaction(this, transaction);
         return Transaction;
     }

@@ -60,8 +60,7 @@ internal class SeedEditAuditTrailConfigurationAccessPermissionService : SeedNewA
             IsAutomaticExecution = true
         };
 
-        // The profile list is given already built and is not computed lazily; it wraps a single
-        // fixed administrative profile id.
+        // The profile list wraps a single fixed administrative profile id.
         LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(() => new List<Guid>
         {
             Signatures.AdministrativeProfileId

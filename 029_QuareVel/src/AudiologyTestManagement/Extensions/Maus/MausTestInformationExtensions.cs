@@ -120,12 +120,12 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Maus
 
         private static int GetRawValues([NotNull] this MausTestInformation mausTestInformation, [NotNull] IList<int> points, int startValue, int length)
         {
-            Contract.Requires<ArgumentNullException>(points != null);
+            Contract.Requires(points != null);
             // Summing range [startValue, startValue + length) must lie inside the list; the range
             // is checked only when contract rewriting is enabled.
-            Contract.Requires<ArgumentOutOfRangeException>(points.Count >= startValue + length);
-            Contract.Requires<ArgumentOutOfRangeException>(startValue >= 0);
-            Contract.Requires<ArgumentOutOfRangeException>(length >= 0);
+            Contract.Requires(points.Count >= startValue + length);
+            Contract.Requires(startValue >= 0);
+            Contract.Requires(length >= 0);
 
             int result = 0;
             for (int i = startValue; i < startValue + length; i++)
@@ -139,7 +139,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Maus
         {
             // The index must be in 0..5, and ageRef must be 0, 1 or 2 (the three age bands), or
             // the matrix access throws.
-            Contract.Requires<ArgumentOutOfRangeException>(index < 6);
+            Contract.Requires(index < 6);
 
             // Dimensions are [subtest, age band, band threshold]; per the header, the four
             // thresholds correspond to columns 7–10.

@@ -19,7 +19,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
                 today == DateTime.MinValue ||
                 dob > today)
             {
-                return NormAreaPatientType.Unknown;
+                return NormAreaPatientType.None;
             }
 
             var days = (long) Math.Round(today.Subtract(dob).TotalDays, 0, MidpointRounding.AwayFromZero);
@@ -27,22 +27,22 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
             // days and over count as Adult.
             if (days <= TimeSpan.FromDays(7).TotalDays)
             {
-                return NormAreaPatientType.NewBornScreening;
+                return NormAreaPatientType.NewBorn;
             }
 
             if (days <= TimeSpan.FromDays(60).TotalDays)
             {
-                return NormAreaPatientType.Infant;
+                return NormAreaPatientType.Child2Month;
             }
 
             if (days <= TimeSpan.FromDays(180).TotalDays)
             {
-                return NormAreaPatientType.Infant_2_6_months;
+                return NormAreaPatientType.Child6Month;
             }
 
             if (days <= TimeSpan.FromDays(360).TotalDays)
             {
-                return NormAreaPatientType.Infant_6_12_months;
+                return NormAreaPatientType.Child12Month;
             }
 
             return NormAreaPatientType.Adult;

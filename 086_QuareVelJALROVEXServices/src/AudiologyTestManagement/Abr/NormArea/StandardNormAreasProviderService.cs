@@ -49,18 +49,18 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
         }
 
         /// <summary>
-        /// An Unknown transducer or stimulus acts as a wildcard and skips that filter. The result
+        /// A NotValid transducer or Empty stimulus acts as a wildcard and skips that filter. The result
         /// is a copied list, so callers cannot change the cached set.
         /// </summary>
         private IEnumerable<NormAreaSet> GetNormAreas(AsagGenericTransducerType genericTransducerType, AbrStimulusType stimulusType)
         {
             IEnumerable<NormAreaSet> areas = _lazyNormAreas.Value;
-            if (genericTransducerType != AsagGenericTransducerType.Unknown)
+            if (genericTransducerType != AsagGenericTransducerType.NotValid)
             {
                 areas = areas.Where(n => n?.AsagGenericTransducerType == genericTransducerType);
             }
 
-            if (stimulusType != AbrStimulusType.Unknown)
+            if (stimulusType != AbrStimulusType.Empty)
             {
                 areas = areas.Where(n => n?.StimulusType == stimulusType);
             }
@@ -100,33 +100,12 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
             }
 
             var genericTransducerTypes = _asagTransducerInformationService.GetTransducerInformation(abrQuickTestInformation).ToArray();
-            var isExact = genericTransducerTypes.Contains(AsagGenericTransducerType.ETAS);
-            var isTip = genericTransducerTypes.Contains(AsagGenericTransducerType.Tip);
-            var isMiddle = genericTransducerTypes.Contains(AsagGenericTransducerType.Middle);
-            var isEar =  genericTransducerTypes.Contains(AsagGenericTransducerType.Ear);
-            var isPaed =  genericTransducerTypes.Contains(AsagGenericTransducerType.Paed);
+            var isEar =  genericTransducerTypes.Contains(AsagGenericTransducerType.EarProbe);
             AsagGenericTransducerType? genericTransducerType;
-            // When several transducer types are present, the first in the order ETAS, Tip, Middle,
-            // Ear, Paed decides which norms apply.
-            if (isExact)
+            // Norms apply when an ear probe is present.
+            if (isEar)
             {
-                genericTransducerType = AsagGenericTransducerType.ETAS;
-            }
-            else if (isTip)
-            {
-                genericTransducerType = AsagGenericTransducerType.Tip;
-            }
-            else if (isMiddle)
-            {
-                genericTransducerType = AsagGenericTransducerType.Middle;
-            }
-            else if (isEar)
-            {
-                genericTransducerType = AsagGenericTransducerType.Ear;
-            }
-            else if (isPaed)
-            {
-                genericTransducerType = AsagGenericTransducerType.Paed;
+                genericTransducerType = AsagGenericTransducerType.EarProbe;
             }
             else
             {
@@ -181,7 +160,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
                 {
                     var asagGenericTransducerType = _asagTransducerInformationService.GetGenericTransducerType(transducerType);
                     tTypeList.Add(asagGenericTransducerType);
-                    if (asagGenericTransducerType == AsagGenericTransducerType.Ear)
+                    if (asagGenericTransducerType == AsagGenericTransducerType.EarProbe)
                     {
                         // Ear overrides whatever type was listed first. The flag name does not
                         // match the type it tests.
@@ -197,7 +176,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
             var genericTransducerType = tTypeList.FirstOrDefault();
             if (exactWasIncluded)
             {
-                genericTransducerType = AsagGenericTransducerType.Ear;
+                genericTransducerType = AsagGenericTransducerType.EarProbe;
             }
 
             var normAreaList = GetNormAreas(genericTransducerType, stimulusType);
@@ -222,10 +201,10 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Abr.NormArea
 
             var patientTypeList = new List<NormAreaPatientType>
             {
-                NormAreaPatientType.NewBornScreening, NormAreaPatientType.Infant, NormAreaPatientType.Infant_2_6_months,NormAreaPatientType.Infant_6_12_months,NormAreaPatientType.Adult
+                NormAreaPatientType.NewBorn, NormAreaPatientType.Child2Month, NormAreaPatientType.Child6Month,NormAreaPatientType.Child12Month,NormAreaPatientType.Adult
             };
             var stimulusTypeList = new List<AbrStimulusType>
-                {AbrStimulusType.Click, AbrStimulusType.Click01, AbrStimulusType.Click85, AbrStimulusType.Click55, AbrStimulusType.Click30, AbrStimulusType.Tone500,AbrStimulusType.Tone1600, AbrStimulusType.Tone2000,AbrStimulusType.Tone3200,AbrStimulusType.Tone4000,AbrStimulusType.Tone6000,AbrStimulusType.Tone8000};
+                {AbrStimulusType.Click, AbrStimulusType.Chirp, AbrStimulusType.HiChirp, AbrStimulusType.LoChirp, AbrStimulusType.MidChirp, AbrStimulusType.ToneBurst500,AbrStimulusType.ToneBurst750, AbrStimulusType.ToneBurst1000,AbrStimulusType.ToneBurst1500,AbrStimulusType.ToneBurst2000,AbrStimulusType.ToneBurst3000,AbrStimulusType.ToneBurst4000};
 
             foreach (var patientType in patientTypeList)
             {

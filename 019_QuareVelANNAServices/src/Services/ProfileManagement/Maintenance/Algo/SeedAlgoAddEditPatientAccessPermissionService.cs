@@ -66,9 +66,9 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
                 IsAutomaticExecution = true
             };
 
-            // The profile query runs here, once, in the constructor, and its distinct list is
-            // wrapped in an already-evaluated Lazy. Profiles created after this service is built
-            // do not join this run.
+            // The profile query runs here, once, in the constructor, and the Lazy builds the
+            // distinct list from its result. Profiles created after this service is built do not
+            // join this run.
             LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
         }
 

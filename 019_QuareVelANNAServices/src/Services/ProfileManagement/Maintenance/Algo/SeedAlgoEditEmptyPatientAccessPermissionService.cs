@@ -65,8 +65,8 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.Algo
                 IsAutomaticExecution = true
             };
 
-            // The profile list is evaluated eagerly here and frozen for the life of this instance.
-            // Lazy only wraps a list that already exists.
+            // The profiles are read eagerly here and frozen for the life of this instance. Lazy only
+            // builds the distinct list from them.
             LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
         }
 

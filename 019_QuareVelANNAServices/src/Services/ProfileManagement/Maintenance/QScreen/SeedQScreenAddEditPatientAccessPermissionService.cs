@@ -92,8 +92,8 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 				IsAutomaticExecution = true
 			};
 
-			// The value-taking Lazy constructor is used here, so GetProfiles runs now, during
-			// construction. Profiles created afterwards are not included, and any exception from
+			// GetProfiles runs now, during construction, and Lazy only builds the distinct list from
+			// its result. Profiles created afterwards are not included, and any exception from
 			// GetProfiles surfaces when the service is built.
 			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
 		}

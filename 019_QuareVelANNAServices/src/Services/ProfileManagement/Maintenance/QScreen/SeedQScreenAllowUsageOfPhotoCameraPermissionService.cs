@@ -92,8 +92,8 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 				IsAutomaticExecution = true
 			};
 
-			// A value, not a factory, is passed to Lazy, so GetProfiles executes during
-			// construction. The id list is a snapshot, and profiles created after that point are
+			// GetProfiles executes during construction; Lazy only builds the distinct list from its
+			// result. The id list is a snapshot, and profiles created after that point are
 			// not seeded.
 			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
 		}

@@ -92,7 +92,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement.Maintenance.QScreen
 				IsAutomaticExecution = true
 			};
 
-			// Lazy receives a ready list, so profiles are read eagerly in the constructor.
+			// Profiles are read eagerly in the constructor; Lazy only builds the distinct list.
 			// Failures from GetProfiles therefore appear at construction time, and profiles added
 			// later are not covered.
 			this.LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);

@@ -109,7 +109,7 @@ internal class SeedSentieroAddEditPatientAccessPermissionService
             IsExecutionRequired = IsSeedMissing,
             IsAutomaticExecution = true
         };
-        // The value is built before Lazy is created, so only retrieval is deferred; Distinct keeps
+        // The profiles are read before Lazy is created, so only the list is deferred; Distinct keeps
         // a profile from being seeded twice.
         LazyUserProfileIds = new Lazy<IEnumerable<Guid>>(loadProfileInformationService.GetProfiles().Keys.Distinct().ToList);
     }

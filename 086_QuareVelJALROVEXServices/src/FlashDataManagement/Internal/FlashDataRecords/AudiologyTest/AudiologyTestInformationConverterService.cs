@@ -113,7 +113,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 SequenceGroupId = testFlashRecord.SequenceGroupId,
                 SequenceGroupType = (int?)testFlashRecord.SequenceGroupType,
                 TestType = (short)_testTypeConverterService.Convert(testFlashRecord.TestTypeCode),
-                TestTypeSignature = _testTypeSignatureConverterService.Convert(testFlashRecord.TestTypeCode),
+                TestTypeSignature = _testTypeSignatureConverterService.Convert(testFlashRecord.TestTypeCode).GetValueOrDefault(),
                 TestObject = (short)_testObjectConverterService.Convert(testFlashRecord.Ear),
                 LeftEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.LeftEar ||
                                                                             testFlashRecord.Ear == DeviceEarCode.LeftLoudspeaker ||
@@ -146,7 +146,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
 
             // For this test type code the name built here replaces the name that was resolved
             // above.
-            if (testFlashRecord.TestTypeCode == 0x80D4)
+            if ((int)testFlashRecord.TestTypeCode == 0x80D4)
             {
                 if (testFlashRecord is AlgoAbrTestFlashRecord algoAbrTestFlashRecord && algoAbrTestFlashRecord.ScreeningMethodAndLevel != null)
                 {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using QuareVel.RiskIndicatorManagement.Model;
+using DefaultDataValues = QuareVel.InstrumentManagement.Model.DefaultDataValues;
 using QuareVel.JALROVEX.Model;
 using System.Resources;
 using System.Globalization;
@@ -81,35 +82,35 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
 
             // NicuStatus
             if (dtoDevicePatient.NicuStatus == 0)
-                result.NicuStatus = (int)NicuStatus.NotInNicu;
+                result.NicuStatus = (int)DefaultDataValues.NicuStatusNo;
             else if (dtoDevicePatient.NicuStatus == 1)
-                result.NicuStatus = (int)NicuStatus.InNicu;
+                result.NicuStatus = (int)DefaultDataValues.NicuStatusYes;
 
             // ConsentState
             if (dtoDevicePatient.ConsentState == 4)
-                result.ConsentState = (int)ConsentState.ExplicitlyWithdrawn;
+                result.ConsentState = (int)DefaultDataValues.ConsentStateFull;
             else if (dtoDevicePatient.ConsentState == 2)
-                result.ConsentState = (int)ConsentState.ImplicitlyWithdrawn;
+                result.ConsentState = (int)DefaultDataValues.ConsentStateScreening;
 
             //PatientProtocol
             if (dtoDevicePatient.PatientProtocol == 1)
-                result.PatientProtocol = (int)PatientProtocol.Ongoing;
+                result.PatientProtocol = (int)DefaultDataValues.PatientProtocolNicuBaby;
             else if (dtoDevicePatient.PatientProtocol == 0)
-                result.PatientProtocol = (int)PatientProtocol.Unknown;
+                result.PatientProtocol = (int)DefaultDataValues.PatientProtocolWellBaby;
 
             // ScreeningConsent
             if (dtoDevicePatient.ScreeningConsent == 1)
-                result.ScreeningConsent = (int)ScreeningConsent.Withdrawn;
+                result.ScreeningConsent = (int)DefaultDataValues.ScreeningConsentYes;
             else if (dtoDevicePatient.ScreeningConsent == 2)
-                result.ScreeningConsent = (int)ScreeningConsent.Granted;
+                result.ScreeningConsent = (int)DefaultDataValues.ScreeningConsentNo;
 
             // TrackingConsent
-            if (dtoDevicePatient.TrackingConsent == (int)TrackingConsent.Granted)
-                result.TrackingConsent = (int)TrackingConsent.Granted;
-            else if (dtoDevicePatient.TrackingConsent == (int)TrackingConsent.Withdrawn)
-                result.TrackingConsent = (int)TrackingConsent.Withdrawn;
-            else if (dtoDevicePatient.TrackingConsent == (int)TrackingConsent.UnInformed)
-                result.TrackingConsent = (int)TrackingConsent.UnInformed;
+            if (dtoDevicePatient.TrackingConsent == (int)DefaultDataValues.TrackingConsentFullTracking)
+                result.TrackingConsent = (int)DefaultDataValues.TrackingConsentFullTracking;
+            else if (dtoDevicePatient.TrackingConsent == (int)DefaultDataValues.TrackingConsentSimpleTracking)
+                result.TrackingConsent = (int)DefaultDataValues.TrackingConsentSimpleTracking;
+            else if (dtoDevicePatient.TrackingConsent == (int)DefaultDataValues.TrackingConsentNoTracking)
+                result.TrackingConsent = (int)DefaultDataValues.TrackingConsentNoTracking;
 
             // IsTrackingPatient
             if (dtoDevicePatient.IsTrackingPatient == 1)
@@ -138,9 +139,9 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             {
                 // Source codes 2, 4 and 8 map to gender values; any other code leaves Gender
                 // unset.
-                case 2: result.Gender = (int)Gender.Male; break;
-                case 4: result.Gender = (int)Gender.Female; break;
-                case 8: result.Gender = (int)Gender.Indeterminate; break;
+                case 2: result.Gender = (int)DefaultDataValues.GenderMale; break;
+                case 4: result.Gender = (int)DefaultDataValues.GenderFemale; break;
+                case 8: result.Gender = (int)DefaultDataValues.GenderIndeterminate; break;
                 default:
                     break;
             }
@@ -204,10 +205,10 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 // The patient id is checked again because this method is called with a list
                 // already filtered by the caller, but the filter keeps it correct for any input.
                 int numAssignedRiskIndicators = patientRiskIndicatorList.Count(
-                    pr => pr != null && pr.PatientId == dtoDevicePatient.Id && pr.RiskIndicatorValue == (int)RiskIndicatorType.Yes);
+                    pr => pr != null && pr.PatientId == dtoDevicePatient.Id && pr.RiskIndicatorValue == (int)RiskIndicatorValueType.Yes);
 
                 int numUnassignedRiskIndicators = patientRiskIndicatorList.Count(
-                    pr => pr != null && pr.PatientId == dtoDevicePatient.Id && pr.RiskIndicatorValue == (int)RiskIndicatorType.Undefined);
+                    pr => pr != null && pr.PatientId == dtoDevicePatient.Id && pr.RiskIndicatorValue == (int)RiskIndicatorValueType.Unknown);
 
                 CultureInfo currentCulture;
                 try

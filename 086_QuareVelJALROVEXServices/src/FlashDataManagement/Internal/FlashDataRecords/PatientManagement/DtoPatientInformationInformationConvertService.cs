@@ -103,53 +103,53 @@ internal class
         // values written back in the reverse conversion.
         if (patientFlashRecord.NicuStatus == 19970)
         {
-            patient.NicuStatus = NicuStatus.InternalNicuStay;
+            patient.NicuStatus = NicuStatus.No;
         }
         else if (patientFlashRecord.NicuStatus == 19969)
         {
-            patient.NicuStatus = NicuStatus.ExternalNicuStay;
+            patient.NicuStatus = NicuStatus.Yes;
         }
 
         if (patientFlashRecord.ConsentState == 17153)
         {
-            patient.ConsentState = ConsentStatus.RevokeShareWithHospitalData;
+            patient.ConsentState = ConsentStatus.Full;
         }
         else if (patientFlashRecord.ConsentState == 17154)
         {
-            patient.ConsentState = ConsentStatus.RevokeShareWithResearchData;
+            patient.ConsentState = ConsentStatus.Screening;
         }
 
         // Screening consent is stored as the enum's own integer value, unlike the other fields,
         // which use fixed device codes.
-        if (patientFlashRecord.ScreeningConsent == (int)ScreeningConsentType.LimitedScreening)
+        if (patientFlashRecord.ScreeningConsent == (int)ScreeningConsentType.Yes)
         {
-            patient.ScreeningConsent = ScreeningConsentType.LimitedScreening;
+            patient.ScreeningConsent = ScreeningConsentType.Yes;
         }
-        else if (patientFlashRecord.ScreeningConsent == (int)ScreeningConsentType.FullScreening)
+        else if (patientFlashRecord.ScreeningConsent == (int)ScreeningConsentType.No)
         {
-            patient.ScreeningConsent = ScreeningConsentType.FullScreening;
+            patient.ScreeningConsent = ScreeningConsentType.No;
         }
 
         if (patientFlashRecord.PatientProtocol == 20482)
         {
-            patient.Protocol = PatientProtocol.Headturn;
+            patient.Protocol = PatientProtocol.NicuBaby;
         }
         else if (patientFlashRecord.PatientProtocol == 20481)
         {
-            patient.Protocol = PatientProtocol.AABR;
+            patient.Protocol = PatientProtocol.WellBaby;
         }
 
         if (patientFlashRecord.TrackingConsent == 21505)
         {
-            patient.TrackingConsent = TrackingConsentType.TrackingGiven;
+            patient.TrackingConsent = TrackingConsentType.FullTracking;
         }
         else if (patientFlashRecord.TrackingConsent == 21506)
         {
-            patient.TrackingConsent = TrackingConsentType.TrackingAbsolutelyRevoked;
+            patient.TrackingConsent = TrackingConsentType.SimpleTracking;
         }
         else if (patientFlashRecord.TrackingConsent == 21507)
         {
-            patient.TrackingConsent = TrackingConsentType.TrackingStillConsidering;
+            patient.TrackingConsent = TrackingConsentType.NoTracking;
         }
 
         // A stored value of 1 means MiddleEar and any other present value means Default; a null
@@ -158,11 +158,11 @@ internal class
         {
             if (patientFlashRecord.IsTrackingPatient == 1)
             {
-                patient.PatientType = PatientType.MiddleEar;
+                patient.PatientType = PatientType.ManagedByTrackingSystem;
             }
             else
             {
-                patient.PatientType = PatientType.Default;
+                patient.PatientType = PatientType.ManagedLocally;
             }
         }
 
@@ -245,7 +245,7 @@ internal class
             }
             else if (patientFlashRecord.Gender == 18179)
             {
-                patientContact.Gender = Gender.Diverse;
+                patientContact.Gender = Gender.Indeterminate;
             }
 
             patientContact.Height = patientFlashRecord.Height;
@@ -356,62 +356,62 @@ internal class
         flashRecord.MedicalRecordNumber = patient.PatientRecordNumber;
         flashRecord.HospitalId = patient.HospitalId;
 
-        if (patient.NicuStatus == NicuStatus.InternalNicuStay)
+        if (patient.NicuStatus == NicuStatus.No)
         {
             flashRecord.NicuStatus = 19970;
         }
-        else if (patient.NicuStatus == NicuStatus.ExternalNicuStay)
+        else if (patient.NicuStatus == NicuStatus.Yes)
         {
             flashRecord.NicuStatus = 19969;
         }
 
-        if (patient.ConsentState == ConsentStatus.RevokeShareWithHospitalData)
+        if (patient.ConsentState == ConsentStatus.Full)
         {
             flashRecord.ConsentState = 17153;
         }
-        else if (patient.ConsentState == ConsentStatus.RevokeShareWithResearchData)
+        else if (patient.ConsentState == ConsentStatus.Screening)
         {
             flashRecord.ConsentState = 17154;
         }
 
-        if (patient.Protocol == PatientProtocol.Headturn)
+        if (patient.Protocol == PatientProtocol.NicuBaby)
         {
             flashRecord.PatientProtocol = 20482;
         }
-        else if (patient.Protocol == PatientProtocol.AABR)
+        else if (patient.Protocol == PatientProtocol.WellBaby)
         {
             flashRecord.PatientProtocol = 20481;
         }
 
         // Values 1 and 2 must match the integer values of ScreeningConsentType that the reading
         // direction compares against.
-        if (patient.ScreeningConsent == ScreeningConsentType.LimitedScreening)
+        if (patient.ScreeningConsent == ScreeningConsentType.Yes)
         {
             flashRecord.ScreeningConsent = 1;
         }
-        else if (patient.ScreeningConsent == ScreeningConsentType.FullScreening)
+        else if (patient.ScreeningConsent == ScreeningConsentType.No)
         {
             flashRecord.ScreeningConsent = 2;
         }
 
-        if (patient.TrackingConsent == TrackingConsentType.TrackingGiven)
+        if (patient.TrackingConsent == TrackingConsentType.FullTracking)
         {
             flashRecord.TrackingConsent = 21505;
         }
-        else if (patient.TrackingConsent == TrackingConsentType.TrackingAbsolutelyRevoked)
+        else if (patient.TrackingConsent == TrackingConsentType.SimpleTracking)
         {
             flashRecord.TrackingConsent = 21506;
         }
-        else if (patient.TrackingConsent == TrackingConsentType.TrackingStillConsidering)
+        else if (patient.TrackingConsent == TrackingConsentType.NoTracking)
         {
             flashRecord.TrackingConsent = 21507;
         }
 
-        if (patient.PatientType == PatientType.MiddleEar)
+        if (patient.PatientType == PatientType.ManagedByTrackingSystem)
         {
             flashRecord.IsTrackingPatient = 1;
         }
-        else if (patient.PatientType == PatientType.Default)
+        else if (patient.PatientType == PatientType.ManagedLocally)
         {
             flashRecord.IsTrackingPatient = 0;
         }
@@ -444,7 +444,7 @@ internal class
             {
                 flashRecord.Gender = 18178;
             }
-            else if (patientContact.Gender == Gender.Diverse)
+            else if (patientContact.Gender == Gender.Indeterminate)
             {
                 flashRecord.Gender = 18179;
             }

@@ -75,7 +75,7 @@ internal class PatientConverterService : IConvertPatientService
         // A record without a primary id gets a fresh Guid, so converting the same id-less record
         // twice yields two different patients.
         Guid patientId = patientFlashRecord.PrimaryRecordId ?? Guid.NewGuid();
-        Patient patient = _patientCreationService.CreatePatient(patientId);
+        Patient patient = _patientCreationService.CreatePatient(patientId, null, null);
 
         // The medical record number is stored in normalized form; the reverse conversion copies
         // PatientRecordNumber back as is, so the device receives the normalized form.
@@ -86,22 +86,22 @@ internal class PatientConverterService : IConvertPatientService
         // NICU - Maternal = 19970, NICU - Paternal = 19969
         if (patientFlashRecord.NicuStatus == 19970)
         {
-            patient.NicuStatus = NicuStatus.Maternal;
+            patient.NicuStatus = NicuStatus.No;
         }
         else if (patientFlashRecord.NicuStatus == 19969)
         {
-            patient.NicuStatus = NicuStatus.Paternal;
+            patient.NicuStatus = NicuStatus.Yes;
         }
 
         // Both 17153 and 17154 map to full screening; the ScreeningConsent check below runs
         // afterwards and overrides this whenever it is 1 or 2.
         if (patientFlashRecord.ConsentState == 17153)
         {
-            patient.ScreeningConsent = ScreeningConsentType.ConsentFullscreening;
+            patient.ScreeningConsent = ScreeningConsentType.Yes;
         }
         else if (patientFlashRecord.ConsentState == 17154)
         {
-            patient.ScreeningConsent = ScreeningConsentType.ConsentFullscreening;
+            patient.ScreeningConsent = ScreeningConsentType.Yes;
         }
 
         // STE Patient Screening Concent states
@@ -109,11 +109,11 @@ internal class PatientConverterService : IConvertPatientService
         // 2 - Pre-Test Consent
         if (patientFlashRecord.ScreeningConsent == 2)
         {
-            patient.ScreeningConsent = ScreeningConsentType.ConsentPretest;
+            patient.ScreeningConsent = ScreeningConsentType.No;
         }
         else if (patientFlashRecord.ScreeningConsent == 1)
         {
-            patient.ScreeningConsent = ScreeningConsentType.ConsentFullscreening;
+            patient.ScreeningConsent = ScreeningConsentType.Yes;
         }
 
         // STE Tracking Consent states
@@ -137,11 +137,11 @@ internal class PatientConverterService : IConvertPatientService
         // back to Default.
         if (patientFlashRecord.IsTrackingPatient == 1)
         {
-            patient.PatientType = PatientType.External;
+            patient.PatientType = PatientType.ManagedByTrackingSystem;
         }
         else
         {
-            patient.PatientType = PatientType.Default;
+            patient.PatientType = PatientType.ManagedLocally;
         }
 
         if (patientFlashRecord.RaceType.HasValue)
@@ -151,7 +151,7 @@ internal class PatientConverterService : IConvertPatientService
 
         // Demographics are written only if CreatePatient already attached a DatasetHolder contact;
         // otherwise name, birth, gender and address from the record are dropped.
-        Contact datasetHolderContact = patient.PatientContactAssociations?.FirstOrDefault(pca => pca?.RelationToPatient == ContactRelationType.DatasetHolder)?.Contact;
+        Contact datasetHolderContact = patient.PatientContactAssociations?.FirstOrDefault(pca => pca?.RelationToPatient == ContactRelationType.Patient)?.Contact;
 
         if (datasetHolderContact != null)
         {
@@ -187,7 +187,7 @@ internal class PatientConverterService : IConvertPatientService
             }
             else if (patientFlashRecord.Gender == 18179)
             {
-                datasetHolderContact.Gender = Gender.Unknown;
+                datasetHolderContact.Gender = Gender.Indeterminate;
             }
 
             datasetHolderContact.Height = patientFlashRecord.Height;
@@ -202,7 +202,7 @@ internal class PatientConverterService : IConvertPatientService
         {
             // Only the first Home address is filled; if CreatePatient provides none, the address
             // fields are lost.
-            ContactAddress contactAddress = datasetHolderContact.ContactToContactAddressAssociations?.FirstOrDefault(ca => ca?.AddressType == AddressType.Home)?.ContactAddress;
+            ContactAddress contactAddress = datasetHolderContact.ContactToContactAddressAssociations?.FirstOrDefault(ca => ca?.AddressType == AddressType.Primary)?.ContactAddress;
 
             if (contactAddress != null)
             {
@@ -217,14 +217,14 @@ internal class PatientConverterService : IConvertPatientService
 
         // Mother and carer contacts are always created, even when every mother or carer field in
         // the record is empty.
-        Contact mother = _patientCreationService.CreatePatientContact(patient, ContactRelationType.Mother);
+        Contact mother = _patientCreationService.CreatePatientContact(patient, ContactRelationType.BirthMother);
         mother.Forename1 = patientFlashRecord.MotherForename;
         mother.Surname = patientFlashRecord.MotherSurname;
         mother.DateOfBirth = patientFlashRecord.MotherDoB?.Date;
         mother.EMail1 = patientFlashRecord.Email;
 
         // State and cell phone are not carried for the mother, only street, zip, city and phone.
-        ContactAddress motherAddress = mother.ContactToContactAddressAssociations?.FirstOrDefault(ca => ca?.AddressType == AddressType.Home)?.ContactAddress;
+        ContactAddress motherAddress = mother.ContactToContactAddressAssociations?.FirstOrDefault(ca => ca?.AddressType == AddressType.Primary)?.ContactAddress;
 
         if (motherAddress != null)
         {
@@ -234,7 +234,7 @@ internal class PatientConverterService : IConvertPatientService
             motherAddress.Phone = patientFlashRecord.MotherPhone;
         }
 
-        Contact carerContact = _patientCreationService.CreatePatientContact(patient, ContactRelationType.Carer);
+        Contact carerContact = _patientCreationService.CreatePatientContact(patient, ContactRelationType.PreferredContact);
         carerContact.Forename1 = patientFlashRecord.CarerForename;
         carerContact.Surname = patientFlashRecord.CarerSurname;
 
@@ -283,7 +283,7 @@ internal class PatientConverterService : IConvertPatientService
                 MedicalRecordNumber = patient.PatientRecordNumber
         };
 
-        Contact datasetHolderContact = patient.PatientContactAssociations?.FirstOrDefault(pca => pca?.RelationToPatient == ContactRelationType.DatasetHolder)?.Contact;
+        Contact datasetHolderContact = patient.PatientContactAssociations?.FirstOrDefault(pca => pca?.RelationToPatient == ContactRelationType.Patient)?.Contact;
 
         if (datasetHolderContact != null)
         {
@@ -311,12 +311,12 @@ internal class PatientConverterService : IConvertPatientService
                     patientFlashRecord.Gender = 18178;
                     break;
 
-                case Gender.Unknown:
+                case Gender.Indeterminate:
                     patientFlashRecord.Gender = 18179;
                     break;
             }
 
-            ContactAddress contactAddress = datasetHolderContact.ContactToContactAddressAssociations?.FirstOrDefault(ca => ca?.AddressType == AddressType.Home)?.ContactAddress;
+            ContactAddress contactAddress = datasetHolderContact.ContactToContactAddressAssociations?.FirstOrDefault(ca => ca?.AddressType == AddressType.Primary)?.ContactAddress;
 
             if (contactAddress != null)
             {
@@ -330,11 +330,11 @@ internal class PatientConverterService : IConvertPatientService
         // default.
         switch (patient.PatientType)
         {
-            case PatientType.Default:
+            case PatientType.ManagedLocally:
                 patientFlashRecord.IsTrackingPatient = 0;
                 break;
 
-            case PatientType.External:
+            case PatientType.ManagedByTrackingSystem:
                 patientFlashRecord.IsTrackingPatient = 1;
                 break;
         }

@@ -1,0 +1,128 @@
+using QuareVel.FacilityManagement.Contracts.Services;
+using QuareVel.FacilityManagement.Model;
+using QuareVel.InstrumentManagement.Contracts.Services;
+using QuareVel.InstrumentManagement.Model;
+using QuareVel.LocationManagement.Contracts.Services;
+using QuareVel.LocationManagement.Model;
+using QuareVel.SiteManagement.Contracts.Services;
+using QuareVel.SiteManagement.Model;
+using QuareVel.UserManagement.Contracts.Services;
+using Xunit;
+
+namespace QuareVel.BusinessServices.Tests;
+
+/// <summary>Sites, facilities, location types, instruments and measurement presets, as the management screens keep them.</summary>
+public sealed class SiteFacilityInstrumentTests : IDisposable
+{
+    private readonly BusinessServicesFixture _fixture = BusinessServicesFixture.Create();
+
+    public void Dispose() => _fixture.Dispose();
+
+    private T Get<T>() => _fixture.Get<T>();
+
+    private Site AddSite(string code)
+    {
+        var site = new Site { Id = Guid.NewGuid(), Name = $"Site {code}", Code = code };
+        Assert.True(Get<ISaveSiteService>().AddSite(site).success);
+        return site;
+    }
+
+    private LocationType AddLocationType(string code)
+    {
+        var locationType = new LocationType { Id = Guid.NewGuid(), Name = $"Ward {code}", Code = code };
+        Assert.True(Get<ISaveLocationService>().AddLocation(locationType).justAdded);
+        return locationType;
+    }
+
+    private Facility AddFacility(string code, Guid siteId, params Guid[] locationTypeIds)
+    {
+        var facility = new Facility { Id = Guid.NewGuid(), SiteId = siteId, Name = $"Facility {code}", Code = code };
+        Assert.True(Get<ISaveFacilityService>().AddFacility(facility,
+            locationTypeIds.Select(id => new FacilityLocationTypeAssociation { FacilityId = facility.Id, LocationTypeId = id }).ToList()).IsSuccess);
+        return facility;
+    }
+
+    [Fact]
+    public void SiteFacilityAndLocationTypeAreAddedChangedAndDeleted()
+    {
+        var site = AddSite("S1");
+        var ward = AddLocationType("W1");
+        var facility = AddFacility("F1", site.Id, ward.Id);
+
+        Assert.Equal(ward.Id, Assert.Single(Get<ILoadFacilityLocationTypeAssociationListService>().Load(facility.Id, true)).LocationTypeId);
+        var loadedSite = Assert.Single(Get<ILoadSiteListService>().Load(true));
+        loadedSite.Name = "North";
+        Assert.True(Get<ISaveSiteService>().UpdateSite(loadedSite).success);
+        Assert.Equal("North", Assert.Single(Get<ILoadSiteListService>().Load(true)).Name);
+
+        Assert.True(Get<IDeleteFacilityService>().DeleteFacility(facility.Id).Success);
+        Assert.True(Get<IDeleteLocationService>().DeleteLocation(ward.Id).isItemDeleted);
+        Assert.True(Get<IDeleteSiteService>().DeleteSite(site.Id).success);
+        Assert.Empty(Get<ILoadFacilityListService>().Load(false));
+        Assert.Empty(Get<ILoadLocationListService>().Load(false));
+        Assert.Empty(Get<ILoadSiteListService>().Load(false));
+    }
+
+    [Fact]
+    public void DuplicateCodesAreRefused()
+    {
+        var site = AddSite("S1");
+        var ward = AddLocationType("W1");
+        AddFacility("F1", site.Id);
+
+        Assert.Equal((false, SiteManagementMessageIds.SiteSaveFailedSiteCodeDuplicated), Get<ISaveSiteService>().AddSite(new Site { Id = Guid.NewGuid(), Name = "Other", Code = "S1" }));
+        Assert.Equal((false, LocationManagementMessageIds.LocationTypeSaveFailedLocationTypeCodeDuplicated), Get<ISaveLocationService>().AddLocation(new LocationType { Id = Guid.NewGuid(), Name = "Other", Code = "W1" }));
+        Assert.Equal((false, FacilityManagementMessageIds.FacilitySaveFailedFacilityCodeDuplicated),
+            Get<ISaveFacilityService>().AddFacility(new Facility { Id = Guid.NewGuid(), SiteId = site.Id, Name = "Other", Code = "F1" }, Array.Empty<FacilityLocationTypeAssociation>()));
+        Assert.Equal(ward.Id, Assert.Single(Get<ILoadLocationListService>().Load(true)).Id);
+    }
+
+    [Fact]
+    public void ReferencedSiteFacilityAndLocationTypeAreNotDeleted()
+    {
+        var site = AddSite("S1");
+        var ward = AddLocationType("W1");
+        var facility = AddFacility("F1", site.Id, ward.Id);
+        var user = _fixture.AddUser("anna", "secret", _fixture.AddProfile("Screeners").Id);
+        user.FacilityId = facility.Id;
+        user.Password = null;
+        Assert.True(Get<ISaveUserService>().UpdateUser(user).Success);
+
+        Assert.Equal((false, SiteManagementMessageIds.DeleteSiteFailedSiteInUseByFacility), Get<IDeleteSiteService>().DeleteSite(site.Id));
+        Assert.Equal((false, LocationManagementMessageIds.DeleteLocationFailedLocationInUseByFacility), Get<IDeleteLocationService>().DeleteLocation(ward.Id));
+        Assert.Equal((false, FacilityManagementMessageIds.DeleteFacilityFailedFacilityInUseByUser), Get<IDeleteFacilityService>().DeleteFacility(facility.Id));
+        Assert.Single(Get<ILoadFacilityListService>().Load(false));
+    }
+
+    [Fact]
+    public void InstrumentIsAddedChangedAndDeletedAndItsCodeIsUnique()
+    {
+        var instrument = new Instrument { Id = Guid.NewGuid(), Name = "Screener 1", Code = "I1", Serial = "123456", DeviceType = 1 };
+        Assert.True(Get<ISaveInstrumentService>().AddInstrument(instrument).IsOperationSuccessful);
+        Assert.Equal(InstrumentManagementMessageIds.InstrumentCodeNotUnique,
+            Get<ISaveInstrumentService>().AddInstrument(new Instrument { Id = Guid.NewGuid(), Name = "Screener 2", Code = "I1", Serial = "654321" }).MessageId);
+
+        var loaded = Assert.Single(Get<ILoadInstrumentListService>().Load().Entities).Instrument;
+        loaded.Name = "Ward screener";
+        Assert.True(Get<ISaveInstrumentService>().UpdateInstrument(loaded).IsOperationSuccessful);
+        Assert.Equal("Ward screener", Assert.Single(Get<ILoadInstrumentListService>().Load().Entities).Instrument.Name);
+
+        Assert.True(Get<IDeleteInstrumentService>().DeleteInstrument(instrument.Id).IsOperationSuccessful);
+        Assert.Empty(Get<ILoadInstrumentListService>().Load().Entities);
+    }
+
+    [Fact]
+    public void MeasurementPresetIsAddedChangedAndDeleted()
+    {
+        var preset = new InstrumentMeasurementPreset { Id = Guid.NewGuid(), Name = "Quick ABR", PresetTypeId = Guid.NewGuid(), DeviceType = 1, ConfigurationBlob = "{}", IsActive = true };
+        Assert.True(Get<ISaveInstrumentMeasurementPresetService>().AddInstrumentMeasurementPreset(preset).success);
+
+        var loaded = Assert.Single(Get<ILoadInstrumentMeasurementPresetListService>().LoadByPresetTypeId(preset.PresetTypeId));
+        loaded.Name = "Slow ABR";
+        Assert.True(Get<ISaveInstrumentMeasurementPresetService>().UpdateInstrumentMeasurementPreset(loaded).success);
+        Assert.Equal("Slow ABR", Assert.Single(Get<ILoadInstrumentMeasurementPresetListService>().Load()).Name);
+
+        Assert.True(Get<IDeleteInstrumentMeasurementPresetService>().DeleteInstrumentMeasurementPreset(preset.Id).IsSuccess);
+        Assert.Empty(Get<ILoadInstrumentMeasurementPresetListService>().Load());
+    }
+}

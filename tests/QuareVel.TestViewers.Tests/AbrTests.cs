@@ -1,0 +1,93 @@
+using QuareVel.AudiologyTestManagement.Model.Abr;
+using QuareVel.AudiologyTestManagement.Model.Abr.NormArea;
+using QuareVel.DataExchangeManagement.Model;
+using QuareVel.FlashDataManagement.Model;
+using QuareVel.InstrumentManagement.Model;
+using QuareVel.InstrumentManagement.Services.Transducers;
+using QuareVel.ResourceManagement.Contracts.Services;
+using QuareVel.TestViewer.Abr;
+using QuareVel.TestViewer.Abr.Contracts.Services;
+using QuareVel.TestViewer.Abr.Helper;
+using QuareVel.TestViewer.Abr.Model;
+using QuareVel.TestViewer.Abr.Reports.AbrDetailReport;
+using QuareVel.TestViewer.Abr.Reports.SideBySideReport;
+using QuareVel.TestViewer.Abr.Services;
+using QuareVel.TransducerManagement.Contracts.Services;
+using QuareVel.TransducerManagement.Model;
+
+namespace QuareVel.TestViewers.Tests;
+
+/// <summary>
+/// The viewer, its view model and the reports draw the traces as chart series, which Mono's
+/// charting does not implement: the norm areas, settings and marker texts they are drawn with,
+/// and the reports' lookup, are tested instead.
+/// </summary>
+public class AbrTests
+{
+    /// <summary>A standard ABR with clicks on headphones (probe type 34304) for the given age group.</summary>
+    private static AbrQuickTestInformation ClickOnHeadphones(int ageGroup) =>
+        new DeviceImage(0x80CE, DataExchangeDataType.Int32)
+            .Field(UniqueFieldNumbers.AbrQuickStimulusType, DataExchangeDataType.Int32, (int)AbrStimulusType.Click)
+            .Field(UniqueFieldNumbers.TransducerTypes, DataExchangeDataType.Int32Array, new[] { 34304 })
+            .Field(UniqueFieldNumbers.AbrQuickNormAreaId, DataExchangeDataType.UInt16, ageGroup)
+            .Read<AbrQuickTestInformation>();
+
+    [Fact]
+    public void NormAreasOfTheTestsAgeGroupAreChosenForItsTransducerAndStimulusAndOnlyAdultOnesAreMeasured()
+    {
+        var normAreas = Container.Create(DependencyRegistrationAbr.Register, r =>
+        {
+            r.TryRegisterTypeAsLifetimeScope<IProvideTransducerInformationService, TransducerInformationService>();
+            r.TryRegisterExistingSingletonInstance<IProvideStaticResourcesService>(new NoResources());
+        }).Resolve<IProvideAbrNormAreaService>();
+
+        var adult = normAreas.GetTestDefinedNormAreaOrDefault(ClickOnHeadphones(4));
+        var newBorn = normAreas.GetTestDefinedNormAreaOrDefault(ClickOnHeadphones(0));
+
+        Assert.Equal((NormAreaPatientType.Adult, GenericTransducerType.Headphone, AbrStimulusType.Click), (adult.PatientType, adult.GenericTransducerType, adult.StimulusType));
+        Assert.Equal(NormAreaPatientType.NewBorn, newBorn.PatientType);
+        Assert.Equal((false, true), (adult.IsExperimental, newBorn.IsExperimental));
+    }
+
+    [Fact]
+    public void StoredViewerSettingsComeBackFromTheTestAndEcochgIsSortedByTime()
+    {
+        var settingsService = new AbrViewerSettingsProviderService();
+        var test = new AbrQuickTestInformation { TestTypeCode = FlashDataRecordIdentifiers.AbrRecord, SelectedAbrChartType = (int)AbrTraceSortOption.Overlapped, NormAreasToShow = 0b101 };
+        var ecochg = new AbrQuickTestInformation { TestTypeCode = FlashDataRecordIdentifiers.ECochGRecord, SelectedAbrChartType = (int)AbrTraceSortOption.Overlapped };
+
+        var settings = settingsService.CreateSettingsFromTestInformation(test);
+
+        Assert.Equal((int)AbrTraceSortOption.Overlapped, settings.AbrTraceSortOption);
+        Assert.Equal(500, settings.ScalingFactor);
+        Assert.Equal(new[] { true, false, true }, new[] { 1, 3, 5 }.Select(settings.IsNormAreaWaveSelected));
+        Assert.Equal((int)AbrTraceSortOption.Chronologically, settingsService.CreateSettingsFromTestInformation(ecochg).AbrTraceSortOption);
+    }
+
+    [Fact]
+    public void EcochgMarkerTextsGiveTheAmplitudesAndTheirRatio()
+    {
+        Assert.Equal("SP 50nV", AbrQuickTestHelper.SpMarkerText(50));
+        Assert.Equal(string.Format("SP/AP {0:0.00}", 0.25), AbrQuickTestHelper.SpApMarkerText(50, 200));
+        Assert.Equal(string.Empty, AbrQuickTestHelper.SpApMarkerText(50, 0));
+        Assert.Equal(string.Empty, AbrQuickTestHelper.ApMarkerText(null));
+    }
+
+    [Fact]
+    public void ReportsAreFoundAsThePatientReportsAskForThem()
+    {
+        Assert.Equal(new[] { typeof(AbrDetailReportA4), typeof(AbrDetailReportLetter), typeof(AbrSideBySideReportA4), typeof(AbrSideBySideReportLetter) },
+            Container.FindReports(AbrReportRegistrationService.RegisterSubReports, AbrQuickTestInformation.TestTypeSignature));
+    }
+
+    /// <summary>Choosing norm areas reads no texts.</summary>
+    private sealed class NoResources : IProvideStaticResourcesService
+    {
+        public bool TryGet(string resourceName, out string text) => throw new NotSupportedException();
+        public bool TryGet(string resourceName, string cultureCode, out string text) => throw new NotSupportedException();
+        public bool TryGet(string resourceName, string[] cultureCodes, out Dictionary<string, string> translations) => throw new NotSupportedException();
+        public bool TryGet(Enum enumElement, out string translation, string format = null) => throw new NotSupportedException();
+        public bool TryGet(Enum enumElement, string cultureCode, out string translation, string format = null) => throw new NotSupportedException();
+        public bool TryGet<TEnum>(int? numericEnumValue, out string translation, string format = null) where TEnum : Enum => throw new NotSupportedException();
+    }
+}
