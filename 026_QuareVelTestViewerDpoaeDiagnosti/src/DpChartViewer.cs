@@ -204,7 +204,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                     return;
 
                 // Threshold-mode tests are not drawn by this viewer.
-                if (test.DpDiagnosticMode == DpoaeDiagnosticMode.ThresholdTest)
+                if (test.DpDiagnosticMode == 3)
                     return;
 
                 // PropertyChanged may be raised off the UI thread, so chart work is marshalled
@@ -242,7 +242,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
             int[] levels,
             double[] responseLevels,
             double[] noiseLevels,
-            AsagTestResultDetail[] singleResults,
+            JalrovexTestResultDetail[] singleResults,
             Chart chart = null,
             bool updateFrequencies = true,
             int pressure = 0)
@@ -273,8 +273,8 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                 _isUpdatingData = true;
                 _userHintMessage = string.Empty;
 
-                _activeDpBarChartColor = ear == DeviceEarCode.Left ? LeftEarBarColor1 : RightEarBarColor1;
-                _activeNoiseChartColor = ear == DeviceEarCode.Left ? LeftEarBarColor2 : RightEarBarColor2;
+                _activeDpBarChartColor = ear == DeviceEarCode.LeftEar ? LeftEarBarColor1 : RightEarBarColor1;
+                _activeNoiseChartColor = ear == DeviceEarCode.LeftEar ? LeftEarBarColor2 : RightEarBarColor2;
 
                 // The chart and buttons are cleared before the early returns, so unsupported or
                 // empty input never leaves the previous test's bars on screen.
@@ -667,7 +667,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                         trArray.Noise //Top (1 position)
                     });
 
-                    if (trArray.TestResult == DpoaeResultCode.Pass)
+                    if (trArray.TestResult == JalrovexTestResultDetail.Pass)
                     {
                         // Add Pass 'Annotation' (pass image)
                         var passAnnotation = new ImageAnnotation
@@ -683,7 +683,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                         if (enableNoiseFloor)
                             noiseSeries.Points.Add(noiseDataPoint);
                     }
-                    else if (trArray.TestResult == DpoaeResultCode.Refer)
+                    else if (trArray.TestResult == JalrovexTestResultDetail.Referred)
                     {
                         // Add Refer 'Annotation' (refer image)
                         var failAnnotation = new ImageAnnotation

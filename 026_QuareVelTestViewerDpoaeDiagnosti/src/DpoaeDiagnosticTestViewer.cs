@@ -12,7 +12,7 @@ using QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram;
 using QuareVel.UserInterface.Contracts.Gui.Services.Images;
 using QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers;
 using Resources = QuareVel.TestViewer.Common.WindowsForms.Resources.AppResources;
-using DpChartViewer = QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpChart.DpChartViewer;
+using DpChartViewer = QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.DpChartViewer;
 using TestHelper = QuareVel.TestViewer.Common.WindowsForms.Common.Helpers.TestHelper;
 using QuareVel.TestViewer.Contracts.Viewers.TestComments;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
@@ -96,7 +96,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
             // position, so Pass=0, Refer=1, Diagnosis=2 must stay in step with the AddImage calls.
             testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { ImageIndex = 0, Value = AudiologyTestResult.Pass });
             testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { ImageIndex = 1, Value = AudiologyTestResult.Refer });
-            testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { ImageIndex = 2, Value = AudiologyTestResult.Diagnosis });
+            testResultImage.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem() { ImageIndex = 2, Value = AudiologyTestResult.Diagnostic });
             testResultImage.SmallImages = testResultImages;
 
             this.Dock = DockStyle.Fill;
@@ -106,8 +106,8 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
             AutoScrollMinSize = MinimumSize;
 
             // Setting ear icons
-            _rightEarImage.Image = Resources.Right_Ear;
-            _leftEarImage.Image = Resources.Left_Ear;
+            _rightEarImage.Image = QuareVel.TestViewer.Common.WindowsForms.Resources.AppResources.Right_Ear;
+            _leftEarImage.Image = QuareVel.TestViewer.Common.WindowsForms.Resources.AppResources.Left_Ear;
 
             DevExpressGridViewHelper.InitializeGridView(resultGridView);
             DevExpressGridViewHelper.SetReadOnly(resultGridView);

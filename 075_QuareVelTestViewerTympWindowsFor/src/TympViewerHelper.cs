@@ -22,10 +22,10 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
         /// <returns></returns>
         public static string GetEcvText(TympTestInformation testInformation)
         {
-            // Text appears only when the EcvError status is set; otherwise the result is empty.
+            // Text appears only when the EcvValid status is set; otherwise the result is empty.
             // This method, GetPeakText and GetTympTw have no null check, unlike the probe tone and
             // pressure methods.
-            if (!testInformation.IsStatusSet(TympStateType.EcvError))
+            if (!testInformation.IsStatusSet(TympStateType.EcvValid))
             {
                 return string.Empty;
             }
@@ -44,7 +44,7 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
         /// <returns></returns>
         public static string GetPeakText(TympTestInformation testInformation)
         {
-            if (!testInformation.IsStatusSet(TympStateType.PeakError))
+            if (!testInformation.IsStatusSet(TympStateType.PeakValid))
             {
                 return string.Empty;
             }
@@ -96,7 +96,7 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
         /// <returns></returns>
         public static string GetTympTw(TympTestInformation testInformation)
         {
-            if (!testInformation.IsStatusSet(TympStateType.TwError))
+            if (!testInformation.IsStatusSet(TympStateType.TwValid))
             {
                 return string.Empty;
             }
@@ -164,8 +164,8 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
             chart1.Series.Clear();
 
             // The dashed guides are drawn only with no result or with a 226 Hz result whose Ecv
-            // status is set. By C# precedence this reads "null || (226 && EcvError)".
-            if (testInformation == null || testInformation.GetSettingsParsed().ToneFreq == 226 && testInformation.IsStatusSet(TympStateType.EcvError))
+            // status is set. By C# precedence this reads "null || (226 && EcvValid)".
+            if (testInformation == null || testInformation.GetSettingsParsed().ToneFreq == 226 && testInformation.IsStatusSet(TympStateType.EcvValid))
             {
                 var regularSeries = new Series
                 {
@@ -207,7 +207,7 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
                     {
                         ChartType = SeriesChartType.Line,
                         BorderWidth = 2,
-                        Color = testInformation.Ear == DeviceEarCode.Right ? Color.Blue : Color.Red
+                        Color = testInformation.Ear == DeviceEarCode.RightEar ? Color.Blue : Color.Red
                     };
                     for (var i = 0; i < testInformation.TraceY.Length; i++)
                     {
@@ -225,7 +225,7 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
                     {
                         ChartType = SeriesChartType.Line,
                         BorderWidth = 4,
-                        Color = testInformation.Ear == DeviceEarCode.Right ? Color.Blue : Color.Red,
+                        Color = testInformation.Ear == DeviceEarCode.RightEar ? Color.Blue : Color.Red,
                     };
                     // Vertical bar at the start of the pressure range, rising from zero to the
                     // ear-canal volume.
@@ -246,7 +246,7 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
                     {
                         ChartType = SeriesChartType.Line,
                         BorderWidth = 2,
-                        Color = testInformation.Ear == DeviceEarCode.Right ? Color.Blue : Color.Red
+                        Color = testInformation.Ear == DeviceEarCode.RightEar ? Color.Blue : Color.Red
                     };
 
                     for (var i = 0; i < testInformation.TraceY.Length; i++)

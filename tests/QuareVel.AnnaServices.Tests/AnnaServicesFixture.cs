@@ -1,6 +1,8 @@
 using PATH.Database;
 using QuareVel.ANNA.DataLayer.Tsql;
 using QuareVel.AdoNetCore;
+using QuareVel.AdoNetCore.Contracts.Services.DatabaseUpdate;
+using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.AdoNetCore.VistaDb;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.ApplicationManagement.Model;
@@ -56,8 +58,6 @@ using QuareVel.UserManagement.Model;
 using QuareVel.UserManagement.Model.Authentication;
 using Xunit;
 
-using QuareVel.AdoNetCore.Contracts.Services.DatabaseUpdate;
-using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 namespace QuareVel.AnnaServices.Tests;
 
 /// <summary>

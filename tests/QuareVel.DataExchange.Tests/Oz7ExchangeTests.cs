@@ -38,4 +38,18 @@ public sealed class Oz7ExchangeTests : IDisposable
         var text = File.ReadAllText(Assert.Single(Directory.GetFiles(folder)));
         Assert.Contains("MRN-Berg", text);
     }
+
+    [Fact]
+    public void ExportWithoutAnOutputFolderIsRefused()
+    {
+        XmlExchangeTests.AddPatientWithTest(_fixture, "Berg");
+
+        var (summary, _, messages) = _fixture.RunPreset(Signatures.DataExchangeOz7, new Oz7ExportConfigurationSetting
+        {
+            ExportDirectory = " ", ExportSelection = (int)ExportSelection.AllPatientsAndTests
+        });
+
+        Assert.Equal(Oz7DataExchangeSummary.Error, summary);
+        Assert.Contains(messages, m => m.StartsWith(nameof(Oz7DataExchangeMessageCategory.OutputFolderNameInvalid)));
+    }
 }

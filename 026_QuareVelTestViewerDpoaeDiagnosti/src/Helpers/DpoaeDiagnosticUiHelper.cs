@@ -9,7 +9,7 @@ using QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeThreshold;
 using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.DpoaeDiagnostic;
 using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.TestViewer.Common.WindowsForms.Resources;
-using QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram.DpGramViewer;
+using static QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram.DpGramViewer;
 using QuareVel.TestViewer.Dpoae.Common.WindowsForms.Helpers;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,7 +51,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers
         {
             // Only single-level results are shown in this grid; in two-level mode the grid is left
             // exactly as it was.
-            if (testDetail.DpDiagnosticMode == DpDiagnosticMode.TwoLevel)
+            if (testDetail.DpDiagnosticMode == 3)
             {
                 return;
             }
@@ -111,13 +111,13 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers
                         singleTestResult.Dpoae - singleTestResult.Noise);
                     switch (singleTestResult.TestResult)
                     {
-                        case AsagTestResultDetail.Pass:
+                        case JalrovexTestResultDetail.Pass:
                             var testResultBitmap = AnnotateResultBitmapWithNumerics(AppResources.TestResultPass, noiseAndSnr);
                             // A Frequency2 with no matching property is ignored by the indexer, so
                             // that result does not appear.
                             testResult[singleTestResult.Frequency2] = testResultBitmap;
                             break;
-                        case AsagTestResultDetail.Refer:
+                        case JalrovexTestResultDetail.Referred:
                             testResultBitmap = AnnotateResultBitmapWithNumerics(AppResources.TestResultRefer, noiseAndSnr);
                             testResult[singleTestResult.Frequency2] = testResultBitmap;
                             break;
@@ -159,13 +159,13 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers
             {
                 switch (ear.Value)
                 {
-                    case DeviceEarCode.BinauralLeftRight:
+                    case DeviceEarCode.LeftLoudspeaker:
                     case DeviceEarCode.LeftEar:
                         passFailLineColor = Color.Blue;
                         break;
 
                     case DeviceEarCode.RightEar:
-                    case DeviceEarCode.BinauralRightCenter:
+                    case DeviceEarCode.RightLoudspeaker:
                         passFailLineColor = Color.Red;
                         break;
                 }
@@ -315,7 +315,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers
                 foreach (var trCellData in singleResultPerDp.Value)
                 {
                     var colorCode = defaultColor;
-                    if (trCellData.TestResult == AsagTestResultDetail.Pass)
+                    if (trCellData.TestResult == JalrovexTestResultDetail.Pass)
                     {
                         colorCode = passFailLineColor;
                     }

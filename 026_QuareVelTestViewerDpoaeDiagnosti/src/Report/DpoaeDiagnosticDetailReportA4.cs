@@ -13,6 +13,8 @@ using QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
 
 namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Report;
@@ -79,7 +81,7 @@ public partial class DpoaeDiagnosticDetailReportA4 : XtraReport, IAcceptReportPa
       }
 
       // In DP-gram mode the per-frequency result grid is left unbound.
-      if(diagnosticTest.DpDiagnosticMode != DpDiagnosticModes.DpGram)
+      if(diagnosticTest.DpDiagnosticMode != 3)
       {
          BindTestResultGridData(diagnosticTest);
       }
@@ -98,7 +100,7 @@ public partial class DpoaeDiagnosticDetailReportA4 : XtraReport, IAcceptReportPa
 
       // RectFreqAc draws a bar chart over the fixed diagnostic frequencies; every other mode falls
       // through to the DP-gram.
-      if(diagnosticTest.DpDiagnosticMode == DpDiagnosticModes.RectFreqAc)
+      if(diagnosticTest.DpDiagnosticMode == 4)
       {
          var dpBarChartViewer = new DpChartViewer(DpoaeHelper.DpDiagFixedFrequencies, _devExpressLayoutHelper);
          dpBarChartViewer.UpdateDpBarChart(diagnosticTest.Ear, diagnosticTest.Frequency2Elements,
@@ -164,7 +166,7 @@ public partial class DpoaeDiagnosticDetailReportA4 : XtraReport, IAcceptReportPa
    }
 
    public static readonly SubReportInformation SubReportInformation =
-      new(ReportPaperFormat.A4Landscape, SubReportPageConsumption.PartialPage, SubReportContentType.DpoaeDiagnostic,
+      new(ReportPaperFormat.A4, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail,
          typeof(DpoaeDiagnosticDetailReportA4), DpoaeDiagnosticTestInformation.TestTypeSignature);
 
    private DpGramViewer dpGramViewer;

@@ -12,8 +12,9 @@ using QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
-using QuareVel.UserInterface.Reports.DevExpress.Extensions.Casting;
 using SubReport = DevExpress.XtraReports.UI.XRSubreport;
 
 namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Report
@@ -306,8 +307,8 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Report
         /// </summary>
         public static readonly SubReportInformation SubReportInformation =
             new SubReportInformation(ReportPaperFormat.Letter,
-                                     SubReportPageConsumption.FullPage,
-                                     SubReportContentType.DpoaeDiagnosticDetail,
+                                     SubReportPageConsumption.HalfPage,
+                                     SubReportContentType.TestDetail,
                                      typeof(DpoaeDiagnosticDetailReportLetter),
                                      DpoaeDiagnosticTestInformation.TestTypeSignature);
 

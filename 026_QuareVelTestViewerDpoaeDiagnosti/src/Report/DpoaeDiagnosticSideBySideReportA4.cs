@@ -12,6 +12,8 @@ using QuareVel.UserInterface.Contracts.Gui.Services.Images;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 using System;
 using System.Collections.Generic;
@@ -37,9 +39,9 @@ public partial class DpoaeDiagnosticSideBySideReportA4 : XtraReport, IAcceptRepo
     /// Provides generated information about the sub-report.
     /// </summary>
     public static readonly SubReportInformation SubReportInformation = new(
-        ReportPaperFormat.Side_By_Side_A4,
-        SubReportPageConsumption.Two_Pages,
-       SubReportContentType.DpoaeDiagnostic,
+        ReportPaperFormat.A4,
+        SubReportPageConsumption.FullPage,
+       SubReportContentType.TestDetail,
        typeof(DpoaeDiagnosticSideBySideReportA4),
         DpoaeDiagnosticTestInformation.TestTypeSignature
         );
@@ -193,8 +195,8 @@ public partial class DpoaeDiagnosticSideBySideReportA4 : XtraReport, IAcceptRepo
                 tmpTestedFrequencies,
                 chart1,
                 tmpStimulusesData,
-                maximumColumnsAlsoContainingHeader: tmpTestedFrequenciesCount,
-                maximumRowsAlsoContainingHeader: tmpSingleLevelsToDisplay);
+                totalNumberOfColumns: tmpTestedFrequenciesCount,
+                totalNumberOfRows: tmpSingleLevelsToDisplay);
 
             // Adapt the size of the UiControls
             chart1.Size = new Size(chart1.Size.Width, tmpMinChartSize);

@@ -25,6 +25,8 @@ using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
 using QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms.Helpers;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 #endregion
@@ -208,7 +210,7 @@ public class DpoaeDiagnosticSideBySideReportLetter : XtraReport, IAcceptReportPa
         Dictionary<int, DpGramViewer.DpGramStimulusUiData> dpGramStimulusUiData = null;
         
         // A missing mode counts as not DpGram.
-        var isDpGramTouchings = information.DpDiagnosticMode.GetValueOrDefault() == DpDiagnosticMode.DpGram;
+        var isDpGramTouchings = information.DpDiagnosticMode.GetValueOrDefault() == 3;
         
         if (isDpGramTouchings)
         {
@@ -395,7 +397,7 @@ public class DpoaeDiagnosticSideBySideReportLetter : XtraReport, IAcceptReportPa
     ///     </para>
     /// </summary>
     public static readonly SubReportInformation SubReportInformation = new SubReportInformation(
-        ReportPaperFormat.Letter, SubReportPageConsumption.HalfPage, SubReportContentType.Style20,
+        ReportPaperFormat.Letter, SubReportPageConsumption.FullPage, SubReportContentType.TestDetail,
         typeof(DpoaeDiagnosticSideBySideReportLetter), DpoaeDiagnosticTestInformation.TestTypeSignature);
 
     private const int DefaultChartHeight = 300;

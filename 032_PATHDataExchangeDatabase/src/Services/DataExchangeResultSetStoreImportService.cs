@@ -673,8 +673,8 @@ namespace PATH.DataExchange.Database.Services
                     = dataExchangeResultSet.GetEntities<AudiologyTestInformation>().ToList();
 
                 var impactedTestIds = audiologyTests
-                                      .Where(at => at != null && at.Id != Guid.Empty)
-                                      .Select(at => at.Id)
+                                      .Where(at => at != null && at.TestDetailId != Guid.Empty)
+                                      .Select(at => at.TestDetailId)
                                       .Distinct()
                                       .ToList();
 
@@ -708,9 +708,7 @@ namespace PATH.DataExchange.Database.Services
                 {
                     foreach (AudiologyTestInformation audiologyTest in audiologyTests)
                     {
-                        // The null and Guid.Empty filter here is on TestDetailId, while
-                        // impactedTestIds filters on Id. A test with an empty Id is excluded from
-                        // the lookup and is then treated as existing at the check below.
+                        // A test without a test id is skipped, as it was left out of the lookup.
                         if (audiologyTest == null || audiologyTest.TestDetailId == Guid.Empty)
                         {
                             // There is not enough audiology test data to proceed
@@ -722,8 +720,7 @@ namespace PATH.DataExchange.Database.Services
                                                     .FirstOrDefault(p => p.Patient?.Id == audiologyTest.PatientId);
 
                         // Values holds the test ids missing from the store, and those are the ones
-                        // to add. The lookup uses Id, but this check compares TestDetailId. Both
-                        // must carry the same identity, or every test is reported as existing.
+                        // to add.
                         if (!loadMissingAtisResult.Values.Contains(audiologyTest.TestDetailId))
                         {
                             // The test id is taken over from the data exchange device set

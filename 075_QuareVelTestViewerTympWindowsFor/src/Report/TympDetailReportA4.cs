@@ -6,8 +6,9 @@ using DevExpress.XtraReports.UI;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
-using QuareVel.AudiologyTestManagement.Model.SupportedTest;
 using QuareVel.AudiologyTestManagement.Contracts.Services.TestDetails;
 using QuareVel.IoC.Contracts;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Tymp;
@@ -24,7 +25,7 @@ public class TympDetailReportA4 : XtraReport, IAcceptReportParameterSet
     /// <summary>
     /// Describes this report as the one-page A4 info sub-report for tymp tests.
     /// </summary>
-    public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.OnePage, SubReportContentType.Info, typeof(TympDetailReportA4), TympTestInformation.TestTypeSignature);
+    public static readonly SubReportInformation SubReportInformation = new SubReportInformation(ReportPaperFormat.A4, SubReportPageConsumption.HalfPage, SubReportContentType.TestDetail, typeof(TympDetailReportA4), TympTestInformation.TestTypeSignature);
 
     private readonly IProvideTestDetailResultTextService _testDetailResultService;
 

@@ -8,6 +8,8 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.TestViewer.Tymp.WindowsForms.Report
@@ -24,8 +26,8 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms.Report
         /// is registered the same way except for the paper format.
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new(ReportPaperFormat.A4,
-            SubReportPageConsumption.Half,
-            SubReportContentType.Test,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof(TympSideBySideReportA4),
             TympTestInformation.TestTypeSignature);
 

@@ -8,6 +8,8 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.TestViewer.Tymp.WindowsForms.Report
@@ -24,8 +26,8 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms.Report
         /// signature. It differs from the A4 registration only in paper format.
         /// </summary>
         public static readonly SubReportInformation SubReportInformation = new(ReportPaperFormat.Letter,
-            SubReportPageConsumption.Half,
-            SubReportContentType.Test,
+            SubReportPageConsumption.FullPage,
+            SubReportContentType.TestDetail,
             typeof(TympSideBySideReportLetter),
             TympTestInformation.TestTypeSignature);
 
