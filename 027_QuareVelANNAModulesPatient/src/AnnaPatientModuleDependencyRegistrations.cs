@@ -1,7 +1,6 @@
 using QuareVel.ANNA.Modules.Contracts.Patient;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
 using QuareVel.ANNA.Modules.Contracts.Patient.Views;
-using QuareVel.ANNA.Modules.Patient.Contracts;
 using QuareVel.ANNA.Modules.Patient.Services;
 using QuareVel.ANNA.Modules.Patient.ViewModels;
 using QuareVel.ANNA.Modules.Patient.Views;

@@ -7,6 +7,7 @@ using QuareVel.UserInterface.Wpf.Common.Converters;
 using DevExpress.Mvvm;
 using System.Collections.Generic;
 using System.Windows.Media;
+using StringResources = QuareVel.ANNA.Modules.Patient.Resources.StringResources;
 
 namespace QuareVel.ANNA.Modules.Patient;
 

@@ -62,7 +62,10 @@ using QuareVel.JALROVEX.Model.Extensions;
 using QuareVel.JALROVEX.Model.Firmwares;
 using QuareVel.JALROVEX.Services;
 using QuareVel.JALROVEX.UserInterface;
+using QuareVel.Algo3i;
 using QuareVel.Assembly;
+using QuareVel.DataExchange.Audble;
+using QuareVel.DataExchange.Oz7;
 using QuareVel.AuditTrail.Contracts.Model.Settings;
 using QuareVel.AuditTrail.DataAccessLayer;
 using QuareVel.AuditTrailManagement;
@@ -124,6 +127,7 @@ using QuareVel.Settings.Contracts.Services;
 using QuareVel.Statistics;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.TestViewer.Abr.Screening.Wpf;
+using QuareVel.TestViewer.Algo.Wpf;
 using QuareVel.TestViewer.Assr.Screening.Wpf;
 using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.Wpf;
@@ -328,7 +332,7 @@ public class AppBootstrap
             _commonApplicationFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             switch (_applicationBranding)
             {
-                case ApplicationBranding.Algo3:
+                case ApplicationBranding.Zalrorio:
                     _commonApplicationFolder =
                         Path.Combine(_commonApplicationFolder, "Zalrorio Medical\\ALGOLink");
                     break;
@@ -338,12 +342,12 @@ public class AppBootstrap
                         Path.Combine(_commonApplicationFolder, "Jaltatec\\AccuLink");
                     break;
 
-                case ApplicationBranding.QLink:
+                case ApplicationBranding.QuareVel:
                     _commonApplicationFolder =
                         Path.Combine(_commonApplicationFolder, "Vendorco\\QLink");
                     break;
 
-                case ApplicationBranding.QulidityLink:
+                case ApplicationBranding.OneZalrorio:
                     _commonApplicationFolder =
                         Path.Combine(_commonApplicationFolder, "Zalrorio Medical\\ALGOLink");
                     break;
@@ -430,7 +434,7 @@ public class AppBootstrap
 
         // Only the QLink, Jaltatec and Algo3 brandings register a USB restriction service. Other
         // brandings get no registration here.
-        if (_applicationBranding == ApplicationBranding.QLink)
+        if (_applicationBranding == ApplicationBranding.QuareVel)
         {
             typeManagementService.TryRegisterTypeAsPerDependency<IProvideUsbRestrictionService, FtdiDefaultUsbRestrictionService>();
         }
@@ -438,7 +442,7 @@ public class AppBootstrap
         {
             typeManagementService.TryRegisterTypeAsPerDependency<IProvideUsbRestrictionService, AccuScreenUsbRestrictionService>();
         }
-        else if (_applicationBranding == ApplicationBranding.Algo3)
+        else if (_applicationBranding == ApplicationBranding.Zalrorio)
         {
             typeManagementService.TryRegisterTypeAsPerDependency<IProvideUsbRestrictionService, AlgoUsbRestrictionService>();
         }
@@ -484,6 +488,8 @@ public class AppBootstrap
             LoadFileConfigurationService<S4HDataExchangePluginOptions>>(FileNameParameters());
         DependencyRegistrationDataExchangeXmlServices.Register(typeManagementService);
         DependencyRegistrationDataExchangeBavariaSolronorService.Register(typeManagementService);
+        DependencyRegistrationAudbleImportService.Register(typeManagementService);
+        DependencyRegistrationOz7ExportServices.Register(typeManagementService);
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<SolronorDataExchangePluginOptions>,
             LoadFileConfigurationService<SolronorDataExchangePluginOptions>>(FileNameParameters());
 
@@ -493,6 +499,7 @@ public class AppBootstrap
         DependencyRegistrationAsagServices.RegisterServices(typeManagementService);
         DependencyRegistrationAsagDockingStation.RegisterServices(typeManagementService);
         DependencyRegistrationAsagServices.RegisterAnnaServices(typeManagementService);
+        DependencyRegistrationAlgo3IServices.Register(typeManagementService);
         DependencyRegistrationAsagUserInterface.RegisterServices(typeManagementService);
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<FirmwareDiscoveryConfiguration>,
             LoadFileConfigurationService<FirmwareDiscoveryConfiguration>>(FileNameParameters());
@@ -600,6 +607,7 @@ public class AppBootstrap
         DependencyRegistrationAssrScreeningTestViewerWpf.RegisterTestViewerWpf(typeManagementService);
         DependencyRegistrationDpoaeScreeningTestViewerWpf.RegisterTestViewerWpf(typeManagementService);
         DependencyRegistrationTeoaeScreeningTestViewerWpf.RegisterTestViewerWpf(typeManagementService);
+        DependencyRegistrationAlgoViewerWpf.RegisterTestViewerWpf(typeManagementService);
         DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagementService);
 
         AnnaUserInterfaceDependencyRegistrations.RegisterUserInterfaceDependencies(typeManagementService);
@@ -630,8 +638,8 @@ public class AppBootstrap
         typeManagementService.TryRegisterTypeAsLifetimeScope<IMainViewModel, MainViewModel>();
         // The about view is chosen by branding key, so only Algo3 and QLink have an IAboutView
         // registration.
-        typeManagementService.TryRegisterTypeAsLifetimeScope<IAboutView, AboutView>(ApplicationBranding.Algo3);
-        typeManagementService.TryRegisterTypeAsLifetimeScope<IAboutView, AboutViewQuareVel>(ApplicationBranding.QLink);
+        typeManagementService.TryRegisterTypeAsLifetimeScope<IAboutView, AboutView>(ApplicationBranding.Zalrorio);
+        typeManagementService.TryRegisterTypeAsLifetimeScope<IAboutView, AboutViewQuareVel>(ApplicationBranding.QuareVel);
         typeManagementService.TryRegisterTypeAsLifetimeScope<IAboutViewModel, AboutViewModel>();
         typeManagementService.TryRegisterTypeAsLifetimeScope<IMessageHubView, MessageHubView>();
         typeManagementService.TryRegisterTypeAsLifetimeScope<IMessageHubViewModel, MessageHubViewModel>();
@@ -767,11 +775,11 @@ public class AppBootstrap
 
                 try
                 {
-                var jobExecutionInformation = await maintenanceService.RunLowLevelMaintenanceAsync();
+                var jobExecutionInformation = await maintenanceService.RunLowLevelMaintenanceAsync(false, CancellationToken.None);
 
                 isMaintenanceFailed =
-                    jobExecutionInformation.Values.Any(jei => (jei?.Result?.HasFlag(JobExecutionResult.Failed) == true) ||
-                                                              jei?.Result?.HasFlag(JobExecutionResult.CriticalFailed) == true);
+                    jobExecutionInformation.Values.Any(jei => (jei?.Result?.HasFlag(JobExecutionResult.Failure) == true) ||
+                                                              jei?.Result?.HasFlag(JobExecutionResult.CriticalFailure) == true);
 
                 if (isMaintenanceFailed == true)
                 {
@@ -838,7 +846,7 @@ public class AppBootstrap
                     _lifetimeScope?.Resolve<ISetupApplicationEnvironmentInformationService>();
                 if (setupApplicationEnvironmentInformationService != null)
                 {
-                    setupApplicationEnvironmentInformationService.Setup(commonApplicationFolder: _commonApplicationFolder);
+                    setupApplicationEnvironmentInformationService.Setup(programDataFolder: _commonApplicationFolder, installationFolder: null, loggedUser: null);
                 }
             }
         }
@@ -961,11 +969,11 @@ public class AppBootstrap
 
             registerApplicationThemeService?.Register("ZalrorioColorful",
                 "DevExpress.Xpf.Themes.ZalrorioColorful.v24.2",
-                IconPackSignatures.ZalrorioIconPack, ApplicationBranding.Algo3);
+                IconPackSignatures.ZalrorioIconPack, ApplicationBranding.Zalrorio);
 
             registerApplicationThemeService?.Register("QuareVel2024",
                 "DevExpress.Xpf.Themes.QuareVel2024.v24.2",
-                IconPackSignatures.QuareVelIconPack, ApplicationBranding.QLink);
+                IconPackSignatures.QuareVelIconPack, ApplicationBranding.QuareVel);
 
             var applyApplicationTheme =
                 _lifetimeScope?.Resolve<IApplyApplicationTheme<ApplicationBranding>>();
@@ -1042,9 +1050,9 @@ public class AppBootstrap
             {
                 // Only jobs under the data store maintenance signature run. A job whose result has
                 // the Failed or CriticalFailed flag marks the whole update as failed.
-                var jobExecutionInformation = await maintenanceService.RunMaintenanceAsync(true, Signatures.DataStoreMaintenanceJob);
-                hasFailure = jobExecutionInformation.Values.Any(jei => (jei?.Result?.HasFlag(JobExecutionResult.Failed) == true) ||
-                                                                       jei?.Result?.HasFlag(JobExecutionResult.CriticalFailed) == true);
+                var jobExecutionInformation = await maintenanceService.RunMaintenanceAsync(true, Signatures.DataStoreMaintenanceJob, CancellationToken.None);
+                hasFailure = jobExecutionInformation.Values.Any(jei => (jei?.Result?.HasFlag(JobExecutionResult.Failure) == true) ||
+                                                                       jei?.Result?.HasFlag(JobExecutionResult.CriticalFailure) == true);
             }
             catch (Exception ex)
             {
@@ -1201,7 +1209,7 @@ public class AppBootstrap
                             applicationInitializationConfiguration);
                     // A forced reinitialization always asks the user for confirmation. In silent
                     // mode the result counts as a failure even when the user chooses Yes.
-                    if (currentTrackingSystemState == CurrentTrackingSystemState.Reinitialization &&
+                    if (currentTrackingSystemState == CurrentTrackingSystemState.TrackingSystemChanged &&
                         applicationInitializationConfiguration.ForceInitialization)
                     {
                         if (_applicationInitializationOptions!.Silent)
@@ -1219,13 +1227,13 @@ public class AppBootstrap
 
                         if (decision == MessageBoxResult.Yes)
                         {
-                            await initializeApplicationService.InitializeAsync(applicationInitializationConfiguration);
+                            await initializeApplicationService.InitializeAsync(applicationInitializationConfiguration, CancellationToken.None);
                         }
                     }
-                    else if (currentTrackingSystemState == CurrentTrackingSystemState.InitialInitialization ||
+                    else if (currentTrackingSystemState == CurrentTrackingSystemState.TrackingSystemEmpty ||
                              applicationInitializationConfiguration.ForceInitialization)
                     {
-                        await initializeApplicationService.InitializeAsync(applicationInitializationConfiguration);
+                        await initializeApplicationService.InitializeAsync(applicationInitializationConfiguration, CancellationToken.None);
                     }
                     else if (applicationInitializationOptions?.RunDbUpdateToo == true)
                     {
@@ -1341,12 +1349,12 @@ public class AppBootstrap
 
         if (!string.IsNullOrWhiteSpace(logLevel))
         {
-            // Both "Debug" and "Verbose" map to Verbose. The comparison ignores case, so "warning"
+            // Both "Debug" and "Verbose" map to Debug. The comparison ignores case, so "warning"
             // maps to Warning.
             if (string.Compare("Debug", logLevel, StringComparison.OrdinalIgnoreCase) == 0 ||
-                string.Compare(nameof(LoggingLevel.Verbose), logLevel, StringComparison.OrdinalIgnoreCase) == 0)
+                string.Compare("Verbose", logLevel, StringComparison.OrdinalIgnoreCase) == 0)
             {
-                loggingLevel = LoggingLevel.Verbose;
+                loggingLevel = LoggingLevel.Debug;
             }
             else if (string.Compare(nameof(LoggingLevel.Warning), logLevel, StringComparison.OrdinalIgnoreCase) == 0)
             {
@@ -1383,7 +1391,7 @@ public class AppBootstrap
             }
 
             var successful = await verifyApplicationDatabaseSynchronizationService
-                .VerifyApplicationDatabasesSynchronizationAsync();
+                .VerifyApplicationDatabasesSynchronizationAsync(CancellationToken.None);
 
             if (!successful)
             {
@@ -1530,9 +1538,9 @@ public class AppBootstrap
     {
         return applicationSystem switch
         {
-            ApplicationSystem.Algo3 => ApplicationSystemSplashScreen.Algo3,
-            ApplicationSystem.QualitivityLink => ApplicationSystemSplashScreen.QualitivityLink,
-            _ => ApplicationSystemSplashScreen.Default
+            ApplicationSystem.AlgoLink => ApplicationSystemSplashScreen.AlgoLink,
+            ApplicationSystem.QLink => ApplicationSystemSplashScreen.QLink,
+            _ => ApplicationSystemSplashScreen.QuareVel
         };
     }
 
@@ -1660,8 +1668,8 @@ public class AppBootstrap
         // NOTE: These values are fixed because the applications QLINK for QLink
         //       which are not hosted by the Update Service are not launched via CommandLine
         //       arguments.
-        _applicationBranding = ApplicationBranding.QLink;
-        _applicationSystem = ApplicationSystem.Qlink;
+        _applicationBranding = ApplicationBranding.QuareVel;
+        _applicationSystem = ApplicationSystem.QLink;
         _applicationTitle = "QLINK";
 
         // NOTE: CommandLine Parsing must be moved out of Start method because

@@ -178,7 +178,7 @@ public partial class MainWindow : ThemedWindow
             SessionId = session.Id,
             Sequence = 0,
             EntityName = "Application closed",
-            Operation = AuditTrailOperation.RecordAdded_Insert,
+            Operation = AuditTrailOperation.Insert,
             Fields = Array.Empty<AuditTrailEntityField>(),
         };
 

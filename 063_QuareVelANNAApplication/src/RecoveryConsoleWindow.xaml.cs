@@ -34,6 +34,6 @@ public partial class RecoveryConsoleWindow : ThemedWindow
         // A view model without IProvideViewModelInitialization is left uninitialized without
         // error.
         var viewModelInitialization = this.DataContext as IProvideViewModelInitialization;
-        viewModelInitialization?.Initialize();
+        viewModelInitialization?.Initialize(null);
     }
 }

@@ -28,7 +28,7 @@ public partial class RunToolWindow
         // DataContext is not set here, so initialization only happens if a caller assigned a view
         // model implementing IProvideViewModelInitialization before Loaded.
         var viewModelInitialization = this.DataContext as IProvideViewModelInitialization;
-        viewModelInitialization?.Initialize();
+        viewModelInitialization?.Initialize(null);
     }
 
     /// <summary>

@@ -19,5 +19,6 @@ namespace QuareVel.AuditTrail.Contracts.Model
         Create = Insert,
         Edit = Update,
         Modification = Update,
+        System = 5,
     }
 }

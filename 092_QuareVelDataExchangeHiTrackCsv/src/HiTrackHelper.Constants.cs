@@ -71,10 +71,10 @@ namespace QuareVel.DataExchange.HiTrack.Csv
             () => new Dictionary<string, EducationLevel>
             {
                 { "eded6464-f022-1e7e-1479-4e91d70dd001", EducationLevel.HighSchool },
-                { "eded6464-f022-1e7e-1479-4e91d70dd002", EducationLevel.Bachelors },
-                { "eded6464-f022-1e7e-1479-4e91d70dd003", EducationLevel.Associates },
+                { "eded6464-f022-1e7e-1479-4e91d70dd002", EducationLevel.College },
+                { "eded6464-f022-1e7e-1479-4e91d70dd003", EducationLevel.SomeDegree },
                 { "eded6464-f022-1e7e-1479-4e91d70dd004", EducationLevel.Graduate },
-                { "eded6464-f022-1e7e-1479-4e91d70dd005", EducationLevel.NotAnswered }
+                { "eded6464-f022-1e7e-1479-4e91d70dd005", EducationLevel.Unknown }
             });
         /// <summary>
         /// Deferred until first use, so a duplicate level in the forward map surfaces on the first
@@ -87,9 +87,9 @@ namespace QuareVel.DataExchange.HiTrack.Csv
         /// </summary>
         private static readonly IReadOnlyDictionary<string, Ethnicity> EthnicityCodeToEthnicityMap = new Dictionary<string, Ethnicity>
         {
-            {"eeeebbbb-fa1c-4398-9230-045d3ce5abe0", Ethnicity.HispanicOrLatino},
-            {"eeeebbbb-fa1c-4398-9230-045d3ce5abe1", Ethnicity.NotHispanicOrLatino},
-            {"eeeebbbb-fa1c-4398-9230-045d3ce5abe3", Ethnicity.NotAnswered},
+            {"eeeebbbb-fa1c-4398-9230-045d3ce5abe0", Ethnicity.Hispanic},
+            {"eeeebbbb-fa1c-4398-9230-045d3ce5abe1", Ethnicity.NotHispanic},
+            {"eeeebbbb-fa1c-4398-9230-045d3ce5abe3", Ethnicity.Unknown},
         };
         /// <summary>
         /// Field initializers run in textual order, so this must stay below the forward map it

@@ -71,6 +71,24 @@ namespace QuareVel.DataExchange.HiTrack.Csv
         }
 
         /// <summary>
+        /// Reads an education code of the import file; a null or unknown code gives false.
+        /// </summary>
+        public static bool TryGetEducationLevelFromCode(string? code, out EducationLevel educationLevel)
+        {
+            educationLevel = EducationLevel.Unknown;
+            return code != null && EducationCodeToEducationMap.Value.TryGetValue(code, out educationLevel);
+        }
+
+        /// <summary>
+        /// Reads an ethnicity code of the import file; a null or unknown code gives false.
+        /// </summary>
+        public static bool TryGetEthnicityFromCode(string? code, out Ethnicity ethnicity)
+        {
+            ethnicity = Ethnicity.Unknown;
+            return code != null && EthnicityCodeToEthnicityMap.TryGetValue(code, out ethnicity);
+        }
+
+        /// <summary>
         /// Display name for an import kind. A null resource gives an empty string, and a value
         /// outside the enum gives a text holding its name or number.
         /// </summary>

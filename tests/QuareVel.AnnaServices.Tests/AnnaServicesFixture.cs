@@ -1,51 +1,12 @@
-using PATH.Database;
-using QuareVel.ANNA.DataLayer.Tsql;
-using QuareVel.AdoNetCore;
 using QuareVel.AdoNetCore.Contracts.Services.DatabaseUpdate;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
-using QuareVel.AdoNetCore.VistaDb;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.ApplicationManagement.Model;
-using QuareVel.Assembly;
-using QuareVel.AuditTrail.DataAccessLayer;
-using QuareVel.Calendar;
-using QuareVel.Compression.Zip;
-using QuareVel.Compression.Zip.SharpZipLib;
-using QuareVel.Compression.ZLib.SharpZipLib;
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.Configuration.Json;
-using QuareVel.Configuration.Json.Services;
 using QuareVel.Configuration.Services;
-using QuareVel.Crc;
-using QuareVel.Culture;
-using QuareVel.DataAccessLayer.Tsql;
-using QuareVel.DataStore;
-using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Encryption.Aes.Rijndael;
-using QuareVel.Encryption.Rsa;
-using QuareVel.Expressions;
-using QuareVel.Extensions;
-using QuareVel.FileSystem.Windows;
-using QuareVel.Hashing.Md5;
-using QuareVel.Infrastructure.DatabaseUpdate;
-using QuareVel.IoC.AutoFac.Services;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.JALROVEX.Model.Extensions;
-using QuareVel.JobManagement;
-using QuareVel.Logger.Log4Net;
-using QuareVel.Reflection;
-using QuareVel.ResourceManagement.Contracts.Services;
-using QuareVel.ResourceManagement.Services.ResourceManagers;
-using QuareVel.Serialization.Bson;
-using QuareVel.Serialization.Json;
-using QuareVel.Serialization.Json.Common;
-using QuareVel.Serialization.Xml;
-using QuareVel.Settings;
-using QuareVel.Timer;
-using QuareVel.WindowsRegistry;
-using QuareVel.ANNA.Services;
 using QuareVel.AuditTrail.Contracts.Model.Settings;
 using QuareVel.TrackingManagement;
 using QuareVel.TrackingManagement.Model;
@@ -57,6 +18,7 @@ using QuareVel.UserManagement.Contracts.Services.Authentication;
 using QuareVel.UserManagement.Model;
 using QuareVel.UserManagement.Model.Authentication;
 using Xunit;
+using QuareVel.Tests.Shared;
 
 namespace QuareVel.AnnaServices.Tests;
 
@@ -68,9 +30,6 @@ namespace QuareVel.AnnaServices.Tests;
 /// </summary>
 public sealed class AnnaServicesFixture : IDisposable
 {
-    private static readonly Guid[] DataStoreIds =
-        { Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail };
-
     private AnnaServicesFixture(string folder, ITypeResolverService resolver)
     {
         Folder = folder;
@@ -89,58 +48,10 @@ public sealed class AnnaServicesFixture : IDisposable
         trackingSystemId ??= Signatures.FactoryDefaultSettings;
         var folder = Path.Combine(Path.GetTempPath(), "QuareVel.AnnaServices.Tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        var configurationFileName = Path.Combine(folder, "AppConfig.json");
-        File.WriteAllText(configurationFileName, "{}");
-        TypeRegistrationParameter[] FileNameParameters() => new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) };
+        TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
 
-        var typeManagementService = new AutofacTypeManagementService(Signatures.FactoryDefaultSettings);
-        typeManagementService.TryRegisterExistingSingletonInstance<ITypeRegistrationService>(typeManagementService);
-        DependencyRegistrationLog4NetLogger.RegisterServices(typeManagementService, Signatures.FactoryDefaultSettings,
-            Path.Combine(Path.GetTempPath(), "QuareVel.AnnaServices.Tests.log"));
-        DependencyRegistrationAssemblyServices.RegisterServices(typeManagementService);
-        DependencyRegistrationCalendar.RegisterServices(typeManagementService);
-        DependencyRegistrationCompressionZipServices.RegisterServices(typeManagementService);
-        DependencyRegistrationZipSharpZipLibCompressionServices.RegisterServices(typeManagementService);
-        DependencyRegistrationZlibCompressionServices.RegisterServices(typeManagementService);
-        DependencyRegistrationJsonConfiguration.RegisterServices(typeManagementService);
-        DependencyInjectionCulture.RegisterServices(typeManagementService);
-        DependencyRegistrationCrc.RegisterServices(typeManagementService);
-        DependencyRegistrationRsaEncryption.RegisterServices(typeManagementService);
-        DependencyRegistrationMd5Hashing.RegisterServices(typeManagementService);
-        DependencyRegistrationEncryptionAesRijndael.RegisterServices(typeManagementService);
-        DependencyRegistrationExpressions.RegisterServices(typeManagementService);
-        DependencyRegistrationExtensions.RegisterServices(typeManagementService);
-        DependencyRegistrationWindowsFileSystemServices.RegisterServices(typeManagementService);
-        DependencyRegistrationReflection.RegisterServices(typeManagementService);
-        DependencyRegistrationJsonSerializationCommon.RegisterServices(typeManagementService);
-        DependencyRegistrationBsonSerializationServices.RegisterServices(typeManagementService);
-        DependencyRegistrationJsonSerializationServices.RegisterServices(typeManagementService);
-        DependencyRegistrationXmlSerializationServices.RegisterServices(typeManagementService);
-        DependencyRegistrationSettingsServices.RegisterServices(typeManagementService);
-        DependencyRegistrationTimer.RegisterServices(typeManagementService);
-        DependencyRegistrationWindowsRegistry.RegisterServices(typeManagementService);
-        DependencyRegistrationAuditTrailDataAccessLayer.RegisterServices(typeManagementService);
-        DependencyRegistrationsDataStoreServices.RegisterServices(typeManagementService);
-        DependencyRegistrationPathDatabase.RegisterServices(typeManagementService);
-        DataLayerAdoNetRegistrationFactory.RegisterServices(typeManagementService, DataStoreIds);
-        VistaDbServiceRegistrations.RegisterServices(typeManagementService, Signatures.VistaDb,
-            Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail);
-        DependencyRegistrationDataAccessServiceTsql.RegisterServices(typeManagementService,
-            Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail,
-            Signatures.DataExchangeAnnaXimple, Signatures.DataExchangeHiTrackCsv, Signatures.DataExchangeOz7,
-            Signatures.DataExchangeZalrorioAudble, Signatures.DataExchangeExcel, Signatures.DataExchangeBavariaSolronor);
-        DependencyRegistrationServices.RegisterServices(typeManagementService,
-            Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail);
-        typeManagementService.TryRegisterTypeWithParametersAsSingleton<IProvideResourceManagerService, ResourceManagerProviderService>(
-            new[]
-            {
-                TypeRegistrationParameter.Create("resourceManagers",
-                    new[] { ProfilePermissionResources.ResourceManager, AsagModelExtensionResources.ResourceManager })
-            });
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<JobManagementConfiguration>,
-            LoadFileConfigurationService<JobManagementConfiguration>>(FileNameParameters());
-        DependencyRegistrationAnnaTsql.RegisterServices(typeManagementService);
-        DependencyRegistrationAnnaServices.RegisterServices(typeManagementService);
+        var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.AnnaServices.Tests.log");
+        ProgramContainer.RegisterAnnaServices(typeManagementService);
 
         // The init run: the tracking system of the option, and the audit trail off.
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<SystemConfigurationCapabilitiesTrackingSystem>, AuxLoadTrackingSystemConfigurationService>(
@@ -152,20 +63,7 @@ public sealed class AnnaServicesFixture : IDisposable
         var fixture = new AnnaServicesFixture(folder, typeManagementService.RegistrationComplete());
         try
         {
-            var connectionInformationService = fixture.Resolver.Resolve<IProvideDataStoreConnectionInformationService>(
-                Signatures.DataStoreConnectionInformationStorageTypeInternalStorage);
-            foreach (var dataStoreId in DataStoreIds)
-            {
-                connectionInformationService.Save(new DataStoreConnectionInformation
-                {
-                    DataStoreId = dataStoreId,
-                    ProviderId = Signatures.VistaDb,
-                    ConnectionString = $"Data Source={Path.Combine(folder, $"{dataStoreId}.vdb6")}"
-                });
-            }
-
-            fixture.Get<IProvideConnectionInformationStorageTypeService>().Set(Signatures.DataStoreConnectionInformationStorageTypeInternalStorage);
-            fixture.Get<ISetupApplicationSystemInformationService>().Setup(ApplicationSystem.QLink, ApplicationBranding.QuareVel, "QLINK");
+            ProgramContainer.Connect(fixture.Resolver, folder);
             fixture.PreInitializeDatabase();
         }
         catch

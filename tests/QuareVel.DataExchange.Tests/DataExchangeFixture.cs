@@ -1,46 +1,8 @@
-using PATH.Database;
-using QuareVel.ANNA.DataLayer.Tsql;
-using QuareVel.AdoNetCore;
-using QuareVel.AdoNetCore.VistaDb;
-using QuareVel.ApplicationManagement.Contracts.Services;
-using QuareVel.ApplicationManagement.Model;
-using QuareVel.Assembly;
-using QuareVel.AuditTrail.DataAccessLayer;
-using QuareVel.Calendar;
-using QuareVel.Compression.Zip;
-using QuareVel.Compression.Zip.SharpZipLib;
-using QuareVel.Compression.ZLib.SharpZipLib;
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.Configuration.Json;
 using QuareVel.Configuration.Json.Services;
-using QuareVel.Crc;
-using QuareVel.Culture;
-using QuareVel.DataAccessLayer.Tsql;
-using QuareVel.DataStore;
-using QuareVel.DataStore.Contracts.Model;
-using QuareVel.DataStore.Contracts.Services;
-using QuareVel.Encryption.Aes.Rijndael;
-using QuareVel.Encryption.Rsa;
-using QuareVel.Expressions;
-using QuareVel.Extensions;
-using QuareVel.FileSystem.Windows;
-using QuareVel.Hashing.Md5;
 using QuareVel.Infrastructure.DatabaseUpdate;
-using QuareVel.IoC.AutoFac.Services;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.JALROVEX.Model.Extensions;
-using QuareVel.JobManagement;
-using QuareVel.Logger.Log4Net;
-using QuareVel.Reflection;
-using QuareVel.ResourceManagement.Contracts.Services;
-using QuareVel.ResourceManagement.Services.ResourceManagers;
-using QuareVel.Serialization.Bson;
-using QuareVel.Serialization.Json;
-using QuareVel.Serialization.Json.Common;
-using QuareVel.Serialization.Xml;
-using QuareVel.Settings;
-using QuareVel.Timer;
 using QuareVel.WindowsRegistry;
 using QuareVel.AuditTrail.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services;
@@ -51,10 +13,8 @@ using QuareVel.UserManagement.Model;
 using QuareVel.UserManagement.Model.Authentication;
 using QuareVel.UserInterface.Reports.DevExpress;
 using PATH.DataExchange.Database;
-using QuareVel.ANNA.Services;
 using PATH.DataExchange.XML;
 using QuareVel.DataExchange.Oz7;
-using QuareVel.DataExchange;
 using QuareVel.DataExchange.Audble;
 using QuareVel.DataExchange.BavariaSolronor;
 using QuareVel.DataExchange.BavariaSolronor.Model;
@@ -63,6 +23,7 @@ using QuareVel.DataExchangeManagement.Services;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.Serialization.Contracts.Services;
 using Xunit;
+using QuareVel.Tests.Shared;
 
 namespace QuareVel.DataExchange.Tests;
 
@@ -74,9 +35,6 @@ namespace QuareVel.DataExchange.Tests;
 /// </summary>
 public sealed class DataExchangeFixture : IDisposable
 {
-    private static readonly Guid[] DataStoreIds =
-        { Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail };
-
     private DataExchangeFixture(string folder, ITypeResolverService resolver)
     {
         Folder = folder;
@@ -94,61 +52,30 @@ public sealed class DataExchangeFixture : IDisposable
     {
         var folder = Path.Combine(Path.GetTempPath(), "QuareVel.DataExchange.Tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        var configurationFileName = Path.Combine(folder, "AppConfig.json");
-        File.WriteAllText(configurationFileName, "{}");
-        TypeRegistrationParameter[] FileNameParameters() => new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) };
+        TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
 
-        var typeManagementService = new AutofacTypeManagementService(Signatures.FactoryDefaultSettings);
-        typeManagementService.TryRegisterExistingSingletonInstance<ITypeRegistrationService>(typeManagementService);
-        DependencyRegistrationLog4NetLogger.RegisterServices(typeManagementService, Signatures.FactoryDefaultSettings,
-            Path.Combine(Path.GetTempPath(), "QuareVel.DataExchange.Tests.log"));
-        DependencyRegistrationAssemblyServices.RegisterServices(typeManagementService);
-        DependencyRegistrationCalendar.RegisterServices(typeManagementService);
-        DependencyRegistrationCompressionZipServices.RegisterServices(typeManagementService);
-        DependencyRegistrationZipSharpZipLibCompressionServices.RegisterServices(typeManagementService);
-        DependencyRegistrationZlibCompressionServices.RegisterServices(typeManagementService);
-        DependencyRegistrationJsonConfiguration.RegisterServices(typeManagementService);
-        DependencyInjectionCulture.RegisterServices(typeManagementService);
-        DependencyRegistrationCrc.RegisterServices(typeManagementService);
-        DependencyRegistrationRsaEncryption.RegisterServices(typeManagementService);
-        DependencyRegistrationMd5Hashing.RegisterServices(typeManagementService);
-        DependencyRegistrationEncryptionAesRijndael.RegisterServices(typeManagementService);
-        DependencyRegistrationExpressions.RegisterServices(typeManagementService);
-        DependencyRegistrationExtensions.RegisterServices(typeManagementService);
-        DependencyRegistrationWindowsFileSystemServices.RegisterServices(typeManagementService);
-        DependencyRegistrationReflection.RegisterServices(typeManagementService);
-        DependencyRegistrationJsonSerializationCommon.RegisterServices(typeManagementService);
-        DependencyRegistrationBsonSerializationServices.RegisterServices(typeManagementService);
-        DependencyRegistrationJsonSerializationServices.RegisterServices(typeManagementService);
-        DependencyRegistrationXmlSerializationServices.RegisterServices(typeManagementService);
-        DependencyRegistrationSettingsServices.RegisterServices(typeManagementService);
-        DependencyRegistrationTimer.RegisterServices(typeManagementService);
-        DependencyRegistrationWindowsRegistry.RegisterServices(typeManagementService);
-        DependencyRegistrationAuditTrailDataAccessLayer.RegisterServices(typeManagementService);
-        DependencyRegistrationsDataStoreServices.RegisterServices(typeManagementService);
-        DependencyRegistrationPathDatabase.RegisterServices(typeManagementService);
-        DataLayerAdoNetRegistrationFactory.RegisterServices(typeManagementService, DataStoreIds);
-        VistaDbServiceRegistrations.RegisterServices(typeManagementService, Signatures.VistaDb,
-            Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail);
-        DependencyRegistrationDataAccessServiceTsql.RegisterServices(typeManagementService,
-            Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail,
-            Signatures.DataExchangeAnnaXimple, Signatures.DataExchangeHiTrackCsv, Signatures.DataExchangeOz7,
-            Signatures.DataExchangeZalrorioAudble, Signatures.DataExchangeExcel, Signatures.DataExchangeBavariaSolronor);
-        DependencyRegistrationServices.RegisterServices(typeManagementService,
-            Signatures.DataStorePatientAndTests, Signatures.DataStoreConfigurations, Signatures.DataStoreAuditTrail);
-        typeManagementService.TryRegisterTypeWithParametersAsSingleton<IProvideResourceManagerService, ResourceManagerProviderService>(
-            new[]
-            {
-                TypeRegistrationParameter.Create("resourceManagers",
-                    new[] { ProfilePermissionResources.ResourceManager, AsagModelExtensionResources.ResourceManager })
-            });
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<JobManagementConfiguration>,
-            LoadFileConfigurationService<JobManagementConfiguration>>(FileNameParameters());
+        var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.DataExchange.Tests.log");
+        QuareVel.HTML.AgilityPack.DependencyRegistrationHtmlAgilityPack.RegisterServices(typeManagementService);
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
-        DependencyRegistrationAnnaTsql.RegisterServices(typeManagementService);
-        DependencyRegistrationAnnaServices.RegisterServices(typeManagementService);
+        ProgramContainer.RegisterAnnaServices(typeManagementService);
         DependencyRegistrationDataExchangeServices.RegisterServices(typeManagementService);
         DependencyRegistrationDataExchangeDatabase.Register(typeManagementService);
+        QuareVel.DataExchange.HiTrack.Csv.DependencyRegistrationDataExchangeHiTrackServices.Register(typeManagementService);
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.DataExchange.HiTrack.Csv.Model.HiTrackDataExchangeSettings>,
+            LoadFileConfigurationService<QuareVel.DataExchange.HiTrack.Csv.Model.HiTrackDataExchangeSettings>>(FileNameParameters());
+        PATH.DataExchange.PRISARIA.England.DependencyRegistrationDataExchangeEspServices.Register(typeManagementService);
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<PATH.DataExchange.PRISARIA.England.Model.Configuration.S4HDataExchangePluginOptions>,
+            LoadFileConfigurationService<PATH.DataExchange.PRISARIA.England.Model.Configuration.S4HDataExchangePluginOptions>>(FileNameParameters());
+        QuareVel.Device.Communication.DependencyRegistrationDeviceCommunication.RegisterServices(typeManagementService);
+        QuareVel.JALROVEX.Services.DependencyRegistrationAsagServices.RegisterServices(typeManagementService);
+        QuareVel.JALROVEX.Services.DependencyRegistrationAsagServices.RegisterAnnaServices(typeManagementService);
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>,
+            LoadFileConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>>(FileNameParameters());
+        // 024's registration line: TryRegisterTypeAsSingleton<IProvideDeviceDiscoveryService, DeviceDiscoveryService>() for its internal service.
+        typeof(ITypeRegistrationService).GetMethod(nameof(ITypeRegistrationService.TryRegisterTypeAsSingleton))!
+            .MakeGenericMethod(typeof(QuareVel.Device.Communication.Contracts.Discovery.IProvideDeviceDiscoveryService),
+                typeof(QuareVel.ANNA.Modules.DeviceSynchronization.DependencyRegistrationUiDeviceSynchronization).Assembly.GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
+            .Invoke(typeManagementService, new object?[] { null, null });
         DependencyRegistrationDataExchangeXmlServices.Register(typeManagementService);
         DependencyRegistrationDataExchangeBavariaSolronorService.Register(typeManagementService);
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<SolronorDataExchangePluginOptions>,
@@ -163,20 +90,7 @@ public sealed class DataExchangeFixture : IDisposable
         var fixture = new DataExchangeFixture(folder, typeManagementService.RegistrationComplete());
         try
         {
-            var connectionInformationService = fixture.Resolver.Resolve<IProvideDataStoreConnectionInformationService>(
-                Signatures.DataStoreConnectionInformationStorageTypeInternalStorage);
-            foreach (var dataStoreId in DataStoreIds)
-            {
-                connectionInformationService.Save(new DataStoreConnectionInformation
-                {
-                    DataStoreId = dataStoreId,
-                    ProviderId = Signatures.VistaDb,
-                    ConnectionString = $"Data Source={Path.Combine(folder, $"{dataStoreId}.vdb6")}"
-                });
-            }
-
-            fixture.Get<IProvideConnectionInformationStorageTypeService>().Set(Signatures.DataStoreConnectionInformationStorageTypeInternalStorage);
-            fixture.Get<ISetupApplicationSystemInformationService>().Setup(ApplicationSystem.QLink, ApplicationBranding.QuareVel, "QLINK");
+            ProgramContainer.Connect(fixture.Resolver, folder);
             if (initialize && !fixture.Get<IProvideRunDatabaseUpdateService>().RunDatabaseUpdate())
             {
                 throw new InvalidOperationException("The database update failed.");

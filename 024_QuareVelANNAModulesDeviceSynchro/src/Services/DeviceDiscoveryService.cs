@@ -24,6 +24,7 @@ using QuareVel.Logger.Contracts.Services;
 using QuareVel.Settings.Contracts.Services;
 using ILogger = QuareVel.Logger.Contracts.Services.ILogger;
 using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
+using CommunicationChannelSignals = QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel.CommunicationChannelSignals;
 using QuareVel.ANNA.Modules.DeviceSynchronization.Model;
 using QuareVel.InstrumentManagement.Model.Platform.Algo;
 
@@ -554,7 +555,7 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
                 // The pre-registration check applies only when the rule is set and a successful
                 // read returned a non-blank serial; in that case an unregistered instrument is
                 // reported as not found.
-                if ((!string.IsNullOrWhiteSpace(deviceInformation?.Serial)) && (deviceResult == DeviceErrorCode.Success) && (_commonInstrumentSettings?.SynchronizationAvailabilityRule == InstrumentSynchronizationAvailabilityRule.AllowOnlyForPreRegisteredInstruments))
+                if ((!string.IsNullOrWhiteSpace(deviceInformation?.Serial)) && (deviceResult == DeviceErrorCode.None) && (_commonInstrumentSettings?.SynchronizationAvailabilityRule == InstrumentSynchronizationAvailabilityRule.RegisteredInstrumentsOnly))
                 {
                     var registrationResult = await _asagInstrumentRegistrationService.IsRegisteredAsync(deviceInformation!.Serial, cancellationToken);
 
@@ -562,7 +563,7 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
                         return null;
                 }
 
-                return deviceResult == DeviceErrorCode.Success ? deviceInformation : null;
+                return deviceResult == DeviceErrorCode.None ? deviceInformation : null;
             }
             catch (CommunicationChannelException)
             {

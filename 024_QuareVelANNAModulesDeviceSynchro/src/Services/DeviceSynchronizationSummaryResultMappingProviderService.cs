@@ -3,6 +3,7 @@ using QuareVel.ANNA.Dto.DeviceSynchronizationManagement;
 using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.ANNA.Services.Contracts.DeviceSynchronizationManagement;
 using QuareVel.JALROVEX.Model.DeviceSynchronization;
+using AsagDeviceSynchronizationSummary = QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceSynchronizationSummary;
 
 namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
 {
@@ -14,7 +15,7 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
     {
         /// <summary>
         /// Accepts an untyped value so one service serves both device families; any other type,
-        /// including null, yields Unknown.
+        /// including null, yields Undefined.
         /// </summary>
         public DeviceSynchronizationSummaryResult MapResult(Object deviceSynchronizationSummary)
         {
@@ -22,14 +23,12 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
             {
                 var convertedValue = (Algo3IDeviceSynchronizationSummary)deviceSynchronizationSummary;
 
-                // Data download alone counts only as a partial success for this family, unlike the
-                // other family below.
+                // The start of the transmission is no outcome yet and gives Undefined.
                 return convertedValue switch
                 {
-                    Algo3IDeviceSynchronizationSummary.Complete => DeviceSynchronizationSummaryResult.Success,
-                    Algo3IDeviceSynchronizationSummary.CommunicationFailed => DeviceSynchronizationSummaryResult.Failed,
-                    Algo3IDeviceSynchronizationSummary.DataDownloadComplete => DeviceSynchronizationSummaryResult.PartialSuccess,
-                    _ => DeviceSynchronizationSummaryResult.Unknown,
+                    Algo3IDeviceSynchronizationSummary.DeviceSynchronizationSuccessfully => DeviceSynchronizationSummaryResult.Success,
+                    Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed => DeviceSynchronizationSummaryResult.Fail,
+                    _ => DeviceSynchronizationSummaryResult.Undefined,
                 };
             }
 
@@ -37,23 +36,23 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
             {
                 var convertedValue = (AsagDeviceSynchronizationSummary)deviceSynchronizationSummary;
 
-                // Both download and integration count as full success here; every failure kind
-                // collapses into Failed, and unlisted values give Unknown.
+                // A success with warnings gives Warning; every failure kind collapses into Fail,
+                // and unlisted values give Undefined.
                 return convertedValue switch
                 {
-                    AsagDeviceSynchronizationSummary.DataDownloadComplete => DeviceSynchronizationSummaryResult.Success,
-                    AsagDeviceSynchronizationSummary.DataIntegrationComplete => DeviceSynchronizationSummaryResult.Success,
-                    AsagDeviceSynchronizationSummary.UpdateComplete => DeviceSynchronizationSummaryResult.UpdateCompleted,
-                    AsagDeviceSynchronizationSummary.CommunicationFailed => DeviceSynchronizationSummaryResult.Failed,
-                    AsagDeviceSynchronizationSummary.FirmwareCheckingFailed => DeviceSynchronizationSummaryResult.Failed,
-                    AsagDeviceSynchronizationSummary.CommunicationInterrupted => DeviceSynchronizationSummaryResult.Failed,
-                    AsagDeviceSynchronizationSummary.UpdateFailed => DeviceSynchronizationSummaryResult.Failed,
-                    AsagDeviceSynchronizationSummary.ProtocolError => DeviceSynchronizationSummaryResult.Failed,
-                    _ => DeviceSynchronizationSummaryResult.Unknown,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationSuccessfully => DeviceSynchronizationSummaryResult.Success,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationSuccessfullyWithWarnings => DeviceSynchronizationSummaryResult.Warning,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationFailed => DeviceSynchronizationSummaryResult.Fail,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedUserLoginRequired => DeviceSynchronizationSummaryResult.Fail,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedDeviceTemporarilyNotAvailable => DeviceSynchronizationSummaryResult.Fail,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedUrgentFirmwareUpdate => DeviceSynchronizationSummaryResult.Fail,
+                    AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedFirmwareUpdate => DeviceSynchronizationSummaryResult.Fail,
+                    AsagDeviceSynchronizationSummary.DeviceSynchnronizationUrgentFirmwareUpdateAvailablePowerInsufficient => DeviceSynchronizationSummaryResult.Fail,
+                    _ => DeviceSynchronizationSummaryResult.Undefined,
                 };
             }
 
-            return DeviceSynchronizationSummaryResult.Unknown;
+            return DeviceSynchronizationSummaryResult.Undefined;
         }
     }
 }

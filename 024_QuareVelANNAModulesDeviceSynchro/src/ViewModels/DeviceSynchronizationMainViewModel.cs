@@ -174,7 +174,7 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
             var applicationInformation = _applicationSystemInformationService.Get();
             // The ANNA application system gets its own pair of progress-bar colors. All other
             // systems use the defaults.
-            var isApplicationSystemAlgoAnna = applicationInformation?.ApplicationSystem == ApplicationSystem.ANNA;
+            var isApplicationSystemAlgoAnna = applicationInformation?.ApplicationSystem == ApplicationSystem.QLink;
 
             string foregroundColor = Color.White.Name;
             string backgroundColor = "#FFBCBDB8";
@@ -260,7 +260,7 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
                         var messageContainerId = Guid.NewGuid();
                         // A fresh container id is used for each run and is passed to the context,
                         // so messages from this run stay in their own container.
-                        _messagingContainerManager.CreateMessageContainer<AsagDeviceDataSynchronizationCategory>(messageContainerId);
+                        _messagingContainerManager.CreateMessageContainer<JalrovexDeviceDataSynchronizationCategory>(messageContainerId);
 
                         var context = _asagDeviceSynchronizationContextFactoryService.Create(deviceInfomration, deviceInformation.ConnectionString,
                                                                                              messageContainerId);
@@ -435,7 +435,7 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
     {
         switch (step)
         {
-            case AsagDeviceSynchronizationProgressStep.PreparingSynchronization: { return StringResources.AsagDeviceSynchronizationProgressStep_PreparingSync; }
+            case AsagDeviceSynchronizationProgressStep.PreparingSync: { return StringResources.AsagDeviceSynchronizationProgressStep_PreparingSync; }
             case AsagDeviceSynchronizationProgressStep.CheckingDeviceFirmware: { return StringResources.AsagDeviceSynchronizationProgressStep_CheckingDeviceFirmware; }
             case AsagDeviceSynchronizationProgressStep.RunningUrgentFirmwareUpdate: { return StringResources.AsagDeviceSynchronizationProgressStep_RunningUrgentFirmwareUpdate; }
             case AsagDeviceSynchronizationProgressStep.InitializingCommunication: { return StringResources.AsagDeviceSynchronizationProgressStep_InitializingCommunication; }
@@ -443,9 +443,9 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
             case AsagDeviceSynchronizationProgressStep.IntegratingData: { return StringResources.AsagDeviceSynchronizationProgressStep_IntegratingData; }
             case AsagDeviceSynchronizationProgressStep.SendingConfigurationData: { return StringResources.AsagDeviceSynchronizationProgressStep_SendingConfigurationData; }
             case AsagDeviceSynchronizationProgressStep.RunningFirmwareUpdate: { return StringResources.AsagDeviceSynchronizationProgressStep_RunningFirmwareUpdate; }
-            case AsagDeviceSynchronizationProgressStep.DockingStationUpdate: { return StringResources.AsagDeviceSynchronizationProgressStep_RunningDockingStationUpdate; }
+            case AsagDeviceSynchronizationProgressStep.RunningDockingStationUpdate: { return StringResources.AsagDeviceSynchronizationProgressStep_RunningDockingStationUpdate; }
             case AsagDeviceSynchronizationProgressStep.UnlockingDeviceUsers: { return StringResources.AsagDeviceSynchronizationProgressStep_UnlockingDeviceUsers; }
-            case AsagDeviceSynchronizationProgressStep.CompletedSynchronization: { return StringResources.AsagDeviceSynchronizationProgressStep_CompletedSync; }
+            case AsagDeviceSynchronizationProgressStep.CompletedSync: { return StringResources.AsagDeviceSynchronizationProgressStep_CompletedSync; }
             case AsagDeviceSynchronizationProgressStep.Cancelling: { return StringResources.AsagDeviceSynchronizationProgressStep_Cancelling; }
         }
 

@@ -1223,5 +1223,59 @@ namespace QuareVel.ANNA.Modules.Patient.Resources {
                 return ResourceManager.GetString("WorkListRemovalReason_Tooltip_Header_Label", resourceCulture);
             }
         }
+        
+        public static string MessageBox_DeleteTestAsync_Question {
+            get {
+                return ResourceManager.GetString("MessageBox_DeleteTestAsync_Question", resourceCulture);
+            }
+        }
+        
+        public static string MessageBox_DeleteTestAsync_Title {
+            get {
+                return ResourceManager.GetString("MessageBox_DeleteTestAsync_Title", resourceCulture);
+            }
+        }
+        
+        public static string Patient_AddTestCommentAsync_Error_MessageBox_Text {
+            get {
+                return ResourceManager.GetString("Patient_AddTestCommentAsync_Error_MessageBox_Text", resourceCulture);
+            }
+        }
+        
+        public static string Patient_AddTestCommentAsync_MessageBox_Caption {
+            get {
+                return ResourceManager.GetString("Patient_AddTestCommentAsync_MessageBox_Caption", resourceCulture);
+            }
+        }
+        
+        public static string Patient_ConfirmDeletePatient_Error_MessageBox_Text {
+            get {
+                return ResourceManager.GetString("Patient_ConfirmDeletePatient_Error_MessageBox_Text", resourceCulture);
+            }
+        }
+        
+        public static string Patient_DeleteTestCommentAsync_Caption {
+            get {
+                return ResourceManager.GetString("Patient_DeleteTestCommentAsync_Caption", resourceCulture);
+            }
+        }
+        
+        public static string Patient_DeleteTestCommentAsync_Error_MessageBox_Text {
+            get {
+                return ResourceManager.GetString("Patient_DeleteTestCommentAsync_Error_MessageBox_Text", resourceCulture);
+            }
+        }
+        
+        public static string Patient_DeleteTestCommentAsync_MessageBox_Text {
+            get {
+                return ResourceManager.GetString("Patient_DeleteTestCommentAsync_MessageBox_Text", resourceCulture);
+            }
+        }
+        
+        public static string Patient_SaveAddTestComment_Error_MessageBox_Text {
+            get {
+                return ResourceManager.GetString("Patient_SaveAddTestComment_Error_MessageBox_Text", resourceCulture);
+            }
+        }
     }
 }

@@ -17,7 +17,6 @@ using System.Runtime;
 using System.Windows;
 using System.Windows.Data;
 
-using ModelResources = QuareVel.ANNA.Model.Resources.StringResources;
 
 
 namespace QuareVel.ANNA.Modules.Patient.Services;

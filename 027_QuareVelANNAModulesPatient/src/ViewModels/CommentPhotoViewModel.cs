@@ -4,7 +4,6 @@ using System.Windows.Input;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.UI;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
-using QuareVel.ANNA.Modules.Patient.Properties;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels

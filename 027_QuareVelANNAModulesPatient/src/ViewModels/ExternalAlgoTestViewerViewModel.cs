@@ -14,25 +14,13 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.DevExpress.TestViewer.Services.TestViewers;
 using QuareVel.Extensions.Contracts;
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.IoC.Extensions;
-using QuareVel.Model.Extensions;
 using QuareVel.TrackingManagement.Model;
-using QuareVel.TrackingManagement.Contracts.Services.Collections.TrackingActivityResults;
-using QuareVel.TrackingManagement.Contracts.Services.Locations;
-using QuareVel.TrackingManagement.Contracts.Services.Requests.Tasks;
-using QuareVel.TrackingManagement.Contracts.Services.Requests.TestResults;
 using QuareVel.TestViewer.Contracts.Services.TestViewers;
-using QuareVel.UserInterface.Contracts.DataModels.RoutedEvents;
 using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
-using QuareVel.UserInterface.Contracts.Gui.ViewModels;
-using QuareVel.UserInterface.Contracts.Services;
 using QuareVel.UserInterface.Services;
-using QuareVel.UserInterface.Services.Environment;
-using QuareVel.UserInterface.Wpf.Services.Interactions.RoutedEvents;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels
 {

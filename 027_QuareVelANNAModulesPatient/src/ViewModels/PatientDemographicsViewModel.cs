@@ -17,7 +17,6 @@ using DevExpress.Xpf.Grid;
 
 using QuareVel.ANNA.Dto.LayoutConfiguration;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
-using QuareVel.ANNA.Modules.Patient.Contracts;
 using QuareVel.ANNA.Modules.Patient.Models;
 using QuareVel.ANNA.Modules.Patient.Resources;
 using QuareVel.ANNA.UserInterface.Models;

@@ -15,65 +15,29 @@ using DevExpress.Mvvm.POCO;
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Grid;
 using QuareVel.ANNA.Dto.LayoutConfiguration;
-using QuareVel.ANNA.Dto.Localization;
 using QuareVel.ANNA.Dto.PatientManagement.Results;
-using QuareVel.ANNA.Dto.Services.Requests.PatientManagement.PatientDataLoad;
-using QuareVel.ANNA.Dto.UserManagement;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
 using QuareVel.ANNA.Modules.Patient.Models;
 using QuareVel.ANNA.UserInterface.Models;
-using QuareVel.Audiogram.Views;
-using QuareVel.AudiologyTestAnalysis.Contracts.Services.Requests.AudiologyTestAnalysis;
-using QuareVel.AudiologyTestAnalysis.Contracts.Services.Requests.AudiologyTestAnalysis.AudiogramSettings;
-using QuareVel.AudiologyTestAnalysis.Model.Settings;
 using QuareVel.AudiologyTestManagement.Model;
-using QuareVel.AudiologyTestManagement.Model.Data;
 using QuareVel.AudiologyTestManagement.Model.Enums;
-using QuareVel.ConnectionManagement.Contracts.Services.Confirmation;
-using QuareVel.ConnectionManagement.Dto.Receive;
 using QuareVel.Dto;
 using QuareVel.Dto.PatientManagement;
-using QuareVel.Dto.PatientManagement.DataExport;
 using QuareVel.Dto.PredefinedCommentManagement;
-using QuareVel.Dto.Services.Requests.PatientManagement;
 using QuareVel.Dto.UserManagement;
-using QuareVel.Extensions.Messages;
 using QuareVel.FeatureManagement;
-using QuareVel.FeatureManagement.Services;
-using QuareVel.FeatureManagement.Services.Status;
-using QuareVel.FileViewerManagement.Services;
-using QuareVel.FileViewerManagement.Services.Requests;
 using QuareVel.Infrastructure;
 using QuareVel.Infrastructure.FieldConfigurations;
-using QuareVel.Logger.Extensions;
-using QuareVel.Messaging.Contracts.Extensions;
 using QuareVel.Messaging.Contracts.Services;
-using QuareVel.Model.Localization.Enums;
-using QuareVel.Model.Session;
 using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
 using QuareVel.PatientManagement.Model;
 using QuareVel.PatientManagement.Model.FieldConfigurations;
-using QuareVel.PatientManagement.Model.MedicalRecordNumber;
 using QuareVel.SystemConfigurationManagement.Model;
-using QuareVel.SystemConfigurationManagement.Model.Enums;
-using QuareVel.SystemConfigurationManagement.Model.Estimation;
-using QuareVel.SystemConfigurationManagement.Model.Estimation.AbrEstimation;
-using QuareVel.SystemConfigurationManagement.Model.Estimation.AepsEstimation.AepsAssr;
-using QuareVel.SystemConfigurationManagement.Model.Estimation.AepsEstimation.AepsCombinedAbrAssr;
-using QuareVel.SystemConfigurationManagement.Model.Estimation.AssrEstimation;
-using QuareVel.SystemConfigurationManagement.Model.Estimation.SoaeEstimation;
-using QuareVel.SystemConfigurationManagement.Model.NhsReport;
 using QuareVel.TagManagement.Model;
-using QuareVel.TestViewer.Gui.Services;
-using QuareVel.TestViewer.Gui.ViewModels.AssrPlausibilityCheck;
-using QuareVel.TestViewer.Gui.ViewModels.TestView;
 using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
-using QuareVel.UserInterface.Contracts.ViewModels;
 using QuareVel.UserManagement.Model;
 using QuareVel.UserManagement.Model.Authentication;
-using QuareVel.UserManagement.Model.Enums;
-using Validation = QuareVel.Infrastructure.Validation;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels {
     /// <summary>
@@ -81,6 +45,8 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels {
     /// If a patient is selected, detailed information and patient data can be viewed and edited.
     /// </summary>
     public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel, IProvideAsyncViewModelInitialization, IProvidePrepareLogoff, IDisposable {
+        public Task InitializeAsync(object parameter, CancellationToken cancellationToken) => LoadAsync(cancellationToken);
+
         /// <summary>
         /// Initializes the data.
         /// Retrieves the user control settings and builds the check menu.
@@ -229,8 +195,8 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels {
                 }
 
                 SelectedSearchOption = preferences.PatientDataLoadOption;
-                if (SelectedSearchOption == DataLoadOption.All) {
-                    // With DataLoadOption.All, the progress bar is set to full at once.
+                if (SelectedSearchOption == DataLoadOption.AutoLoadAll) {
+                    // With DataLoadOption.AutoLoadAll, the progress bar is set to full at once.
                     ProgressValue = 100;
                 }
                 IncludePatientsInWorklist = preferences.PatientDataLoadOptionIncludeWorklist;

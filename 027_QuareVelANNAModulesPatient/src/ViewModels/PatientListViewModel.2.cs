@@ -5,17 +5,10 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using QuareVel.ANNA.Dto;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
-using QuareVel.ANNA.Modules.Contracts.ViewModels;
-using QuareVel.ANNA.Modules.Patient.Infrastructure.Events;
 using QuareVel.ANNA.Modules.Patient.Models;
-using QuareVel.ANNA.Services.Contracts.ViewModels;
-using QuareVel.ANNA.Services.Contracts.Wpf;
-using QuareVel.ANNA.UserInterface.Model.Localization;
 using QuareVel.ANNA.UserInterface.Models;
 using QuareVel.ANNA.UserInterface.Services;
 using QuareVel.JALROVEX.Model;
-using QuareVel.Localization;
-using QuareVel.MessageBox.Model;
 using QuareVel.PatientManagement.Model;
 using QuareVel.PatientManagement.Model.FieldConfigurations;
 using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
@@ -26,9 +19,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using MenuInfo = QuareVel.UserInterface.Contracts.Gui.Services.MenuInfo;
-using MessageBoxButton = QuareVel.MessageBox.Model.MessageBoxButton;
-using MessageBoxImage = QuareVel.MessageBox.Model.MessageBoxImage;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels;
 

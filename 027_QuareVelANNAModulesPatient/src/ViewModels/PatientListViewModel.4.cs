@@ -7,50 +7,29 @@ using System.Windows;
 using DevExpress.Data;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Grid;
-using QuareVel.ANNA.Dto.ConfigurationManagement;
-using QuareVel.ANNA.Dto.DeviceManagement;
 using QuareVel.ANNA.Dto.DeviceSynchronizationManagement;
-using QuareVel.ANNA.Dto.SynchronizationManagement;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
-using QuareVel.ANNA.Modules.Patient.Enums;
-using QuareVel.ANNA.Modules.Patient.Events;
 using QuareVel.ANNA.Modules.Patient.Models;
 using QuareVel.ANNA.Modules.Patient.Resources;
 using QuareVel.ANNA.Services.Contracts;
-using QuareVel.ANNA.Services.Contracts.ConfigurationManagement.Services;
-using QuareVel.ANNA.Services.Contracts.DeviceManagement.Services;
-using QuareVel.ANNA.Services.Contracts.PatientManagement.Services;
-using QuareVel.ANNA.Services.Contracts.SynchronizationManagement.Models;
-using QuareVel.ANNA.Services.Contracts.SynchronizationManagement.Services;
-using QuareVel.ANNA.UserInterface.Common;
-using QuareVel.ANNA.UserInterface.Models.SynchronizationManagement;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.ANNA.UserInterface.Services;
 using QuareVel.Calendar.Contracts.Services;
-using QuareVel.Common;
 using QuareVel.Configuration.Contracts.Services;
-using QuareVel.DeviceManagement.Model;
 using QuareVel.Dto;
-using QuareVel.Events;
 using QuareVel.Extensions.Contracts;
 using QuareVel.Infrastructure;
 using QuareVel.Logger.Contracts;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.Model;
-using QuareVel.Services.Contracts;
-using QuareVel.Services.Contracts.Requests;
-using QuareVel.Services.Contracts.UnitsOfWork;
 using QuareVel.Serialization.Contracts.Services;
-using QuareVel.Solution4Hearing.Dto.Report;
-using QuareVel.Solution4Hearing.Services.Contracts;
 using QuareVel.TagManagement.Contracts.Services;
 using QuareVel.Timer.Contracts.Services;
-using QuareVel.UserInterface.Contracts.Events;
 using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
-using QuareVel.UserInterface.Models.UserManagement;
 using QuareVel.UserInterface.Wpf.Common;
+using StringResources = QuareVel.ANNA.Modules.Patient.Resources.StringResources;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels
 {
@@ -92,7 +71,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 					var messageText = messageInformationService?.GetMessageTextOrDefault(messageId ?? default, null);
 
 					if (messageText == null)
-						messageText = StringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text;
+						messageText = QuareVel.ANNA.UserInterface.Resources.StringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text;
 
 					var message = $"{messageText}";
 
@@ -519,7 +498,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 			if (IsWaiting)
 				return false;
 
-			if (SelectedSearchOption != DataLoadOption.All)
+			if (SelectedSearchOption != DataLoadOption.AutoLoadAll)
 				return false;
 
 			// Search is enabled only in the All load option and only when at least one criterion

@@ -21,7 +21,6 @@ using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
 using Exception = System.Exception;
 using MessageBoxButton = System.Windows.MessageBoxButton;
-using Forms = System.Windows.Forms;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels
 {

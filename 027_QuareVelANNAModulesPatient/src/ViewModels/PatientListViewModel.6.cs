@@ -106,7 +106,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             _manualReset?.Reset();
 
             // Search mode has its own path and returns before IsWaiting and the list are touched.
-            if (SelectedSearchOption == DataLoadOption.Search)
+            if (SelectedSearchOption == DataLoadOption.ExecuteSearch)
             {
                 SearchPatients();
                 return;
@@ -127,7 +127,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             {
                 var cancellationSourceToken = _cancellationTokenSource.Token;
 
-                if (SelectedSearchOption == DataLoadOption.All)
+                if (SelectedSearchOption == DataLoadOption.AutoLoadAll)
                 {
                     var dtoResult = await _patientSearchService.GetAllAsync(cancellationSourceToken);
 
@@ -144,18 +144,18 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                         ProgressValue = 100;
                     }
                 }
-                else if (SelectedSearchOption == DataLoadOption.Day ||
-                         SelectedSearchOption == DataLoadOption.Week ||
-                         SelectedSearchOption == DataLoadOption.Month ||
-                         SelectedSearchOption == DataLoadOption.ThreeMonths)
+                else if (SelectedSearchOption == DataLoadOption.AutoLoadLast24Hours ||
+                         SelectedSearchOption == DataLoadOption.AutoLoadLast7Days ||
+                         SelectedSearchOption == DataLoadOption.AutoLoadLast30Days ||
+                         SelectedSearchOption == DataLoadOption.AutoLoadLast90Days)
                 {
                     // Only the four range options reach this switch, so the 0 arm is never taken.
                     var relevantDays = SelectedSearchOption switch
                     {
-                        DataLoadOption.Day => 1,
-                        DataLoadOption.Week => 7,
-                        DataLoadOption.Month => 30,
-                        DataLoadOption.ThreeMonths => 90,
+                        DataLoadOption.AutoLoadLast24Hours => 1,
+                        DataLoadOption.AutoLoadLast7Days => 7,
+                        DataLoadOption.AutoLoadLast30Days => 30,
+                        DataLoadOption.AutoLoadLast90Days => 90,
                         _ => 0
                     };
 

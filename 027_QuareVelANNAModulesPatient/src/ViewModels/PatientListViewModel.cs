@@ -1,19 +1,9 @@
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
-using QuareVel.ANNA.Dto.LayoutConfiguration.DockingConfiguration;
-using QuareVel.ANNA.Infrastructure;
-using QuareVel.ANNA.Model.PatientManagement;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
-using QuareVel.ANNA.Modules.Patient.Managers;
-using QuareVel.ANNA.Modules.Patient.Managers.DisplayPatientSelectionDetails;
-using QuareVel.ANNA.Modules.Patient.Managers.PatientComment;
 using QuareVel.ANNA.Modules.Patient.Models;
-using QuareVel.ANNA.Modules.Patient.Models.UserManagement;
-using QuareVel.ANNA.Modules.Patient.MvvmModels;
 using QuareVel.ANNA.Modules.Patient.Services;
-using QuareVel.ANNA.Modules.Patient.Services.UiPatientList.ApplyPatientSelection;
-using QuareVel.ANNA.Modules.Patient.Services.UiPatientList.CollectPatientsWithAttention;
 using QuareVel.ANNA.Services.Contracts.ApplicationManagement;
 using QuareVel.ANNA.Services.Contracts.DeviceSynchronizationManagement;
 using QuareVel.ANNA.Services.Contracts.PatientManagement;
@@ -68,6 +58,7 @@ using System.Threading;
 using System.Windows.Input;
 using System.Windows.Threading;
 using LayoutConfiguration = QuareVel.ANNA.Dto.LayoutConfiguration.PatientListUiLayoutConfiguration;
+using QuareVel.ANNA.Dto.LayoutConfiguration;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels;
 
@@ -76,65 +67,28 @@ public partial class PatientListViewModel
 {
     #region Fields
 
-    private readonly ILogger _logger;
     /// <summary>
     /// A delay in milliseconds, as the suffix says. Changing it alters how long the code waits
     /// before loading the current patient's tests.
     /// </summary>
     private const int CurrentPatientTestLoadDelayMs = 500;
 
-    private readonly ITypeResolverService _typeResolverService;
-    private readonly ILifetimeScopeService _lifetimeScopeService;
 
-    private readonly IProvideSelectedPatientIdsService _patientIdSelectionService;
-    private readonly ISearchPatientsService _patientSearchService;
 
-    private readonly ISearchChangedPatientsService _changePatientsSearchService;
-    private readonly ILoadPatientsOverviewService _patientOverviewLoadService;
-    private readonly IProvideDtoPatientScreeningOverviewSummaryService _patientScreeningOverviewSummaryService;
 
-    private readonly ILoadPredefinedCommentListService _loadPredefinedCommentListService;
-    private readonly IDeletePatientService _deletePatientService;
-    private readonly IDeletePatientAudiologyTestService _deletePatientAudiologyTestService;
-    private readonly ISavePatientScreeningInformationService _savePatientScreeningInformationService;
 
-    private readonly IExternalAlgoTestViewerViewModel _externalAlgoTestViewerViewModel;
 
-    private readonly IPrintPreviewService _printPreviewService;
-    private readonly ICreateReportParameterService _reportParameterCreationService;
-    private readonly IProvideTestTypeName _audiologyTestTypeNameService;
-    private readonly IProvideAvailableApplicationReportsService _reportProviderService;
 
-    private readonly IVerifyAccessPermissionService _verifyAccessPermissionService;
 
-    private readonly IAddFreeTextCommentService _addFreeTextCommentService;
-    private readonly IAddPredefinedCommentAssociationService _addPredefinedCommentAssociationService;
-    private readonly IDeleteFreeTextCommentService _deleteFreeTextCommentsService;
-    private readonly IDeletePredefinedCommentAssociationService _deletePredefinedCommentAssociationService;
 
-    private readonly ILoadPredefinedTagService _loadPredefinedTagsService;
 
-    private readonly IProvideDateTimeInformation _dateTimeProviderService;
 
-    private readonly IProvideOpenFileDialogService _openFileDialogProviderService;
-    private readonly IMessagingContainerManagerService _messagingContainerManagerService;
 
-    private readonly IProvideDeviceSynchronizationSummaryResultMapping _deviceSynchronizationSummaryResultMappingService;
 
-    private readonly ICommentPhotoViewModel _commentPhotoViewModel;
-    private readonly IProvideUnhandledExceptionHelperService _unhandledExceptionHelperService;
 
-    private readonly ILoadConfigurationService<MedicalRecordNumberConfiguration> _loadMedicalRecordNumberConfigurationService;
-    private readonly ILoadSystemConfigurationService<DataConfirmationSystemConfiguration> _loadSystemConfigurationService;
-    private readonly ILoadConfigurationService<LayoutConfiguration> _loadPatientListUiLayoutConfigurationService;
-    private readonly ISaveConfigurationService<LayoutConfiguration> _savePatientListUiLayoutConfigurationService;
 
-    private readonly ILoadConfigurationService<CommonSystemConfiguration> _loadCommonSystemConfigurationService;
-    private readonly ILoadConfigurationService<DtoPatientManagementConfiguration> _patientManagementConfigurationLoadService;
 
-    private readonly ILoadConfigurationService<FeatureConfiguration> _featureConfigurationLoadService;
 
-    private readonly ILoadTrackingPatientFieldConfigurationSetService _loadTrackingPatientFieldConfigurationSetService;
 
     /// <summary>
     /// Holds several message-ID information providers. It is an array, so the set is fixed once
@@ -142,36 +96,25 @@ public partial class PatientListViewModel
     /// </summary>
     private readonly IProvideMessageIdInformationService[] _messageInformationProviders;
 
-    private readonly IProvideFileSaveAsDialogService _fileSaveDialogService;
 
     private readonly ISaveAdditionalTagDataService _saveAdditionalTagDataService;
 
-    private readonly IWatchdogFactoryService _watchdogFactoryService;
 
-    private readonly IEnumerableExtensionsService _enumerableService;
 
-    private readonly PatientListViewHelperService _patientListViewHelperService;
 
-    private readonly IProvideDataExchangeTestImageRawDataService _s4HDataExchangeTestImageRawDataProviderService;
 
-    private readonly IProvidePatientDataLoadOptionsService<DataLoadOption> _patientDataLoadOptionsProviderService;
-    private readonly ILoadUserListService _loadActiveUserListService;
 
-    private readonly ILoadConfigurationService<UserManagementConfiguration> _loadUserProfileManagementConfigurationService;
 
-    private readonly IEntityDeserializationProviderService<string> _deserializationProviderService;
 
     /// <summary>
     /// Nullable. Code that reads user details must handle the case where no authenticated user is
     /// available.
     /// </summary>
-    private readonly AuthenticationUserInformation? _currentUser;
 
     /// <summary>
     /// Nullable. A null value is distinct from any configured signature, so compare against it
     /// explicitly.
     /// </summary>
-    private readonly Guid? _configuredTrackingSystemSignature;
 
     #endregion
 
@@ -183,7 +126,6 @@ public partial class PatientListViewModel
     /// and 0 tests give 2. Change notification is raised only from the Data setter, so adding or
     /// removing rows in the existing collection does not refresh bindings to this value.
     /// </summary>
-    public int PatientIncompleteCount => Data?.Where(dataItem => dataItem.TestCount.TypedValue < 1).Count() ?? 0;
 
     /// <summary>
     /// Get-only, so the value is fixed when the instance is constructed and cannot change
@@ -351,7 +293,6 @@ public partial class PatientListViewModel
 
     private IEnumerable<PredefinedTag>? _predefinedTagList;
 
-    private readonly ApplicationSystem _applicationSystem;
 
     /// <summary>
     /// Tracks whether layout setup has already run, so repeated calls can skip it.
@@ -366,15 +307,11 @@ public partial class PatientListViewModel
     /// These three buffers hold layout data as raw bytes. Each is null until a layout has been
     /// stored in it.
     /// </summary>
-    private byte[]? _uiFactoryFormLayout;
-    private byte[]? _uiFactoryPatientGridLayout;
-    private byte[]? _uiFactoryTestGridLayout;
 
     /// <summary>
     /// Null while no cancellable operation is running. It has to be disposed by whoever replaces
     /// it, because a CancellationTokenSource holds a wait handle once its token is used.
     /// </summary>
-    private CancellationTokenSource? _cancellationTokenSource;
 
     /// <summary>
     /// Null until the data confirmation configuration has been loaded.
@@ -384,7 +321,7 @@ public partial class PatientListViewModel
     /// <summary>
     /// Null until the list layout configuration has been loaded.
     /// </summary>
-    private LayoutConfiguration? _uiLayoutConfiguration;
+    private PatientListUiLayoutConfiguration? _uiLayoutConfiguration;
 
     /// <summary>
     /// Null until a watchdog is created through _watchdogFactoryService. Callers must check for

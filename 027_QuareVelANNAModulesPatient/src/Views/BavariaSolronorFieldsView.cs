@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using QuareVel.ANNA.Modules.Patient.Contracts;
+using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
 
 namespace QuareVel.ANNA.Modules.Patient.Views
 {

@@ -2,8 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 
 using DevExpress.Xpf.Grid;
+using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
 
-using QuareVel.ANNA.Modules.Patient.Contracts;
 
 namespace QuareVel.ANNA.Modules.Patient.Views {
     /// <summary>

@@ -18,7 +18,7 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.Converters
             if (value == null) return null;
             // The cast assumes the bound value is a PasswordComplexity; a value of any other type
             // would throw here.
-            if ((PasswordComplexity)value == PasswordComplexity.NoComplexityChecking)
+            if ((PasswordComplexity)value == PasswordComplexity.None)
                 return StringResources.Config_NoPasswordRules_TextBlock_Text;
             if ((PasswordComplexity)value == PasswordComplexity.Simple)
                 return StringResources.Config_PasswordRuleSimple_TextBlock_Text;

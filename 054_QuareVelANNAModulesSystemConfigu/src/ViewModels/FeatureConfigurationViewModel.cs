@@ -13,7 +13,6 @@ using DevExpress.Mvvm.Native;
 using QuareVel.ANNA.Modules.Contracts.SystemConfiguration.ViewModel;
 using QuareVel.ANNA.Modules.SystemConfiguration.Resources;
 using QuareVel.ANNA.UserInterface.Models;
-using QuareVel.ANNA.UserInterface.ViewModels.Interfaces;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model.Enums;
@@ -83,8 +82,8 @@ namespace QuareVel.ANNA.Modules.SystemConfiguration.ViewModels
             AssrScreeningTestTypeName = testTypeNameProvider.Get(TestType.AssrScreening);
             DpoaeScreeningTestTypeName = testTypeNameProvider.Get(TestType.DpoaeScreening);
             TeoaeScreeningTestTypeName = testTypeNameProvider.Get(TestType.TeoaeScreening);
-            // The AEP label is taken from TestType.ResponseLess, not from a screening test type.
-            AepsTestTypeName = testTypeNameProvider.Get(TestType.ResponseLess);
+            // The AEP label is taken from TestType.Aeps, not from a screening test type.
+            AepsTestTypeName = testTypeNameProvider.Get(TestType.Aeps);
         }
 
         #endregion Constructor

@@ -106,8 +106,8 @@ public class SystemConfigurationViewModel :
             applicationLanguageListService.Get().Select(
                 l => new BindableNameValueObject<string, string>
                 {
-                    Name = l.Name,
-                    Value = l.Code
+                    Name = l.nativeName,
+                    Value = l.code
                 }) .ToList();
     }
 

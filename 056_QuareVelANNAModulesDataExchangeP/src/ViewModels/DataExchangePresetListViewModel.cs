@@ -870,9 +870,9 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
         {
             var transferItems = new List<BindableNameValueObject<string, int>>
             {
-                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatients),
-                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatients),
-                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatients),
+                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatientsAndTests),
+                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatientsAndTests),
+                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatientsAndTests),
             };
             AudbleExportData = transferItems;
         }
@@ -894,7 +894,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
 
             var audbleExportConfigurationSetting = new AudbleExportConfigurationSetting()
             {
-                ExportSelection = (int)ExportSelection.ChangedPatients,
+                ExportSelection = (int)ExportSelection.ChangedPatientsAndTests,
             };
 
             var presetListViewItemModel = new DataExchangePresetListViewItemModel(
@@ -985,9 +985,9 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
         {
             var transferItems = new List<BindableNameValueObject<string, int>>
             {
-                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatients),
-                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatients),
-                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatients),
+                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatientsAndTests),
+                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatientsAndTests),
+                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatientsAndTests),
             };
             BavariaSolronorExportData = transferItems;
 
@@ -1016,7 +1016,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
 
             var bavariaSolronorExportConfigurationSetting = new BavariaSolronorExportConfigurationSetting()
             {
-                ExportSelection = (int)ExportSelection.ChangedPatients,
+                ExportSelection = (int)ExportSelection.ChangedPatientsAndTests,
                 ScreeningAttemptSignificanceDays = 3,
                 ScreeningMissedPeriodInDays = 10,
                 ExportFileAttributes = (int)FileAttributes.ReadOnly
@@ -1117,9 +1117,9 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
         {
             var transferItems = new List<BindableNameValueObject<string, int>>
             {
-                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatients),
-                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatients),
-                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatients),
+                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatientsAndTests),
+                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatientsAndTests),
+                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatientsAndTests),
             };
             HiTrackExportData = transferItems;
 
@@ -1156,17 +1156,17 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
             var hiTrackConfigurationSetting = new HiTrackConfigurationSetting()
             {
                 IsExport = true,
-                ExportSelection = (int)ExportSelection.ChangedPatients,
+                ExportSelection = (int)ExportSelection.ChangedPatientsAndTests,
                 ExportDirectory = string.Empty,
                 IsImport = true,
                 ImportDirectory = string.Empty,
-                PickListImportSelection = (int)(HiTrackSelection.Patients |
-                                                HiTrackSelection.Pediatricians |
-                                                HiTrackSelection.Audiologists |
-                                                HiTrackSelection.Screeners |
-                                                HiTrackSelection.NurseryTypes |
-                                                HiTrackSelection.RaceTypes |
-                                                HiTrackSelection.Hospitials),
+                PickListImportSelection = (int)(HiTrackImportKind.Patients |
+                                                HiTrackImportKind.Pediatricians |
+                                                HiTrackImportKind.Audiologists |
+                                                HiTrackImportKind.Screeners |
+                                                HiTrackImportKind.NurseryTypes |
+                                                HiTrackImportKind.RaceTypes |
+                                                HiTrackImportKind.Hospitals),
                 DefaultSiteId = null,
                 DefaultProfileId = null,
                 DefaultPassword = string.Empty,
@@ -1357,8 +1357,8 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
             var transferItems = new List<BindableNameValueObject<string, int>>
             {
                 CreateEntry(StringResources.Oz7_ExportSelection_NewTests, ExportSelection.NewTests),
-                CreateEntry(StringResources.Oz7_ExportSelection_AllPatientsAndTests, ExportSelection.AllPatients),
-                CreateEntry(StringResources.Oz7_ExportSelection_SelectedPatientsAndTests, ExportSelection.SelectedPatients),
+                CreateEntry(StringResources.Oz7_ExportSelection_AllPatientsAndTests, ExportSelection.AllPatientsAndTests),
+                CreateEntry(StringResources.Oz7_ExportSelection_SelectedPatientsAndTests, ExportSelection.SelectedPatientsAndTests),
             };
             Oz7ExportData = transferItems;
         }
@@ -1380,7 +1380,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
 
             var oz7ExportConfigurationSetting = new Oz7ExportConfigurationSetting()
             {
-                ExportSelection = (int)ExportSelection.ChangedPatients,
+                ExportSelection = (int)ExportSelection.ChangedPatientsAndTests,
             };
 
             var presetListViewItemModel = new DataExchangePresetListViewItemModel(
@@ -1467,9 +1467,9 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
         {
             var transferItems = new List<BindableNameValueObject<string, int>>
             {
-                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatients),
-                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatients),
-                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatients),
+                CreateEntry(StringResources.Config_AllPatients_ComboBox_Item, ExportSelection.AllPatientsAndTests),
+                CreateEntry(StringResources.Config_ChangedPatients_ComboBox_Item, ExportSelection.ChangedPatientsAndTests),
+                CreateEntry(StringResources.Config_SelectedPatients_ComboBox_Item, ExportSelection.SelectedPatientsAndTests),
             };
             XmlExportData = transferItems;
         }
@@ -1503,7 +1503,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
             {
                 IsImport = true,
                 IsExport = true,
-                ExportSelection = (int)ExportSelection.ChangedPatients,
+                ExportSelection = (int)ExportSelection.ChangedPatientsAndTests,
             };
 
             var presetListViewItemModel = new DataExchangePresetListViewItemModel(

@@ -78,10 +78,10 @@ namespace QuareVel.ANNA.Application.MessageHub
             // The ASAG and Algo3I device types are written fully qualified, so their model
             // namespaces are not imported at the top of this file.
             _ = typeRegistrationService
-                .TryRegisterTypeAsLifetimeScope<IConvertSourceSummaryService<QuareVel.JALROVEX.Model.DeviceSynchronization.AsagDeviceSynchronizationSummary, MessageHubSummaryEntity>, AsagDeviceSynchronizationSummaryConverterService>();
+                .TryRegisterTypeAsLifetimeScope<IConvertSourceSummaryService<QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceSynchronizationSummary, MessageHubSummaryEntity>, AsagDeviceSynchronizationSummaryConverterService>();
 
             _ = typeRegistrationService
-                .TryRegisterTypeAsLifetimeScope<IConvertMessageCategoryService<QuareVel.JALROVEX.Model.DeviceSynchronization.AsagDeviceDataSynchronizationCategory, MessageHubMessageEntity>, AsagDeviceDataSynchronizationCategoryConverterService>();
+                .TryRegisterTypeAsLifetimeScope<IConvertMessageCategoryService<QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory, MessageHubMessageEntity>, AsagDeviceDataSynchronizationCategoryConverterService>();
 
             _ = typeRegistrationService
                 .TryRegisterTypeAsLifetimeScope<IConvertSourceSummaryService<QuareVel.Algo3I.Contracts.Model.Algo3IDeviceSynchronizationSummary, MessageHubSummaryEntity>, Algo3iDeviceSynchronizationSummaryConverterService>();

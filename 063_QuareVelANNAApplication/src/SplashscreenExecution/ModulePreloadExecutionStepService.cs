@@ -17,6 +17,8 @@ using QuareVel.ANNA.Modules.Contracts.PersonalSetting.View;
 using QuareVel.ANNA.Modules.Contracts.PersonalSetting.ViewModel;
 using QuareVel.ANNA.Modules.Contracts.SiteAndFacility.ViewModels;
 using QuareVel.ANNA.Modules.Contracts.SiteAndFacility.Views;
+using QuareVel.ANNA.Modules.Contracts.SiteAndFacility.Views.Settings;
+using QuareVel.ANNA.Modules.Contracts.SiteAndFacility.ViewModels.Settings;
 using QuareVel.ANNA.Modules.Contracts.SystemConfiguration.View;
 using QuareVel.ANNA.Modules.Contracts.SystemConfiguration.ViewModel;
 using QuareVel.ANNA.Modules.Contracts.UserAndProfile.ViewModels;
@@ -77,7 +79,7 @@ internal class ModulePreloadExecutionStepService : BasePreloadExecutionStepServi
         (typeof(ISiteListView), null),
         (typeof(IFacilityListView), null),
         (typeof(ILocationListView), null),
-        (typeof(ISiteFacilityConfigView), null),
+        (typeof(ISiteFacilitySettingsView), null),
 
         (typeof(IDataExchangePresetListView), null),
 
@@ -122,7 +124,7 @@ internal class ModulePreloadExecutionStepService : BasePreloadExecutionStepServi
         (typeof(ISiteListViewModel), null),
         (typeof(IFacilityListViewModel), null),
         (typeof(ILocationListViewModel), null),
-        (typeof(ISiteFacilityConfigViewModel), null),
+        (typeof(ISiteFacilitySettingsViewModel), null),
 
         (typeof(IDataExchangePresetListViewModel), null),
 

@@ -11,8 +11,7 @@ using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
 using QuareVel.ANNA.Application.Models;
 using QuareVel.ANNA.Application.Resources;
-using QuareVel.ANNA.Application.Services;
-using QuareVel.ANNA.Dto.Model;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.Modules.Contracts;
 using QuareVel.ANNA.Modules.Contracts.Common;
 using QuareVel.ANNA.Modules.Contracts.DataExchange.ViewModels;
@@ -888,7 +887,7 @@ namespace QuareVel.ANNA.Application.ViewModels
                 .OrderBy(p => p.FavoriteTimeStamp)
                 .Select(p =>
                     new DataExchangePresetListViewItemModel(
-                        p));
+                        p, null));
 
             var execPresetIconBitmap = IconResources.Data_Exchange_Play;
             var converter = new BitmapToBitmapImageConverter();
@@ -1016,14 +1015,14 @@ namespace QuareVel.ANNA.Application.ViewModels
 
             if (connectedDeviceInformation?.Details is IDevice device)
             {
-                imageBytes = _deviceImageFactoryService.Get(device, IconImageSize.Medium2x);
+                imageBytes = _deviceImageFactoryService.Get(device, IconImageSize.ImageSize64);
             }
 
             var converter = new ByteArrayToBitmapImageConverter();
 
             var imageSource = (ImageSource)converter.Convert(imageBytes, typeof(ImageSource), null, System.Globalization.CultureInfo.InvariantCulture);
 
-            var deviceItemModel = _deviceNavigationItemModelCreationService.CreateDeviceNavigationItemModel(imageSource, deviceInformationItemModel);
+            var deviceItemModel = _deviceNavigationItemModelCreationService.CreateDeviceNavigationItemModel(imageSource, deviceInformationItemModel, null);
 
             // Key format "ModuleId_DeviceInfoId". It must match the key built in
             // OnNavigationFrameNavigating and in RemoveDeviceMenuItem. The Add throws on a

@@ -145,14 +145,14 @@ public class RecoveryConsoleViewModel : ViewModelBase, IProvideViewModelInitiali
             var passwordComplexityResult = _passwordComplexityValidationService.IsPasswordComplexitySatisfied(NewPassword);
             // Complexity is checked before the activation code, so a weak password never reaches
             // the account recovery service.
-            if (passwordComplexityResult.IsSatisfied == false)
+            if (passwordComplexityResult.ComplexityRulesFulfilled == false)
             {
                 // The complexity result only carries a message id; the text comes from the first
                 // provider of the user management category, and with no such provider the generic
                 // failure message is shown instead.
                 var messageIdProvider = _messageIdProviderServices.FirstOrDefault(x => x.MessageCategoryId == UserManagementMessageIds.CategoryId);
 
-                var messageText = messageIdProvider?.GetMessageTextOrDefault(passwordComplexityResult.MessageId);
+                var messageText = messageIdProvider?.GetMessageTextOrDefault(passwordComplexityResult.ErrorMessageId);
 
                 if (string.IsNullOrEmpty(messageText) == false)
                 {

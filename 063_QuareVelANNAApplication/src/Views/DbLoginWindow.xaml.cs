@@ -73,7 +73,7 @@ public partial class DbLoginWindow : ThemedWindow, IDbLoginView, IDisposable
     private void OnWindowLoaded(object sender, RoutedEventArgs e)
     {
         var viewModelInitialization = this.DataContext as IProvideViewModelInitialization;
-        viewModelInitialization?.Initialize();
+        viewModelInitialization?.Initialize(null);
     }
 
     /// <summary>

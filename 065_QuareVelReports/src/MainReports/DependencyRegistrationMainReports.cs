@@ -1,5 +1,4 @@
 using QuareVel.IoC.Contracts.Services;
-using QuareVel.Reports.MainReports.PatientAudiogramReport;
 using QuareVel.Reports.MainReports.PatientDetailReport;
 using QuareVel.Reports.MainReports.PatientImmittanceReport;
 using QuareVel.Reports.MainReports.PatientTestsSideBySide;
@@ -31,9 +30,6 @@ namespace QuareVel.Reports.MainReports
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<PatientDetailReportLetter, PatientDetailReportLetter>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<PatientDetailReportViewModel, PatientDetailReportViewModel>();
 
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<AudiogramReportA4, AudiogramReportA4>();
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<AudiogramReportLetter, AudiogramReportLetter>();
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<AudiogramReportViewModel, AudiogramReportViewModel>();
 
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ImmittanceReportA4, ImmittanceReportA4>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ImmittanceReportLetter, ImmittanceReportLetter>();
@@ -50,25 +46,22 @@ namespace QuareVel.Reports.MainReports
         /// </summary>
         public static void RegisterDiagnosticReports(ITypeRegistrationService typeRegistrationService)
         {
-            // Each key (A4, Default, LetterUs) gets all four reports, so every report can be found
+            // Each key (A4, Default, Letter) gets all three reports, so every report can be found
             // for any of the three formats.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientDetailReportA4>(ReportPaperFormat.A4);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientTestsSideBySideReportA4>(ReportPaperFormat.A4);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, AudiogramReportA4>(ReportPaperFormat.A4);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, ImmittanceReportA4>(ReportPaperFormat.A4);
 
             // Default resolves to the A4 classes, so the A4 layout is what prints when no paper
             // format is chosen.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientDetailReportA4>(ReportPaperFormat.Default);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientTestsSideBySideReportA4>(ReportPaperFormat.Default);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, AudiogramReportA4>(ReportPaperFormat.Default);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, ImmittanceReportA4>(ReportPaperFormat.Default);
 
-            // LetterUs is the only key that maps to the Letter classes.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientDetailReportLetter>(ReportPaperFormat.LetterUs);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientTestsSideBySideReportLetter>(ReportPaperFormat.LetterUs);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, AudiogramReportLetter>(ReportPaperFormat.LetterUs);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, ImmittanceReportLetter>(ReportPaperFormat.LetterUs);
+            // Letter is the only key that maps to the Letter classes.
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientDetailReportLetter>(ReportPaperFormat.Letter);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, PatientTestsSideBySideReportLetter>(ReportPaperFormat.Letter);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideReportService, ImmittanceReportLetter>(ReportPaperFormat.Letter);
         }
     }
 }

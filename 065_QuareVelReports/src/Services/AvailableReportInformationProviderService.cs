@@ -6,6 +6,7 @@ using QuareVel.IoC.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserInterface.Contracts.Reports.Services;
 using QuareVel.UserInterface.Model.Reports;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 
 namespace QuareVel.Reports.Services
 {

@@ -15,6 +15,8 @@ using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
 using QuareVel.UserInterface.SubReports.WithDevExpress.AudiologyTests.Common;
 using QuareVel.UserInterface.SubReports.WithDevExpress.Comments.TestComments;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.Reports.Services
 {
@@ -105,7 +107,7 @@ namespace QuareVel.Reports.Services
                 // content type and the paper format.
                 var subReportInformation = new SubReportInformation
                 {
-                    PaperFormat = paperFormat, PageConsumption = SubReportPageConsumption.HalfSinglePage, ContentType = SubReportContentType.PatientDataTestInformation,
+                    PaperFormat = paperFormat, PageConsumption = SubReportPageConsumption.HalfPage, ContentType = SubReportContentType.TestDetail,
                     DetailReportSignature = testInformation.DetailTestTypeSignature
                 };
                 // A missing sub report for one test is logged and skipped, so the remaining tests
@@ -128,7 +130,7 @@ namespace QuareVel.Reports.Services
                 // report and to its comments sub report, so all three show the same test.
                 ReportParameterSet reportParameterSet = new ReportParameterSet();
                 reportParameterSet.Add(_reportParameterCreationService.Create(Signatures.ReportParameterAudiologyTestInformation, audiologyTestInformation));
-                reportParameterSet.Add(_reportParameterCreationService.Create(Signatures.ReportParameterTestDetailId, testInformation.Id));
+                reportParameterSet.Add(_reportParameterCreationService.Create(Signatures.ReportParameterTestDetailId, audiologyTestInformation.TestDetailId));
                 reportParameterSet.Add(_reportParameterCreationService.Create(Signatures.ReportParameterTestDetailInformation, testInformation));
                 // The legend is printed only for ASSR tests.
                 reportParameterSet.Add(_reportParameterCreationService.Create(Signatures.ReportParameterPrintLegend, testInformation.DetailTestTypeSignature == Signatures.TestAssr));
@@ -142,7 +144,7 @@ namespace QuareVel.Reports.Services
                 if(_typeResolverService.Resolve(subReport) is XtraReport defaultSubReport)
                 {
                     testMainReport.AppendSubReport(defaultSubReport, reportParameterSet,
-                        ReportContentPosition.Title);
+                        ReportContentPosition.ReportHeader);
                 }
 
                 // The comment sub report is chosen the same way: A4, otherwise Letter.
@@ -152,14 +154,11 @@ namespace QuareVel.Reports.Services
                 if(_typeResolverService.Resolve(subReportPrintComments) is XtraReport printComments)
                 {
                     testMainReport.AppendSubReport(printComments, reportParameterSet,
-                        ReportContentPosition.AtStart);
+                        ReportContentPosition.Detail);
                 }
 
-                // The first test that is actually added omits its title, and every later one
-                // includes it. The flag is set only after a test reaches the root report, so
-                // skipped tests do not count.
-                rootReport.AppendSubReport(testMainReport, reportParameterSet, ReportContentPosition.AtStart,
-                    includeTitle: somethingRendered);
+                // Each test that is actually added goes into the root report's detail band.
+                rootReport.AppendSubReport(testMainReport, reportParameterSet, ReportContentPosition.Detail);
                 somethingRendered = true;
             }
         }

@@ -12,6 +12,8 @@ using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.Model.Reports.SubReports;
 using QuareVel.UserInterface.Reports.DevExpress.Extensions;
 using QuareVel.UserInterface.SubReports.WithDevExpress;
+using SubReportInformation = QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation;
+using SubReportPageConsumption = QuareVel.UserInterface.Model.Reports.SubReports.SubReportPageConsumption;
 
 namespace QuareVel.Reports.Services
 {
@@ -52,7 +54,7 @@ namespace QuareVel.Reports.Services
         /// or
         /// testDictionary
         /// </exception>
-        public void Append(XtraReport rootReport, Dictionary<AudiologyTestInformation, IAsagTestInformation> testDictionary, ReportPaperFormat paperFormat)
+        public void Append(XtraReport rootReport, Dictionary<AudiologyTestInformation, IJalrovexTestInformation> testDictionary, ReportPaperFormat paperFormat)
         {
             if(rootReport == null)
             {
@@ -138,7 +140,7 @@ namespace QuareVel.Reports.Services
                 {
                     var subReportInformation = new SubReportInformation
                     {
-                        PaperFormat = paperFormat, PageConsumption = SubReportPageConsumption.FullSinglePage, ContentType = SubReportContentType.PatientDataTestInformation,
+                        PaperFormat = paperFormat, PageConsumption = SubReportPageConsumption.FullPage, ContentType = SubReportContentType.TestDetail,
                         DetailReportSignature = testTypeSignature.Value
                     };
                     // A test whose sub report cannot be created is left off without logging.
@@ -179,7 +181,7 @@ namespace QuareVel.Reports.Services
                                 topOffset = rootOffsetRight;
                                 nextLeftOffsetX = 0;
                                 break;
-                            case TestObject.BinauralNotRelated:
+                            case TestObject.BothEars:
                                 // Binaural tests first align both columns, then step both by 50,
                                 // taking a row across both. Example: left 50 and right 0 give 100
                                 // for both.
@@ -191,7 +193,7 @@ namespace QuareVel.Reports.Services
                                 topOffset += Math.Max(rootOffsetLeft, rootOffsetRight);
                                 // Stenger tests span 625 from x 0. Other binaural tests start at
                                 // half the column width.
-                                if(at.ETestType == TestType.Stenger)
+                                if(Enum.GetName(typeof(TestType), at.ETestType) == "Stenger")
                                 {
                                     nextLeftOffsetX = 0;
                                     subreport.WidthF = 625;
@@ -222,7 +224,7 @@ namespace QuareVel.Reports.Services
             ret.Bands.Add(detailReportBand);
 
             // add sub report to place
-            rootReport.AppendSubReport(ret);
+            rootReport.AppendSubReport(ret, null, ReportContentPosition.Detail);
         }
     }
 }

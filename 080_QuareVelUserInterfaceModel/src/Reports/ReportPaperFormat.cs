@@ -19,5 +19,10 @@ namespace QuareVel.UserInterface.Model.Reports
         /// The A5 paper format.
         /// </summary>
         A5,
+
+        /// <summary>
+        /// No paper format chosen; reports registered under it use their A4 layout.
+        /// </summary>
+        Default,
     }
 }

@@ -91,6 +91,8 @@ internal static class DependencyRegistrationAudiologyTestManagement
         // with the same key shapes as those loops.
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailInformationService, AsagTestDetailInformationProviderService>(TestTypeSignatures.TestAlgoAbrScreening);
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestInstrumentInformationService, AsagTestDeviceInformationProviderService>(TestTypeSignatures.TestAlgoAbrScreening);
+        // Unkeyed, for the reports' common test information, which reads the instrument of any test.
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestInstrumentInformationService, AsagTestDeviceInformationProviderService>();
 
         #endregion Generic
 

@@ -13,9 +13,10 @@ internal static class DependencyRegistrationTransducerManagement
         if (typeRegistrationService == null)
             throw new ArgumentNullException(nameof(typeRegistrationService));
 
-        // The ASAG provider registered here also implements the general transducer information
-        // contract, but is registered only under the ASAG interface.
+        // The ASAG provider registered here also serves the general transducer information
+        // contract that the reports' test headers ask for.
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsagTransducerInformationService, AsagTransducerInformationProviderService>();
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<QuareVel.TransducerManagement.IProvideTransducerInformationService, AsagTransducerInformationProviderService>();
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTransducerDetailInformationService, TransducerDetailInformationProviderService>();
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideGenericTransducerInformationService, GenericTransducerInformationProviderService>();
 

@@ -142,8 +142,9 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                         else
                         {
                             _logger.Debug($"Computing hash for file \"{additionalFile.FileName}\" took {stopWatch.ElapsedMilliseconds:N0} ms");
-                            // The hash bytes are read from offset 0 of the reply.
-                            additionalFile.FileHash = _convertFlashToPcDataValueService.ToUInt8Array(getDirectoryFilesCommand.ReceivedPayloadData.ToArray(), 0);
+                            // The whole reply is the hash.
+                            var fileHash = getDirectoryFilesCommand.ReceivedPayloadData.ToArray();
+                            additionalFile.FileHash = _convertFlashToPcDataValueService.ToUInt8Array(fileHash, fileHash.Length);
                         }
                     }
                     // A total of 90000 ms logs as "1.5 minutes".

@@ -14,7 +14,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Model;
 /// its Identifier. MaxLength is the column width, so a value must fit it, for example eight
 /// characters for a yyyyMMdd date.
 /// </summary>
-[DataExchangeRecord(DataExchangeSystem.HiTrackCsv)]
+[DataExchangeRecord(DataExchangeSystem.HiTrack)]
 public class HiTrackTest
 {
     [DataExchangeColumn(Identifier = "CMID", MaxLength = 15)]

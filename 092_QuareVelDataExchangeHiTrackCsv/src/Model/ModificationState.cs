@@ -6,6 +6,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Model;
 public enum ModificationState
 {
     Unchanged,
+    NotModified = Unchanged,
     Modified,
     Created
 }

@@ -92,9 +92,9 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services
                     // broken export.
                     if (isExportGoodOrNotApplicable)
                     {
-                        // forceFailOnImportIssues is false, so only a WithErrors import summary
-                        // counts as failure here.
-                        var importResult = await _hiTrackImportService.ImportAsync(setting, messageContainerSourceId, forceFailOnImportIssues: false, cancellationToken);
+                        // skipAlreadyImportedFiles is false, so a run started by hand imports every
+                        // file again; only a WithErrors import summary counts as failure here.
+                        var importResult = await _hiTrackImportService.ImportAsync(setting, messageContainerSourceId, skipAlreadyImportedFiles: false, cancellationToken);
                         importGood = importResult.Summary != HiTrackDataExchangeSummary.WithErrors;
                     }
                     else
@@ -121,7 +121,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services
                 // Runs on every path, so the container is always finalized, even after an early
                 // return or an exception.
                 HiTrackDataExchangeSummary summary = good ? HiTrackDataExchangeSummary.Ok : HiTrackDataExchangeSummary.WithErrors;
-                _messagingContainerManagerService.SetSummary(messageContainerSourceId, summary, finalized: true);
+                _messagingContainerManagerService.SetSummary(messageContainerSourceId, summary, reloadDataRecommended: true);
                 _logger.Info("Finished HiTrack data exchange.");
             }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using QuareVel.Infrastructure.Mvvm.Model;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 
 namespace QuareVel.Nora.Connectivity.Model
 {

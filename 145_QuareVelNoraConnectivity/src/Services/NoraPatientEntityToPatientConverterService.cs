@@ -40,11 +40,11 @@ namespace QuareVel.Nora.Connectivity.Services
             var convertedPatient = _patientCreationService.CreatePatient(noraPatientEntity.PatientId,
                 noraPatientEntity.PatientFirstName, noraPatientEntity.PatientLastName);
 
-            // Only the contact whose relation is Self gets the birth date, gender and social
+            // Only the contact whose relation is Patient gets the birth date, gender and social
             // security number; with no such contact those fields are left unset and the patient is
             // still returned.
             var patientContact = convertedPatient?.PatientContactAssociations
-                ?.FirstOrDefault(pca => pca.RelationToPatient == ContactRelationType.Self)?.Contact;
+                ?.FirstOrDefault(pca => pca.RelationToPatient == ContactRelationType.Patient)?.Contact;
 
             if (patientContact != null)
             {

@@ -281,7 +281,7 @@ public class AbrListViewItemModel
             Level = levelList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.Level);
             AutoStart = autoStartList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AutoStart);
             AgeGroup = ageGroupOptionList.FirstOrDefault(i =>
-                i?.Value == presetConfigurationSetting.AgeGroup
+                i?.Value == (NormAreaPatientType)presetConfigurationSetting.AgeGroup
             );
             MainsFrequencyConfiguration = mainsFrequencyConfigurationList.FirstOrDefault(i =>
                 i?.Value == presetConfigurationSetting.MainsFrequencyConfiguration

@@ -405,7 +405,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.Models.Aeps
                 AbrLevel = abrLevelList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AbrLevel);
                 // Matches on the patient type of the ABR norm area, so AbrNormArea must be set
                 // whenever a configuration setting is passed.
-                AbrAgeGroup = ageGroupOptionList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AbrNormArea.PatientType);
+                AbrAgeGroup = ageGroupOptionList.FirstOrDefault(i => i?.Value == (NormAreaPatientType)presetConfigurationSetting.AbrAgeGroup);
                 AssrLevel = assrLevelList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AssrLevel);
                 // Unlike the others this uses First, so it throws InvalidOperationException when
                 // no criterion option matches the stored value instead of leaving the property

@@ -466,14 +466,14 @@ public class DeviceListViewItemModel : BindableBase, IListViewItemModel, IDataEr
 
                 // Only an empty or null value fails. A value made only of whitespace passes.
                 if (String.IsNullOrEmpty(Name.Value))
-                    Name.ValidationError = StringResources.Device_Name_LayoutItem_Label + " " + UserInterface.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                    Name.ValidationError = StringResources.Device_Name_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
             }
             else if (columnName == nameof(Serial) && Serial != null)
             {
                 Serial.ValidationError = null;
 
                 if (String.IsNullOrEmpty(Serial.Value))
-                    Serial.ValidationError = StringResources.Device_Serial_LayoutItem_Label + " " + UserInterface.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                    Serial.ValidationError = StringResources.Device_Serial_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
             }
 
             // The flag is reset only on this path. An exception above would leave forwarding

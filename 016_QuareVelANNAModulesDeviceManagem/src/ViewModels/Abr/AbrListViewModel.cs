@@ -1,3 +1,4 @@
+using DevExpress.Mvvm;
 using QuareVel.ANNA.Modules.Contracts.DeviceManagement.ViewModels;
 using QuareVel.ANNA.Modules.DeviceManagement.Models.Abr;
 using QuareVel.ANNA.Services.Contracts;
@@ -140,51 +141,51 @@ public class AbrListViewModel : ListViewModelBase<AbrListViewItemModel>, IAbrLis
         // Option lists are built once per view model and shared by every row item. A change in the
         // providers is only seen by a new view model.
         CategoryList = presetCategoryProviderService.GetCategories()
-            .Select(pc => new BindableNameValueObject<string, ushort>(pc.name, pc.id))
+            .Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1))
             .ToList();
 
         StatusList = presetStatusOptionsService.GetPresetStatusOptions()
-            .Select(pc => new BindableNameValueObject<string, bool>(pc.description, pc.status))
+            .Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1))
             .ToList();
 
         LevelList = abrLevelProviderService.GetAbrLevels()
-            .Select(pc => new BindableNameValueObject<string, ushort>(pc.description, pc.level))
+            .Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1))
             .ToList();
 
         // Sorted by the enum value, not by description, so the order stays the same across
         // languages.
         AgeGroupOptionList = ageGroupProviderService.GetAgeGroups()
-            .Select(ag => new BindableNameValueObject<string, NormAreaPatientType>(ag.description, ag.ageGroup))
+            .Select(ag => new BindableNameValueObject<string, NormAreaPatientType>(ag.Item2, ag.Item1))
             .OrderBy(i => i.Value)
             .ToList();
 
         MainsFrequencyConfigurationList = mainsFrequencyOptionsProviderService.GetMainsFrequencyOptions()
-            .Select(pc => new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration>(pc.description, pc.configuration))
+            .Select(pc => new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration>(pc.Item2, pc.Item1))
             .ToList();
 
         AutoStartList = abrAutoStartOptionService.GetAbrAutoStartOptions()
-            .Select(pc => new BindableNameValueObject<string, bool>(pc.description, pc.enabled))
+            .Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1))
             .ToList();
 
         StimulusDuringPauseList = stimulusDuringPauseOptionsProviderService.GetStimulusDuringPauseOptions()
-            .Select(pc => new BindableNameValueObject<string, bool>(pc.description, pc.enable))
+            .Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1))
             .ToList();
 
         // create preset command
         ImageSource? GetImageSource(DeviceType deviceType, uint? deviceSerial)
         {
-            var bytes = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.Small);
+            var bytes = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.ImageSize32);
             return _byteArrayToBitmapImageConverter.Convert(bytes, typeof(ImageSource), null, CultureInfo.InvariantCulture) as ImageSource;
         }
 
         var applicationSystem = applicationSystemInformationService.Get().ApplicationSystem;
 
-        // Falls back to the ANNA registration when no supported-device-types provider is
+        // Falls back to the QLink registration when no supported-device-types provider is
         // registered for the current application system. Resolve is still expected to succeed for
-        // ANNA.
+        // QLink.
         var measurementPresetSeededDeviceTypesProvider = typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem)
             ? typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem)
-            : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.ANNA);
+            : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.QLink);
 
         // populate the predefined options
         var deviceTypes = measurementPresetSeededDeviceTypesProvider?.GetSupportedDeviceTypes();
@@ -388,14 +389,14 @@ public class AbrListViewModel : ListViewModelBase<AbrListViewItemModel>, IAbrLis
         {
             // Level, auto-start, mains frequency and stimulus-during-pause must all be selected,
             // or the null-forgiving accesses throw. Age group alone defaults to
-            // NormAreaPatientType.All.
+            // NormAreaPatientType.None.
             QScreenAbrPresetConfigurationSetting? presetConfig = new QScreenAbrPresetConfigurationSetting()
             {
                 Level = selectedPresetElement.Level!.Value!.Value,
                 AutoStart = selectedPresetElement.AutoStart!.Value!.Value,
                 MainsFrequencyConfiguration = selectedPresetElement.MainsFrequencyConfiguration!.Value!.Value,
                 StimulusDuringPause = selectedPresetElement.StimulusDuringPause!.Value!.Value,
-                AgeGroup = (int)(selectedPresetElement.AgeGroup?.Value?.Value ?? NormAreaPatientType.All)
+                AgeGroup = (int)(selectedPresetElement.AgeGroup?.Value?.Value ?? NormAreaPatientType.None)
             };
             configuration = _serializationProviderService.Serialize(presetConfig);
         }

@@ -176,33 +176,33 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Aeps
 
             // The option lists are built once here. Every item model gets these same instances, so
             // the combo boxes in all rows share one set of choices.
-            CategoryList = presetCategoryProviderService.GetCategories().Select(pc => new BindableNameValueObject<string, ushort>(pc.CategoryName, pc.CategoryId)).ToList();
-            StatusList = presetStatusOptionsService.GetPresetStatusOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.OptionName, pc.OptionId)).ToList();
-            AbrLevelList = abrLevelProviderService.GetAbrLevels().Select(pc => new BindableNameValueObject<string, ushort>(pc.LevelName, pc.LevelId)).ToList();
+            CategoryList = presetCategoryProviderService.GetCategories().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
+            StatusList = presetStatusOptionsService.GetPresetStatusOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1)).ToList();
+            AbrLevelList = abrLevelProviderService.GetAbrLevels().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
             // Age groups are ordered by their enum value rather than by the order the provider
             // returns them, so the drop-down order follows NormAreaPatientType.
-            AgeGroupOptionList = ageGroupProviderService.GetAgeGroups().Select(ag => new BindableNameValueObject<string, NormAreaPatientType>(ag.AgeGroupName, ag.AgeGroupId)).OrderBy(i => i.Value).ToList();
-            AssrLevelList = assrLevelOptionProviderService.GetAssrLevels().Select(pc => new BindableNameValueObject<string, ushort>(pc.LevelName, pc.LevelId)).ToList();
-            PassCriterionOptionList = assrPassCriterionOptionService.GetAssrPassCriterionOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.OptionName, pc.OptionId)).ToList();
-            AutoStartList = assrAutoStartOptionService.GetAssrAutoStartOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.OptionName, pc.OptionId)).ToList();
-            MainsFrequencyConfigurationList = mainsFrequencyOptionsProviderService.GetMainsFrequencyOptions().Select(pc => new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration>(pc.OptionName, pc.OptionId)).ToList();
-            StimulusDuringPauseList = stimulusDuringPauseOptionsProviderService.GetStimulusDuringPauseOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.OptionName, pc.OptionId)).ToList();
-            MeasuringTimeOptionList = assrMeasuringTimeOptionService.GetAssrMeasuringTimeOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.OptionName, pc.OptionId)).ToList();
+            AgeGroupOptionList = ageGroupProviderService.GetAgeGroups().Select(ag => new BindableNameValueObject<string, NormAreaPatientType>(ag.Item2, ag.Item1)).OrderBy(i => i.Value).ToList();
+            AssrLevelList = assrLevelOptionProviderService.GetAssrLevels().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
+            PassCriterionOptionList = assrPassCriterionOptionService.GetAssrPassCriterionOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
+            AutoStartList = assrAutoStartOptionService.GetAssrAutoStartOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1)).ToList();
+            MainsFrequencyConfigurationList = mainsFrequencyOptionsProviderService.GetMainsFrequencyOptions().Select(pc => new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration>(pc.Item2, pc.Item1)).ToList();
+            StimulusDuringPauseList = stimulusDuringPauseOptionsProviderService.GetStimulusDuringPauseOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1)).ToList();
+            MeasuringTimeOptionList = assrMeasuringTimeOptionService.GetAssrMeasuringTimeOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
 
             // Loads the device image as bytes and converts them to an ImageSource for the ribbon
             // glyph. A null serial asks for the generic image of the device type.
             ImageSource GetImageSource(DeviceType deviceType, uint? deviceSerial)
             {
-                var bytes = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.Default);
+                var bytes = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.ImageSize32);
                 return (ImageSource)_byteArrayToBitmapImageConverter.Convert(bytes, typeof(ImageSource), null, System.Globalization.CultureInfo.InvariantCulture);
             }
 
             // fill list with preset types
             var applicationSystem = applicationSystemInformationService.Get().ApplicationSystem;
             // Resolves the seeder registered for the running application system and falls back to
-            // the Core registration when none exists, so every application system gets a list of
+            // the QLink registration when none exists, so every application system gets a list of
             // preset types to offer.
-            var measurementPresetSeeder = typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem) ? typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem) : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.Core);
+            var measurementPresetSeeder = typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem) ? typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem) : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.QLink);
             // A null seeder or a null device type list leaves PresetTypes empty, which means the
             // ribbon offers no add buttons.
             var supportedDeviceTypes = measurementPresetSeeder?.GetSupportedDeviceTypes();
@@ -298,7 +298,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Aeps
             // Only this device type gets a configuration object with defaults. For other device
             // types the item model receives null.
             QScreenAepsPresetConfigurationSetting presetConfigurationSetting = null;
-            if (deviceType == DeviceType.PathAepsquatroPlusDevice)
+            if (deviceType == DeviceType.QScreen)
             {
                 presetConfigurationSetting = new QScreenAepsPresetConfigurationSetting();
             }
@@ -361,7 +361,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Aeps
 
             // For this device type every option except the age group must have a selection. The
             // age group falls back to the default enum value when nothing is chosen.
-            if ((DeviceType)selectedPresetElement.DeviceType == DeviceType.PathAepsquatroPlusDevice)
+            if ((DeviceType)selectedPresetElement.DeviceType == DeviceType.QScreen)
             {
                 var presetConfigurationSetting = new QScreenAepsPresetConfigurationSetting
                 {

@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Mvvm;
-using QuareVel.ANNA.Mapping;
-using QuareVel.ANNA.Model.Platform.QScreen.MeasurementPreset.Assr;
 using QuareVel.ANNA.Modules.Contracts.DeviceManagement.ViewModels;
 using QuareVel.ANNA.Modules.DeviceManagement.Models.Assr;
 using QuareVel.ANNA.Services.Contracts;
@@ -15,7 +13,6 @@ using QuareVel.ANNA.Services.Contracts.InstrumentManagement.MeasurementPresetSee
 using QuareVel.ANNA.UserInterface.Converters;
 using QuareVel.ANNA.UserInterface.Models;
 using QuareVel.ANNA.UserInterface.ViewModels;
-using QuareVel.ANNA.UserInterface.Wpf.AttachedProperties;
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement.Assr;
 using QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement.Common;
@@ -193,26 +190,26 @@ public class AssrListViewModel : ListViewModelBase<AssrListViewItemModel>, IAssr
         // The option lists are built once here, and the same instances are handed to every row
         // model, both loaded and added. Changing the options later would not reach rows that
         // already exist.
-        CategoryList = presetCategoryProviderService.GetCategories().Select(pc => new BindableNameValueObject<string, ushort>(pc.Value, pc.Id)).ToList();
-        StatusList = presetStatusOptionsService.GetPresetStatusOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Text, pc.Value)).ToList();
+        CategoryList = presetCategoryProviderService.GetCategories().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
+        StatusList = presetStatusOptionsService.GetPresetStatusOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1)).ToList();
         LevelList = assrLevelOptionProviderService.GetAssrLevels().Select(pc => new BindableNameValueObject<string, ushort>(pc.Text, pc.Value)).ToList();
-        PassCriterionOptionList = assrPassCriterionOptionService.GetAssrPassCriterionOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.Text, pc.Value)).ToList();
+        PassCriterionOptionList = assrPassCriterionOptionService.GetAssrPassCriterionOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
         AutoStartList = assrAutoStartOptionService.GetAssrAutoStartOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Text, pc.Value)).ToList();
-        MainsFrequencyConfigurationList = mainsFrequencyOptionsProviderService.GetMainsFrequencyOptions().Select(pc => new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration>(pc.Text, pc.Value)).ToList();
-        StimulusDuringPauseList = stimulusDuringPauseOptionsProviderService.GetStimulusDuringPauseOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Text, pc.Value)).ToList();
-        MeasuringTimeOptionList = assrMeasuringTimeOptionService.GetAssrMeasuringTimeOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.Text, pc.Value)).ToList();
+        MainsFrequencyConfigurationList = mainsFrequencyOptionsProviderService.GetMainsFrequencyOptions().Select(pc => new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration>(pc.Item2, pc.Item1)).ToList();
+        StimulusDuringPauseList = stimulusDuringPauseOptionsProviderService.GetStimulusDuringPauseOptions().Select(pc => new BindableNameValueObject<string, bool>(pc.Item2, pc.Item1)).ToList();
+        MeasuringTimeOptionList = assrMeasuringTimeOptionService.GetAssrMeasuringTimeOptions().Select(pc => new BindableNameValueObject<string, ushort>(pc.Item2, pc.Item1)).ToList();
 
         // Ribbon glyphs are resolved per device type without a serial, at 32x32 pixels, and
         // converted from bytes to an ImageSource.
         ImageSource GetImageSource(DeviceType deviceType, uint? deviceSerial)
         {
-            var imageSource = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.Size32X32Pixels);
+            var imageSource = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.ImageSize32);
             return (ImageSource)_byteArrayToBitmapImageConverter.Convert(imageSource, typeof(ImageSource), null, System.Globalization.CultureInfo.InvariantCulture);
         }
 
 
         // The device-type provider is resolved for the running application system. When none is
-        // registered for it, the QUEST provider is used instead.
+        // registered for it, the QLink provider is used instead.
         var applicationSystem = applicationSystemInformationService.Get().ApplicationSystem;
         IProvideSupportedMeasurementPresetDeviceTypesService measurementSeedingProviderService;
         if (typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(applicationSystem))
@@ -221,7 +218,7 @@ public class AssrListViewModel : ListViewModelBase<AssrListViewItemModel>, IAssr
         }
         else
         {
-            measurementSeedingProviderService = typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.QUEST);
+            measurementSeedingProviderService = typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.QLink);
         }
 
         var deviceTypes = measurementSeedingProviderService.GetSupportedDeviceTypes();
@@ -297,7 +294,7 @@ public class AssrListViewModel : ListViewModelBase<AssrListViewItemModel>, IAssr
         // Only QAmplified gets a configuration up front, with pass criterion 3 preselected. Other
         // device types start with a null configuration, which matches SaveChangesAsync storing no
         // blob for them.
-        if (deviceType == DeviceType.QAmplified)
+        if (deviceType == DeviceType.QScreen)
         {
             configurationSetting = new QScreenAssrPresetConfigurationSetting { PassCriterion = 3 };
         }
@@ -417,7 +414,7 @@ public class AssrListViewModel : ListViewModelBase<AssrListViewItemModel>, IAssr
         string configurationBlob = null;
         // Only QAmplified presets carry a serialized configuration. For every other device type
         // the blob is stored as null.
-        if (selectedPresetElement.DeviceType == DeviceType.QAmplified)
+        if (selectedPresetElement.DeviceType == DeviceType.QScreen)
         {
             // Each `!.Value` throws if that choice has no selection. A QAmplified row therefore
             // needs level, auto start, mains frequency, stimulus during pause, pass criterion and

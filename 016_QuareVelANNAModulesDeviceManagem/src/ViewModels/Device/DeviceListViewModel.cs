@@ -16,7 +16,6 @@ using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.ApplicationManagement.Model;
 using QuareVel.JALROVEX.DeviceServices.Contracts.DeviceManagement;
 using QuareVel.JALROVEX.Model.DeviceManagement;
-using QuareVel.JALROVEX.Model.ProfileManagement;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Dto;
 using QuareVel.Dto.InstrumentManagement;
@@ -188,7 +187,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
 
             // Both platform flags are fixed once per view model from the application system.
             // Refresh does not recompute them.
-            ShowAlgo7IRelatedPlatformSettings = _applicationDevicePlatformMappingService.GetPlatforms(applicationSystem).Contains(ApplicationDevicePlatform.Algo);
+            ShowAlgo7IRelatedPlatformSettings = _applicationDevicePlatformMappingService.GetPlatforms(applicationSystem).Contains(ApplicationDevicePlatform.Algo7i);
             ShowQScreenRelatedPlatformSettings = _applicationDevicePlatformMappingService.GetPlatforms(applicationSystem).Contains(ApplicationDevicePlatform.QScreen);
 
             // The handler triggers a refresh whenever a message source summary is set. Dispose
@@ -223,12 +222,12 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
                     new BindableNameValueObject<string, OpenSessionConceptType>
                     {
                         Name = StringResources.OpenSessionConceptType_ForceResumeAndAssignOpenTestToPatient,
-                        Value = OpenSessionConceptType.ForceResumeAndAssignOpenTestToPatient
+                        Value = OpenSessionConceptType.AssignPatient
                     },
                     new BindableNameValueObject<string, OpenSessionConceptType>
                     {
                         Name = StringResources.OpenSessionConceptType_AssignOpenTestToSessionPatient,
-                        Value = OpenSessionConceptType.AssignOpenTestToSessionPatient
+                        Value = OpenSessionConceptType.SaveAsSessionPatient
                     }
                 };
 
@@ -244,8 +243,8 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
                 var deletions = new List<BindableNameValueObject<string, InstrumentDataDeletionRule>>();
                 deletions.AddRange(new[]
                 {
-                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_Manual_ComboBox_Item, Value = InstrumentDataDeletionRule.Manually },
-                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_AfterSuccessfulDownload_ComboBox_Item, Value = InstrumentDataDeletionRule.AfterSuccessfulDownload },
+                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_Manual_ComboBox_Item, Value = InstrumentDataDeletionRule.Manual },
+                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_AfterSuccessfulDownload_ComboBox_Item, Value = InstrumentDataDeletionRule.AfterSuccessfullDownload },
                 });
 
                 Deletions = deletions;
@@ -253,9 +252,9 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
                 var mainsFrequencies = new List<BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>>();
                 mainsFrequencies.AddRange(new[]
                 {
-                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "Auto", Value = InstrumentMainsFrequencyConfiguration.Automatic},
-                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "50 Hz", Value = InstrumentMainsFrequencyConfiguration.FiftyHertz},
-                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "60 Hz", Value = InstrumentMainsFrequencyConfiguration.SixtyHertz},
+                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "Auto", Value = InstrumentMainsFrequencyConfiguration.Auto},
+                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "50 Hz", Value = InstrumentMainsFrequencyConfiguration.FiftyHz},
+                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "60 Hz", Value = InstrumentMainsFrequencyConfiguration.SixtyHz},
                 });
                 MainsFrequencies = mainsFrequencies;
 
@@ -595,12 +594,12 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
                     new BindableNameValueObject<string, OpenSessionConceptType>
                     {
                         Name = StringResources.OpenSessionConceptType_ForceResumeAndAssignOpenTestToPatient,
-                        Value = OpenSessionConceptType.ForceResumeAndAssignOpenTestToPatient
+                        Value = OpenSessionConceptType.AssignPatient
                     },
                     new BindableNameValueObject<string, OpenSessionConceptType>
                     {
                         Name = StringResources.OpenSessionConceptType_AssignOpenTestToSessionPatient,
-                        Value = OpenSessionConceptType.AssignOpenTestToSessionPatient
+                        Value = OpenSessionConceptType.SaveAsSessionPatient
                     }
                 };
 
@@ -616,8 +615,8 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
                 var deletions = new List<BindableNameValueObject<string, InstrumentDataDeletionRule>>();
                 deletions.AddRange(new[]
                 {
-                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_Manual_ComboBox_Item, Value = InstrumentDataDeletionRule.Manually },
-                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_AfterSuccessfulDownload_ComboBox_Item, Value = InstrumentDataDeletionRule.AfterSuccessfulDownload },
+                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_Manual_ComboBox_Item, Value = InstrumentDataDeletionRule.Manual },
+                    new BindableNameValueObject<string, InstrumentDataDeletionRule>{ Name = StringResources.Device_AfterSuccessfulDownload_ComboBox_Item, Value = InstrumentDataDeletionRule.AfterSuccessfullDownload },
                 });
 
                 Deletions = deletions;

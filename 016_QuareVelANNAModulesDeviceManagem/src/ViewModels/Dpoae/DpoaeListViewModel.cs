@@ -24,7 +24,6 @@ using QuareVel.IoC.Contracts.Services;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
 using QuareVel.Serialization.Contracts.Services;
-using QuareVel.UserInterface.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset.Dpoae;
 using System.Windows.Media;
@@ -231,7 +230,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 
 			ImageSource GetImageSource(DeviceType deviceType, uint? deviceSerial)
 			{
-				byte[] imageBlob = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize._16x16);
+				byte[] imageBlob = _instrumentImageProvider.GetByDeviceType(deviceType, deviceSerial, IconImageSize.ImageSize32);
 				return (ImageSource)_byteArrayToBitmapImageConverter.Convert(imageBlob, typeof(ImageSource), null, System.Globalization.CultureInfo.InvariantCulture);
 			}
 
@@ -318,22 +317,22 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 				new BindableNameValueObject<string, MinLevelValues>
 				{
 					Name = $"0 {StringResources.AbrDpoaeListViewModel_AbrDpoaeListViewModel_dB}",
-					Value = MinLevelValues.dB0
+					Value = MinLevelValues.Zero
 				},
 				new BindableNameValueObject<string, MinLevelValues>
 				{
 					Name = $"-5 {StringResources.AbrDpoaeListViewModel_AbrDpoaeListViewModel_dB}",
-					Value = MinLevelValues.MinusdB5
+					Value = MinLevelValues.Minus5
 				},
 				new BindableNameValueObject<string, MinLevelValues>
 				{
 					Name = $"-10 {StringResources.AbrDpoaeListViewModel_AbrDpoaeListViewModel_dB}",
-					Value = MinLevelValues.MinusdB10
+					Value = MinLevelValues.Minus10
 				},
 				new BindableNameValueObject<string, MinLevelValues>
 				{
 					Name = $"-15 {StringResources.AbrDpoaeListViewModel_AbrDpoaeListViewModel_dB}",
-					Value = MinLevelValues.MinusdB15
+					Value = MinLevelValues.Minus15
 				}
 			});
 			MinLevelList = minLevelList;
@@ -359,8 +358,8 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			SnrList = snrList;
 			ApplicationSystem system = applicationSystemInformationService.Get().ApplicationSystem;
 			// The provider for the current application system is used if one is registered.
-			// Otherwise the Anna provider is the fallback.
-			IProvideSupportedMeasurementPresetDeviceTypesService supportedMeasurementPresetDeviceTypesService = typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(system) ? typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(system) : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.Anna);
+			// Otherwise the QLink provider is the fallback.
+			IProvideSupportedMeasurementPresetDeviceTypesService supportedMeasurementPresetDeviceTypesService = typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(system) ? typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(system) : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.QLink);
 			IEnumerable<DeviceType> enumerable = supportedMeasurementPresetDeviceTypesService.GetSupportedDeviceTypes();
 			List<RibbonBarButtonItem> presetsList = new List<RibbonBarButtonItem>();
 			foreach (DeviceType item in enumerable)
@@ -467,7 +466,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			{
 				qScreenConfigurationSettings = new QScreenDpoaePresetConfigurationSetting();
 			}
-			DpoaeListViewItemModel presetListItemModel = new DpoaeListViewItemModel(_enumerableService, presetEntity, qScreenConfigurationSettings, _instrumentImageProvider, CategoryList, L2List, L1List, FrequencyList, AutoStopList, MinLevelList, SnrList, RetestFrequenciesOptionList, StatusList, isNewItem: true);
+			DpoaeListViewItemModel presetListItemModel = new DpoaeListViewItemModel(_enumerableService, presetEntity, qScreenConfigurationSettings, _instrumentImageProvider, CategoryList, L2List, L1List, FrequencyList, AutoStopList, MinLevelList, SnrList, RetestFrequenciesOptionList, StatusList, isNew: true);
 			// Union also removes duplicates by equality, and the fresh Guid keeps the new item
 			// distinct from every loaded one.
 			IEnumerable<DpoaeListViewItemModel> items = base.Data.Union(new DpoaeListViewItemModel[1] { presetListItemModel });
@@ -642,7 +641,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			// Every stored blob is deserialized, including a null blob saved for other device
 			// types. How that case is handled depends on the deserializer.
 			QScreenDpoaePresetConfigurationSetting dpoaeSettings = _deserializationProviderService.Deserialize<QScreenDpoaePresetConfigurationSetting>(preset.ConfigurationBlob);
-			return new DpoaeListViewItemModel(_enumerableService, preset, dpoaeSettings, _instrumentImageProvider, CategoryList, L2List, L1List, FrequencyList, AutoStopList, MinLevelList, SnrList, RetestFrequenciesOptionList, StatusList, isNewItem: false);
+			return new DpoaeListViewItemModel(_enumerableService, preset, dpoaeSettings, _instrumentImageProvider, CategoryList, L2List, L1List, FrequencyList, AutoStopList, MinLevelList, SnrList, RetestFrequenciesOptionList, StatusList, isNew: false);
 		}
 
 	}

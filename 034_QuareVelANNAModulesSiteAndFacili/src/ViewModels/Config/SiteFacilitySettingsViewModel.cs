@@ -1,3 +1,4 @@
+  using DevExpress.Mvvm;
   using QuareVel.ANNA.Modules.Contracts.SiteAndFacility.ViewModels.Settings;
   using QuareVel.ANNA.Modules.SiteAndFacility.Models.Config;
   using QuareVel.ANNA.UserInterface.Models;

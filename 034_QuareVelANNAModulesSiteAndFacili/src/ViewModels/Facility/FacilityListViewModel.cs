@@ -27,7 +27,6 @@ using QuareVel.Messaging.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services.AccessPermissions;
 using QuareVel.SiteManagement.Contracts.Services;
 using QuareVel.SiteManagement.Model;
-using QuareVel.SiteManagement.Model.Security;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserInterface.Wpf.Common;
@@ -78,7 +77,7 @@ public class FacilityListViewModel : ListViewModelBase<FacilityListViewItemModel
     protected override Guid? UserAddPermission => SiteFacilityManagementPermissions.AddAndEditFacilities;
     protected override Guid? UserDeletePermission => SiteFacilityManagementPermissions.DeleteFacilities;
 
-    public IEnumerable<Site> Sites { get => GetProperty(() => Sites); private set => SetProperty(() => Sites, value); }
+    public IEnumerable<QuareVel.SiteManagement.Model.Site> Sites { get => GetProperty(() => Sites); private set => SetProperty(() => Sites, value); }
     public IEnumerable<LocationType> Locations { get => GetProperty(() => Locations); private set => SetProperty(() => Locations, value); }
 
     /// <summary>
@@ -106,7 +105,7 @@ public class FacilityListViewModel : ListViewModelBase<FacilityListViewItemModel
                 // Null entries in the loaded list are skipped and get no location types.
                 if (item is null) continue;
 
-                item.LocationTypeIds = (await _loadFacilityLocationTypeAssociationListService.LoadAsync((Guid)item.Id, false))
+                item.LocationTypeIds = (await _loadFacilityLocationTypeAssociationListService.LoadAsync((Guid)item.Id, false, cancellationToken))
                     .Select(d => d.LocationTypeId).ToObservableCollection();
             };
 

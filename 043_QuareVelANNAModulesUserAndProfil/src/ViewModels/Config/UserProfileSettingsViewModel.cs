@@ -234,7 +234,7 @@ public class UserProfileSettingsViewModel
             // the selected option ends up null too.
             if (UseDefaultPatientDataLoadOptions)
             {
-                defaultPatientDataLoadOptions = _patientDataLoadOptionsProviderService.GetOptions().Select(o => new BindableCheckListObject<DataLoadOption>(o.displayName, o.value)).ToList();
+                defaultPatientDataLoadOptions = _patientDataLoadOptionsProviderService.GetOptions().Select(o => new BindableCheckListObject<DataLoadOption>(o.optionToDisplay, o.value)).ToList();
             }
             
             // The lock time is stored in milliseconds but edited in whole minutes. The cast drops
@@ -319,7 +319,7 @@ public class UserProfileSettingsViewModel
                 if (UseDefaultPatientDataLoadOptions)
                 {
                     updatedConfiguration.DefaultPatientDataLoadOption =
-                        selectedViewItem.DefaultPatientDataLoadOption?.Value?.Value ?? DataLoadOption.LoadAll;
+                        selectedViewItem.DefaultPatientDataLoadOption?.Value?.Value ?? DataLoadOption.AutoLoadAll;
 
                     updatedConfiguration.DefaultPatientDataLoadOptionIncludeWorklist =
                         selectedViewItem.DefaultPatientDataLoadOptionIncludeWorklist?.Value ?? true;
@@ -466,7 +466,7 @@ public class UserProfileSettingsViewModel
             // the selected option ends up null too.
             if (UseDefaultPatientDataLoadOptions)
             {
-                defaultPatientDataLoadOptions = _patientDataLoadOptionsProviderService.GetOptions().Select(o => new BindableCheckListObject<DataLoadOption>(o.displayName, o.value)).ToList();
+                defaultPatientDataLoadOptions = _patientDataLoadOptionsProviderService.GetOptions().Select(o => new BindableCheckListObject<DataLoadOption>(o.optionToDisplay, o.value)).ToList();
             }
 
             var vmItem = new UserProfileSettingsViewItemModel

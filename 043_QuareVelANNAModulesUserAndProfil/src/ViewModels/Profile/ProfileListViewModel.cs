@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.Mvvm;
-using QuareVel.ANNA.Messaging.Model;
 using QuareVel.ANNA.Modules.Contracts.UserAndProfile.ViewModels;
 using QuareVel.ANNA.Modules.UserAndProfile.Models.Profile;
 using QuareVel.ANNA.UserInterface.Models;

@@ -1,7 +1,4 @@
 using DevExpress.Mvvm;
-using QuareVel.ANNA.Infrastructure.Resources.Version0000.Model.Infrastructure.Logon;
-using QuareVel.ANNA.Infrastructure.Resources.Version0000.Model.ProfileManagement;
-using QuareVel.ANNA.Infrastructure.Resources.Version0000.Model.UserManagement;
 using QuareVel.ANNA.Modules.Contracts.UserAndProfile.ViewModels;
 using QuareVel.ANNA.Modules.UserAndProfile.Models.User;
 using QuareVel.ANNA.Services.Contracts.ApplicationManagement;
@@ -235,7 +232,7 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
 
                 Statuses = statuses;
 
-                var languages = _applicationLanguageListService.Get().Select(l => new BindableNameValueObject<string, string> { Name = l.Name, Value = l.IsoName}).ToList();
+                var languages = _applicationLanguageListService.Get().Select(l => new BindableNameValueObject<string, string> { Name = l.nativeName, Value = l.code}).ToList();
                 Languages = languages;
 
                 // An operator without a hierarchy level counts as level 0, so they can only assign
@@ -298,7 +295,7 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
 
                 _siteFacilityLookupDictionary = siteFacilityLookupDictionary;
 
-                var users = await _loadActiveUserListService.LoadAsync(cancellationToken: cancellationToken);
+                var users = await _loadActiveUserListService.LoadAsync(false, cancellationToken: cancellationToken);
                 var userItems = users.Select(u =>
                 {
                     var dbProfile = dbUserProfiles.FirstOrDefault(p => p.Id == u.ProfileId);
@@ -358,7 +355,7 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
 
                 Statuses = statuses;
 
-                var languages = _applicationLanguageListService.Get().Select(l => new BindableNameValueObject<string, string> { Name = l.Name, Value = l.IsoName }).ToList();
+                var languages = _applicationLanguageListService.Get().Select(l => new BindableNameValueObject<string, string> { Name = l.nativeName, Value = l.code }).ToList();
                 Languages = languages;
 
                 int loggedUserProfileHierarchyLevel = _userManagementSystemInformationService.AuthenticationUserInformation.UserProfileHierarchyLevel ?? 0;
@@ -376,7 +373,7 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
 
                 var userManagementMessageService = _messageInformationProviders.FirstOrDefault(x => x.MessageCategoryId == UserManagementMessageIds.CategoryId);
 
-                var activeSites = _loadSitesService.Load(showActiveOnly: true).Select(s => new BindableNameValueObject<string, Guid?>
+                var activeSites = _loadSitesService.Load(loadActiveSitesOnly: true).Select(s => new BindableNameValueObject<string, Guid?>
                 {
                     Name = s.Name,
                     Value = s.Id
@@ -406,7 +403,7 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
                 }
 
                 _siteFacilityLookupDictionary = siteFacilityLookupDictionary;
-                var users = _loadActiveUserListService.Load();
+                var users = _loadActiveUserListService.Load(false);
                 var userItems = users.Select(u =>
                 {
                     var dbProfile = dbUserProfiles.FirstOrDefault(p => p.Id == u.ProfileId);
@@ -598,12 +595,12 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
                 user.ProfileId = selectedUserElement.Profile.Value.Value;
             }
 
-            // New items are added with isUiCall set. Existing items are updated.
+            // New items are added with their password rules verified. Existing items are updated.
             var isSuccessfull = selectedUserElement.IsNew
-                ? await _saveUserService.AddUserAsync(user, isUiCall: true, cancellationToken: cancellationToken)
+                ? await _saveUserService.AddUserAsync(user, verifyPasswordRules: true, cancellationToken: cancellationToken)
                 : await _saveUserService.UpdateAsync(user, cancellationToken: cancellationToken);
             // The returned date is the one sent to the service, not a value returned by it.
-            return (isSuccessfull.success, isSuccessfull.messageId, user.Modified);
+            return (isSuccessfull.Success, isSuccessfull.ErrorMessageId, user.Modified);
         }
 
         /// <summary>

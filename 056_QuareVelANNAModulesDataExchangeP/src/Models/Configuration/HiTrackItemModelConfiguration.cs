@@ -6,16 +6,13 @@ using System.Linq.Expressions;
 using System.Text;
 using DevExpress.Mvvm;
 using JetBrains.Annotations;
-using JetBrains.Extensions;
 using QuareVel.ANNA.Modules.DataExchangePreset.Resources;
 using QuareVel.ANNA.UserInterface.Models;
-using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.ANNA.UserInterface.ViewModels.Contracts;
 using QuareVel.DataExchange.HiTrack.Csv.Contracts.Model;
 using QuareVel.Extensions;
 using QuareVel.Infrastructure;
 using QuareVel.UserManagement.Contracts.Services.Authentication.Passwords;
-using QuareVel.Wrapper;
 
 namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
 {
@@ -401,7 +398,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
                 {
                     Site.ValidationError = null;
                     if (Site.Value == Guid.Empty)
-                        Site.ValidationError = StringResources.Config_DefaultSite_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                        Site.ValidationError = StringResources.Config_DefaultSite_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
                 }
                 var importChanged = columnName == nameof(IsImportActive);
                 // The Site, Profile, Password and ImportFolder checks apply only while import is
@@ -417,7 +414,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
                         {
                             Site.ValidationError = null;
                             if(Site.Value == Guid.Empty || Site.Value is null)
-                                Site.ValidationError = StringResources.Config_DefaultSite_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;                
+                                Site.ValidationError = StringResources.Config_DefaultSite_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;                
                         }
                     }
                     if (importChanged || columnName == nameof(Profile))
@@ -426,7 +423,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
                         {
                             Profile.ValidationError = null;
                             if (Profile.Value == Guid.Empty || Profile.Value is null)
-                                Profile.ValidationError = StringResources.Config_DefaultUserProfile_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                                Profile.ValidationError = StringResources.Config_DefaultUserProfile_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
                         }
                     }
                     if (importChanged || columnName == nameof(Password))
@@ -435,7 +432,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
                         {
                             Password.ValidationError = null;
                             if (string.IsNullOrEmpty(Password.Value))
-                                Password.ValidationError = StringResources.Config_DefaultUserPassword_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                                Password.ValidationError = StringResources.Config_DefaultUserPassword_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
                         }
                     }
                     if (importChanged || columnName == nameof(ImportFolder))
@@ -444,7 +441,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
                         {
                             ImportFolder.ValidationError = null;
                             if (string.IsNullOrEmpty(ImportFolder.Value))
-                                ImportFolder.ValidationError = StringResources.Config_DefaultImportFolder_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                                ImportFolder.ValidationError = StringResources.Config_DefaultImportFolder_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
                         }
                     }
 
@@ -461,13 +458,13 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
 
                         if (string.IsNullOrWhiteSpace(Password.Value))
                         {
-                            Password.ValidationError = StringResources.Config_DefaultPassword_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
-                            Verification.ValidationError = StringResources.Config_DefaultPassword_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                            Password.ValidationError = StringResources.Config_DefaultPassword_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                            Verification.ValidationError = StringResources.Config_DefaultPassword_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
                         }
                         else if (string.CompareOrdinal(Password.Value, Verification.Value) != 0)
                         {
-                            Password.ValidationError = StringResources.Settings_Validation_PasswordConfirmDonotmatch_Text;
-                            Verification.ValidationError = StringResources.Settings_Validation_PasswordConfirmDonotmatch_Text;
+                            Password.ValidationError = UserInterface.Resources.StringResources.Settings_Validation_PasswordConfirmDonotmatch_Text;
+                            Verification.ValidationError = UserInterface.Resources.StringResources.Settings_Validation_PasswordConfirmDonotmatch_Text;
                         }
                         else if (Password.IsChanged || Verification.IsChanged)
                         {
@@ -511,7 +508,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.Models.Configuration
                     {
                         ExportFolder.ValidationError = null;
                         if (string.IsNullOrEmpty(ExportFolder.Value))
-                            ExportFolder.ValidationError = StringResources.Config_ExportFolder_LayoutItem_Label + " " + StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
+                            ExportFolder.ValidationError = StringResources.Config_ExportFolder_LayoutItem_Label + " " + UserInterface.Resources.StringResources.Settings_Validation_FieldIsInvalid_MessageBox_Text;
                     }
                 }
                 else

@@ -11,6 +11,11 @@ namespace QuareVel.Extensions
     public static class ByteExtensions
     {
         /// <summary>
+        /// The bytes of <paramref name="array1"/> followed by those of <paramref name="array2"/>.
+        /// </summary>
+        public static byte[] Merge(this byte[] array1, byte[] array2) => new Services.ByteArrayExtensionsService().Merge(array1, array2);
+
+        /// <summary>
         /// The bytes as upper-case hex digits without separators; null gives an empty string.
         /// </summary>
         public static string ToHex(this IEnumerable<byte> data)

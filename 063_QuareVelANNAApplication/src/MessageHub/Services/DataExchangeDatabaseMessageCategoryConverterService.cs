@@ -5,6 +5,7 @@ using PATH.DataExchange.Database.Model;
 
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.Messaging.Contracts.Services;
 
@@ -94,7 +95,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services
                                     IconResources.skip_48,
                                     typeof(byte[])),
 
-                            DataExchangeDatabaseMessageCategory.SkippingExistingPredefinedCommentRecord =>
+                            DataExchangeDatabaseMessageCategory.SkippingExistingPredefinedCommentAssociationRecord =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.skip_48,
                                     typeof(byte[])),
@@ -222,7 +223,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services
                             DataExchangeDatabaseMessageCategory.SkippingExistingFreeTextCommentRecord =>
                                 StringResources.DataExchangeDatabaseMessageCategory_SkippingExistingFreeTextCommentRecord,
 
-                            DataExchangeDatabaseMessageCategory.SkippingExistingPredefinedCommentRecord =>
+                            DataExchangeDatabaseMessageCategory.SkippingExistingPredefinedCommentAssociationRecord =>
                                 StringResources.DataExchangeDatabaseMessageCategory_SkippingExistingPredefinedCommentRecord,
 
                             DataExchangeDatabaseMessageCategory.SkippingExistingPatientRiskIndicatorRecord =>

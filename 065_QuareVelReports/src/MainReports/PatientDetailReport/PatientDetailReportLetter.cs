@@ -125,27 +125,27 @@ namespace QuareVel.Reports.MainReports.PatientDetailReport
         /// </summary>
         private void OnBeforePrint(object sender, CancelEventArgs e)
         {
-            _reportSetupService.ApplyWatermark(report: this);
+            _reportSetupService.ApplyWatermark(xtraReport: this);
 
-            this.AppendSubReport(report: this._patientDemographicsSubReport,
-                                 parameterSelection: this.ReportParameterSet,
-                                 contentPosition: ReportContentPosition.BelowLetterHead);
+            this.AppendSubReport(subReport: this._patientDemographicsSubReport,
+                                 reportParameterSet: this.ReportParameterSet,
+                                 reportContentPosition: ReportContentPosition.PageHeader);
 
-            this.AppendSubReport(report: this._printPreviewCommentReport,
-                                 parameterSelection: this.ReportParameterSet,
-                                 contentPosition: ReportContentPosition.BelowLetterHead);
+            this.AppendSubReport(subReport: this._printPreviewCommentReport,
+                                 reportParameterSet: this.ReportParameterSet,
+                                 reportContentPosition: ReportContentPosition.PageHeader);
 
-            this.AppendSubReport(report: this._patientDemographicsCondensedSubReport,
-                                 parameterSelection: this.ReportParameterSet,
-                                 contentPosition: ReportContentPosition.BelowWhatsWhere);
+            this.AppendSubReport(subReport: this._patientDemographicsCondensedSubReport,
+                                 reportParameterSet: this.ReportParameterSet,
+                                 reportContentPosition: ReportContentPosition.Detail);
 
-            this.AppendSubReport(report: this._commonPageFooterReport,
-                                 parameterSelection: this.ReportParameterSet,
-                                 contentPosition: ReportContentPosition.BelowCompany);
+            this.AppendSubReport(subReport: this._commonPageFooterReport,
+                                 reportParameterSet: this.ReportParameterSet,
+                                 reportContentPosition: ReportContentPosition.PageFooter);
 
             // A ReportParameterSet that is still null makes Initialize return without touching
             // Tests. In that case no test section is added.
-            this._viewModel.Initialize(parameter: this.ReportParameterSet);
+            this._viewModel.Initialize(obj: this.ReportParameterSet);
         }
 
         /// <summary>
@@ -180,8 +180,8 @@ namespace QuareVel.Reports.MainReports.PatientDetailReport
             }
 
             // Add tests to the report:
-            this._testReportCreationService.Append(report: this,
-                                                   audiologyTestDictionary: audiologyTestDictionary,
+            this._testReportCreationService.Append(rootReport: this,
+                                                   testDictionary: audiologyTestDictionary,
                                                    paperFormat: ReportPaperFormat.Letter);
         }
 
@@ -222,9 +222,9 @@ namespace QuareVel.Reports.MainReports.PatientDetailReport
             return new[]
             {
                 new ReportInformation(
-                    unique: new Guid(g: "3D37AE6E-69D1-4F29-9197-6008CB04CB22"),
-                    nameDelegate: () => "Detail Report",
-                    reportByType: typeof(PatientDetailReportLetter),
+                    id: new Guid(g: "3D37AE6E-69D1-4F29-9197-6008CB04CB22"),
+                    reportNameProvider: () => "Detail Report",
+                    type: typeof(PatientDetailReportLetter),
                     paperFormat: ReportPaperFormat.Letter)
             };
         }

@@ -51,7 +51,7 @@ namespace QuareVel.Reports.MainReports.PatientDetailReport
             // The result of TryGetComplexValue is not checked, so if the selection cannot be read,
             // the out value is assigned to Tests. That value is typically null, which clears Tests
             // and raises a change.
-            parameterSet.TryGetComplexValue(identifier: Signatures.ReportParameterSelectedAudiologyTestDictionary,
+            parameterSet.TryGetComplexValue(name: Signatures.ReportParameterSelectedAudiologyTestDictionary,
                                             value: out Dictionary<AudiologyTestInformation, ITestInformation> dictionary);
 
             this.Tests = dictionary;

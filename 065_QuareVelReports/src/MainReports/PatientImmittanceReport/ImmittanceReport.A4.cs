@@ -185,10 +185,10 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
         {
             _reportSetupService.ApplyWatermark(this);
 
-            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.UpperLeft);
-            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.UpperLeft);
-            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.UpperRight);
-            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.Footer);
+            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.Detail);
+            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.PageFooter);
 
             _viewModel.Initialize(ReportParameterSet);
         }
@@ -272,7 +272,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
 
             // TryGet leaves testTimeStampRightLabel as whatever the service sets when the lookup
             // fails. With no right-ear DPOAE that value alone becomes the cell text.
-            _staticResourceService.TryGet(TestObject.RightLabel, out string testTimeStampRightLabel);
+            _staticResourceService.TryGet(TestObject.RightEar, out string testTimeStampRightLabel);
             if (rightEarDpoaeDiagnosticTestDetail != null)
             {
                 xrCellOaeRightEarTestTimeStamp.Text = $"{testTimeStampRightLabel} {rightEarDpoaeDiagnosticTestDetail.TestTimeStamp:g}";
@@ -309,7 +309,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             }
 
             
-            _staticResourceService.TryGet(TestObject.LeftLabel, out string testTimeStampLeftLabel);
+            _staticResourceService.TryGet(TestObject.LeftEar, out string testTimeStampLeftLabel);
             if (leftEarDpoaeDiagnosticTestDetail != null)
             {
                 // In the left cell the label comes after the timestamp, whereas the right cell
@@ -381,7 +381,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             return _lazyReportInformationList.Value;
         }
         /// <summary>
-        /// Registers the same report id, name and type for both A4 and A4Portrait, so the report is
+        /// Registers the same report id, name and type for both A4 and Letter, so the report is
         /// offered in both paper formats.
         /// </summary>
         private static IEnumerable<ReportInformation> CreateReportInformation()
@@ -392,7 +392,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
 
             var portraitReportInformation =
                 new ReportInformation(new Guid("8F42A0EE-78B4-452A-8511-617E8F621265"), () => "Immittance",
-                    typeof(ImmittanceReportA4), ReportPaperFormat.A4Portrait);
+                    typeof(ImmittanceReportA4), ReportPaperFormat.Letter);
 
             return new[] { reportInformation, portraitReportInformation };
         }

@@ -290,10 +290,10 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             _reportSetupService.ApplyWatermark(this);
 
             // Append subreports before either changing their data sets or getting the result page count!
-            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.Top, overridePageFormat: false);
-            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.Top, overridePageFormat: false);
-            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.Bottom, overridePageFormat: false);
-            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.Footer, overridePageFormat: false);
+            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.Detail);
+            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.PageFooter);
 
             // Initialize the report with data
             _viewModel.Initialize(ReportParameterSet);
@@ -325,7 +325,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             // test.
             if (tympTestInformationRightEar != null)
             {
-                this._tympChartRightEar.DrawTympChart(tympTestInformationRightEar);
+                TympViewerHelper.DrawTympChart(this._tympChartRightEar, tympTestInformationRightEar);
 
                 this.xrCellRightEcv.Text = TympViewerHelper.GetEcvText(tympTestInformationRightEar);
                 this.xrCellRightPeak.Text = TympViewerHelper.GetPeakText(tympTestInformationRightEar);
@@ -337,7 +337,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             TympTestInformation? tympTestInformationLeftEar = viewModelImmittanceReportUiData?.LeftEarTympTestInformation;
             if (tympTestInformationLeftEar != null)
             {
-                this._tympChartLeftEar.DrawTympChart(tympTestInformationLeftEar);
+                TympViewerHelper.DrawTympChart(this._tympChartLeftEar, tympTestInformationLeftEar);
 
                 this.xrCellLeftEcv.Text = TympViewerHelper.GetEcvText(tympTestInformationLeftEar);
                 this.xrCellLeftPeak.Text = TympViewerHelper.GetPeakText(tympTestInformationLeftEar);
@@ -349,7 +349,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             ReflexTestInformation? reflexTestInformationRightEar = viewModelImmittanceReportUiData?.RightEarReflexTestInformation;
             ReflexTestInformation? reflexTestInformationLeftEar = viewModelImmittanceReportUiData?.LeftEarReflexTestInformation;
             // The table is rebuilt for both ears in one call. Either ear, or both, may be null.
-            _xrTableReflexData.CreateThresholdTable(reflexTestInformationRightEar, reflexTestInformationLeftEar, _flashDataValueConverterService);
+            ReflexViewerHelper.CreateThresholdTable(_xrTableReflexData, reflexTestInformationRightEar, reflexTestInformationLeftEar, _flashDataValueConverterService);
 
             // OAE
             DpoaeThresholdTestInformation? rightEarOaeInformation = viewModelImmittanceReportUiData?.RightEarDpoaeDiagnosticTestDetail;
@@ -404,7 +404,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
                 if (formattedRightEarStimulus is not null && rightEarTestedFrequencies!.Length <= MaxFrequenciesForDpResultTable)
                 {
                     // When the result table is shown, the chart legend is turned off.
-                    this._rightOaeChart.DisableAllLegends();
+                    MsChartHelper.DisableAllLegends(this._rightOaeChart);
                     DpoaeDiagnosticUiHelper.PopulateResultGridTable(this._xrTableRightOaeData,
                                                                    rightEarOaeInformation.Ear,
                                                                    rightEarSingleLevelResults,
@@ -426,7 +426,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
                 // title can be null if the resource lookup fails.
                 xrCellOaeRightEarTestTimeStamp.Text = righEarTestTitle;
                 this._rightOaeChart.Visible = false;
-                this._rightOaeChart.DisableAllLegends();
+                MsChartHelper.DisableAllLegends(this._rightOaeChart);
                 this._xrTableRightOaeData.Visible = false;
             }
 
@@ -445,7 +445,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
                 // XR TABLE LEFT EAR
                 if (formattedLeftEarStimulus is not null && leftEarTestedFrequencies!.Length <= MaxFrequenciesForDpResultTable)
                 {
-                    this._leftOaeChart.DisableAllLegends();
+                    MsChartHelper.DisableAllLegends(this._leftOaeChart);
                     DpoaeDiagnosticUiHelper.PopulateResultGridTable(this._xrTableLeftOaeData,
                                                                    leftEarOaeInformation.Ear,
                                                                    leftEarSingleLevelResults,
@@ -464,7 +464,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             {
                 xrCellOaeLeftEarTestTimeStamp.Text = leftEarTestTitle;
                 this._leftOaeChart.Visible = false;
-                this._leftOaeChart.DisableAllLegends();
+                MsChartHelper.DisableAllLegends(this._leftOaeChart);
                 this._xrTableLeftOaeData.Visible = false;
             }
 
@@ -490,7 +490,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             // OTHER TESTS
             if (viewModelImmittanceReportUiData?.OtherTests?.Any() == true)
             {
-                this._xtraSideBySideReportCreationService.Append(this, viewModelImmittanceReportUiData.OtherTests, ReportPaperFormat.UserDefined);
+                this._xtraSideBySideReportCreationService.Append(this, viewModelImmittanceReportUiData.OtherTests, ReportPaperFormat.Letter);
             }
         }
 
@@ -515,7 +515,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
         {
             return new[]
             {
-                new ReportInformation(new Guid("694B7197-D2BD-4DD3-8EB9-9B45D66B2964"), () => "Immittance", typeof(ImmittanceReportLetter), ReportPaperFormat.UserDefined)
+                new ReportInformation(new Guid("694B7197-D2BD-4DD3-8EB9-9B45D66B2964"), () => "Immittance", typeof(ImmittanceReportLetter), ReportPaperFormat.Letter)
             };
         }
 

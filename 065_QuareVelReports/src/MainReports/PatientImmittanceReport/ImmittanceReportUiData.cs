@@ -2,7 +2,6 @@ using QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeThreshold;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Reflex;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Tymp;
 using QuareVel.AudiologyTestManagement.Model;
-using QuareVel.UserInterface.Reports.DevExpress.XtraReports.Descriptors;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -85,5 +84,5 @@ public class ImmittanceReportUiData
 	/// <summary>
 	/// Gets or sets tests that are no in the first class test properties
 	/// </summary>
-	public Dictionary<AudiologyTestInformation, ASAG.Model.AudiologyTestInformation.IAsagTestInformation> OtherTests { get; set; }
+	public Dictionary<AudiologyTestInformation, QuareVel.JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation> OtherTests { get; set; }
 }

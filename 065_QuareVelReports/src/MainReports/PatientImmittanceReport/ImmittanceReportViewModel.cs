@@ -76,7 +76,7 @@ public class ImmittanceReportViewModel : ObservableEntity, IViewModel
         // The TryGet result is ignored; if the dictionary is absent the variable stays null, and
         // the OtherTests query at the end will throw on it.
         reportParameterSet.TryGetComplexValue(Signatures.ReportParameterSelectedAudiologyTestDictionary, out Dictionary<AudiologyTestInformation,
-            ASAG.Model.AudiologyTestInformation.IAsagTestInformation> testInformationDictionary);
+            QuareVel.JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation> testInformationDictionary);
 
 		reportParameterSet.TryGetComplexValue(Signatures.ReportParameterPatient, out Patient patient);
 
@@ -89,7 +89,7 @@ public class ImmittanceReportViewModel : ObservableEntity, IViewModel
 		// This identifier list is passed to the right and left ear tymp lookups alike.
 		List<FlashDataRecordIdentifier> rightEarIdentifierList = new List<FlashDataRecordIdentifier>
 		{
-			FlashDataRecordIdentifier.RightEarImmittanceResults
+			FlashDataRecordIdentifier.TympRecord
 		};
 
 		if (_latestTestSelectionService.TryGetLatestTestDetailInformation(
@@ -123,7 +123,7 @@ public class ImmittanceReportViewModel : ObservableEntity, IViewModel
 
 
 		// The reflex lookups for both ears share this right-ear identifier list.
-		List<FlashDataRecordIdentifier> rightEarReflexList = new List<FlashDataRecordIdentifier> { FlashDataRecordIdentifier.RightEarThreeFrequencyView };
+		List<FlashDataRecordIdentifier> rightEarReflexList = new List<FlashDataRecordIdentifier> { FlashDataRecordIdentifier.ReflexRecord };
 		if (_latestTestSelectionService.TryGetLatestTestDetailInformation(
             testInformationDictionary, Signatures.TestReflex, TestObject.RightEar, out ReflexTestInformation reflexRightEarDetail, rightEarReflexList))
         {

@@ -101,7 +101,7 @@ namespace QuareVel.Reports.MainReports.PatientTestsSideBySide
         {
             // ReportParameterSet must be set before printing. With no test dictionary, or an empty
             // one, nothing is added: no watermark, header, comments or footer.
-            if (!ReportParameterSet.TryGetComplexValue(Signatures.ReportParameterSelectedAudiologyTestDictionary, out Dictionary<AudiologyTestInformation, IAsagTestInformation>? audiologyTestDictionary) ||
+            if (!ReportParameterSet.TryGetComplexValue(Signatures.ReportParameterSelectedAudiologyTestDictionary, out Dictionary<AudiologyTestInformation, IJalrovexTestInformation>? audiologyTestDictionary) ||
                 audiologyTestDictionary == null ||
                 !audiologyTestDictionary.Any())
             {
@@ -112,18 +112,18 @@ namespace QuareVel.Reports.MainReports.PatientTestsSideBySide
             _reportSetupService.ApplyWatermark(this);
             
             // Full demographics go top left and the condensed version top right.
-            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.TopLeft);
-            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.TopRight);
+            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.PageHeader);
             // The last argument is 0 here and is left out for the other sub-reports, so this
             // call's placement depends on it.
-            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.BelowTopOfThePage, 0);
+            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.PageHeader, 0);
 
             // The tests are added after the header and comments and before the footer, and the A4
             // format is passed so the layout matches this class.
             _xtraSideBySideReportCreationService.Append(this, audiologyTestDictionary, ReportPaperFormat.A4);
 
             // The footer is appended last in this layout.
-            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.BelowBottomOfThePage);
+            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.PageFooter);
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace QuareVel.Reports.MainReports.PatientTestsSideBySide
         {
             // ReportParameterSet must be set before printing. With no test dictionary, or an empty
             // one, nothing is added: no watermark, header, comments or footer.
-            if (!ReportParameterSet.TryGetComplexValue(Signatures.ReportParameterSelectedAudiologyTestDictionary, out Dictionary<AudiologyTestInformation, IAsagTestInformation>? audiologyTestDictionary) ||
+            if (!ReportParameterSet.TryGetComplexValue(Signatures.ReportParameterSelectedAudiologyTestDictionary, out Dictionary<AudiologyTestInformation, IJalrovexTestInformation>? audiologyTestDictionary) ||
                 audiologyTestDictionary == null ||
                 !audiologyTestDictionary.Any())
             {
@@ -113,15 +113,15 @@ namespace QuareVel.Reports.MainReports.PatientTestsSideBySide
 
             // Demographics and comments both go top left, in this order, with the condensed
             // demographics top right.
-            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.TopLeft);
-            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.TopLeft);
-            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.TopRight);
+            this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.PageHeader);
+            this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.PageHeader);
             // In this layout the footer is appended before the tests and takes a 0 argument,
             // whereas the A4 layout appends it last without one.
-            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.BelowBottomOfThePage, 0);
+            this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.PageFooter, 0);
 
-            // LetterUs is passed so the test layout matches this class.
-            _xtraSideBySideReportCreationService.Append(this, audiologyTestDictionary, ReportPaperFormat.LetterUs);
+            // Letter is passed so the test layout matches this class.
+            _xtraSideBySideReportCreationService.Append(this, audiologyTestDictionary, ReportPaperFormat.Letter);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace QuareVel.Reports.MainReports.PatientTestsSideBySide
         }
 
         /// <summary>
-        /// There is a single LetterUs entry with its own Guid. Default is not listed because the
+        /// There is a single Letter entry with its own Guid. Default is not listed because the
         /// registration binds Default to the A4 class.
         /// </summary>
         private static IEnumerable<ReportInformation> CreateReportInformation()
@@ -144,7 +144,7 @@ namespace QuareVel.Reports.MainReports.PatientTestsSideBySide
                     new Guid("A1271D57-16C2-482F-8AC9-45B61941D823"),
                     () => ReportResources.ReportName_PatientSideBySideReport,
                     typeof(PatientTestsSideBySideReportLetter),
-                    ReportPaperFormat.LetterUs)
+                    ReportPaperFormat.Letter)
             }.ToImmutableList();
         }
 

@@ -4,7 +4,9 @@ using QuareVel.DataExchange.HiTrack.Csv.Contracts.Model;
 using QuareVel.DataExchange.HiTrack.Csv.Contracts.Services.Configuration;
 using QuareVel.DataExchangeManagement.Services;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.Serialization.Contracts.Services;
 
 
@@ -14,6 +16,8 @@ public class HiTrackConfigurationService : IHiTrackConfigurationService
 
     private readonly ILoadDataExchangeConfigurationPresetListService _loadDataExchangeConfigurationPresetListService;
     private readonly IEntityDeserializationProviderService<string> _deserializationProviderService;
+    private readonly ILoadSystemConfigurationService<HiTrackPickListImportInformation> _loadSystemConfigurationService;
+    private readonly ISaveSystemConfigurationService<HiTrackPickListImportInformation> _saveSystemConfigurationService;
 
     #endregion
 
@@ -21,11 +25,15 @@ public class HiTrackConfigurationService : IHiTrackConfigurationService
 
     public HiTrackConfigurationService(
         ILoadDataExchangeConfigurationPresetListService loadDataExchangeConfigurationPresetListService,
-        IEntityDeserializationProviderService<string> deserializationProviderService
+        IEntityDeserializationProviderService<string> deserializationProviderService,
+        ILoadSystemConfigurationService<HiTrackPickListImportInformation> loadSystemConfigurationService,
+        ISaveSystemConfigurationService<HiTrackPickListImportInformation> saveSystemConfigurationService
     )
     {
         _loadDataExchangeConfigurationPresetListService = loadDataExchangeConfigurationPresetListService ?? throw new ArgumentNullException(nameof(loadDataExchangeConfigurationPresetListService));
         _deserializationProviderService = deserializationProviderService ?? throw new ArgumentNullException(nameof(deserializationProviderService));
+        _loadSystemConfigurationService = loadSystemConfigurationService ?? throw new ArgumentNullException(nameof(loadSystemConfigurationService));
+        _saveSystemConfigurationService = saveSystemConfigurationService ?? throw new ArgumentNullException(nameof(saveSystemConfigurationService));
     }
 
     #endregion
@@ -55,5 +63,35 @@ public class HiTrackConfigurationService : IHiTrackConfigurationService
         }
 
         return configurationSetting;
+    }
+
+    /// <summary>
+    /// The checksums of a setting are one system configuration entry whose component id is the
+    /// setting's (preset's) id; kinds without a stored checksum are left out.
+    /// </summary>
+    public Dictionary<HiTrackImportKind, string> LoadCheckSums(Guid settingId)
+    {
+        var information = _loadSystemConfigurationService.Load(settingId, LoadHiTrackPickListInformationService.ConfigurationSettingHiTrackPickListImportInformation);
+        var checkSums = new Dictionary<HiTrackImportKind, string>();
+        foreach (HiTrackImportKind importKind in Enum.GetValues(typeof(HiTrackImportKind)))
+        {
+            var checkSum = information?.GetChecksum(importKind);
+            if (!string.IsNullOrEmpty(checkSum))
+                checkSums[importKind] = checkSum!;
+        }
+
+        return checkSums;
+    }
+
+    /// <summary>
+    /// Replaces the stored checksums of the setting with the given ones.
+    /// </summary>
+    public void StoreCheckSums(Guid settingId, Dictionary<HiTrackImportKind, string> newCheckSums)
+    {
+        var information = new HiTrackPickListImportInformation();
+        foreach (var checkSum in newCheckSums)
+            information.SetChecksum(checkSum.Key, checkSum.Value);
+
+        _saveSystemConfigurationService.AddOrUpdateSystemConfiguration(settingId, LoadHiTrackPickListInformationService.ConfigurationSettingHiTrackPickListImportInformation, information);
     }
 }

@@ -342,7 +342,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Exporter
         /// <returns>The nursery type map if retrieval was successful.</returns>
         public (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveNurseryTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService) =>
             RetrieveMap<NurseryType>(HiTrackExportPart.NurseryType,
-                retrieveFromDatabase: () => _loadNurseryTypeService.Load(),
+                retrieveFromDatabase: () => _loadNurseryTypeService.Load(null),
                 getId: nurseryType => nurseryType.Id,
                 getCode: nurseryType => nurseryType.Code,
                 messagingService);
@@ -354,7 +354,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Exporter
         /// <returns>The race type map if retrieval was successful.</returns>
         public (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveRaceTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService) =>
             RetrieveMap<RaceType>(HiTrackExportPart.RaceType,
-                retrieveFromDatabase: () => _loadRaceTypeListService.Load(),
+                retrieveFromDatabase: () => _loadRaceTypeListService.Load(null),
                 getId: raceType => raceType.Id,
                 getCode: raceType => raceType.Code,
                 messagingService);
@@ -573,12 +573,12 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Exporter
             HiTrackExportPart.Risk => ResourceFiles.Resources.HiTrackExporter_Risk ?? string.Empty,
             HiTrackExportPart.LocationType => ResourceFiles.Resources.HiTrackExporter_LocationType ?? string.Empty,
             HiTrackExportPart.PredefinedComments => ResourceFiles.Resources.HiTrackExporter_PredefinedComments ?? string.Empty,
-            HiTrackExportPart.RaceType => HiTrackHelper.GetTypeName(HiTrackImportKind.RaceTypeId),
-            HiTrackExportPart.NurseryType => HiTrackHelper.GetTypeName(HiTrackImportKind.NurseryTypeId),
-            HiTrackExportPart.Hospital => HiTrackHelper.GetTypeName(HiTrackImportKind.HospitalId),
-            HiTrackExportPart.Pediatrician => HiTrackHelper.GetTypeName(HiTrackImportKind.PediatricianId),
-            HiTrackExportPart.Audiologist => HiTrackHelper.GetTypeName(HiTrackImportKind.AudiologistId),
-            HiTrackExportPart.Screener => HiTrackHelper.GetTypeName(HiTrackImportKind.ScreenerId),
+            HiTrackExportPart.RaceType => HiTrackHelper.GetTypeName(HiTrackImportKind.RaceTypes),
+            HiTrackExportPart.NurseryType => HiTrackHelper.GetTypeName(HiTrackImportKind.NurseryTypes),
+            HiTrackExportPart.Hospital => HiTrackHelper.GetTypeName(HiTrackImportKind.Hospitals),
+            HiTrackExportPart.Pediatrician => HiTrackHelper.GetTypeName(HiTrackImportKind.Pediatricians),
+            HiTrackExportPart.Audiologist => HiTrackHelper.GetTypeName(HiTrackImportKind.Audiologists),
+            HiTrackExportPart.Screener => HiTrackHelper.GetTypeName(HiTrackImportKind.Screeners),
             _ => $"??? {part}",
         };
 

@@ -282,12 +282,12 @@ internal class HiTrackExportService : IHiTrackExportService
 
     private static readonly ExportCharacteristics HiTrackExportCharacteristics = new(
         Signatures.DataExchangeHiTrackCsv,
-        new List<ExportSelection>() { ExportSelection.Patient, ExportSelection.Contact, ExportSelection.Risks },
-        ExportRelevantData.Heading | ExportRelevantData.Footer | ExportRelevantData.DataAsEntity,
-        ExportRelevantPatientParts.PatientInformation | ExportRelevantPatientParts.ContactInformation | ExportRelevantPatientParts.RiskInformation | ExportRelevantPatientParts.TestInformations |
-        ExportRelevantPatientParts.FacilityCode | ExportRelevantPatientParts.LocationCode,
-        ExportRelevantTestParts.Identification | ExportRelevantTestParts.ContactInformation | ExportRelevantTestParts.Test | ExportRelevantTestParts.TestResults |
-        ExportRelevantTestParts.Instrument);
+        new List<ExportSelection>() { ExportSelection.AllPatientsAndTests, ExportSelection.ChangedPatientsAndTests, ExportSelection.SelectedPatientsAndTests },
+        ExportRelevantData.NewPatients | ExportRelevantData.ChangedPatients | ExportRelevantData.NewTests | ExportRelevantData.ChangedTests,
+        ExportRelevantPatientParts.PatientContact | ExportRelevantPatientParts.MotherContact | ExportRelevantPatientParts.MotherAddress |
+        ExportRelevantPatientParts.CaregiverContact | ExportRelevantPatientParts.CaregiverAddress | ExportRelevantPatientParts.RiskIndicatorAssociations |
+        ExportRelevantPatientParts.PredefinedCommentAssociations | ExportRelevantPatientParts.FreeTextComments,
+        ExportRelevantTestParts.Test | ExportRelevantTestParts.PredefinedCommentAssociations | ExportRelevantTestParts.FreeTextComments);
 
     private IEnumerable<HiTrackTest> GenerateRecordStream(IEnumerable<DtoExportPatientData> patientsWithTests, IDictionary<Guid, DateTime> exportedPatients, IDictionary<Guid, DateTime> exportedTests,
                                                             IReadOnlyDictionary<Guid, string> nurseryTypeIdToCodeMap, IReadOnlyDictionary<Guid, string> raceTypeIdToCodeMap, IReadOnlyDictionary<Guid, string> audiologistIdToCodeMap, IReadOnlyDictionary<Guid, string> pediatricianIdToCodeMap, IReadOnlyDictionary<Guid, string> facilityIdToCodeMap,
@@ -408,7 +408,7 @@ internal class HiTrackExportService : IHiTrackExportService
 
     private static bool IsScreeningRefused(Patient patient)
     {
-        return patient.ScreeningConsent == ScreeningConsentType.Refused;
+        return patient.ScreeningConsent == ScreeningConsentType.No;
     }
 
     private static bool IsPatientDeceased(Patient patient)
@@ -488,9 +488,9 @@ internal class HiTrackExportService : IHiTrackExportService
 
             // OAE and AABR fill separate column groups. TestObject decides which ears get values;
             // a Both test fills left and right from the same test time.
-            if (testType == TestType.DPOAE || testType == TestType.TEOAE)
+            if (testType == TestType.DpoaeScreening || testType == TestType.TeoaeScreening)
             {
-                if (testObject == TestObject.Right || testObject == TestObject.Both)
+                if (testObject == TestObject.RightEar || testObject == TestObject.BothEars)
                 {
                     // An unmapped or null result leaves the result column unset, but the test time
                     // and user are still written for that ear.
@@ -505,7 +505,7 @@ internal class HiTrackExportService : IHiTrackExportService
                     record.RightEarOaeTestAudologistCode = audiologistCode;
                 }
 
-                if (testObject == TestObject.Left || testObject == TestObject.Both)
+                if (testObject == TestObject.LeftEar || testObject == TestObject.BothEars)
                 {
                     var (successful, oaeResult) = ConvertToHiTrackResultCode(audiologyTest.ELeftEarTestResult);
                     if (successful)
@@ -517,9 +517,9 @@ internal class HiTrackExportService : IHiTrackExportService
                 }
             }
 
-            if (testType == TestType.AABR)
+            if (testType == TestType.AbrScreening)
             {
-                if (testObject == TestObject.Right || testObject == TestObject.Both)
+                if (testObject == TestObject.RightEar || testObject == TestObject.BothEars)
                 {
                     var (successful, oaeResult) = ConvertToHiTrackResultCode(audiologyTest.ERightEarTestResult);
                     if (successful)
@@ -529,7 +529,7 @@ internal class HiTrackExportService : IHiTrackExportService
                     record.RightEarAbrTestUserCode = userId;
                 }
 
-                if (testObject == TestObject.Left || testObject == TestObject.Both)
+                if (testObject == TestObject.LeftEar || testObject == TestObject.BothEars)
                 {
                     var (successful, oaeResult) = ConvertToHiTrackResultCode(audiologyTest.ELeftEarTestResult);
                     if (successful)
@@ -591,11 +591,11 @@ internal class HiTrackExportService : IHiTrackExportService
     {
         switch (testType)
         {
-            case TestType.AABR:
+            case TestType.AbrScreening:
                 return (true, "A");
-            case TestType.DPOAE:
+            case TestType.DpoaeScreening:
                 return (true, "D");
-            case TestType.TEOAE:
+            case TestType.TeoaeScreening:
                 return (true, "T");
         }
 

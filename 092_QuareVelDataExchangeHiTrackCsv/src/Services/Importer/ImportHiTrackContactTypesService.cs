@@ -103,9 +103,9 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     {
         try
         {
-            return ImportFromFile
+            return ImportFromFile<HiTrackAudiologist, ContactStuff>
             (
-                HiTrackImportKind.Audiologist,
+                HiTrackImportKind.Audiologists,
                 fileName,
                 RetrieveAudiologists,
                 hiTrackResult => hiTrackResult?.Code,
@@ -133,9 +133,9 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     {
         try
         {
-            var result = ImportFromFile
+            var result = ImportFromFile<HiTrackPediatrician, ContactStuff>
             (
-                HiTrackImportKind.Pediatrician, 
+                HiTrackImportKind.Pediatricians, 
                 fileName,
                 RetrievePediatricians,
                 hiTrackResult => hiTrackResult?.Id,
@@ -159,7 +159,7 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     /// maps them by their HiTrack code to an audiologist that can be extended by the
     /// HiTrack data.
     /// </summary>
-    public (List<ContactStuff> contactStuff, Dictionary<string, ContactStuff> normalizedAudiologists)
+    public (List<ContactStuff>, Dictionary<string, ContactStuff>)
         RetrieveAudiologists
         (
             IMessagingService<HiTrackDataExchangeMessageCategory> messagingService
@@ -167,7 +167,7 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     {
         return RetrieveElementsAndBuildNormalizedMap
         (
-            HiTrackImportKind.Audiologist,
+            HiTrackImportKind.Audiologists,
             () => GetContactStuff(true, false, messagingService),
             contactStuff => contactStuff?.ContactType.Code,
             messagingService
@@ -179,7 +179,7 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     /// maps them by their HiTrack id to a pediatrician that can be extended by the
     /// HiTrack data.
     /// </summary>
-    public (List<ContactStuff> contactStuff, Dictionary<string, ContactStuff> normalizedPediatricians)
+    public (List<ContactStuff>, Dictionary<string, ContactStuff>)
         RetrievePediatricians
         (
             IMessagingService<HiTrackDataExchangeMessageCategory> messagingService
@@ -187,7 +187,7 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     {
         return RetrieveElementsAndBuildNormalizedMap
         (
-            HiTrackImportKind.Pediatrician,
+            HiTrackImportKind.Pediatricians,
             () => GetContactStuff(false, true, messagingService),
             contactStuff => contactStuff?.ContactType.Code,
             messagingService
@@ -483,13 +483,13 @@ internal class ImportHiTrackContactTypesService : HiTrackImportBase, IImportHiTr
     private List<ContactStuff> GetContactStuff(bool fetchAudiologists, bool withAddress, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService)
     {
         var contactRelationType = fetchAudiologists ? ContactRelationType.Audiologist : ContactRelationType.Pediatrician;
-        var hiTrackImportKind   = fetchAudiologists ? HiTrackImportKind.Audiologist : HiTrackImportKind.Pediatrician;
+        var hiTrackImportKind   = fetchAudiologists ? HiTrackImportKind.Audiologists : HiTrackImportKind.Pediatricians;
         
         try
         {
             // Contact types are loaded first. Each one must find its contact in the map built
             // below, or it is left out of the result.
-            var contactTypeResult = _loadContactTypeService.LoadByRelationType(contactRelationType);
+            var contactTypeResult = _loadContactTypeService.LoadByRelationType(contactRelationType, null);
             if (!contactTypeResult.IsOperationSuccessful)
             {
                 Logger.Error("HiTrack: Failed to receive elements of type {0} from database.", hiTrackImportKind);

@@ -49,7 +49,7 @@ internal class ImportHiTrackHospitalsService : HiTrackImportBase, IImportHiTrack
 
   #region IImportHiTrackHospitalsService implementation
 
-  public (bool success, Dictionary<string, Facility>) ImportHospitals(String fileName, HiTrackConfigurationSetting settings, out Boolean settingsChanged, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService)
+  public (bool, Dictionary<string, Facility>) ImportHospitals(String fileName, HiTrackConfigurationSetting settings, out Boolean settingsChanged, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService)
   {
     //
     //  Initialize
@@ -125,7 +125,7 @@ internal class ImportHiTrackHospitalsService : HiTrackImportBase, IImportHiTrack
       var activeLocationTypes = new HashSet<Guid>(_loadLocationListService.Load(true).Select(loc => loc.Id));
 
       //  Update the facilities.
-      var importedFacilities = ImportFromFile(HiTrackImportKind.Hospitals,
+      var importedFacilities = ImportFromFile<HiTrackHospital, FacilityWithLocations>(HiTrackImportKind.Hospitals,
                                               fileName,
                                               messagingService => RetrieveHospitalsWithLocations(messagingService),
                                               hospital => hospital?.Code,

@@ -41,7 +41,7 @@ internal class ImportHiTrackNurseryTypesService : HiTrackImportBase, IImportHiTr
     {
         try
         {
-            return ImportFromFile<HiTrackNurseryType, NurseryType>(HiTrackImportKind.NurseryType, fileName, RetrieveNurseryTypes,
+            return ImportFromFile<HiTrackNurseryType, NurseryType>(HiTrackImportKind.NurseryTypes, fileName, RetrieveNurseryTypes,
                 hnt => hnt?.Code, TransformNurseryType, hiTrackNurseryType => hiTrackNurseryType?.Fullname, messagingService, DeactivateNurseryType);
         }
         catch (Exception e)
@@ -57,8 +57,8 @@ internal class ImportHiTrackNurseryTypesService : HiTrackImportBase, IImportHiTr
     /// </summary>
     public (List<NurseryType>, Dictionary<string, NurseryType>) RetrieveNurseryTypes(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService)
     {
-        return RetrieveElementsAndBuildNormalizedMap(HiTrackImportKind.NurseryType,
-            () => _loadNurseryTypeService.Load().ToList(), nurseryType => nurseryType?.Code, messagingService);
+        return RetrieveElementsAndBuildNormalizedMap(HiTrackImportKind.NurseryTypes,
+            () => _loadNurseryTypeService.Load(null).ToList(), nurseryType => nurseryType?.Code, messagingService);
     }
 
     /// <summary>

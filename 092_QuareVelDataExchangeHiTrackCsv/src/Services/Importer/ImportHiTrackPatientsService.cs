@@ -110,7 +110,7 @@ internal class ImportHiTrackPatientsService : HiTrackImportBase, IImportHiTrackP
         try
         {
             // Type name used in per-record failure messages.
-            string typeName = HiTrackHelper.GetTypeName(HiTrackImportKind.RiskImportKind);
+            string typeName = HiTrackHelper.GetTypeName(HiTrackImportKind.RiskFactors);
 
             // Check required risk indicators
             var riskCodeToIdMap = new Dictionary<string, Guid>();
@@ -416,7 +416,7 @@ internal class ImportHiTrackPatientsService : HiTrackImportBase, IImportHiTrackP
                 PatientRecordNumber = hiTrackTest.MedicalNumber,
                 BirthOrder         = ConvertToNullIfEmpty(hiTrackTest.MultipleBirthCode),
                 HospitalId         = ConvertToNullIfEmpty(hiTrackTest.RegionUniqueIdNumber),
-                PatientType        = PatientType.Patient,
+                PatientType        = PatientType.ManagedByTrackingSystem,
                 Created            = now
             };
         }
@@ -1020,9 +1020,9 @@ internal class ImportHiTrackPatientsService : HiTrackImportBase, IImportHiTrackP
         // "R" on either ear sets consent to Refused. Nothing here ever changes consent back.
         if (leftEarOaeResult == "R" || rightEarOaeResult == "R")
         {
-            if (patient.ScreeningConsent.GetValueOrDefault() != ScreeningConsentType.Refused)
+            if (patient.ScreeningConsent.GetValueOrDefault() != ScreeningConsentType.No)
             {
-                patient.ScreeningConsent = ScreeningConsentType.Refused;
+                patient.ScreeningConsent = ScreeningConsentType.No;
                 modified                 = true;
             }
         }

@@ -1,12 +1,8 @@
-using QuareVel.DataExchange.EntityResolvers;
-using QuareVel.DataExchange.HiTrack.Csv.Contracts.Extensions;
 using QuareVel.DataExchange.HiTrack.Csv.Contracts.Model;
 using QuareVel.DataExchange.HiTrack.Csv.Contracts.Services.Import;
-using QuareVel.DataExchange.HiTrack.Csv.DataTransferObjects.Extensions;
 using QuareVel.DataExchange.HiTrack.Csv.Extensions;
 using QuareVel.DataExchange.HiTrack.Csv.Model;
 using QuareVel.DataExchange.HiTrack.Csv.ResourceFiles;
-using QuareVel.DataExchange.Infrastructure.Exceptions;
 using QuareVel.PatientManagement.Contracts.Services.RaceType;
 using QuareVel.FileSystem.Contracts.Services;
 using QuareVel.Extensions;
@@ -53,7 +49,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Importer
             {
                 // Rows are matched by Code, and Fullname is passed as the display selector for the
                 // row.
-                return ImportFromFile(HiTrackImportKind.RaceType,
+                return ImportFromFile<HiTrackRaceType, RaceType>(HiTrackImportKind.RaceTypes,
                                       fileName,
                                       RetrieveRaceTypes,
                                       (hrt) => hrt.Code,
@@ -69,10 +65,10 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Importer
             }
         }
 
-        public (List<RaceType> elements, Dictionary<string, RaceType> normalizedTypes) RetrieveRaceTypes(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService)
+        public (List<RaceType>, Dictionary<string, RaceType>) RetrieveRaceTypes(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService)
         {
-            return RetrieveElementsAndBuildNormalizedMap(HiTrackImportKind.RaceType,
-                                                         () => _loadRaceTypeListService.Load().ToList(),
+            return RetrieveElementsAndBuildNormalizedMap(HiTrackImportKind.RaceTypes,
+                                                         () => _loadRaceTypeListService.Load(null).ToList(),
                                                          rt => rt.Code, 
                                                          messagingService);
         }

@@ -252,10 +252,10 @@ internal class ImportHiTrackScreenersService : HiTrackImportBase, IImportHiTrack
         if (isNewUser)
         {
             var saveResult = _saveUserService.AddUser(result, true);
-            if (!saveResult.success)
+            if (!saveResult.Success)
             {
-                Logger.Error($"Error {saveResult.error} occurred when saving user '{result.LoginName}' with code '{code}'. ");
-                var message = string.Format(Resources.HiTrackPickListImporter_ScreenerImportFailure, code, saveResult.error);
+                Logger.Error($"Error {saveResult.ErrorMessageId} occurred when saving user '{result.LoginName}' with code '{code}'. ");
+                var message = string.Format(Resources.HiTrackPickListImporter_ScreenerImportFailure, code, saveResult.ErrorMessageId);
                 messagingService.Add(HiTrackDataExchangeMessageCategory.SingleImportFailure, message);
                 return null;
             }
@@ -263,10 +263,10 @@ internal class ImportHiTrackScreenersService : HiTrackImportBase, IImportHiTrack
         else if (fieldsChanged)
         {
             var saveResult = _saveUserService.UpdateUser(result);
-            if (!saveResult.success)
+            if (!saveResult.Success)
             {
-                Logger.Error($"Error {saveResult.error} occurred when updating user '{result.LoginName}' with code '{code}'. ");
-                var message = string.Format(Resources.HiTrackPickListImporter_ScreenerImportFailure, code, saveResult.error);
+                Logger.Error($"Error {saveResult.ErrorMessageId} occurred when updating user '{result.LoginName}' with code '{code}'. ");
+                var message = string.Format(Resources.HiTrackPickListImporter_ScreenerImportFailure, code, saveResult.ErrorMessageId);
                 messagingService.Add(HiTrackDataExchangeMessageCategory.SingleImportFailure, message);
                 return null;
             }
@@ -312,10 +312,10 @@ internal class ImportHiTrackScreenersService : HiTrackImportBase, IImportHiTrack
 
         user.IsActive = state;
         var saveResult = _saveUserService.UpdateUser(user);
-        if (!saveResult.success)
+        if (!saveResult.Success)
         {
-            Logger.Error($"Error {saveResult.error} occurred when (de)activating user '{user.LoginName}' with code '{user.LoginId}'.");
-            var message = string.Format(Resources.HiTrackPickListImporter_ScreenerDeactivationFailure ?? "{0} / {1}", user.LoginId, saveResult.error);
+            Logger.Error($"Error {saveResult.ErrorMessageId} occurred when (de)activating user '{user.LoginName}' with code '{user.LoginId}'.");
+            var message = string.Format(Resources.HiTrackPickListImporter_ScreenerDeactivationFailure ?? "{0} / {1}", user.LoginId, saveResult.ErrorMessageId);
             messagingService.Add(HiTrackDataExchangeMessageCategory.SingleDeactivationFailure, message);
             return;
         }

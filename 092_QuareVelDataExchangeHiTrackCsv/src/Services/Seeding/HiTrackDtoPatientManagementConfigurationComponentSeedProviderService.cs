@@ -22,7 +22,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Seeding
 
                 MedicalRecordNumberConfiguration = new MedicalRecordNumberConfiguration
                 {
-                    MedicalRecordType = MedicalRecordTypes.Number,
+                    MedicalRecordType = MedicalRecordTypes.None,
 
                     FormatString = null,
 

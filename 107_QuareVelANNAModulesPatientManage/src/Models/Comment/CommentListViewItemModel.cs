@@ -10,6 +10,7 @@ using QuareVel.Extensions.Contracts.Services;
 
 using System.ComponentModel;
 using System.Text;
+using StringResources = QuareVel.ANNA.Modules.PatientManagement.Resources.StringResources;
 
 namespace QuareVel.ANNA.Modules.PatientManagement.Models.Comment;
 

@@ -19,6 +19,8 @@ using QuareVel.ANNA.Modules.PatientManagement.Resources;
 using QuareVel.ANNA.UserInterface.Models;
 using QuareVel.ANNA.UserInterface.ViewModels.Contracts;
 using QuareVel.Statistics;
+using Enums = QuareVel.AudiologyTestManagement.Model.Enums;
+using Model = QuareVel.PatientManagement.Model;
 
 namespace QuareVel.ANNA.Modules.PatientManagement.Models.Config;
 
@@ -105,9 +107,9 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
         get
         {
             return (SingleOverallScreeningResultEvaluationMethod?.IsChanged ?? false)
-                || ((SingleOverallScreeningResultEvaluationMethod?.Value == OverallScreeningTestResultAggregation.Best)
+                || ((SingleOverallScreeningResultEvaluationMethod?.Value == OverallScreeningTestResultAggregation.BestTestResultWins)
                     && (BestAudiologyTestResultAggregationOption?.IsChanged ?? false))
-                || ((SingleOverallScreeningResultEvaluationMethod?.Value == OverallScreeningTestResultAggregation.Last)
+                || ((SingleOverallScreeningResultEvaluationMethod?.Value == OverallScreeningTestResultAggregation.LastTestResultWins)
                     && (LastAudiologyTestResultAggregationOption?.IsChanged ?? false));
         }
     }
@@ -534,9 +536,9 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
             if (MandatoryGroupLevels != null)
             {
                 MandatoryGroupLevels.PropertyChanged -= OnPropertyChanged;
-                foreach (var field in MandatoryGroupLevels?.Value ?? [])
+                foreach (var @field in MandatoryGroupLevels?.Value ?? [])
                 {
-                    field.PropertyChanged -= OnFieldListChanged;
+                    @field.PropertyChanged -= OnFieldListChanged;
                 }
             }
             // The incoming list is kept as the original, while the current value is a list of new
@@ -554,9 +556,9 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
             if (MandatoryGroupLevels != null)
             {
                 MandatoryGroupLevels.PropertyChanged += OnPropertyChanged;
-                foreach (var field in MandatoryGroupLevels?.Value ?? [])
+                foreach (var @field in MandatoryGroupLevels?.Value ?? [])
                 {
-                    field.PropertyChanged += OnFieldListChanged;
+                    @field.PropertyChanged += OnFieldListChanged;
                 }
             }
             RaisePropertyChanged(nameof(IsChanged));
@@ -668,8 +670,8 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
 
     private readonly MedicalRecordTypes[] _dynamicMedicalRecordTypes =
     [
-        MedicalRecordTypes.CustomizableMedicalRecordNumberDigit,
-        MedicalRecordTypes.CustomizableMedicalRecordNumberAlphaNumeric
+        MedicalRecordTypes.SolronorBavaria,
+        MedicalRecordTypes.CustomizableFormat
     ];
 
     public PatientSettingsViewItemModel(
@@ -722,16 +724,16 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
         PatientIdRegionCode = new StateDataType<string>(regionCode);
         PatientIdCustomizableFormat = new StateDataType<string>(mrnFormat);
 
-        AepsSingleTestResultAggregationRule = new StateDataType<AepsTestResultEvaluationOption>(AepsTestResultEvaluationOption.Left);
-        TodoAutoremovalRule = new StateDataType<TodoListAutoremovalRule>(TodoListAutoremovalRule.Disabled);
-        SingleOverallScreeningResultEvaluationMethod = new StateDataType<OverallScreeningTestResultAggregation>(OverallScreeningTestResultAggregation.Best);
-        BestAudiologyTestResultAggregationOption = new StateDataType<BestAudiologyTestResultAggregationOption>(Enums.BestAudiologyTestResultAggregationOption.Best);
-        LastAudiologyTestResultAggregationOption = new StateDataType<LastAudiologyTestResultAggregationOption>(Enums.LastAudiologyTestResultAggregationOption.Last);
+        AepsSingleTestResultAggregationRule = new StateDataType<AepsTestResultEvaluationOption>(AepsTestResultEvaluationOption.AbrWins);
+        TodoAutoremovalRule = new StateDataType<TodoListAutoremovalRule>(TodoListAutoremovalRule.AutoRemoveNone);
+        SingleOverallScreeningResultEvaluationMethod = new StateDataType<OverallScreeningTestResultAggregation>(OverallScreeningTestResultAggregation.BestTestResultWins);
+        BestAudiologyTestResultAggregationOption = new StateDataType<BestAudiologyTestResultAggregationOption>(Enums.BestAudiologyTestResultAggregationOption.PassIncompleteRefer);
+        LastAudiologyTestResultAggregationOption = new StateDataType<LastAudiologyTestResultAggregationOption>(Enums.LastAudiologyTestResultAggregationOption.None);
 
         ChangeOverallScreeningResults = new StateDataType<bool>(false);
         ChangeScreeningEvaluationRecordsStartDate = new StateDataType<DateTime?>(null);
         ChangeScreeningEvaluationRecordsEndDate = new StateDataType<DateTime?>(null);
-        ChangeScreeningEvaluationRecordsMissingDoBRule = new StateDataType<MissingDoBRuleType>(MissingDoBRuleType.Statistics);
+        ChangeScreeningEvaluationRecordsMissingDoBRule = new StateDataType<MissingDoBRuleType>(MissingDoBRuleType.UseFirstTestDate | MissingDoBRuleType.UseCreationTimeStamp);
 
         EnableOverallScreeningResultSetupAbr = new StateDataType<bool>(false);
         EnableOverallScreeningResultSetupTeoae = new StateDataType<bool>(false);
@@ -882,12 +884,12 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
             // Fields that the newly chosen rule does not use are replaced with a null value, while
             // their original is kept as the last committed value. They then count as changed until
             // committed or reverted.
-            if (PatientIdRule?.Value != MedicalRecordTypes.QuareVelId)
+            if (PatientIdRule?.Value != MedicalRecordTypes.QuareVel)
             {
                 PatientIdRegionCode = new StateDataType<string>(null, _regionCode);
             }
-            if (PatientIdRule?.Value != MedicalRecordTypes.CustomizableMedicalRecordNumberDigit
-                && PatientIdRule?.Value != MedicalRecordTypes.CustomizableMedicalRecordNumberAlphaNumeric)
+            if (PatientIdRule?.Value != MedicalRecordTypes.SolronorBavaria
+                && PatientIdRule?.Value != MedicalRecordTypes.CustomizableFormat)
             {
                 PatientIdCustomizableFormat = new StateDataType<string>(null, _mrnFormat);
             }
@@ -1179,7 +1181,7 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
             {
                 PatientIdRegionCode.ValidationError = null;
 
-                if (PatientIdRule?.Value == MedicalRecordTypes.QuareVelId)
+                if (PatientIdRule?.Value == MedicalRecordTypes.QuareVel)
                 {
                     // An ID of this type requires a region code of exactly 2 characters.
                     if (PatientIdRegionCode?.Value == null
@@ -1193,7 +1195,7 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
             {
                 PatientIdCustomizableFormat.ValidationError = null;
 
-                if (PatientIdRule.Value == MedicalRecordTypes.CustomizableMedicalRecordNumberDigit)
+                if (PatientIdRule.Value == MedicalRecordTypes.SolronorBavaria)
                 {
                     if (string.IsNullOrWhiteSpace(PatientIdCustomizableFormat?.Value))
                     {
@@ -1223,7 +1225,7 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
                     }
                 }
 
-                if (PatientIdRule.Value == MedicalRecordTypes.CustomizableMedicalRecordNumberAlphaNumeric)
+                if (PatientIdRule.Value == MedicalRecordTypes.CustomizableFormat)
                 {
                     if (string.IsNullOrWhiteSpace(PatientIdCustomizableFormat?.Value))
                     {
@@ -1514,7 +1516,7 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
         foreach (var medicalRecordType in _dynamicMedicalRecordTypes)
         {
             _medicalRecordNumberTemplates.Remove(medicalRecordType);
-            var medicalRecordNumberTemplate = GetMedicalRecordNumberTemplate(MedicalRecordNumberTypeMaskType.Mask, PatientIdCustomizableFormat!.Value);
+            var medicalRecordNumberTemplate = GetMedicalRecordNumberTemplate(MedicalRecordNumberTypeMaskType.CustomMask, PatientIdCustomizableFormat!.Value);
             if (!string.IsNullOrEmpty(medicalRecordNumberTemplate))
             {
                 _medicalRecordNumberTemplates[medicalRecordType] = medicalRecordNumberTemplate;
@@ -1558,13 +1560,13 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
 
         string? medicalRecordNumberTemplate = null;
 
-        if (medicalRecordNumberMaskType == MedicalRecordNumberTypeMaskType.Mask)
+        if (medicalRecordNumberMaskType == MedicalRecordNumberTypeMaskType.CustomMask)
         {
             // In a plain mask, each '0' stands for one character position. For example, "000-000"
             // becomes "XXX-XXX" and then "XXXXXX" after cleaning.
             medicalRecordNumberTemplate = medicalRecordNumberMask?.Replace("0", "X");
         }
-        else if (medicalRecordNumberMaskType == MedicalRecordNumberTypeMaskType.Regex)
+        else if (medicalRecordNumberMaskType == MedicalRecordNumberTypeMaskType.RegEx)
         {
             // Regex masks are turned into a template by generating one sample string that matches
             // the pattern with Fare's Xeger. Separators found in that sample are kept in place and
@@ -1579,7 +1581,7 @@ public class PatientSettingsViewItemModel : BindableBase, IListViewItemModel, ID
             // separator itself is appended. The final PadRight covers any characters after the
             // last separator. With no separators, the result is simply 'X' repeated to the
             // sample's length.
-            medicalRecordNumberTemplate = cleanRegex.Matches(randomString)
+            medicalRecordNumberTemplate = cleanRegex.Matches(randomString).Cast<Match>()
                 .Aggregate(string.Empty, (s, m) => s.PadRight(m.Index, 'X') + m.Value)
                 .PadRight(randomString.Length, 'X');
         }

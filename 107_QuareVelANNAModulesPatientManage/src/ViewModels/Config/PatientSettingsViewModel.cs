@@ -31,7 +31,6 @@ using QuareVel.Statistics;
 using QuareVel.SystemConfigurationManagement.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.TrackingManagement.Model;
-using QuareVel.UserInterface.Wpf.Mvvm.Commands;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -377,9 +376,9 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
             // get the test type names
             var testTypeNameProviderService = typeResolverService.ResolveOrFactoryDefault<IProvideTestTypeName>(trackingSystemConfigurationId); // resolve the test type name provider based on the configuration
 
-            AbrOverallTestResultName = testTypeNameProviderService.Get(TestType.Abr);
-            DpoaeOverallTestResultName = testTypeNameProviderService.Get(TestType.Dpoae);
-            TeoaeOverallTestResultName = testTypeNameProviderService.Get(TestType.Teoae);
+            AbrOverallTestResultName = testTypeNameProviderService.Get(TestType.AbrScreening);
+            DpoaeOverallTestResultName = testTypeNameProviderService.Get(TestType.DpoaeScreening);
+            TeoaeOverallTestResultName = testTypeNameProviderService.Get(TestType.TeoaeScreening);
             AssrOverallTestResultName = testTypeNameProviderService.Get(TestType.Assr);
             AepsOverallTestResultName = testTypeNameProviderService.Get(TestType.Aeps);
 
@@ -396,10 +395,10 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
             var patientIdRules = new List<BindableNameValueObject<string, MedicalRecordTypes>>();
 
             patientIdRules.AddRange(new[] {
-                new BindableNameValueObject<string, MedicalRecordTypes>() { Name = "-", Value = MedicalRecordTypes.Manual },
+                new BindableNameValueObject<string, MedicalRecordTypes>() { Name = "-", Value = MedicalRecordTypes.None },
                 new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_PRISARIAEngland_ComboBox_Item, Value = MedicalRecordTypes.PrisariaEngland },
                 new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_Germany_ComboBox_Item, Value = MedicalRecordTypes.Germany },
-                new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_CPRDenmark_ComboBox_Item, Value = MedicalRecordTypes.CprDenmark },
+                new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_CPRDenmark_ComboBox_Item, Value = MedicalRecordTypes.CprDk },
                 new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_Turkey_ComboBox_Item, Value = MedicalRecordTypes.Turkey },
                 new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_QuareVel_ComboBox_Item, Value = MedicalRecordTypes.QuareVel },
                 new BindableNameValueObject<string, MedicalRecordTypes>() { Name = StringResources.Config_SolronorBavaria_ComboBox_Item, Value = MedicalRecordTypes.SolronorBavaria },
@@ -410,32 +409,32 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
             
             OverallScreeningTestResultAggregationTypes = new List<BindableNameValueObject<string, OverallScreeningTestResultAggregation>>
             {
-                new BindableNameValueObject<string, OverallScreeningTestResultAggregation>() { Name = StringResources.PatientSettingsViewModel_PatientSettingsViewModel_Use_Best_Screening_Result, Value = OverallScreeningTestResultAggregation.BestResult },
-                new BindableNameValueObject<string, OverallScreeningTestResultAggregation>() { Name = StringResources.PatientSettingsViewModel_PatientSettingsViewModel_Use_Last_Screening_Result, Value = OverallScreeningTestResultAggregation.LastResult },
+                new BindableNameValueObject<string, OverallScreeningTestResultAggregation>() { Name = StringResources.PatientSettingsViewModel_PatientSettingsViewModel_Use_Best_Screening_Result, Value = OverallScreeningTestResultAggregation.BestTestResultWins },
+                new BindableNameValueObject<string, OverallScreeningTestResultAggregation>() { Name = StringResources.PatientSettingsViewModel_PatientSettingsViewModel_Use_Last_Screening_Result, Value = OverallScreeningTestResultAggregation.LastTestResultWins },
             };
 
             BestTestResultAggregationRules = new List<BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>>
             {
-                new BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>() { Name = ModelResources.BestTestResultAggregation_PassIncompleteRefer, Value = BestAudiologyTestResultAggregationOption.PassIncompleteFail },
-                new BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>() { Name = ModelResources.BestTestResultAggregation_PassReferIncomplete, Value = BestAudiologyTestResultAggregationOption.PassFailIncomplete },
-                new BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>() { Name = ModelResources.BestTestResultAggregation_PassRefer, Value = BestAudiologyTestResultAggregationOption.PassFail },
+                new BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>() { Name = ModelResources.BestTestResultAggregation_PassIncompleteRefer, Value = BestAudiologyTestResultAggregationOption.PassIncompleteRefer },
+                new BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>() { Name = ModelResources.BestTestResultAggregation_PassReferIncomplete, Value = BestAudiologyTestResultAggregationOption.PassReferIncomplete },
+                new BindableNameValueObject<string, BestAudiologyTestResultAggregationOption>() { Name = ModelResources.BestTestResultAggregation_PassRefer, Value = BestAudiologyTestResultAggregationOption.PassRefer },
             };
 
             LastAudiologyTestResultAggregationOptions = new List<BindableNameValueObject<string, LastAudiologyTestResultAggregationOption>>
             {
                 new BindableNameValueObject<string, LastAudiologyTestResultAggregationOption>() { Name = ModelResources.LastTestResultAggregation_Option_None, Value = LastAudiologyTestResultAggregationOption.None },
-                new BindableNameValueObject<string, LastAudiologyTestResultAggregationOption>() { Name = ModelResources.LastTestResultAggregation_Option_IgnoreIncompleteTests, Value = LastAudiologyTestResultAggregationOption.IgnoreIncomplete },
+                new BindableNameValueObject<string, LastAudiologyTestResultAggregationOption>() { Name = ModelResources.LastTestResultAggregation_Option_IgnoreIncompleteTests, Value = LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests },
             };
 
             MissingDoBRules = new List<BindableNameValueObject<string, MissingDoBRuleType>>(){
                 new BindableNameValueObject<string, MissingDoBRuleType>(ModelResources.MissingDobRule_IgnorePatients, 
-                    MissingDoBRuleType.IgnorePatients),
+                    MissingDoBRuleType.Ignore),
                 new BindableNameValueObject<string, MissingDoBRuleType>(ModelResources.MissingDobRule_FirstTestDatePatientCreationDate, 
-                    MissingDoBRuleType.FirstTestDateOrCreationDate),
+                    MissingDoBRuleType.UseFirstTestDate | MissingDoBRuleType.UseCreationTimeStamp),
                 new BindableNameValueObject<string, MissingDoBRuleType>(ModelResources.MissingDobRule_FirstTestDate, 
-                    MissingDoBRuleType.FirstTestDate),
+                    MissingDoBRuleType.UseFirstTestDate),
                 new BindableNameValueObject<string, MissingDoBRuleType>(ModelResources.MissingDobRule_UsePatientCreationDate, 
-                    MissingDoBRuleType.UsePatientCreationDate)
+                    MissingDoBRuleType.UseCreationTimeStamp)
             };
 
             AepsSingleTestResultAggregationRules = new List<BindableNameValueObject<string, AepsTestResultEvaluationOption>>
@@ -446,18 +445,18 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
 
 
             TodoAutoremovalRules = new List<BindableNameValueObject<string, TodoListAutoremovalRule>>() {
-                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_OneEarTested_ComboBox_Item, TodoListAutoremovalRule.RemoveAfterAtLeastOneEarTested),
-                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_OneEarPass_ComboBox_Item, TodoListAutoremovalRule.RemoveAfterAtLeastOneEarPass),
-                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_BothEarsTested_ComboBox_Item, TodoListAutoremovalRule.RemoveAfterBothEarsTested),
-                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_BothEarsPass_ComboBox_Item, TodoListAutoremovalRule.RemoveAfterBothEarsPass),
-                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_DoNotAutoRemove_ComboBox_Item, TodoListAutoremovalRule.DoNotAutomaticallyRemove)
+                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_OneEarTested_ComboBox_Item, TodoListAutoremovalRule.AutoRemoveOneEarTested),
+                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_OneEarPass_ComboBox_Item, TodoListAutoremovalRule.AutoRemoveOneEarPass),
+                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_BothEarsTested_ComboBox_Item, TodoListAutoremovalRule.AutoRemoveBothEarsTested),
+                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_BothEarsPass_ComboBox_Item, TodoListAutoremovalRule.AutoRemoveBothEarsPass),
+                new BindableNameValueObject<string, TodoListAutoremovalRule>(StringResources.TodoAutoremovalRule_DoNotAutoRemove_ComboBox_Item, TodoListAutoremovalRule.AutoRemoveNone)
                 
             };
 
 
             BarCodeFormatTypes = new List<BindableNameValueObject<string, BarCodeFormat>>(){
                 new BindableNameValueObject<string, BarCodeFormat>(StringResources.PatientSettingsViewModel_BarCodeFormat_Code39_ComboBox_Item, BarCodeFormat.Code39),
-                new BindableNameValueObject<string, BarCodeFormat>(StringResources.PatientSettingsViewModel_BarCodeFormat_Code39NoCheckSum_ComboBox_Item, BarCodeFormat.Code39NoCheckSum),
+                new BindableNameValueObject<string, BarCodeFormat>(StringResources.PatientSettingsViewModel_BarCodeFormat_Code39NoCheckSum_ComboBox_Item, BarCodeFormat.Code39NoChecksum),
                 new BindableNameValueObject<string, BarCodeFormat>(StringResources.PatientSettingsViewModel_BarCodeFormat_Code93_ComboBox_Item, BarCodeFormat.Code93),
                 new BindableNameValueObject<string, BarCodeFormat>(StringResources.PatientSettingsViewModel_BarCodeFormat_Code128_ComboBox_Item, BarCodeFormat.Code128),
                 new BindableNameValueObject<string, BarCodeFormat>(StringResources.PatientSettingsViewModel_BarCodeFormat_Interleaved2of5_ComboBox_Item, BarCodeFormat.Interleaved2of5)
@@ -533,14 +532,14 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                     {
                         Value = pfc.FieldNumber,
                         Name = pfc.DisplayName,
-                        IsActive = (((pfc.FieldPresence & FieldPresenceType.Present) != 0) ||
-                                             ((pfc.FieldPresence & FieldPresenceType.Group1) != 0) ||
-                                             ((pfc.FieldPresence & FieldPresenceType.Group2) != 0) ||
-                                             ((pfc.FieldPresence & FieldPresenceType.Group3) != 0) ||
+                        IsActive = (((pfc.FieldPresence & FieldPresenceType.Active) != 0) ||
+                                             ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup1) != 0) ||
+                                             ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup2) != 0) ||
+                                             ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup3) != 0) ||
                                              (patientManagementConfiguration.QrBarCodeConfiguration.QrCodePatientFields.Contains(pfc.FieldNumber))),
-                        IsInMandatoryGroup1 = ((pfc.FieldPresence & FieldPresenceType.Group1) != 0),
-                        IsInMandatoryGroup2 = ((pfc.FieldPresence & FieldPresenceType.Group2) != 0),
-                        IsInMandatoryGroup3 = ((pfc.FieldPresence & FieldPresenceType.Group3) != 0),
+                        IsInMandatoryGroup1 = ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup1) != 0),
+                        IsInMandatoryGroup2 = ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup2) != 0),
+                        IsInMandatoryGroup3 = ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup3) != 0),
                         IsInQrCode = patientManagementConfiguration.QrBarCodeConfiguration.QrCodePatientFields.Contains(pfc.FieldNumber),
                         OrderNumber = i++, //Ordered list, make sure missing or unordered rows are still ordered
 
@@ -604,15 +603,15 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                 //
                 SelectedItem = new PatientSettingsViewItemModel(
                     typeResolverService: _typeResolverService,
-                    dataTimeProviderService: _dataTimeProviderService,
-                    patientProfileMedicalRecordNumberRegionCodeOrName: medicalRecordNumberConfigurationRegionNameOrCode,
-                    patientProfileMedicalRecordNumberFormatString: patientProfileMedicalRecordNumberFormatString,
-                    qrBarCodeConfigurationBarCodeNumberOfDigits: qrBarCodeConfigurationBarCodeNumberOfDigits,
-                    qrBarCodeConfigurationBarCodeQrCodeFormatStringSeparator:
+                    dateTimeInformationService: _dataTimeProviderService,
+                    regionCode: medicalRecordNumberConfigurationRegionNameOrCode,
+                    mrnFormat: patientProfileMedicalRecordNumberFormatString,
+                    numberOfDigits: qrBarCodeConfigurationBarCodeNumberOfDigits,
+                    qrCodeFormatStringSeparator:
                     qrBarCodeConfigurationBarCodeQrCodeFormatStringSeparator,
-                    barCodeNumberOfDigitsMin: barCodeNumberOfDigitsMin,
-                    barCodeNumberOfDigitsMax: barCodeNumberOfDigitsMax,
-                    patientIdRulesValueNameMap: patientIdRulesValueNameMap)
+                    minBarCodeNumberOfDigits: barCodeNumberOfDigitsMin,
+                    maxBarCodeNumberOfDigits: barCodeNumberOfDigitsMax,
+                    medicalRecordTypeNameDict: patientIdRulesValueNameMap)
                 {
                     // Patient ID Rule
                     PatientIdRule = patientManagementConfiguration.MedicalRecordNumberConfiguration?.MedicalRecordType,
@@ -620,9 +619,9 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                     PatientIdCustomizableFormat = patientProfileMedicalRecordNumberFormatString,
 
                     AepsSingleTestResultAggregationRule = patientManagementConfiguration.PatientManagementConfiguration?.AepsTestResultEvaluationOption ?? AepsTestResultEvaluationOption.AbrWins,
-                    TodoAutoremovalRule = patientManagementConfiguration.PatientManagementConfiguration?.TodoAutoRemovalRule ?? TodoListAutoremovalRule.RemoveAfterAtLeastOneEarTested,
-                    SingleOverallScreeningResultEvaluationMethod = patientManagementConfiguration.PatientManagementConfiguration?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.BestResult,
-                    BestAudiologyTestResultAggregationOption = patientManagementConfiguration.PatientManagementConfiguration?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.PassIncompleteFail,
+                    TodoAutoremovalRule = patientManagementConfiguration.PatientManagementConfiguration?.TodoAutoRemovalRule ?? TodoListAutoremovalRule.AutoRemoveOneEarTested,
+                    SingleOverallScreeningResultEvaluationMethod = patientManagementConfiguration.PatientManagementConfiguration?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.BestTestResultWins,
+                    BestAudiologyTestResultAggregationOption = patientManagementConfiguration.PatientManagementConfiguration?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.PassIncompleteRefer,
                     LastAudiologyTestResultAggregationOption = patientManagementConfiguration.PatientManagementConfiguration?.LastAudiologyTestResultAggregationOption ?? LastAudiologyTestResultAggregationOption.None,
 
                     EnableOverallScreeningResultSetupAbr = patientManagementConfiguration.PatientManagementConfiguration?.OverallTestResultSetup.HasFlag(OverallTestResultSetupType.Abr),
@@ -708,14 +707,14 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                     {
                         Value = pfc.FieldNumber,
                         Name = pfc.DisplayName,
-                        IsActive = (((pfc.FieldPresence & FieldPresenceType.Present) != 0) ||
-                                             ((pfc.FieldPresence & FieldPresenceType.Group1) != 0) ||
-                                             ((pfc.FieldPresence & FieldPresenceType.Group2) != 0) ||
-                                             ((pfc.FieldPresence & FieldPresenceType.Group3) != 0) ||
+                        IsActive = (((pfc.FieldPresence & FieldPresenceType.Active) != 0) ||
+                                             ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup1) != 0) ||
+                                             ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup2) != 0) ||
+                                             ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup3) != 0) ||
                                              (patientManagementConfiguration.QrBarCodeConfiguration.QrCodePatientFields.Contains(pfc.FieldNumber))),
-                        IsInMandatoryGroup1 = ((pfc.FieldPresence & FieldPresenceType.Group1) != 0),
-                        IsInMandatoryGroup2 = ((pfc.FieldPresence & FieldPresenceType.Group2) != 0),
-                        IsInMandatoryGroup3 = ((pfc.FieldPresence & FieldPresenceType.Group3) != 0),
+                        IsInMandatoryGroup1 = ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup1) != 0),
+                        IsInMandatoryGroup2 = ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup2) != 0),
+                        IsInMandatoryGroup3 = ((pfc.FieldPresence & FieldPresenceType.MandatoryGroup3) != 0),
                         IsInQrCode = patientManagementConfiguration.QrBarCodeConfiguration.QrCodePatientFields.Contains(pfc.FieldNumber),
                         OrderNumber = i++, //Ordered list, make sure missing or unordered rows are still ordered
 
@@ -771,15 +770,15 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                 //
                 SelectedItem = new PatientSettingsViewItemModel(
                     typeResolverService: _typeResolverService,
-                    dataTimeProviderService: _dataTimeProviderService,
-                    patientProfileMedicalRecordNumberRegionCodeOrName: medicalRecordNumberConfigurationRegionNameOrCode,
-                    patientProfileMedicalRecordNumberFormatString: patientProfileMedicalRecordNumberFormatString,
-                    qrBarCodeConfigurationBarCodeNumberOfDigits: qrBarCodeConfigurationBarCodeNumberOfDigits,
-                    qrBarCodeConfigurationBarCodeQrCodeFormatStringSeparator:
+                    dateTimeInformationService: _dataTimeProviderService,
+                    regionCode: medicalRecordNumberConfigurationRegionNameOrCode,
+                    mrnFormat: patientProfileMedicalRecordNumberFormatString,
+                    numberOfDigits: qrBarCodeConfigurationBarCodeNumberOfDigits,
+                    qrCodeFormatStringSeparator:
                     qrBarCodeConfigurationBarCodeQrCodeFormatStringSeparator,
-                    barCodeNumberOfDigitsMin: barCodeNumberOfDigitsMin,
-                    barCodeNumberOfDigitsMax: barCodeNumberOfDigitsMax,
-                    patientIdRulesValueNameMap: patientIdRulesValueNameMap)
+                    minBarCodeNumberOfDigits: barCodeNumberOfDigitsMin,
+                    maxBarCodeNumberOfDigits: barCodeNumberOfDigitsMax,
+                    medicalRecordTypeNameDict: patientIdRulesValueNameMap)
                 {
                     // Patient ID Rule
                     PatientIdRule = patientManagementConfiguration.MedicalRecordNumberConfiguration?.MedicalRecordType,
@@ -787,9 +786,9 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                     PatientIdCustomizableFormat = patientProfileMedicalRecordNumberFormatString,
 
                     AepsSingleTestResultAggregationRule = patientManagementConfiguration.PatientManagementConfiguration?.AepsTestResultEvaluationOption ?? AepsTestResultEvaluationOption.AbrWins,
-                    TodoAutoremovalRule = patientManagementConfiguration.PatientManagementConfiguration?.TodoAutoRemovalRule ?? TodoListAutoremovalRule.RemoveAfterAtLeastOneEarTested,
-                    SingleOverallScreeningResultEvaluationMethod = patientManagementConfiguration.PatientManagementConfiguration?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.BestResult,
-                    BestAudiologyTestResultAggregationOption = patientManagementConfiguration.PatientManagementConfiguration?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.PassIncompleteFail,
+                    TodoAutoremovalRule = patientManagementConfiguration.PatientManagementConfiguration?.TodoAutoRemovalRule ?? TodoListAutoremovalRule.AutoRemoveOneEarTested,
+                    SingleOverallScreeningResultEvaluationMethod = patientManagementConfiguration.PatientManagementConfiguration?.OverallScreeningTestResultAggregation ?? OverallScreeningTestResultAggregation.BestTestResultWins,
+                    BestAudiologyTestResultAggregationOption = patientManagementConfiguration.PatientManagementConfiguration?.BestAudiologyTestResultAggregationOption ?? BestAudiologyTestResultAggregationOption.PassIncompleteRefer,
                     LastAudiologyTestResultAggregationOption = patientManagementConfiguration.PatientManagementConfiguration?.LastAudiologyTestResultAggregationOption ?? LastAudiologyTestResultAggregationOption.None,
 
                     EnableOverallScreeningResultSetupAbr = patientManagementConfiguration.PatientManagementConfiguration?.OverallTestResultSetup.HasFlag(OverallTestResultSetupType.Abr),
@@ -928,7 +927,7 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                         MedicalRecordTypes.QuareVel && !string.IsNullOrEmpty(selectedItem.PatientIdRegionCode.Value))
                     {
                         dtoPatientManagementConfiguration.MedicalRecordNumberConfiguration
-                            .SetRegionCodeFromCode(regionCodeOrName: selectedItem.PatientIdRegionCode.Value);
+                            .SetRegionCodeFromCode(regionCodeAsString: selectedItem.PatientIdRegionCode.Value);
                     }
 
                     // A format string is stored only for the SolronorBavaria and CustomizableFormat
@@ -991,13 +990,13 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                                 // the old value would keep stale flags.
                                 fieldConfiguration.FieldPresence = 0;
                                 if (f.IsActive == true)
-                                    fieldConfiguration.FieldPresence |= FieldPresenceType.Present;
+                                    fieldConfiguration.FieldPresence |= FieldPresenceType.Active;
                                 if (f.IsInMandatoryGroup1 == true)
-                                    fieldConfiguration.FieldPresence |= FieldPresenceType.Group1;
+                                    fieldConfiguration.FieldPresence |= FieldPresenceType.MandatoryGroup1;
                                 if (f.IsInMandatoryGroup2 == true)
-                                    fieldConfiguration.FieldPresence |= FieldPresenceType.Group2;
+                                    fieldConfiguration.FieldPresence |= FieldPresenceType.MandatoryGroup2;
                                 if (f.IsInMandatoryGroup3 == true)
-                                    fieldConfiguration.FieldPresence |= FieldPresenceType.Group3;
+                                    fieldConfiguration.FieldPresence |= FieldPresenceType.MandatoryGroup3;
 
                                 // Takes the order number assigned by the renumbering loop above,
                                 // so the stored field order follows the grid order.
@@ -1099,9 +1098,9 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                     {
                         _evaluateAllPatientScreeningInformationService
                             .Evaluate(
-                                evalStartDateUtc: selectedItem?.ChangeScreeningEvaluationRecordsStartDate?.Value,
-                                evalEndDateUtc: selectedItem?.ChangeScreeningEvaluationRecordsEndDate?.Value,
-                                missingDoBRuleType: selectedItem?.ChangeScreeningEvaluationRecordsMissingDoBRule?.Value ?? MissingDoBRuleType.IgnorePatients
+                                dobStartDate: selectedItem?.ChangeScreeningEvaluationRecordsStartDate?.Value,
+                                dobEndDate: selectedItem?.ChangeScreeningEvaluationRecordsEndDate?.Value,
+                                missingDoBRule: selectedItem?.ChangeScreeningEvaluationRecordsMissingDoBRule?.Value ?? MissingDoBRuleType.Ignore
                                 );
                     }
                     catch (Exception)

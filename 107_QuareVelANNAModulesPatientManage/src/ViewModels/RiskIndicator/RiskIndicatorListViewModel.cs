@@ -437,7 +437,7 @@ public class RiskIndicatorListViewModel : ListViewModelBase<RiskIndicatorListVie
         // exception.
         translations.Add(_systemLanguageCode, new Tuple<string, string>(selectedRiskElement.Title.Value, selectedRiskElement.Description.Value));
 
-        var saveResult =
+        (bool isSaveSuccessful, Guid? messageId) saveResult =
             selectedRiskElement.IsNew
                 ? await _saveRiskIndicatorService.AddRiskIndicatorAsync(risk, translations, cancellationToken)
                 : await _saveRiskIndicatorService.UpdateRiskIndicatorAsync(risk, translations, cancellationToken);

@@ -18,5 +18,8 @@ public enum ApplicationBranding
 	Zalrorio4,
 	PathQ,
 	Madsen,
-	Inventis
+	Inventis,
+	Echo,
+	PathClassic,
+	Pulse
 }

@@ -20,5 +20,7 @@ public enum ApplicationSystem
 	TorneniaAlgoManager,
 	TorneniaLateralFlowManager,
 	TorneniaTmaManager,
-	QAnalytics
+	QAnalytics,
+	IPHost,
+	MediHost
 }

@@ -6,6 +6,7 @@ namespace QuareVel.InstrumentManagement.Model
     public enum InstrumentSynchronizationAvailabilityRule
     {
         Always,
-        RegisteredInstrumentsOnly
+        RegisteredInstrumentsOnly,
+        OnlyTestPassResultSynchronizationAllowed
     }
 }

@@ -9,6 +9,7 @@ namespace QuareVel.PatientManagement.Model
         SomeDegree =1,
         BelowHighSchool=2,
         HighSchool=3,
-        College=4
+        College=4,
+        Graduate=5
     }
 }

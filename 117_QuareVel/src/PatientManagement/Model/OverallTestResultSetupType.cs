@@ -12,6 +12,7 @@ namespace QuareVel.PatientManagement.Model
         Teoae = 1 << 1,
         Dpoae = 1 << 2,
         Assr = 1 << 3,
-        Aeps =  1 << 4
+        Aeps =  1 << 4,
+        ProtocolAndSide = 1 << 5
     }
 }

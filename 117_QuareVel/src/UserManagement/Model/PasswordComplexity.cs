@@ -8,5 +8,6 @@ public enum PasswordComplexity
 {
   None,
   Simple,
-  Complex
+  Complex,
+  Medium
 }

@@ -49,6 +49,9 @@ namespace QuareVel.UserManagement.Model
 
         public virtual int? OrderNumber { get; set; }
 
+        /// <summary>Whether the user is logged in on an instrument at the moment.</summary>
+        public virtual bool? DevicePresence { get; set; }
+
         public virtual bool IsActive { get; set; }
 
         public virtual int? FailedLogins { get; set; }

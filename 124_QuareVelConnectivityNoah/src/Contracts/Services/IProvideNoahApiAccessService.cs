@@ -31,5 +31,10 @@ namespace QuareVel.Connectivity.Noah.Contracts.Services
 
         [CanBeNull]
         EventPublisher EventPublisher { get; }
+
+        /// <summary>
+        /// Ends the connection made by Connect.
+        /// </summary>
+        void Disconnect();
     }
 }

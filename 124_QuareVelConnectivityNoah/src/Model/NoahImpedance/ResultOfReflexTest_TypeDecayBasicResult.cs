@@ -12,5 +12,9 @@ namespace QuareVel.Connectivity.Noah.Model.NoahImpedance
         Positive,
 
         Negative,
+
+        unknown,
+
+        ok,
     }
 }

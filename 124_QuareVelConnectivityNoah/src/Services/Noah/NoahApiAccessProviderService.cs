@@ -33,5 +33,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah
         public Session CurrentSession => _noahModuleApi.CurrentSession;
 
         public EventPublisher EventPublisher => _noahModuleApi.EventPublisher;
+
+        public void Disconnect()
+        {
+            _noahModuleApi.Disconnect();
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace QuareVel.Infrastructure.Annotations {
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
                     AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event |
-                    AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.GenericParameter)]
+                    AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.GenericParameter | AttributeTargets.ReturnValue)]
     public sealed class NotNullAttribute : Attribute {
     }
 }

@@ -64,6 +64,12 @@ public class DelegateCommand<T> : CommandBase<T>
         _execute = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
     }
 
+    /// <summary>The command manager always requeries here, so the last argument changes nothing.</summary>
+    public DelegateCommand(Action<T> executeMethod, Func<T, bool>? canExecuteMethod, bool? useCommandManager)
+        : this(executeMethod, canExecuteMethod)
+    {
+    }
+
     public void Execute(T parameter)
     {
         if (CanExecute(parameter))

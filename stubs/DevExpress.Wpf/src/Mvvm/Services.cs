@@ -42,6 +42,9 @@ public static class MessageBoxServicePlatformExtensions
     public static MessageBoxResult Show(this IMessageBoxService service, string messageBoxText) =>
         service.Show(messageBoxText, string.Empty, MessageBoxButton.OK);
 
+    public static MessageBoxResult Show(this IMessageBoxService service, string messageBoxText, string? caption) =>
+        service.Show(messageBoxText, caption, MessageBoxButton.OK);
+
     public static MessageBoxResult Show(this IMessageBoxService service, string messageBoxText, string? caption, MessageBoxButton button) =>
         service.Show(messageBoxText, caption, button, MessageBoxImage.None);
 

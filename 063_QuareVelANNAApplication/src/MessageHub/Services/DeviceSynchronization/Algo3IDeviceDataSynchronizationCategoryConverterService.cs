@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.Messaging.Contracts.Services;
@@ -30,30 +31,31 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
 			// as given, with no null check.
 			var (category, (text, timestamp)) = item;
 			var imageConverter = new ImageConverter();
-			// Several categories share an icon: Error, Critical, Operation, Failure and
-			// AsagDownloadFailed all show the error icon. A category not listed here gets a null
+			// Several categories share an icon: the failed header download, the transmission not
+			// started, the cancelled operation, the communication error and the failed data
+			// download all show the error icon. A category not listed here gets a null
 			// image.
 			var image = category switch
 			{
-				Algo3IDeviceDataSynchronizationCategory.Information =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadSuccess =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.ok_48, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.Warning =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadInfo =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.info_48, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.Error =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadFailed =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.Critical =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadFailedDeviceTransmissionNotStarted =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.Operation =>
+				Algo3IDeviceDataSynchronizationCategory.OperationCancelled =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.Failure =>
+				Algo3IDeviceDataSynchronizationCategory.DeviceCommunicationError =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.AsagInformation =>
+				Algo3IDeviceDataSynchronizationCategory.DataDownloadInfo =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.ok_48, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.AsagDownloadStarted =>
+				Algo3IDeviceDataSynchronizationCategory.StartDataDownload =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.download_48, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.AsagDownloadFailed =>
+				Algo3IDeviceDataSynchronizationCategory.DatadownloadFailed =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
-				Algo3IDeviceDataSynchronizationCategory.AsagDownloadSuccessful =>
+				Algo3IDeviceDataSynchronizationCategory.CompletedDataDownload =>
 					(byte[]?)imageConverter.ConvertTo(IconResources.download_48, typeof(byte[])),
 				_ => null
 			};
@@ -62,25 +64,25 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
 			// raw text.
 			var headline = category switch
 			{
-				Algo3IDeviceDataSynchronizationCategory.Information =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadSuccess =>
 					StringResources.Algo3iDeviceDataSynchronizationCategory_TransmissionHeaderReceived,
-				Algo3IDeviceDataSynchronizationCategory.Warning =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadInfo =>
 					StringResources.Algo3iDeviceDataSynchronizationCategory_TransmissionHeaderInfo,
-				Algo3IDeviceDataSynchronizationCategory.Error =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadFailed =>
 					StringResources.Algo3iDeviceDataSynchronizationCategory_TransmissionHeaderFailed,
-				Algo3IDeviceDataSynchronizationCategory.Critical =>
+				Algo3IDeviceDataSynchronizationCategory.HeaderDownloadFailedDeviceTransmissionNotStarted =>
 					StringResources.Algo3iDeviceDataSynchronizationCategory_ExportNotStarted,
-				Algo3IDeviceDataSynchronizationCategory.Operation =>
+				Algo3IDeviceDataSynchronizationCategory.OperationCancelled =>
 					StringResources.Algo3iDeviceDataSynchronizationCategory_OperationCancelled,
-				Algo3IDeviceDataSynchronizationCategory.Failure =>
+				Algo3IDeviceDataSynchronizationCategory.DeviceCommunicationError =>
 					StringResources.Algo3iDeviceDataSynchronizationCategory_CommunicationFail,
-				Algo3IDeviceDataSynchronizationCategory.AsagInformation =>
+				Algo3IDeviceDataSynchronizationCategory.DataDownloadInfo =>
 					StringResources.AsagDeviceDataSynchronizationCategory_DataDownloadInfo,
-				Algo3IDeviceDataSynchronizationCategory.AsagDownloadStarted =>
+				Algo3IDeviceDataSynchronizationCategory.StartDataDownload =>
 					StringResources.AsagDeviceDataSynchronizationCategory_StartDataDownload,
-				Algo3IDeviceDataSynchronizationCategory.AsagDownloadFailed =>
+				Algo3IDeviceDataSynchronizationCategory.DatadownloadFailed =>
 					StringResources.AsagDeviceDataSynchronizationCategory_DatadownloadFailed,
-				Algo3IDeviceDataSynchronizationCategory.AsagDownloadSuccessful =>
+				Algo3IDeviceDataSynchronizationCategory.CompletedDataDownload =>
 					StringResources.AsagDeviceDataSynchronizationCategory_CompletedDataDownload,
 				_ => null,
 			};

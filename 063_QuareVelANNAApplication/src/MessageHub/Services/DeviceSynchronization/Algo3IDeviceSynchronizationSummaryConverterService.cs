@@ -40,14 +40,14 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
 			// unsuccessful; start and end are both successful.
 			return summary switch
 			{
-				Algo3IDeviceSynchronizationSummary.DeviceSynchronizationStart => new MessageHubSummaryEntity
+				Algo3IDeviceSynchronizationSummary.DeviceSynchronizationStartDeviceTransmission => new MessageHubSummaryEntity
 				{
 					Source = AnnaMessageSource.DeviceSynchronization,
 					Text = StringResources.DeviceSynchronizationSummary_DeviceSynchronizationStartDeviceTransmission,
 					Description = deviceName ?? "",
 					Successful = true,
 				},
-				Algo3IDeviceSynchronizationSummary.DeviceSynchronizationEnd => new MessageHubSummaryEntity
+				Algo3IDeviceSynchronizationSummary.DeviceSynchronizationSuccessfully => new MessageHubSummaryEntity
 				{
 					Source = AnnaMessageSource.DeviceSynchronization,
 					Text

@@ -2,8 +2,10 @@ using System.ComponentModel;
 using System.Drawing;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.JALROVEX.Model.DeviceSynchronization;
+using AsagDeviceDataSynchronizationCategory = QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceDataSynchronizationCategory;
 using QuareVel.Messaging.Contracts.Services;
 namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization;
 /// <summary>
@@ -26,8 +28,8 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
         =>
             from item in containerContent
             let category = item.Key
-            let text = item.Value.text
-            let timestamp = item.Value.timestamp
+            let text = item.Value.Message
+            let timestamp = item.Value.Stamp
             let icon =
                 category switch
                 {
@@ -51,18 +53,18 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     AsagDeviceDataSynchronizationCategory.InvalidDeviceLicense => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.OperationCancelled => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.NoDataToDownloadOnDevice => IconResources.notification_48,
-                    AsagDeviceDataSynchronizationCategory.DeviceDataDeserializationCompleted => IconResources.flash_deserialized_sucessfully,
-                    AsagDeviceDataSynchronizationCategory.DeviceDataDeserializationFailed => IconResources.error,
+                    AsagDeviceDataSynchronizationCategory.FlashDataDeserializationCompleted => IconResources.flash_deserialized_sucessfully,
+                    AsagDeviceDataSynchronizationCategory.FlashDataDeserializationFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.SwitchedToHighSpeed => IconResources.highspeed,
                     AsagDeviceDataSynchronizationCategory.SwitchedToNormalSpeed => IconResources.normalspeed,
-                    AsagDeviceDataSynchronizationCategory.DeviceDataReceived => IconResources.normalspeed,
-                    AsagDeviceDataSynchronizationCategory.DeviceFirmwareVersionValid => IconResources.Instrument_Solo_32x32,
+                    AsagDeviceDataSynchronizationCategory.SwitchedSpeed => IconResources.normalspeed,
+                    AsagDeviceDataSynchronizationCategory.StartingDownloadUsingConnectionString => IconResources.Instrument_Solo_32x32,
                     AsagDeviceDataSynchronizationCategory.StartEncryptedConfigurationDataUpload => IconResources.upload_encrypted_48,
                     AsagDeviceDataSynchronizationCategory.EncryptedConfigurationDataUploadRejected => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.CompletedEncryptedConfigurationDataUpload => IconResources.upload_encrypted_48,
-                    AsagDeviceDataSynchronizationCategory.CompletedDeviceConfiguration => IconResources.ok_48,
+                    AsagDeviceDataSynchronizationCategory.DeviceConfigurationCompletedSuccessfully => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.DeviceConfigurationFailed => IconResources.error,
-                    AsagDeviceDataSynchronizationCategory.DeviceConfigurationInfo => IconResources.info_48,
+                    AsagDeviceDataSynchronizationCategory.DeviceConfigurationSynchronizationInfo => IconResources.info_48,
                     AsagDeviceDataSynchronizationCategory.SwitchOffDevice => IconResources.PowerDown,
                     AsagDeviceDataSynchronizationCategory.StartConfigurationDataUpload => IconResources.upload_48,
                     AsagDeviceDataSynchronizationCategory.ConfigurationDataUploadFailed => IconResources.error,
@@ -78,7 +80,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     AsagDeviceDataSynchronizationCategory.SetDateTimeFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.DeletedFlashRecordType => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.DeletedFlashRecordTypeFailed => IconResources.error,
-                    AsagDeviceDataSynchronizationCategory.DeletedFlashRecordIdFailed => IconResources.error,
+                    AsagDeviceDataSynchronizationCategory.DeletedFlashRecordByIdFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.DeletedDuplicates => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.DeleteDuplicatesFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.GargabeCollected => IconResources.ok_48,
@@ -89,14 +91,14 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     AsagDeviceDataSynchronizationCategory.RebootDevice => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.RebootDeviceFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.StartConfigurationTransaction => IconResources.ok_48,
-                    AsagDeviceDataSynchronizationCategory.StartConfiguraitonTransactionFailed => IconResources.error,
+                    AsagDeviceDataSynchronizationCategory.StartConfigurationTransactionFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.CompletedConfigurationTransaction => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.CompletedConfigurationTransactionFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.DataDownloadInfo => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.FirmwareUpdatedCompletedSuccessfully => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues => IconResources.warning_48,
                     AsagDeviceDataSynchronizationCategory.FirmwareUpdateInfo => IconResources.ok_48,
-                    AsagDeviceDataSynchronizationCategory.FirmwareUpdateFirmwareUpdateFailed => IconResources.error,
+                    AsagDeviceDataSynchronizationCategory.FirmwareUpdateFailed => IconResources.error,
                     AsagDeviceDataSynchronizationCategory.FirmwareAdditionalFileMissing => IconResources.info_48,
                     AsagDeviceDataSynchronizationCategory.FirmwareAdditionalFileChecksumMismatch => IconResources.warning_48,
                     AsagDeviceDataSynchronizationCategory.DockingStationBridgeWareUpdateSuccessfully => IconResources.ok_48,
@@ -113,10 +115,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     AsagDeviceDataSynchronizationCategory.DockingStationReportLogoUpdateSkipped => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.DockingStationEpromUpdateSuccessfully => IconResources.ok_48,
                     AsagDeviceDataSynchronizationCategory.DockingStationEpromUpdateFailed => IconResources.error,
-                    AsagDeviceDataSynchronizationCategory.FirmwareUpdateSkippedDueToBlockerErrorsOnDevice => IconResources.skip_48,
-                    AsagDeviceDataSynchronizationCategory.DataDownloadSkippedDueToBlockerErrorsOnDevice => IconResources.skip_48,
-                    AsagDeviceDataSynchronizationCategory.ConfigurationDataUploadSkippedDueToBlockerErrorsOnDevice => IconResources.skip_48,
-                    AsagDeviceDataSynchronizationCategory.ResetDeviceUsersFailedDueToBlockerErrorsOnDevice => IconResources.warning_48,
+                    AsagDeviceDataSynchronizationCategory.ResetDeviceUsersFailed => IconResources.warning_48,
                     _ => null,
                 }
             let image = icon is null ? null : new ImageConverter().ConvertTo(icon, typeof(byte[])) as byte[]
@@ -125,7 +124,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
             {
                 AsagDeviceDataSynchronizationCategory.DeviceUserLoginRequired =>
                     $"{StringResources.AsagDeviceDataSynchronizationCategory_DeviceUserLoginRequired_Part1}{Environment.NewLine}{StringResources.AsagDeviceDataSynchronizationCategory_DeviceUserLoginRequired_Part2}",
-                AsagDeviceDataSynchronizationCategory.DeviceFirmwareVersionValid =>
+                AsagDeviceDataSynchronizationCategory.StartingDownloadUsingConnectionString =>
                     StringResources.AsagDeviceDataSynchronizationCategory_StartingDownloadUsingConnectionString,
                 AsagDeviceDataSynchronizationCategory.NoDataToDownloadOnDevice =>
                     StringResources.AsagDeviceDataSynchronizationCategory__NoDataToDownloadOnDevice,
@@ -165,9 +164,9 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     StringResources.AsagDeviceDataSynchronizationCategory_InvalidDeviceLicense,
                 AsagDeviceDataSynchronizationCategory.OperationCancelled =>
                     StringResources.AsagDeviceDataSynchronizationCategory_OperationCancelled,
-                AsagDeviceDataSynchronizationCategory.DeviceDataDeserializationCompleted =>
+                AsagDeviceDataSynchronizationCategory.FlashDataDeserializationCompleted =>
                     StringResources.AsagDeviceDataSynchronizationCategory_FlashDataDeserializationCompleted,
-                AsagDeviceDataSynchronizationCategory.DeviceDataDeserializationFailed =>
+                AsagDeviceDataSynchronizationCategory.FlashDataDeserializationFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_FlashDataDeserializationFailed,
                 AsagDeviceDataSynchronizationCategory.SwitchedToHighSpeed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_SwitchedToHighSpeed,
@@ -179,7 +178,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     StringResources.AsagDeviceDataSynchronizationCategory_EncryptedConfigurationDataUploadRejected,
                 AsagDeviceDataSynchronizationCategory.CompletedEncryptedConfigurationDataUpload =>
                     StringResources.AsagDeviceDataSynchronizationCategory_CompletedEncryptedConfigurationDataUpload,
-                AsagDeviceDataSynchronizationCategory.CompletedDeviceConfiguration =>
+                AsagDeviceDataSynchronizationCategory.DeviceConfigurationCompletedSuccessfully =>
                     StringResources.AsagDeviceDataSynchronizationCategory_CompletedDeviceConfiguration,
                 AsagDeviceDataSynchronizationCategory.DeviceConfigurationFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed,
@@ -213,7 +212,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordType,
                 AsagDeviceDataSynchronizationCategory.DeletedFlashRecordTypeFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordTypeFailed,
-                AsagDeviceDataSynchronizationCategory.DeletedFlashRecordIdFailed =>
+                AsagDeviceDataSynchronizationCategory.DeletedFlashRecordByIdFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_DeletedFlashRecordIdFailed,
                 AsagDeviceDataSynchronizationCategory.DeletedDuplicates =>
                     StringResources._AsagDeviceDataSynchronizationCategory_DeletedDuplicates,
@@ -235,7 +234,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     StringResources.AsagDeviceDataSynchronizationCategory_RebootDeviceFailed,
                 AsagDeviceDataSynchronizationCategory.StartConfigurationTransaction =>
                     StringResources.AsagDeviceDataSynchronizationCategory_StartConfigurationTransaction,
-                AsagDeviceDataSynchronizationCategory.StartConfiguraitonTransactionFailed =>
+                AsagDeviceDataSynchronizationCategory.StartConfigurationTransactionFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_StartConfiguraitonTransactionFailed,
                 AsagDeviceDataSynchronizationCategory.CompletedConfigurationTransaction =>
                     StringResources.AsagDeviceDataSynchronizationCategory_CompletedConfigurationTransaction,
@@ -249,7 +248,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateCompletedWithIssues,
                 AsagDeviceDataSynchronizationCategory.FirmwareUpdateInfo =>
                     StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateInfo,
-                AsagDeviceDataSynchronizationCategory.FirmwareUpdateFirmwareUpdateFailed =>
+                AsagDeviceDataSynchronizationCategory.FirmwareUpdateFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateFirmwareUpdateFailed,
                 AsagDeviceDataSynchronizationCategory.FirmwareAdditionalFileMissing =>
                     StringResources.AsagDeviceDataSynchronizationCategory_FirmwareAdditionalFileMissing,
@@ -283,7 +282,7 @@ public class AsagDeviceDataSynchronizationCategoryConverterService :
                     StringResources.AsagDeviceDataSynchronizationCategory_DockingStationEpromUpdateSuccessfully,
                 AsagDeviceDataSynchronizationCategory.DockingStationEpromUpdateFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_DockingStationEpromUpdateFailed,
-                AsagDeviceDataSynchronizationCategory.ResetDeviceUsersFailedDueToBlockerErrorsOnDevice =>
+                AsagDeviceDataSynchronizationCategory.ResetDeviceUsersFailed =>
                     StringResources.AsagDeviceDataSynchronizationCategory_ResetDeviceUsersFailed,
                 _ => default,
             }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Text;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.JALROVEX.Model.DeviceSynchronization;
+using AsagDeviceSynchronizationSummary = QuareVel.JALROVEX.Model.DeviceSynchronization.JalrovexDeviceSynchronizationSummary;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement;
 using QuareVel.Messaging.Contracts.Services;
 
@@ -63,7 +64,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
             switch (summary)
             {
                 // The only case that carries an icon.
-                case AsagDeviceSynchronizationSummary.DeviceSynchronizationSucceeded:
+                case AsagDeviceSynchronizationSummary.DeviceSynchronizationSuccessfully:
                     return new Model.MessageHubSummaryEntity
                     {
                         Source = Model.AnnaMessageSource.DeviceSynchronization,
@@ -73,7 +74,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
                         PresentDataImage = imageConverter.ConvertTo(IconResources.support_48, typeof(byte[])) as byte[]
                     };
 
-                case AsagDeviceSynchronizationSummary.DeviceSynchronizationSucceededWithWarnings:
+                case AsagDeviceSynchronizationSummary.DeviceSynchronizationSuccessfullyWithWarnings:
                     return new Model.MessageHubSummaryEntity
                     {
                         Source = Model.AnnaMessageSource.DeviceSynchronization,
@@ -110,7 +111,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
                         Successful = false
                     };
 
-                case AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedUrgentFirmwareUpdateUnsuccessful:
+                case AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedUrgentFirmwareUpdate:
                     return new Model.MessageHubSummaryEntity
                     {
                         Source = Model.AnnaMessageSource.DeviceSynchronization,
@@ -119,7 +120,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DeviceSynchronization
                         Successful = false
                     };
 
-                case AsagDeviceSynchronizationSummary.DeviceSynchronizationFailedUrgentFirmwareUpdatePowerInsufficient:
+                case AsagDeviceSynchronizationSummary.DeviceSynchnronizationUrgentFirmwareUpdateAvailablePowerInsufficient:
                     return new Model.MessageHubSummaryEntity
                     {
                         Source = Model.AnnaMessageSource.DeviceSynchronization,

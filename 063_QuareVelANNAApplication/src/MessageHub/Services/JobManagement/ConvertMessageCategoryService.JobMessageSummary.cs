@@ -20,7 +20,7 @@ public class JobMessageSummaryConverterService : IConvertSourceSummaryService<Jo
     /// <returns>The message hub summary entity.</returns>
     public Model.MessageHubSummaryEntity Convert(JobMessageSummary summary, object data) => summary switch
     {
-        JobMessageSummary.LowLevelSuccess =>
+        JobMessageSummary.LowLevelMaintenanceExecutionSuccessfully =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,
@@ -28,7 +28,7 @@ public class JobMessageSummaryConverterService : IConvertSourceSummaryService<Jo
                 Description = Resources.StringResources.JobMessageSummary_LowLevelMaintenanceExecutionSuccessfully_Description,
                 Successful = true,
             },
-        JobMessageSummary.LowLevelFailed =>
+        JobMessageSummary.LowLevelMaintenanceExecutionFailed =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,
@@ -36,7 +36,7 @@ public class JobMessageSummaryConverterService : IConvertSourceSummaryService<Jo
                 Description = Resources.StringResources.JobMessageSummary_LowLevelMaintenanceExecutionFailed_Description,
                 Successful = false,
             },
-        JobMessageSummary.HighLevelSuccess =>
+        JobMessageSummary.HighLevelMaintenanceExecutionSuccessfully =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,
@@ -44,7 +44,7 @@ public class JobMessageSummaryConverterService : IConvertSourceSummaryService<Jo
                 Description = Resources.StringResources.JobMessageSummary_HighLevelMaintenanceExecutionSuccessfully_Description,
                 Successful = true,
             },
-        JobMessageSummary.HighLevelFailed =>
+        JobMessageSummary.HighLevelMaintenanceExecutionFailed =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,
@@ -52,7 +52,7 @@ public class JobMessageSummaryConverterService : IConvertSourceSummaryService<Jo
                 Description = Resources.StringResources.JobMessageSummary_HighLevelMaintenanceExecutionFailed_Description,
                 Successful = false,
             },
-        JobMessageSummary.NoJobs =>
+        JobMessageSummary.NoJobsExecuted =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,

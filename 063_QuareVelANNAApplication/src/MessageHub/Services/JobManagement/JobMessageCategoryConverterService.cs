@@ -45,24 +45,24 @@ public class JobMessageCategoryConverterService : IConvertMessageCategoryService
             byte[] image = category switch
             {
                 JobMessageCategory.InsufficientPermissions => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
-                JobMessageCategory.Succeeded => (byte[])iconConverter.ConvertTo(ok_48, typeof(byte[])),
-                JobMessageCategory.Failed => (byte[])iconConverter.ConvertTo(Status_Failed, typeof(byte[])),
-                JobMessageCategory.RequiredUpdateMissingHighLevel => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
-                JobMessageCategory.OptionalUpdateFailed => (byte[])iconConverter.ConvertTo(warning_48, typeof(byte[])),
-                JobMessageCategory.RequiredUpdateFailed => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
-                JobMessageCategory.UpToDate => (byte[])iconConverter.ConvertTo(ok_48, typeof(byte[])),
+                JobMessageCategory.JobExecutedSuccessfully => (byte[])iconConverter.ConvertTo(ok_48, typeof(byte[])),
+                JobMessageCategory.JobExecutionFailed => (byte[])iconConverter.ConvertTo(Status_Failed, typeof(byte[])),
+                JobMessageCategory.RequiredMaintenanceUpdateMissing => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
+                JobMessageCategory.OptionalMaintenanceUpdateFailedPreviously => (byte[])iconConverter.ConvertTo(warning_48, typeof(byte[])),
+                JobMessageCategory.RequiredMaintenanceUpdateFailedPreviously => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
+                JobMessageCategory.NoPendingMaintenanceUpdatesAvailable => (byte[])iconConverter.ConvertTo(ok_48, typeof(byte[])),
                 _ => null,
             };
 
             var categoryText = category switch
             {
                 JobMessageCategory.InsufficientPermissions => Resources.StringResources.JobMessageCategory_InsufficientPermissions,
-                JobMessageCategory.Succeeded => Resources.StringResources.JobMessageCategory_JobExecutedSuccessfully,
-                JobMessageCategory.Failed => Resources.StringResources.JobMessageCategory_JobExecutionFailed,
-                JobMessageCategory.RequiredUpdateMissingHighLevel => Resources.StringResources.JobMessageCategory_RequiredMaintenanceUpdateMissing,
-                JobMessageCategory.OptionalUpdateFailed => Resources.StringResources.JobMessageCategory_OptionalMaintenanceUpdateFailedPreviously,
-                JobMessageCategory.RequiredUpdateFailed => Resources.StringResources.JobMessageCategory_RequiredMaintenanceUpdateFailedPreviously,
-                JobMessageCategory.UpToDate => Resources.StringResources.JobMessageCategory_NoPendingMaintenanceUpdatesAvailable,
+                JobMessageCategory.JobExecutedSuccessfully => Resources.StringResources.JobMessageCategory_JobExecutedSuccessfully,
+                JobMessageCategory.JobExecutionFailed => Resources.StringResources.JobMessageCategory_JobExecutionFailed,
+                JobMessageCategory.RequiredMaintenanceUpdateMissing => Resources.StringResources.JobMessageCategory_RequiredMaintenanceUpdateMissing,
+                JobMessageCategory.OptionalMaintenanceUpdateFailedPreviously => Resources.StringResources.JobMessageCategory_OptionalMaintenanceUpdateFailedPreviously,
+                JobMessageCategory.RequiredMaintenanceUpdateFailedPreviously => Resources.StringResources.JobMessageCategory_RequiredMaintenanceUpdateFailedPreviously,
+                JobMessageCategory.NoPendingMaintenanceUpdatesAvailable => Resources.StringResources.JobMessageCategory_NoPendingMaintenanceUpdatesAvailable,
                 _ => null,
             };
 

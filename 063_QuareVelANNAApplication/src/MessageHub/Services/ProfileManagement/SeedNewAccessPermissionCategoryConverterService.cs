@@ -24,20 +24,20 @@ public class SeedNewAccessPermissionCategoryConverterService : IConvertMessageCa
             let converter = item.Key switch
             {
                 SeedNewAccessPermissionCategory.Failure => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
-                SeedNewAccessPermissionCategory.SeedFailure => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
-                SeedNewAccessPermissionCategory.SeedSuccess => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
-                SeedNewAccessPermissionCategory.ReloadCurrentUserSuccess => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
-                SeedNewAccessPermissionCategory.ReloadCurrentUserFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
+                SeedNewAccessPermissionCategory.SeededNewAccessPermissionFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
+                SeedNewAccessPermissionCategory.SeededNewAccessPermissionSuccessfully => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
+                SeedNewAccessPermissionCategory.ReloadCurrentUserInformationSuccessfully => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
+                SeedNewAccessPermissionCategory.ReloadCurrentUserInformationFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
                 _ => default
             }
             let image = converter as byte[]
             let category = item.Key switch
             {
                 SeedNewAccessPermissionCategory.Failure => StringResources.SeedNewAccessPermissionCategory_Failure,
-                SeedNewAccessPermissionCategory.SeedSuccess => StringResources.SeedNewAccessPermissionCategory_SeededNewAcessPermissionIntoAdministratorProfileSuccessfully,
-                SeedNewAccessPermissionCategory.SeedFailure => StringResources.SeedNewAccessPermissionCategory_SeededNewPermissionIntoAdministratorProfileFailed,
-                SeedNewAccessPermissionCategory.ReloadCurrentUserSuccess => StringResources.SeedNewAccessPermissionCategory_ReloadCurrentUserInformationSuccessfully,
-                SeedNewAccessPermissionCategory.ReloadCurrentUserFailed => StringResources.SeedNewAccessPermissionCategory_ReloadCurrentUserInformationFailed,
+                SeedNewAccessPermissionCategory.SeededNewAccessPermissionSuccessfully => StringResources.SeedNewAccessPermissionCategory_SeededNewAcessPermissionIntoAdministratorProfileSuccessfully,
+                SeedNewAccessPermissionCategory.SeededNewAccessPermissionFailed => StringResources.SeedNewAccessPermissionCategory_SeededNewPermissionIntoAdministratorProfileFailed,
+                SeedNewAccessPermissionCategory.ReloadCurrentUserInformationSuccessfully => StringResources.SeedNewAccessPermissionCategory_ReloadCurrentUserInformationSuccessfully,
+                SeedNewAccessPermissionCategory.ReloadCurrentUserInformationFailed => StringResources.SeedNewAccessPermissionCategory_ReloadCurrentUserInformationFailed,
                 _ => default
             }
             let text = $"{ category }{ Environment.NewLine }{ item.Value.Message }"
@@ -49,7 +49,7 @@ public class SeedNewAccessPermissionCategoryConverterService : IConvertMessageCa
                 Category = category,
                 Image = image,
                 Text = text,
-                Timestamp = item.Value.Timestamp
+                Timestamp = item.Value.Stamp
             }
         );
 }

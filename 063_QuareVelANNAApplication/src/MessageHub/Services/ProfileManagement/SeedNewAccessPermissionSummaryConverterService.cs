@@ -40,7 +40,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedRunMaintenanceJobsSuccessful =>
+   SeedNewAccessPermissionSummary.SeedRunMaintenanceJobsSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -57,7 +57,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientSuccessful =>
+   SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -74,7 +74,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedEditAuditTrailConfigurationSuccessful =>
+   SeedNewAccessPermissionSummary.SeedEditAuditTrailConfigurationSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -91,7 +91,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedQScreenAllowEnhancedScreeningSuccessful =>
+   SeedNewAccessPermissionSummary.SeedQScreenAllowEnhancedScreeningSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -109,7 +109,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedQScreenAddPatientSuccessful =>
+   SeedNewAccessPermissionSummary.SeedQScreenAddPatientSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -127,7 +127,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedQScreenEditPatientsWithoutTestsSuccessful =>
+   SeedNewAccessPermissionSummary.SeedQScreenEditPatientsWithoutTestsSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -144,7 +144,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedSentieroEditPatientsWithoutTestsSuccessful =>
+   SeedNewAccessPermissionSummary.SeedSentieroEditPatientsWithoutTestsSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -162,7 +162,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedSentieroAddPatientSuccessful =>
+   SeedNewAccessPermissionSummary.SeedSentieroAddPatientSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -179,7 +179,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedAlgoAddPatientSuccessful =>
+   SeedNewAccessPermissionSummary.SeedAlgoAddPatientSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -197,7 +197,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedAlgoEditPatientsWithoutTestsSuccessful =>
+   SeedNewAccessPermissionSummary.SeedAlgoEditPatientsWithoutTestsSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -205,7 +205,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Description = StringResources.SeedNewAccessPermissionSummary_SeedAlgoEditPatientsWithoutTests_Successfully,
      Successful = true
     },
-   SeedNewAccessPermissionSummary.SeedQScreenSeedAllowUsageOfPhotoCameraSuccessful =>
+   SeedNewAccessPermissionSummary.QScreenSeedAllowUsageOfPhotoCameraSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -214,7 +214,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = true
     },
 
-   SeedNewAccessPermissionSummary.SeedQScreenSeedAllowUsageOfPhotoCameraFailed =>
+   SeedNewAccessPermissionSummary.QScreenSeedAllowUsageOfPhotoCameraFailed =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -223,7 +223,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = false
     },
 
-   SeedNewAccessPermissionSummary.SeedQScreenUseQrAndBarCodeScannerSuccessful =>
+   SeedNewAccessPermissionSummary.QScreenSeedAllowUseOfQrAndBarcodeScannerSuccessfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,
@@ -232,7 +232,7 @@ public class SeedNewAccessPermissionSummaryConverterService : IConvertSourceSumm
      Successful = true
     },
 
-   SeedNewAccessPermissionSummary.SeedQScreenUseQrAndBarCodeScannerFailed =>
+   SeedNewAccessPermissionSummary.QScreenSeedAllowUseOfQrAndBarcodeScannerFailed =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,

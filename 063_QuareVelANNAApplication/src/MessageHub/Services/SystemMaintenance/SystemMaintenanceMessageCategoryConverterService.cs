@@ -23,25 +23,25 @@ public class SystemMaintenanceMessageCategoryConverterService : IConvertMessageC
                 let imageConverter = new System.Drawing.ImageConverter()
                 let converter = item.Key switch
                     {
-                        SystemMaintenanceMessageCategory.PackPatientAndTestsDataSourceSuccessful => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
-                        SystemMaintenanceMessageCategory.PackPatientAndTestsDataSourceFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
-                        SystemMaintenanceMessageCategory.PackConfigurationDataSourceSuccessful => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
-                        SystemMaintenanceMessageCategory.PackConfigurationDataSourceFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
-                        SystemMaintenanceMessageCategory.PackAuditTrailDataSourceSuccessful => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
-                        SystemMaintenanceMessageCategory.PackAuditTrailDataSourceFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
+                        SystemMaintenanceMessageCategory.PatientAndTestDataStorePackedSuccessfully => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
+                        SystemMaintenanceMessageCategory.PatientAndTestDataStorePackingFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
+                        SystemMaintenanceMessageCategory.ConfigurationDataStorePackedSuccessfully => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
+                        SystemMaintenanceMessageCategory.ConfigurationDataStorePackingFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
+                        SystemMaintenanceMessageCategory.AuditTrailDataStorePackedSuccessfully => imageConverter.ConvertTo(UserInterface.Resources.IconResources.ok_48, typeof(byte[])),
+                        SystemMaintenanceMessageCategory.AuditTrailDataStorePackingFailed => imageConverter.ConvertTo(UserInterface.Resources.IconResources.error, typeof(byte[])),
                         _ => default
                     }
                 let image = converter as byte[]
                 let category = item.Key switch
                     {
-                        SystemMaintenanceMessageCategory.PackPatientAndTestsDataSourceSuccessful => "Patient and Tests data store packed successfully.",
-                        SystemMaintenanceMessageCategory.PackPatientAndTestsDataSourceFailed => "Pack patient and Tests data store failed.",
+                        SystemMaintenanceMessageCategory.PatientAndTestDataStorePackedSuccessfully => "Patient and Tests data store packed successfully.",
+                        SystemMaintenanceMessageCategory.PatientAndTestDataStorePackingFailed => "Pack patient and Tests data store failed.",
 
-                        SystemMaintenanceMessageCategory.PackConfigurationDataSourceSuccessful => "Configuration data store packed successfully.",
-                        SystemMaintenanceMessageCategory.PackConfigurationDataSourceFailed => "Pack configuration data store failed.",
+                        SystemMaintenanceMessageCategory.ConfigurationDataStorePackedSuccessfully => "Configuration data store packed successfully.",
+                        SystemMaintenanceMessageCategory.ConfigurationDataStorePackingFailed => "Pack configuration data store failed.",
 
-                        SystemMaintenanceMessageCategory.PackAuditTrailDataSourceSuccessful => "Audit trail data store packed successfully.",
-                        SystemMaintenanceMessageCategory.PackAuditTrailDataSourceFailed => "Pack audit trail data store failed.",
+                        SystemMaintenanceMessageCategory.AuditTrailDataStorePackedSuccessfully => "Audit trail data store packed successfully.",
+                        SystemMaintenanceMessageCategory.AuditTrailDataStorePackingFailed => "Pack audit trail data store failed.",
 
                         _ => default
                     }
@@ -55,7 +55,7 @@ public class SystemMaintenanceMessageCategoryConverterService : IConvertMessageC
                     Category = category,
                     Image = image,
                     Text = text,
-                    Timestamp = item.Value.Timestamp
+                    Timestamp = item.Value.Stamp
                 }
             );
     }

@@ -17,7 +17,7 @@ internal class SystemMaintenanceMessageSummaryConverterService : IConvertSourceS
     public MessageHubSummaryEntity Convert(SystemMaintenanceMessageSummary summary, object data) =>
         summary switch
         {
-            SystemMaintenanceMessageSummary.DataStoreSuccessfullyPacked =>
+            SystemMaintenanceMessageSummary.DataStorePackingSuccessfully =>
                 new ()
                 {
                     Source = AnnaMessageSource.Maintenance,
@@ -26,7 +26,7 @@ internal class SystemMaintenanceMessageSummaryConverterService : IConvertSourceS
                     Successful = true
                 },
 
-            SystemMaintenanceMessageSummary.PackingDataStoreFailed =>
+            SystemMaintenanceMessageSummary.DataStorePackingFailed =>
                 new ()
                 {
                     Source = AnnaMessageSource.Maintenance,

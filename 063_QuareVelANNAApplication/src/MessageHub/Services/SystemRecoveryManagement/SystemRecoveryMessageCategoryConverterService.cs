@@ -3,6 +3,7 @@ using System.Linq;
 
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.Dto.SystemRecoveryManagement;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.Messaging.Contracts.Services;
@@ -46,37 +47,37 @@ public class SystemRecoveryMessageCategoryConverterService :
                 var icon =
                     category switch
                     {
-                        SystemRecoveryMessageCategory.Backup_AllDataBackedUpSuccessfully =>
+                        SystemRecoveryMessageCategory.PatientAndTestDataStoreBackedUpSuccessfully =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.Radio2,
                                     typeof(byte[])),
 
-                        SystemRecoveryMessageCategory.Backup_AllDataBackedUpFailed =>
+                        SystemRecoveryMessageCategory.PatientAndTestDataStoreBackupFailed =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.Radio2,
                                     typeof(byte[])),
 
-                        SystemRecoveryMessageCategory.Backup_ConfigurationDataBackedUpSuccessfully =>
+                        SystemRecoveryMessageCategory.ConfigurationDataStoreBackedUpSuccessfully =>
                             (byte[])converter.ConvertTo(
                                 IconResources.Radio2,
                                 typeof(byte[])),
 
-                        SystemRecoveryMessageCategory.Backup_ConfigurationDataBackedUpFailed =>
+                        SystemRecoveryMessageCategory.ConfigurationDataStoreBackupFailed =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.Radio2,
                                     typeof(byte[])),
 
-                        SystemRecoveryMessageCategory.Backup_AuditTrailDataBackedUpFailed =>
+                        SystemRecoveryMessageCategory.AuditTrailDataStoreBackupFailed =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.Radio2,
                                     typeof(byte[])),
 
-                        SystemRecoveryMessageCategory.Backup_AuditTrailDataBackedUpSuccessfully =>
+                        SystemRecoveryMessageCategory.AuditTrailDataStoreBackedUpSuccessfully =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.Radio2,
                                     typeof(byte[])),
 
-                        SystemRecoveryMessageCategory.Backup_ConfiguredBackupFolderNotAvailable =>
+                        SystemRecoveryMessageCategory.DataStoreBackupFolderMissing =>
                                 (byte[])converter.ConvertTo(
                                     IconResources.Radio2,
                                     typeof(byte[])),
@@ -90,25 +91,25 @@ public class SystemRecoveryMessageCategoryConverterService :
                 var text =
                     category switch
                     {
-                        SystemRecoveryMessageCategory.Backup_AllDataBackedUpSuccessfully =>
+                        SystemRecoveryMessageCategory.PatientAndTestDataStoreBackedUpSuccessfully =>
                             StringResources.SystemRecovery_Backup_PatientAndTestDataBackedUpSuccessfully,
 
-                        SystemRecoveryMessageCategory.Backup_AllDataBackedUpFailed =>
+                        SystemRecoveryMessageCategory.PatientAndTestDataStoreBackupFailed =>
                             StringResources.SystemRecovery_Backup_PatientAndTestDataBackedUpFailed,
 
-                        SystemRecoveryMessageCategory.Backup_ConfigurationDataBackedUpSuccessfully =>
+                        SystemRecoveryMessageCategory.ConfigurationDataStoreBackedUpSuccessfully =>
                             StringResources.SystemRecovery_Backup_ConfigurationDataBackedUpSuccessfully,
 
-                        SystemRecoveryMessageCategory.Backup_ConfigurationDataBackedUpFailed =>
+                        SystemRecoveryMessageCategory.ConfigurationDataStoreBackupFailed =>
                             StringResources.SystemRecovery_Backup_ConfigurationDataBackedUpFailed,
 
-                        SystemRecoveryMessageCategory.Backup_AuditTrailDataBackedUpFailed =>
+                        SystemRecoveryMessageCategory.AuditTrailDataStoreBackupFailed =>
                             StringResources.SystemRecovery_Backup_AuditTrailDataBackedUpFailed,
 
-                        SystemRecoveryMessageCategory.Backup_AuditTrailDataBackedUpSuccessfully =>
+                        SystemRecoveryMessageCategory.AuditTrailDataStoreBackedUpSuccessfully =>
                             StringResources.SystemRecovery_Backup_AuditTrailDataBackedUpSuccessfully,
 
-                        SystemRecoveryMessageCategory.Backup_ConfiguredBackupFolderNotAvailable =>
+                        SystemRecoveryMessageCategory.DataStoreBackupFolderMissing =>
                             StringResources.SystemRecovery_Backup_ConfiguredBackupFolderNotAvailable,
 
                         _ =>

@@ -17,7 +17,7 @@ public class SystemRecoveryMessageSummaryConverterService : IConvertSourceSummar
     public MessageHubSummaryEntity Convert(SystemRecoveryMessageSummary summary, object data) =>
         summary switch
         {
-            SystemRecoveryMessageSummary.BackupSuccessful =>
+            SystemRecoveryMessageSummary.DataStoreBackupSuccessfully =>
                 new ()
                 {
                     Source = AnnaMessageSource.Backup,
@@ -26,7 +26,7 @@ public class SystemRecoveryMessageSummaryConverterService : IConvertSourceSummar
                     Successful = true
                 },
 
-            SystemRecoveryMessageSummary.BackupFailed =>
+            SystemRecoveryMessageSummary.DataStoreBackupFailed =>
                 new ()
                 {
                     Source = AnnaMessageSource.Backup,

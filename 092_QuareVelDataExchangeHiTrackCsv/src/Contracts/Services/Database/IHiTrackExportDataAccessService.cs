@@ -17,23 +17,23 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Contracts.Services.Database;
 /// </summary>
 public interface IHiTrackExportDataAccessService
 {
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveNurseryTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveNurseryTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveRaceTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveRaceTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveAudiologistMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveAudiologistMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrievePediatricianMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrievePediatricianMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveFacilityMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveFacilityMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveLocationTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveLocationTypeMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveUserMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveUserMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveRiskMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveRiskMap(IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrieveRiskTranslations(string cultureCode, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrieveRiskTranslations(string cultureCode, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 
-    (bool, IReadOnlyDictionary<Guid, string>) RetrievePredefinedCommentTranslations(string cultureCode, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
+    (bool success, IReadOnlyDictionary<Guid, string> map) RetrievePredefinedCommentTranslations(string cultureCode, IMessagingService<HiTrackDataExchangeMessageCategory> messagingService);
 }

@@ -17,7 +17,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Contracts.Services.Import;
 /// </summary>
 public interface IHiTrackImportService
 {
-    (HiTrackDataExchangeSummary, HiTrackImportSummaryData) Import(HiTrackConfigurationSetting setting, Guid messageContainerSourceId, bool skipAlreadyImportedFiles);
+    (HiTrackDataExchangeSummary Summary, HiTrackImportSummaryData ImportSummaryData) Import(HiTrackConfigurationSetting setting, Guid messageContainerSourceId, bool skipAlreadyImportedFiles);
 
-    Task<(HiTrackDataExchangeSummary, HiTrackImportSummaryData)> ImportAsync(HiTrackConfigurationSetting setting, Guid messageContainerSourceId, bool skipAlreadyImportedFiles, CancellationToken cancellationToken);
+    Task<(HiTrackDataExchangeSummary Summary, HiTrackImportSummaryData ImportSummaryData)> ImportAsync(HiTrackConfigurationSetting setting, Guid messageContainerSourceId, bool skipAlreadyImportedFiles, CancellationToken cancellationToken);
 }

@@ -37,6 +37,12 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
 
         Incomplete_Previous,
 
-        Inconsistent
+        Inconsistent,
+
+        Cr,
+
+        Ncr,
+
+        ScreenWarning
     }
 }

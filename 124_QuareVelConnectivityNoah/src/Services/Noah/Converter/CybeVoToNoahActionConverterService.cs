@@ -5,6 +5,8 @@ using Himsa.Noah.Modules;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
+using QuareVel.FlashDataManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Etf;
 using QuareVel.AudiologyTestManagement.Model.Pta;
 using QuareVel.AudiologyTestManagement.Model.Reflex;
@@ -116,15 +118,15 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
           // Tests with no timestamp are dropped by GetTestListGroupedByDate and are also counted
           // as supported further down, so they never reach the non-native path and produce no
           // action at all. Ear codes other than Right/R and Left/L are dropped the same way.
-          IEnumerable<IGrouping<DateTime, ITestInformation>> rightEarTestListsGroupedByEarObjectAndTestDay = GetTestListGroupedByDate(accousticImmettanceTests.Where(t => t.Ear == DeviceEarCode.Right || t.Ear == DeviceEarCode.R).ToList());
-          IEnumerable<IGrouping<DateTime, ITestInformation>> leftEarTestListsGroupedByEarObjectAndTestDay = GetTestListGroupedByDate(accousticImmettanceTests.Where(t => t.Ear == DeviceEarCode.Left || t.Ear == DeviceEarCode.L).ToList());
+          IEnumerable<IGrouping<DateTime, ITestInformation>> rightEarTestListsGroupedByEarObjectAndTestDay = GetTestListGroupedByDate(accousticImmettanceTests.Where(t => t.Ear == DeviceEarCode.RightEar).ToList());
+          IEnumerable<IGrouping<DateTime, ITestInformation>> leftEarTestListsGroupedByEarObjectAndTestDay = GetTestListGroupedByDate(accousticImmettanceTests.Where(t => t.Ear == DeviceEarCode.LeftEar).ToList());
 
           // All immittance actions from this call share one action group, taken once before either
           // ear is converted.
           DateTime noahActionGroup = _dateTimeService.Now;
 
-          var noahRightActions = CreateNoahActionsForAcousticImmittanceTests(TestObject.Right, noahActionGroup, rightEarTestListsGroupedByEarObjectAndTestDay).ToList();
-          var noahLeftActions = CreateNoahActionsForAcousticImmittanceTests(TestObject.Left, noahActionGroup, leftEarTestListsGroupedByEarObjectAndTestDay).ToList();
+          var noahRightActions = CreateNoahActionsForAcousticImmittanceTests(TestObject.RightEar, noahActionGroup, rightEarTestListsGroupedByEarObjectAndTestDay).ToList();
+          var noahLeftActions = CreateNoahActionsForAcousticImmittanceTests(TestObject.LeftEar, noahActionGroup, leftEarTestListsGroupedByEarObjectAndTestDay).ToList();
 
           if (noahRightActions.Any())
           {
@@ -202,7 +204,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
     {
       if (accousticImmettanceTests == null) throw new ArgumentNullException(nameof(accousticImmettanceTests));
 
-      if ((ear != TestObject.Right) && (ear != TestObject.Left)) throw new ArgumentOutOfRangeException(nameof(ear));
+      if ((ear != TestObject.RightEar) && (ear != TestObject.LeftEar)) throw new ArgumentOutOfRangeException(nameof(ear));
 
       List<Action> actions = new List<Action>();
 
@@ -226,7 +228,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
         {
           // The checks are separate ifs rather than else-ifs, and a type code outside these five
           // is skipped without error.
-          if (testGroupItem.TestTypeCode == DeviceTestType.TympCode)
+          if (testGroupItem.TestTypeCode == FlashDataRecordIdentifiers.TympRecord)
           {
             // A code that does not match its class is treated as corrupt data and stops the whole
             // conversion rather than skipping the test.
@@ -237,7 +239,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
             var noahTest = _noahTympConverterService.ConvertTest(tympTestInformation);
             noahTympTests.Add(new Tuple<TympanogramTest_Type, ITestInformation>(noahTest, tympTestInformation));
           }
-          if (testGroupItem.TestTypeCode == DeviceTestType.EtfNonPerforatedDrumCode)
+          if (testGroupItem.TestTypeCode == FlashDataRecordIdentifiers.EtfNonPerforatedRecord)
           {
             if (!(testGroupItem is TympTestInformation tympTestInformation))
             {
@@ -246,7 +248,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
             var etfNonPerforatedTest = _noahEtfNonPerforatedRecordConverterService.ConvertTest(tympTestInformation);
             noahEtfNonPerforatedTests.Add(new Tuple<EustachianTubeFunctionIntactEarDrumTest, ITestInformation>(etfNonPerforatedTest, tympTestInformation));
           }
-          if (testGroupItem.TestTypeCode == DeviceTestType.EtfPerforatedDrumCode)
+          if (testGroupItem.TestTypeCode == FlashDataRecordIdentifiers.EtfPerforatedRecord)
           {
             if (!(testGroupItem is EtfTestInformation etfTestInformation))
             {
@@ -256,7 +258,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
             noahEtfPerforatedTests.Add(new Tuple<EustachianTubeFunctionPerforatedEarDrumTest, ITestInformation>(etfPerforatedTest, etfTestInformation));
           }
 
-          if (testGroupItem.TestTypeCode == DeviceTestType.ReflexCode)
+          if (testGroupItem.TestTypeCode == FlashDataRecordIdentifiers.ReflexRecord)
           {
             if (!(testGroupItem is ReflexTestInformation reflexTestInformation))
             {
@@ -270,7 +272,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
               noahReflexTests.Add(new Tuple<IEnumerable<ReflexTest_Type>, ITestInformation>(noahTests, reflexTestInformation));
             }
           }
-          if (testGroupItem.TestTypeCode == DeviceTestType.ReflexDecayCode)
+          if (testGroupItem.TestTypeCode == FlashDataRecordIdentifiers.ReflexDecayRecord)
           {
             if (!(testGroupItem is ReflexTestInformation reflexDecayTestInformation))
             {
@@ -348,10 +350,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
 
       switch (ear)
       {
-        case TestObject.Right:
+        case TestObject.RightEar:
           dayAction.DataType = new DataType { Code = 15, Format = 501, FormatExt = 0 };
           break;
-        case TestObject.Left:
+        case TestObject.LeftEar:
           dayAction.DataType = new DataType { Code = 16, Format = 501, FormatExt = 0 };
           break;
         default:
@@ -473,12 +475,12 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
 
         // Ear B is filed under code 126 together with left. Any other ear code leaves DataType
         // unset.
-        if (test.Ear == DeviceEarCode.Right || test.Ear == DeviceEarCode.R)
+        if (test.Ear == DeviceEarCode.RightEar)
         {
           noahAction.DataType = new DataType { Code = 125 };
         }
 
-        if (test.Ear == DeviceEarCode.Left || test.Ear == DeviceEarCode.L || test.Ear == DeviceEarCode.B)
+        if (test.Ear == DeviceEarCode.LeftEar || test.Ear == DeviceEarCode.BothEars)
         {
           noahAction.DataType = new DataType { Code = 126 };
         }

@@ -39,7 +39,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
             switch (noahPatient.Gender)
             {
                 case 0:
-                    noraPatient.Gender = Gender.NotAvailable;
+                    noraPatient.Gender = Gender.Empty;
                     break;
                 case 1:
                     noraPatient.Gender = Gender.Female;
@@ -48,7 +48,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter
                     noraPatient.Gender = Gender.Male;
                     break;
                 default:
-                    noraPatient.Gender = Gender.NotAvailable;
+                    noraPatient.Gender = Gender.Empty;
                     break;
             }
 

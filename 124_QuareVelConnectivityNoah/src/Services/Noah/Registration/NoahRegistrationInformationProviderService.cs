@@ -109,14 +109,14 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Registration
             // Any branding other than Gno falls back to the Path identity.
             switch (applicationInformation.ApplicationBranding)
             {
-                case ApplicationBranding.Gno:
+                case ApplicationBranding.Madsen:
                     // This sets the module id from the version constant rather than from
                     // GnoModuleId.
                     noahRegistrationData.ManufacturerModuleId = GnoModuleVersionId;
                     noahRegistrationData.ButtonDLLPath = AppDomain.CurrentDomain.BaseDirectory + "GnIcons.exe";
                     noahRegistrationData.ModuleName = Resources.AppNameGno;
                     break;
-                case ApplicationBranding.Pth:
+                case ApplicationBranding.PathQ:
                 default:
                     noahRegistrationData.ManufacturerModuleId = PathModuleVersionId;
                     noahRegistrationData.ButtonDLLPath = AppDomain.CurrentDomain.BaseDirectory + "PathIcons.exe";

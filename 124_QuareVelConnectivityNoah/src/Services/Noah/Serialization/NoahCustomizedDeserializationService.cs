@@ -161,7 +161,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Serialization
             {
                 // Jewett marker blobs are skipped, so they never become separate entities and the
                 // marker case in LoadManufacturerTestInformation is not reached from this path.
-                if (manufacturerPrivateDataBlob.RecordIdentifier == (ushort)FlashDataRecordIdentifiers.AbrQuickJewettMarker)
+                if (manufacturerPrivateDataBlob.RecordIdentifier == (ushort)FlashDataRecordIdentifiers.AbrJewettRecord)
                     continue;
 
                 // Every entity from one action shares the same action id, grouping and full raw
@@ -232,73 +232,73 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Serialization
             {
                 // Several record identifiers share one model type, so one deserializer serves each
                 // group.
-                case FlashDataRecordIdentifiers.AbrQuickTest:
-                case FlashDataRecordIdentifiers.AbrQuickAABR:
-                case FlashDataRecordIdentifiers.AbrQuickPSQ:
-                case FlashDataRecordIdentifiers.AbrQuick4S2000Ipad:
+                case FlashDataRecordIdentifiers.QuickAbrRecord:
+                case FlashDataRecordIdentifiers.AbrRecord:
+                case FlashDataRecordIdentifiers.EAbrRecord:
+                case FlashDataRecordIdentifiers.ECochGRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<AbrQuickTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Assr:
+                case FlashDataRecordIdentifiers.AssrRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<AssrTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Basd:
+                case FlashDataRecordIdentifiers.BasdRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<BasdTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.DpoaeDiagnostic:
-                case FlashDataRecordIdentifiers.DpoaeDiagnosticVolumeAdjust:
-                case FlashDataRecordIdentifiers.DpoaeDiagnosticEarPhones:
+                case FlashDataRecordIdentifiers.DpoaeDiagnosticRecord:
+                case FlashDataRecordIdentifiers.DpoaeFineStructureRecord:
+                case FlashDataRecordIdentifiers.DpoaeQuickRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<DpoaeDiagnosticTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.DpoaeThreshold:
+                case FlashDataRecordIdentifiers.DpoaeThresholdRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<DpoaeThresholdTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.EtfClick:
-                case FlashDataRecordIdentifiers.EtfClickInverted:
+                case FlashDataRecordIdentifiers.EtfPerforatedRecord:
+                case FlashDataRecordIdentifiers.EtfPatulousRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<EtfTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.MagicAudio:
+                case FlashDataRecordIdentifiers.MagicAudioRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<MagicAudioTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.MagicScreen:
+                case FlashDataRecordIdentifiers.MagicScreenRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<MagicScreenTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Match:
+                case FlashDataRecordIdentifiers.MatchRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<MatchTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.MausDefinedTihi:
+                case FlashDataRecordIdentifiers.MausRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<MausTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Mire:
+                case FlashDataRecordIdentifiers.MireRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<MireTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Pta:
+                case FlashDataRecordIdentifiers.PtaRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<PtaTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Reflex:
-                case FlashDataRecordIdentifiers.ReflexBaseLine:
-                case FlashDataRecordIdentifiers.ReflexDecayLevel:
-                case FlashDataRecordIdentifiers.ReflexDecayLevel2:
+                case FlashDataRecordIdentifiers.ReflexRecord:
+                case FlashDataRecordIdentifiers.EReflexRecord:
+                case FlashDataRecordIdentifiers.ReflexDecayRecord:
+                case FlashDataRecordIdentifiers.ReflexLatencyRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<ReflexTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Sun:
+                case FlashDataRecordIdentifiers.SunRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<SunTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.TeoaeDiagnostic:
+                case FlashDataRecordIdentifiers.TeoaeDiagnosticRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<TeoaeDiagnosticTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.TeoaeQuick:
+                case FlashDataRecordIdentifiers.TeoaeQuickRecord:
                     noraTestEntity.TestInformation =_deserializationService.Deserialize<TeoaeQuickTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Tymp:
-                case FlashDataRecordIdentifiers.TympBaseline:
+                case FlashDataRecordIdentifiers.TympRecord:
+                case FlashDataRecordIdentifiers.EtfNonPerforatedRecord:
                     noraTestEntity.TestInformation = _deserializationService.Deserialize<TympTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.Ust60HzLevel:
-                case FlashDataRecordIdentifiers.Ust60HzOptimizeLine:
-                case FlashDataRecordIdentifiers.Ust60HzPerceptionLevelSearch:
+                case FlashDataRecordIdentifiers.UstRecord:
+                case FlashDataRecordIdentifiers.LiveSpeechRecord:
+                case FlashDataRecordIdentifiers.CdPlayerRecord:
                     noraTestEntity.TestInformation =_deserializationService.Deserialize<UstTestInformation>(rawData);
                     break;
-                case FlashDataRecordIdentifiers.AbrQuickJewettMarker:
+                case FlashDataRecordIdentifiers.AbrJewettRecord:
                     // Jewett markers are appended to AdditionalTestInformation and do not set
                     // TestInformation, so the description update below is skipped for them.
                     noraTestEntity.AdditionalTestInformation.Add(_deserializationService.Deserialize<AbrQuickJewettMarker>(rawData));

@@ -9,7 +9,6 @@ using QuareVel.Infrastructure.Logging.Model;
 using QuareVel.Infrastructure.Logging.Services;
 using QuareVel.Infrastructure.Serialization.Contracts.Services;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
-using QuareVel.AudiologyTestManagement.TestTypes.Contracts.Model.Standard;
 using QuareVel.Extensions;
 using System.Text;
 

@@ -11,8 +11,8 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Verification
     {
         private readonly FlashDataRecordIdentifiers[] _noahSupportedTests = new FlashDataRecordIdentifiers[]
         {
-            FlashDataRecordIdentifiers.TympanogramRecord,
-            FlashDataRecordIdentifiers.TympanogramWithAcousticReflexRecord,
+            FlashDataRecordIdentifiers.TympRecord,
+            FlashDataRecordIdentifiers.ReflexRecord,
         };
 
         /// <summary>

@@ -12,13 +12,13 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Verification
         private readonly FlashDataRecordIdentifiers[] _noahSupportedTests = new FlashDataRecordIdentifiers[]
         {
             FlashDataRecordIdentifiers.AudiogramRecord,
-            FlashDataRecordIdentifiers.AudiogramWithNoisemark
+            FlashDataRecordIdentifiers.PtaRecord
         };
 
         private readonly DeviceEarCode[] _noahSupportedEars = new DeviceEarCode[]
         {
-            DeviceEarCode.Left,
-            DeviceEarCode.Right,
+            DeviceEarCode.LeftEar,
+            DeviceEarCode.RightEar,
         };
 
         /// <summary>

@@ -5,5 +5,5 @@ namespace QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
 
 public interface IProvideAsyncViewModelInitialization
 {
-    Task InitializeAsync(object parameter, CancellationToken cancellationToken);
+    Task InitializeAsync(object parameter = null, CancellationToken cancellationToken = default);
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.DataExchange.Audble.Model.MessageHub;

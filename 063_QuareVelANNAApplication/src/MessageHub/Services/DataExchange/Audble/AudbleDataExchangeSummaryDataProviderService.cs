@@ -25,16 +25,16 @@ internal class AudbleDataExchangeSummaryDataProviderService: IProvideAudbleDataE
         // parts start on the first line.
         switch (audbleDataExchangeSummaryData.ExportDataSelection)
         {
-            case ExportSelection.AllPatients:
+            case ExportSelection.AllPatientsAndTests:
                 stringBuilder.AppendLine(StringResources.AudbleSummary_ExportSelection_AllPatientsAndTests);
                 break;
-            case ExportSelection.NewData:
+            case ExportSelection.ChangedPatientsAndTests:
                 stringBuilder.AppendLine(StringResources.AudbleSummary_ExportSelection_ChangedPatientAndTests);
                 break;
-            case ExportSelection.NewTest:
+            case ExportSelection.NewTests:
                 stringBuilder.AppendLine(StringResources.AudbleSummary_ExportSelection_NewTests);
                 break;
-            case ExportSelection.SelectedPatients:
+            case ExportSelection.SelectedPatientsAndTests:
                 stringBuilder.AppendLine(StringResources.AudbleSummary_ExportSelection_SelectedPatientsAndTests);
                 break;
             case ExportSelection.Unknown: break;

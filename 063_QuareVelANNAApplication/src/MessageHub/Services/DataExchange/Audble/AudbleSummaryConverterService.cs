@@ -4,6 +4,7 @@ using System.Drawing;
 using DevExpress.Mvvm;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.DataExchange.Audble.Contracts.Services.MessageHub;
 using QuareVel.DataExchange.Model;
@@ -74,7 +75,7 @@ internal class AudbleSummaryConverterService: IConvertSourceSummaryService<Audbl
                 Source = AnnaMessageSource.DataExchange,
                 Text = StringResources.AudbleDataExchangeSummary_SkippedNoData,
                 Description = dataAsString ?? string.Empty,
-                Successful = typedData?.ExportDataSelection == ExportSelection.NewData
+                Successful = typedData?.ExportDataSelection == ExportSelection.ChangedPatientsAndTests
             },
             _ => null
         };

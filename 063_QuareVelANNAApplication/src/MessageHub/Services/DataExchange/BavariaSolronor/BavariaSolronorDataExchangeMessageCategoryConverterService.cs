@@ -2,6 +2,7 @@ using System.Drawing;
 
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.DataExchange.BavariaSolronor.Model.MessageHub;
 using QuareVel.Messaging.Contracts.Services;
@@ -32,51 +33,51 @@ internal class BavariaSolronorDataExchangeMessageCategoryConverterService : ICon
             // Get image.
             byte[]? image = messageHubMessageCategory switch
             {
-                BavariaSolronorDataExchangeMessageCategory.Hint_NoProgrammableFields => (byte[]?)c.ConvertTo(IconResources.Settings2, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_GeneralFailureWhileExportingData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileLoadingExportData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Info_NoPatientTestDataToExport => (byte[]?)c.ConvertTo(IconResources.skip_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileCreatingXmlData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileWritingExportFile => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileCreatingExportFileChecksum => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileMarkingExportedRecords => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_OutputFolderNotExist => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_OutputFolderNameInvalid => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Error_ExportDataSelectionInvalid => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientRejectedTracking => (byte[]?)c.ConvertTo(IconResources.safe_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientRejectedScreening => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientExported => (byte[]?)c.ConvertTo(IconResources.ok_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientMissedScreening => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientWaitingForScreening => (byte[]?)c.ConvertTo(IconResources.hourglass_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientExportedWithIssues => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientDemographicsChangeNotPossible => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientDiagnosticTestsNotPossibleToSend => (byte[]?)c.ConvertTo(IconResources.info_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.ConfigurationMissing => (byte[]?)c.ConvertTo(IconResources.Settings2, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.GeneralFailureWhileExportingData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileLoadingExportData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.NoPatientTestDataToExport => (byte[]?)c.ConvertTo(IconResources.skip_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileCreatingXmlData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWritingExportFile => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureCreatingExportFileChecksum => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileMarkingExportedRecords => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.OutputFolderNotExist => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.OutputFolderNameInvalid => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.ExportDataSelectionInvalid => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientRejectedTracking => (byte[]?)c.ConvertTo(IconResources.safe_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientRejectedScreening => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientExported => (byte[]?)c.ConvertTo(IconResources.ok_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientMissedScreening => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientWaitingForScreening => (byte[]?)c.ConvertTo(IconResources.hourglass_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientExportedWithIssues => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientDemographicsChangeNotPossible => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientDiagnosticTestsNotPossibleToSend => (byte[]?)c.ConvertTo(IconResources.info_48, typeof(byte[])),
                 _ => null
             };
 
-            // Hint_NoProgrammableFields has an icon but no entry here, so its category is null and
+            // ConfigurationMissing has an icon but no entry here, so its category is null and
             // the message shows only the raw text. Any category missing from both switches gets
             // neither an image nor a category.
             string? description = messageHubMessageCategory switch
             {
-                BavariaSolronorDataExchangeMessageCategory.Error_GeneralFailureWhileExportingData => StringResources.BavariaSolronorDataExchangeMessageCategory_GeneralFailureWhileExportingData,
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileLoadingExportData => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWhileLoadingExportData,
-                BavariaSolronorDataExchangeMessageCategory.Info_NoPatientTestDataToExport => StringResources.BavariaSolronorDataExchangeMessageCategory_NoPatientTestDataToExport,
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileCreatingXmlData => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWhileCreatingXmlData,
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileWritingExportFile => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWritingExportFile,
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileCreatingExportFileChecksum => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureCreatingExportFileChecksum,
-                BavariaSolronorDataExchangeMessageCategory.Error_FailureWhileMarkingExportedRecords => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWhileMarkingExportedRecords,
-                BavariaSolronorDataExchangeMessageCategory.Error_OutputFolderNotExist => StringResources.BavariaSolronorDataExchangeMessageCategory_OutputFolderNotExist,
-                BavariaSolronorDataExchangeMessageCategory.Error_OutputFolderNameInvalid => StringResources.BavariaSolronorDataExchangeMessageCategory_OutputFolderNameInvalid,
-                BavariaSolronorDataExchangeMessageCategory.Error_ExportDataSelectionInvalid => StringResources.BavariaSolronorDataExchangeMessageCategory_ExportDataSelectionInvalid,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientRejectedTracking => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientRejectedTracking,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientRejectedScreening => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientRejectedScreening,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientExported => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientExported,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientMissedScreening => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientMissedScreening,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientWaitingForScreening => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientWaitingForScreening,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientExportedWithIssues => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientExportedWithIssues,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientDemographicsChangeNotPossible => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientDemographicsChangeNotPossible,
-                BavariaSolronorDataExchangeMessageCategory.Warning_PatientDiagnosticTestsNotPossibleToSend => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientDiagnosticTestsNotPossibleToSend,
+                BavariaSolronorDataExchangeMessageCategory.GeneralFailureWhileExportingData => StringResources.BavariaSolronorDataExchangeMessageCategory_GeneralFailureWhileExportingData,
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileLoadingExportData => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWhileLoadingExportData,
+                BavariaSolronorDataExchangeMessageCategory.NoPatientTestDataToExport => StringResources.BavariaSolronorDataExchangeMessageCategory_NoPatientTestDataToExport,
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileCreatingXmlData => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWhileCreatingXmlData,
+                BavariaSolronorDataExchangeMessageCategory.FailureWritingExportFile => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWritingExportFile,
+                BavariaSolronorDataExchangeMessageCategory.FailureCreatingExportFileChecksum => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureCreatingExportFileChecksum,
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileMarkingExportedRecords => StringResources.BavariaSolronorDataExchangeMessageCategory_FailureWhileMarkingExportedRecords,
+                BavariaSolronorDataExchangeMessageCategory.OutputFolderNotExist => StringResources.BavariaSolronorDataExchangeMessageCategory_OutputFolderNotExist,
+                BavariaSolronorDataExchangeMessageCategory.OutputFolderNameInvalid => StringResources.BavariaSolronorDataExchangeMessageCategory_OutputFolderNameInvalid,
+                BavariaSolronorDataExchangeMessageCategory.ExportDataSelectionInvalid => StringResources.BavariaSolronorDataExchangeMessageCategory_ExportDataSelectionInvalid,
+                BavariaSolronorDataExchangeMessageCategory.PatientRejectedTracking => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientRejectedTracking,
+                BavariaSolronorDataExchangeMessageCategory.PatientRejectedScreening => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientRejectedScreening,
+                BavariaSolronorDataExchangeMessageCategory.PatientExported => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientExported,
+                BavariaSolronorDataExchangeMessageCategory.PatientMissedScreening => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientMissedScreening,
+                BavariaSolronorDataExchangeMessageCategory.PatientWaitingForScreening => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientWaitingForScreening,
+                BavariaSolronorDataExchangeMessageCategory.PatientExportedWithIssues => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientExportedWithIssues,
+                BavariaSolronorDataExchangeMessageCategory.PatientDemographicsChangeNotPossible => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientDemographicsChangeNotPossible,
+                BavariaSolronorDataExchangeMessageCategory.PatientDiagnosticTestsNotPossibleToSend => StringResources.BavariaSolronorDataExchangeMessageCategory_PatientDiagnosticTestsNotPossibleToSend,
                 _ => null
             };
 

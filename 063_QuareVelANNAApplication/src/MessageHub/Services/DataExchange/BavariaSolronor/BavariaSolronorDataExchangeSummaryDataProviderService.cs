@@ -32,22 +32,22 @@ internal class BavariaSolronorDataExchangeSummaryDataProviderService : IProvideB
         {
             // The setting's value is cast to the enum. A missing configuration or an unknown value
             // falls to default and adds no prefix line.
-            case ExportSelection.All:
+            case ExportSelection.AllPatientsAndTests:
 
                 stringBuilder.AppendLine(Resources.StringResources.BavariaSolronorSummary_ExportSelection_AllPatientsAndTests);
 
                 break;
-            case ExportSelection.Changed:
+            case ExportSelection.ChangedPatientsAndTests:
 
                 stringBuilder.AppendLine(Resources.StringResources.BavariaSolronorSummary_ExportSelection_ChangedPatientAndTests);
 
                 break;
-            case ExportSelection.Selected:
+            case ExportSelection.SelectedPatientsAndTests:
 
                 stringBuilder.AppendLine(Resources.StringResources.BavariaSolronorSummary_ExportSelection_SelectedPatientsAndTests);
 
                 break;
-            case ExportSelection.New:
+            case ExportSelection.NewTests:
 
                 stringBuilder.AppendLine(Resources.StringResources.BavariaSolronorSummary_ExportSelection_NewTests);
 

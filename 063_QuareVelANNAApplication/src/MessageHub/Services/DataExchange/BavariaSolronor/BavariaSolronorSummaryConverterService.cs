@@ -5,6 +5,7 @@ using DevExpress.Mvvm;
 
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.DataExchange.BavariaSolronor.Contracts.Services.MessageHub;
 using QuareVel.DataExchange.BavariaSolronor.Model.MessageHub;
@@ -65,7 +66,7 @@ internal class BavariaSolronorSummaryConverterService : IConvertSourceSummarySer
                 Description = $"{description}",
                 Successful = true
             },
-            BavariaSolronorDataExchangeSummary.OkWithIssues => new MessageHubSummaryEntity()
+            BavariaSolronorDataExchangeSummary.WithProblems => new MessageHubSummaryEntity()
             {
                 Source = AnnaMessageSource.DataExchange,
                 Text = preset + StringResources.BavariaSolronorDataExchangeSummary_WithProblems,
@@ -84,7 +85,7 @@ internal class BavariaSolronorSummaryConverterService : IConvertSourceSummarySer
                 Source = AnnaMessageSource.DataExchange,
                 Text = preset + " " + StringResources.BavariaSolronorDataExchangeSummary_SkippedNoData,
                 Description = $"{description}",
-                Successful = bavariaSolronorDataExchangeSummaryData?.BavariaSolronorExportConfigurationSetting?.ExportSelection == (int)QuareVel.DataExchange.Model.ExportSelection.Changed
+                Successful = bavariaSolronorDataExchangeSummaryData?.BavariaSolronorExportConfigurationSetting?.ExportSelection == (int)QuareVel.DataExchange.Model.ExportSelection.ChangedPatientsAndTests
             },
             _ => null
         };

@@ -5,6 +5,7 @@ using System.Drawing;
 using QuareVel.DataExchange.HiTrack.Csv.Model;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.ANNA.UserInterface.Resources;
 

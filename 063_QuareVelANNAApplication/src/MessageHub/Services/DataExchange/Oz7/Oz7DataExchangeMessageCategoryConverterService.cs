@@ -37,19 +37,19 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
                       // an icon.
                       var image = category switch
                       {
-                          Oz7DataExchangeMessageCategory.MatchPatient200 => translationService.ConvertTo(ANNAUIResources.IconResources.Data_Exchange_Play, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.CustomizeMessage900 => translationService.ConvertTo(ANNAUIResources.IconResources.Settings2, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.MessageSegmentNotFound400 => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.CreateMessageError401 => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.NoDataToExport404 => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.MessageSegmentSkippedWithFailure403 => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.SaveMessageLocalFailure402 => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.Save201 => translationService.ConvertTo(ANNAUIResources.IconResources.info_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.SettingsNotValid901 => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.SelectionInvalid902 => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.OutputFolderNameInvalid910 => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.ExportFinishedSuccessfully210 => translationService.ConvertTo(ANNAUIResources.IconResources.ok_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.MarkExportedFailure405 => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.StartExportInfo => translationService.ConvertTo(ANNAUIResources.IconResources.Data_Exchange_Play, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ConfigurationMissing => translationService.ConvertTo(ANNAUIResources.IconResources.Settings2, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.GeneralFailureWhileExportingData => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.FailureWhileLoadingExportData => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.NoPatientTestDataToExport => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithConversionFailure => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithWriteToTargetFailure => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ExportedPatientAndTestsToFileInfo => translationService.ConvertTo(ANNAUIResources.IconResources.info_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.OutputFolderNotExist => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ExportDataSelectionInvalid => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.OutputFolderNameInvalid => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ExportedTestSuccessfully => translationService.ConvertTo(ANNAUIResources.IconResources.ok_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.FailureWhileMarkingExportedRecords => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
                           _ => null,
                       };
 
@@ -57,16 +57,16 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
                       // and Save201, get a null caption. Their text is then the message alone.
                       var category2Image = category switch
                       {
-                          Oz7DataExchangeMessageCategory.MessageSegmentNotFound400 => "General failure while exporting data.",
-                          Oz7DataExchangeMessageCategory.CreateMessageError401 => StringResources.Oz7DataExchangeMessageCategory_FailureWhileLoadingExportData,
-                          Oz7DataExchangeMessageCategory.NoDataToExport404 => StringResources.Oz7DataExchangeMessageCategory_NoPatientTestDataToExport,
-                          Oz7DataExchangeMessageCategory.MessageSegmentSkippedWithFailure403 => StringResources.Oz7DataExchangeMessageCategory_SkippedTestRecordWithConversionFailure,
-                          Oz7DataExchangeMessageCategory.SaveMessageLocalFailure402 => StringResources.Oz7DataExchangeMessageCategory_SkippedTestRecordWithWriteToTargetFailure,
-                          Oz7DataExchangeMessageCategory.SettingsNotValid901 => StringResources.Oz7DataExchangeMessageCategory_OutputFolderNotExist,
-                          Oz7DataExchangeMessageCategory.SelectionInvalid902 => StringResources.Oz7DataExchangeMessageCategory_OutputFolderNameInvalid,
-                          Oz7DataExchangeMessageCategory.OutputFolderNameInvalid910 => StringResources.Oz7DataExchangeMessageCategory_ExportDataSelectionInvalid,
-                          Oz7DataExchangeMessageCategory.ExportFinishedSuccessfully210 => StringResources.Oz7DataExchangeMessageCategory_ExportedTestSuccessfully,
-                          Oz7DataExchangeMessageCategory.MarkExportedFailure405 => StringResources.Oz7DataExchangeMessageCategory_FailureWhileMarkingExportedRecords,
+                          Oz7DataExchangeMessageCategory.GeneralFailureWhileExportingData => "General failure while exporting data.",
+                          Oz7DataExchangeMessageCategory.FailureWhileLoadingExportData => StringResources.Oz7DataExchangeMessageCategory_FailureWhileLoadingExportData,
+                          Oz7DataExchangeMessageCategory.NoPatientTestDataToExport => StringResources.Oz7DataExchangeMessageCategory_NoPatientTestDataToExport,
+                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithConversionFailure => StringResources.Oz7DataExchangeMessageCategory_SkippedTestRecordWithConversionFailure,
+                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithWriteToTargetFailure => StringResources.Oz7DataExchangeMessageCategory_SkippedTestRecordWithWriteToTargetFailure,
+                          Oz7DataExchangeMessageCategory.OutputFolderNotExist => StringResources.Oz7DataExchangeMessageCategory_OutputFolderNotExist,
+                          Oz7DataExchangeMessageCategory.ExportDataSelectionInvalid => StringResources.Oz7DataExchangeMessageCategory_OutputFolderNameInvalid,
+                          Oz7DataExchangeMessageCategory.OutputFolderNameInvalid => StringResources.Oz7DataExchangeMessageCategory_ExportDataSelectionInvalid,
+                          Oz7DataExchangeMessageCategory.ExportedTestSuccessfully => StringResources.Oz7DataExchangeMessageCategory_ExportedTestSuccessfully,
+                          Oz7DataExchangeMessageCategory.FailureWhileMarkingExportedRecords => StringResources.Oz7DataExchangeMessageCategory_FailureWhileMarkingExportedRecords,
                           _ => null,
                       };
 

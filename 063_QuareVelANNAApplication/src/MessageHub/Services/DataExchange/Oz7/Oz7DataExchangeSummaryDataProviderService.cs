@@ -32,7 +32,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
                 case ExportSelection.AllPatientsAndTests:
                     builder.AppendLine(StringResources.OzSummary_ExportSelection_AllPatientsAndTests);
                     break;
-                case ExportSelection.ChangedPatientAndTests:
+                case ExportSelection.ChangedPatientsAndTests:
                     builder.AppendLine(StringResources.OzSummary_ExportSelection_ChangedPatientAndTests);
                     break;
                 case ExportSelection.NewTests:

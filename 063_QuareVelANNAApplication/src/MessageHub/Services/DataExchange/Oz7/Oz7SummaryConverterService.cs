@@ -5,6 +5,7 @@ using System.Drawing;
 using DevExpress.Mvvm;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.DataExchange.Model;
 using QuareVel.DataExchange.Oz7.Contracts.Services.MessageHub;
 using QuareVel.DataExchange.Oz7.Model.MessageHub;
@@ -76,33 +77,33 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
             // must handle that.
             var result = summary switch
             {
-                Oz7DataExchangeSummary.Success => (new MessageHubSummaryEntity
+                Oz7DataExchangeSummary.Ok => (new MessageHubSummaryEntity
                 {
                     Source = AnnaMessageSource.DataExchange,
                     Text = StringResources.Oz7DataExchangeSummary_Ok,
                     Description = description ?? "",
                     Successful = true,
                 }),
-                Oz7DataExchangeSummary.WithWarnings => (new MessageHubSummaryEntity
+                Oz7DataExchangeSummary.WithProblems => (new MessageHubSummaryEntity
                 {
                     Source = AnnaMessageSource.DataExchange,
                     Text = StringResources.Oz7DataExchangeSummary_WithProblems,
                     Description = description ?? "",
                     Successful = info is not null && info.SkippedTests > 0 ? null : true,
                 }),
-                Oz7DataExchangeSummary.Failure => (new MessageHubSummaryEntity
+                Oz7DataExchangeSummary.Error => (new MessageHubSummaryEntity
                 {
                     Source = AnnaMessageSource.DataExchange,
                     Text = StringResources.Oz7DataExchangeSummary_Error,
                     Description = description ?? "",
                     Successful = false,
                 }),
-                Oz7DataExchangeSummary.NoDataFound => (new MessageHubSummaryEntity
+                Oz7DataExchangeSummary.SkippedNoData => (new MessageHubSummaryEntity
                 {
                     Source = AnnaMessageSource.DataExchange,
                     Text = StringResources.Oz7DataExchangeSummary_SkippedNoData,
                     Description = description ?? "",
-                    Successful = info?.ExportDataSelection == ExportSelection.ChangedPatientAndTests,
+                    Successful = info?.ExportDataSelection == ExportSelection.ChangedPatientsAndTests,
                 }),
                 _ => null,
             };

@@ -67,59 +67,54 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
             string text;
             switch (category)
             {
-                case EspDataExchangeMessageCategory.MessageWithoutAnError:
+                case EspDataExchangeMessageCategory.Ok:
                     text = tResources.MessageHub_DataExchange_OK;
                     image = okImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.InformationMessage:
+                case EspDataExchangeMessageCategory.Information:
                 // Export test information is shown as a plain information message.
-                case EspDataExchangeMessageCategory.DeviceExportTestInformation:
+                case EspDataExchangeMessageCategory.ExportUpdatePatient:
                     text = tResources.MessageHub_DataExchange_Information;
                     image = infoImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.WarningMessage:
-                case EspDataExchangeMessageCategory.RiskImportWarning:
+                case EspDataExchangeMessageCategory.Warning:
+                case EspDataExchangeMessageCategory.RiskImportNoLanguage:
                     text = tResources.MessageHub_DataExchange_Warning;
                     image = warnImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.ErrorMessage:
-                case EspDataExchangeMessageCategory.ConfigImportException:
-                case EspDataExchangeMessageCategory.ConfigImportErrorInRequest:
-                case EspDataExchangeMessageCategory.ConfigImportInvalidRequestArguments:
-                case EspDataExchangeMessageCategory.ConfigImportFacilityDoesNotExist:
-                // The error fallback is grouped with file, format and access failures under the
+                case EspDataExchangeMessageCategory.Error:
+                case EspDataExchangeMessageCategory.BadConfiguration:
+                case EspDataExchangeMessageCategory.BadConfigurationRemoteAddressMissing:
+                case EspDataExchangeMessageCategory.BadConfigurationInvalidUserProfileId:
+                case EspDataExchangeMessageCategory.BadConfigurationHomeSiteMissing:
+                // A missing configuration is grouped with the import and export failures under the
                 // generic error text.
-                case EspDataExchangeMessageCategory.EspDataExchangeMessageCategoryErrorFallback:
-                case EspDataExchangeMessageCategory.ConfigImportFailure:
-                case EspDataExchangeMessageCategory.DeviceExportFailure:
-                case EspDataExchangeMessageCategory.RiskImportFilePathNotExist:
+                case EspDataExchangeMessageCategory.ConfigurationMissing:
+                case EspDataExchangeMessageCategory.ExportTestError:
+                case EspDataExchangeMessageCategory.RiskImportInternalError:
                 case EspDataExchangeMessageCategory.RiskImportFailure:
-                case EspDataExchangeMessageCategory.FacilityImportFilePathNotExist:
-                case EspDataExchangeMessageCategory.FacilityImportFileFormatInvalid:
+                case EspDataExchangeMessageCategory.SiteImportFailure:
+                case EspDataExchangeMessageCategory.LocationImportFailure:
                 case EspDataExchangeMessageCategory.FacilityImportFailure:
-                case EspDataExchangeMessageCategory.InstrumentImportFilePathNotExist:
-                case EspDataExchangeMessageCategory.InstrumentImportFileFormatInvalid:
-                case EspDataExchangeMessageCategory.InstrumentImportDataAccessFailure:
+                case EspDataExchangeMessageCategory.InstrumentDeleteFailure:
                 case EspDataExchangeMessageCategory.InstrumentImportFailure:
-                case EspDataExchangeMessageCategory.UserExportFilePathNotExist:
-                case EspDataExchangeMessageCategory.UserExportFileFormatInvalid:
-                case EspDataExchangeMessageCategory.UserExportFailure:
-                case EspDataExchangeMessageCategory.UserExportDataAccessFailure:
+                case EspDataExchangeMessageCategory.ExportAbortingTransfer:
+                case EspDataExchangeMessageCategory.ExportCleanProblem:
                     text = tResources.MessageHub_DataExchange_Error;
                     image = errorImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.RiskImportSkipped:
-                case EspDataExchangeMessageCategory.RiskAlreadyExistsWithActiveState:
-                case EspDataExchangeMessageCategory.RiskAlreadyExistsWithDeactiveState:
-                case EspDataExchangeMessageCategory.FacilityImportSkipped:
-                case EspDataExchangeMessageCategory.FacilityImportAsNoDepartment:
-                case EspDataExchangeMessageCategory.FacilityImportAsDepartment_UnknownFacility:
-                case EspDataExchangeMessageCategory.InstrumentImportSkipped:
-                case EspDataExchangeMessageCategory.InstrumentAlreadyExists:
-                case EspDataExchangeMessageCategory.InstrumentAlreadyExistsWithDeleted:
-                case EspDataExchangeMessageCategory.UserAlreadyImported:
-                case EspDataExchangeMessageCategory.UserImportSkipped:
-                case EspDataExchangeMessageCategory.DeviceExportSkipped:
+                case EspDataExchangeMessageCategory.RiskSkippedEmptyValue:
+                case EspDataExchangeMessageCategory.RiskSkippedDuplicateName:
+                case EspDataExchangeMessageCategory.RiskSkippedDuplicateCode:
+                case EspDataExchangeMessageCategory.FacilitySkipped:
+                case EspDataExchangeMessageCategory.LocationSkipped:
+                case EspDataExchangeMessageCategory.PatientRiskSkippedUnknown:
+                case EspDataExchangeMessageCategory.InstrumentSkippedEmptyCode:
+                case EspDataExchangeMessageCategory.InstrumentSkippedDuplicateCode:
+                case EspDataExchangeMessageCategory.PatientRiskSkippedUnnamed:
+                case EspDataExchangeMessageCategory.UserSkippedAlreadyHandled:
+                case EspDataExchangeMessageCategory.RiskSkippedEmptyId:
+                case EspDataExchangeMessageCategory.ExportIgnoredTestInstrument:
                     text = tResources.MessageHub_DataExchange_Skipped;
                     image = skipImage.Value;
                     break;
@@ -155,15 +150,15 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
                     text = tResources.EspDataExchangeMessageCategory_ConfigImport;
                     image = errorImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.ConfigImportSucceeded:
+                case EspDataExchangeMessageCategory.ConfigImportSuccessful:
                     text = tResources.EspDataExchangeMessageCategory_ConfigImport;
                     image = okImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.DeviceExportTestSucceeded:
+                case EspDataExchangeMessageCategory.ExportTestSuccessfully:
                     text = tResources.EspDataExchangeMessageCategory_ExportTestSuccessfully;
                     image = okImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.DeviceExportTestFailed:
+                case EspDataExchangeMessageCategory.ExportSendTestFailed:
                     text = tResources.EspDataExchangeMessageCategory_ExportTestFailed;
                     image = errorImage.Value;
                     break;
@@ -183,7 +178,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
                     text = tResources.EspDataExchangeMessageCategory_InstrumentExistingDeactivated;
                     image = infoImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.InstrumentExistingDeletionSkipped:
+                case EspDataExchangeMessageCategory.InstrumentDeleteSkipped:
                     text = tResources.EspDataExchangeMessageCategory_InstrumentExistingDeletionSkipped;
                     image = skipImage.Value;
                     break;
@@ -195,11 +190,11 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
                     text = tResources.EspDataExchangeMessageCategory_UserImportFailure;
                     image = errorImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.UserEmptyIdSkipped:
+                case EspDataExchangeMessageCategory.UserSkippedEmptyId:
                     text = tResources.EspDataExchangeMessageCategory_UserSkippedEmptyId;
                     image = skipImage.Value;
                     break;
-                case EspDataExchangeMessageCategory.UserDuplicateSkipped:
+                case EspDataExchangeMessageCategory.UserSkippedDuplicate:
                     text = tResources.EspDataExchangeMessageCategory_UserSkippedDuplicate;
                     image = skipImage.Value;
                     break;

@@ -7,6 +7,7 @@ using DevExpress.Xpf.Core;
 using PATH.DataExchange.PRISARIA.England.Model;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.Messaging.Contracts.Services;
 
@@ -53,11 +54,11 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
 
             switch (summary)
             {
-                case EspDataExchangeSummary.Success:
+                case EspDataExchangeSummary.Ok:
                     result.Successful = true;
                     break;
-                case EspDataExchangeSummary.SkippedFailed:
-                case EspDataExchangeSummary.Failed:
+                case EspDataExchangeSummary.WithProblems:
+                case EspDataExchangeSummary.WithErrors:
                 // Only Success counts as successful. Every other value, including ones added to
                 // the enum later, is reported as a failure.
                 default: // Unknown state --> assume that task failed

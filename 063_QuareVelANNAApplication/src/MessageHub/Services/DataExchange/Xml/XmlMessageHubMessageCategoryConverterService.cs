@@ -70,37 +70,37 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Xml
             string text;
             switch (category)
             {
-                case XmlDataExchangeMessageCategory.MessageWithoutAnError:
+                case XmlDataExchangeMessageCategory.Ok:
                     text = tStringResources.MessageHub_DataExchange_OK;
                     image = okImage.Value;
                     break;
-                case XmlDataExchangeMessageCategory.InformationMessage:
+                case XmlDataExchangeMessageCategory.Information:
                     text = tStringResources.MessageHub_DataExchange_Information;
                     image = infoImage.Value;
                     break;
-                case XmlDataExchangeMessageCategory.WarningMessage:
+                case XmlDataExchangeMessageCategory.Warning:
                     text = tStringResources.MessageHub_DataExchange_Warning;
                     image = warnImage.Value;
                     break;
-                case XmlDataExchangeMessageCategory.ErrorMessage:
-                // The error fallback value is shown the same way as a normal error.
-                case XmlDataExchangeMessageCategory.XmlDataExchangeMessageCategoryErrorFallback:
+                case XmlDataExchangeMessageCategory.Error:
+                // A missing configuration is shown the same way as a normal error.
+                case XmlDataExchangeMessageCategory.ConfigurationMissing:
                     text = tStringResources.MessageHub_DataExchange_Error;
                     image = errorImage.Value;
                     break;
-                // All of these skip and consistency reasons fold into the one generic skipped
-                // text, so the detail is only in the message itself.
-                case XmlDataExchangeMessageCategory.PatientWithoutWoundSkipped:
-                case XmlDataExchangeMessageCategory.AssessmentSkippedDueToIncompleteData:
-                case XmlDataExchangeMessageCategory.OpenCaseSkippedDueToExcludedWoundType:
-                case XmlDataExchangeMessageCategory.XmlAlreadyExistingAssessmentSkippedInformation:
-                case XmlDataExchangeMessageCategory.NoAssessmentReadingValid:
-                case XmlDataExchangeMessageCategory.CaseNotClosedBecauseOpenAssessmentExists:
-                case XmlDataExchangeMessageCategory.WoundAlreadyExistsWithTheSameNameAndWoundType:
-                case XmlDataExchangeMessageCategory.PatientExistsWithDifferentWound:
-                case XmlDataExchangeMessageCategory.PatientAlreadyExistWithOpenCase:
-                case XmlDataExchangeMessageCategory.PatientSkippedDueToIncompleteData:
-                case XmlDataExchangeMessageCategory.DeviceExaminationsMayViolateDataConsistencyRules:
+                // All of these skipped imports fold into the one generic skipped text, so the
+                // detail is only in the message itself.
+                case XmlDataExchangeMessageCategory.ImportPatientSkipped:
+                case XmlDataExchangeMessageCategory.ImportUserSkipped:
+                case XmlDataExchangeMessageCategory.ImportSiteSkipped:
+                case XmlDataExchangeMessageCategory.ImportFacilitySkipped:
+                case XmlDataExchangeMessageCategory.ImportLocationSkipped:
+                case XmlDataExchangeMessageCategory.ImportRiskSkipped:
+                case XmlDataExchangeMessageCategory.ImportCommentSkipped:
+                case XmlDataExchangeMessageCategory.ImportRaceTypeSkipped:
+                case XmlDataExchangeMessageCategory.ImportNurseryTypeSkipped:
+                case XmlDataExchangeMessageCategory.ImportContactTypeSkipped:
+                case XmlDataExchangeMessageCategory.ImportContactSkipped:
                     text = tStringResources.MessageHub_DataExchange_Skipped;
                     image = skipImage.Value;
                     break;

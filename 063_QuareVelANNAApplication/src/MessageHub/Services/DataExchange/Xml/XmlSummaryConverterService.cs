@@ -22,12 +22,12 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Xml
 
             switch (summary)
             {
-                case XmlDataExchangeSummary.Succeed:
-                // Importing nothing still counts as a success.
-                case XmlDataExchangeSummary.NoDataImported:
+                case XmlDataExchangeSummary.Ok:
+                // An import with problems still counts as a success.
+                case XmlDataExchangeSummary.WithProblems:
                     entity.Successful = true;
                     break;
-                case XmlDataExchangeSummary.Failed:
+                case XmlDataExchangeSummary.WithErrors:
                 // Failed and every unknown value are treated as failures, never as unknown.
                 default:
                     entity.Successful = false;

@@ -18,7 +18,7 @@ internal class FixFactoryDefaultEnhancedScreeningPresetsSummaryConverterService 
     /// <returns>The message hub summary entity.</returns>
     public Model.MessageHubSummaryEntity Convert(FixFactoryDefaultEnhancedScreeningPresetsSummary summary, object data) => summary switch
     {
-        FixFactoryDefaultEnhancedScreeningPresetsSummary.ExecutedSuccessfully =>
+        FixFactoryDefaultEnhancedScreeningPresetsSummary.Successfully =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,

@@ -36,15 +36,15 @@ public class ReplaceSolronorBavariaMrnCategoryConverterService : IConvertMessage
             // Categories not listed get no icon and, below, no text.
             byte[] image = category switch
             {
-                ReplaceSolronorBavariaMrnCategory.ConfigurationUpdated => (byte[])iconConverter.ConvertTo(ok_48, typeof(byte[])),
-                ReplaceSolronorBavariaMrnCategory.ConfigurationUpdateFailed => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
+                ReplaceSolronorBavariaMrnCategory.PatientConfigurationUpdatedSuccessfully => (byte[])iconConverter.ConvertTo(ok_48, typeof(byte[])),
+                ReplaceSolronorBavariaMrnCategory.PatientConfigurationUpdateFailed => (byte[])iconConverter.ConvertTo(error, typeof(byte[])),
                 _ => null,
             };
 
             var categoryText = category switch
             {
-                ReplaceSolronorBavariaMrnCategory.ConfigurationUpdated => Resources.StringResources.ReplaceSolronorBavariaMrnCategory_PatientConfigurationUpdatedSuccessfully,
-                ReplaceSolronorBavariaMrnCategory.ConfigurationUpdateFailed => Resources.StringResources.ReplaceSolronorBavariaMrnCategory_PatientConfigurationUpdateFailed,
+                ReplaceSolronorBavariaMrnCategory.PatientConfigurationUpdatedSuccessfully => Resources.StringResources.ReplaceSolronorBavariaMrnCategory_PatientConfigurationUpdatedSuccessfully,
+                ReplaceSolronorBavariaMrnCategory.PatientConfigurationUpdateFailed => Resources.StringResources.ReplaceSolronorBavariaMrnCategory_PatientConfigurationUpdateFailed,
                 _ => null,
             };
 

@@ -18,7 +18,7 @@ public class ReplaceSolronorBavariaMrnSummaryConverterService : IConvertSourceSu
     /// <returns>The message hub summary entity.</returns>
     public Model.MessageHubSummaryEntity Convert(ReplaceSolronorBavariaMrnSummary summary, object data) => summary switch
     {
-        ReplaceSolronorBavariaMrnSummary.ReplaceSuccessful =>
+        ReplaceSolronorBavariaMrnSummary.ReplaceSolronorBavariaMrnSuccessfully =>
              new Model.MessageHubSummaryEntity
              {
                  Source = Model.AnnaMessageSource.Maintenance,
@@ -26,7 +26,7 @@ public class ReplaceSolronorBavariaMrnSummaryConverterService : IConvertSourceSu
                  Description = Resources.StringResources.ReplaceSolronorBavariaMrnSummary_ReplaceSolronorBavariaMrnSuccessfully_Text,
                  Successful = true,
              },
-        ReplaceSolronorBavariaMrnSummary.ReplaceFailed =>
+        ReplaceSolronorBavariaMrnSummary.ReplaceSolronorBavariaMrnFailed =>
             new Model.MessageHubSummaryEntity
             {
                 Source = Model.AnnaMessageSource.Maintenance,

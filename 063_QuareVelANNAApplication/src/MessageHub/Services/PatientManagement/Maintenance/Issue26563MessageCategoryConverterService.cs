@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.Dto.PatientManagement.MessageHub.Maintenance;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.ANNA.UserInterface.Resources;
@@ -33,31 +34,31 @@ public class Issue26563MessageCategoryConverterService : IConvertMessageCategory
    // Image null.
    var image = category switch
    {
-    Issue26563MessageCategory.MaintenanceJob_RemoveAffectedQitProducts_No_Patients_Affected =>
+    Issue26563MessageCategory.NoPatientsAffected =>
      (byte[])converter.ConvertTo(IconResources.ok_48, typeof(byte[])),
 
-    Issue26563MessageCategory.MaintenanceJob_RemoveAffectedQitProducts_Affected_Patients_Updated =>
+    Issue26563MessageCategory.AffectedPatientsUpdated =>
      (byte[])converter.ConvertTo(IconResources.ok_48, typeof(byte[])),
 
-    Issue26563MessageCategory.Notification =>
+    Issue26563MessageCategory.AuditTrailNotification =>
      (byte[])converter.ConvertTo(IconResources.info_48, typeof(byte[])),
 
-    Issue26563MessageCategory.PatientYieldTrackingExportRerunNotification =>
+    Issue26563MessageCategory.TrackingExportNotification =>
      (byte[])converter.ConvertTo(IconResources.notification_48, typeof(byte[])),
 
     _ => null
    };
    var categoryText = category switch
    {
-    Issue26563MessageCategory.MaintenanceJob_RemoveAffectedQitProducts_No_Patients_Affected => StringResources.Issue26563MessageCategory_NoPatientsAffected,
+    Issue26563MessageCategory.NoPatientsAffected => StringResources.Issue26563MessageCategory_NoPatientsAffected,
 
-    Issue26563MessageCategory.MaintenanceJob_RemoveAffectedQitProducts_Affected_Patients_Updated =>
+    Issue26563MessageCategory.AffectedPatientsUpdated =>
      StringResources.Issue26563MessageCategory_AffectedPatientsUpdated,
 
-    Issue26563MessageCategory.Notification =>
+    Issue26563MessageCategory.AuditTrailNotification =>
      StringResources.Issue26563MessageCategory_AuditTrailNotification,
 
-    Issue26563MessageCategory.PatientYieldTrackingExportRerunNotification =>
+    Issue26563MessageCategory.TrackingExportNotification =>
      StringResources.Issue26563MessageCategory_TrackingExportNotification,
 
     _ => null

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using QuareVel.ANNA.Application.MessageHub.Model;
 using QuareVel.ANNA.Application.Resources;
+using StringResources = QuareVel.ANNA.Application.Resources.StringResources;
 using QuareVel.ANNA.Dto.ProfileManagement.Maintenance;
 using QuareVel.ANNA.UserInterface.Resources;
 using QuareVel.Messaging.Contracts.Services;

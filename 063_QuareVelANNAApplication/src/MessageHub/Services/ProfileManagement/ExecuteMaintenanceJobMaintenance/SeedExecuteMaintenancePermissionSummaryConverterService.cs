@@ -22,7 +22,7 @@ public class SeedExecuteMaintenancePermissionSummaryConverterService : IConvertS
   // null entry.
   return summary switch
   {
-   SeedExecuteMaintenancePermissionSummary.Successful =>
+   SeedExecuteMaintenancePermissionSummary.Successfully =>
     new MessageHubSummaryEntity
     {
      Source = AnnaMessageSource.Maintenance,

@@ -74,7 +74,7 @@ namespace PATH.DataExchange.PRISARIA.England
             // Keyed to the DataExchangeEsp signature so this preset executor is selected only when
             // that data exchange is requested. Other implementations of the same interface can
             // exist under other keys.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IExecuteDataExchangePresetService, S4HExecuteDataExchangePresetService>(scopeIdentifier: QuareVel.Signatures.DataExchangeEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IExecuteDataExchangePresetService, S4HExecuteDataExchangePresetService>(key: QuareVel.Signatures.DataExchangeEsp);
 
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideS4HConfigurationService, S4HConfigurationService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideS4HManufacturerIdService, S4HManufacturerProviderService>();
@@ -94,10 +94,10 @@ namespace PATH.DataExchange.PRISARIA.England
             // The four tracking services share one interface and differ only by key. The chosen
             // S4HDataTrackingOptions value decides which one is resolved, so each option needs its
             // own line.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackDataExchangeByAuditTrailService>(scopeIdentifier: S4HDataTrackingOptions.AuditTrail);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackDataExchangeByMessageHubService>(scopeIdentifier: S4HDataTrackingOptions.MessageHub);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackDataExchangeByReportService>(scopeIdentifier: S4HDataTrackingOptions.Report);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackFailedDataExchangeByTestTagService>(scopeIdentifier: S4HDataTrackingOptions.TestTags);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackDataExchangeByAuditTrailService>(key: S4HDataTrackingOptions.AuditTrail);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackDataExchangeByMessageHubService>(key: S4HDataTrackingOptions.MessageHub);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackDataExchangeByReportService>(key: S4HDataTrackingOptions.Report);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ITrackS4HDataExchangeService, TrackFailedDataExchangeByTestTagService>(key: S4HDataTrackingOptions.TestTags);
             
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideS4HConfigurationImportService, S4HConfigurationImportService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideS4HInstrumentImportService, S4HInstrumentImportService>();
@@ -108,20 +108,20 @@ namespace PATH.DataExchange.PRISARIA.England
             // The seed and raw-data providers below are keyed to the TrackingSystemPrisariaUk
             // signature. They are picked only when that tracking system is active and stay
             // separate from the implementations of other systems.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvidePredefinedTagSeedsService, S4HPredefinedTagSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideDataExchangeTestImageRawDataService, DataExchangeEspTestImageRawDataProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvidePredefinedTagSeedsService, S4HPredefinedTagSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideDataExchangeTestImageRawDataService, DataExchangeEspTestImageRawDataProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
 
             // There is one seed provider per configuration type. The generic argument and the key
             // together identify the registration, so adding a configuration type needs a matching
             // line here.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<CommonSystemConfiguration>, S4HCommonSystemConfigurationComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<DtoPatientManagementConfiguration>, S4HDtoPatientManagementConfigurationComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<UserManagementConfiguration>, S4HUserManagementConfigurationComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AlgoCommonSettings>, S4HAlgoCommonSettingsComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AbrScreeningWpfTestViewerSettings>, AbrScreeningWpfTestViewerComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AlgoAbrWpfTestViewerConfiguration>, AlgoAbrScreeningWpfTestViewerComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AuditTrailConfigurationSettings>, S4HAuditTrailConfigurationComponentSeedProviderService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<FeatureConfiguration>, S4HFeatureConfigurationSeedComponentService>(scopeIdentifier: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<CommonSystemConfiguration>, S4HCommonSystemConfigurationComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<DtoPatientManagementConfiguration>, S4HDtoPatientManagementConfigurationComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<UserManagementConfiguration>, S4HUserManagementConfigurationComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AlgoCommonSettings>, S4HAlgoCommonSettingsComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AbrScreeningWpfTestViewerSettings>, AbrScreeningWpfTestViewerComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AlgoAbrWpfTestViewerConfiguration>, AlgoAbrScreeningWpfTestViewerComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<AuditTrailConfigurationSettings>, S4HAuditTrailConfigurationComponentSeedProviderService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideComponentSeedService<FeatureConfiguration>, S4HFeatureConfigurationSeedComponentService>(key: QuareVel.Signatures.TrackingSystemPrisariaUk);
             
             // This registration and the next pass the key positionally rather than by name. It is
             // the same scope identifier as the named arguments above.
@@ -131,52 +131,52 @@ namespace PATH.DataExchange.PRISARIA.England
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideUserProfileHierarchyLevelSeedsService, S4HUserProfileHierarchyLevelsSeedProviderServices>(QuareVel.Signatures.TrackingSystemPrisariaUk);
             // From here on, registrations are keyed to the ComponentTrackingSystemEsp signature
             // and serve the component-level lookups of that tracking system.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IVerifyActiveAdministrativeUserAccountService, S4HActiveAdministrativeUserAccountVerificationService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestTypeName, S4HTestTypeNameService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IVerifyActiveAdministrativeUserAccountService, S4HActiveAdministrativeUserAccountVerificationService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestTypeName, S4HTestTypeNameService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
             
             // The concrete type is also registered under itself, so it can be resolved directly as
             // well as through the keyed interface above.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<S4HTestTypeNameService, S4HTestTypeNameService>();
             
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAudiologyTestNameService, S4HTestNameService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAudiologyTestNameService, S4HTestNameService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
             
             // As with the test type name service, the concrete class is also registered under its
             // own type for direct resolution.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<S4HTestNameService, S4HTestNameService>();
             
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAudiologyTestResultTextService, S4HAudiologyTestResultTextService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAudiologyTestResultTextService, S4HAudiologyTestResultTextService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
 
             // The key here is a tuple of the component signature and a test type signature. Each
             // AccuScreen3 test type gets its own entry, all mapped to the same provider.
             foreach (var accuScreen3TestTypeSignature in TestTypeSignatures.AccuScreen3TestTypeSignatures)
             {
-                typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailResultTextService, S4HAsagTestDetailResultTextProviderService>(scopeIdentifier: (QuareVel.Signatures.ComponentTrackingSystemEsp, accuScreen3TestTypeSignature));
+                typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailResultTextService, S4HAsagTestDetailResultTextProviderService>(key: (QuareVel.Signatures.ComponentTrackingSystemEsp, accuScreen3TestTypeSignature));
             }
             
             // Cybevo types get the same per-type tuple keys and the same provider as the
             // AccuScreen3 loop.
             foreach (var cybeVoTypeSignature in TestTypeSignatures.CybeVoTypeSignatures)
             {
-                typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailResultTextService, S4HAsagTestDetailResultTextProviderService>(scopeIdentifier: (QuareVel.Signatures.ComponentTrackingSystemEsp, cybeVoTypeSignature));
+                typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailResultTextService, S4HAsagTestDetailResultTextProviderService>(key: (QuareVel.Signatures.ComponentTrackingSystemEsp, cybeVoTypeSignature));
             }
             
             // The algo ABR screening test type is not in either signature list, so it is
             // registered on its own with the same provider.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailResultTextService, S4HAsagTestDetailResultTextProviderService>(scopeIdentifier: (QuareVel.Signatures.ComponentTrackingSystemEsp, TestTypeSignatures.TestAlgoAbrScreening));
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTestDetailResultTextService, S4HAsagTestDetailResultTextProviderService>(key: (QuareVel.Signatures.ComponentTrackingSystemEsp, TestTypeSignatures.TestAlgoAbrScreening));
             
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTrackingRelatedPatientsService, S4HQaPatientsProviderService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideCommonTrackingSystemInformationService, S4HCommonTrackingSystemInformationService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideCommonDeviceConfigurationService, S4HCommonDeviceConfigurationProviderService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideUserProfileSeedsService, S4HUserProfileSeedProviderService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideUserSeedService, S4HUserSeedProviderService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideTrackingRelatedPatientsService, S4HQaPatientsProviderService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideCommonTrackingSystemInformationService, S4HCommonTrackingSystemInformationService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideCommonDeviceConfigurationService, S4HCommonDeviceConfigurationProviderService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideUserProfileSeedsService, S4HUserProfileSeedProviderService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideUserSeedService, S4HUserSeedProviderService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
             // Registered without a key, so it is resolved by interface alone.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideS4HPatientSummary, S4HPatientSummaryProviderService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ICreateAdditionalDataDiagnosisPackageService, CreateAdditionalDataDiagnosisPackageService>();
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedDataExchangePresetTypesService, S4HSupportedDataExchangePresetTypesProviderService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideSupportedDataExchangePresetTypesService, S4HSupportedDataExchangePresetTypesProviderService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
             // This one is keyed by a data type signature rather than a tracking system signature.
             // It handles tag data of the additional transfer information type only.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISaveAdditionalTagDataService, SaveS4HAdditionalTagDataService>(scopeIdentifier: PATH.DataExchange.PRISARIA.England.Model.S4HSignatures.S4HAdditionalTransferInformationTagDataType);
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IValidateConfigurationDataExchangeContentService, ValidateS4HDeviceConfigurationEntitiesService>(scopeIdentifier: QuareVel.Signatures.ComponentTrackingSystemEsp);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISaveAdditionalTagDataService, SaveS4HAdditionalTagDataService>(key: PATH.DataExchange.PRISARIA.England.Model.S4HSignatures.S4HAdditionalTransferInformationTagDataType);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IValidateConfigurationDataExchangeContentService, ValidateS4HDeviceConfigurationEntitiesService>(key: QuareVel.Signatures.ComponentTrackingSystemEsp);
         }
     }
 }

@@ -254,6 +254,31 @@ namespace QuareVel.AudiologyTestManagement.Model.Magic.Audio
         /// <summary>
         /// Left ear and test is bone conduction (white) mask is on  iso not heard
         /// </summary>
-        BcLMastoidMaskNotHeardIso = 44
+        BcLMastoidMaskNotHeardIso = 44,
+        // Symbols that the Noah audiogram export names.
+        InsertPhoneResponse = 45,
+        MaskingShiftNoResponse = 46,
+        StapediusInsertResponse = 47,
+        StapediusAirResponse = 48,
+        BoneShiftNoResponse = 49,
+        BothToneBCNoResponse = 50,
+        BothBCMaskableNoResponse = 51,
+        BoneTest = 52,
+        PlateauA = 53,
+        PlateauB = 54,
+        NoResponseB = 55,
+        InsertNoResponse = 56,
+        InsertTubePossiblePerforation = 57,
+        InsertTubeNoResponse = 58,
+        InsertTubeExternalEarResponse = 59,
+        StapediusInsertNoResponse = 60,
+        StapediusNoResponse = 61,
+        StapediusTubeNoResponse = 62,
+        ForeheadBoneNoResponse = 63,
+        ForeheadBoneMaskedNoResponse = 64,
+        FreeFieldNoResponse = 65,
+        ForeheadBoneResponse = 66,
+        ForeheadBoneMaskedResponse = 67,
+        StapediusTubeResponse = 68
     }
 }

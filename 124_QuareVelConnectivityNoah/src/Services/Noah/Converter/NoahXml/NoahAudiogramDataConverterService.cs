@@ -453,10 +453,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
 
             switch ((PtaStimTypes)stimlusType.Value)
             {
-                case PtaStimTypes.PT:
-                case PtaStimTypes.PTC:
+                case PtaStimTypes.Sin:
+                case PtaStimTypes.PulsedSin:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.PureTone;
-                case PtaStimTypes.WARBLE:
+                case PtaStimTypes.Fm:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.Warble;
                 default:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.Unknown;
@@ -476,17 +476,17 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
             // Unknown.
             switch (ear)
             {
-                case DeviceEarCode.Left:
+                case DeviceEarCode.LeftEar:
                     return isAc ? SignalOutput_Type.AirConductorLeft : SignalOutput_Type.BoneConductorLeft;
-                case DeviceEarCode.Right:
+                case DeviceEarCode.RightEar:
                     return isAc ? SignalOutput_Type.AirConductorRight : SignalOutput_Type.BoneConductorRight;
-                case DeviceEarCode.Both:
+                case DeviceEarCode.BothEars:
                     return isAc ? SignalOutput_Type.AirConductorBinaural : SignalOutput_Type.BoneConductorBinaural;
-                case DeviceEarCode.FreeFieldLeft:
+                case DeviceEarCode.LeftLoudspeaker:
                     return SignalOutput_Type.FreeFieldLeft;
-                case DeviceEarCode.FreeFieldRight:
+                case DeviceEarCode.RightLoudspeaker:
                     return SignalOutput_Type.FreeFieldRight;
-                case DeviceEarCode.FreeFieldBoth:
+                case DeviceEarCode.BothLoudspeakers:
                     return SignalOutput_Type.FreeFieldBinaural;
                 default:
                     return SignalOutput_Type.Unknown;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using QuareVel.AudiologyTestManagement.Extensions.Tymp;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.FlashDataManagement.Model;
 using QuareVel.Connectivity.Noah.Contracts.Services.Converter.NoahXml;
 using QuareVel.Connectivity.Noah.Model.NoahImpedance;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
@@ -23,10 +24,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                 throw new ArgumentNullException(nameof(etfNonPerforatedTestInformation));
 
             // Enums are compared as ints, so the two enum types only need to share numeric values.
-            if ((int) etfNonPerforatedTestInformation.TestTypeCode != (int) AudiologyTests.AFlatEtf)
+            if ((int) etfNonPerforatedTestInformation.TestTypeCode != (int) FlashDataRecordIdentifiers.EtfNonPerforatedRecord)
             {
                 throw new InvalidOperationException(
-                    $"ETF Non-Perforated test has a type code mismatch (actual {etfNonPerforatedTestInformation.TestTypeCode} / expected {(int) AudiologyTests.AFlatEtf})");
+                    $"ETF Non-Perforated test has a type code mismatch (actual {etfNonPerforatedTestInformation.TestTypeCode} / expected {(int) FlashDataRecordIdentifiers.EtfNonPerforatedRecord})");
             }
 
             try

@@ -1,5 +1,6 @@
 using System;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.FlashDataManagement.Model;
 using QuareVel.Connectivity.Noah.Contracts.Services.Converter.NoahXml;
 using QuareVel.Connectivity.Noah.Model.NoahImpedance;
 
@@ -16,10 +17,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                 throw new ArgumentNullException(nameof(etfPerfoatedTestInformation));
 
             if ((int) etfPerfoatedTestInformation.TestTypeCode !=
-                (int) AudiologyTests.AFlatEtfPerforated)
+                (int) FlashDataRecordIdentifiers.EtfPerforatedRecord)
             {
                 throw new InvalidOperationException(
-                    $"ETF Perforated test has a type code mismatch (actual {etfPerfoatedTestInformation.TestTypeCode} / expected {(int)AudiologyTests.AFlatEtfPerforated})");
+                    $"ETF Perforated test has a type code mismatch (actual {etfPerfoatedTestInformation.TestTypeCode} / expected {(int)FlashDataRecordIdentifiers.EtfPerforatedRecord})");
             }
 
             // An empty pressure list gives an empty array of pressure points and no error.

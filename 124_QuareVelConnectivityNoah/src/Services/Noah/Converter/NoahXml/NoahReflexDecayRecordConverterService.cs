@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using QuareVel.AudiologyTestManagement.Extensions.Reflex;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.FlashDataManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Reflex;
 using QuareVel.Connectivity.Noah.Contracts.Services.Converter.NoahXml;
 using QuareVel.Connectivity.Noah.Model.NoahImpedance;
@@ -35,10 +36,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
             if (reflexDecayTestInformation == null)
                 throw new ArgumentNullException(nameof(reflexDecayTestInformation));
 
-            if ((int) reflexDecayTestInformation.TestTypeCode != (int) AudiologyTests.AFlatReflexDecay)
+            if ((int) reflexDecayTestInformation.TestTypeCode != (int) FlashDataRecordIdentifiers.ReflexDecayRecord)
             {
                 throw new InvalidOperationException(
-                    $"Reflex Decay test has a type code mismatch (actual {reflexDecayTestInformation.TestTypeCode} / expected {(int) AudiologyTests.AFlatReflexDecay})");
+                    $"Reflex Decay test has a type code mismatch (actual {reflexDecayTestInformation.TestTypeCode} / expected {(int) FlashDataRecordIdentifiers.ReflexDecayRecord})");
             }
 
             var list = new List<ReflexTest_Type>();
@@ -104,8 +105,8 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                             Item = Convert.ToDecimal(curve.Level)
                         },
                         SignalOutput = curve.IsContralateral
-                            ? SignalOutput_Type.contraLateral
-                            : SignalOutput_Type.ipsiLateral,
+                            ? SignalOutput_Type.Contralateral
+                            : SignalOutput_Type.Ipsilateral,
                         Frequency = curve.Frequency < 32000
                             ? curve.Frequency.ToString()
                             : null,

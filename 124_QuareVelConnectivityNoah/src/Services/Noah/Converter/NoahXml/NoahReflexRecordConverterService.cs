@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using QuareVel.AudiologyTestManagement.Extensions.Reflex;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.FlashDataManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Reflex;
 using QuareVel.Connectivity.Noah.Contracts.Services.Converter.NoahXml;
 using QuareVel.Connectivity.Noah.Model.NoahImpedance;
@@ -33,10 +34,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
             if (reflexTestInformation == null)
                 throw new ArgumentNullException(nameof(reflexTestInformation));
 
-            if ((int) reflexTestInformation.TestTypeCode != (int) AudiologyTests.AFlatReflex)
+            if ((int) reflexTestInformation.TestTypeCode != (int) FlashDataRecordIdentifiers.ReflexRecord)
             {
                 throw new InvalidOperationException(
-                    $"Reflex test has a type code mismatch (actual {reflexTestInformation.TestTypeCode} / expected {(int) AudiologyTests.AFlatReflex})");
+                    $"Reflex test has a type code mismatch (actual {reflexTestInformation.TestTypeCode} / expected {(int) FlashDataRecordIdentifiers.ReflexRecord})");
             }
 
             var list = new List<ReflexTest_Type>();
@@ -93,8 +94,8 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                             Item = Convert.ToDecimal(curve.Level)
                         },
                         SignalOutput = curve.IsContralateral
-                            ? SignalOutput_Type.contraLateral
-                            : SignalOutput_Type.ipsiLateral,
+                            ? SignalOutput_Type.Contralateral
+                            : SignalOutput_Type.Ipsilateral,
                         Frequency = curve.Frequency < 32000
                             ? curve.Frequency.ToString()
                             : null,

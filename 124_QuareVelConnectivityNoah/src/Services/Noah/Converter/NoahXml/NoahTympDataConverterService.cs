@@ -1,6 +1,7 @@
 using System;
 using QuareVel.AudiologyTestManagement.Extensions.Tymp;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.FlashDataManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Tymp;
 using QuareVel.Connectivity.Noah.Contracts.Services.Converter.NoahXml;
 using QuareVel.Connectivity.Noah.Model.NoahImpedance;
@@ -21,10 +22,10 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
             if (tympTestInformation == null)
                 throw new ArgumentNullException(nameof(tympTestInformation));
 
-            if ((int) tympTestInformation.TestTypeCode != (int) AudiologyTests.AFlatTymp)
+            if ((int) tympTestInformation.TestTypeCode != (int) FlashDataRecordIdentifiers.TympRecord)
             {
                 throw new InvalidOperationException(
-                    $"Tymp test has a type code mismatch (actual {tympTestInformation.TestTypeCode} / expected {(int)AudiologyTests.AFlatTymp})");
+                    $"Tymp test has a type code mismatch (actual {tympTestInformation.TestTypeCode} / expected {(int)FlashDataRecordIdentifiers.TympRecord})");
             }
 
             var tymp = new TympanogramTest_Type();
@@ -61,7 +62,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                 // Pressure, static admittance, maximum admittance, gradient and result are filled
                 // in only when a peak was found. Without a peak only the conditions and the curve
                 // are written.
-                if (tympTestInformation.IsStatusSet(TympStateType.Peak))
+                if (tympTestInformation.IsStatusSet(TympStateType.PeakValid))
                 {
                     tymp.Pressure = $"{tympTestInformation.PeakdaPa}";
 
@@ -115,7 +116,7 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                     {
                         // A gradient is written only when a TympTw value exists and the gradient
                         // status bit is set. Its unit is daPa.
-                        if (tympTestInformation.IsStatusSet(TympStateType.Gradient))
+                        if (tympTestInformation.IsStatusSet(TympStateType.TwValid))
                         {
                             tymp.Gradient = new Gradient_Type
                             {

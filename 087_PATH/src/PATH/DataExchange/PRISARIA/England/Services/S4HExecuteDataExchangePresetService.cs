@@ -220,7 +220,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services
                 // submitted and given a summary.
                 dataExchangeContext.TrackingService.Submit(dataExchangeContext);
 
-                var summary = isDataExchangeSuccessfully ? EspDataExchangeSummary.Success : EspDataExchangeSummary.Failure;
+                var summary = isDataExchangeSuccessfully ? EspDataExchangeSummary.Ok : EspDataExchangeSummary.WithErrors;
                 this.MessagingContainerManagerService.SetSummary(messageContainerSourceId, summary, dataExchangeContext.CompleteReportFilename, true);
 
                 this._logger.Info("Finished S4H data exchange.");

@@ -70,17 +70,17 @@ namespace PATH.DataExchange.PRISARIA.England.Services
             //Test summary
             var localTestTypeName = _audiologyTestNameService.GetTestName((int)localTest.TestType, localTest.TestTypeSignature, localTest.TestName);
             // A null result is passed as the enum default instead of null.
-            var localTestResult = _commonTestResultTextService.Get(localTest.ETestResult ?? default, null);
+            var localTestResult = _commonTestResultTextService.Get(localTest.ELeftEarTestResult ?? localTest.ERightEarTestResult ?? default, null);
             var localTestObjectName = _audiologyTestObjectNameService.GetTestObjectName((int)localTest.TestObject, null);
 
             // The start date needs both a date and a duration, because it is derived from the two
             // together. With no duration, no date is shown.
             var localTestDateValueText = string.Empty;
-            if (localTest.TestDate.HasValue)
+            if (localTest.TestDate != default)
             {
                 if (localTest.Duration.HasValue)
                 {
-                    localTestDateValueText = _testDateTimeService.GetTestStartDate(localTest.TestDate.Value, localTest.Duration.Value);
+                    localTestDateValueText = _testDateTimeService.GetTestStartDate(localTest.TestDate, localTest.Duration.Value);
                 }
             }
 

@@ -12,5 +12,5 @@ internal interface ICreateAdditionalDataDiagnosisPackageService
     /// </summary>
     /// <param name="contentElements">Contents to insert into the pattern.</param>
     /// <returns>The tag data type and the binary data of the diagnosis package element.</returns>
-    (Guid guidTagDataType, byte[] dataBinary) Create(Dictionary<string, string> contentElements);
+    (Guid id, byte[] package) Create(Dictionary<string, string> contentElements);
 }

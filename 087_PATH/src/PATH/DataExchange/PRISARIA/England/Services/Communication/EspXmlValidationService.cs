@@ -73,7 +73,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
                 // success the first error is cleared so the pair reads as a clean pass.
                 validationSucceeded = Validate(
                     messageText,
-                    _syncAllResponsePathFixSchemaLazy.Value).validationResult;
+                    _syncAllResponsePathFixSchemaLazy.Value).Item1;
 
                 if (validationSucceeded)
                 {
@@ -91,7 +91,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Communication
             // on every later access.
             return new Lazy<XmlSchemaSet>(() =>
             {
-                return LoadSchemaResourceFiles(resourceName);
+                return LoadSchemaResourceFiles(new[] { resourceName });
             });
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using IAsagTestInformation = QuareVel.JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation;
 using QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;

@@ -70,13 +70,13 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Customized
 				? "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AbrScreening"
 				: "QuareVel__AudiologyTestManagement__Model__AudiologyTest__TestType__AutoABR";
 
-			// Toae maps to the ABR name along with AdvancedAbr, and Doae shares the AOAE name.
+			// Quick and screening ABR share the ABR name, and DPOAE screening shares the AOAE name.
 			var testTypeNameDictionary = new Dictionary<TestType, string>
 			{
-				{ TestType.Toae, abrResourceName },
-				{ TestType.AdvancedAbr, abrResourceName },
-				{ TestType.Aoae, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AOAE" },
-				{ TestType.Doae, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AOAE" }
+				{ TestType.AbrQuick, abrResourceName },
+				{ TestType.AbrScreening, abrResourceName },
+				{ TestType.TeoaeScreening, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AOAE" },
+				{ TestType.DpoaeScreening, "QuareVel__AudiologyTestManagement__Model__AudiologyTest__AOAE" }
 			};
 
 			return testTypeNameDictionary;

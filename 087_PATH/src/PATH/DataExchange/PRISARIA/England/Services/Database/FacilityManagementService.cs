@@ -28,7 +28,7 @@ internal class FacilityManagementService : IProvideFacilityManagementService
     public List<QuareVel.FacilityManagement.Model.Facility> GetAll()
     {
         // withActiveOnly is false, so inactive facilities are returned too.
-        var facilities = _loadFacilityListService.Load(withActiveOnly: false);
+        var facilities = _loadFacilityListService.Load(false);
         return facilities.ToList();
     }
 
@@ -38,7 +38,7 @@ internal class FacilityManagementService : IProvideFacilityManagementService
     /// </summary>
     public IEnumerable<(Guid, string, Guid)> GetCodesAndSiteIds()
     {
-        var loadedFacilities = _loadFacilityListService.Load(withActiveOnly: false);
+        var loadedFacilities = _loadFacilityListService.Load(false);
         foreach (var facility in loadedFacilities.ToList())
         {
             // Null entries and facilities without a site are skipped, so the result may have fewer
@@ -53,7 +53,7 @@ internal class FacilityManagementService : IProvideFacilityManagementService
 
     public int CountLocationTypes(Guid facilityId)
     {
-        var associations = _loadFacilityLocationTypeAssociationListService.Load(facilityId, withActiveOnly: false);
+        var associations = _loadFacilityLocationTypeAssociationListService.Load(facilityId, false);
         // Inactive associations are counted too. A facility with none gives 0.
         return associations.Count();
     }
@@ -66,7 +66,7 @@ internal class FacilityManagementService : IProvideFacilityManagementService
             var id = facility.Id;
             // There is one load per facility. A repeated facility id overwrites its earlier entry,
             // and every facility gets a list, which may be empty.
-            map[id] = _loadFacilityLocationTypeAssociationListService.Load(id, withActiveOnly: false).ToList();
+            map[id] = _loadFacilityLocationTypeAssociationListService.Load(id, false).ToList();
         }
         return map;
     }

@@ -64,7 +64,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
         {
             // The load passes withActiveOnly false, so inactive sites are yielded as well. Because
             // this is an iterator, the load runs on each enumeration.
-            var loadedSites = _loadSiteListService.Load(withActiveOnly: false);
+            var loadedSites = _loadSiteListService.Load(false);
             foreach (var site in loadedSites.ToList())
             {
                 // Null entries are skipped. Every other site is yielded as its id and code.

@@ -30,8 +30,8 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
     {
         private static readonly ExportCharacteristics S4HExportCharacteristics = new(Signatures.TrackingSystemPrisariaUk, new List<ExportSelection>
         {
-            ExportSelection.IncludePatientsHavingNoTests, ExportSelection.IncludeUptoDateForms, ExportSelection.IncludeS4HExportState
-        }, ExportRelevantData.PatientInformation | ExportRelevantData.TestInformation, ExportRelevantPatientParts.S4HPatientBaseData | ExportRelevantPatientParts.S4HPatientRiskfactors | ExportRelevantPatientParts.S4HPatientAddressData, ExportRelevantTestParts.BaseData | ExportRelevantTestParts.NoteInformationForTest | ExportRelevantTestParts.TestSectionInformation);
+            ExportSelection.AllPatientsAndTests
+        }, ExportRelevantData.NewPatients | ExportRelevantData.ChangedPatients | ExportRelevantData.NewTests | ExportRelevantData.ChangedTests, ExportRelevantPatientParts.Patient | ExportRelevantPatientParts.RiskIndicatorAssociations | ExportRelevantPatientParts.PatientAddress, ExportRelevantTestParts.Test | ExportRelevantTestParts.FreeTextComments);
 
         private IDeletePatientService _deletePatientService;
         private ILoadPatientAudiologyTestService _loadPatientAudiologyTestService;
@@ -71,7 +71,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
         {
             DataExchangeResultEntities<DtoExportPatientData> result = await _exportSupporter
                 .RetrieveExportDataAsync<DtoExportPatientData>(S4HExportCharacteristics,
-                    ExportSelection.IncludePatientsHavingNoTests, cancellationToken);
+                    ExportSelection.AllPatientsAndTests, cancellationToken);
 
             // A null result and a failed result both end the enumeration before anything is
             // yielded; with a null result the message shows an empty error code.
@@ -110,7 +110,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
                 // Any protocol other than NICU, including WellBaby, maps to NicuStatus.Yes.
                 exportPatient.ENicuStatus = patient.Protocol switch
                 {
-                    PatientProtocol.Nicu => NicuStatus.Baby_in_NICU,
+                    PatientProtocol.NicuBaby => NicuStatus.Yes,
                     PatientProtocol.WellBaby => NicuStatus.Yes,
                     _ => NicuStatus.Yes
                 };

@@ -33,7 +33,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
 	internal class S4HTestExportRecordService : ICreateS4HTestExportRecordService
 	{
 		private readonly ILogger _logger;
-		private readonly IDeserializeTestDetailDataService _deserializeTestDetailDataService;
+		private readonly QuareVel.IoC.Contracts.Services.ITypeResolverService _typeResolverService;
 		private readonly IEntitySerializationProviderService<string> _entitySerializationProviderService;
 		private readonly IProvideZLibCompressionService _zlibCompressionService;
 		private readonly IS4HTestIdProviderService _s4HTestIdProviderService;
@@ -59,7 +59,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
 			ILoadUserListService loadUserListService,
 			ILoadInstrumentListService loadInstrumentListService,
 			IApplicationSystemInformationService applicationSystemInformationService,
-			IDeserializeTestDetailDataService deserializeTestDetailDataService,
+			QuareVel.IoC.Contracts.Services.ITypeResolverService typeResolverService,
 			IEntitySerializationProviderService<string> entitySerializationProviderService,
 			IProvideZLibCompressionService zlibCompressionService)
 		{
@@ -99,7 +99,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
 			}
 
 			_s4HTestIdProviderService = s4HTestIdProviderService ?? throw new ArgumentNullException(nameof(s4HTestIdProviderService));
-			_deserializeTestDetailDataService = deserializeTestDetailDataService ?? throw new ArgumentNullException(nameof(deserializeTestDetailDataService));
+			_typeResolverService = typeResolverService ?? throw new ArgumentNullException(nameof(typeResolverService));
 			_entitySerializationProviderService = entitySerializationProviderService ?? throw new ArgumentNullException(nameof(entitySerializationProviderService));
 			_zlibCompressionService = zlibCompressionService ?? throw new ArgumentNullException(nameof(zlibCompressionService));
 
@@ -241,7 +241,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
 					{
 						if (audiologyTestInformation.TestRawData != null)
 						{
-							testDetails = _deserializeTestDetailDataService
+							testDetails = _typeResolverService.Resolve<IDeserializeTestDetailDataService>(audiologyTestInformation.TestRawDataSerializerId)
 								.Deserialize(
 									audiologyTestInformation.TestRawData,
 									audiologyTestInformation.TestRawDataType,
@@ -337,11 +337,11 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
 		private static void SetDuration(TestType espTest, AudiologyTestInformation test)
 		{
 			// Test duration:
-			if (test.TestDate.HasValue
+			if (test.TestDate != default
 			    && test.Duration.HasValue)
 			{
 				// One problem: Caps durations are in milliseconds: But eSP expects seconds:
-				DateTime testDate = test.TestDate.Value;
+				DateTime testDate = test.TestDate;
 				int testDurationInMs = test.Duration.Value;
 
 				// Durations are stored in milliseconds and the record takes whole seconds. Integer
@@ -377,9 +377,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Export
 			espTest.TestType1 = test.ETestType switch
 			{
 				// AMP => ABR:
-				AudiologyTestType.Ampli => TestTypeType.AABR,
+				AudiologyTestType.AbrScreening => TestTypeType.AABR,
 				// TOAE => Transient:
-				AudiologyTestType.Otoacoustic => TestTypeType.Transient,
+				AudiologyTestType.TeoaeScreening => TestTypeType.Transient,
 				// DPOAE => DP
 				AudiologyTestType.DPOAE => TestTypeType.Dp,
 

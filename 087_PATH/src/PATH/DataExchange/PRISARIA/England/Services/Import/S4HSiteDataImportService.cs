@@ -119,9 +119,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 					};
 
 					var saveResult = _provideSiteManagementService.SaveNew(currentSite);
-					if (!saveResult.successful)
+					if (!saveResult.Item1)
 					{
-						throw new DataExchangeException($"Error {saveResult.errorCode}");
+						throw new DataExchangeException($"Error {saveResult.Item2}");
 					}
 				}
 				else
@@ -136,9 +136,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 					if (hasChanges)
 					{
 						var saveResult = _provideSiteManagementService.SaveChanged(currentSite);
-						if (!saveResult.successful)
+						if (!saveResult.Item1)
 						{
-							throw new DataExchangeException($"Error {saveResult.errorCode}");
+							throw new DataExchangeException($"Error {saveResult.Item2}");
 						}
 					}
 				}
@@ -161,9 +161,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 					siteToDeactivate.Inactive = now;
 
 					var siteUpdateResult = _provideSiteManagementService.SaveChanged(siteToDeactivate);
-					if (!siteUpdateResult.successful)
+					if (!siteUpdateResult.Item1)
 					{
-						throw new DataExchangeException($"Error: {siteUpdateResult.errorCode}");
+						throw new DataExchangeException($"Error: {siteUpdateResult.Item2}");
 					}
 
 					var assignedFacilities = allFacilities.Where(f => f.SiteId == siteToDeactivate.Id).ToList();
@@ -187,9 +187,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 						if (hasLocationTypes)
 						{
 							var updateFacilityResult = _saveFacilityService.UpdateFacility(facility, new List<FacilityLocationTypeAssociation>());
-							if (!updateFacilityResult.successful)
+							if (!updateFacilityResult.Item1)
 							{
-								throw new DataExchangeException($"Error: {updateFacilityResult.errorCode}");
+								throw new DataExchangeException($"Error: {updateFacilityResult.Item2}");
 							}
 						}
 					}
@@ -283,9 +283,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 						currentLocationTypes.Add(currentLocationType);
 
 						var saveResult = _saveLocationService.AddLocation(currentLocationType);
-						if (!saveResult.successful)
+						if (!saveResult.Item1)
 						{
-							throw new DataExchangeException($"Error: {saveResult.errorCode}");
+							throw new DataExchangeException($"Error: {saveResult.Item2}");
 						}
 					}
 					else if (locationType.Inactive != null)
@@ -294,9 +294,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 						currentLocationType.Inactive = null;
 
 						var updateLocationResult = _saveLocationService.UpdateLocation(currentLocationType);
-						if (!updateLocationResult.successful)
+						if (!updateLocationResult.Item1)
 						{
-							throw new DataExchangeException($"Error: {updateLocationResult.errorCode}");
+							throw new DataExchangeException($"Error: {updateLocationResult.Item2}");
 						}
 					}
 					else
@@ -340,9 +340,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 					inactiveLocationType.Inactive = now;
 
 					var updateLocationResult = _saveLocationService.UpdateLocation(inactiveLocationType);
-					if (!updateLocationResult.successful)
+					if (!updateLocationResult.Item1)
 					{
-						throw new DataExchangeException($"Error: {updateLocationResult.errorCode}");
+						throw new DataExchangeException($"Error: {updateLocationResult.Item2}");
 					}
 				}
 
@@ -729,9 +729,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 					facilityToDeactivate.Inactive = now;
 
 					var facilitySaveResult = _saveFacilityService.UpdateFacility(facilityToDeactivate, new List<FacilityLocationTypeAssociation>());
-					if (!facilitySaveResult.successful)
+					if (!facilitySaveResult.Item1)
 					{
-						throw new DataExchangeException($"Error: {facilitySaveResult.errorCode}");
+						throw new DataExchangeException($"Error: {facilitySaveResult.Item2}");
 					}
 				}
 

@@ -14,7 +14,7 @@ internal class S4HAlgoCommonSettingsComponentSeedProviderService : IProvideCompo
         // Data stays on the device after transfer, and only passing test results may be
         // synchronized.
         return new AlgoCommonSettings {
-            DataDeletionRule = InstrumentDataDeletionRule.KeepDataOnDevice,
+            DataDeletionRule = InstrumentDataDeletionRule.Manual,
             SynchronizationAvailabilityRule = InstrumentSynchronizationAvailabilityRule.OnlyTestPassResultSynchronizationAllowed
         };
     }

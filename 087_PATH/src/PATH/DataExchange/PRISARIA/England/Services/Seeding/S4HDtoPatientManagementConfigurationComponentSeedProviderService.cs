@@ -20,15 +20,15 @@ internal class S4HDtoPatientManagementConfigurationComponentSeedProviderService 
         {
             PatientManagementConfiguration = new PatientManagementConfiguration
             {
-                OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.PassScreeningRequired,
-                LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.LastUninterruped,
-                PatientDataLoadOption = DataLoadOption.LoadAllPatientsData,
-                TodoAutoRemovalRule = TodoListAutoremovalRule.RemoveFromTodoListAfterPassResult,
+                OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.BestTestResultWins,
+                LastAudiologyTestResultAggregationOption = LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests,
+                PatientDataLoadOption = DataLoadOption.AutoLoadAll,
+                TodoAutoRemovalRule = TodoListAutoremovalRule.AutoRemoveBothEarsPass,
                 OverallTestResultSetup = OverallTestResultSetupType.ProtocolAndSide
             },
             MedicalRecordNumberConfiguration = new MedicalRecordNumberConfiguration
             {
-                MedicalRecordType = MedicalRecordTypes.NhsNumber,
+                MedicalRecordType = MedicalRecordTypes.PrisariaEngland,
                 FormatString = null,
                 RegionCode = null
             },

@@ -56,7 +56,7 @@ internal interface ITrackS4HDataExchangeService
 	void TrackMessage(
 		IS4HDataExchangeContext dataExchangeContext,
 		EspDataExchangeMessageCategory messageCategory,
-		string message);
+		string message = null);
 
 	/// <summary>
 	/// Keeps the received sync response together with the category and transmission id.

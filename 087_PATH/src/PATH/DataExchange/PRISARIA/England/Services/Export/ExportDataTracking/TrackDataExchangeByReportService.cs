@@ -233,10 +233,10 @@ internal class TrackDataExchangeByReportService : ITrackS4HDataExchangeService
             htmlReport.AppendFormat("<tr class=\"{0}\">", evenRow ? "evenRow" : "oddRow");
             Guid trasmissionId = item.TransmissionId;
             htmlReport.AppendFormat("<td>{0}</td>", (trasmissionId != Guid.Empty) ? trasmissionId.ToString() : "n/a");
-            eTestType testType = item.TestType;
+            var testType = item.TestType;
             // The test type is passed as its integer value, and the returned name is written
             // as-is.
-            string testTypeResourceKey = _audiologyTestNameService.GetTestName((int)testType);
+            string testTypeResourceKey = _audiologyTestNameService.GetTestName((int)testType, null, null);
             htmlReport.Append($"<td>{testTypeResourceKey}</td>");
             string internalId = string.Format(valueTestId, item.TestId);
             // The internal test ID appears only as the cell's tooltip. The date uses the general

@@ -1,0 +1,101 @@
+using QuareVel.DeviceConfigurationSynchronization.Services;
+using QuareVel.InstrumentManagement.Contracts.Model;
+using QuareVel.JALROVEX.DeviceServices.Contracts.ConfigurationManagement;
+using QuareVel.JALROVEX.DeviceServices.Contracts.PatientManagement;
+using QuareVel.JALROVEX.Model.DeviceManagement;
+using QuareVel.JALROVEX.Model.Diagnostic;
+using QuareVel.JALROVEX.Services.Contracts.DeviceManagement;
+using QuareVel.JALROVEX.Services.Contracts.DeviceSynchronization.Model;
+
+namespace QuareVel.DeviceServices.Tests;
+
+/// <summary>
+/// The download of the device's data and the upload of the configuration, as device synchronization
+/// runs them, and the diag verb's flash data dumps.
+/// </summary>
+public sealed class DeviceDownloadUploadTests
+{
+    // As the diag verb's DumpFlashData switch registers the settings.
+    private static readonly AsagDeviceSynchronizationSettings DumpFlashData = new() { DumpFullDeviceFlashData = true, DumpConfigurationFlashData = true };
+
+    private static async Task<(DeviceDataFixture Fixture, IAsagDeviceSynchronizationContext Context)> ConnectAsync(AsagDeviceSynchronizationSettings? diagnosticSettings)
+    {
+        var fixture = DeviceDataFixture.Create(diagnosticSettings);
+        try
+        {
+            fixture.Device.Information = fixture.InformationRecord(101);
+            return (fixture, await fixture.ConnectAsync(Guid.NewGuid()));
+        }
+        catch
+        {
+            fixture.Dispose();
+            throw;
+        }
+    }
+
+    /// <summary>The configuration the database holds for the device, uploaded as synchronization uploads it.</summary>
+    private static async Task<(bool Success, byte[]? UploadedRawData)> UploadConfigurationAsync(DeviceDataFixture fixture, IAsagDeviceSynchronizationContext context)
+    {
+        var device = (AsagDevice)context.Device;
+        var configuration = await fixture.Get<IAcquireDeviceConfigurationService<IClient>>().GetAsync(device,
+            fixture.Get<IProvideDeviceApplicationPlatformService>().Get(device.DeviceType ?? 0), null!, device, null, device, device, device, CancellationToken.None);
+        Assert.True(configuration.IsOperationSuccessful);
+        return await fixture.Get<IUploadDeviceConfigurationService>().TryUploadConfigurationDataAsync(context.CommunicationChannelService!,
+            configuration.Entity!, device, Enumerable.Empty<Guid>(), context.MessageServiceContainerId, CancellationToken.None);
+    }
+
+    private static string[] Dumps(DeviceDataFixture fixture) =>
+        Directory.Exists(Path.Combine(fixture.Folder, "DeviceData")) ? Directory.GetFiles(Path.Combine(fixture.Folder, "DeviceData")) : Array.Empty<string>();
+
+    [Fact]
+    public async Task TheDatabaseConfigurationIsUploadedIntoTheDeviceFlashAndReplacesThePreviousOne()
+    {
+        var (fixture, context) = await ConnectAsync(null);
+        using (fixture)
+        {
+            var otherRecord = fixture.InformationRecord(100);
+            fixture.Device.Flash.AddRange(otherRecord);
+            Assert.True((await UploadConfigurationAsync(fixture, context)).Success);
+
+            var (success, uploadedRawData) = await UploadConfigurationAsync(fixture, context);
+
+            Assert.True(success);
+            Assert.NotEmpty(uploadedRawData);
+            Assert.Equal(otherRecord.Concat(uploadedRawData), fixture.Device.Flash);
+            Assert.Empty(Dumps(fixture));
+        }
+    }
+
+    [Fact]
+    public async Task TheDiagFlashDataDumpWritesTheUploadedConfiguration()
+    {
+        var (fixture, context) = await ConnectAsync(DumpFlashData);
+        using (fixture)
+        {
+            var (success, uploadedRawData) = await UploadConfigurationAsync(fixture, context);
+
+            Assert.True(success);
+            var dump = Assert.Single(Dumps(fixture));
+            Assert.EndsWith($"-{(int)DeviceType.QScreen}-090-{((AsagDevice)context.Device).Serial}-config.bin", dump);
+            Assert.Equal(uploadedRawData, File.ReadAllBytes(dump));
+        }
+    }
+
+    [Fact]
+    public async Task ADeviceWithoutCommunicationLicenceKeepsItsDataAndNothingIsReadOrDumped()
+    {
+        var (fixture, context) = await ConnectAsync(DumpFlashData);
+        using (fixture)
+        {
+            fixture.Device.Flash.AddRange(fixture.InformationRecord(100));
+
+            var (isDownloaded, data, rawFlashData) = await fixture.Get<IDownloadAllPatientDataService>().TryDownloadAllPatientsAsync(
+                context.CommunicationChannelService!, (AsagDevice)context.Device, context.MessageServiceContainerId, CancellationToken.None);
+
+            Assert.False(isDownloaded);
+            Assert.Null(data);
+            Assert.Null(rawFlashData);
+            Assert.Empty(Dumps(fixture));
+        }
+    }
+}
