@@ -48,8 +48,6 @@ public sealed class AnnaServicesFixture : IDisposable
         trackingSystemId ??= Signatures.FactoryDefaultSettings;
         var folder = Path.Combine(Path.GetTempPath(), "QuareVel.AnnaServices.Tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
-
         var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.AnnaServices.Tests.log");
         ProgramContainer.RegisterAnnaServices(typeManagementService);
 

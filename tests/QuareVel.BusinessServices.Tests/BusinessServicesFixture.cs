@@ -1,6 +1,5 @@
 using QuareVel.AuditTrail.Contracts.Services;
 using QuareVel.Infrastructure.DatabaseUpdate;
-using QuareVel.IoC.Contracts.Model;
 using QuareVel.IoC.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services;
 using QuareVel.ProfileManagement.Model;
@@ -39,8 +38,6 @@ public sealed class BusinessServicesFixture : IDisposable
     {
         var folder = Path.Combine(Path.GetTempPath(), "QuareVel.BusinessServices.Tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
-
         var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.BusinessServices.Tests.log");
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
