@@ -75,6 +75,9 @@ internal static class DeviceContainer
             LoadFileConfigurationService<DeviceCommandExecutionConfiguration>>(FileNameParameters());
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AsagDeviceSynchronizationSettings>,
             LoadFileConfigurationService<AsagDeviceSynchronizationSettings>>(FileNameParameters());
-        return typeManagementService.RegistrationComplete();
+        // The container itself is the resolver, so that disposing it ends the singletons too
+        // (the channel factory's consumer tasks); the root scope alone leaves them running.
+        typeManagementService.RegistrationComplete();
+        return typeManagementService;
     }
 }

@@ -121,7 +121,9 @@ public sealed class DeviceDataFixture : IDisposable
         ProgramContainer.RegisterAnnaServices(typeManagementService);
 
         var device = new JalrovexDevice(0x04036001, 0x41, "FT00D4", "Screener");
-        var fixture = new DeviceDataFixture(folder, typeManagementService.RegistrationComplete(), device);
+        // The container itself is the resolver, so that disposing it ends the singletons too.
+        typeManagementService.RegistrationComplete();
+        var fixture = new DeviceDataFixture(folder, typeManagementService, device);
         try
         {
             ProgramContainer.Connect(fixture.Resolver, folder);
