@@ -11,16 +11,15 @@ using QuareVel.Device.Communication.Windows.Ftdi22x.Contracts.Services;
 using QuareVel.Device.Communication.Windows.Ftdi22x.Model;
 using QuareVel.Encryption.Aes.Rijndael;
 using QuareVel.Extensions;
-using QuareVel.FlashDataManagement.Services.ValueConverter;
 using QuareVel.Hashing.Md5;
 using QuareVel.IoC.AutoFac.Services;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.IoC.Contracts.Services;
+using QuareVel.JALROVEX;
 using QuareVel.JALROVEX.Communication;
 using QuareVel.JALROVEX.DeviceServices;
 using QuareVel.JALROVEX.DeviceServices.Model;
 using QuareVel.JALROVEX.DockServices;
-using QuareVel.JALROVEX.Kernel.Contracts.Services.ValueConverter;
 using QuareVel.JALROVEX.Model.Diagnostic;
 using QuareVel.Logger.Log4Net;
 using QuareVel.Settings;
@@ -65,9 +64,7 @@ internal static class DeviceContainer
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<FtdiConfigurationSettings>,
             LoadFileConfigurationService<FtdiConfigurationSettings>>(FileNameParameters());
         typeManagementService.TryRegisterTypeAsPerDependency<IProvideUsbRestrictionService, TUsbRestriction>();
-        // The program registers these through the kernel's registration.
-        typeManagementService.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
-        typeManagementService.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
+        DependencyRegistrationsAsagKernel.RegisterServices(typeManagementService);
         DependencyRegistrationsAsagCommunication.RegisterServices(typeManagementService);
         DependencyRegistrationAsagDeviceServices.RegisterServices(typeManagementService);
         DependencyRegistrationAsagDockingStation.RegisterServices(typeManagementService);
