@@ -30,6 +30,22 @@ public sealed class FirmwareAndDiagTests
     }
 
     [Fact]
+    public async Task ANewerFirmwareIsInstalledAndTheDeviceThenReportsItsBuild()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        fixture.Device.Information = fixture.InformationRecord(100);
+        fixture.WriteFirmwarePackage(101, fixture.InformationRecord(101));
+        var context = await fixture.ConnectAsync(Guid.NewGuid());
+
+        var (package, storage, availability) = await CheckAsync(fixture, context);
+        Assert.Equal(FirmwareUpdateAvailability.NewFirmwareAvailable, availability);
+        Assert.Equal(DeviceErrorCode.None, await fixture.Get<IUploadFirmwareService>().UploadAsync(context, package!, storage, CancellationToken.None));
+
+        var information = await fixture.Get<IProvideDeviceInformationService>().TryGetAsync(context.CommunicationChannelService!, CancellationToken.None);
+        Assert.Equal(101, information.Item1.FirmwareBuild);
+    }
+
+    [Fact]
     public async Task AFirmwarePackageWhoseImageFailsItsChecksumIsNotOffered()
     {
         using var fixture = DeviceDataFixture.Create();

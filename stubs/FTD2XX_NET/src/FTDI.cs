@@ -228,8 +228,7 @@ public class FTDI
             return FT_STATUS.FT_DEVICE_NOT_OPENED;
         var data = dataBuffer.Take(numBytesToWrite).ToArray();
         numBytesWritten = (uint)data.Length;
-        if (device.BaudRate == _baudRate)
-            device.Write(data);
+        device.Write(data, _baudRate);
         return FT_STATUS.FT_OK;
     }
 

@@ -53,10 +53,17 @@ public abstract class SimulatedFtdiDevice
 
     internal FTDI Port { get; set; }
 
-    internal void Write(byte[] data)
+    /// <summary>
+    /// Bytes written at another speed than the device's line has when it gets them are lost.
+    /// </summary>
+    internal void Write(byte[] data, uint baudRate)
     {
         lock (_gate)
-            _processing = _processing.ContinueWith(_ => Receive(data), TaskScheduler.Default);
+            _processing = _processing.ContinueWith(_ =>
+            {
+                if (baudRate == BaudRate)
+                    Receive(data);
+            }, TaskScheduler.Default);
     }
 
     /// <summary>
