@@ -4,6 +4,7 @@ using QuareVel.ANNA.Modules.Contracts.Patient.Views;
 using QuareVel.ANNA.Modules.Patient.Services;
 using QuareVel.ANNA.Modules.Patient.ViewModels;
 using QuareVel.ANNA.Modules.Patient.Views;
+using QuareVel.ANNA.Services.Contracts.ApplicationManagement;
 using QuareVel.ApplicationManagement.Model;
 using QuareVel.IoC.Contracts.Services;
 using System;
@@ -26,9 +27,9 @@ namespace QuareVel.ANNA.Modules.Patient
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IPatientHomeView, PatientHomeView>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IPatientHomeViewModel, PatientHomeViewModel>();
 
-            // The same view contract gets a different implementation per branding key. Anna gets
+            // The same view contract gets a different implementation per branding key. QuareVel gets
             // the plain list, while PrisariaUk and Unknown both get the screening list.
-            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IPatientListView, PatientListView>(ApplicationBranding.Anna);
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IPatientListView, PatientListView>(ApplicationBranding.QuareVel);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IPatientListView, PatientListViewScreening>(ApplicationBranding.PrisariaUk);
             // Mapping Unknown as well means an unrecognised branding still resolves to a list
             // view.
@@ -51,6 +52,7 @@ namespace QuareVel.ANNA.Modules.Patient
             // Registered against its concrete type, so consumers resolve
             // PatientListViewHelperService directly.
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<PatientListViewHelperService, PatientListViewHelperService>();
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideOpenFileDialogService, OpenFileDialogProviderService>();
         }
     }
 }

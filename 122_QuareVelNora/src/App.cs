@@ -10,14 +10,14 @@ using QuareVel.ApplicationManagement.Model;
 using QuareVel.Connectivity.Noah;
 using QuareVel.Extensions.Compression.Services;
 using QuareVel.FileSystem;
-using QuareVel.Infrastructure.Configuration.Contracts.Services;
-using QuareVel.Infrastructure.IoC.Contracts.Services;
-using QuareVel.Infrastructure.IoC.Model;
-using QuareVel.Infrastructure.IoC.Services;
+using QuareVel.Configuration.Contracts.Services;
+using QuareVel.IoC.Contracts.Services;
+using QuareVel.IoC.Contracts.Model;
+using QuareVel.IoC.AutoFac.Services;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Services;
 using QuareVel.Kernel.Extensions.JsonConfiguration;
-using QuareVel.Kernel.Extensions.JsonConfiguration.Services;
+using QuareVel.Configuration.Json.Services;
 using QuareVel.Kernel.Extensions.JsonSerialization;
 using QuareVel.Kernel.Extensions.Log4Net;
 using QuareVel.Kernel.Extensions.Log4Net.Logger;
@@ -31,10 +31,10 @@ using QuareVel.ResourceManagement.Services.ResourceManagers;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.Contracts.Gui.Services.SplashScreens;
-using QuareVel.UserInterface.Contracts.Gui.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
 using QuareVel.UserInterface.Contracts.Gui.Services.Theme;
-using QuareVel.UserInterface.Contracts.Gui.Viewers;
-using QuareVel.UserInterface.Contracts.Gui.Viewers.TestSettings;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 using QuareVel.UserInterface.Model.Printing;
 using QuareVel.UserInterface.Model.Reports;
 using QuareVel.UserInterface.WindowsForms;
@@ -65,11 +65,12 @@ using QuareVel.UserInterface.SubReports.WithDevExpress;
 using QuareVel.Device.Communication;
 using Mono.Options;
 using QuareVel.JALROVEX.Communication;
-using QuareVel.Device.Communication.Winodws.Ftdi22x;
-using QuareVel.Device.Communication.Winodws.Ftdi22x.Model;
+using QuareVel.Device.Communication.Windows.Ftdi22x;
+using QuareVel.Device.Communication.Windows.Ftdi22x.Model;
 using QuareVel.JALROVEX.FlashData;
 using QuareVel.JALROVEX.Services;
-using QuareVel.CommentManagement.Services;
+using QuareVel.TestViewer.Services;
+using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 using QuareVel.TestViewer.Common.WindowsForms;
 using QuareVel.TestViewer.Common.WindowsForms.Services;
 
@@ -134,22 +135,23 @@ namespace QuareVel.Nora
       }
 
       var typeManagement = new AutofacTypeManagementService();
+      var infrastructureTypeManagement = new InfrastructureTypeRegistrationService(typeManagement);
 
       DependencyRegistrationKernelServices.Register(typeManagement);
 
       //Framework
-      DependencyRegistrationServices.RegisterDefaultServices(typeManagement);
-      DependencyRegistrationCompressionServices.RegisterStandardServices(typeManagement);
+      DependencyRegistrationServices.RegisterServices(typeManagement, Guid.Empty, Guid.Empty, Guid.Empty);
+      DependencyRegistrationCompressionServices.RegisterStandardServices(infrastructureTypeManagement);
       // log4net is configured from the same JSON file as the application settings.
-      Log4NetDependencyRegistrationExtensions.RegisterExtensions(typeManagement, configurationFileName);
-      JsonSerializationDependencyRegistrationExtensions.RegisterDefaultExtensions(typeManagement);
-      JsonConfigurationDependencyRegistrationExtensions.JsonConfigutationRegisterDefaultExtensions(typeManagement);
-      DependencyRegistrationFileSystemServices.Register(typeManagement);
+      Log4NetDependencyRegistrationExtensions.RegisterExtensions(infrastructureTypeManagement, configurationFileName);
+      JsonSerializationDependencyRegistrationExtensions.RegisterDefaultExtensions(infrastructureTypeManagement);
+      JsonConfigurationDependencyRegistrationExtensions.JsonConfigutationRegisterDefaultExtensions(infrastructureTypeManagement);
+      DependencyRegistrationFileSystemServices.Register(infrastructureTypeManagement);
 
 
       DependencyRegistrationPathUserInterfaceKernel.RegisterUserInterfaceDependencies(typeManagement);
       DependencyRegistrationPathUserInterfaceKernel.RegisterReportDependencies(typeManagement);
-      DependencyRegistrationUserInterfaceWpfDevExpress.Register(typeManagement);
+      DependencyRegistrationUserInterfaceWpfDevExpress.RegisterServices(typeManagement);
       DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagement);
       DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagement);
 
@@ -195,47 +197,46 @@ namespace QuareVel.Nora
       DependencyRegistrationTympViewerWindowsForms.RegisterTestReports(typeManagement);
       DependencyRegistrationUstViewerWindowsForms.RegisterTestReports(typeManagement);
 
-      DependencyRegistrationDeviceCommunication.Register(typeManagement);
-      DependencyRegistrationsASAGCommunication.Register(typeManagement);
+      DependencyRegistrationDeviceCommunication.RegisterServices(typeManagement);
+      DependencyRegistrationsAsagCommunication.RegisterServices(typeManagement);
 
-      DependencyRegistrationDeviceCommunicationWindowsFtdi22X.Register(typeManagement);
+      DependencyRegistrationDeviceCommunicationWindowsFtdi22X.RegisterServices(typeManagement);
 
-      DependencyRegistrationFlashDataManagement.Register(typeManagement);
-      DependencyRegistrationDeviceServices.Register(typeManagement);
+      DependencyRegistrationFlashDataManagement.Register(infrastructureTypeManagement);
+      DependencyRegistrationAsagServices.RegisterServices(typeManagement);
 
-      NoRaRegistrationFactory.RegisterApplicationModules(typeManagement);
+      NoRaRegistrationFactory.RegisterApplicationModules(infrastructureTypeManagement);
 
-      DependencyRegistrationNoraConnectivity.RegisterStandardServices(typeManagement); // for connecting to Noah
-      DependencyRegistrationNoahConnectivity.RegisterStandardServices(typeManagement);
+      DependencyRegistrationNoraConnectivity.RegisterStandardServices(infrastructureTypeManagement); // for connecting to Noah
+      DependencyRegistrationNoahConnectivity.RegisterStandardServices(infrastructureTypeManagement);
 
       DependencyRegistrationReportsDevExpress.RegisterPrintPreviewDependencies(typeManagement); // print, email, and export functionalities
       DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagement); // print dependencies 
       DependencyRegistrationUserInterfaceWindowsForms.RegisterFileDialogDependencies(typeManagement); // for emailing
-      DependencyRegistrationPathReports.Register(typeManagement);
+      DependencyRegistrationPathReports.RegisterServices(typeManagement);
 
-      typeManagement.TryRegisterTypeAsLifetimeScope<ICollectCommentsService, SimpleCommentsCollectionService>();
-      typeManagement.TryRegisterTypeAsLifetimeScope<IProvideReportLogoService,FileReportLogoProviderService>();
+      DependencyRegistrationIxsaRiaServices.Register(typeManagement);
       typeManagement.TryRegisterTypeAsLifetimeScope<IProvideAdditionalInformationViewerService<ITestSettingsViewer, ITestViewerViewModel>, AdditionalTestSettingViewerProviderService>();
 
       // Every configuration loader below reads from the same JSON file, each for its own settings
       // type.
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<FtdiConfigurationSettings>, LoadFileConfigurationService<FtdiConfigurationSettings>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName));
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
       // A singleton, so all consumers share one provider built over ModelResources.
-      typeManagement.TryRegisterTypeWithParametersAsSingleton<IProvideResourceManagerService, ResourceManagerProviderService>(TypeRegistrationParameter.Create("resourceManagers", new[] { ModelResources.ResourceManager }));
+      typeManagement.TryRegisterTypeWithParametersAsSingleton<IProvideResourceManagerService, ResourceManagerProviderService>(new[] { TypeRegistrationParameter.Create("resourceManagers", new[] { ModelResources.ResourceManager }) });
 
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<CommonSystemConfiguration>, LoadFileConfigurationService<CommonSystemConfiguration>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName));
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<MedicalRecordNumberConfiguration>, LoadFileConfigurationService<MedicalRecordNumberConfiguration>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName));
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<ReportConfiguration>, LoadFileConfigurationService<ReportConfiguration>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName));
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<PrintConfigurationSettings>, LoadFileConfigurationService<PrintConfigurationSettings>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName), 
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName), 
         TypeRegistrationParameter.Create<Action<PrintConfigurationSettings>>("configurationObjectLoadedLambda", trs =>
           {
             // Runs after each load of PrintConfigurationSettings. An empty or missing
@@ -249,13 +250,13 @@ namespace QuareVel.Nora
                   pcs.SpoolDirectory = Path.GetDirectoryName(configurationFileName);
                 }
             };
-          }));
+          }) });
 
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AppConfiguration>, LoadFileConfigurationService<AppConfiguration>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName));
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
       typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AbrViewerConfigurationSettings>, LoadFileConfigurationService<AbrViewerConfigurationSettings>>(
-        TypeRegistrationParameter.Create("fileName", configurationFileName));
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
       // All registrations must come before this call. The returned resolver is the root container
       // used for the rest of startup, and it is disposed in Dispose.
@@ -305,8 +306,8 @@ namespace QuareVel.Nora
       {
         try
         {
-          setupAppService.Setup(ApplicationSystem.AudiometryDiagnostics, applicationBranding);
-          setupAppEnvironment.Setup(executableDirectory);
+          setupAppService.Setup(ApplicationSystem.NoRa, applicationBranding, "NoRa");
+          setupAppEnvironment.Setup(executableDirectory, null, null);
         }
         catch (Exception)
         {
@@ -414,7 +415,7 @@ namespace QuareVel.Nora
         // A result other than Success exits with code -3, while an exception during connecting
         // exits with code -1. In both cases the splash screen is closed first so the message box
         // is not hidden behind it.
-        if (_rootTypeResolver.Resolve<QuareVel.Nora.Connectivity.Contracts.Services.IConnectExternalDataSourceService>().Connect() != QuareVel.Nora.Connectivity.Model.ExternalDataSourceConnectionResult.Success)
+        if (_rootTypeResolver.Resolve<QuareVel.Nora.Connectivity.Contracts.Services.IConnectExternalDataSourceService>().Connect() != QuareVel.Nora.Connectivity.Model.ExternalDataSourceConnectionResult.Successful)
         {
           _splashScreenService?.Close();
           MessageBox.Show("Can't connect to Noah!");

@@ -21,9 +21,9 @@ public class MandatoryFieldsInfo
 		// marks all its fields.
 		Groups = new[]
 		{
-			permanentConfigurations.Where(fc => fc.FieldPresence.HasFlag(FieldPresence.InformationForPatient)).Select(fc => (false, (fc.FieldNumber, fc.DisplayName))),
-			permanentConfigurations.Where(fc => fc.FieldPresence.HasFlag(FieldPresence.Finding)).Select(fc => (false, (fc.FieldNumber, fc.DisplayName))),
-			permanentConfigurations.Where(fc => fc.FieldPresence.HasFlag(FieldPresence.Diagnosis)).Select(fc => (false, (fc.FieldNumber, fc.DisplayName))),
+			permanentConfigurations.Where(fc => fc.FieldPresence.HasFlag(FieldPresenceType.MandatoryGroup1)).Select(fc => (false, (fc.FieldNumber, fc.DisplayName))),
+			permanentConfigurations.Where(fc => fc.FieldPresence.HasFlag(FieldPresenceType.MandatoryGroup2)).Select(fc => (false, (fc.FieldNumber, fc.DisplayName))),
+			permanentConfigurations.Where(fc => fc.FieldPresence.HasFlag(FieldPresenceType.MandatoryGroup3)).Select(fc => (false, (fc.FieldNumber, fc.DisplayName))),
 		};
 	}
 

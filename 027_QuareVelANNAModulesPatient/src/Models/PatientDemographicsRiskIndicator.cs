@@ -62,8 +62,8 @@ public class PatientDemographicsRiskIndicator : BindableBase
         RiskIndicatorId = riskIndicatorRiskIndicatorId;
         RiskIndicator = riskIndicator;
         Description = description;
-        // New indicators start as NotActive.
-        State = (StateDataType<RiskIndicatorValueType>)RiskIndicatorValueType.NotActive;
+        // New indicators start as Unknown.
+        State = (StateDataType<RiskIndicatorValueType>)RiskIndicatorValueType.Unknown;
         OrderNumber = orderNumber;
     }
 

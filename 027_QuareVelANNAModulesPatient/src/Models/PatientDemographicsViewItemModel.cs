@@ -2271,10 +2271,10 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             PatientProtocol = new StateDataType<PatientProtocol?>(null);
             PatientConsentState = new StateDataType<ConsentStatus?>(null);
             // These initial values become both value and original. A new record therefore starts
-            // unchanged, with screening consent None, tracking consent No and public health
+            // unchanged, with screening consent Unknown, tracking consent NoTracking and public health
             // services not rejected.
-            PatientScreeningConsent = new StateDataType<ScreeningConsentType?>(ScreeningConsentType.None);
-            PatientTrackingConsent = new StateDataType<TrackingConsentType?>(TrackingConsentType.No);
+            PatientScreeningConsent = new StateDataType<ScreeningConsentType?>(ScreeningConsentType.Unknown);
+            PatientTrackingConsent = new StateDataType<TrackingConsentType?>(TrackingConsentType.NoTracking);
             PatientGestationalAge = new StateDataType<int?>(null);
             PatientRaceTypeId = new StateDataType<Guid?>(null);
             PatientNurseryTypeId = new StateDataType<Guid?>(null);
@@ -2904,7 +2904,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                 : NewCommentText;
 
             var newComment = new PatientDemographicsComment(
-                System.Guid.NewGuid(), NewCommentPredefinedCommentId, text, examiner, System.DateTime.Now);
+                System.Guid.NewGuid(), NewCommentPredefinedCommentId, text, examiner, System.DateTime.Now, null);
             // Append returns a new sequence. Assigning it as a new Value is what makes the
             // CommentList StateDataType register a change.
             CommentList.Value = CommentList.Value.Append(newComment);
@@ -3089,7 +3089,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             var vmType = GetType();
 
             // Fields regarding medical record number are special since we consolidate since we use a different logic
-            var patientExtId = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.MedicalRecordNumber);
+            var patientExtId = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.PatientRecordNumber);
             // The MedicalRecordNumber field is validated against the partially masked form, which
             // is the one the user edits and the one IsChanged tracks.
             if (patientExtId != null)
@@ -3100,7 +3100,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             }
 
             // Fields regarding physician are special since we consolidate since we use a different logic
-            var patientPhysician = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.Physician);
+            var patientPhysician = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.PatientPhysician);
             // Physician and Pediatrician both point at PatientPhysicianEditValue, so either
             // configuration validates the combined id-or-name value.
             if (patientPhysician != null)
@@ -3109,7 +3109,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                     new ValueTuple<PatientFieldNumber, string>(patientPhysician.FieldNumber, patientPhysician.DisplayName),
                     vmType.GetProperty(nameof(this.PatientPhysicianEditValue))));
             }
-            var patientPediatrician = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.Pediatrician);
+            var patientPediatrician = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.PatientPhysicianId);
             if (patientPediatrician != null)
             {
                 _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
@@ -3118,7 +3118,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             }
 
             // Fields regarding audiologist are special since we consolidate since we use a different logic
-            var audiologist = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.Audiologist);
+            var audiologist = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.PatientAudiologistId);
             // Audiologist and PatientAudiologist both point at PatientAudiologistEditValue.
             if (audiologist != null)
             {
@@ -3182,7 +3182,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                 isValid = !string.IsNullOrEmpty(currentString);
 
                 // ...or for medical record numbers we need to ensure a valid entry since we have different configuration
-                if (fieldNumber == PatientFieldNumber.MedicalRecordNumber
+                if (fieldNumber == PatientFieldNumber.PatientRecordNumber
                     && !string.IsNullOrEmpty(currentString) && isValid)
                 {
                     isValid &= _medicalRecordNumberInformationService

@@ -250,7 +250,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             IsPatientComplete = dtoPatientScreeningOverview.IsPatientComplete.GetValueOrDefault();
             // Only a High overall indicator counts as risk. Lower or missing indicators leave
             // IsRisk false.
-            IsRisk = dtoPatientScreeningOverview.OverallRiskIndicator == RiskIndicatorValueType.High;
+            IsRisk = dtoPatientScreeningOverview.OverallRiskIndicator == RiskIndicatorValueType.Yes;
             HasPatientComments = dtoPatientScreeningOverview.HasComments.GetValueOrDefault();
             // This runs after PatientId is set, so the IsSelected setter writes the existing
             // selection state back to the service. Setting it before PatientId would leave the id

@@ -179,6 +179,11 @@ public class PatientTestListViewItemModel : BindableBase
     public Guid? SequenceGroupId { get; set; }
 
     /// <summary>
+    /// The test as reports take it, built once by the constructor from the same overview.
+    /// </summary>
+    public AudiologyTestInformation AudiologyTestInformation { get; }
+
+    /// <summary>
     /// Throws ArgumentNullException when dtoTestOverview is null. additionalTestData is stored as
     /// given and may be null, which Comments handles.
     /// </summary>
@@ -225,6 +230,34 @@ public class PatientTestListViewItemModel : BindableBase
         // Comes from the same source as SequenceId, but as a plain property without change
         // notification.
         SequenceGroupId = dtoTestOverview.SequenceGroupId;
+        AudiologyTestInformation = new AudiologyTestInformation
+        {
+            Id = dtoTestOverview.AudiologyTestId,
+            TestDetailId = dtoTestOverview.AudiologyTestId,
+            PatientId = dtoTestOverview.PatientId ?? Guid.Empty,
+            TestTypeSignature = dtoTestOverview.TestTypeSignature ?? Guid.Empty,
+            TestType = (short) dtoTestOverview.TestType,
+            ETestObject = dtoTestOverview.Ear,
+            TestDate = dtoTestOverview.TestTimeStamp ?? default,
+            TestName = dtoTestOverview.TestName,
+            Duration = dtoTestOverview.DurationMs,
+            ELeftEarTestResult = dtoTestOverview.LeftEarTestResult,
+            ERightEarTestResult = dtoTestOverview.RightEarTestResult,
+            BinauralTestDetailId = dtoTestOverview.BinauralTestId,
+            SequenceGroupId = dtoTestOverview.SequenceGroupId,
+            TestRawData = dtoTestOverview.TestRawData,
+            TestRawDataType = dtoTestOverview.TestRawDataType,
+            TestRawDataSerializerId = dtoTestOverview.TestRawDataSerializerId,
+            TestRawDataSerializerConfigurationId = dtoTestOverview.TestRawDataSerializerConfigurationId,
+            InstrumentId = dtoTestOverview.InstrumentId,
+            FacilityId = dtoTestOverview.FacilityId,
+            UserAccountId = dtoTestOverview.UserAccountId,
+            UserName = dtoTestOverview.User,
+            DataOrigin = dtoTestOverview.DataOrigin,
+            // Screening tests run no adaptive procedure, so each test stands for its own one and the
+            // reports that keep one test per procedure keep every test.
+            AdaptiveTestProcedureId = dtoTestOverview.AudiologyTestId
+        };
     }
 
     /// <summary>

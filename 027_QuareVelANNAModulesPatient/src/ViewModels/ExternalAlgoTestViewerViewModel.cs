@@ -13,6 +13,8 @@ using QuareVel.AudiologyTestManagement.Contracts.Services.TestDetails;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using IAsagTestInformation = QuareVel.JALROVEX.Model.AudiologyTestInformation.IJalrovexTestInformation;
+using DeviceEarCode = QuareVel.JALROVEX.Model.AudiologyTestInformation.DeviceEarCode;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Extensions.Contracts;
 using QuareVel.IoC.Contracts.Services;
@@ -168,7 +170,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
             // Only data that deserializes to ASAG test information can be shown; any other type is
             // ignored.
-            if (_deserializeTestDetailDataService.Deserialize(ViewModelParameter) is not IAsagTestInformation testInformation)
+            if (_deserializeTestDetailDataService.Deserialize(ViewModelParameter, null, null) is not IAsagTestInformation testInformation)
             {
                 return;
             }
@@ -178,10 +180,10 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             // with the view cleared.
             switch (testInformation.Ear)
             {
-                case DeviceEarCode.Left:
+                case DeviceEarCode.LeftEar:
                     testObject = TestObject.LeftEar;
                     break;
-                case DeviceEarCode.Right:
+                case DeviceEarCode.RightEar:
                     testObject = TestObject.RightEar;
                     break;
                 default:
@@ -190,7 +192,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
             // Name and information are set before the viewer is created. A result can therefore
             // show its name and details even when no viewer follows.
-            TestType = _audiologyTestNameService.GetTestName((int)testInformation.TestType);
+            TestType = _audiologyTestNameService.GetTestName((int)testInformation.TestType, null, null);
             TestInformation = testInformation;
 
             var audiologyTestInformation = new AudiologyTestInformation

@@ -741,7 +741,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                     ReferralPhone = data.PatientReferralPhone,
                     PublicHealthServiceRejected = data.PatientPublicHealthServicesRejected,
                     ImportantRemark = data.PatientImportantRemark,
-                    PatientType = PatientType.Child,
+                    PatientType = PatientType.ManagedLocally,
                 };
 
                 // A contact is sent as null when it has no stored id, no modified stamp and no
@@ -918,7 +918,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                         UserAccountId = _currentUser.UserId,
                         ReferenceId = data.PatientId,
                         PatientId = data.PatientId,
-                        CreationDate = c.CreationDate,
+                        CreationDate = c.CreationDate.GetValueOrDefault(),
                         PredefinedCommentId = c.PredefinedCommentId.Value
                     });
 
@@ -1439,12 +1439,12 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 new BindableNameValueObject<string, NicuStatus>()
                 {
                     Name = QuareVel.ANNA.UserInterface.Resources.StringResources.Settings_Yes_ComboBox_Item,
-                    Value = NicuStatus.True
+                    Value = NicuStatus.Yes
                 },
                 new BindableNameValueObject<string, NicuStatus>()
                 {
                     Name = QuareVel.ANNA.UserInterface.Resources.StringResources.Settings_No_ComboBox_Item,
-                    Value = NicuStatus.False
+                    Value = NicuStatus.No
                 }
             };
             
@@ -1458,7 +1458,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 new BindableNameValueObject<string, PatientProtocol>()
                 {
                     Name = QuareVel.ANNA.UserInterface.Resources.StringResources.Settings_PatientProtocol_NicuBaby_ComboBox_Item,
-                    Value = PatientProtocol.Nicu
+                    Value = PatientProtocol.NicuBaby
                 }
             };
             
@@ -1500,17 +1500,17 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 new BindableNameValueObject<string, TrackingConsentType>()
                 {
                     Name = StringResources.PatientDemographics_ConsentNoTracking_ComboBox_Item,
-                    Value = TrackingConsentType.None
+                    Value = TrackingConsentType.NoTracking
                 },
                 new BindableNameValueObject<string, TrackingConsentType>()
                 {
                     Name = StringResources.PatientDemographics_ConsentSimpleTracking_ComboBox_Item,
-                    Value = TrackingConsentType.Simple
+                    Value = TrackingConsentType.SimpleTracking
                 },
                 new BindableNameValueObject<string, TrackingConsentType>()
                 {
                     Name = StringResources.PatientDemographics_ConsentFullTracking_ComboBox_Item,
-                    Value = TrackingConsentType.Full
+                    Value = TrackingConsentType.FullTracking
                 }
             };
             

@@ -89,7 +89,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels {
                 _systemLanguage = _loadCommonSystemConfigurationService.Load().SystemLanguage;
 
                 _dataConfirmationSystemConfiguration =
-                    await _loadSystemConfigurationService.LoadAsync<DataConfirmationSystemConfiguration>(
+                    await _loadSystemConfigurationService.LoadAsync(
                         Signatures.ConfigurationComponentIdSystemConfiguration,
                         Signatures.ConfigurationSettingDataConfirmationSystemConfiguration,
                         cancellationToken);
@@ -138,9 +138,9 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels {
                 ShowDpoaeOverallTestResult = overallTestResultSetupType.HasFlag(OverallTestResultSetupType.Dpoae) && featureConfiguration.IsDpoaeScreeningEnabled;
                 ShowAssrOverallTestResult = overallTestResultSetupType.HasFlag(OverallTestResultSetupType.Assr) && featureConfiguration.IsAssrScreeningEnabled;
                 ShowAepsOverallTestResult = overallTestResultSetupType.HasFlag(OverallTestResultSetupType.Aeps) && featureConfiguration.IsAepsEnabled;
-                AbrOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.Abr);
-                DpoaeOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.Dpoae);
-                TeoaeOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.Teoae);
+                AbrOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.AbrScreening);
+                DpoaeOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.DpoaeScreening);
+                TeoaeOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.TeoaeScreening);
                 AssrOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.Assr);
                 AepsOverallTestResultName = _audiologyTestTypeNameService.Get(TestType.Aeps);
                 AdvancedSearchTestResultOptions = new List<BindableNameValueObject<string, AudiologyTestResult>> {

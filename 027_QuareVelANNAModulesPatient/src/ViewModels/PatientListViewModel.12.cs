@@ -59,7 +59,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             var reportInformation =
                 this._reportProviderService
                     ?.Get()
-                    .FirstOrDefault(info => info.ReportId == reportId);
+                    .FirstOrDefault(info => info.Id == reportId);
             if (reportInformation == null)
             {
                 return;
@@ -84,7 +84,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                         lifetimeScope.Resolve<ILoadDtoPatientInformationService>();
                     var loadPatientInfoResult =
                         await loadPatientService.LoadByIdsAsync(
-                            ids: new[] { this.CurrentPatient.PatientId.Value },
+                            patientIds: new[] { this.CurrentPatient.PatientId.Value },
                             cancellationToken);
                     // A failed load or an empty result ends the method quietly, with no log entry
                     // and no message box.

@@ -172,7 +172,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 		private byte[] _uiFactoryPatientGridLayout;
 		private byte[] _uiFactoryTestGridLayout;
 		private byte[] _uiFactoryFormLayout;
-		private string _configuredTrackingSystemSignature;
+		private Guid? _configuredTrackingSystemSignature;
 		private ImageSource _currentPatientPhotoSource;
 		private ImageSource _currentPatientPhotoPreviewSource;
 		private PatientListViewItemModel _currentPatient;

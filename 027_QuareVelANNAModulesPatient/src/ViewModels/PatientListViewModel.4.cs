@@ -115,13 +115,13 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 		/// </summary>
 		private async void DeleteTest(PatientTestListViewItemModel testItemModel)
 		{
-			if (string.IsNullOrEmpty(testItemModel?.TestIndex))
+			if (testItemModel?.TestId == null)
 				return;
 
 			try
 			{
 				var messageResult = MessageBoxService.Show(
-					string.Format(StringResources.MessageBox_DeleteTestAsync_Question, testItemModel.TestIndex),
+					string.Format(StringResources.MessageBox_DeleteTestAsync_Question, testItemModel.TestId),
 					StringResources.MessageBox_DeleteTestAsync_Title,
 					MessageButton.YesNoCancel,
 					MessageResult.Cancel);
@@ -133,21 +133,21 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 				IsWaiting = true;
 				_cancellationTokenSource = new CancellationTokenSource();
 
-				if (_deleteTestsFromListService != null)
+				if (_deletePatientAudiologyTestService != null)
 				{
-					var requestResult = await _deleteTestsFromListService.DeleteTestFromListAsync(testItemModel.TestIndex, _cancellationTokenSource);
+					var requestResult = await _deletePatientAudiologyTestService.DeletePatientAudiologyTestAndAllItemsAsync(testItemModel.TestId.Value, _cancellationTokenSource.Token);
 
 					// The row is removed from the current patient only on an OK result; any other
 					// result, or a missing delete service, leaves the list unchanged without a
 					// message.
-					if (requestResult?.RequestStatusResult?.RequestResultType == RequestResultType.OK)
+					if (requestResult.Item1)
 					{
 						if (_currentPatient != null)
-							_currentPatient.PatientTests.Remove(testItemModel);
+							_currentPatient.PatientTests = _currentPatient.PatientTests?.Except(new[] { testItemModel });
 
-						// Re-raising the module change reloads the objective results view so it no
-						// longer shows the deleted test.
-						StateSelectedHealthSoftwareModuleChanged(null, HealthSoftwareModulesEnum.HearingScreenerObjectiveResultsModule);
+						// Reloading the tests refreshes the test list so it no longer shows the
+						// deleted test.
+						LoadPatientTestsAsync(_currentPatient?.PatientId);
 					}
 				}
 			}
@@ -298,13 +298,9 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
 				// This assumes a current patient and a selected test; the save command does not
 				// check either.
-				var result = await _patientComments.AddPatientTestComment(
-					_currentPatient.Id,
-					_selectedTest.TestIndex,
-					NewCommentText,
-					_selectedTest.TestConductedOn,
-					NewCommentPredefinedCommentId,
-					_cancellationTokenSource);
+				var result = (await _addFreeTextCommentService.AddAsync(
+					new QuareVel.CommentManagement.Model.FreeTextComment { Id = Guid.NewGuid(), ReferenceId = _selectedTest.TestId.Value, AudiologyTestInformationId = _selectedTest.TestId.Value, Text = NewCommentText },
+					_cancellationTokenSource.Token)).IsOperationSuccessful;
 
 				if (result)
 				{
@@ -312,7 +308,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
 					// The flyout closes only on success, so after a failure the typed text is
 					// still there to retry.
-					StateSelectedHealthSoftwareModuleChanged(null, HealthSoftwareModulesEnum.HearingScreenerObjectiveResultsModule);
+					LoadPatientTestsAsync(_currentPatient?.PatientId);
 				}
 				else
 				{
@@ -376,13 +372,14 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
 				// Deletion goes by the comment id, so the comment row can be stale as long as its
 				// id still exists.
-				var result = await _patientComments.DeletePatientTestCommentAsync(_currentPatient.Id, testCommentItemModel.Id, _cancellationTokenSource);
+				var result = testCommentItemModel.PredefinedCommentId is null
+					? (await _deleteFreeTextCommentsService.DeleteAsync(testCommentItemModel.Id, _cancellationTokenSource.Token)).isItemDeleted
+					: (await _deletePredefinedCommentAssociationService.DeleteAsync(testCommentItemModel.Id, _cancellationTokenSource.Token)).Item1;
 
 				if (result)
 				{
-					// This refreshes the additional test data module, where comments are listed,
-					// and not the results module used after adding a comment.
-					StateSelectedHealthSoftwareModuleChanged(null, HealthSoftwareModulesEnum.AdditionalTestData);
+					// Reloading the tests refreshes the comments listed with them.
+					LoadPatientTestsAsync(_currentPatient?.PatientId);
 				}
 				else
 				{

@@ -21,6 +21,7 @@ using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
 using Exception = System.Exception;
 using MessageBoxButton = System.Windows.MessageBoxButton;
+using Forms = System.Windows.Forms;
 
 namespace QuareVel.ANNA.Modules.Patient.ViewModels
 {
@@ -377,7 +378,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 {
                     _currentPatientTestLoadWatchDogTimer = _watchdogFactoryService.Create(
                         CurrentPatientTestLoadDelayMs,
-                        () => CurrentPatientTestLoad(CurrentPatient?.PatientId),
+                        () => LoadPatientTestsAsync(CurrentPatient?.PatientId),
                         true,
                         false);
 

@@ -108,7 +108,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             // Search mode has its own path and returns before IsWaiting and the list are touched.
             if (SelectedSearchOption == DataLoadOption.ExecuteSearch)
             {
-                SearchPatients();
+                SearchPatient();
                 return;
             }
 

@@ -7,6 +7,7 @@ using QuareVel.ANNA.Dto.AudiologyTestManagement.Results;
 using QuareVel.ANNA.Modules.Contracts.Patient.ViewModels;
 using QuareVel.ANNA.Modules.Patient.Models;
 using QuareVel.ANNA.Modules.Patient.Resources;
+using QuareVel.ANNA.Services.Contracts.AudiologyTestManagement;
 using QuareVel.CommentManagement.Model;
 using QuareVel.Dto.PredefinedCommentManagement;
 using QuareVel.Extensions.Contracts;
@@ -34,7 +35,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             // already lists tests; loads for a cleared patient or a patient without tests never
             // show it.
             if (patientId is not null &&
-                (CurrentPatient is not null && !CurrentPatient.PatientTests.IsNullOrEmpty()))
+                (CurrentPatient is not null && CurrentPatient.PatientTests?.Any() == true))
             {
                 _ = WpfThreadHelper.BeginInvokeOnUiThread(() => IsWaiting = true);
             }
@@ -48,7 +49,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 {
                     try
                     {
-                        IList<DtoAudiologyTestOverview> patientTests = _patientLightService.GetAudiologyTestOverviews(patientId.Value);
+                        IList<DtoAudiologyTestOverview> patientTests = _typeResolverService.Resolve<ILoadAudiologyTestInformationOverviewService>().GetById(patientId.Value).ToList();
 
                         // Only ids referenced by these tests are collected, so the lookups below
                         // keep just the matching predefined comments and tags.
@@ -62,18 +63,16 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                             .Select(x => x.PredefinedTagId)
                             .ToList();
 
-                        IEnumerable<DtoPredefinedCommentTranslations> predefinedCommentList = _predefinedCommentManagementService
-                            .GetAllPredefinedCommentTranslations()
+                        IEnumerable<DtoPredefinedCommentTranslations> predefinedCommentList = (_predefinedCommentList ?? [])
                             .Where(dto => dto?.PredefinedComment != null && predefinedCommentIds.Contains(dto.PredefinedComment.Id));
 
-                        IEnumerable<PredefinedTag> predefinedTagList = _predefinedTagManagementService
-                            .GetAllPredefinedTags()
+                        IEnumerable<PredefinedTag> predefinedTagList = (_predefinedTagList ?? [])
                             .Where(dto => dto != null && predefinedTagIds.Contains(dto.Id));
 
                         // These locals are captured by the local functions below, which run on the
                         // worker thread for every comment and tag.
-                        IEnumerable<User> commentUsers = _userManagementService.GetAllUsers();
-                        IExtractUserInformationService extractUserInformationService = _extractUserInformationService;
+                        IEnumerable<User> commentUsers = _loadActiveUserListService.Load(false);
+                        IExtractUserInformationService extractUserInformationService = _typeResolverService.Resolve<IExtractUserInformationService>();
 
                         string? GetUserName(Guid? userId)
                         {
@@ -202,63 +201,15 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             _ = (_loadTestTasks?.TryTake(out _));
             _ = WpfThreadHelper.BeginInvokeOnUiThread(() =>
             {
-                //Update Lists
-                if (!OnlyFaltungTests)
+                // The loaded tests replace the current patient's list, so an empty or failed load
+                // leaves it empty.
+                if (CurrentPatient is not null)
                 {
-                    // When OnlyFaltungTests is false, items with PatientTestTypes 1 and
-                    // VoiceTestTypes 0 are dropped. The else branch drops items where both values
-                    // differ, so an item matching only one of the two conditions stays in either
-                    // mode.
-                    IList<PatientTestListViewItemModel> onlyFaltungTestItems = (from PatientTestListViewItemModel? item in uiPatientTests
-                                                                                where item.PatientTestTypes.Equals(1) && item.VoiceTestTypes.Equals(0)
-                                                                                select item).ToList();
-                    foreach (PatientTestListViewItemModel? item in onlyFaltungTestItems)
-                    {
-                        _ = uiPatientTests.Remove(item);
-                    }
-                }
-                else
-                {
-                    IList<PatientTestListViewItemModel>? removeFaltungTestItems = (from PatientTestListViewItemModel?
-                                                                                    item in uiPatientTests
-                                                                                   where !item.PatientTestTypes.Equals(1) && !item.VoiceTestTypes.Equals(0)
-                                                                                   select item).ToList();
-
-                    foreach (PatientTestListViewItemModel? removeItem in removeFaltungTestItems)
-                    {
-                        _ = uiPatientTests.Remove(removeItem);
-                    }
+                    CurrentPatient.PatientTests = uiPatientTests;
                 }
 
-                // The list is cleared before refilling, so an empty or failed load leaves it
-                // empty.
-                PatientTestList.Clear();
-
-                if (!uiPatientTests.IsNullOrEmpty())
-                {
-                    foreach (PatientTestListViewItemModel? item in uiPatientTests)
-                    {
-                        PatientTestList.Add(item);
-                    }
-                }
-
-                FocusedPatientTestIncrement = 0;
-                IsCurrentPatientSet = false;
                 // The last test is selected; this is null when the list is empty.
-                SelectedTestItem = PatientTestList.LastOrDefault();
-                // This is queued behind the current UI work, so FocusedPatientTestIncrement goes
-                // from 0 to -1 only after the list and selection are set. Export commands are
-                // re-evaluated after the new selection.
-                _ = DispatcherService.BeginInvoke(() =>
-                {
-                    if (!IsPatientEmpty)
-                    {
-                        FocusedPatientTestIncrement = -1;
-                    }
-
-                    MmCamExportCommand.RaiseCanExecuteChanged();
-                    ExportOMEasyResultsFormatCommand.RaiseCanExecuteChanged();
-                });
+                SelectedTest = uiPatientTests.LastOrDefault();
 
                 IsWaiting = false;
             });

@@ -114,7 +114,7 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
             {
                 // This assumes SelectedPatient always carries a PatientId; a null id throws here
                 // and lands in the catch.
-                NotifyChangeToPatient(SelectedPatient.PatientId!.Value, reload: true);
+                NotifyChangeToPatient(SelectedPatient.PatientId!.Value, isEditMode: true);
             }
 
             // The success box depends only on UpdateWarning, so it also appears after a failed
@@ -174,8 +174,8 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
             {
                 var result = await _deleteFreeTextCommentsService.DeleteAsync(testCommentItemModel.Id, _cancellationTokenSource.Token);
 
-                success = result.success;
-                uiMessageId = result.uiMessageId;
+                success = result.isItemDeleted;
+                uiMessageId = result.freeTextCommentId;
 
                 messageProvider =
                     _messageInformationProviders.FirstOrDefault(x =>
@@ -185,8 +185,8 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
             {
                 var result = await _deletePredefinedCommentAssociationService.DeleteAsync(testCommentItemModel.Id, _cancellationTokenSource.Token);
 
-                success = result.success;
-                uiMessageId = result.uiMessageId;
+                success = result.Item1;
+                uiMessageId = result.Item2;
 
                 messageProvider =
                     _messageInformationProviders.FirstOrDefault(x =>

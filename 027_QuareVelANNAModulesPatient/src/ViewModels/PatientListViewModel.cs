@@ -151,7 +151,7 @@ public partial class PatientListViewModel
     /// always get the same instance, and a CanExecute refresh reaches the command the view actually
     /// holds. Replacing the field after binding would detach the view from later refreshes.
     /// </summary>
-    public ICommand SearchDataCommand => _searchDataCommand ??= new DelegateCommand(SearchPatients, IsSearchPatientsAvailable);
+    public ICommand SearchDataCommand => _searchDataCommand ??= new DelegateCommand(SearchPatient, IsSearchPatientsAvailable);
     public ICommand SaveChangesCommand => _saveChangesCommand ??= new DelegateCommand(SaveChanges, IsSaveChangesAvailable);
     public ICommand CancelChangesCommand => _cancelChangesCommand ??= new DelegateCommand(CancelChanges, IsCancelChangesAvailable);
     public ICommand AddItemCommand => _addItemCommand ??= new DelegateCommand(AddItem, IsAddItemAvailable);
@@ -161,8 +161,8 @@ public partial class PatientListViewModel
     /// bound from a grid event rather than invoked with a row model.
     /// </summary>
     public ICommand EditItemCommand => _editItemCommand ??= new DelegateCommand<RowDoubleClickEventArgs>(EditItem, IsEditItemAvailable);
-    public ICommand DeletePatientCommand => _deletePatientCommand ??= new DelegateCommand<PatientListViewItemModel>(DeletePatient, IsDeletePatientAvailable);
-    public ICommand DeleteTestCommand => _deleteTestCommand ??= new DelegateCommand<PatientTestListViewItemModel>(DeleteTest, IsDeleteTestAvailable);
+    public ICommand DeletePatientCommand => _deletePatientCommand ??= new DelegateCommand<PatientListViewItemModel>(SwitchPatient, IsDeletePatientAvailable);
+    public ICommand DeleteTestCommand => _deleteTestCommand ??= new DelegateCommand<PatientTestListViewItemModel>(Execute_DeleteTest_Command, IsDeleteTestAvailable);
     public ICommand ExportTagDataCommand => _exportTagDataCommand ??= new DelegateCommand<PatientTestTagListItemModel>(ExportTag, IsExportTagAvailable);
     public ICommand StartLayoutCustomizationCommand => _startLayoutCustomizationCommand ??= new DelegateCommand(StartLayoutCustomization, IsStartLayoutCustomizationAvailable);
     public ICommand ResetLayoutCustomizationCommand => _resetLayoutCustomizationCommand ??= new DelegateCommand(ResetLayoutCustomization, IsResetLayoutCustomizationInternalAvailable);
@@ -184,9 +184,9 @@ public partial class PatientListViewModel
     public ICommand ChangePatientSelectionCommand => _changePatientSelectionCommand ??= new DelegateCommand<PatientListViewItemModel>(ChangePatientSelection, IsChangePatientSelectionAvailable);
 
     public ICommand AddTestCommentCommand => _addTestCommentCommand ??= new DelegateCommand<PatientTestListViewItemModel>(AddTestComment, IsAddTestCommentAvailable);
-    public ICommand SaveAddTestCommentCommand => _saveAddTestCommentCommand ??= new DelegateCommand(SaveAddTestComment, IsSaveAddTestCommentAvailable);
+    public ICommand SaveAddTestCommentCommand => _saveAddTestCommentCommand ??= new DelegateCommand(AddTestComment, IsSaveAddTestCommentAvailable);
     public ICommand CancelAddTestCommentCommand => _cancelAddTestCommentCommand ??= new DelegateCommand(CancelAddTestComment, IsCancelAddTestCommentAvailable);
-    public ICommand DeleteTestCommentCommand => _deleteTestCommentCommand ??= new DelegateCommand<PatientTestCommentListItemModel>(DeleteTestComment, IsDeleteTestCommentAvailable);
+    public ICommand DeleteTestCommentCommand => _deleteTestCommentCommand ??= new DelegateCommand<PatientTestCommentListItemModel>(Execute_DeleteTestComment_Command, IsDeleteTestCommentAvailable);
 
     public ICommand OpenTestViewerDialogCommand => _openTestViewerDialogCommand ??= new DelegateCommand(OpenTestViewerDialog, IsOpenTestViewerDialogAvailable);
     /// <summary>

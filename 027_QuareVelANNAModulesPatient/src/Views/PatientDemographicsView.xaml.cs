@@ -41,7 +41,7 @@ namespace QuareVel.ANNA.Modules.Patient.Views {
         #region Private Event Handling (Event)
 
         private void PatientDemographicsView_OnLoaded(object sender, RoutedEventArgs e) {
-            (DataContext as IProvideViewModelInitialization)?.Initialize();
+            (DataContext as IProvideViewModelInitialization)?.Initialize(null);
         }
 
         #endregion

@@ -14,6 +14,8 @@ namespace QuareVel.ANNA.Dto.DeviceSynchronizationManagement
 
         Warning,
 
-        Undefined
+        Undefined,
+
+        SynchronizeDataDataPackageRelated
     }
 }

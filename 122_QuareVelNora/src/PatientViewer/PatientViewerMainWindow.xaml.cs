@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using Path.Nora.Model;
+using QuareVel.Nora.Model;
 using DevExpress.Xpf.Ribbon;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;

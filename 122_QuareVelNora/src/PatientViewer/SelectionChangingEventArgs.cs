@@ -1,10 +1,9 @@
-using Path.Services;
 using System.ComponentModel;
 using DevExpress.Xpf.Core;
 using System.Windows;
 using DevExpress.Xpf.Grid;
 using QuareVel.Nora.Connectivity;
-using Path.Nora.Model;
+using QuareVel.Nora.Model;
 
 namespace QuareVel.Nora.PatientViewer
 {

@@ -21,5 +21,9 @@ public enum ApplicationBranding
 	Inventis,
 	Echo,
 	PathClassic,
-	Pulse
+	Pulse,
+	Aiden_2_1,
+	Aiden_2_2,
+	PrisariaUk,
+	Unknown
 }

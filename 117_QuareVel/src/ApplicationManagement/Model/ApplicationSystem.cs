@@ -22,5 +22,8 @@ public enum ApplicationSystem
 	TorneniaTmaManager,
 	QAnalytics,
 	IPHost,
-	MediHost
+	MediHost,
+	Plus,
+	Mk6,
+	Path
 }

@@ -89,5 +89,9 @@ namespace QuareVel.AudiologyTestManagement.Model
         public Enums.AudiologyTestResult? ELeftEarTestResult { get => (Enums.AudiologyTestResult?)LeftEarTestResult; set => LeftEarTestResult = (short?)value; }
 
         public Enums.AudiologyTestResult? ERightEarTestResult { get => (Enums.AudiologyTestResult?)RightEarTestResult; set => RightEarTestResult = (short?)value; }
+
+        public virtual Guid? AdaptiveTestProcedureId { get; set; }
+
+        public bool IsSequenceTest => SequenceGroupId != null;
     }
 }

@@ -12,5 +12,6 @@ namespace QuareVel.PatientManagement.Model
         AutoLoadLast30Days = 30,
         AutoLoadLast90Days = 90,
         ExecuteSearch = 1000,
+        WithAudiologyData = AutoLoadAll,
     }
 }

@@ -20,6 +20,8 @@ namespace QuareVel.PatientManagement.Model
         RemovedViaSoftwareUpdateRuleRemoveFromTodoOneEarTested = 1010,
         RemovedViaSoftwareUpdateRuleRemoveFromTodoOneEarPass = 1011,
         RemovedViaSoftwareUpdateRuleRemoveFromTodoBothEarsTested = 1012,
-        RemovedViaSoftwareUpdateRuleRemoveFromTodoBothEarsPass = 1013
+        RemovedViaSoftwareUpdateRuleRemoveFromTodoBothEarsPass = 1013,
+        RemovedViaDeviceNewPatient = 1014,
+        RemovedViaDevicePatientEdit = 1015
     }
 }

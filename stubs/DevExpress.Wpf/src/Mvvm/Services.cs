@@ -69,6 +69,12 @@ public static class MessageBoxServicePlatformExtensions
         };
     }
 
+    public static MessageResult Show(this IMessageBoxService service, string messageBoxText, string caption, MessageButton button, MessageIcon icon) =>
+        service.Show(messageBoxText, caption, button, icon, MessageResult.None);
+
+    public static MessageResult Show(this IMessageBoxService service, string messageBoxText, string caption, MessageButton button, MessageResult defaultResult) =>
+        service.Show(messageBoxText, caption, button, MessageIcon.None, defaultResult);
+
     public static MessageResult ShowMessage(this IMessageBoxService service, string messageBoxText, string caption) =>
         service.Show(messageBoxText, caption, MessageButton.OK, MessageIcon.None, MessageResult.None);
 

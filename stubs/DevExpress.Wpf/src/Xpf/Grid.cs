@@ -80,6 +80,13 @@ public class TableView : GridViewBase
 {
 }
 
+/// <summary>The base of the data controls; the one setting that the code sets for all of them.</summary>
+public abstract class DataControlBase : ItemsControl
+{
+    /// <summary>Whether a grid may grow without bound inside a scrolling parent.</summary>
+    public static bool AllowInfiniteGridSize { get; set; }
+}
+
 public class GridControl : ItemsControl
 {
     public const int InvalidRowHandle = int.MinValue;

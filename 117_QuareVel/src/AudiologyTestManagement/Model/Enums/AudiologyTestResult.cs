@@ -43,6 +43,24 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
 
         Ncr,
 
-        ScreenWarning
+        ScreenWarning,
+
+        PartPass,
+
+        PartRefer,
+
+        PartIncomplete,
+
+        InconclusiveResult,
+
+        Pass_OptionalRetest,
+
+        Refer_OptionalRetest,
+
+        NoResult,
+
+        UnreliableResult,
+
+        Additional_Diagnosis
     }
 }

@@ -61,6 +61,7 @@ public enum PatientFieldNumber : ulong
     PatientPublicHealthServicesRejected = 1050,
     PatientImportantRemark = 1051,
     PatientProtocol = 1052,
+    PatientExternalId = 1053,
 
     PatientContactTitle = 2000,
     PatientContactLastName = 2001,

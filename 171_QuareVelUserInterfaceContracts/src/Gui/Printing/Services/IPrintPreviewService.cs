@@ -7,7 +7,7 @@ namespace QuareVel.UserInterface.Contracts.Gui.Printing.Services;
 /// <summary>
 /// Shows, prints or saves the report that the parameter set describes.
 /// </summary>
-public interface IPrintPreviewService
+public interface IPrintPreviewService : IDisposable
 {
     bool IsPreviewServiceAvailable { get; }
 

@@ -1,0 +1,6 @@
+namespace QuareVel.Nora.PatientViewer
+{
+    public class AdvancedListBox : System.Windows.Controls.ListBox
+    {
+    }
+}
