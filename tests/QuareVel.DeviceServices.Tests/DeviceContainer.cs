@@ -37,7 +37,9 @@ internal static class DeviceContainer
     {
         var folder = Path.Combine(Path.GetTempPath(), "qv-devjobs-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, "AppConfig.json"), "{}");
+        // The stand-in device writes its flash at once, but a loaded test machine answers late: a
+        // slow flash writing speed gives the last block of a flash upload a long enough wait.
+        File.WriteAllText(Path.Combine(folder, "AppConfig.json"), "{ \"AsagDeviceSynchronizationSettings\": { \"FlashDataWritingSpeedKBps\": 1 } }");
         return folder;
     }
 

@@ -74,8 +74,7 @@ public sealed class DeviceDataFixture : IDisposable
 
     public static DeviceDataFixture Create(AsagDeviceSynchronizationSettings? diagnosticSettings = null)
     {
-        var folder = Path.Combine(Path.GetTempPath(), "QuareVel.DeviceServices.Tests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
+        var folder = DeviceContainer.CreateFolder();
         TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
 
         var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.DeviceServices.Tests.log");
@@ -168,8 +167,9 @@ public sealed class DeviceDataFixture : IDisposable
     {
         var firmwareFolder = Path.Combine(Folder, "Firmware");
         Directory.CreateDirectory(firmwareFolder);
-        File.WriteAllText(Path.Combine(Folder, "AppConfig.json"),
-            new JObject { [nameof(FirmwareDiscoveryConfiguration)] = new JObject { ["FirmwareFolder"] = firmwareFolder, ["FirmwareFileSuffix"] = "FwZ" } }.ToString());
+        var configuration = JObject.Parse(File.ReadAllText(Path.Combine(Folder, "AppConfig.json")));
+        configuration[nameof(FirmwareDiscoveryConfiguration)] = new JObject { ["FirmwareFolder"] = firmwareFolder, ["FirmwareFileSuffix"] = "FwZ" };
+        File.WriteAllText(Path.Combine(Folder, "AppConfig.json"), configuration.ToString());
         var firmware = new FirmwareType
         {
             InstrumentType = Get<IProvideAsagInstrumentTypeService>().Get((int)DeviceType.QScreen).ToString(), Version = "1.0", BuildNumber = build.ToString(),

@@ -209,6 +209,7 @@ namespace QuareVel.PatientManagement
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ILoadDtoContactTypeService, LoadDtoContactTypeService>();
 
             // Race Type
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideMessageIdInformationService, PatientManagementRaceTypeMessageIdInformationService>(PatientManagementRaceTypeMessageIds.CategoryId);
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ISaveRaceTypeService, SaveRaceTypeService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ILoadRaceTypeListService, LoadRaceTypeService>();
             // Race type seeding is keyed by its own data-seeding signature. The Queensland

@@ -1,0 +1,57 @@
+using QuareVel.ApplicationManagement.Contracts.Services;
+using QuareVel.ApplicationManagement.Model;
+using QuareVel.DeviceConfigurationSynchronization.Services;
+using QuareVel.Dto.PatientManagement;
+using QuareVel.InstrumentManagement.Contracts.Model;
+using QuareVel.JALROVEX.DeviceServices.Contracts.ConfigurationManagement;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
+using QuareVel.JALROVEX.Model.DeviceManagement;
+using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
+using QuareVel.JALROVEX.Model.FlashDataRecords.UserManagement;
+using QuareVel.JALROVEX.Services.Contracts.DeviceManagement;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
+using QuareVel.PatientManagement.Contracts.Services;
+using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
+using QuareVel.PatientManagement.Contracts.Services.WorkLists;
+
+namespace QuareVel.DeviceServices.Tests;
+
+/// <summary>
+/// The upload of the users, presets and work list patients that an initialized database holds, as
+/// device synchronization acquires and uploads them, read back from the device flash.
+/// </summary>
+public sealed class DevicePatientUserUploadTests
+{
+    [Fact]
+    public async Task UsersAndPresetsReachTheDeviceFlashAndWorkListPatientsStayOffADeviceWithoutCommunicationLicence()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        fixture.Device.Information = fixture.InformationRecord(101);
+        // The init verb's seeding (users, profiles, presets, tracking system), then the program's
+        // start, which sets up the capabilities the database decides.
+        await fixture.Get<IInitializeApplicationService>().InitializeAsync(
+            new ApplicationInitializationConfiguration { TrackingSystemId = Signatures.FactoryDefaultSettings }, CancellationToken.None);
+        fixture.Get<ISetupApplicationSystemInformationService>().SetupDbDependant();
+        // A patient added as the patient screen adds one, on the work list.
+        var patient = new DtoPatientInformation();
+        patient.GetOrCreatePatientWithContact(Guid.NewGuid(), "Mia", "Berg");
+        Assert.True(fixture.Get<IAddPatientWithScreeningInformationService>().Add(patient,
+            fixture.Get<IProvidePatientScreeningInformationFactoryService>().Create(patient.Patient.Id)).IsOperationSuccessful);
+        Assert.Contains((await fixture.Get<IProvidePatientWorkListService>().GetAsync(CancellationToken.None)).Entities, p => p.Id == patient.Patient.Id);
+        var context = await fixture.ConnectAsync(Guid.NewGuid());
+        var device = (AsagDevice)context.Device;
+
+        var configuration = await fixture.Get<IAcquireDeviceConfigurationService<IClient>>().GetAsync(device,
+            fixture.Get<IProvideDeviceApplicationPlatformService>().Get(device.DeviceType ?? 0), null!, device, null, device, device, device, CancellationToken.None);
+        var (success, _) = await fixture.Get<IUploadDeviceConfigurationService>().TryUploadConfigurationDataAsync(context.CommunicationChannelService!,
+            configuration.Entity!, device, Enumerable.Empty<Guid>(), context.MessageServiceContainerId, CancellationToken.None);
+
+        Assert.True(success);
+        Assert.True(fixture.Get<ILoadFlashDataService>().TryLoad(fixture.Device.Flash.ToArray(), false, out var flashData));
+        var reader = fixture.Get<IFlashDataReaderService>();
+        Assert.Contains(reader.Get<UserFlashRecord>(flashData!), u => u.LoginName == "Admin");
+        Assert.NotEmpty(reader.Get<Type1077AbrScreeningPreset>(flashData!));
+        // The device has no communication licence: its patient data upload is not allowed.
+        Assert.Empty(reader.Get<PatientFlashRecord>(flashData!));
+    }
+}
