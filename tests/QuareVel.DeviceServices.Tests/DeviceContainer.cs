@@ -33,13 +33,18 @@ namespace QuareVel.DeviceServices.Tests;
 /// </summary>
 internal static class DeviceContainer
 {
+    /// <summary>
+    /// The stand-in device writes its flash at once, but a loaded test machine answers late: a slow
+    /// flash writing speed gives the last block of a flash upload a long enough wait.
+    /// </summary>
+    public const int FlashDataWritingSpeedKBps = 1;
+
     public static string CreateFolder()
     {
         var folder = Path.Combine(Path.GetTempPath(), "qv-devjobs-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        // The stand-in device writes its flash at once, but a loaded test machine answers late: a
-        // slow flash writing speed gives the last block of a flash upload a long enough wait.
-        File.WriteAllText(Path.Combine(folder, "AppConfig.json"), "{ \"AsagDeviceSynchronizationSettings\": { \"FlashDataWritingSpeedKBps\": 1 } }");
+        File.WriteAllText(Path.Combine(folder, "AppConfig.json"),
+            $"{{ \"{nameof(AsagDeviceSynchronizationSettings)}\": {{ \"{nameof(AsagDeviceSynchronizationSettings.FlashDataWritingSpeedKBps)}\": {FlashDataWritingSpeedKBps} }} }}");
         return folder;
     }
 

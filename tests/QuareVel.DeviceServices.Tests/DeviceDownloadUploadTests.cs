@@ -15,8 +15,11 @@ namespace QuareVel.DeviceServices.Tests;
 /// </summary>
 public sealed class DeviceDownloadUploadTests
 {
-    // As the diag verb's DumpFlashData switch registers the settings, with the slow flash writing speed of DeviceContainer's configuration file.
-    private static readonly AsagDeviceSynchronizationSettings DumpFlashData = new() { DumpFullDeviceFlashData = true, DumpConfigurationFlashData = true, FlashDataWritingSpeedKBps = 1 };
+    // As the diag verb's DumpFlashData switch registers the settings, with the test machine's flash writing speed.
+    private static readonly AsagDeviceSynchronizationSettings DumpFlashData = new()
+    {
+        DumpFullDeviceFlashData = true, DumpConfigurationFlashData = true, FlashDataWritingSpeedKBps = DeviceContainer.FlashDataWritingSpeedKBps,
+    };
 
     private static async Task<(DeviceDataFixture Fixture, IAsagDeviceSynchronizationContext Context)> ConnectAsync(AsagDeviceSynchronizationSettings? diagnosticSettings)
     {
