@@ -40,19 +40,30 @@ internal class BavariaSolronorScreenPatientFieldConfigurationSetProviderService 
         [
             // Patient personal data
             GetPatientField(PatientFieldNumber.PatientContactLastName, FieldPresenceType.Required),
+            GetPatientField(PatientFieldNumber.RegistrationDate, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.ExternalSampleLabel, FieldPresenceType.Mandatory),
             GetPatientField(PatientFieldNumber.PatientImportantRemark, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.CollectionTime, FieldPresenceType.Mandatory),
             GetPatientField(PatientFieldNumber.PatientContactGender, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.WeightUnit, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.HeightUnit, FieldPresenceType.Mandatory),
             GetPatientField(PatientFieldNumber.PatientGestationalAge, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.Temperature, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.FeedingStartTime, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.FeedingStartDate, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.FeedingType, FieldPresenceType.Mandatory),
             GetPatientField(PatientFieldNumber.PatientContactDateOfBirth, FieldPresenceType.Mandatory),
-            GetPatientField(PatientFieldNumber.PatientVitality, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.Apgar, FieldPresenceType.Mandatory),
             GetPatientField(PatientFieldNumber.PatientContactWeight, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactPrimaryAddressZip, FieldPresenceType.Mandatory),
+            GetPatientField(PatientFieldNumber.IsTransfusion, FieldPresenceType.Mandatory),
 
             // Mother personal data
             GetMotherField(PatientFieldNumber.MotherContactLastName, FieldPresenceType.Mandatory),
             GetMotherField(PatientFieldNumber.MotherContactFirstName1, FieldPresenceType.Mandatory),
             GetMotherField(PatientFieldNumber.MotherContactDateOfBirth, FieldPresenceType.Mandatory),
             GetMotherField(PatientFieldNumber.MotherContactPrimaryAddressAddress1, FieldPresenceType.Mandatory),
+            GetMotherField(PatientFieldNumber.MotherHouseNumber, FieldPresenceType.Mandatory),
             GetMotherField(PatientFieldNumber.MotherContactPrimaryAddressZip, FieldPresenceType.Mandatory),
             GetMotherField(PatientFieldNumber.MotherContactPrimaryAddressCity, FieldPresenceType.Mandatory),
 
@@ -61,6 +72,7 @@ internal class BavariaSolronorScreenPatientFieldConfigurationSetProviderService 
             GetCaregiverField(PatientFieldNumber.CaregiverContactFirstName1, FieldPresenceType.Mandatory),
             GetCaregiverField(PatientFieldNumber.CaregiverContactDateOfBirth, FieldPresenceType.Mandatory),
             GetCaregiverField(PatientFieldNumber.CaregiverContactPrimaryAddressAddress1, FieldPresenceType.Mandatory),
+            GetCaregiverField(PatientFieldNumber.CaregiverHouseNumber, FieldPresenceType.Mandatory),
             GetCaregiverField(PatientFieldNumber.CaregiverContactPrimaryAddressZip, FieldPresenceType.Mandatory),
             GetCaregiverField(PatientFieldNumber.CaregiverContactPrimaryAddressCity, FieldPresenceType.Mandatory),
         ];

@@ -32,39 +32,60 @@ internal class HiTrackDefaultScreeningPatientFieldConfigurationSetProviderServic
         // presence rule for every field.
         List<FieldConfiguration<PatientFieldNumber, PatientFieldNumberGroup>> fieldConfigurations =
         [
+            GetPatientField(PatientFieldNumber.RegisteredAs, FieldPresenceType.Required),
             GetPatientField(PatientFieldNumber.PatientHospitalId, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactLastName, FieldPresenceType.Required),
             GetPatientField(PatientFieldNumber.PatientContactFirstName1, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientGestationalAge, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactBirthLocation, FieldPresenceType.Required),
+            GetPatientField(PatientFieldNumber.SpecimenClassification, FieldPresenceType.Optional),
 
             GetPatientField(PatientFieldNumber.PatientContactGender, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactTimeOfBirth, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.MultipleBirthIndicator, FieldPresenceType.Hidden),
             GetPatientField(PatientFieldNumber.PatientBirthOrder, FieldPresenceType.Hidden),
 
             GetPatientField(PatientFieldNumber.PatientContactWeight, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.FeedingPractice, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.MaritalStatusCode, FieldPresenceType.Optional),
 
             GetPatientField(PatientFieldNumber.PatientContactPrimaryAddressAddress1, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactPrimaryAddressPhone, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.LocalPatientRelativesInformation, FieldPresenceType.Optional),
 
+            GetPatientField(PatientFieldNumber.GenderIdentityCode, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.LocalBirthTimeA, FieldPresenceType.Hidden),
+            GetPatientField(PatientFieldNumber.PersonEthnicityCode, FieldPresenceType.Optional),
 
             // Mother's Part
             GetMotherField(PatientFieldNumber.MotherContactMaidenName, FieldPresenceType.Required),
             GetMotherField(PatientFieldNumber.MotherContactLastName, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherFamilyNameAtBirthExtended, FieldPresenceType.Required),
             GetMotherField(PatientFieldNumber.MotherContactFirstName1, FieldPresenceType.Hidden),
             GetMotherField(PatientFieldNumber.MotherContactFirstName2, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherEstimatedAge, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherActualAge, FieldPresenceType.Hidden),
             GetMotherField(PatientFieldNumber.MotherContactPrimaryAddressAddress1, FieldPresenceType.Optional),
             GetMotherField(PatientFieldNumber.MotherContactPrimaryAddressPhone, FieldPresenceType.Optional),
             GetMotherField(PatientFieldNumber.MotherContactEthnicity, FieldPresenceType.Hidden),
             GetMotherField(PatientFieldNumber.MotherContactBirthLocation, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherOccupationCode, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherTreatmentActualDate, FieldPresenceType.Optional),
+            GetMotherField(PatientFieldNumber.PatientMotherPersonRelatedInformation, FieldPresenceType.Optional),
             GetMotherField(PatientFieldNumber.MotherContactEducationLevel, FieldPresenceType.Hidden),
+            GetMotherField(PatientFieldNumber.PatientMotherMaritalStatusCode, FieldPresenceType.Hidden),
             GetMotherField(PatientFieldNumber.MotherContactExternalIdentifier, FieldPresenceType.Optional),
 
             // Caregiver's Part
             GetCaregiverField(PatientFieldNumber.CaregiverContactLastName, FieldPresenceType.Optional),
             GetCaregiverField(PatientFieldNumber.CaregiverContactFirstName1, FieldPresenceType.Optional),
+            GetCaregiverField(PatientFieldNumber.CaregiverEthnicityCode, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverRelationship, FieldPresenceType.Hidden),
             GetCaregiverField(PatientFieldNumber.CaregiverContactPrimaryAddressAddress1, FieldPresenceType.Hidden),
             GetCaregiverField(PatientFieldNumber.CaregiverContactPrimaryAddressPhone, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverOccupationCode, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverEducationLevelCode, FieldPresenceType.Hidden),
+            GetCaregiverField(PatientFieldNumber.CaregiverReferralDeclination, FieldPresenceType.Hidden),
         ];
 
         // The signature identifies this set as the HiTrack one, so it must stay distinct from the

@@ -22,17 +22,22 @@ internal class PrisariaUkDefaultScreeningPatientFieldConfigurationSetProviderSer
     /// </summary>
     public TrackingPatientFieldConfigurationSet Get()
     {
-        // Unlike HiTrack, this set uses Recommended and NotRecommended and lists no Required
-        // field. It also adds the national health identifier and another given name.
+        // Unlike HiTrack, this set uses Recommended and NotRecommended and lists only one Required
+        // field, RegisteredAs. It also adds the national health identifier, the external specimen
+        // collection time and another given name.
         List<FieldConfiguration<PatientFieldNumber, PatientFieldNumberGroup>> fieldConfigurations =
         [
+            GetPatientField(PatientFieldNumber.RegisteredAs, FieldPresenceType.Required),
             GetPatientField(PatientFieldNumber.PatientHospitalId, FieldPresenceType.NotRecommended),
             GetPatientField(PatientFieldNumber.PatientContactSocialSecurityNumber, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactFirstName1, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactLastName, FieldPresenceType.Recommended),
             GetPatientField(PatientFieldNumber.PatientGestationalAge, FieldPresenceType.Optional),
             GetPatientField(PatientFieldNumber.PatientContactBirthLocation, FieldPresenceType.Recommended),
+            GetPatientField(PatientFieldNumber.SpecimenClassification, FieldPresenceType.Optional),
 
+            GetPatientField(PatientFieldNumber.PersonEthnicityCode, FieldPresenceType.Optional),
+            GetPatientField(PatientFieldNumber.ExternalSpecimenCollectionTime, FieldPresenceType.Recommended),
             GetPatientField(PatientFieldNumber.PatientContactFirstName2, FieldPresenceType.Recommended)
         ];
 
