@@ -79,6 +79,22 @@ public sealed class InitializationTests
     }
 
     [Fact]
+    public void EachTrackingSystemsFieldSetHoldsAllItsFields()
+    {
+        using var fixture = AnnaServicesFixture.Create();
+
+        var sets = fixture.Get<IProvideTrackingPatientFieldConfigurationSetService[]>().Select(p => p.Get())
+            .ToDictionary(s => s.FieldConfigurationSetSignature, s => s.FieldConfigurations.ToList());
+
+        Assert.Equal(new[] { (Signatures.FactoryDefaultSettings, 177), (Signatures.TrackingSystemPrisariaUk, 11), (Signatures.TrackingSystemHiTrack, 46),
+                (Signatures.TrackingSystemAustraliaQueensland, 179), (Signatures.DataExchangeBavariaSolronor, 32) }.OrderBy(s => s.Item1),
+            sets.Select(s => (s.Key, s.Value.Count)).OrderBy(s => s.Item1));
+        var hiTrack = sets[Signatures.TrackingSystemHiTrack];
+        Assert.Equal((PatientFieldNumber.RegisteredAs, FieldPresenceType.Required), (hiTrack[0].FieldNumber, hiTrack[0].FieldPresence));
+        Assert.Contains(hiTrack, f => f.FieldNumber == PatientFieldNumber.PatientMotherEstimatedAge && f.FieldNumberGroup == PatientFieldNumberGroup.Mother);
+    }
+
+    [Fact]
     public async Task InitAgainAddsNoShippedPresetTwiceAndDeactivatesTheOthers()
     {
         using var fixture = AnnaServicesFixture.Create();
