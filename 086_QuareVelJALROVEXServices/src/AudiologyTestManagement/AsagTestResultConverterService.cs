@@ -19,7 +19,12 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                 case JalrovexTestResultDetail.Referred:
                     return AudiologyTestResult.Refer;
 
-                // Aborts, calibration faults, probe and electrode errors all mean no
+                // Age-dependent ABR codes count as Diagnostic rather than Pass or Refer.
+                case JalrovexTestResultDetail.Abr_Age_Diagnostic:
+                case JalrovexTestResultDetail.NbAbr_Age_Diagnostic:
+                    return AudiologyTestResult.Diagnostic;
+
+                // Aborts, calibration faults, probe, electrode and protocol errors all mean no
                 // valid measurement was completed.
                 case JalrovexTestResultDetail.Abort:
                 case JalrovexTestResultDetail.CalibrationAbort:
@@ -29,6 +34,7 @@ namespace QuareVel.JALROVEX.Services.AudiologyTestManagement
                 case JalrovexTestResultDetail.CalibrationLeaky:
                 case JalrovexTestResultDetail.CalibrationNoisy:
                 case JalrovexTestResultDetail.ProbeError:
+                case JalrovexTestResultDetail.ProtocolError:
                     return AudiologyTestResult.Incomplete;
 
                 case JalrovexTestResultDetail.Unclear:

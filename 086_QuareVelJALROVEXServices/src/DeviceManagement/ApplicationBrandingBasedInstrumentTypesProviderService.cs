@@ -11,8 +11,8 @@ using QuareVel.TrackingManagement.Model;
 namespace QuareVel.JALROVEX.Services.DeviceManagement
 {
    /// <summary>
-   /// Decides which device types the running application accepts, first by branding, then by the
-   /// configured tracking programme.
+   /// Decides which device types the running application accepts, first by application system, then
+   /// by branding, then by the configured tracking programme.
    /// </summary>
    internal class ApplicationBrandingBasedInstrumentTypesProviderService : IProvideSupportedDeviceTypesService
    {
@@ -32,8 +32,8 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
       /// </summary>
       private readonly Dictionary<Guid, DeviceType[]> _pathTrackingSystemDeviceTypeGroups = new Dictionary<Guid, DeviceType[]>
                                                                                                {
-                                                                                                  { Signatures.TrackingSystemPrisariaUk, new DeviceType[] { } },
-                                                                                                  { Signatures.DataExchangeBavariaSolronor, new[] { DeviceType.QScreen } }
+                                                                                                  { Signatures.TrackingSystemPrisariaUk, new[] { DeviceType.GnoSentieroGeneration3, DeviceType.ZalrorioSentieroGeneration3ProBoth, DeviceType.QuareVelSentieroGeneration3, DeviceType.QuareVelSentieroGeneration3ProOae, DeviceType.ZalrorioAccuScreenGeneration3 } },
+                                                                                                  { Signatures.DataExchangeBavariaSolronor, new[] { DeviceType.GnoSentieroGeneration3, DeviceType.ZalrorioSentieroGeneration3ProBoth, DeviceType.QuareVelSentieroGeneration3, DeviceType.QuareVelSentieroGeneration3ProOae, DeviceType.ZalrorioAccuScreenGeneration3, DeviceType.QScreen } }
                                                                                                };
 
       public ApplicationBrandingBasedInstrumentTypesProviderService(ILogFactoryService logFactoryService, IApplicationSystemInformationService applicationInformationService, ILoadConfigurationService<TrackingSystemConfiguration> loadTrackingSystemConfigurationService)
@@ -49,12 +49,22 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
       }
 
       /// <summary>
-      /// Branding wins over the tracking configuration; reordering these checks changes which list
-      /// is returned.
+      /// Application system wins over branding, and branding wins over the tracking configuration;
+      /// reordering these checks changes which list is returned.
       /// </summary>
       public DeviceType[] Get()
       {
          var applicationInformation = _applicationInformationService.Get();
+
+         if (applicationInformation.ApplicationSystem == QuareVel.ApplicationManagement.Model.ApplicationSystem.AccuSreenFamily)
+         {
+            return DeviceTypeGroup.ZalrorioScreenerDeviceTypes;
+         }
+
+         if (applicationInformation.ApplicationSystem == QuareVel.ApplicationManagement.Model.ApplicationSystem.ApplicationOverview)
+         {
+            return DeviceTypeGroup.AccuScreenFamilyDeviceType;
+         }
 
          switch (applicationInformation.ApplicationBranding)
          {
@@ -69,7 +79,7 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
             }
          }
 
-         // The configuration is loaded only when the branding has not
+         // The configuration is loaded only when neither the application system nor the branding
          // decided the result.
          var trackingSystemConfiguration = _loadTrackingSystemConfigurationService.Load();
 

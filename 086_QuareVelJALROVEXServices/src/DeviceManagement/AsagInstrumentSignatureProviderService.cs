@@ -18,14 +18,48 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
       {
          switch ((DeviceType)deviceType)
          {
+            // Generation 1 and generation 2 of the same basic model share the generation 1
+            // signature.
+            case DeviceType.GnoAccuScreenBasicGeneration2:
             case DeviceType.AccuScreenBasicInstrument:
             {
                return Signatures.GnoAccuScreenBasicGeneration1;
             }
 
+            case DeviceType.GnoAccuScreenFeatureGeneration2:
             case DeviceType.AccuScreenFeatureInstrument:
             {
                return Signatures.GnoAccuScreenFeatureGeneration1;
+            }
+
+            case DeviceType.BiologicSentieroGeneration3:
+            case DeviceType.BiologicSentieroGeneration3ProOae:
+            case DeviceType.BiologicSentieroGeneration3ProPoae:
+            case DeviceType.BiolgicAccuScreenGeneration3:
+            {
+               return Signatures.BiologicSentieroGeneration3;
+            }
+
+            // Every branded Sentiero generation 3 and AccuScreen generation 3 variant listed here
+            // maps to the single QuareVel Sentiero signature.
+            case DeviceType.QuareVelSentieroGeneration3:
+            case DeviceType.QuareVelSentieroGeneration3ProOae:
+            case DeviceType.QuareVelSentieroGeneration3ProPoae:
+            case DeviceType.QuareVelSentieroGeneration3ProBoth:
+
+            case DeviceType.GnoSentieroGeneration3:
+            case DeviceType.ZalrorioAccuScreenGeneration3:
+            case DeviceType.ZalrorioSentieroGeneration3ProBoth:
+            case DeviceType.ZalrorioSentieroGeneration3ProOae:
+            case DeviceType.ZalrorioSentieroGeneration3ProPoae:
+
+            case DeviceType.AlvadexSentieroGeneration3:
+            case DeviceType.AlvadexSentieroGeneration3ProOae:
+            case DeviceType.AlvadexSentieroGeneration3ProPoae:
+
+            case DeviceType.FortunaAccuScreenGeneration3:
+            {
+               return Signatures.QuareVelSentieroGeneration3;
             }
 
             case DeviceType.CaliPro:

@@ -11,8 +11,8 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
    internal class DeviceCapabilitiesProviderService : IProvideDeviceCapabilitiesService
    {
       /// <summary>
-      /// Only Algo7i and QScreen get dedicated limits; every other type receives the last, most
-      /// restrictive set.
+      /// Only Algo7i, QScreen generation 1 and the listed Sentiero generation 3 types get dedicated
+      /// limits; every other type receives the last, most restrictive set.
       /// </summary>
       public IProvideDeviceConfigurationCapabilities GetDeviceConfigurationCapabilities(DeviceType deviceType)
       {
@@ -50,8 +50,8 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
 
          if (deviceType == DeviceType.QScreen)
          {
-            // QScreen alone supports the open session concept; it transfers tests back and allows
-            // 30 total presets.
+            // QScreen alone supports the open session concept; like the Sentiero group it
+            // transfers tests back and allows 30 total presets.
             return new AsagDevice
                    {
                       MaxPatients = 1000,
@@ -64,6 +64,47 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                       ShouldTransferPatientTestsAndRelatedDataBack = true,
                       SupportsShowTestResultAsQrCodeOnDevice = false,
                       SupportConfigureOpenSessionConcept = true,
+                      MaxPredefinedComments = 50,
+                      MaxRiskIndicators = 30,
+                      MaxRaceTypes = 0,
+                      MaxUserProfiles = 10,
+                      MaxUsers = 100,
+                      MaxSites = 0,
+                      MaxFacilities = 50,
+                      MaxLocationTypes = 5,
+                      MaxTotalPresets = 30,
+                      MaxAbrPresets = 5,
+                      MaxAssrPresets = 3,
+                      MaxAepsPresets = 3,
+                      MaxDpoaePresets = 10,
+                   };
+         }
+
+         // The Alvadex, Fortuna and BioLogic generation 3 types are absent from this list and so
+         // receive the default limits.
+         if (deviceType == DeviceType.QuareVelSentieroGeneration3ProBoth
+             || deviceType == DeviceType.QuareVelSentieroGeneration3ProPoae
+             || deviceType == DeviceType.GnoSentieroGeneration3
+             || deviceType == DeviceType.ZalrorioSentieroGeneration3ProBoth
+             || deviceType == DeviceType.QuareVelSentieroGeneration3
+             || deviceType == DeviceType.QuareVelSentieroGeneration3ProOae
+             || deviceType == DeviceType.ZalrorioAccuScreenGeneration3
+             || deviceType == DeviceType.ZalrorioSentieroGeneration3ProPoae
+             || deviceType == DeviceType.ZalrorioSentieroGeneration3ProOae)
+         {
+            // Only this group supports user lock and unlock.
+            return new AsagDevice
+                   {
+                      MaxPatients = 1000,
+                      MaxNumberPatientFields = 25,
+                      SupportsLocalFieldConfiguration = true,
+                      SupportsTrackingFieldConfiguration = true,
+                      SupportsWorkListConcept = true,
+                      SupportsUserLock = true,
+                      SupportsUserUnlock = true,
+                      ShouldTransferPatientTestsAndRelatedDataBack = true,
+                      SupportsShowTestResultAsQrCodeOnDevice = false,
+                      SupportConfigureOpenSessionConcept = false,
                       MaxPredefinedComments = 50,
                       MaxRiskIndicators = 30,
                       MaxRaceTypes = 0,

@@ -122,6 +122,85 @@ internal class AsagTransducerInformationProviderService : IProvideAsagTransducer
 
         switch (type)
         {
+            case ProbeType.PROBETYPE_TEFON_72_M74060:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_SN_HIGHER_1000:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_FR:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_PT:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_ES:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_IT:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_NO:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_SE:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_DA:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_NL:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_TR:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_PL:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_HN_US:
+            case ProbeType.PROBETYPE_AMPLIVOX_412_HEARSCAN_MD72:
+            case ProbeType.PROBETYPE_AMPLIVOX_412_HEARSCAN_MD72_SN_HIGHER_1000:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_HEARSCAN_412:
+            case ProbeType.PROBETYPE_HEARSCAN412 :
+            case ProbeType.PROBETYPE2_MIZ_HEARSCAN_TRANSDUCER:
+                {
+                    return AsagGenericTransducerType.EquipmentWithHearScanSpeakers;
+                }
+            case ProbeType.PROBETYPE_TEFON_72_M74160:
+            case ProbeType.PROBETYPE_TEFON_72_M74160_FR:
+            case ProbeType.PROBETYPE_TEFON_72_M74160B_XLF:
+            case ProbeType.PROBETYPE_TEFON_72_M74160B:
+                {
+                    return AsagGenericTransducerType.TableTopEquipmentWithDiagnosticEarSpeakers;
+                }
+            case ProbeType.PROBETYPE_DEFAULT:
+            case ProbeType.PROBETYPE_BC71:
+            case ProbeType.PROBETYPE_TEFON_72:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_US:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_FR_IR_CH:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_HN:
+            case ProbeType.PROBETYPE_TEFON_72_SN_LOWER_1392:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_407:
+                {
+                    // (HEAD)PHONE
+                    return AsagGenericTransducerType.Headphone;
+                }
+            case ProbeType.PROBETYPE_MIZHEARBC_411:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_MIZ_BC411:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_MIZ_BC411_IT:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_MIZ_BC411_FR:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_MIZ_BC411_GR:
+            case ProbeType.PROBETYPE_AMPLIVOX_MIZ_BC411_JA:
+            case ProbeType.PROBETYPE_AMPLIVOX_411_2014:
+            case ProbeType.PROBETYPE_MULTIVOX_411:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_CZ_BC411:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_SN_BC411:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_BC_411_LESS_EQUAL_1391:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_MIZ_BC411_TR:
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_MIZ_BC411_MX:
+            case ProbeType.PROBETYPE_AMPLIVOX_MIZ_BC411_NL:
+                {
+                    return AsagGenericTransducerType.EquipmentWithMizSpeakers;
+                }
+            case ProbeType.PROBETYPE_AMPLIVOXVIRTUOSO_AICOM_411:
+            case ProbeType.PROBETYPE_AMPLIVOX_PIEZO_AICOM_411:
+                {
+                    return AsagGenericTransducerType.AircondScanner;
+                }
+            case ProbeType.PROBETYPE_TEFON_A575:
+            case ProbeType.PROBETYPE2_AICOM_PT575:
+                {
+                    return AsagGenericTransducerType.HeadphoneA575ExternalIdentifierNr25;
+                }
+            // others -> unknown transducer
+            case ProbeType.PROBETYPE_TEFON_72_M74060_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_DA_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_ES_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_FR_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_IT_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_NL_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_NO_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_PL_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_PT_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_SE_SN_EDU:
+            case ProbeType.PROBETYPE_TEFON_72_M74060_TR_SN_EDU:
             default:
                 {
                     return AsagGenericTransducerType.NotValid;

@@ -32,5 +32,8 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation
         Unclear = 4350,
         NoResult = 4351,
         Undefined = 30719,
+        Abr_Age_Diagnostic = 4352, // free value: its firmware code is not in the repository
+        NbAbr_Age_Diagnostic = 4353, // free value: its firmware code is not in the repository
+        ProtocolError = 4354, // free value: its firmware code is not in the repository
     }
 }

@@ -48,5 +48,24 @@ namespace QuareVel.JALROVEX.Model.DeviceManagement
         WirelessModemSentieroAdvanced = 0x7527,
         WirelessModemEchoScreen = 0x7528,
         EchoScreenClassicInstrument = 0x457,
+        GnoAccuScreenBasicGeneration2 = 0x7700, // free value: its firmware code is not in the repository
+        GnoAccuScreenFeatureGeneration2 = 0x7701, // free value: its firmware code is not in the repository
+        BiologicSentieroGeneration3 = 0x7702, // free value: its firmware code is not in the repository
+        BiologicSentieroGeneration3ProOae = 0x7703, // free value: its firmware code is not in the repository
+        BiologicSentieroGeneration3ProPoae = 0x7704, // free value: its firmware code is not in the repository
+        BiolgicAccuScreenGeneration3 = 0x7705, // free value: its firmware code is not in the repository
+        QuareVelSentieroGeneration3 = 0x7706, // free value: its firmware code is not in the repository
+        QuareVelSentieroGeneration3ProOae = 0x7707, // free value: its firmware code is not in the repository
+        QuareVelSentieroGeneration3ProPoae = 0x7708, // free value: its firmware code is not in the repository
+        QuareVelSentieroGeneration3ProBoth = 0x7709, // free value: its firmware code is not in the repository
+        GnoSentieroGeneration3 = 0x770A, // free value: its firmware code is not in the repository
+        ZalrorioAccuScreenGeneration3 = 0x770B, // free value: its firmware code is not in the repository
+        ZalrorioSentieroGeneration3ProBoth = 0x770C, // free value: its firmware code is not in the repository
+        ZalrorioSentieroGeneration3ProOae = 0x770D, // free value: its firmware code is not in the repository
+        ZalrorioSentieroGeneration3ProPoae = 0x770E, // free value: its firmware code is not in the repository
+        AlvadexSentieroGeneration3 = 0x770F, // free value: its firmware code is not in the repository
+        AlvadexSentieroGeneration3ProOae = 0x7710, // free value: its firmware code is not in the repository
+        AlvadexSentieroGeneration3ProPoae = 0x7711, // free value: its firmware code is not in the repository
+        FortunaAccuScreenGeneration3 = 0x7712, // free value: its firmware code is not in the repository
     }
 }

@@ -14,5 +14,10 @@ namespace QuareVel.JALROVEX.Model.TransducerInformation
         BoneConductor                                  = 4,
         Speaker                                        = 5,
         Other                                          = 6,
+        EquipmentWithHearScanSpeakers                  = 7,
+        TableTopEquipmentWithDiagnosticEarSpeakers     = 8,
+        EquipmentWithMizSpeakers                       = 9,
+        AircondScanner                                 = 10,
+        HeadphoneA575ExternalIdentifierNr25            = 11,
     }
 }

@@ -25,5 +25,7 @@ public enum ApplicationSystem
 	MediHost,
 	Plus,
 	Mk6,
-	Path
+	Path,
+	AccuSreenFamily,
+	ApplicationOverview
 }
