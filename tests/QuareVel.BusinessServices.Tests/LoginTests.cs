@@ -64,6 +64,17 @@ public sealed class LoginTests : IDisposable
     }
 
     [Fact]
+    public void AGoodLoginClearsTheFailedLogins()
+    {
+        _fixture.AddUser("anna", "secret", _fixture.AddProfile("Screeners").Id);
+        Login("anna", "wrong");
+        Login("anna", "wrong");
+        _fixture.LogIn("anna", "secret");
+
+        Assert.Equal(1, Login("anna", "wrong").Result.FailedLogins);
+    }
+
+    [Fact]
     public void DeactivatedAndUnknownUsersCannotLogIn()
     {
         var profile = _fixture.AddProfile("Screeners");

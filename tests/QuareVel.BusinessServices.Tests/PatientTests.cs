@@ -1,4 +1,7 @@
 using System.Data.Common;
+using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.CommentManagement.Model;
 using QuareVel.DataExchange.Model;
 using QuareVel.Dto.PatientManagement;
@@ -163,5 +166,24 @@ public sealed class PatientTests : IDisposable
         exported.Patient.GestationalAge = 40;
         Assert.True(Get<ISaveDtoPatientInformationService>().Save(exported).IsOperationSuccessful);
         Assert.Equal(new[] { dto.Patient.Id }, Changed());
+    }
+
+    [Fact]
+    public void AllPatientsExportFindsTheScreenedPatientWithItsTest()
+    {
+        var dto = NewPatient("Berg");
+        Assert.True(Get<IAddDtoPatientInformationService>().Add(dto).IsOperationSuccessful);
+        var test = new AudiologyTestInformation
+        {
+            TestDetailId = Guid.NewGuid(), PatientId = dto.Patient.Id, ETestType = TestType.TeoaeScreening, ETestObject = TestObject.RightEar,
+            ERightEarTestResult = AudiologyTestResult.Pass, TestDate = new DateTime(2024, 5, 7, 9, 0, 0),
+        };
+        Assert.True(Get<IAddAudiologyTestInformationService>().Add(test).IsOperationSuccessful);
+        var export = new ExportCharacteristics(Signatures.DataExchangeHiTrackCsv, new[] { ExportSelection.AllPatientsAndTests },
+            ExportRelevantData.NewPatients | ExportRelevantData.NewTests, ExportRelevantPatientParts.PatientContact, ExportRelevantTestParts.Test);
+
+        var exported = Assert.Single(Get<ILoadAllExportPatientsAndTestsService>().Get(export).Entities);
+
+        Assert.Equal(test.TestDetailId, Assert.Single(exported.Tests).TestDetailId);
     }
 }

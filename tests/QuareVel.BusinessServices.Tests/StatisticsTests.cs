@@ -1,9 +1,11 @@
 using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
+using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
+using QuareVel.PatientManagement.Model;
 using QuareVel.Statistics;
 using Xunit;
 
@@ -57,5 +59,24 @@ public sealed class StatisticsTests : IDisposable
         var users = await Get<IProvideUserStatisticsService>().GetStatisticAsync(new[] { user.Id }, null, null, teoae, CancellationToken.None);
         var single = Assert.Single(users.Statistics);
         Assert.Equal((3L, 1L, 75), (single.ResultsPass, single.ResultsRefer, single.PercentagePass));
+    }
+
+    [Theory]
+    [InlineData(BestAudiologyTestResultAggregationOption.PassIncompleteRefer)]
+    [InlineData(BestAudiologyTestResultAggregationOption.PassReferIncomplete)]
+    public async Task AReferredEarCountsUnderTheBestResultOptions(BestAudiologyTestResultAggregationOption option)
+    {
+        Get<ISaveConfigurationService<PatientManagementConfiguration>>().Save(new PatientManagementConfiguration
+            { OverallScreeningTestResultAggregation = OverallScreeningTestResultAggregation.BestTestResultWins, BestAudiologyTestResultAggregationOption = option });
+        var user = _fixture.AddUser("anna", "secret", _fixture.AddProfile("Screeners").Id);
+        var patient = AddPatient(Birth);
+        AddTeoaeTest(patient, user.Id, TestObject.RightEar, AudiologyTestResult.Pass);
+        AddTeoaeTest(patient, user.Id, TestObject.LeftEar, AudiologyTestResult.Refer);
+        var teoae = new[] { TestType.TeoaeScreening };
+        Assert.True(Get<IEvaluatePatientScreeningInformationService>().Evaluate(new[] { patient }, teoae, Array.Empty<TestSequenceType>()).IsOperationSuccessful);
+
+        var patients = await Get<IProvidePatientStatisticsService>().GetStatisticAsync(Birth.AddDays(-1), Birth.AddDays(1), MissingDoBRuleType.Ignore, teoae, CancellationToken.None);
+
+        Assert.Equal(1L, patients.TeoaePassReferPatients);
     }
 }

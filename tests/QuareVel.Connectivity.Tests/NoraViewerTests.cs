@@ -5,6 +5,7 @@ using QuareVel.Connectivity.Noah.Contracts.Services;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.Nora.Connectivity.Contracts.Services;
 using QuareVel.Nora.Model;
+using QuareVel.PatientManagement.Model;
 using Xunit;
 
 namespace QuareVel.Connectivity.Tests;
@@ -39,7 +40,8 @@ public sealed class NoraViewerTests : IDisposable
             container.Resolve<IConvertNoraPatientEntityToPatientService>(), container.Resolve<IStoreTestsExternallyService>());
         viewModel.Initialize(null);
 
-        Assert.Equal("Byron", viewModel.Patient.PatientContactAssociations.Select(a => a.Contact.Surname).First(s => !string.IsNullOrEmpty(s)));
+        var contact = viewModel.Patient.PatientContactAssociations.Single(a => a.RelationToPatient == ContactRelationType.Patient).Contact;
+        Assert.Equal(("Byron", (DateTime?)new DateTime(1990, 12, 10)), (contact.Surname, contact.DateOfBirth));
         var shown = Assert.Single(viewModel.Tests);
         Assert.Equal(test.Id, ((TeoaeQuickTestInformation)shown.TestInformation).Id);
         Assert.False(viewModel.UploadNoahPatientCommand.CanExecute(null));

@@ -495,10 +495,10 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 			if (IsWaiting)
 				return false;
 
-			if (SelectedSearchOption != DataLoadOption.AutoLoadAll)
+			if (SelectedSearchOption != DataLoadOption.ExecuteSearch)
 				return false;
 
-			// Search is enabled only in the All load option and only when at least one criterion
+			// Search is enabled only in the search load option and only when at least one criterion
 			// is set. RiskPatientsOnly counts as set when it is true, and also when
 			// PatientSearchItem itself is null.
 			if ((PatientSearchItem?.PatientRecordNumber?.Length > 0 ||

@@ -9,20 +9,20 @@ namespace QuareVel.PatientManagement.Services;
 internal class PatientFactoryService : ICreatePatientService
 {
     /// <summary>
-    /// Always builds exactly three contacts, Mother, Caregiver and Other, each with one private
-    /// address; only the mother gets the given names.
+    /// Always builds exactly three contacts, Patient, Caregiver and Other, each with one private
+    /// address; only the patient gets the given names.
     /// </summary>
     public Patient CreatePatient(Guid id, string forename, string surname)
     {
-        // Create patient and "mother" association
+        // Create patient and "patient" association
         Patient result = new()
         {
             Id                         = id,
             PatientContactAssociations = new()
         };
 
-        // Create contact and address for mother relation, contact in scope
-        var contact = CreatePatientContact(result, ContactRelationType.BirthMother);
+        // Create contact and address for patient relation, contact in scope
+        var contact = CreatePatientContact(result, ContactRelationType.Patient);
 
         // Set contact properties from function parameters, remaining properties after creation are default values such as DateTimeOffsets, string.Empty etc
         contact.Forename1 = forename;

@@ -94,11 +94,11 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             // CreatePatient assigned.
             if (devicePatient.NicuStatus == 19970)
             {
-                patient.NicuStatus = NicuStatus.Yes;
+                patient.NicuStatus = NicuStatus.No;
             }
             else if (devicePatient.NicuStatus == 19969)
             {
-                patient.NicuStatus = NicuStatus.No;
+                patient.NicuStatus = NicuStatus.Yes;
             }
 
             // Checks is the ConsentState-Type Eintrag of device is a "Confirmation" or "Refusal".

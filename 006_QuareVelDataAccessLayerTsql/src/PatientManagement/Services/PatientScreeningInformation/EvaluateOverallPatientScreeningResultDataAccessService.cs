@@ -327,17 +327,17 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             // This branch always comes first, so a single Pass or Untestable result for the ear
             // outranks everything else, and both are reported as Pass.
             queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati2  where TMPIDS.PatientId = ati2.PatientId  and TMPIDS.TestType = ati2.TestType  and ati2.SequenceGroupId IS NULL  and ati2.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Pass}       OR RightEarTestResult = {(int)AudiologyTestResult.Untestable}))      >= 1 then {(int)AudiologyTestResult.Pass}");
-            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
+            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete)
             {
-                // Under PassIncompleteRefer, any Failed or TechImpairment result, and then any Refer
+                // Under PassReferIncomplete, any Failed or TechImpairment result, and then any Refer
                 // result, is reported as Failed ahead of NotTested or NotCompleted.
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3  where TMPIDS.PatientId = ati3.PatientId  and TMPIDS.TestType = ati3.TestType  and ati3.SequenceGroupId  IS NULL and ati3.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Failed} OR RightEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati3a where TMPIDS.PatientId = ati3a.PatientId and TMPIDS.TestType = ati3a.TestType and ati3a.SequenceGroupId IS NULL and ati3a.SequenceGroupType IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.Refer}                                                                                 )) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4  where TMPIDS.PatientId = ati4.PatientId  and TMPIDS.TestType = ati4.TestType  and ati4.SequenceGroupId  IS NULL and ati4.SequenceGroupType  IS NULL  and (RightEarTestResult = {(int)AudiologyTestResult.NotTested}      OR RightEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
             }
-            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete)
+            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
             {
-                // Under PassReferIncomplete, a NotTested or NotCompleted result is
+                // Under PassIncompleteRefer, a NotTested or NotCompleted result is
                 // reported as NotTested ahead of any failure. Failed, TechImpairment and Refer are
                 // then reported as Failed.
                 queryBuilder.Append($"    WHEN (select count(*) from AudiologyTestInformation ati4  where TMPIDS.PatientId = ati4.PatientId  and TMPIDS.TestType = ati4.TestType  and ati4.SequenceGroupId   IS NULL and ati4.SequenceGroupType  IS NULL and (RightEarTestResult = {(int)AudiologyTestResult.NotTested}      OR RightEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
@@ -359,13 +359,13 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             // The left ear follows the same ranking as the right ear, reading LeftEarTestResult
             // instead.
             queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati5 where TMPIDS.PatientId = ati5.PatientId and TMPIDS.TestType = ati5.TestType        and ati5.SequenceGroupId IS NULL  and ati5.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Pass}       OR LeftEarTestResult = {(int)AudiologyTestResult.Untestable}))      >= 1 then {(int)AudiologyTestResult.Pass}");
-            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
+            if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete)
             {
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6  where TMPIDS.PatientId = ati6.PatientId and TMPIDS.TestType = ati6.TestType   and ati6.SequenceGroupId  IS NULL and ati6.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Failed} OR LeftEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6a where TMPIDS.PatientId = ati6a.PatientId and TMPIDS.TestType = ati6a.TestType and ati6a.SequenceGroupId IS NULL and ati6a.SequenceGroupType IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Refer}                                                                                )) >= 1 then {(int)AudiologyTestResult.Failed}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7  where TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestType = ati7.TestType   and ati7.SequenceGroupId  IS NULL and ati7.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.NotTested}      OR LeftEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
             }
-            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassReferIncomplete)
+            else if (bestAudiologyTestResultAggregationOption == BestAudiologyTestResultAggregationOption.PassIncompleteRefer)
             {
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati7  where TMPIDS.PatientId = ati7.PatientId and TMPIDS.TestType = ati7.TestType   and ati7.SequenceGroupId  IS NULL and ati7.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.NotTested}      OR LeftEarTestResult = {(int)AudiologyTestResult.NotCompleted}))    >= 1 then {(int)AudiologyTestResult.NotTested}");
                 queryBuilder.Append($"        WHEN (select count(*) from AudiologyTestInformation ati6  where TMPIDS.PatientId = ati6.PatientId and TMPIDS.TestType = ati6.TestType   and ati6.SequenceGroupId  IS NULL and ati6.SequenceGroupType  IS NULL and (LeftEarTestResult = {(int)AudiologyTestResult.Failed} OR LeftEarTestResult = {(int)AudiologyTestResult.TechImpairment})) >= 1 then {(int)AudiologyTestResult.Failed}");

@@ -79,7 +79,7 @@ internal class UserAuthenticationService : IAuthenticateUserService
             auditTrailSession.UserId = authenticationProcessInformation.AuthenticationUserInformation?.UserId;
             auditTrailSession.UserLoginName = authenticationProcessInformation.AuthenticationUserInformation?.UserLoginName;
 
-            if (authenticationProcessInformation.AuthenticationResultInformation.AuthenticationResult != AuthenticationResult.Successfully && authenticationInformation != null)
+            if (authenticationInformation != null)
             {
                 var loginAttemptStoreSucceeded = _storeUserLoginAttemptDataAccessService.TryStoreLoginAttempt(authenticationProcessInformation.AuthenticationResultInformation);
                 if (!loginAttemptStoreSucceeded) throw new ApplicationException(MessageIdsStringResources.UserAuthenticationService_LoginFailure);
@@ -121,7 +121,7 @@ internal class UserAuthenticationService : IAuthenticateUserService
             auditTrailSession.UserId = authenticationProcessInformation.AuthenticationUserInformation?.UserId;
             auditTrailSession.UserLoginName = authenticationProcessInformation.AuthenticationUserInformation?.UserLoginName;
 
-            if (authenticationProcessInformation.AuthenticationResultInformation.AuthenticationResult != AuthenticationResult.Successfully && authenticationInformation != null)
+            if (authenticationInformation != null)
             {
                 var loginAttemptStoreSucceeded = await _storeUserLoginAttemptDataAccessService.TryStoreLoginAttemptAsync(authenticationProcessInformation.AuthenticationResultInformation, cancellationToken);
                 if (!loginAttemptStoreSucceeded) throw new ApplicationException(MessageIdsStringResources.UserAuthenticationService_LoginFailure);
@@ -159,7 +159,7 @@ internal class UserAuthenticationService : IAuthenticateUserService
             auditTrailSession.UserId = authenticationProcessInformation.AuthenticationUserInformation?.UserId;
             auditTrailSession.UserLoginName = authenticationProcessInformation.AuthenticationUserInformation?.UserLoginName;
 
-            if (authenticationProcessInformation.AuthenticationResultInformation.AuthenticationResult != AuthenticationResult.Successfully && authenticationInformation != null)
+            if (authenticationInformation != null)
             {
                 var loginAttemptStoreSucceeded = _storeUserLoginAttemptDataAccessService.TryStoreLoginAttempt(authenticationProcessInformation.AuthenticationResultInformation);
                 if (!loginAttemptStoreSucceeded) throw new ApplicationException(MessageIdsStringResources.UserAuthenticationService_LoginFailure);
@@ -199,7 +199,7 @@ internal class UserAuthenticationService : IAuthenticateUserService
             auditTrailSession.UserId = authenticationProcessInformation.AuthenticationUserInformation?.UserId;
             auditTrailSession.UserLoginName = authenticationProcessInformation.AuthenticationUserInformation?.UserLoginName;
 
-            if (authenticationProcessInformation.AuthenticationResultInformation.AuthenticationResult != AuthenticationResult.Successfully && authenticationInformation != null)
+            if (authenticationInformation != null)
             {
                 var loginAttemptStoreSucceeded = await _storeUserLoginAttemptDataAccessService.TryStoreLoginAttemptAsync(authenticationProcessInformation.AuthenticationResultInformation, cancellationToken);
                 if (!loginAttemptStoreSucceeded) throw new ApplicationException(MessageIdsStringResources.UserAuthenticationService_LoginFailure);

@@ -15,9 +15,10 @@ namespace QuareVel.AudiologyTestManagement.Model.Enums
         DiagnosticInvalidResponse      = 1 << 6,
         DiagnosticIncompleteResponse   = 1 << 7,
 
-        // Results of the screening and pure-tone evaluations, numbered on from 256.
-        Failed                         = 0x100,
-        NotTested,
+        // Results of the screening and pure-tone evaluations: Failed is a Refer, the others are
+        // numbered on from 257.
+        Failed                         = Refer,
+        NotTested                      = 0x101,
         NotCompleted,
         TechImpairment,
         Untestable,

@@ -118,19 +118,19 @@ internal class PatientConverterService : IConvertPatientService
 
         // STE Tracking Consent states
         // 21505 Full Tracking
-        // 21506 No Tracking
-        // 21507 - Limited Tracking - Only Awaiting Screening and Screened
+        // 21506 Simple Tracking
+        // 21507 No Tracking
         if (patientFlashRecord.TrackingConsent == 21505)
         {
             patient.TrackingConsent = TrackingConsentType.FullTracking;
         }
         else if (patientFlashRecord.TrackingConsent == 21506)
         {
-            patient.TrackingConsent = TrackingConsentType.NoTracking;
+            patient.TrackingConsent = TrackingConsentType.SimpleTracking;
         }
         else if (patientFlashRecord.TrackingConsent == 21507)
         {
-            patient.TrackingConsent = TrackingConsentType.SimpleTracking;
+            patient.TrackingConsent = TrackingConsentType.NoTracking;
         }
 
         // Only the exact value 1 marks an external patient; every other value, including 0, falls
