@@ -3,6 +3,8 @@ using DevExpress.XtraReports.UI;
 using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
+using QuareVel.CommentManagement.Model;
+using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.IoC.Contracts.Services;
@@ -12,6 +14,7 @@ using QuareVel.Reports.MainReports.PatientDetailReport;
 using QuareVel.Reports.MainReports.PatientTestsSideBySide;
 using QuareVel.ResourceManagement.Contracts.Services;
 using QuareVel.ResourceManagement.Services.ResourceManagers;
+using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.TestViewer.Maus.WindowsForms;
 using QuareVel.TestViewer.Maus.WindowsForms.Report;
 using QuareVel.UserInterface.Contracts.Reports;
@@ -138,6 +141,47 @@ public class MainReportTests
 
         Assert.DoesNotContain("Lind, Nora", Export(report));
         Assert.Empty(SubReports(report));
+    }
+
+    [Fact]
+    public void ScreeningResultsReportOfThePrintCommandExportsToPdfUnderTheSystemLanguage()
+    {
+        var resolver = Container();
+        var parameters = resolver.Resolve<ICreateReportParameterService>();
+        var information = resolver.Resolve<IProvideAvailableApplicationReportsService>().Get().First(r => r.Id == Signatures.PatientHearingScreeningResultBasicReport);
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        // The culture that the program's set-up takes from the system language that init stores ("en", a neutral culture).
+        System.Globalization.CultureInfo.CurrentCulture = new(resolver.Resolve<ILoadConfigurationService<CommonSystemConfiguration>>().Load().SystemLanguage);
+        try
+        {
+            foreach (var (surname, testName) in new[] { ("Lind", "AABR 35 dB"), ("Berg", "AABR 40 dB") })
+            {
+                var patient = new DtoPatientInformation
+                {
+                    Patient = new Patient { Id = Guid.NewGuid(), PatientRecordNumber = $"MRN-{surname}" },
+                    PatientContact = new Contact { Id = Guid.NewGuid(), Forename1 = "Nora", Surname = surname, DateOfBirth = new DateTime(2024, 3, 1) },
+                };
+                var test = new AudiologyTestInformation { Id = Guid.NewGuid(), ETestType = TestType.AbrScreening, ETestObject = TestObject.LeftEar, TestName = testName, TestDate = new DateTime(2024, 3, 4), ELeftEarTestResult = AudiologyTestResult.Pass };
+                // As the patient module's print command hands them to the print preview.
+                using var report = resolver.Resolve<IProvideReportCreationService>().TryCreate<XtraReport>(new ReportParameterSet
+                {
+                    parameters.Create(Signatures.ReportParameterReportInformation, information),
+                    parameters.Create(Signatures.ReportParameterPatients, (patient, (Enumerable.Empty<FreeTextComment>(), Enumerable.Empty<PredefinedCommentAssociation>()))),
+                    parameters.Create(Signatures.ReportParameterAudiologyTestInformationList, new List<AudiologyTestInformation> { test }),
+                });
+                var pdf = new MemoryStream();
+                report.ExportToPdf(pdf);
+
+                using var document = UglyToad.PdfPig.PdfDocument.Open(pdf.ToArray());
+                var text = string.Join("\n", document.GetPages().Select(page => page.Text));
+                Assert.Contains($"{surname}, Nora", text);
+                Assert.Contains(testName, text);
+            }
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -50,7 +51,27 @@ internal static class DocumentExporter
 		return text.ToString();
 	}
 
+	/// <summary>
+	/// PDFsharp reads the current region (for a page's default size), which Mono refuses for a neutral culture
+	/// such as the program's "en"; the library exports under any culture, so a neutral culture is taken as its
+	/// specific culture for the export's duration.
+	/// </summary>
 	public static void WritePdf(XtraReport report, Stream stream)
+	{
+		var culture = CultureInfo.CurrentCulture;
+		if (culture.IsNeutralCulture)
+			CultureInfo.CurrentCulture = CultureInfo.CreateSpecificCulture(culture.Name);
+		try
+		{
+			WritePdfPages(report, stream);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	private static void WritePdfPages(XtraReport report, Stream stream)
 	{
 		GlobalFontSettings.FallbackFontResolver ??= new PdfSharp.Snippets.Font.FailsafeFontResolver();
 
