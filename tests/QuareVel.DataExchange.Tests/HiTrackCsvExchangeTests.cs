@@ -90,6 +90,22 @@ public sealed class HiTrackCsvExchangeTests : IDisposable
     }
 
     [Fact]
+    public void ASecondChangedExportExportsNothingNew()
+    {
+        XmlExchangeTests.AddPatientWithTest(_fixture, "Berg");
+        var folder = _fixture.NewFolder("export");
+        var file = Path.Combine(folder, "AL2HT.txt");
+        var setting = new HiTrackConfigurationSetting { IsExport = true, ExportDirectory = folder, ExportSelection = (int)ExportSelection.ChangedPatientsAndTests };
+
+        var (_, _, messages) = _fixture.RunPreset(Signatures.DataExchangeHiTrackCsv, setting);
+        Assert.DoesNotContain(messages, m => m.StartsWith(nameof(HiTrackDataExchangeMessageCategory.ExportMarkFailure)));
+        File.Delete(file);
+        _fixture.RunPreset(Signatures.DataExchangeHiTrackCsv, setting);
+
+        Assert.DoesNotContain("Berg", File.Exists(file) ? File.ReadAllText(file) : string.Empty);
+    }
+
+    [Fact]
     public void ImportCreatesPatientsLinkedToTheImportedPickLists()
     {
         AddTrackingSystemRiskIndicators();
@@ -199,6 +215,20 @@ public sealed class HiTrackCsvExchangeTests : IDisposable
         var (noRisks, riskMessages) = Import(ImportFolder(("Patients", Row((1, "HT-1003"), (2, "Lind")))), (int)HiTrackImportKind.Patients);
         Assert.Equal(HiTrackDataExchangeSummary.WithErrors, noRisks);
         Assert.Contains(riskMessages, m => m.StartsWith(nameof(HiTrackDataExchangeMessageCategory.MissingRiskIndicators)));
+    }
+
+    [Fact]
+    public void AFileWhoseImportFailedIsImportedOnceItsCauseIsMended()
+    {
+        var folder = ImportFolder(("Patients", Row((1, "HT-1004"), (2, "Lind"))));
+        var setting = new HiTrackConfigurationSetting { IsImport = true, ImportDirectory = folder, PickListImportSelection = (int)HiTrackImportKind.Patients };
+        var import = _fixture.Get<IHiTrackImportService>();
+        Assert.Equal(HiTrackDataExchangeSummary.WithErrors, import.Import(setting, Guid.NewGuid(), true).Summary);
+
+        AddTrackingSystemRiskIndicators();
+
+        Assert.Equal(HiTrackDataExchangeSummary.Ok, import.Import(setting, Guid.NewGuid(), true).Summary);
+        Assert.Equal("Lind", LoadPatient("HT-1004").PatientContact.Surname);
     }
 
     [Fact]

@@ -61,6 +61,21 @@ public sealed class XmlExchangeTests : IDisposable
     }
 
     [Fact]
+    public void ASecondChangedExportExportsNothingNew()
+    {
+        AddPatientWithTest(_fixture, "Berg");
+        var folder = _fixture.NewFolder("export");
+        var setting = new XmlConfigurationSetting { IsExport = true, ExportDirectory = folder, ExportSelection = (int)ExportSelection.ChangedPatientsAndTests };
+        _fixture.RunPreset(Signatures.DataExchangeAnnaXimple, setting);
+        File.Delete(Assert.Single(Directory.GetFiles(folder, "*.xml")));
+
+        _fixture.RunPreset(Signatures.DataExchangeAnnaXimple, setting);
+
+        XNamespace ns = "http://tempuri.org/Ximple.xsd";
+        Assert.Empty(Directory.GetFiles(folder, "*.xml").SelectMany(f => XDocument.Load(f).Descendants(ns + "Patient")));
+    }
+
+    [Fact]
     public void ImportReadsAnExportedFileIntoAnotherDatabase()
     {
         var patientId = AddPatientWithTest(_fixture, "Berg");

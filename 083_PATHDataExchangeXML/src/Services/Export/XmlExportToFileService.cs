@@ -904,14 +904,12 @@ public class XmlExportToFileService : IXmlExportToFileService
             return null;
         }
 
-        DateTime patientMaxModified = DateTime.MaxValue;
+        DateTime patientMaxModified = patientModifiedRaw;
         SetContacts(exportPatient, dtoPatientWithTests, usedStuff, ref patientMaxModified);
         SetRisks(exportPatient, patientId, usedStuff);
         SetPatientComments(exportPatient, patientId, usedStuff, ref patientMaxModified);
 
-        // The patient is recorded with the patient row's own Modified value, as returned by
-        // CreateRawPatient.
-        maxModifiedDates.AddPatientDate(patientId, patientModifiedRaw);
+        maxModifiedDates.AddPatientDate(patientId, patientMaxModified);
 
         // A null test list is treated as empty, so the patient is still written and marked.
         SetTests(exportPatient, dtoPatientWithTests.Tests ?? new List<AudiologyTestInformation>(), usedStuff, maxModifiedDates, instrumentMap);

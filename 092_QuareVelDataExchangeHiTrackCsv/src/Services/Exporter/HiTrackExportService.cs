@@ -433,8 +433,8 @@ internal class HiTrackExportService : IHiTrackExportService
                 // results and notes into the next.
                 var record = ClonePatientData(hiTrackPatientData);
 
-                // Comments belong to a test through its TestDetailId, not its Id. Tracking and
-                // modification dates use Id.
+                // Comments, tracking and modification dates belong to a test through its
+                // TestDetailId, not its Id.
                 var testFreeTextComments = dtoPatientExportData.TestFreeTextComments?.Where(ft => (ft != null) && (ft.ReferenceId == exportTest.TestDetailId)).ToList() ?? new List<FreeTextComment>();
                 var testPredefinedCommentAssociations = dtoPatientExportData.TestPredefinedCommentAssociations?.Where(pca => (pca != null) && (pca.ReferenceId == exportTest.TestDetailId)).ToList() ?? new List<PredefinedCommentAssociation>();
 
@@ -445,12 +445,12 @@ internal class HiTrackExportService : IHiTrackExportService
                 transformedRecords.Add(record);
 
                 // Tracker for successfully exported tests
-                testToExportLatestModificationDates.TryGetValue(exportTest.Id, out DateTime testLastModificationDate);
+                testToExportLatestModificationDates.TryGetValue(exportTest.TestDetailId, out DateTime testLastModificationDate);
                 if (testLastModificationDate == DateTime.MinValue)
                     testLastModificationDate = exportTest.Modified ?? exportTest.Created;
                 // Add throws if the same test id appears twice for one patient. The throw is
                 // caught below, and the whole patient is skipped.
-                exportedTestsDictionary.Add(exportTest.Id, testLastModificationDate);
+                exportedTestsDictionary.Add(exportTest.TestDetailId, testLastModificationDate);
             }
 
             return (transformedRecords, exportedTestsDictionary, true);

@@ -148,6 +148,16 @@ internal class HiTrackImportService : IHiTrackImportService
                 return fileName;
             }
 
+            // A file whose import failed keeps the checksum stored before, so it is imported again
+            // once the cause is mended.
+            void KeepStoredCheckSum(HiTrackImportKind kind)
+            {
+                if (storedCheckSums.TryGetValue(kind, out var storedCheckSum))
+                    newCheckSums[kind] = storedCheckSum;
+                else
+                    newCheckSums.Remove(kind);
+            }
+
             var pickListsDue = (selection & ~HiTrackImportKind.Patients) != 0;
             var pickListImported = false;
             var good = true;
@@ -196,6 +206,8 @@ internal class HiTrackImportService : IHiTrackImportService
                 pickListImported = true;
                 (var hospitalsImported, hospitals) = _importHospitalsService.ImportHospitals(file, setting, out var settingChanged, messagingService);
                 good &= hospitalsImported;
+                if (!hospitalsImported)
+                    KeepStoredCheckSum(HiTrackImportKind.Hospitals);
                 if (settingChanged && preset != null)
                 {
                     // The default site made by the import is kept, so the next import uses it again.
@@ -214,7 +226,10 @@ internal class HiTrackImportService : IHiTrackImportService
             file = FileToImport(HiTrackImportKind.Patients);
             if (file != null)
             {
-                good &= _importPatientsService.ImportPatients(file, pediatricians, audiologists, nurseryTypes, raceTypes, hospitals, messagingService);
+                var patientsImported = _importPatientsService.ImportPatients(file, pediatricians, audiologists, nurseryTypes, raceTypes, hospitals, messagingService);
+                good &= patientsImported;
+                if (!patientsImported)
+                    KeepStoredCheckSum(HiTrackImportKind.Patients);
             }
 
             _hiTrackConfigurationService.StoreCheckSums(settingId, newCheckSums);
