@@ -507,6 +507,8 @@ public class AppBootstrap
             LoadFileConfigurationService<DockPackageDiscoveryConfiguration>>(FileNameParameters());
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<DeviceCommandExecutionConfiguration>,
             LoadFileConfigurationService<DeviceCommandExecutionConfiguration>>(FileNameParameters());
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>,
+            LoadFileConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>>(FileNameParameters());
 
         AsagDeviceSynchronizationSettings? deviceSynchronizationSettings = null;
         // Each diag flag that forces device synchronization behaviour builds a fixed settings

@@ -69,6 +69,9 @@ public sealed class DataExchangeFixture : IDisposable
         QuareVel.Device.Communication.DependencyRegistrationDeviceCommunication.RegisterServices(typeManagementService);
         QuareVel.JALROVEX.Services.DependencyRegistrationAsagServices.RegisterServices(typeManagementService);
         QuareVel.JALROVEX.Services.DependencyRegistrationAsagServices.RegisterAnnaServices(typeManagementService);
+        QuareVel.Algo3i.DependencyRegistrationAlgo3IServices.Register(typeManagementService);
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>,
+            LoadFileConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>>(FileNameParameters());
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>,
             LoadFileConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>>(FileNameParameters());
         // 024's registration line: TryRegisterTypeAsSingleton<IProvideDeviceDiscoveryService, DeviceDiscoveryService>() for its internal service.
