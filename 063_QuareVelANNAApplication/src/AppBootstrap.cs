@@ -493,13 +493,13 @@ public class AppBootstrap
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<SolronorDataExchangePluginOptions>,
             LoadFileConfigurationService<SolronorDataExchangePluginOptions>>(FileNameParameters());
 
+        DependencyRegistrationAlgo3IServices.Register(typeManagementService);
         DependencyRegistrationsAsagKernel.RegisterServices(typeManagementService);
         DependencyRegistrationsAsagCommunication.RegisterServices(typeManagementService);
         DependencyRegistrationAsagDeviceServices.RegisterServices(typeManagementService);
         DependencyRegistrationAsagServices.RegisterServices(typeManagementService);
         DependencyRegistrationAsagDockingStation.RegisterServices(typeManagementService);
         DependencyRegistrationAsagServices.RegisterAnnaServices(typeManagementService);
-        DependencyRegistrationAlgo3IServices.Register(typeManagementService);
         DependencyRegistrationAsagUserInterface.RegisterServices(typeManagementService);
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<FirmwareDiscoveryConfiguration>,
             LoadFileConfigurationService<FirmwareDiscoveryConfiguration>>(FileNameParameters());

@@ -90,6 +90,7 @@ public sealed class DeviceDataFixture : IDisposable
         DependencyRegistrationDataExchangeServices.RegisterServices(typeManagementService);
         DependencyRegistrationDataExchangeDatabase.Register(typeManagementService);
 
+        QuareVel.Algo3i.DependencyRegistrationAlgo3IServices.Register(typeManagementService);
         DependencyRegistrationsAsagKernel.RegisterServices(typeManagementService);
         DependencyRegistrationsAsagCommunication.RegisterServices(typeManagementService);
         DependencyRegistrationAsagDeviceServices.RegisterServices(typeManagementService);
@@ -117,6 +118,7 @@ public sealed class DeviceDataFixture : IDisposable
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
             LoadFileConfigurationService<QDockSynchronizationConfiguration>>(FileNameParameters());
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
+        QuareVel.TestViewer.Services.DependencyRegistrationIxsaRiaServices.Register(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
 
         var device = new JalrovexDevice(0x04036001, 0x41, "FT00D4", "Screener");

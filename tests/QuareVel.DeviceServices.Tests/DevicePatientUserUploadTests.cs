@@ -3,8 +3,11 @@ using QuareVel.ApplicationManagement.Model;
 using QuareVel.DeviceConfigurationSynchronization.Services;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.InstrumentManagement.Contracts.Model;
+using QuareVel.InstrumentManagement.Contracts.Services;
+using QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset.Dpoae;
 using QuareVel.JALROVEX.DeviceServices.Contracts.ConfigurationManagement;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae;
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 using QuareVel.JALROVEX.Model.FlashDataRecords.UserManagement;
@@ -13,6 +16,7 @@ using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
 using QuareVel.PatientManagement.Contracts.Services.WorkLists;
+using QuareVel.Serialization.Contracts.Services;
 
 namespace QuareVel.DeviceServices.Tests;
 
@@ -51,6 +55,14 @@ public sealed class DevicePatientUserUploadTests
         var reader = fixture.Get<IFlashDataReaderService>();
         Assert.Contains(reader.Get<UserFlashRecord>(flashData!), u => u.LoginName == "Admin");
         Assert.NotEmpty(reader.Get<Type1077AbrScreeningPreset>(flashData!));
+        // Each seeded DPOAE preset opens with a minimum level that the DPOAE screen offers (Off), which the device gets as -30.
+        var dpoaePresets = (await fixture.Get<ILoadInstrumentMeasurementPresetListService>().LoadAsync(CancellationToken.None)).Where(p => p.PresetTypeId == Signatures.InstrumentMeasurementPresetDpoae).ToList();
+        Assert.Equal(5, dpoaePresets.Count);
+        Assert.All(dpoaePresets, p => Assert.Equal(MinLevelValues.Off,
+            fixture.Get<IEntityDeserializationProviderService<string>>().Deserialize<QScreenDpoaePresetConfigurationSetting>(p.ConfigurationBlob).MinLevel));
+        var uploadedDpoaePresets = reader.Get<Type1077DpoaeScreeningPreset>(flashData!).ToList();
+        Assert.NotEmpty(uploadedDpoaePresets);
+        Assert.All(uploadedDpoaePresets, p => Assert.All(p.MinimumFrequencyLevels, level => Assert.Equal(-30f, level)));
         // The device has no communication licence: its patient data upload is not allowed.
         Assert.Empty(reader.Get<PatientFlashRecord>(flashData!));
     }

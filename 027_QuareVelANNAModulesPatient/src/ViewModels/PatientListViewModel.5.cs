@@ -152,6 +152,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                     new AudiologyTestInformation
                     {
                         Id = testItemModel.TestId ?? Guid.NewGuid(),
+                        TestDetailId = testItemModel.TestId ?? Guid.Empty,
                         ETestObject = testItemModel.Ear,
                         TestRawData = testItemModel.TestRawData,
                         TestRawDataSerializerId = testItemModel.TestRawDataSerializerId,
