@@ -1,7 +1,9 @@
+using QuareVel.Configuration.Contracts.Services;
 using QuareVel.FacilityManagement.Contracts.Services;
 using QuareVel.FacilityManagement.Model;
 using QuareVel.InstrumentManagement.Contracts.Services;
 using QuareVel.InstrumentManagement.Model;
+using QuareVel.InstrumentManagement.Model.Platform.Algo;
 using QuareVel.LocationManagement.Contracts.Services;
 using QuareVel.LocationManagement.Model;
 using QuareVel.SiteManagement.Contracts.Services;
@@ -109,6 +111,33 @@ public sealed class SiteFacilityInstrumentTests : IDisposable
 
         Assert.True(Get<IDeleteInstrumentService>().DeleteInstrument(instrument.Id).IsOperationSuccessful);
         Assert.Empty(Get<ILoadInstrumentListService>().Load().Entities);
+    }
+
+    [Fact]
+    public async Task ARenamedInstrumentKeepsItsDeviceDataAndTheQrCodeOptionIsStored()
+    {
+        // The instrument as device registration stores it, with the data the device reports.
+        var instrument = new Instrument
+        {
+            Id = Guid.NewGuid(), Name = "Screener 1", Code = "I1", Serial = "123456", DeviceType = 1, FirmwareBuildNumber = 4711,
+            HardwareVersion = "B", LanguagePackName = "EU", LastConnected = new DateTime(2024, 5, 6, 7, 8, 9), LastUpdated = new DateTime(2024, 5, 6)
+        };
+        Assert.True(Get<ISaveInstrumentService>().AddInstrument(instrument).IsOperationSuccessful);
+        var row = Assert.Single(Get<ILoadInstrumentListService>().Load().Entities).Instrument;
+
+        // The device list's save of a renamed row with the QR-code option ticked.
+        var renamed = new Instrument
+        {
+            Id = row.Id, Name = "Ward screener", Serial = row.Serial, Code = row.Code, SiteId = row.SiteId, FirmwareBuildNumber = row.FirmwareBuildNumber,
+            HardwareVersion = row.HardwareVersion, LanguagePackName = row.LanguagePackName, LastConnected = row.LastConnected, LastUpdated = row.LastUpdated, Modified = row.Modified
+        };
+        Assert.True((await Get<ISaveInstrumentService>().UpdateInstrumentAsync(renamed, new List<InstrumentUserAssociation>(), new List<InstrumentFacilityAssociation>(),
+            new AlgoCommonSettings { DisplayQrResultOnDevice = true }, null, CancellationToken.None)).IsOperationSuccessful);
+
+        var saved = Assert.Single(Get<ILoadInstrumentListService>().Load().Entities).Instrument;
+        Assert.Equal(("Ward screener", 4711L, "B", "EU", instrument.LastConnected, instrument.LastUpdated),
+            (saved.Name, saved.FirmwareBuildNumber, saved.HardwareVersion, saved.LanguagePackName, saved.LastConnected, saved.LastUpdated));
+        Assert.True(Get<ILoadConfigurationService<AlgoCommonSettings>>().Load().DisplayQrResultOnDevice);
     }
 
     [Fact]

@@ -775,8 +775,8 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
 
         private async Task<(DtoBusinessEntity operationResult, DateTime? timestamp)> SaveChangesAsync(DeviceListViewItemModel selectedDeviceElement, CancellationToken cancellationToken)
         {
-            // Only identity, naming, site and the Modified value are copied onto the instrument
-            // sent to the service. Associations and shared settings travel as separate arguments.
+            // The row's identity, naming, site, device data and Modified value are copied onto the
+            // instrument sent to the service. Associations and shared settings travel as separate arguments.
             var device = new Instrument
             {
                 Id = selectedDeviceElement.Id,
@@ -784,24 +784,31 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
                 Serial = selectedDeviceElement.Serial,
                 Code = selectedDeviceElement.Code,
                 SiteId = selectedDeviceElement.Site,
+                FirmwareBuildNumber = selectedDeviceElement.FwVersion,
+                HardwareVersion = selectedDeviceElement.HwVersion,
+                LanguagePackName = selectedDeviceElement.Language,
+                LastConnected = selectedDeviceElement.LastSeen,
+                LastUpdated = selectedDeviceElement.LastUpdated,
                 Modified = selectedDeviceElement.Modified
             };
 
             AlgoCommonSettings algoCommonSettings = null;
 
-            // Algo settings go to the service only when one of these four values changed.
+            // Algo settings go to the service only when one of these five values changed.
             // Otherwise null is passed, and this save does not send shared Algo settings.
             if (selectedDeviceElement.PowerTimeoutAlgo.IsChanged ||
                 selectedDeviceElement.DisplayTimeoutAlgo.IsChanged ||
                 selectedDeviceElement.DataDeletionRule.IsChanged ||
-                selectedDeviceElement.MainsFrequencyConfigurationAlgo.IsChanged)
+                selectedDeviceElement.MainsFrequencyConfigurationAlgo.IsChanged ||
+                selectedDeviceElement.SupportShowTestResultAsQrCode.IsChanged)
             {
                 algoCommonSettings = new AlgoCommonSettings
                 {
                     PowerTimeoutMin = selectedDeviceElement.PowerTimeoutAlgo,
                     DisplayTimeoutMin = selectedDeviceElement.DisplayTimeoutAlgo,
                     DataDeletionRule = selectedDeviceElement.DataDeletionRule,
-                    MainsFrequencyConfiguration = selectedDeviceElement.MainsFrequencyConfigurationAlgo
+                    MainsFrequencyConfiguration = selectedDeviceElement.MainsFrequencyConfigurationAlgo,
+                    DisplayQrResultOnDevice = selectedDeviceElement.SupportShowTestResultAsQrCode
                 };
             }
 

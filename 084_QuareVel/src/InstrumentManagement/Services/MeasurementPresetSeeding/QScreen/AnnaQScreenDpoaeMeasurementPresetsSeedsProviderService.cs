@@ -54,7 +54,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Incorporation_To_Target,
                   AutoStop = true,
-                  MinLevel = MinLevelValues._40db,
+                  MinLevel = MinLevelValues.Off,
                   Snr = 9
                }
             ),
@@ -73,7 +73,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Criterion_3_Frequencies_at_3_Levels,
                   AutoStop = false,
-                  MinLevel = MinLevelValues._35db,
+                  MinLevel = MinLevelValues.Off,
                   Snr = 9
                }
             ),
@@ -92,7 +92,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Incorporation_To_Target,
                   AutoStop = true,
-                  MinLevel = MinLevelValues._35db,
+                  MinLevel = MinLevelValues.Off,
                   Snr = 9
                }
             ),
@@ -111,7 +111,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Criterion_3_Frequencies_at_3_Levels,
                   AutoStop = true,
-                  MinLevel = MinLevelValues._40db,
+                  MinLevel = MinLevelValues.Off,
                   Snr = 9
                }
             ),
@@ -130,7 +130,7 @@ namespace QuareVel.InstrumentManagement.Services.MeasurementPresetSeeding.QScree
                   RetestFrequencies = 0,
                   PassCriterion = (short)OutcomePassCriterionValues.Incorporation_To_Target, 
                   AutoStop = false,
-                  MinLevel = MinLevelValues._35db,
+                  MinLevel = MinLevelValues.Off,
                   Snr = 9
                }
             )

@@ -9,8 +9,6 @@ namespace QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset
         Zero  =  1,
         Minus5 = 2,
         Minus10 =  3,
-        Minus15 =  4,
-        _35db  =  5,
-        _40db  =  6
+        Minus15 =  4
     }
 }
