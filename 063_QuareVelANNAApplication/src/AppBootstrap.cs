@@ -20,6 +20,7 @@ using PATH.DataExchange.XML;
 using QuareVel.AdoNetCore;
 using QuareVel.AdoNetCore.SqlServer;
 using QuareVel.AdoNetCore.VistaDb;
+using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.ANNA.Application.MessageHub;
 using QuareVel.ANNA.Application.Resources;
 using QuareVel.ANNA.Application.SplashscreenExecution;
@@ -507,8 +508,8 @@ public class AppBootstrap
             LoadFileConfigurationService<DockPackageDiscoveryConfiguration>>(FileNameParameters());
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<DeviceCommandExecutionConfiguration>,
             LoadFileConfigurationService<DeviceCommandExecutionConfiguration>>(FileNameParameters());
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>,
-            LoadFileConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>>(FileNameParameters());
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<Algo3IConfigurationSetting>,
+            LoadFileConfigurationService<Algo3IConfigurationSetting>>(FileNameParameters());
 
         AsagDeviceSynchronizationSettings? deviceSynchronizationSettings = null;
         // Each diag flag that forces device synchronization behaviour builds a fixed settings
