@@ -70,6 +70,9 @@ public sealed class DeviceDataFixture : IDisposable
 
     public JalrovexDevice Device { get; }
 
+    /// <summary>The build below which the next firmware package written is an urgent update.</summary>
+    public uint? FirmwareUrgentBelow { get; set; }
+
     public T Get<T>() => Resolver.Resolve<T>();
 
     public static DeviceDataFixture Create(AsagDeviceSynchronizationSettings? diagnosticSettings = null)
@@ -118,6 +121,13 @@ public sealed class DeviceDataFixture : IDisposable
             LoadFileConfigurationService<QDockSynchronizationConfiguration>>(FileNameParameters());
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
+        // 024's registration line for its internal device discovery service, which synchronization pauses and resumes.
+        typeof(ITypeRegistrationService).GetMethod(nameof(ITypeRegistrationService.TryRegisterTypeAsSingleton))!
+            .MakeGenericMethod(typeof(QuareVel.Device.Communication.Contracts.Discovery.IProvideDeviceDiscoveryService),
+                typeof(QuareVel.ANNA.Modules.DeviceSynchronization.DependencyRegistrationUiDeviceSynchronization).Assembly.GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
+            .Invoke(typeManagementService, new object?[] { null, null });
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>,
+            LoadFileConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>>(FileNameParameters());
 
         var device = new JalrovexDevice(0x04036001, 0x41, "FT00D4", "Screener");
         // The container itself is the resolver, so that disposing it ends the singletons too.
@@ -172,7 +182,7 @@ public sealed class DeviceDataFixture : IDisposable
         File.WriteAllText(Path.Combine(Folder, "AppConfig.json"), configuration.ToString());
         var firmware = new FirmwareType
         {
-            InstrumentType = Get<IProvideAsagInstrumentTypeService>().Get((int)DeviceType.QScreen).ToString(), Version = "1.0", BuildNumber = build.ToString(),
+            InstrumentType = Get<IProvideAsagInstrumentTypeService>().Get((int)DeviceType.QScreen).ToString(), Version = "1.0", BuildNumber = build.ToString(), UrgentBelow = FirmwareUrgentBelow?.ToString(),
             Date = new DateTime(2024, 5, 6), LanguagePack = new LanguagePackType { ID = "EU", LanguageCode = new[] { "en" } }, Image = Convert.ToBase64String(image),
         };
         firmware.CheckSum = Get<IProvideMd5HashComputationService>().GetMd5Hash(firmware.Image);

@@ -295,9 +295,7 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
                             _runningTask = Task.Run(() => _asagDeviceSynchronizationService?.SynchronizeAsync(context, _cancellationTokenSource.Token));
 
                             // The cast works only because this branch assigns a
-                            // Task<DtoBusinessEntity> to _runningTask. If the service returns
-                            // null, Task.Run yields a null result and result.IsOperationSuccessful
-                            // throws.
+                            // Task<DtoBusinessEntity> to _runningTask.
                             var result = await (Task<DtoBusinessEntity>) _runningTask;
 
                             if (result.IsOperationSuccessful == true)

@@ -60,7 +60,7 @@ internal partial class JalrovexDeviceSynchronizationService
             {
                 ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.RunningUrgentFirmwareUpdate);
                 if (!await TryPerformFirmwareUpdateAsync(asagSynchronizationContext, asagDevice, deviceStorage, cancellationToken))
-                    return null;
+                    return Fail(messageContainerId, synchronizationSummaryData);
             }
 
             ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.InitializingCommunication);
@@ -101,7 +101,7 @@ internal partial class JalrovexDeviceSynchronizationService
             {
                 ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.RunningFirmwareUpdate);
                 if (!await TryPerformFirmwareUpdateAsync(asagSynchronizationContext, asagDevice, deviceStorage, cancellationToken))
-                    return null;
+                    return Fail(messageContainerId, synchronizationSummaryData);
             }
 
             if (await IsDockingStationUpdateRequiredAsync(asagSynchronizationContext, cancellationToken))
