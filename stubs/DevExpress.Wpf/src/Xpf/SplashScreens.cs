@@ -1,5 +1,7 @@
-// Plain stand-in for DevExpress (WPF splash screens): shows a splash window with its view model as data context, on the calling thread.
+// Plain stand-in for DevExpress (WPF splash screens): shows a splash window with its view model as data context. Each splash runs on a UI thread of its own, as in the library, so it never becomes the application's main window.
+using System.Runtime.ExceptionServices;
 using System.Windows;
+using System.Windows.Threading;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.UI;
 
@@ -20,16 +22,11 @@ public class SplashScreenManager
 
     public static SplashScreenManager Create(Func<Window> createWindow, DXSplashScreenViewModel viewModel) => new(createWindow, viewModel);
 
-    public void Show()
-    {
-        _window ??= _createWindow();
-        _window.DataContext = ViewModel;
-        _window.Show();
-    }
+    public void Show() => _window ??= SplashScreenThread.Show(_createWindow, ViewModel);
 
     public void Close(bool useFadeEffect = true)
     {
-        _window?.Close();
+        SplashScreenThread.Close(_window);
         _window = null;
     }
 }
@@ -55,16 +52,61 @@ public class DXSplashScreenService : ViewServiceBase, ISplashScreenService
             return;
         }
 
-        _window = (Window)Activator.CreateInstance(SplashScreenType);
-        _window.DataContext = _viewModel;
-        _window.Show();
+        var splashScreenType = SplashScreenType;
+        _window = SplashScreenThread.Show(() => (Window)Activator.CreateInstance(splashScreenType), _viewModel);
     }
 
     public void HideSplashScreen()
     {
-        _window?.Close();
+        SplashScreenThread.Close(_window);
         _window = null;
     }
 
     public void SetSplashScreenState(object? state) => State = state;
+}
+
+/// <summary>A splash window on a new UI thread, whose dispatcher ends when the window has closed.</summary>
+internal static class SplashScreenThread
+{
+    public static Window Show(Func<Window> createWindow, object dataContext)
+    {
+        Window? shownWindow = null;
+        Exception? failure = null;
+        using var shown = new ManualResetEventSlim();
+        var thread = new Thread(() =>
+        {
+            try
+            {
+                var window = createWindow();
+                window.DataContext = dataContext;
+                window.Closed += (_, _) => window.Dispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
+                window.Show();
+                shownWindow = window;
+            }
+            catch (Exception exception)
+            {
+                failure = exception;
+            }
+            finally
+            {
+                shown.Set();
+            }
+
+            if (failure is null)
+            {
+                Dispatcher.Run();
+            }
+        }) { IsBackground = true };
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        shown.Wait();
+        if (failure is not null)
+        {
+            ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        return shownWindow!;
+    }
+
+    public static void Close(Window? window) => window?.Dispatcher.BeginInvoke(new Action(window.Close));
 }
