@@ -1179,13 +1179,15 @@ public class AppBootstrap
                     applicationInitializationOptions.SystemLanguageCode;
             }
 
-            // Only a GUID is accepted here, and a DataLinking name falls back to the factory
-            // default. The registration in RegisterDependencies, by contrast, also resolves names
-            // through _dataLinkingNameDictionary.
             if (!string.IsNullOrWhiteSpace(applicationInitializationOptions?.DataLinkingId) &&
                 Guid.TryParse(applicationInitializationOptions.DataLinkingId, out var dataLinkingId))
             {
                 applicationInitializationConfiguration.TrackingSystemId = dataLinkingId;
+            }
+            else if (!string.IsNullOrWhiteSpace(applicationInitializationOptions?.DataLinkingId) &&
+                     _dataLinkingNameDictionary.TryGetValue(applicationInitializationOptions.DataLinkingId, out var foundDataLinking))
+            {
+                applicationInitializationConfiguration.TrackingSystemId = foundDataLinking;
             }
             else
             {
@@ -1538,8 +1540,8 @@ public class AppBootstrap
     {
         return applicationSystem switch
         {
-            ApplicationSystem.AlgoLink => ApplicationSystemSplashScreen.AlgoLink,
-            ApplicationSystem.QLink => ApplicationSystemSplashScreen.QLink,
+            ApplicationSystem.AlgoLink => ApplicationSystemSplashScreen.Zalrorio,
+            ApplicationSystem.QLink => ApplicationSystemSplashScreen.QuareVel,
             _ => ApplicationSystemSplashScreen.QuareVel
         };
     }
