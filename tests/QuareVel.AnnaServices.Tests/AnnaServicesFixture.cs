@@ -49,6 +49,8 @@ public sealed class AnnaServicesFixture : IDisposable
         var folder = Path.Combine(Path.GetTempPath(), "QuareVel.AnnaServices.Tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.AnnaServices.Tests.log");
+        // The tracking system's CSV exchange (092), which holds its init seeding, before the ANNA services as in the bootstrap.
+        QuareVel.DataExchange.HiTrack.Csv.DependencyRegistrationDataExchangeHiTrackServices.Register(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
 
         // The init run: the tracking system of the option, and the audit trail off.

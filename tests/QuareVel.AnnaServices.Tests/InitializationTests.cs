@@ -14,9 +14,11 @@ using QuareVel.PatientManagement.Model;
 using QuareVel.PatientManagement.Model.FieldConfigurations;
 using QuareVel.ProfileManagement.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services.ProfileAccessPermissions;
+using QuareVel.RiskIndicatorManagement.Contracts.Services;
 using QuareVel.Serialization.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserManagement.Contracts.Services;
+using QuareVel.UserManagement.Contracts.Services.Authentication;
 using Xunit;
 
 namespace QuareVel.AnnaServices.Tests;
@@ -38,7 +40,7 @@ public sealed class InitializationTests
         Assert.Equal(CurrentTrackingSystemState.TrackingSystemChanged, initialization.GetCurrentTrackingSystemState(
             new ApplicationInitializationConfiguration { TrackingSystemId = Signatures.TrackingSystemHiTrack }));
         var users = fixture.Get<ILoadUserListService>().Load(true).ToDictionary(u => u.Id);
-        Assert.Equal("Admin", users[Signatures.AdministratorUserId].LoginName);
+        Assert.Equal("User_Admin_LoginName", users[Signatures.AdministratorUserId].LoginName);
         Assert.Equal(Signatures.StandardUserProfileId, users[Signatures.StandardUserId].ProfileId);
         var permissions = fixture.Get<ILoadProfileAccessPermissionAssociationListService>();
         Assert.Contains(permissions.Load(Signatures.AdministrativeProfileId), a => a.AccessPermissionId == JobManagementPermissions.RunMaintenanceJobs);
@@ -56,6 +58,24 @@ public sealed class InitializationTests
         Assert.All(presets, p => Assert.Equal((int)DeviceType.QScreen, p.DeviceType));
         Assert.Equal(new[] { Signatures.InstrumentMeasurementPresetAbr, Signatures.InstrumentMeasurementPresetAssr, Signatures.InstrumentMeasurementPresetAeps, Signatures.InstrumentMeasurementPresetDpoae }.OrderBy(g => g),
             presets.Where(p => p.IsActive).Select(p => p.PresetTypeId).Distinct().OrderBy(g => g));
+    }
+
+    [Fact]
+    public async Task HiTrackInitSeedsNamedProfilesAndRiskIndicatorsWithItsCodesAndTheAdministratorsSessionReloads()
+    {
+        using var fixture = AnnaServicesFixture.Create(Signatures.TrackingSystemHiTrack);
+
+        await fixture.InitializeAsync(Signatures.TrackingSystemHiTrack);
+
+        Assert.All(fixture.Get<ILoadProfileListService>().Load(), p => Assert.False(string.IsNullOrWhiteSpace(p.Name)));
+        var risks = fixture.Get<ILoadRiskIndicatorListService>().Load(true).ToList();
+        Assert.All(risks, r => Assert.False(string.IsNullOrWhiteSpace(r.NameTranslations["en"])));
+        Assert.Equal(new[] { "AP", "BW", "CF", "CHEM", "CI", "FX", "HL", "HY", "ME", "MV", "ND", "NN5L", "OD", "RCAREGC", "RHEADT", "RILLNICU", "RNEONATI", "ROMEFF", "RSYNPHL" },
+            risks.Select(r => r.RiskIndicator.Code).OrderBy(c => c, StringComparer.Ordinal));
+        // The seeded administrator logs in; the session's profile reloads by its name.
+        var (_, information) = fixture.Get<IAuthenticateUserService>().LoginUser("User_Admin_LoginName", "1234");
+        fixture.Get<ISetupUserManagementSystemInformationService>().SetupAuthenticationUserInformation(information!);
+        Assert.True(fixture.Get<IReloadAuthenticationInformationService>().Reload().IsOperationSuccessful);
     }
 
     [Fact]

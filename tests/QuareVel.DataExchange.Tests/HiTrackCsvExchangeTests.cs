@@ -1,3 +1,4 @@
+using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.DataExchange.HiTrack.Csv.Contracts.Model;
 using QuareVel.DataExchange.HiTrack.Csv.Contracts.Services.Import;
 using QuareVel.DataExchange.HiTrack.Csv.Model;
@@ -24,20 +25,10 @@ public sealed class HiTrackCsvExchangeTests : IDisposable
 
     public void Dispose() => _fixture.Dispose();
 
-    // The risk indicators with the tracking system's codes, added as the risk indicator screen adds them (the
-    // tracking system's own seeds have no names here, as their resources are empty placeholders).
-    private void AddTrackingSystemRiskIndicators()
-    {
-        foreach (var code in new[] { "FX", "BW", "ME", "OD", "HY", "CI", "CF", "MV", "AP", "RILLNICU", "RCAREGC", "RHEADT", "ROMEFF", "RSYNPHL", "RNEONATI", "HL", "NN5L", "ND", "CHEM" })
-        {
-            Assert.True(_fixture.Get<ISaveDtoRiskIndicatorTranslationsService>().AddRiskIndicator(new DtoRiskIndicatorTranslations
-            {
-                RiskIndicator = new RiskIndicator { Id = Guid.NewGuid(), Code = code, IsActive = true, NameLanguageId = $"{Guid.NewGuid()}", DescriptionLanguageId = $"{Guid.NewGuid()}" },
-                NameTranslations = new Dictionary<string, string> { ["en"] = code },
-                DescriptionTranslations = new Dictionary<string, string> { ["en"] = code },
-            }).Item1);
-        }
-    }
+    // The risk indicators with the tracking system's codes, seeded as its init seeds them.
+    private void AddTrackingSystemRiskIndicators() =>
+        _fixture.Get<IRunInitializeSeedDataService>().RunSeedDataAsync(ServiceSignature.RiskIndicatorDataSeedingService,
+            HiTrackSignatures.RiskIndicatorsHiTrackJcih2017, CancellationToken.None).GetAwaiter().GetResult();
 
     private string ImportFolder(params (string Kind, string Lines)[] files)
     {

@@ -49,7 +49,7 @@ public sealed class DevicePatientUserUploadTests
         Assert.True(success);
         Assert.True(fixture.Get<ILoadFlashDataService>().TryLoad(fixture.Device.Flash.ToArray(), false, out var flashData));
         var reader = fixture.Get<IFlashDataReaderService>();
-        Assert.Contains(reader.Get<UserFlashRecord>(flashData!), u => u.LoginName == "Admin");
+        Assert.Contains(reader.Get<UserFlashRecord>(flashData!), u => u.LoginName == "User_Admin_LoginName");
         Assert.NotEmpty(reader.Get<Type1077AbrScreeningPreset>(flashData!));
         // The device has no communication licence: its patient data upload is not allowed.
         Assert.Empty(reader.Get<PatientFlashRecord>(flashData!));

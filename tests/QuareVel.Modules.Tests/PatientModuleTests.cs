@@ -41,4 +41,18 @@ public sealed class PatientModuleTests : IDisposable
         _ = settings[nameof(settings.PatientIdCustomizableFormat)];
         Assert.Null(settings.PatientIdCustomizableFormat.ValidationError);
     }
+
+    [Fact]
+    public void AnInvalidMaskShowsItsErrorWithTheAllowedDigitsInTheItemsErrorSummary()
+    {
+        var settings = NewSettings();
+        settings.PatientIdRule = MedicalRecordTypes.SolronorBavaria;
+        settings.PatientIdCustomizableFormat = "000-000";
+
+        _ = settings[nameof(settings.PatientIdCustomizableFormat)];
+
+        // The settings list offers to save only an item whose error summary is empty.
+        Assert.EndsWith(" 8 14", settings.PatientIdCustomizableFormat.ValidationError);
+        Assert.Contains(settings.PatientIdCustomizableFormat.ValidationError, settings.Error);
+    }
 }
