@@ -27,7 +27,7 @@ public sealed class ResourceTextTests
             Type?[] types;
             try { types = Assembly.LoadFrom(file).GetTypes(); }
             catch (ReflectionTypeLoadException e) { types = e.Types; }
-            foreach (var type in types.Where(t => t?.GetProperty("ResourceManager", Static)?.PropertyType == typeof(ResourceManager)))
+            foreach (var type in types.Where(IsResourceClass))
             {
                 classes++;
                 empty.AddRange(type!.GetProperties(Static).Where(p => p.PropertyType == typeof(string) && string.IsNullOrEmpty((string?)p.GetValue(null)))
@@ -37,5 +37,12 @@ public sealed class ResourceTextTests
 
         Assert.True(classes > 70, $"{classes} resource classes found");
         Assert.Empty(empty);
+
+        // A WPF type's base class does not load under Mono; such a type is no resource class.
+        static bool IsResourceClass(Type? type)
+        {
+            try { return type?.GetProperty("ResourceManager", Static)?.PropertyType == typeof(ResourceManager); }
+            catch (TypeLoadException) { return false; }
+        }
     }
 }
