@@ -501,6 +501,9 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
                 return;
 
             _settingStringBuilderService[ConnectionStringKey.Signature] = FtdiUsbConnectionStringParameter.FtdiTypeSignature;
+            // Device discovery tells the device kinds apart by these two: VID in the high word, PID in the low word.
+            _settingStringBuilderService[FtdiUsbConnectionStringParameter.UsbVidPid] = $"0x{deviceInfoNode.ID:X8}";
+            _settingStringBuilderService[FtdiUsbConnectionStringParameter.EpromDescription] = deviceInfoNode.Description ?? string.Empty;
 
             string portName;
             string portDescription;
