@@ -134,7 +134,7 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement
 		/// <summary>
 		///		type of the test done
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.UInt8)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumber.RecordIdentifier, DataExchangeDataType = DataExchangeDataType.UInt16)]
 		public virtual FlashDataRecordIdentifier TestTypeCode
 		{
 			// Bound to the RecordIdentifier field, so the test type is read from the record's own

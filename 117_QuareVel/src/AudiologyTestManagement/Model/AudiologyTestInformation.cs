@@ -1,4 +1,5 @@
 using System;
+using QuareVel.PatientManagement.Contracts.Model;
 
 namespace QuareVel.AudiologyTestManagement.Model
 {
@@ -6,7 +7,7 @@ namespace QuareVel.AudiologyTestManagement.Model
     /// One performed audiology test; the test kind is given by its signature, the results by its detail record.
     /// Test type, test object and ear results hold the values of the enums in <see cref="Enums"/>.
     /// </summary>
-    public class AudiologyTestInformation
+    public class AudiologyTestInformation : IProvidePatientReference
     {
         public virtual Guid Id { get; set; }
 

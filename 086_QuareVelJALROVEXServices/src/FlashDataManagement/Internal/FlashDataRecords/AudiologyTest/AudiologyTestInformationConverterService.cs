@@ -139,6 +139,9 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 TestRawDataSerializerConfigurationId = null
             };
 
+            // The record's id is the test's id, under which the store and the comments find it.
+            test.TestDetailId = test.Id;
+
             // A preset name is preferred over the plain test name unless it is blank or
             // whitespace.
             var testName = string.IsNullOrWhiteSpace(testFlashRecord.TestPresetName) ? testFlashRecord.TestName : testFlashRecord.TestPresetName;

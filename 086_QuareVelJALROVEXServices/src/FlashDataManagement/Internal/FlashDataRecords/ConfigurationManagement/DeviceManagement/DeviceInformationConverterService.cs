@@ -121,8 +121,8 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             }
 
             // Serial and HardwareVersion go through interpolation, so a null source becomes an
-            // empty string rather than null. BusyHeartBeatsInMs takes the seconds value unscaled,
-            // so 5 stays 5. Encryption counts as enabled only when the mode is exactly 1; null or
+            // empty string rather than null. The busy period comes in seconds and is kept in
+            // milliseconds. Encryption counts as enabled only when the mode is exactly 1; null or
             // any other value gives false.
             var asagDevice = new AsagDevice
                              {
@@ -135,7 +135,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                                  BusyHeartBeatsInMs =
                                      deviceInformationFlashRecord.BusyHeartBeatInSeconds == null
                                          ? (int?)null
-                                         : (int)deviceInformationFlashRecord.BusyHeartBeatInSeconds,
+                                         : (int)deviceInformationFlashRecord.BusyHeartBeatInSeconds * 1000,
                                  IsEncryptionEnabled = (deviceInformationFlashRecord.EncryptionMode == null
                                                             ? (int?)null
                                                             : (int)deviceInformationFlashRecord.EncryptionMode) == 1,
@@ -289,6 +289,11 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             asagDevice.SupportsLocalFieldConfiguration = deviceConfigurationCapabilities.SupportsLocalFieldConfiguration;
             asagDevice.SupportsTrackingFieldConfiguration =
                 deviceConfigurationCapabilities.SupportsTrackingFieldConfiguration;
+            // The record doesn't carry the supported patient types: a device type holds the patients
+            // whose fields it can be configured for, locally managed and tracking system ones.
+            asagDevice.SupportedPatientType =
+                (deviceConfigurationCapabilities.SupportsLocalFieldConfiguration ? DeviceSupportedPatientType.ManagedLocally : 0)
+                | (deviceConfigurationCapabilities.SupportsTrackingFieldConfiguration ? DeviceSupportedPatientType.ManagedByTrackingSystem : 0);
             asagDevice.SupportsWorkListConcept = deviceConfigurationCapabilities.SupportsWorkListConcept;
             asagDevice.SupportsUserLock = deviceConfigurationCapabilities.SupportsUserLock;
             asagDevice.SupportsUserUnlock = deviceConfigurationCapabilities.SupportsUserUnlock;
