@@ -325,16 +325,20 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                 bool handleRetransmission = false;
 
                 // While Write runs, the state can be changed from another thread, for example by
-                // the watchdog timeout handler. Only if it is still SendingOut does
-                // the command move on to waiting for an answer.
-                if (_currentDeviceCommandState == DeviceCommandState.SendingOut)
-                    SetDeviceCommandState(DeviceCommandState.SentOut);
-                else if (_currentDeviceCommandState == DeviceCommandState.CommunicationChannelIsNotAvailable)
+                // the watchdog timeout handler or an answer. Only if it is still SendingOut does
+                // the command move on to waiting for an answer; check and write are one step
+                // under the lock, so an answer arriving in between is not overwritten.
+                lock (_deviceCommandStateLocker)
                 {
-                    _logger.Debug($"{_logPrefix} A timeout occurred while sending out data");
-                    
-                    // A timeout has occurred while sending out data.
-                    handleRetransmission = true;
+                    if (_currentDeviceCommandState == DeviceCommandState.SendingOut)
+                        SetDeviceCommandState(DeviceCommandState.SentOut);
+                    else if (_currentDeviceCommandState == DeviceCommandState.CommunicationChannelIsNotAvailable)
+                    {
+                        _logger.Debug($"{_logPrefix} A timeout occurred while sending out data");
+
+                        // A timeout has occurred while sending out data.
+                        handleRetransmission = true;
+                    }
                 }
 
                 if (handleRetransmission)
