@@ -26,7 +26,7 @@ internal class DockPackageLoadingService : ILoadDockPackageService
     #region Fields
 
     private const string QDockSoftwareSchemaResourceFile = "QuareVel.ASAG.DockServices.Model.QDockSoftware.xsd";
-    private const string XmlNamespace = "http://devices.vendor.example/QDockSoftware";
+    private const string XmlNamespace = "http://devices.lorrotia.de/QDockSoftware";
 
     private readonly ILogger _logger;
     private readonly IProvideZipArchiveService _zipArchiveService;

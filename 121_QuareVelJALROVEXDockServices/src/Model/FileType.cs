@@ -7,7 +7,7 @@ namespace QuareVel.JALROVEX.DockServices.Model;
 /// <remarks/>
 [Serializable]
 [GeneratedCode("xsd", "4.8.3928.0")]
-[XmlType(Namespace="http://devices.vendor.example/QDockSoftware")]
+[XmlType(Namespace="http://devices.lorrotia.de/QDockSoftware")]
 public enum FileType {
     /// <remarks/>
     BridgeWare,
