@@ -71,17 +71,27 @@ internal partial class JalrovexDeviceSynchronizationService
             asagDevice = deviceInformation;
             synchronizationSummaryData.AsagDevice = asagDevice;
 
-            ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.DownloadingData);
-            var (isDownloaded, downloadedData, downloadedFlashData) =
-                await _jalrovexPatientDataDownloadService.TryDownloadAllPatientsAsync(communicationChannel, asagDevice, messageContainerId, cancellationToken);
-            synchronizationSummaryData.DownloadedFlashData = downloadedFlashData;
-            if (!isDownloaded || downloadedData == null)
-                return Fail(messageContainerId, synchronizationSummaryData);
+            // Patients and tests come down only from a device with communication licence; without
+            // it the configuration is still uploaded (the upload leaves out the work-list patients).
+            var storedPatientIds = Enumerable.Empty<Guid>();
+            var license = await _deviceLicenseInformationService.GetLicenseAsync(communicationChannel, cancellationToken);
+            if (license?.HasCommunicationLicense == true)
+            {
+                ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.DownloadingData);
+                var (isDownloaded, downloadedData, downloadedFlashData) =
+                    await _jalrovexPatientDataDownloadService.TryDownloadAllPatientsAsync(communicationChannel, asagDevice, messageContainerId, cancellationToken);
+                synchronizationSummaryData.DownloadedFlashData = downloadedFlashData;
+                if (!isDownloaded || downloadedData == null)
+                    return Fail(messageContainerId, synchronizationSummaryData);
 
-            ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.IntegratingData);
-            var storeResult = await _storeDataExchangeResultSetService.StoreAsync(asagDevice, downloadedData, messageContainerId, cancellationToken);
-            if (!storeResult.IsOperationSuccessful)
-                return Fail(messageContainerId, synchronizationSummaryData);
+                ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.IntegratingData);
+                var storeResult = await _storeDataExchangeResultSetService.StoreAsync(asagDevice, downloadedData, messageContainerId, cancellationToken);
+                if (!storeResult.IsOperationSuccessful)
+                    return Fail(messageContainerId, synchronizationSummaryData);
+                storedPatientIds = storeResult.Entities ?? storedPatientIds;
+            }
+            else
+                synchronizationMessages.Add(JalrovexDeviceDataSynchronizationCategory.NoCommunicationLicense);
 
             ReportProgress(asagSynchronizationContext, AsagDeviceSynchronizationProgressStep.SendingConfigurationData);
             var instrumentRegistration = (await _loadInstrumentService.LoadByFilterAsync(new DtoInstrumentLoadFilter { Serial = asagDevice.Serial }, cancellationToken))
@@ -92,7 +102,7 @@ internal partial class JalrovexDeviceSynchronizationService
             if (!configuration.IsOperationSuccessful || configuration.Entity == null)
                 return Fail(messageContainerId, synchronizationSummaryData);
             var (isUploaded, uploadedData) = await _jalrovexUploadConfigurationService.TryUploadConfigurationDataAsync(communicationChannel,
-                configuration.Entity, asagDevice, storeResult.Entities ?? Enumerable.Empty<Guid>(), messageContainerId, cancellationToken);
+                configuration.Entity, asagDevice, storedPatientIds, messageContainerId, cancellationToken);
             synchronizationSummaryData.ConfigurationFlashData = uploadedData;
             if (!isUploaded)
                 return Fail(messageContainerId, synchronizationSummaryData);

@@ -75,6 +75,7 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
     private readonly IMessagingContainerManagerService _messagingContainerManager;
     private readonly IProvideDeviceFirmwareService _deviceFirmwareProviderService;
     private readonly IProvideDeviceDiscoveryService _deviceDiscoveryService;
+    private readonly IQueryDeviceLicenseService _deviceLicenseInformationService;
     private readonly IDisplayDeviceMessageService _displayDeviceMessageService;
     private readonly ICloseDeviceMessageWindowService _deviceMessageWindowCloseService;
     private readonly IWatchdogFactoryService _watchDogFactoryService;
@@ -172,6 +173,8 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
             deviceFirmwareProviderService ?? throw new ArgumentNullException(nameof(deviceFirmwareProviderService));
         _deviceDiscoveryService =
             deviceDiscoveryService ?? throw new ArgumentNullException(nameof(deviceDiscoveryService));
+        _deviceLicenseInformationService =
+            deviceLicenseInformationService ?? throw new ArgumentNullException(nameof(deviceLicenseInformationService));
         _displayDeviceMessageService =
             displayDeviceMessageService ?? throw new ArgumentNullException(nameof(displayDeviceMessageService));
         _deviceMessageWindowCloseService =
@@ -185,8 +188,8 @@ internal partial class JalrovexDeviceSynchronizationService : ISynchronizationAs
             ?? throw new ArgumentNullException(nameof(loadTrackingSystemConfigurationService));
 
         // Created last, after every dependency has passed its null check, so a constructor failure
-        // never leaves a half-built logger behind. Several parameters, such as the license and
-        // synchronization settings services, are accepted but not stored.
+        // never leaves a half-built logger behind. The synchronization settings service is
+        // accepted but not stored.
         _logger = logFactoryService.Create(Constants.LoggerName);
     }
 
