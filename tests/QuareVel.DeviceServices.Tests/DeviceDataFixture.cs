@@ -2,7 +2,11 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 using FTD2XX_NET;
 using Newtonsoft.Json.Linq;
+using QuareVel.ANNA.Modules.DeviceSynchronization;
+using QuareVel.ANNA.Modules.DeviceSynchronization.Model;
 using QuareVel.ApplicationManagement.Contracts.Services;
+using QuareVel.Device.Communication.Contracts.Discovery;
+using QuareVel.InstrumentManagement.Model.Platform.Algo;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Discovery;
 using QuareVel.Device.Communication.Model;
@@ -72,7 +76,7 @@ public sealed class DeviceDataFixture : IDisposable
 
     public T Get<T>() => Resolver.Resolve<T>();
 
-    public static DeviceDataFixture Create(AsagDeviceSynchronizationSettings? diagnosticSettings = null)
+    public static DeviceDataFixture Create(AsagDeviceSynchronizationSettings? diagnosticSettings = null, bool forceDockingStationUpdate = false)
     {
         var folder = DeviceContainer.CreateFolder();
         TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
@@ -114,10 +118,36 @@ public sealed class DeviceDataFixture : IDisposable
                 new[] { TypeRegistrationParameter.Create("configuration", diagnosticSettings) });
         }
 
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
-            LoadFileConfigurationService<QDockSynchronizationConfiguration>>(FileNameParameters());
+        if (!forceDockingStationUpdate)
+        {
+            typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
+                LoadFileConfigurationService<QDockSynchronizationConfiguration>>(FileNameParameters());
+        }
+        else
+        {
+            // As the diag verb's DockingStationUpdate switch registers the docking station settings.
+            typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
+                LoadFixedValuesConfigurationService<QDockSynchronizationConfiguration>>(new[]
+            {
+                TypeRegistrationParameter.Create("configuration", new QDockSynchronizationConfiguration
+                {
+                    ForceUpdateBridgeWare = true, ForceUpdateDirectPrint = true, ForceUpdatePackages = true, ForceUpdateReportLogo = true,
+                }),
+            });
+        }
+
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
+        // 024's registration line for its internal discovery service (the module's views need WPF),
+        // its detection settings, and the Algo3i settings file that the discovery service reads.
+        typeof(ITypeRegistrationService).GetMethod(nameof(ITypeRegistrationService.TryRegisterTypeAsSingleton))!
+            .MakeGenericMethod(typeof(IProvideDeviceDiscoveryService), typeof(DependencyRegistrationUiDeviceSynchronization).Assembly
+                .GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
+            .Invoke(typeManagementService, new object?[] { null, null });
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<DeviceDetectionConfiguration>,
+            LoadFileConfigurationService<DeviceDetectionConfiguration>>(FileNameParameters());
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AlgoCommonSettings>,
+            LoadFileConfigurationService<AlgoCommonSettings>>(FileNameParameters());
 
         var device = new JalrovexDevice(0x04036001, 0x41, "FT00D4", "Screener");
         // The container itself is the resolver, so that disposing it ends the singletons too.

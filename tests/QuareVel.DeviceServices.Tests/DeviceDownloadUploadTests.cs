@@ -51,15 +51,14 @@ public sealed class DeviceDownloadUploadTests
         Directory.Exists(Path.Combine(fixture.Folder, "DeviceData")) ? Directory.GetFiles(Path.Combine(fixture.Folder, "DeviceData")) : Array.Empty<string>();
 
     [Fact]
-    public async Task TheDatabaseConfigurationIsUploadedIntoTheDeviceFlashBesideItsOtherRecords()
+    public async Task TheDatabaseConfigurationIsUploadedIntoTheDeviceFlashAndReplacesThePreviousOne()
     {
-        // A second upload on the same connection (which should replace the first) fails now and
-        // then: its compressed flash write gets no answer. Until that is understood, one upload.
         var (fixture, context) = await ConnectAsync(null);
         using (fixture)
         {
             var otherRecord = fixture.InformationRecord(100);
             fixture.Device.Flash.AddRange(otherRecord);
+            Assert.True((await UploadConfigurationAsync(fixture, context)).Success);
 
             var (success, uploadedRawData) = await UploadConfigurationAsync(fixture, context);
 

@@ -91,7 +91,7 @@ public sealed class DockingStationJobTests : IDisposable
         public AsagDeviceSynchronizationSettings DeviceSynchronizationSettings { get; } = new();
     }
 
-    private sealed class Eprom : IQDockEpromInformation
+    internal sealed class Eprom : IQDockEpromInformation
     {
         public DateTime SystemVersionDate { get; set; }
         public string ReportLogoHash { get; set; } = string.Empty;
