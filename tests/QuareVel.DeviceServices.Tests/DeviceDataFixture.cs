@@ -2,7 +2,11 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 using FTD2XX_NET;
 using Newtonsoft.Json.Linq;
+using QuareVel.ANNA.Modules.DeviceSynchronization;
+using QuareVel.ANNA.Modules.DeviceSynchronization.Model;
 using QuareVel.ApplicationManagement.Contracts.Services;
+using QuareVel.Device.Communication.Contracts.Discovery;
+using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Discovery;
 using QuareVel.Device.Communication.Model;
@@ -75,7 +79,7 @@ public sealed class DeviceDataFixture : IDisposable
 
     public T Get<T>() => Resolver.Resolve<T>();
 
-    public static DeviceDataFixture Create(AsagDeviceSynchronizationSettings? diagnosticSettings = null)
+    public static DeviceDataFixture Create(AsagDeviceSynchronizationSettings? diagnosticSettings = null, bool forceDockingStationUpdate = false)
     {
         var folder = DeviceContainer.CreateFolder();
         TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
@@ -118,18 +122,37 @@ public sealed class DeviceDataFixture : IDisposable
                 new[] { TypeRegistrationParameter.Create("configuration", diagnosticSettings) });
         }
 
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
-            LoadFileConfigurationService<QDockSynchronizationConfiguration>>(FileNameParameters());
+        if (!forceDockingStationUpdate)
+        {
+            typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
+                LoadFileConfigurationService<QDockSynchronizationConfiguration>>(FileNameParameters());
+        }
+        else
+        {
+            // As the diag verb's DockingStationUpdate switch registers the docking station settings.
+            typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QDockSynchronizationConfiguration>,
+                LoadFixedValuesConfigurationService<QDockSynchronizationConfiguration>>(new[]
+            {
+                TypeRegistrationParameter.Create("configuration", new QDockSynchronizationConfiguration
+                {
+                    ForceUpdateBridgeWare = true, ForceUpdateDirectPrint = true, ForceUpdatePackages = true, ForceUpdateReportLogo = true,
+                }),
+            });
+        }
+
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
         QuareVel.TestViewer.Services.DependencyRegistrationIxsaRiaServices.Register(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
-        // 024's registration line for its internal device discovery service, which synchronization pauses and resumes.
+        // 024's registration line for its internal discovery service (the module's views need WPF),
+        // its detection settings; the Algo3i settings file loader as the bootstrap registers it.
         typeof(ITypeRegistrationService).GetMethod(nameof(ITypeRegistrationService.TryRegisterTypeAsSingleton))!
-            .MakeGenericMethod(typeof(QuareVel.Device.Communication.Contracts.Discovery.IProvideDeviceDiscoveryService),
-                typeof(QuareVel.ANNA.Modules.DeviceSynchronization.DependencyRegistrationUiDeviceSynchronization).Assembly.GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
+            .MakeGenericMethod(typeof(IProvideDeviceDiscoveryService), typeof(DependencyRegistrationUiDeviceSynchronization).Assembly
+                .GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
             .Invoke(typeManagementService, new object?[] { null, null });
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>,
-            LoadFileConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>>(FileNameParameters());
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<DeviceDetectionConfiguration>,
+            LoadFileConfigurationService<DeviceDetectionConfiguration>>(FileNameParameters());
+        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<Algo3IConfigurationSetting>,
+            LoadFileConfigurationService<Algo3IConfigurationSetting>>(FileNameParameters());
 
         var device = new JalrovexDevice(0x04036001, 0x41, "FT00D4", "Screener");
         // The container itself is the resolver, so that disposing it ends the singletons too.
