@@ -5,7 +5,8 @@ using QuareVel.JALROVEX.Kernel.Contracts.Services.ValueConverter;
 namespace QuareVel.JALROVEX;
 
 /// <summary>
-/// Registers the JALROVEX kernel services: the converters between flash memory values and PC values.
+/// Registers the JALROVEX kernel services: the converters between flash memory values and PC values,
+/// for the kernel's contracts and for the older ones (125) that the flash data reader and writer take.
 /// </summary>
 public static class DependencyRegistrationsAsagKernel
 {
@@ -17,6 +18,8 @@ public static class DependencyRegistrationsAsagKernel
         }
 
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<QuareVel.FlashDataManagement.Contracts.Services.ValueConverter.IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
         typeRegistrationService.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
+        typeRegistrationService.TryRegisterTypeAsLifetimeScope<QuareVel.FlashDataManagement.Contracts.Services.ValueConverter.IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
     }
 }

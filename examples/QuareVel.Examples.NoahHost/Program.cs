@@ -1,37 +1,77 @@
-// A short Noah host on the Noah stand-in (stubs/Himsa.Noah.Modules): it loads the Noah module with
-// the services the NoRa application registers, registers it, opens a patient for it, lets it save
-// a test and prints what the host holds and what the module reads back.
+// A short Noah host on the Noah stand-in (stubs/Himsa.Noah.Modules): it builds NoRa's container
+// through NoRa's own registrations (its WPF window left out), registers the module as `-r` does,
+// opens a patient, lists the instrument that the FTDI discovery finds (the simulated device on the
+// FTDI stand-in), sends the patient to it, lets the device hold a test for that patient, downloads
+// the patient's tests into Noah through the window's view model and prints what Noah holds.
+using DevExpress.Mvvm;
+using FTD2XX_NET;
 using Himsa.Noah.Modules;
-using QuareVel.AudiologyTestManagement.Model;
-using QuareVel.AudiologyTestManagement.Model.TeoaeQuick;
+using QuareVel.ApplicationManagement.Contracts.Services;
+using QuareVel.ApplicationManagement.Model;
 using QuareVel.Connectivity.Noah.Contracts.Services;
-using QuareVel.Connectivity.Tests;
-using QuareVel.FlashDataManagement.Model;
+using QuareVel.DataExchangeManagement.Model;
+using QuareVel.FlashDataManagement.Services.ValueConverter;
+using QuareVel.InstrumentManagement.Model;
+using QuareVel.IoC.AutoFac.Services;
+using QuareVel.Nora;
 using QuareVel.Nora.Connectivity.Contracts.Services;
+using QuareVel.Nora.Model;
+using ScreeningDevice;
 
-var module = NoahContainer.Create();
+var folder = Path.Combine(Path.GetTempPath(), "NoRa-example");
+Directory.CreateDirectory(folder);
+var configurationFileName = Path.Combine(folder, "NoRa.json");
+File.WriteAllText(configurationFileName, "{}");
+
+var typeManagement = new AutofacTypeManagementService();
+DependencyRegistrationNoRaServices.RegisterFrameworkServices(typeManagement, configurationFileName);
+DependencyRegistrationNoRaServices.RegisterServices(typeManagement, configurationFileName);
+// The patient viewer registers its view model beside its WPF window, which doesn't run here.
+typeManagement.TryRegisterTypeAsLifetimeScope<TestModuleMainWindowViewModel, TestModuleMainWindowViewModel>();
+var module = typeManagement.RegistrationComplete();
+module.Resolve<ISetupApplicationSystemInformationService>().Setup(ApplicationSystem.NoRa, ApplicationBranding.QuareVel, "NoRa");
+module.Resolve<ISetupApplicationEnvironmentInformationService>().Setup(folder, null, null);
 Console.WriteLine($"Module registered: {module.Resolve<INoahApplicationRegistrationService>().TryRegister()}");
 
-var noahPatient = new Patient { Id = 1, FirstName = "Ada", LastName = "Byron", Gender = 1 };
+var noahPatient = new Patient { Id = 1, FirstName = "Ada", LastName = "Byron", Gender = 1, BirthDate = new DateTime(2024, 3, 1) };
 NoahHost.OpenPatient(noahPatient);
 Console.WriteLine($"Module connects: {module.Resolve<IConnectExternalDataSourceService>().Connect()}");
 
-var patient = module.Resolve<IProvideExternalPatientService>().GetCurrentPatient();
-Console.WriteLine($"Module opened for: {patient.PatientFirstName} {patient.PatientLastName}");
+var device = new JalrovexDevice(0x04036001, 0x31, "FT00C7", "Screener");
+FTDI.Attach(device);
+var viewModel = module.Resolve<TestModuleMainWindowViewModel>();
+viewModel.Initialize(null);
+for (var wait = 0; wait < 100 && viewModel.Instruments.Count == 0; wait++)
+    await Task.Delay(100);
+Console.WriteLine($"Opened for: {viewModel.NoraPatient.PatientFirstName} {viewModel.NoraPatient.PatientLastName}; instruments: {string.Join(", ", viewModel.Instruments)}");
+viewModel.SelectedInstrument = viewModel.Instruments.First();
 
-var test = new TeoaeQuickTestInformation
+await ((AsyncCommand)viewModel.UploadNoahPatientCommand).ExecuteAsync();
+Console.WriteLine($"Uploaded the patient: the instrument's flash holds {device.Flash.Count} bytes");
+
+// The instrument measures: a TEOAE quick record that refers to the patient's record.
+var toFlash = new PcToFlashDataValueConverterService();
+foreach (var (field, type, value) in new (UniqueFieldNumbers, DataExchangeDataType, object)[]
+         {
+             (UniqueFieldNumbers.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3), (UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)0x80E0),
+             (UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()), (UniqueFieldNumbers.ReferenceId, DataExchangeDataType.Guid, viewModel.Patient.Id),
+             (UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType.DateTime, DateTime.Now), (UniqueFieldNumbers.TestedEar, DataExchangeDataType.Int8, (sbyte)1),
+         })
 {
-    Id = Guid.NewGuid(), TestTypeCode = FlashDataRecordIdentifiers.TeoaeQuickRecord, Ear = DeviceEarCode.LeftEar,
-    TestTimeStamp = DateTime.Now, TestName = "TEOAE quick"
-};
-module.Resolve<IStoreTestsExternallyService>().StorePatientTests(patient, new[] { test });
+    var payload = toFlash.GetByteArray(type, value);
+    device.Flash.AddRange(toFlash.GetByteArray(DataExchangeDataType.UInt16, (ushort)field).Concat(toFlash.GetByteArray(DataExchangeDataType.UInt16, (ushort)payload.Length)).Concat(payload));
+}
 
+await ((AsyncCommand)viewModel.DownloadNoahPatientCommand).ExecuteAsync();
 foreach (var action in noahPatient.Sessions.SelectMany(s => s.Actions))
 {
-    Console.WriteLine($"Host holds action {action.Id}: '{action.Description}', data type {action.DataType.Code}, module {action.ModuleId}, {action.GetPrivateData().Length} bytes");
+    Console.WriteLine($"Noah holds action {action.Id}: '{action.Description}', data type {action.DataType.Code}, module {action.ModuleId}, {action.GetPrivateData().Length} bytes");
 }
 
-foreach (var readBack in module.Resolve<IProvideExternalPatientTestsService>().GetCurrentPatientTests())
+foreach (var test in viewModel.Tests)
 {
-    Console.WriteLine($"Module reads back test {readBack.TestInformation.TestName} of {readBack.TestDate}, ear {readBack.TestInformation.Ear}");
+    Console.WriteLine($"The viewer lists test {test.TestInformation.TestName} of {test.TestDate}, ear {test.TestInformation.Ear}");
 }
+
+FTDI.Detach(device);
+module.Dispose();

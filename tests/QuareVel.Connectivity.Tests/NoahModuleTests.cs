@@ -33,16 +33,16 @@ public sealed class NoahModuleTests : IDisposable
         TestTimeStamp = timeStamp, TestName = "TEOAE quick"
     };
 
-    private ModuleSession OpenModule(NoahContainer host = null)
+    private ModuleSession OpenModule()
     {
-        var container = NoahContainer.Create(host);
+        var container = NoahContainer.Create();
         Assert.True(container.Resolve<INoahApplicationRegistrationService>().TryRegister());
         Assert.True(NoahHost.OpenPatient(_noahPatient));
         Assert.Equal(ExternalDataSourceConnectionResult.Successful, container.Resolve<IConnectExternalDataSourceService>().Connect());
         return new(container, container.Resolve<IProvideExternalPatientService>().GetCurrentPatient());
     }
 
-    private sealed record ModuleSession(QuareVel.Infrastructure.IoC.Contracts.Services.ITypeResolverService Container, NoraPatientEntity Patient);
+    private sealed record ModuleSession(QuareVel.IoC.Contracts.Services.ITypeResolverService Container, NoraPatientEntity Patient);
 
     [Fact]
     public void ModuleOpensForTheHostsPatientSavesTestsToTheHostAndReadsThemBack()
@@ -84,18 +84,17 @@ public sealed class NoahModuleTests : IDisposable
     [Fact]
     public void OnlyTodaysTestsAreDeletedFromTheHost()
     {
-        var host = new NoahContainer();
-        var (container, patient) = OpenModule(host);
+        var (container, patient) = OpenModule();
         container.Resolve<IStoreTestsExternallyService>().StorePatientTests(patient, new[] { TeoaeTest(DateTime.Now) });
         var deletion = container.Resolve<IDeleteExternalTestsService>();
         var stored = container.Resolve<IProvideExternalPatientTestsService>().GetCurrentPatientTests().ToList();
 
-        host.Now = DateTime.Now.AddDays(1);
+        stored.ForEach(t => t.TestDate = DateTime.Today.AddDays(-1));
         Assert.False(deletion.AreTestsDeleteable(stored));
         deletion.DeleteTestsOfCurrentPatient(stored);
         Assert.Single(_noahPatient.Sessions.Single().Actions);
 
-        host.Now = DateTime.Now;
+        stored.ForEach(t => t.TestDate = DateTime.Now);
         deletion.DeleteTestsOfCurrentPatient(stored);
         Assert.Empty(_noahPatient.Sessions.Single().Actions);
     }

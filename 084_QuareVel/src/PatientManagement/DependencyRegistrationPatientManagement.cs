@@ -77,6 +77,7 @@ namespace QuareVel.PatientManagement
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IDetectPatientTypeService, PatientTypeDetectionService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<IFormatAddressDataService, AddressFormattingService>();
             typeRegistrationService.TryRegisterTypeAsLifetimeScope<ICreatePatientService, PatientFactoryService>();
+            typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideMedicalRecordNumberNormalizationService, MedicalRecordNumberNormalizationService>();
             // This registration is keyed by the patient-management message category. The
             // nursery-type message provider below uses the same interface with a different
             // category key, so both can be registered side by side. If the two keys were equal,

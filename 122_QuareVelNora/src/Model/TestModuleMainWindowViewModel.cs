@@ -1,9 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
+using DevExpress.Mvvm;
+using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.DataExchangeManagement.Extentsions.DataExchangeResultSets;
+using QuareVel.DataExchangeManagement.Model.DataExchangeResultSets;
+using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
+using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Discovery;
+using QuareVel.Device.Communication.Model.TransportLayer.CommunicationLayer;
 using QuareVel.Infrastructure.Annotations;
 using QuareVel.Infrastructure.Mvvm.Model;
+using QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model;
+using QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Services;
+using QuareVel.JALROVEX.FlashData.Contracts.Services;
 using QuareVel.Nora.Connectivity.Contracts.Services;
 using QuareVel.Nora.Connectivity.Model;
 using QuareVel.PatientManagement.Model;
@@ -13,7 +26,9 @@ namespace QuareVel.Nora.Model
 {
     /// <summary>
     /// View model of the patient viewer's main window: it takes the patient that is opened in the
-    /// external system (Noah) and that patient's tests, and stores new tests back to it.
+    /// external system (Noah) and that patient's tests, lists the instruments that the discovery
+    /// finds, sends the patient to the selected instrument and stores the patient's tests read from
+    /// it in the external system.
     /// </summary>
     public class TestModuleMainWindowViewModel : ObservableEntity
     {
@@ -21,6 +36,14 @@ namespace QuareVel.Nora.Model
         private readonly IProvideExternalPatientTestsService _externalPatientTestsService;
         private readonly IConvertNoraPatientEntityToPatientService _patientConverterService;
         private readonly IStoreTestsExternallyService _externalTestsStoreService;
+        private readonly IProvideCommunicationChannelTypeDiscoveryService _instrumentDiscoveryService;
+        private readonly IProvideCommunicationChannelFactoryService _communicationChannelFactoryService;
+        private readonly IDeviceCommandExecutionService _deviceCommandExecutionService;
+        private readonly ISerializeDeviceRawDataService _deviceRawDataSerializationService;
+        private readonly IDeserializeDeviceRawDataService _deviceRawDataDeserializationService;
+        private readonly Dictionary<string, string> _instrumentConnectionStrings = new Dictionary<string, string>();
+        // The window's thread, on which the instrument list changes; the discovery reports on its own.
+        private readonly SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
 
         private NoraPatientEntity _noraPatient;
         private Patient _patient;
@@ -29,18 +52,29 @@ namespace QuareVel.Nora.Model
         public TestModuleMainWindowViewModel([NotNull] IProvideExternalPatientService externalPatientService,
             [NotNull] IProvideExternalPatientTestsService externalPatientTestsService,
             [NotNull] IConvertNoraPatientEntityToPatientService patientConverterService,
-            [NotNull] IStoreTestsExternallyService externalTestsStoreService)
+            [NotNull] IStoreTestsExternallyService externalTestsStoreService,
+            [NotNull] IProvideCommunicationChannelTypeDiscoveryService instrumentDiscoveryService,
+            [NotNull] IProvideCommunicationChannelFactoryService communicationChannelFactoryService,
+            [NotNull] IDeviceCommandExecutionService deviceCommandExecutionService,
+            [NotNull] ISerializeDeviceRawDataService deviceRawDataSerializationService,
+            [NotNull] IDeserializeDeviceRawDataService deviceRawDataDeserializationService)
         {
             _externalPatientService = externalPatientService ?? throw new ArgumentNullException(nameof(externalPatientService));
             _externalPatientTestsService = externalPatientTestsService ?? throw new ArgumentNullException(nameof(externalPatientTestsService));
             _patientConverterService = patientConverterService ?? throw new ArgumentNullException(nameof(patientConverterService));
             _externalTestsStoreService = externalTestsStoreService ?? throw new ArgumentNullException(nameof(externalTestsStoreService));
+            _instrumentDiscoveryService = instrumentDiscoveryService ?? throw new ArgumentNullException(nameof(instrumentDiscoveryService));
+            _communicationChannelFactoryService = communicationChannelFactoryService ?? throw new ArgumentNullException(nameof(communicationChannelFactoryService));
+            _deviceCommandExecutionService = deviceCommandExecutionService ?? throw new ArgumentNullException(nameof(deviceCommandExecutionService));
+            _deviceRawDataSerializationService = deviceRawDataSerializationService ?? throw new ArgumentNullException(nameof(deviceRawDataSerializationService));
+            _deviceRawDataDeserializationService = deviceRawDataDeserializationService ?? throw new ArgumentNullException(nameof(deviceRawDataDeserializationService));
 
-            DownloadNoahPatientCommand = new RelayCommand(o => DownloadNoahPatient());
-            // Only tests that the external system doesn't hold yet (no external id) are uploaded.
-            UploadNoahPatientCommand = new RelayCommand(o => UploadNoahPatient(), o => NoraPatient != null && Tests.Any(IsNotStoredExternally));
-            RefreshInstrumentSelectionCommand = new RelayCommand(o => OnPropertyChanged(nameof(Instruments)));
+            // Both instrument jobs need the opened patient and a selected instrument.
+            DownloadNoahPatientCommand = new AsyncCommand(DownloadFromInstrumentAsync, IsInstrumentJobAvailable);
+            UploadNoahPatientCommand = new AsyncCommand(UploadToInstrumentAsync, IsInstrumentJobAvailable);
+            RefreshInstrumentSelectionCommand = new RelayCommand(o => RefreshInstruments());
             ResetInstrumentSelectionCommand = new RelayCommand(o => SelectedInstrument = null, o => SelectedInstrument != null);
+            _instrumentDiscoveryService.Changed += OnInstrumentsChanged;
         }
 
         public string ApplicationTitle => "NoRa";
@@ -96,6 +130,110 @@ namespace QuareVel.Nora.Model
         public void Initialize(object parameter)
         {
             DownloadNoahPatient();
+            _instrumentDiscoveryService.Start();
+        }
+
+        /// <summary>
+        /// The instrument list follows the discovery: added ports are listed, removed ones go.
+        /// </summary>
+        private void OnInstrumentsChanged(object sender, CommunicationChannelDiscoveryEventArgs e)
+        {
+            if (_synchronizationContext != null && _synchronizationContext != SynchronizationContext.Current)
+            {
+                _synchronizationContext.Post(o => UpdateInstruments(e), null);
+            }
+            else
+            {
+                UpdateInstruments(e);
+            }
+        }
+
+        private void UpdateInstruments(CommunicationChannelDiscoveryEventArgs e)
+        {
+            foreach (var channel in e.CommunicationChannelInformationList)
+            {
+                if (e.CommunicationChannelDiscoveryOperation == CommunicationChannelDiscoveryOperation.Added && !Instruments.Contains(channel.Description))
+                {
+                    _instrumentConnectionStrings[channel.Description] = channel.ConnectionString;
+                    Instruments.Add(channel.Description);
+                }
+                else if (e.CommunicationChannelDiscoveryOperation == CommunicationChannelDiscoveryOperation.Removed)
+                {
+                    _instrumentConnectionStrings.Remove(channel.Description);
+                    Instruments.Remove(channel.Description);
+                    if (SelectedInstrument == channel.Description)
+                    {
+                        SelectedInstrument = null;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Empties the list and restarts the discovery, which lists every present instrument anew.
+        /// </summary>
+        private void RefreshInstruments()
+        {
+            SelectedInstrument = null;
+            Instruments.Clear();
+            _instrumentConnectionStrings.Clear();
+            _instrumentDiscoveryService.Refresh();
+            _instrumentDiscoveryService.Start();
+        }
+
+        private bool IsInstrumentJobAvailable() => NoraPatient != null && Patient != null && SelectedInstrument != null;
+
+        /// <summary>
+        /// Sends the opened patient to the selected instrument: its patient record is appended to
+        /// the instrument's flash data.
+        /// </summary>
+        private async Task UploadToInstrumentAsync()
+        {
+            var dataExchangeResultSet = new DataExchangeResultSet();
+            dataExchangeResultSet.TryAddResult(Patient);
+            var command = DeviceCommands.AppendToInstrumentFlash;
+            command.DeviceRawDataPayLoad = _deviceRawDataSerializationService.Serialize(dataExchangeResultSet).ToList();
+            await ExecuteOnInstrumentAsync(command);
+        }
+
+        /// <summary>
+        /// Reads the selected instrument's flash data, stores the opened patient's tests that the
+        /// external system doesn't hold yet in it and lists the patient's tests again.
+        /// </summary>
+        private async Task DownloadFromInstrumentAsync()
+        {
+            var command = DeviceCommands.GetInstrumentFlash;
+            await ExecuteOnInstrumentAsync(command);
+
+            var dataExchangeResultSet = _deviceRawDataDeserializationService.Deserialize(command.ReceivedPayloadData.ToArray());
+            var storedTestIds = new HashSet<Guid>(Tests.Select(t => (t.TestInformation as TestInformationBase)?.Id ?? Guid.Empty));
+            var patientTests = dataExchangeResultSet.SelectMany(type => dataExchangeResultSet.Get(type)).OfType<TestInformationBase>()
+                .Where(t => t.PatientId == Patient.Id && !storedTestIds.Contains(t.Id)).ToList();
+            if (patientTests.Count > 0)
+            {
+                _externalTestsStoreService.StorePatientTests(NoraPatient, patientTests);
+            }
+
+            DownloadNoahPatient();
+        }
+
+        /// <summary>
+        /// Runs the command on the selected instrument's channel; a command the instrument doesn't
+        /// carry out throws.
+        /// </summary>
+        private async Task ExecuteOnInstrumentAsync(DeviceCommand command)
+        {
+            using (var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(20)))
+            using (var channel = await _communicationChannelFactoryService.GetWhenAvailable(_instrumentConnectionStrings[SelectedInstrument], timeout.Token))
+            {
+                _deviceCommandExecutionService.CommunicationChannelService = channel;
+                await _deviceCommandExecutionService.ExecuteAsync(command, CancellationToken.None);
+            }
+
+            if (command.ExecutionState != DeviceCommandState.Performed)
+            {
+                throw new InvalidOperationException($"The instrument {SelectedInstrument} didn't carry out {command.ExecutionCommand}: {command.ExecutionState}.");
+            }
         }
 
         private void DownloadNoahPatient()
@@ -117,19 +255,5 @@ namespace QuareVel.Nora.Model
                 Tests.Add(test);
             }
         }
-
-        private void UploadNoahPatient()
-        {
-            var newTests = Tests.Where(IsNotStoredExternally).Select(t => t.TestInformation).ToList();
-            if (NoraPatient == null || newTests.Count == 0)
-            {
-                return;
-            }
-
-            _externalTestsStoreService.StorePatientTests(NoraPatient, newTests);
-            DownloadNoahPatient();
-        }
-
-        private static bool IsNotStoredExternally(NoraTestEntity test) => test.ExternalTestId == 0 && test.TestInformation != null;
     }
 }

@@ -9,7 +9,7 @@ using QuareVel.Connectivity.Noah.Contracts.Services.Verification;
 using QuareVel.Nora.Connectivity.Contracts.Services;
 using QuareVel.Nora.Connectivity.Model;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Calendar.Contracts.Services;
+using QuareVel.Calendar.Contracts.Services;
 
 #endregion
 

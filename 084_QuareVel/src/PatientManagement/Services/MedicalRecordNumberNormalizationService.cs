@@ -1,6 +1,6 @@
 using System;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Configuration.Contracts.Services;
+using QuareVel.Configuration.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Model;
 using QuareVel.PatientManagement.Services.Helper;

@@ -18,6 +18,8 @@ namespace QuareVel.AudiologyTestManagement.Model
 
         public virtual Guid AudiologyTestId { get; set; }
 
+        // A device's test record refers to its patient's record.
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReferenceId, DataExchangeDataType = DataExchangeDataType.Guid)]
         public virtual Guid? PatientId { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType = DataExchangeDataType.DateTime)]

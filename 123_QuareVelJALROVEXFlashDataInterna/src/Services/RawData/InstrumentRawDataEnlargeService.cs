@@ -5,7 +5,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.RawData
     using JALROVEX.FlashData.Internal.Contracts.Services.FlashDataRecords;
     using JALROVEX.FlashData.Internal.Contracts.Services.RawData;
     using Infrastructure.Annotations;
-    using Infrastructure.Calendar.Contracts.Services;
+    using QuareVel.Calendar.Contracts.Services;
 
     /// <summary>
     /// Holds the services needed to enlarge raw data, but EnlargeData returns its input unchanged

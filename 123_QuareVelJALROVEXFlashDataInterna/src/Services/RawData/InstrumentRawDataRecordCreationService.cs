@@ -3,7 +3,7 @@ using QuareVel.JALROVEX.FlashData.Internal.Contracts.Services.RawData;
 using QuareVel.DataExchangeManagement.Contracts.Services.EntityInfo;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Calendar.Contracts.Services;
+using QuareVel.Calendar.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Model;
 using QuareVel.Infrastructure.Logging.Services;

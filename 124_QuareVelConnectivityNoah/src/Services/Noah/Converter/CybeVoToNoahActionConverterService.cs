@@ -19,7 +19,7 @@ using QuareVel.Connectivity.Noah.Contracts.Services.Verification;
 using QuareVel.Connectivity.Noah.Model.NoahAudiogram;
 using QuareVel.Connectivity.Noah.Model.NoahImpedance;
 using QuareVel.Infrastructure.Annotations;
-using QuareVel.Infrastructure.Calendar.Contracts.Services;
+using QuareVel.Calendar.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Contracts.Services;
 using QuareVel.Infrastructure.Logging.Services;
 using QuareVel.Infrastructure.Logging.Model;

@@ -190,22 +190,32 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
                 _usbRemovalWatcher = null;
             }
 
-            // WITHIN 1 makes WMI poll for new instances once per second, so events can lag the
-            // plug or unplug by up to about a second.
-            var usbInsertQuery = new WqlEventQuery("SELECT * FROM __InstanceCreationEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_PnPEntity'");
-            _usbInsertWatcher = new ManagementEventWatcher(usbInsertQuery);
+            try
+            {
+                // WITHIN 1 makes WMI poll for new instances once per second, so events can lag the
+                // plug or unplug by up to about a second.
+                var usbInsertQuery = new WqlEventQuery("SELECT * FROM __InstanceCreationEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_PnPEntity'");
+                _usbInsertWatcher = new ManagementEventWatcher(usbInsertQuery);
 
-            var usbRemovalQuery = new WqlEventQuery("SELECT * FROM __InstanceDeletionEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_PnPEntity'");
-            _usbRemovalWatcher = new ManagementEventWatcher(usbRemovalQuery);
+                var usbRemovalQuery = new WqlEventQuery("SELECT * FROM __InstanceDeletionEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_PnPEntity'");
+                _usbRemovalWatcher = new ManagementEventWatcher(usbRemovalQuery);
 
-            // create watcher to detect inserted USB devices
-            _usbInsertWatcher.EventArrived += OnUsbDeviceInserted;
+                // create watcher to detect inserted USB devices
+                _usbInsertWatcher.EventArrived += OnUsbDeviceInserted;
 
-            // create watcher to detect removed USB devices
-            _usbRemovalWatcher.EventArrived += OnUsbDeviceRemoved;
+                // create watcher to detect removed USB devices
+                _usbRemovalWatcher.EventArrived += OnUsbDeviceRemoved;
 
-            _usbInsertWatcher.Start();
-            _usbRemovalWatcher.Start();
+                _usbInsertWatcher.Start();
+                _usbRemovalWatcher.Start();
+            }
+            catch (NotImplementedException)
+            {
+                // A runtime without WMI events (Mono) has no plug notifications: the inventory
+                // below scans at the start and on each Refresh only.
+                _usbInsertWatcher = null;
+                _usbRemovalWatcher = null;
+            }
 
             // Settings are read only here. Without them the interval falls back to 1000 ms.
             _configurationSettings = _ftdiConfigurationService?.Load();
