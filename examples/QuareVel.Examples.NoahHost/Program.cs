@@ -8,6 +8,7 @@ using FTD2XX_NET;
 using Himsa.Noah.Modules;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.ApplicationManagement.Model;
+using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.Connectivity.Noah.Contracts.Services;
 using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FlashDataManagement.Services.ValueConverter;
@@ -55,7 +56,7 @@ foreach (var (field, type, value) in new (UniqueFieldNumbers, DataExchangeDataTy
          {
              (UniqueFieldNumbers.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3), (UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)0x80E0),
              (UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()), (UniqueFieldNumbers.ReferenceId, DataExchangeDataType.Guid, viewModel.Patient.Id),
-             (UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType.DateTime, DateTime.Now), (UniqueFieldNumbers.TestedEar, DataExchangeDataType.Int8, (sbyte)1),
+             (UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType.DateTime, DateTime.Now), (UniqueFieldNumbers.TestedEar, DataExchangeDataType.Int8, (sbyte)DeviceEarCode.LeftEar),
          })
 {
     var payload = toFlash.GetByteArray(type, value);

@@ -75,7 +75,7 @@ public sealed class NoraViewerTests : IDisposable
                      {
                          (UniqueFieldNumbers.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3), (UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)0x80E0),
                          (UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType.Guid, testId), (UniqueFieldNumbers.ReferenceId, DataExchangeDataType.Guid, viewModel.Patient.Id),
-                         (UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType.DateTime, DateTime.Now), (UniqueFieldNumbers.TestedEar, DataExchangeDataType.Int8, (sbyte)1),
+                         (UniqueFieldNumbers.TestTimeStamp, DataExchangeDataType.DateTime, DateTime.Now), (UniqueFieldNumbers.TestedEar, DataExchangeDataType.Int8, (sbyte)DeviceEarCode.LeftEar),
                      })
             {
                 var payload = toFlash.GetByteArray(type, value);
