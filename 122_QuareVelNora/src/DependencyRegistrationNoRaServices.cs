@@ -95,23 +95,23 @@ namespace QuareVel.Nora
     {
       var infrastructureTypeManagement = new InfrastructureTypeRegistrationService(typeManagement);
 
-        // The kernel logger that 084's log factory uses, beside log4net's kernel extension.
-        DependencyRegistrationLog4NetLogger.RegisterServices(typeManagement, Signatures.FactoryDefaultSettings, Path.ChangeExtension(configurationFileName, ".log"));
-        DependencyRegistrationKernelServices.Register(typeManagement);
+      // The kernel logger that 084's log factory uses, beside log4net's kernel extension.
+      DependencyRegistrationLog4NetLogger.RegisterServices(typeManagement, Signatures.FactoryDefaultSettings, Path.ChangeExtension(configurationFileName, ".log"));
+      DependencyRegistrationKernelServices.Register(typeManagement);
 
-        //Framework
-        DependencyRegistrationServices.RegisterServices(typeManagement, Guid.Empty, Guid.Empty, Guid.Empty);
-        DependencyRegistrationCompressionServices.RegisterStandardServices(infrastructureTypeManagement);
-        // log4net is configured from the same JSON file as the application settings.
-        Log4NetDependencyRegistrationExtensions.RegisterExtensions(infrastructureTypeManagement, configurationFileName);
-        JsonSerializationDependencyRegistrationExtensions.RegisterDefaultExtensions(infrastructureTypeManagement);
-        JsonConfigurationDependencyRegistrationExtensions.JsonConfigutationRegisterDefaultExtensions(infrastructureTypeManagement);
-        DependencyRegistrationFileSystemServices.Register(infrastructureTypeManagement);
-        DependencyRegistrationSettingsServices.RegisterServices(typeManagement);
+      //Framework
+      DependencyRegistrationServices.RegisterServices(typeManagement, Guid.Empty, Guid.Empty, Guid.Empty);
+      DependencyRegistrationCompressionServices.RegisterStandardServices(infrastructureTypeManagement);
+      // log4net is configured from the same JSON file as the application settings.
+      Log4NetDependencyRegistrationExtensions.RegisterExtensions(infrastructureTypeManagement, configurationFileName);
+      JsonSerializationDependencyRegistrationExtensions.RegisterDefaultExtensions(infrastructureTypeManagement);
+      JsonConfigurationDependencyRegistrationExtensions.JsonConfigutationRegisterDefaultExtensions(infrastructureTypeManagement);
+      DependencyRegistrationFileSystemServices.Register(infrastructureTypeManagement);
+      DependencyRegistrationSettingsServices.RegisterServices(typeManagement);
 
 
-        DependencyRegistrationPathUserInterfaceKernel.RegisterUserInterfaceDependencies(typeManagement);
-        DependencyRegistrationPathUserInterfaceKernel.RegisterReportDependencies(typeManagement);
+      DependencyRegistrationPathUserInterfaceKernel.RegisterUserInterfaceDependencies(typeManagement);
+      DependencyRegistrationPathUserInterfaceKernel.RegisterReportDependencies(typeManagement);
     }
 
     /// <summary>
@@ -122,119 +122,119 @@ namespace QuareVel.Nora
     {
       var infrastructureTypeManagement = new InfrastructureTypeRegistrationService(typeManagement);
 
-        DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagement);
-        DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagement);
+      DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagement);
+      DependencyRegistrationTestViewerCommonWindowsForms.RegisterTestViewerCommonDependencies(typeManagement);
 
-        DependencyRegistrationAbr.Register(typeManagement);
-        DependencyRegistrationAssrViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationBasdViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationDpoaeDiagnosticViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationDpoaeThresholdViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationEtfViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationMagicAudioViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationMagicScreenViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationMatchViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationMausViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationPtaViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationReflexViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationSunViewerWindowsForms.RegisterSunTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationTeoaeDiagnosticViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationTeoaeQuickViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationTympViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
-        DependencyRegistrationUstViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationAbr.Register(typeManagement);
+      DependencyRegistrationAssrViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationBasdViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationDpoaeDiagnosticViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationDpoaeThresholdViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationEtfViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationMagicAudioViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationMagicScreenViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationMatchViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationMausViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationPtaViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationReflexViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationSunViewerWindowsForms.RegisterSunTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationTeoaeDiagnosticViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationTeoaeQuickViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationTympViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
+      DependencyRegistrationUstViewerWindowsForms.RegisterTestViewerWindowsForms(typeManagement);
 
-        // Framework dependencies
-        DependencyRegistrationUserInterfaceCommon.RegisterServices(typeManagement);
+      // Framework dependencies
+      DependencyRegistrationUserInterfaceCommon.RegisterServices(typeManagement);
 
-        // Report dependencies
-        DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagement);
-        DependencyRegistrationSubReports.RegisterSubReports(typeManagement);
+      // Report dependencies
+      DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagement);
+      DependencyRegistrationSubReports.RegisterSubReports(typeManagement);
 
-        DependencyRegistrationAbr.RegisterTestReports(typeManagement);
-        DependencyRegistrationAssrViewerWindowsForms.RegisterReports(typeManagement);
-        DependencyRegistrationBasdViewerWindowsForms.RegisterReports(typeManagement);
-        DependencyRegistrationDpoaeDiagnosticViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationDpoaeThresholdViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationEtfViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationMagicAudioViewerWindowsForms.RegisterReports(typeManagement);
-        DependencyRegistrationMagicScreenViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationMatchViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationMausViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationPtaViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationReflexViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationTeoaeDiagnosticViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationTeoaeQuickViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationTympViewerWindowsForms.RegisterTestReports(typeManagement);
-        DependencyRegistrationUstViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationAbr.RegisterTestReports(typeManagement);
+      DependencyRegistrationAssrViewerWindowsForms.RegisterReports(typeManagement);
+      DependencyRegistrationBasdViewerWindowsForms.RegisterReports(typeManagement);
+      DependencyRegistrationDpoaeDiagnosticViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationDpoaeThresholdViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationEtfViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationMagicAudioViewerWindowsForms.RegisterReports(typeManagement);
+      DependencyRegistrationMagicScreenViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationMatchViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationMausViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationPtaViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationReflexViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationTeoaeDiagnosticViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationTeoaeQuickViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationTympViewerWindowsForms.RegisterTestReports(typeManagement);
+      DependencyRegistrationUstViewerWindowsForms.RegisterTestReports(typeManagement);
 
-        // The device commands are sent encrypted where the device asks for it.
-        DependencyRegistrationEncryptionAesRijndael.RegisterServices(typeManagement);
-        DependencyRegistrationDeviceCommunication.RegisterServices(typeManagement);
-        DependencyRegistrationsAsagCommunication.RegisterServices(typeManagement);
+      // The device commands are sent encrypted where the device asks for it.
+      DependencyRegistrationEncryptionAesRijndael.RegisterServices(typeManagement);
+      DependencyRegistrationDeviceCommunication.RegisterServices(typeManagement);
+      DependencyRegistrationsAsagCommunication.RegisterServices(typeManagement);
 
-        DependencyRegistrationDeviceCommunicationWindowsFtdi22X.RegisterServices(typeManagement);
+      DependencyRegistrationDeviceCommunicationWindowsFtdi22X.RegisterServices(typeManagement);
 
-        DependencyRegistrationFlashDataManagement.Register(infrastructureTypeManagement);
-        // The flash data reader and writer find each record type's fields through the model's columns.
-        typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
-        // The flash data loader logs what it skips in the event log (084 registers none).
-        typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEventLogService, EventLogService>();
-        DependencyRegistrationsAsagKernel.RegisterServices(typeManagement);
-        DependencyRegistrationAsagServices.RegisterServices(typeManagement);
+      DependencyRegistrationFlashDataManagement.Register(infrastructureTypeManagement);
+      // The flash data reader and writer find each record type's fields through the model's columns.
+      typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
+      // The flash data loader logs what it skips in the event log (084 registers none).
+      typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEventLogService, EventLogService>();
+      DependencyRegistrationsAsagKernel.RegisterServices(typeManagement);
+      DependencyRegistrationAsagServices.RegisterServices(typeManagement);
 
-        DependencyRegistrationNoraConnectivity.RegisterStandardServices(infrastructureTypeManagement); // for connecting to Noah
-        DependencyRegistrationNoahConnectivity.RegisterStandardServices(infrastructureTypeManagement);
+      DependencyRegistrationNoraConnectivity.RegisterStandardServices(infrastructureTypeManagement); // for connecting to Noah
+      DependencyRegistrationNoahConnectivity.RegisterStandardServices(infrastructureTypeManagement);
 
-        DependencyRegistrationReportsDevExpress.RegisterPrintPreviewDependencies(typeManagement); // print, email, and export functionalities
-        DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagement); // print dependencies 
-        DependencyRegistrationUserInterfaceWindowsForms.RegisterFileDialogDependencies(typeManagement); // for emailing
-        DependencyRegistrationPathReports.RegisterServices(typeManagement);
+      DependencyRegistrationReportsDevExpress.RegisterPrintPreviewDependencies(typeManagement); // print, email, and export functionalities
+      DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagement); // print dependencies 
+      DependencyRegistrationUserInterfaceWindowsForms.RegisterFileDialogDependencies(typeManagement); // for emailing
+      DependencyRegistrationPathReports.RegisterServices(typeManagement);
 
-        DependencyRegistrationIxsaRiaServices.Register(typeManagement);
-        typeManagement.TryRegisterTypeAsLifetimeScope<IProvideAdditionalInformationViewerService<ITestSettingsViewer, ITestViewerViewModel>, AdditionalTestSettingViewerProviderService>();
+      DependencyRegistrationIxsaRiaServices.Register(typeManagement);
+      typeManagement.TryRegisterTypeAsLifetimeScope<IProvideAdditionalInformationViewerService<ITestSettingsViewer, ITestViewerViewModel>, AdditionalTestSettingViewerProviderService>();
 
-        // Every configuration loader below reads from the same JSON file, each for its own settings
-        // type.
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<FtdiConfigurationSettings>, LoadFileConfigurationService<FtdiConfigurationSettings>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      // Every configuration loader below reads from the same JSON file, each for its own settings
+      // type.
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<FtdiConfigurationSettings>, LoadFileConfigurationService<FtdiConfigurationSettings>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
-        // A singleton, so all consumers share one provider built over ModelResources.
-        typeManagement.TryRegisterTypeWithParametersAsSingleton<IProvideResourceManagerService, ResourceManagerProviderService>(new[] { TypeRegistrationParameter.Create("resourceManagers", new[] { ModelResources.ResourceManager }) });
+      // A singleton, so all consumers share one provider built over ModelResources.
+      typeManagement.TryRegisterTypeWithParametersAsSingleton<IProvideResourceManagerService, ResourceManagerProviderService>(new[] { TypeRegistrationParameter.Create("resourceManagers", new[] { ModelResources.ResourceManager }) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<CommonSystemConfiguration>, LoadFileConfigurationService<CommonSystemConfiguration>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<CommonSystemConfiguration>, LoadFileConfigurationService<CommonSystemConfiguration>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<MedicalRecordNumberConfiguration>, LoadFileConfigurationService<MedicalRecordNumberConfiguration>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<MedicalRecordNumberConfiguration>, LoadFileConfigurationService<MedicalRecordNumberConfiguration>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<ReportConfiguration>, LoadFileConfigurationService<ReportConfiguration>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<ReportConfiguration>, LoadFileConfigurationService<ReportConfiguration>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<PrintConfigurationSettings>, LoadFileConfigurationService<PrintConfigurationSettings>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName), 
-          TypeRegistrationParameter.Create<Action<PrintConfigurationSettings>>("configurationObjectLoadedLambda", trs =>
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<PrintConfigurationSettings>, LoadFileConfigurationService<PrintConfigurationSettings>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName), 
+        TypeRegistrationParameter.Create<Action<PrintConfigurationSettings>>("configurationObjectLoadedLambda", trs =>
+          {
+            // Runs after each load of PrintConfigurationSettings. An empty or missing
+            // SpoolDirectory falls back to the folder that holds the configuration file. For
+            // example, C:\ProgramData\QUAREVEL GmbH\NoRa\NoRa.json gives C:\ProgramData\QUAREVEL
+            // GmbH\NoRa.
+            return pcs =>
             {
-              // Runs after each load of PrintConfigurationSettings. An empty or missing
-              // SpoolDirectory falls back to the folder that holds the configuration file. For
-              // example, C:\ProgramData\QUAREVEL GmbH\NoRa\NoRa.json gives C:\ProgramData\QUAREVEL
-              // GmbH\NoRa.
-              return pcs =>
-              {
-                if (string.IsNullOrEmpty(pcs.SpoolDirectory))
-                  {
-                    pcs.SpoolDirectory = Path.GetDirectoryName(configurationFileName);
-                  }
-              };
-            }) });
+              if (string.IsNullOrEmpty(pcs.SpoolDirectory))
+                {
+                  pcs.SpoolDirectory = Path.GetDirectoryName(configurationFileName);
+                }
+            };
+          }) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AppConfiguration>, LoadFileConfigurationService<AppConfiguration>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AppConfiguration>, LoadFileConfigurationService<AppConfiguration>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AbrViewerConfigurationSettings>, LoadFileConfigurationService<AbrViewerConfigurationSettings>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<AbrViewerConfigurationSettings>, LoadFileConfigurationService<AbrViewerConfigurationSettings>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
 
-        typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<TrackingSystemConfiguration>, LoadFileConfigurationService<TrackingSystemConfiguration>>(
-          new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
+      typeManagement.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<TrackingSystemConfiguration>, LoadFileConfigurationService<TrackingSystemConfiguration>>(
+        new[] { TypeRegistrationParameter.Create("fileName", configurationFileName) });
     }
   }
 }

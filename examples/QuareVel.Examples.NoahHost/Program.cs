@@ -71,7 +71,7 @@ foreach (var action in noahPatient.Sessions.SelectMany(s => s.Actions))
 
 foreach (var test in viewModel.Tests)
 {
-    Console.WriteLine($"The viewer lists test {test.TestInformation.TestName} of {test.TestDate}, ear {test.TestInformation.Ear}");
+    Console.WriteLine($"The viewer lists test {test.TestDescription} of {test.TestDate:yyyy-MM-dd}, ear {test.TestInformation.Ear}");
 }
 
 FTDI.Detach(device);
