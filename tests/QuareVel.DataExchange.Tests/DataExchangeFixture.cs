@@ -70,15 +70,7 @@ public sealed class DataExchangeFixture : IDisposable
         QuareVel.JALROVEX.Services.DependencyRegistrationAsagServices.RegisterServices(typeManagementService);
         QuareVel.JALROVEX.Services.DependencyRegistrationAsagServices.RegisterAnnaServices(typeManagementService);
         QuareVel.Algo3i.DependencyRegistrationAlgo3IServices.Register(typeManagementService);
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>,
-            LoadFileConfigurationService<QuareVel.Algo3I.Contracts.Model.Algo3IConfigurationSetting>>(FileNameParameters());
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>,
-            LoadFileConfigurationService<QuareVel.ANNA.Modules.DeviceSynchronization.Model.DeviceDetectionConfiguration>>(FileNameParameters());
-        // 024's registration line: TryRegisterTypeAsSingleton<IProvideDeviceDiscoveryService, DeviceDiscoveryService>() for its internal service.
-        typeof(ITypeRegistrationService).GetMethod(nameof(ITypeRegistrationService.TryRegisterTypeAsSingleton))!
-            .MakeGenericMethod(typeof(QuareVel.Device.Communication.Contracts.Discovery.IProvideDeviceDiscoveryService),
-                typeof(QuareVel.ANNA.Modules.DeviceSynchronization.DependencyRegistrationUiDeviceSynchronization).Assembly.GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
-            .Invoke(typeManagementService, new object?[] { null, null });
+        DeviceDiscoveryRegistration.RegisterServices(typeManagementService, FileNameParameters());
         DependencyRegistrationDataExchangeXmlServices.Register(typeManagementService);
         DependencyRegistrationDataExchangeBavariaSolronorService.Register(typeManagementService);
         typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<SolronorDataExchangePluginOptions>,

@@ -2,11 +2,7 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 using FTD2XX_NET;
 using Newtonsoft.Json.Linq;
-using QuareVel.ANNA.Modules.DeviceSynchronization;
-using QuareVel.ANNA.Modules.DeviceSynchronization.Model;
 using QuareVel.ApplicationManagement.Contracts.Services;
-using QuareVel.Device.Communication.Contracts.Discovery;
-using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Channel;
 using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.Discovery;
 using QuareVel.Device.Communication.Model;
@@ -143,16 +139,7 @@ public sealed class DeviceDataFixture : IDisposable
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
         QuareVel.TestViewer.Services.DependencyRegistrationIxsaRiaServices.Register(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
-        // 024's registration line for its internal discovery service (the module's views need WPF),
-        // its detection settings; the Algo3i settings file loader as the bootstrap registers it.
-        typeof(ITypeRegistrationService).GetMethod(nameof(ITypeRegistrationService.TryRegisterTypeAsSingleton))!
-            .MakeGenericMethod(typeof(IProvideDeviceDiscoveryService), typeof(DependencyRegistrationUiDeviceSynchronization).Assembly
-                .GetType("QuareVel.ANNA.Modules.DeviceSynchronization.Services.DeviceDiscoveryService", true))
-            .Invoke(typeManagementService, new object?[] { null, null });
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<DeviceDetectionConfiguration>,
-            LoadFileConfigurationService<DeviceDetectionConfiguration>>(FileNameParameters());
-        typeManagementService.TryRegisterTypeWithParametersAsLifetimeScope<ILoadConfigurationService<Algo3IConfigurationSetting>,
-            LoadFileConfigurationService<Algo3IConfigurationSetting>>(FileNameParameters());
+        DeviceDiscoveryRegistration.RegisterServices(typeManagementService, FileNameParameters());
 
         var device = new JalrovexDevice(0x04036001, 0x41, "FT00D4", "Screener");
         // The container itself is the resolver, so that disposing it ends the singletons too.
