@@ -19,6 +19,7 @@ using QuareVel.Serialization.Contracts.Services;
 using QuareVel.SystemConfigurationManagement.Model;
 using QuareVel.UserManagement.Contracts.Services;
 using QuareVel.UserManagement.Contracts.Services.Authentication;
+using QuareVel.UserManagement.Model.Authentication;
 using Xunit;
 
 namespace QuareVel.AnnaServices.Tests;
@@ -40,8 +41,11 @@ public sealed class InitializationTests
         Assert.Equal(CurrentTrackingSystemState.TrackingSystemChanged, initialization.GetCurrentTrackingSystemState(
             new ApplicationInitializationConfiguration { TrackingSystemId = Signatures.TrackingSystemHiTrack }));
         var users = fixture.Get<ILoadUserListService>().Load(true).ToDictionary(u => u.Id);
-        Assert.Equal("User_Admin_LoginName", users[Signatures.AdministratorUserId].LoginName);
+        Assert.Equal("Admin", users[Signatures.AdministratorUserId].LoginName);
         Assert.Equal(Signatures.StandardUserProfileId, users[Signatures.StandardUserId].ProfileId);
+        // Both seeded users log in with the password the seeding sets.
+        Assert.All(new[] { "Admin", "Screener" }, name => Assert.Equal(AuthenticationResult.Successfully,
+            fixture.Get<IAuthenticateUserService>().LoginUser(name, "1234").AuthenticationResultInformation.AuthenticationResult));
         var permissions = fixture.Get<ILoadProfileAccessPermissionAssociationListService>();
         Assert.Contains(permissions.Load(Signatures.AdministrativeProfileId), a => a.AccessPermissionId == JobManagementPermissions.RunMaintenanceJobs);
         Assert.Contains(permissions.Load(Signatures.StandardUserProfileId), a => a.AccessPermissionId == PatientManagementPermissions.AddPatients);
@@ -73,7 +77,7 @@ public sealed class InitializationTests
         Assert.Equal(new[] { "AP", "BW", "CF", "CHEM", "CI", "FX", "HL", "HY", "ME", "MV", "ND", "NN5L", "OD", "RCAREGC", "RHEADT", "RILLNICU", "RNEONATI", "ROMEFF", "RSYNPHL" },
             risks.Select(r => r.RiskIndicator.Code).OrderBy(c => c, StringComparer.Ordinal));
         // The seeded administrator logs in; the session's profile reloads by its name.
-        var (_, information) = fixture.Get<IAuthenticateUserService>().LoginUser("User_Admin_LoginName", "1234");
+        var (_, information) = fixture.Get<IAuthenticateUserService>().LoginUser("Admin", "1234");
         fixture.Get<ISetupUserManagementSystemInformationService>().SetupAuthenticationUserInformation(information!);
         Assert.True(fixture.Get<IReloadAuthenticationInformationService>().Reload().IsOperationSuccessful);
     }

@@ -53,7 +53,7 @@ public sealed class DevicePatientUserUploadTests
         Assert.True(success);
         Assert.True(fixture.Get<ILoadFlashDataService>().TryLoad(fixture.Device.Flash.ToArray(), false, out var flashData));
         var reader = fixture.Get<IFlashDataReaderService>();
-        Assert.Contains(reader.Get<UserFlashRecord>(flashData!), u => u.LoginName == "User_Admin_LoginName");
+        Assert.Contains(reader.Get<UserFlashRecord>(flashData!), u => u.LoginName == "Admin");
         Assert.NotEmpty(reader.Get<Type1077AbrScreeningPreset>(flashData!));
         // Each seeded DPOAE preset opens with a minimum level that the DPOAE screen offers (Off), which the device gets as -30.
         var dpoaePresets = (await fixture.Get<ILoadInstrumentMeasurementPresetListService>().LoadAsync(CancellationToken.None)).Where(p => p.PresetTypeId == Signatures.InstrumentMeasurementPresetDpoae).ToList();
