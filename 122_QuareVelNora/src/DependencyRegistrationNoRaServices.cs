@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using QuareVel.Connectivity.Noah;
+using QuareVel.DataExchange;
 using QuareVel.DataExchangeManagement.Contracts.Services.EntityInfo;
 using QuareVel.DataExchangeManagement.Services;
 using QuareVel.Extensions.Compression.Services;
@@ -61,6 +62,7 @@ using QuareVel.JALROVEX.Services;
 using QuareVel.TestViewer.Services;
 using ReportConfiguration = QuareVel.SystemConfigurationManagement.Model.ReportConfiguration;
 using QuareVel.TestViewer.Common.WindowsForms;
+using QuareVel.TestViewer.Common.WindowsForms.Common;
 using QuareVel.TestViewer.Common.WindowsForms.Services;
 
 namespace QuareVel.Nora
@@ -165,6 +167,8 @@ namespace QuareVel.Nora
       typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEventLogService, EventLogService>();
       DependencyRegistrationsAsagKernel.RegisterServices(typeManagement);
       DependencyRegistrationAsagServices.RegisterServices(typeManagement);
+      // The viewers' test deserialization reads flash data through the data exchange's entity information.
+      DependencyRegistrationDataExchangeServices.RegisterServices(typeManagement);
 
       DependencyRegistrationNoraConnectivity.RegisterStandardServices(infrastructureTypeManagement); // for connecting to Noah
       DependencyRegistrationNoahConnectivity.RegisterStandardServices(infrastructureTypeManagement);
@@ -176,6 +180,8 @@ namespace QuareVel.Nora
 
       DependencyRegistrationIxsaRiaServices.Register(typeManagement);
       typeManagement.TryRegisterTypeAsLifetimeScope<IProvideAdditionalInformationViewerService<ITestSettingsViewer, ITestViewerViewModel>, AdditionalTestSettingViewerProviderService>();
+      // The settings viewer that this provider resolves for the viewers' settings tab.
+      typeManagement.TryRegisterTypeAsLifetimeScope<ITestSettingsViewer, TestSettingViewer>();
 
       // Every configuration loader below reads from the same JSON file, each for its own settings
       // type.
