@@ -2,7 +2,9 @@
 // through NoRa's own registrations (its WPF window left out), registers the module as `-r` does,
 // opens a patient, lists the instrument that the FTDI discovery finds (the simulated device on the
 // FTDI stand-in), sends the patient to it, lets the device hold a test for that patient, downloads
-// the patient's tests into Noah through the window's view model and prints what Noah holds.
+// the patient's tests into Noah through the window's view model, prints what Noah holds and selects
+// the downloaded test as the window's list does.
+using System.Diagnostics;
 using DevExpress.Mvvm;
 using FTD2XX_NET;
 using Himsa.Noah.Modules;
@@ -17,6 +19,7 @@ using QuareVel.IoC.AutoFac.Services;
 using QuareVel.Nora;
 using QuareVel.Nora.Connectivity.Contracts.Services;
 using QuareVel.Nora.Model;
+using QuareVel.TestViewer.Contracts.Viewers;
 using ScreeningDevice;
 
 var folder = Path.Combine(Path.GetTempPath(), "NoRa-example");
@@ -74,5 +77,21 @@ foreach (var test in viewModel.Tests)
     Console.WriteLine($"The viewer lists test {test.TestDescription} of {test.TestDate:yyyy-MM-dd}, ear {test.TestInformation.Ear}");
 }
 
+// The list's selection: the window shows the viewer registered for the test's type, started with it.
+try
+{
+    viewModel.SelectedTest = viewModel.Tests.First();
+    var labels = new[] { "testResultLabel", "artefactLabel", "stabilityLabel" }.Select(name => Controls((Control)viewModel.TestViewer).Single(control => control.Name == name).Text);
+    Console.WriteLine($"The window shows {viewModel.TestViewer.GetType().Name}: {string.Join(", ", labels)}");
+}
+catch (Exception e) when (e.GetBaseException() is NotImplementedException notImplemented)
+{
+    // The viewer draws the test in charts, and Mono's chart control builds none.
+    var viewer = new StackTrace(notImplemented).GetFrames().Select(frame => frame.GetMethod().DeclaringType).First(typeof(ITestViewer).IsAssignableFrom);
+    Console.WriteLine($"The window shows {viewer.Name}, which Mono can't build: {notImplemented.TargetSite.DeclaringType.Name}.{notImplemented.TargetSite.Name} is not implemented");
+}
+
 FTDI.Detach(device);
 module.Dispose();
+
+static IEnumerable<Control> Controls(Control parent) => parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Controls(child)));

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using DevExpress.Mvvm;
+using QuareVel.AudiologyTestManagement.Contracts.Model;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.DataExchangeManagement.Extentsions.DataExchangeResultSets;
 using QuareVel.DataExchangeManagement.Model.DataExchangeResultSets;
@@ -20,6 +21,9 @@ using QuareVel.JALROVEX.FlashData.Contracts.Services;
 using QuareVel.Nora.Connectivity.Contracts.Services;
 using QuareVel.Nora.Connectivity.Model;
 using QuareVel.PatientManagement.Model;
+using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Gui;
 
 namespace QuareVel.Nora.Model
@@ -28,7 +32,7 @@ namespace QuareVel.Nora.Model
     /// View model of the patient viewer's main window: it takes the patient that is opened in the
     /// external system (Noah) and that patient's tests, lists the instruments that the discovery
     /// finds, sends the patient to the selected instrument and stores the patient's tests read from
-    /// it in the external system.
+    /// it in the external system; the selected test is shown in the viewer registered for its type.
     /// </summary>
     public class TestModuleMainWindowViewModel : ObservableEntity
     {
@@ -41,6 +45,7 @@ namespace QuareVel.Nora.Model
         private readonly IDeviceCommandExecutionService _deviceCommandExecutionService;
         private readonly ISerializeDeviceRawDataService _deviceRawDataSerializationService;
         private readonly IDeserializeDeviceRawDataService _deviceRawDataDeserializationService;
+        private readonly IProvideTestViewerCreationService _testViewerCreationService;
         private readonly Dictionary<string, string> _instrumentConnectionStrings = new Dictionary<string, string>();
         // The window's thread, on which the instrument list changes; the discovery reports on its own.
         private readonly SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
@@ -48,6 +53,8 @@ namespace QuareVel.Nora.Model
         private NoraPatientEntity _noraPatient;
         private Patient _patient;
         private string _selectedInstrument;
+        private NoraTestEntity _selectedTest;
+        private ITestViewer _testViewer;
 
         public TestModuleMainWindowViewModel([NotNull] IProvideExternalPatientService externalPatientService,
             [NotNull] IProvideExternalPatientTestsService externalPatientTestsService,
@@ -57,7 +64,8 @@ namespace QuareVel.Nora.Model
             [NotNull] IProvideCommunicationChannelFactoryService communicationChannelFactoryService,
             [NotNull] IDeviceCommandExecutionService deviceCommandExecutionService,
             [NotNull] ISerializeDeviceRawDataService deviceRawDataSerializationService,
-            [NotNull] IDeserializeDeviceRawDataService deviceRawDataDeserializationService)
+            [NotNull] IDeserializeDeviceRawDataService deviceRawDataDeserializationService,
+            [NotNull] IProvideTestViewerCreationService testViewerCreationService)
         {
             _externalPatientService = externalPatientService ?? throw new ArgumentNullException(nameof(externalPatientService));
             _externalPatientTestsService = externalPatientTestsService ?? throw new ArgumentNullException(nameof(externalPatientTestsService));
@@ -68,6 +76,7 @@ namespace QuareVel.Nora.Model
             _deviceCommandExecutionService = deviceCommandExecutionService ?? throw new ArgumentNullException(nameof(deviceCommandExecutionService));
             _deviceRawDataSerializationService = deviceRawDataSerializationService ?? throw new ArgumentNullException(nameof(deviceRawDataSerializationService));
             _deviceRawDataDeserializationService = deviceRawDataDeserializationService ?? throw new ArgumentNullException(nameof(deviceRawDataDeserializationService));
+            _testViewerCreationService = testViewerCreationService ?? throw new ArgumentNullException(nameof(testViewerCreationService));
 
             // Both instrument jobs need the opened patient and a selected instrument.
             DownloadNoahPatientCommand = new AsyncCommand(DownloadFromInstrumentAsync, IsInstrumentJobAvailable);
@@ -118,6 +127,34 @@ namespace QuareVel.Nora.Model
         }
 
         public ObservableCollection<NoraTestEntity> Tests { get; } = new ObservableCollection<NoraTestEntity>();
+
+        /// <summary>
+        /// The test selected in the list; selecting one shows it in <see cref="TestViewer"/>.
+        /// </summary>
+        public NoraTestEntity SelectedTest
+        {
+            get => _selectedTest;
+            set
+            {
+                _selectedTest = value;
+                OnPropertyChanged();
+                TestViewer = CreateTestViewer(value?.TestInformation);
+            }
+        }
+
+        /// <summary>
+        /// The viewer registered for the selected test's type, started with the test; null while no
+        /// test is selected or no viewer is registered for its type.
+        /// </summary>
+        public ITestViewer TestViewer
+        {
+            get => _testViewer;
+            private set
+            {
+                _testViewer = value;
+                OnPropertyChanged();
+            }
+        }
 
         public ICommand DownloadNoahPatientCommand { get; }
 
@@ -179,6 +216,13 @@ namespace QuareVel.Nora.Model
             _instrumentConnectionStrings.Clear();
             _instrumentDiscoveryService.Refresh();
             _instrumentDiscoveryService.Start();
+        }
+
+        private ITestViewer CreateTestViewer(ITestInformation testInformation)
+        {
+            var testViewer = testInformation == null ? null : _testViewerCreationService.Create(testInformation.DetailTestTypeSignature);
+            (testViewer as IProvideStartOperation)?.Start(testInformation);
+            return testViewer;
         }
 
         private bool IsInstrumentJobAvailable() => NoraPatient != null && Patient != null && SelectedInstrument != null;
