@@ -7,6 +7,8 @@ using DevExpress.Xpf.Editors;
 using System.Windows.Threading;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Specialized;
+using QuareVel.TestViewer.Contracts.Viewers;
+using Forms = System.Windows.Forms;
 
 
 namespace QuareVel.Nora.PatientViewer
@@ -33,6 +35,8 @@ namespace QuareVel.Nora.PatientViewer
             Loaded += OnLoadedMainWindow;
             viewModel.Instruments.CollectionChanged += OnInstrumentCollectionChanged;
             viewModel.PropertyChanged += OnViewModelPropertyChanged;
+            viewModel.UploadNoahPatientCommand.CanExecuteChanged += OnInstrumentCanExecuteChanged;
+            viewModel.DownloadNoahPatientCommand.CanExecuteChanged += OnInstrumentCanExecuteChanged;
         }
 
 
@@ -70,8 +74,34 @@ namespace QuareVel.Nora.PatientViewer
                 return;
             }
 
+            if (string.Compare(e?.PropertyName, nameof(TestModuleMainWindowViewModel.TestViewer), StringComparison.Ordinal) == 0)
+            {
+                // The viewer is read on the window's thread, so the one shown is the latest.
+                Dispatcher?.BeginInvoke(DispatcherPriority.Send, new Action(() => ShowTestViewer((sender as TestModuleMainWindowViewModel)?.TestViewer)));
+            }
 
             Dispatcher?.BeginInvoke(DispatcherPriority.Send, new Action(CommandManager.InvalidateRequerySuggested));
+        }
+
+        /// <summary>
+        /// A WPF viewer is shown directly, a Windows Forms viewer fills a WindowsFormsHost; any
+        /// other viewer, or none, leaves the viewer area empty.
+        /// </summary>
+        private void ShowTestViewer(ITestViewer testViewer)
+        {
+            if (testViewer is System.Windows.Controls.UserControl testViewerAsUserControl)
+            {
+                NavigationContainer.Content = testViewerAsUserControl;
+            }
+            else if (testViewer is Forms.UserControl testViewerAsForm)
+            {
+                testViewerAsForm.Dock = Forms.DockStyle.Fill;
+                NavigationContainer.Content = new Forms.Integration.WindowsFormsHost { Child = testViewerAsForm };
+            }
+            else
+            {
+                NavigationContainer.Content = null;
+            }
         }
 
 
