@@ -78,9 +78,11 @@ namespace QuareVel.Nora.Model
             _deviceRawDataDeserializationService = deviceRawDataDeserializationService ?? throw new ArgumentNullException(nameof(deviceRawDataDeserializationService));
             _testViewerCreationService = testViewerCreationService ?? throw new ArgumentNullException(nameof(testViewerCreationService));
 
-            // Both instrument jobs need the opened patient and a selected instrument.
-            DownloadNoahPatientCommand = new AsyncCommand(DownloadFromInstrumentAsync, IsInstrumentJobAvailable);
-            UploadNoahPatientCommand = new AsyncCommand(UploadToInstrumentAsync, IsInstrumentJobAvailable);
+            // Both instrument jobs need the opened patient and a selected instrument. They raise their
+            // own CanExecuteChanged rather than follow the command manager's requery, which the
+            // window's handler of that event starts.
+            DownloadNoahPatientCommand = new AsyncCommand(DownloadFromInstrumentAsync, IsInstrumentJobAvailable, false);
+            UploadNoahPatientCommand = new AsyncCommand(UploadToInstrumentAsync, IsInstrumentJobAvailable, false);
             RefreshInstrumentSelectionCommand = new RelayCommand(o => RefreshInstruments());
             ResetInstrumentSelectionCommand = new RelayCommand(o => SelectedInstrument = null, o => SelectedInstrument != null);
             _instrumentDiscoveryService.Changed += OnInstrumentsChanged;
@@ -97,6 +99,7 @@ namespace QuareVel.Nora.Model
             {
                 _selectedInstrument = value;
                 OnPropertyChanged();
+                OnInstrumentJobAvailabilityChanged();
             }
         }
 
@@ -110,6 +113,7 @@ namespace QuareVel.Nora.Model
             {
                 _noraPatient = value;
                 OnPropertyChanged();
+                OnInstrumentJobAvailabilityChanged();
             }
         }
 
@@ -123,6 +127,7 @@ namespace QuareVel.Nora.Model
             {
                 _patient = value;
                 OnPropertyChanged();
+                OnInstrumentJobAvailabilityChanged();
             }
         }
 
@@ -226,6 +231,12 @@ namespace QuareVel.Nora.Model
         }
 
         private bool IsInstrumentJobAvailable() => NoraPatient != null && Patient != null && SelectedInstrument != null;
+
+        private void OnInstrumentJobAvailabilityChanged()
+        {
+            (DownloadNoahPatientCommand as IDelegateCommand)?.RaiseCanExecuteChanged();
+            (UploadNoahPatientCommand as IDelegateCommand)?.RaiseCanExecuteChanged();
+        }
 
         /// <summary>
         /// Sends the opened patient to the selected instrument: its patient record is appended to

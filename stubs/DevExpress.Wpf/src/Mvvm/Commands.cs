@@ -12,26 +12,34 @@ public interface IDelegateCommand : ICommand
 public abstract class CommandBase<T> : IDelegateCommand
 {
     private readonly Func<T, bool>? _canExecute;
+    private readonly bool _useCommandManager;
 
-    protected CommandBase(Func<T, bool>? canExecute)
+    protected CommandBase(Func<T, bool>? canExecute, bool? useCommandManager = null)
     {
         _canExecute = canExecute;
+        _useCommandManager = useCommandManager ?? true;
     }
 
     private EventHandler? _canExecuteChanged;
 
-    /// <summary>Raised by RaiseCanExecuteChanged and, as WPF requeries its commands, by the command manager.</summary>
+    /// <summary>Raised by RaiseCanExecuteChanged and, unless the command was made without it, as the command manager requeries WPF's commands.</summary>
     public event EventHandler? CanExecuteChanged
     {
         add
         {
             _canExecuteChanged += value;
-            CommandManager.RequerySuggested += value;
+            if (_useCommandManager)
+            {
+                CommandManager.RequerySuggested += value;
+            }
         }
         remove
         {
             _canExecuteChanged -= value;
-            CommandManager.RequerySuggested -= value;
+            if (_useCommandManager)
+            {
+                CommandManager.RequerySuggested -= value;
+            }
         }
     }
 
@@ -112,8 +120,8 @@ public class AsyncCommand<T> : CommandBase<T>
     {
     }
 
-    public AsyncCommand(Func<T, Task> executeMethod, Func<T, bool>? canExecuteMethod)
-        : base(canExecuteMethod)
+    public AsyncCommand(Func<T, Task> executeMethod, Func<T, bool>? canExecuteMethod, bool? useCommandManager = null)
+        : base(canExecuteMethod, useCommandManager)
     {
         _execute = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
     }
@@ -151,8 +159,8 @@ public class AsyncCommand : AsyncCommand<object?>
     {
     }
 
-    public AsyncCommand(Func<Task> executeMethod, Func<bool>? canExecuteMethod)
-        : base(_ => executeMethod(), canExecuteMethod is null ? null : _ => canExecuteMethod())
+    public AsyncCommand(Func<Task> executeMethod, Func<bool>? canExecuteMethod, bool? useCommandManager = null)
+        : base(_ => executeMethod(), canExecuteMethod is null ? null : _ => canExecuteMethod(), useCommandManager)
     {
         if (executeMethod is null)
         {
