@@ -6,6 +6,7 @@ using QuareVel.Configuration.Json.Services;
 using QuareVel.Infrastructure.DatabaseUpdate;
 using QuareVel.IoC.Contracts.Model;
 using QuareVel.IoC.Contracts.Services;
+using QuareVel.JALROVEX.Services;
 using QuareVel.Statistics;
 using QuareVel.UserInterface.Reports.DevExpress;
 using QuareVel.Tests.Shared;
@@ -14,8 +15,8 @@ namespace QuareVel.Modules.Tests;
 
 /// <summary>
 /// The container as the application's bootstrap registers it for the main application (the parts
-/// that build, in its order, with the business services of 084 and the modules whose view models
-/// run without WPF), on one fresh VistaDB file per
+/// that build, in its order, with the business services of 084, the JALROVEX services of 086 and
+/// the modules whose view models run without WPF), on one fresh VistaDB file per
 /// data store in a temp folder; the connection information is kept in the internal storage, as
 /// the database login window keeps it.
 /// </summary>
@@ -41,6 +42,8 @@ public sealed class ModulesFixture : IDisposable
         TypeRegistrationParameter[] FileNameParameters() => ProgramContainer.FileNameParameters(folder);
 
         var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.Modules.Tests.log");
+        DependencyRegistrationAsagServices.RegisterServices(typeManagementService);
+        DependencyRegistrationAsagServices.RegisterAnnaServices(typeManagementService);
         DependencyRegistrationReportsDevExpress.RegisterReportsDependencies(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
         // The modules' registrations also name their views, which need WPF: their view-model lines are made here as they make them.

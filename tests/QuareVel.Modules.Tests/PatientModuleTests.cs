@@ -1,7 +1,14 @@
+using QuareVel.ANNA.Modules.Patient.Models;
 using QuareVel.ANNA.Modules.PatientManagement.Models.Config;
+using QuareVel.ANNA.Services.Contracts.PatientManagement;
 using QuareVel.Calendar.Contracts.Services;
+using QuareVel.Configuration.Contracts.Services;
+using QuareVel.Infrastructure.FieldConfigurations;
 using QuareVel.IoC.Contracts.Services;
+using QuareVel.PatientManagement.Contracts.Services.ContactTypes;
+using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
 using QuareVel.PatientManagement.Model;
+using QuareVel.PatientManagement.Model.FieldConfigurations;
 using Xunit;
 
 namespace QuareVel.Modules.Tests;
@@ -9,7 +16,8 @@ namespace QuareVel.Modules.Tests;
 /// <summary>
 /// The patient modules. Their list view models derive from a base whose members name WPF types, so
 /// under Mono only the rules of their item models run: the patient settings as the settings view
-/// model builds them from the registered services.
+/// model builds them from the registered services, and the demographics form's item as its view
+/// model makes it.
 /// </summary>
 public sealed class PatientModuleTests : IDisposable
 {
@@ -54,5 +62,29 @@ public sealed class PatientModuleTests : IDisposable
         // The settings list offers to save only an item whose error summary is empty.
         Assert.EndsWith(" 8 14", settings.PatientIdCustomizableFormat.ValidationError);
         Assert.Contains(settings.PatientIdCustomizableFormat.ValidationError, settings.Error);
+    }
+
+    [Fact]
+    public async Task ANewPatientWithTheLastNameTheSettingsRequireCanBeSavedOnTheFactoryDefaultFields()
+    {
+        using var fixture = ModulesFixture.Create();
+        // The patient settings save the fields they offer, with the last name required.
+        var offered = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity;
+        offered.FieldConfigurations.Single(f => f.FieldNumber == PatientFieldNumber.PatientContactLastName).FieldPresence = FieldPresenceType.Mandatory;
+        fixture.Get<ISaveConfigurationService<TrackingPatientFieldConfigurationSet>>().Save(new() { FieldConfigurationSetSignature = offered.FieldConfigurationSetSignature, FieldConfigurations = offered.FieldConfigurations });
+
+        // A new patient's item as the form's InitializeAsync makes it (the view model can't load under Mono).
+        Assert.True((await fixture.Get<ILoadDtoContactTypeService>().LoadAsync(true, CancellationToken.None)).IsOperationSuccessful);
+        var fields = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity.FieldConfigurations;
+        var item = new PatientDemographicsViewItemModel(fixture.Get<ITypeResolverService>().Resolve<IMedicalRecordNumberInformationService>(),
+            fixture.Get<IProvideDateTimeInformation>(), new TrackingPatientFieldConfigurationSet { FieldConfigurations = fields }, [], [], [], []);
+        item.PatientContactLastName.Value = "Nowak";
+        _ = item[nameof(item.PatientContactLastName)];
+        // The form offers to save a changed item whose error summary is empty.
+        Assert.True(item.IsChanged);
+        Assert.Equal("", item.Error);
+        item.PatientContactLastName.Value = "";
+        _ = item[nameof(item.PatientContactLastName)];
+        Assert.NotEqual("", item.Error);
     }
 }

@@ -8,6 +8,7 @@ using DevExpress.Mvvm;
 
 using QuareVel.ANNA.Dto.LayoutConfiguration;
 using QuareVel.ANNA.Modules.Patient.Models;
+using QuareVel.ANNA.Services.Contracts.PatientManagement;
 using QuareVel.ANNA.UserInterface.Models;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
@@ -120,10 +121,13 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                     })
                     .ToList();
 
+                // The form requires only the fields the patient settings offer; a tracking system's
+                // own numbers (the factory set's mandatory NumberInDataSet) have no input on it.
+                var configurableFields = _typeResolverService.Resolve<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity;
                 var item = new PatientDemographicsViewItemModel(
                     medicalRecordNumberInformationService,
                     _dateTimeInformationService,
-                    configurationSet,
+                    new TrackingPatientFieldConfigurationSet { FieldConfigurations = configurableFields?.FieldConfigurations },
                     riskIndicators,
                     predefinedComments.Where(pc => pc.Value.IsActive != false)
                         .Select(pc => new BindableNameValueObject<string, Guid>(pc.Value.Text, pc.Key)).ToList(),

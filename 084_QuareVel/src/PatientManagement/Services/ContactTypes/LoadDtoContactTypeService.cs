@@ -2,6 +2,7 @@ namespace QuareVel.PatientManagement.Services.ContactTypes;
 
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -101,9 +102,10 @@ internal class LoadDtoContactTypeService : ILoadDtoContactTypeService
     /// <inheritdoc />
     public async Task<DtoBusinessResultEntities<DtoContactType>> LoadAsync(bool? loadActiveOnly, CancellationToken cancellationToken)
     {
-        // The transaction wraps all four loads so they read one consistent state of the patient
-        // and test store.
+        // The contact types are kept in the configuration store; the transaction wraps the other
+        // three loads so they read one consistent state of the patient and test store.
         var databaseStoreService = this._dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
+        var configurationStoreService = this._dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
         try
         {
             // start transaction
@@ -111,17 +113,29 @@ internal class LoadDtoContactTypeService : ILoadDtoContactTypeService
 
             // Null contact types are dropped here, so the null checks inside the loop below never
             // skip an entry.
-            var contactTypes = (await this._contactTypeDataAccessService.LoadAsync(loadActiveOnly, cancellationToken)).Where(ct => ct != null).ToList();
+            List<ContactType> contactTypes;
+            try
+            {
+                configurationStoreService.Start();
+                contactTypes = (await this._contactTypeDataAccessService.LoadAsync(loadActiveOnly, cancellationToken)).Where(ct => ct != null).ToList();
+                configurationStoreService.Commit();
+            }
+            catch
+            {
+                configurationStoreService.Rollback();
+                throw;
+            }
+            // The data access refuses an empty id list, so a load without ids is left out.
             // ToDictionary throws on a duplicate contact id, and that exception is not a
             // DataStoreException, so it is logged, rolled back and rethrown instead of becoming a
             // load-failure result.
-            var contactsDictionary = (await this._contactLoadDataAccessService.LoadByIdsAsync(contactTypes.Select(ct => ct.ContactId), cancellationToken)).Where(k => k != null).ToDictionary(k => k.Id, v => v);
+            var contactsDictionary = (contactTypes.Any() ? await this._contactLoadDataAccessService.LoadByIdsAsync(contactTypes.Select(ct => ct.ContactId), cancellationToken) : Enumerable.Empty<Contact>()).Where(k => k != null).ToDictionary(k => k.Id, v => v);
             // Associations are keyed by contact and address type, so a contact may have at most
             // one association per address type; a second one throws while building the dictionary.
-            var contactAddressAssociationDictionary = (await this._contactToContactAddressAssociationsDataAccessService.LoadByContactIdsAsync(contactTypes.Select(ct => ct.ContactId), null, cancellationToken)).Where(k => k != null).ToDictionary(k => (k.ContactId, k.AddressType), v => v);
+            var contactAddressAssociationDictionary = (contactTypes.Any() ? await this._contactToContactAddressAssociationsDataAccessService.LoadByContactIdsAsync(contactTypes.Select(ct => ct.ContactId), new[] { AddressType.Primary, AddressType.Additional }, cancellationToken) : Enumerable.Empty<ContactToContactAddressAssociation>()).Where(k => k != null).ToDictionary(k => (k.ContactId, k.AddressType), v => v);
             // Only addresses referenced by some association are requested, whatever their address
             // type, though only primary ones are used below.
-            var addressesDictionary = (await this._contactAddressesLoadDataAccessService.LoadByIdAsync(contactAddressAssociationDictionary.Select(ca => ca.Value.ContactAddressId), cancellationToken)).Where(k => k != null).ToDictionary(k => k.Id, v => v);
+            var addressesDictionary = (contactAddressAssociationDictionary.Any() ? await this._contactAddressesLoadDataAccessService.LoadByIdAsync(contactAddressAssociationDictionary.Select(ca => ca.Value.ContactAddressId), cancellationToken) : Enumerable.Empty<ContactAddress>()).Where(k => k != null).ToDictionary(k => k.Id, v => v);
 
             // A concurrent bag gives no ordering guarantee, so callers must not rely on the result
             // following the order of the loaded contact types.
