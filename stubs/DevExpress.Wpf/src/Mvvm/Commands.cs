@@ -66,16 +66,10 @@ public class DelegateCommand<T> : CommandBase<T>
     {
     }
 
-    public DelegateCommand(Action<T> executeMethod, Func<T, bool>? canExecuteMethod)
-        : base(canExecuteMethod)
+    public DelegateCommand(Action<T> executeMethod, Func<T, bool>? canExecuteMethod, bool? useCommandManager = null)
+        : base(canExecuteMethod, useCommandManager)
     {
         _execute = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
-    }
-
-    /// <summary>The command manager always requeries here, so the last argument changes nothing.</summary>
-    public DelegateCommand(Action<T> executeMethod, Func<T, bool>? canExecuteMethod, bool? useCommandManager)
-        : this(executeMethod, canExecuteMethod)
-    {
     }
 
     public void Execute(T parameter)
