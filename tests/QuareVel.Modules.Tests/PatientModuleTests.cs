@@ -64,20 +64,30 @@ public sealed class PatientModuleTests : IDisposable
         Assert.Contains(settings.PatientIdCustomizableFormat.ValidationError, settings.Error);
     }
 
+    /// <summary>
+    /// A new patient's item as the form's InitializeAsync makes it (the view model can't load under
+    /// Mono), after the patient settings saved the fields they offer with these made required.
+    /// </summary>
+    private static async Task<PatientDemographicsViewItemModel> NewPatientItem(ModulesFixture fixture, params PatientFieldNumber[] requiredFields)
+    {
+        var offered = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity;
+        foreach (var field in offered.FieldConfigurations.Where(f => requiredFields.Contains(f.FieldNumber)))
+        {
+            field.FieldPresence = FieldPresenceType.Mandatory;
+        }
+        fixture.Get<ISaveConfigurationService<TrackingPatientFieldConfigurationSet>>().Save(new() { FieldConfigurationSetSignature = offered.FieldConfigurationSetSignature, FieldConfigurations = offered.FieldConfigurations });
+
+        Assert.True((await fixture.Get<ILoadDtoContactTypeService>().LoadAsync(true, CancellationToken.None)).IsOperationSuccessful);
+        var fields = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity.FieldConfigurations;
+        return new PatientDemographicsViewItemModel(fixture.Get<ITypeResolverService>().Resolve<IMedicalRecordNumberInformationService>(),
+            fixture.Get<IProvideDateTimeInformation>(), new TrackingPatientFieldConfigurationSet { FieldConfigurations = fields }, [], [], [], []);
+    }
+
     [Fact]
     public async Task ANewPatientWithTheLastNameTheSettingsRequireCanBeSavedOnTheFactoryDefaultFields()
     {
         using var fixture = ModulesFixture.Create();
-        // The patient settings save the fields they offer, with the last name required.
-        var offered = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity;
-        offered.FieldConfigurations.Single(f => f.FieldNumber == PatientFieldNumber.PatientContactLastName).FieldPresence = FieldPresenceType.Mandatory;
-        fixture.Get<ISaveConfigurationService<TrackingPatientFieldConfigurationSet>>().Save(new() { FieldConfigurationSetSignature = offered.FieldConfigurationSetSignature, FieldConfigurations = offered.FieldConfigurations });
-
-        // A new patient's item as the form's InitializeAsync makes it (the view model can't load under Mono).
-        Assert.True((await fixture.Get<ILoadDtoContactTypeService>().LoadAsync(true, CancellationToken.None)).IsOperationSuccessful);
-        var fields = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity.FieldConfigurations;
-        var item = new PatientDemographicsViewItemModel(fixture.Get<ITypeResolverService>().Resolve<IMedicalRecordNumberInformationService>(),
-            fixture.Get<IProvideDateTimeInformation>(), new TrackingPatientFieldConfigurationSet { FieldConfigurations = fields }, [], [], [], []);
+        var item = await NewPatientItem(fixture, PatientFieldNumber.PatientContactLastName);
         item.PatientContactLastName.Value = "Nowak";
         _ = item[nameof(item.PatientContactLastName)];
         // The form offers to save a changed item whose error summary is empty.
@@ -86,5 +96,18 @@ public sealed class PatientModuleTests : IDisposable
         item.PatientContactLastName.Value = "";
         _ = item[nameof(item.PatientContactLastName)];
         Assert.NotEqual("", item.Error);
+    }
+
+    [Fact]
+    public async Task ARequiredFieldWithNoInputOnTheFormDoesNotBlockTheSaveAndTheMothersEMailIsRequiredThroughItsInput()
+    {
+        using var fixture = ModulesFixture.Create();
+        // The form holds no patient address; the mother's e-mail field number is spelled EMail, its input Email.
+        var item = await NewPatientItem(fixture, PatientFieldNumber.PatientContactPrimaryAddressZip, PatientFieldNumber.MotherContactEMail1);
+        _ = item[nameof(item.MotherContactEmail1)];
+        Assert.NotEqual("", item.Error);
+        item.MotherContactEmail1.Value = "mother@example.org";
+        _ = item[nameof(item.MotherContactEmail1)];
+        Assert.Equal("", item.Error);
     }
 }

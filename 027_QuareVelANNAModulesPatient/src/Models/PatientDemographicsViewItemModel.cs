@@ -2346,10 +2346,6 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             PatientAudiologist = new StateDataType<string>((string)null);
             PatientAudiologistId = new StateDataType<Guid?>(null);
 
-            // MandatoryFields is built from the filtered configuration. The validation indexer
-            // reads it and records field validity in it.
-            MandatoryFields = new MandatoryFieldsInfo(fieldConfigurations);
-
             CommentList = new StateDataType<IEnumerable<PatientDemographicsComment>>(new List<PatientDemographicsComment>());
 
             RiskIndicatorList = riskIndicators;
@@ -2364,6 +2360,12 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             // property setters or in OnPropertyChanged reads it.
             _patientFieldNumberInfos = new List<((PatientFieldNumber FieldNumber, string DisplayName) FieldInformation, PropertyInfo FieldPropertyInformation)>();
             InitializeFieldInfoDictionary(fieldConfigurations);
+
+            // MandatoryFields is built from the fields the item has an input for: a required field
+            // with no input can't be filled and doesn't hold its group back. The validation indexer
+            // reads it and records field validity in it.
+            MandatoryFields = new MandatoryFieldsInfo(fieldConfigurations.Where(fieldConfiguration =>
+                _patientFieldNumberInfos.Any(item => item.FieldInformation.FieldNumber == fieldConfiguration.FieldNumber)));
         }
 
         #endregion
@@ -2979,9 +2981,8 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                     // So we also have to check all validation errors for all mandatory fields here...
                     foreach (var mandatoryFieldInformation in MandatoryFields.MandatoryFieldsInformation.Where(item => item.FieldNumber != validatingFieldInformation.FieldNumber))
                     {
-                        // A mandatory field number with no mapped property gives a default tuple
-                        // with a null PropertyInfo and is skipped. Its last recorded validity in
-                        // MandatoryFields is left as it was.
+                        // MandatoryFields holds only field numbers with a mapped property, so the
+                        // null check below doesn't skip one.
                         var mandatoryFieldpropertyInfo = _patientFieldNumberInfos.FirstOrDefault(item => item.FieldInformation.FieldNumber == mandatoryFieldInformation.FieldNumber).FieldPropertyInformation;
                         if (mandatoryFieldpropertyInfo != null)
                         {
@@ -3076,8 +3077,8 @@ namespace QuareVel.ANNA.Modules.Patient.Models
         }
 
         /// <summary>
-        /// Builds _patientFieldNumberInfos from the configuration. The record number, physician and
-        /// audiologist fields are mapped first to composite properties. Every other field number is
+        /// Builds _patientFieldNumberInfos from the configuration. The record number, physician,
+        /// audiologist and mother's e-mail fields are mapped first to their properties. Every other field number is
         /// then mapped to the property with the same name as the enum member, and field numbers
         /// with no such property are dropped. Each field number is added at most once, but one
         /// property may serve two field numbers.
@@ -3134,6 +3135,15 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                     vmType.GetProperty(nameof(this.PatientAudiologistEditValue))));
             }
 
+            // The mother's e-mail field number is spelled EMail, its input Email.
+            var motherEmail = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.MotherContactEMail1);
+            if (motherEmail != null)
+            {
+                _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
+                    new ValueTuple<PatientFieldNumber, string>(motherEmail.FieldNumber, motherEmail.DisplayName),
+                    vmType.GetProperty(nameof(this.MotherContactEmail1))));
+            }
+
             // Getting all unrelated but also valid fieldnumbers
             // This is necessary because we need to validate also invalid or empty configuration field information please bear in mind:
             // GetProperty will get a nullpointer... because a fieldnumber is specified which is unkown for the patient type view model
@@ -3142,7 +3152,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             {
                 // Lookup by the enum member name. For example, a field number named
                 // PatientContactLastName binds to the property of that name. A name with no
-                // matching public property returns null and the field is not validated.
+                // matching public property returns null and the field is neither validated nor required.
                 var propertyInformation = vmType.GetProperty(unrelatedFieldNumber.FieldNumber.ToString());
                 if (propertyInformation != null)
                 {
