@@ -71,9 +71,9 @@ public sealed class PatientModuleTests : IDisposable
     private static async Task<PatientDemographicsViewItemModel> NewPatientItem(ModulesFixture fixture, params PatientFieldNumber[] requiredFields)
     {
         var offered = fixture.Get<IProvideConfigurablePatientFieldsService>().GetTrackingPatientFields().Entity;
-        foreach (var field in offered.FieldConfigurations.Where(f => requiredFields.Contains(f.FieldNumber)))
+        foreach (var fieldNumber in requiredFields)
         {
-            field.FieldPresence = FieldPresenceType.Mandatory;
+            offered.FieldConfigurations.Single(f => f.FieldNumber == fieldNumber).FieldPresence = FieldPresenceType.Mandatory;
         }
         fixture.Get<ISaveConfigurationService<TrackingPatientFieldConfigurationSet>>().Save(new() { FieldConfigurationSetSignature = offered.FieldConfigurationSetSignature, FieldConfigurations = offered.FieldConfigurations });
 
@@ -99,12 +99,13 @@ public sealed class PatientModuleTests : IDisposable
     }
 
     [Fact]
-    public async Task ARequiredFieldWithNoInputOnTheFormDoesNotBlockTheSaveAndTheMothersEMailIsRequiredThroughItsInput()
+    public async Task ARequiredFieldWithNoInputOnTheFormDoesNotBlockTheSave()
     {
         using var fixture = ModulesFixture.Create();
-        // The form holds no patient address; the mother's e-mail field number is spelled EMail, its input Email.
-        var item = await NewPatientItem(fixture, PatientFieldNumber.PatientContactPrimaryAddressZip, PatientFieldNumber.MotherContactEMail1);
-        _ = item[nameof(item.MotherContactEmail1)];
+        // The form holds no patient address; the mother's e-mail and external identifier have inputs of other names.
+        var item = await NewPatientItem(fixture, PatientFieldNumber.PatientContactPrimaryAddressZip, PatientFieldNumber.MotherContactEMail1, PatientFieldNumber.MotherContactExternalIdentifier);
+        item.MotherContactMotherId.Value = "M-1";
+        _ = item[nameof(item.MotherContactMotherId)];
         Assert.NotEqual("", item.Error);
         item.MotherContactEmail1.Value = "mother@example.org";
         _ = item[nameof(item.MotherContactEmail1)];

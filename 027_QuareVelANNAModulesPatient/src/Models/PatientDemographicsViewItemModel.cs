@@ -41,7 +41,8 @@ namespace QuareVel.ANNA.Modules.Patient.Models
         /// One entry per configured field that maps to a property of this class: the field number
         /// and display name, paired with the property to read. Only properties in this list are
         /// validated by the indexer or reported by Error. Record number, physician and audiologist
-        /// entries point at the composite properties rather than at the raw fields.
+        /// entries point at the composite properties rather than at the raw fields, the mother's
+        /// e-mail and external identifier at the inputs of other names.
         /// </summary>
         private readonly List<((PatientFieldNumber FieldNumber, string DisplayName) FieldInformation, PropertyInfo FieldPropertyInformation)> _patientFieldNumberInfos;
 
@@ -3078,7 +3079,8 @@ namespace QuareVel.ANNA.Modules.Patient.Models
 
         /// <summary>
         /// Builds _patientFieldNumberInfos from the configuration. The record number, physician,
-        /// audiologist and mother's e-mail fields are mapped first to their properties. Every other field number is
+        /// audiologist and the mother's e-mail and external identifier fields are mapped first to
+        /// their properties. Every other field number is
         /// then mapped to the property with the same name as the enum member, and field numbers
         /// with no such property are dropped. Each field number is added at most once, but one
         /// property may serve two field numbers.
@@ -3142,6 +3144,15 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                 _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
                     new ValueTuple<PatientFieldNumber, string>(motherEmail.FieldNumber, motherEmail.DisplayName),
                     vmType.GetProperty(nameof(this.MotherContactEmail1))));
+            }
+
+            // The mother's external identifier is edited as MotherContactMotherId, which the save writes to it.
+            var motherExternalIdentifier = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.MotherContactExternalIdentifier);
+            if (motherExternalIdentifier != null)
+            {
+                _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
+                    new ValueTuple<PatientFieldNumber, string>(motherExternalIdentifier.FieldNumber, motherExternalIdentifier.DisplayName),
+                    vmType.GetProperty(nameof(this.MotherContactMotherId))));
             }
 
             // Getting all unrelated but also valid fieldnumbers
