@@ -3137,22 +3137,22 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                     vmType.GetProperty(nameof(this.PatientAudiologistEditValue))));
             }
 
-            // The mother's e-mail field number is spelled EMail, its input Email.
-            var motherEmail = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.MotherContactEMail1);
-            if (motherEmail != null)
+            // Fields whose input has another name: the mother's e-mail field number is spelled EMail,
+            // its input Email; her external identifier is edited as MotherContactMotherId, which the
+            // save writes to it.
+            foreach (var (fieldNumber, propertyName) in new[]
             {
-                _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
-                    new ValueTuple<PatientFieldNumber, string>(motherEmail.FieldNumber, motherEmail.DisplayName),
-                    vmType.GetProperty(nameof(this.MotherContactEmail1))));
-            }
-
-            // The mother's external identifier is edited as MotherContactMotherId, which the save writes to it.
-            var motherExternalIdentifier = fc.FirstOrDefault(fc => fc.FieldNumber == PatientFieldNumber.MotherContactExternalIdentifier);
-            if (motherExternalIdentifier != null)
+                (PatientFieldNumber.MotherContactEMail1, nameof(this.MotherContactEmail1)),
+                (PatientFieldNumber.MotherContactExternalIdentifier, nameof(this.MotherContactMotherId)),
+            })
             {
-                _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
-                    new ValueTuple<PatientFieldNumber, string>(motherExternalIdentifier.FieldNumber, motherExternalIdentifier.DisplayName),
-                    vmType.GetProperty(nameof(this.MotherContactMotherId))));
+                var renamedField = fc.FirstOrDefault(fc => fc.FieldNumber == fieldNumber);
+                if (renamedField != null)
+                {
+                    _patientFieldNumberInfos.Add(new ValueTuple<(PatientFieldNumber, string), PropertyInfo>(
+                        new ValueTuple<PatientFieldNumber, string>(renamedField.FieldNumber, renamedField.DisplayName),
+                        vmType.GetProperty(propertyName)));
+                }
             }
 
             // Getting all unrelated but also valid fieldnumbers
