@@ -263,10 +263,11 @@ public abstract class CommunicationChannelBaseService :
             return false;
         }
 
-        // With no connection string set, no scope was ever counted for it, so there is nothing to
-        // decrement.
+        // With no connection string set, the scope counted by TryPrepareSharedUsage is still
+        // decremented.
         if (string.IsNullOrWhiteSpace(ConnectionString))
         {
+            DecreaseOpenChannel();
             return true;
         }
 
