@@ -28,6 +28,7 @@ internal class CommunicationChannelFactoryService :
 
     private CancellationTokenSource _consumerTaskCancellationTokenSource = new();
     private readonly object _lockObject = new();
+    private readonly object _settingStringBuilderLockObject = new();
 
     #endregion
 
@@ -69,8 +70,12 @@ internal class CommunicationChannelFactoryService :
 
         // The string builder is shared state, so Load and the signature read below must stay
         // together.
-        _settingSettingStringBuilderService.Load(connectionString);
-        string signature = _settingSettingStringBuilderService[ConnectionStringKey.Signature];
+        string signature;
+        lock (_settingStringBuilderLockObject)
+        {
+            _settingSettingStringBuilderService.Load(connectionString);
+            signature = _settingSettingStringBuilderService[ConnectionStringKey.Signature];
+        }
 
         // The signature names the registered channel implementation to resolve.
         if (!_typeResolverService.IsResolvable<ICommunicationChannelService>(signature))
@@ -168,6 +173,7 @@ internal class CommunicationChannelFactoryService :
                 if (requestInfo?.IsCancellationRequested == true)
                 {
                     _logger.Debug($"[CommunicationChannelFactoryService] Dequeue get communication channel request is canceled.");
+                    requestInfo.TaskCompletionSource?.TrySetCanceled();
                     continue;
                 }
 
@@ -175,7 +181,16 @@ internal class CommunicationChannelFactoryService :
                 var internalTcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 
                 _logger.Debug($"[CommunicationChannelFactoryService] Creating requested communication channel.");
-                ICommunicationChannelService communicationChannel = GetCommunicationChannel(connectionString);
+                ICommunicationChannelService communicationChannel;
+                try
+                {
+                    communicationChannel = GetCommunicationChannel(connectionString);
+                }
+                catch (Exception ex)
+                {
+                    requestInfo?.TaskCompletionSource?.TrySetException(ex);
+                    continue;
+                }
 
                 // The handler removes itself so a resolved instance does not keep a reference back
                 // to this consumer.
@@ -355,8 +370,12 @@ internal class CommunicationChannelFactoryService :
             throw new ArgumentNullException(nameof(connectionString));
         }
 
-        _settingSettingStringBuilderService.Load(connectionString);
-        string signature = _settingSettingStringBuilderService[ConnectionStringKey.Signature];
+        string signature;
+        lock (_settingStringBuilderLockObject)
+        {
+            _settingSettingStringBuilderService.Load(connectionString);
+            signature = _settingSettingStringBuilderService[ConnectionStringKey.Signature];
+        }
 
         if (!_typeResolverService.IsResolvable<ICommunicationChannelService>(signature))
         {
