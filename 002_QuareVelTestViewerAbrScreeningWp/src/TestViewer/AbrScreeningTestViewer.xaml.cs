@@ -67,9 +67,9 @@ namespace QuareVel.TestViewer.Abr.Screening.Wpf.TestViewer
                 return;
             }
 
-            if (e.NewSize.Height > e.NewSize.Width)
+            if (e.NewSize.Height > e.NewSize.Width / 4 * 3)
             {
-                // Taller than wide: height derives from width, e.g. width 400 gives height 300 and
+                // Taller than 4:3: height derives from width, e.g. width 400 gives height 300 and
                 // splits the spare height over top and bottom.
                 double chartHeight = e.NewSize.Width / 4 * 3;           
                 
@@ -78,7 +78,7 @@ namespace QuareVel.TestViewer.Abr.Screening.Wpf.TestViewer
             }
             else
             {
-                // Wider than tall: width derives from height, e.g. height 300 gives width 400,
+                // Wider than 4:3: width derives from height, e.g. height 300 gives width 400,
                 // with the spare width split left and right.
                 double chartWidth = e.NewSize.Height / 3 * 4;
                 
