@@ -53,7 +53,8 @@ public class UserInterfaceCommonTests
 
         Assert.Equal(new[] { ok, cancel }, buttons.Select(b => b.Command));
         Assert.Equal(DialogResources.UiButton_ButtonText_Ok, buttons[0].Text);
-        Assert.True(buttons[0].IsDefault && buttons[0].IsCancel);
+        Assert.True(buttons[0].IsDefault && !buttons[0].IsCancel);
+        Assert.True(buttons[1].IsCancel && !buttons[1].IsDefault);
     }
 
     [Fact]

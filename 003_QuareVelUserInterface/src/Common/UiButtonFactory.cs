@@ -25,10 +25,13 @@ namespace QuareVel.UserInterface.Common
       var list = new List<IUiButton>();
 
       // OK is added first, so it comes before Cancel in the returned list.
-      list.AddRange(CreateOkButton(commandOk));
       list.Add(new UiButton
       {
-        Text = DialogResources.UiButton_ButtonText_Cancel, IsDefault = true, IsCancel = true, Command = commandCancel
+        Text = DialogResources.UiButton_ButtonText_Ok, IsDefault = true, IsCancel = false, Command = commandOk
+      });
+      list.Add(new UiButton
+      {
+        Text = DialogResources.UiButton_ButtonText_Cancel, IsDefault = false, IsCancel = true, Command = commandCancel
       });
 
       return list;
