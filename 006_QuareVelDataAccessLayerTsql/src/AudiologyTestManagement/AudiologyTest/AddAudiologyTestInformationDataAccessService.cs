@@ -91,8 +91,8 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest
         }
 
         /// <summary>
-        /// Unlike Add, this path has no TestDetailId check, so records without a detail are
-        /// inserted here.
+        /// Like Add, this path does nothing when no test detail is assigned, so records without a
+        /// detail are not inserted here.
         /// </summary>
         public async Task AddAsync(AudiologyTestInformation audiologyTestInformation, CancellationToken cancellationToken)
         {
@@ -101,6 +101,13 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest
 
             try
             {
+                // Nothing to do when no detail is assigned to test
+                // Right now device only stores data IF detail is assigned
+                if (audiologyTestInformation.TestDetailId == Guid.Empty)
+                {
+                    return;
+                }
+
                 // Making sure dates reflect moments of action
                 audiologyTestInformation.Created =
                     (audiologyTestInformation.Created != DateTime.MinValue)
