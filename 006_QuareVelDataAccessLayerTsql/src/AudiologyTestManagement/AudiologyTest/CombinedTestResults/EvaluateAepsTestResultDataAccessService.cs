@@ -61,8 +61,8 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
 
     /// <summary>
     /// Order of steps: create the temporary table, fill it in chunks, run the best or last query,
-    /// then drop the table. The drop only runs when every earlier step succeeds. On any exception
-    /// the error is logged and rethrown, and the table stays in the session until the session ends.
+    /// then drop the table. On any exception the error is logged, the table is dropped and the
+    /// exception is rethrown.
     /// </summary>
     public IEnumerable<DtoCombinedAudiologyTestResult> Evaluate(IEnumerable<(Guid PatientId, IEnumerable<Guid> SequenceGroupIds)> patientWithSequenceGroupIds)
     {
@@ -157,6 +157,7 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         catch (Exception e)
         {
             _logger.Error(e, "Failure while evaluating test result for sequence group (sync).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
     }
@@ -239,6 +240,7 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         catch (Exception e)
         {
             _logger.Error(e, "Failure while evaluating test result for sequence group (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
     }
@@ -405,14 +407,27 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
         command.Append($" ,[{nameof(TemporaryIdTable.TestSequenceType)}] int NOT NULL");
         command.Append($" ,[{nameof(TemporaryIdTable.TestType)}]         int NOT NULL");
         command.Append($" );");
-        // The constraint name embeds the table name, so it is as unique as that name.
-        command.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.SequenceGroupId)}, {nameof(TemporaryIdTable.TestType)} ASC)");
+        // The constraint name embeds the table name and a new Guid per call, so it is unique in
+        // tempdb.
+        command.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.SequenceGroupId)}, {nameof(TemporaryIdTable.TestType)} ASC)");
 
         var commandText = command.ToString();
         var dbCommand   = dataStoreService.GetDbCommandCreationService().Create(commandText, CommandType.Text);
         dataStoreService.AssignTransactionOrConnection(dbCommand);
 
         return dbCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
@@ -464,6 +479,11 @@ internal class EvaluateAepsTestResultDataAccessService : IEvaluateAepsTestResult
                 command.Append($"{unionSeparator} SELECT {patientIdParameterName}, {sequenceGroupIdParameterId}, {testTypeParameterName}, {testSequenceTypeParameterName}");
                 unionSeparator = " UNION ALL ";
             }
+        }
+        if (unionSeparator == " ")
+        {
+            // No sequence group in this chunk: the row source is empty, so nothing is inserted.
+            command.Append($" SELECT TOP 0 [{nameof(TemporaryIdTable.PatientId)}], [{nameof(TemporaryIdTable.SequenceGroupId)}], [{nameof(TemporaryIdTable.TestType)}], [{nameof(TemporaryIdTable.TestSequenceType)}] FROM {_temporaryTableName}");
         }
         
         var commandText = command.ToString();
