@@ -86,7 +86,7 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
 
         // The input is materialised once so it is enumerated a single time, both for the empty
         // check and for the chunking below.
-        var sequenceIdList = sequenceIds.ToArray();
+        var sequenceIdList = sequenceIds.Distinct().ToArray();
         // With no ids there is nothing to join against, so the method returns before opening a
         // store or creating the temporary table.
         if (!sequenceIdList.Any())
@@ -118,9 +118,8 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
                 {
                     var insertOrUpdateCommandInsertIdsChunk
                         = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkIds);
-                    // The table's primary key is SequenceGroupId, so a duplicate id in the input,
-                    // whether within one chunk or across chunks, makes this insert fail, and the
-                    // failure is rethrown below.
+                    // The table's primary key is SequenceGroupId; the ids were made distinct above,
+                    // so no chunk repeats an id, and any insert failure is rethrown below.
                     databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertOrUpdateCommandInsertIdsChunk);
 
                     processedIds += chunkIds.Count;
@@ -136,9 +135,8 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
             sequnencedAudiologyTestList = entitiesProvider.Get(loadDataCommand).ToList();
 
             var dropTemporaryIdTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-            // The drop only runs on success. If an earlier step throws, the table stays until the
-            // session ends. Because the name is fixed per instance, a later call on the same
-            // instance and session would then fail at CREATE.
+            // If an earlier step throws, the catch below drops the table, so a later call on the
+            // same instance and session can create it again.
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryIdTableCommand);
         }
         catch (Exception ex)
@@ -146,6 +144,7 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
             // The exception is logged here and rethrown unchanged, so callers still see the
             // original failure.
             _logger.Error(ex, $"Failure while loading sequenced audiology tests (sync).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -175,7 +174,7 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
 
         // The input is materialised once so it is enumerated a single time, both for the empty
         // check and for the chunking below.
-        var sequenceIdList = sequenceIds.ToArray();
+        var sequenceIdList = sequenceIds.Distinct().ToArray();
         // With no ids there is nothing to join against, so the method returns before opening a
         // store or creating the temporary table.
         if (!sequenceIdList.Any())
@@ -218,13 +217,14 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
             sequnencedAudiologyTestList      = (await entitiesProvider.GetAsync(loadDataCommand, cancellationToken)).ToList();
 
             var dropTemporaryIdTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-            // The drop is skipped if an earlier step throws or the operation is cancelled, so the
-            // table stays until the session ends.
+            // If an earlier step throws or the operation is cancelled, the catch below drops the
+            // table.
             await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropTemporaryIdTableCommand, cancellationToken);
         }
         catch (Exception ex)
         {
             _logger.Error(ex, $"Failure while loading sequenced audiology tests (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -290,9 +290,9 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
         statementBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
         statementBuilder.Append($"  [{nameof(TemporaryIdTable.SequenceGroupId)}] uniqueIdentifier NOT NULL");
         statementBuilder.Append($" );");
-        // The constraint name contains the temporary table name, so each instance gets a distinct
-        // constraint name.
-        statementBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.SequenceGroupId)} ASC)");
+        // The constraint name contains the temporary table name and a new Guid per call, so each
+        // call gets a distinct constraint name.
+        statementBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.SequenceGroupId)} ASC)");
 
         var computationCommandText  = statementBuilder.ToString();
         var result                  = dataStoreService
@@ -300,6 +300,18 @@ internal class LoadSequencedAudiologyTestDataAccessService : ILoadSequencedAudio
         dataStoreService.AssignTransactionOrConnection(result);
 
         return result;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     /// <summary>
