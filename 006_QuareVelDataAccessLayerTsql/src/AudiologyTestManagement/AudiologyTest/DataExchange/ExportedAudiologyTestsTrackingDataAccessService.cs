@@ -98,6 +98,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
             // The data store is obtained before the try block, so a failure here is not logged by
             // the catch below.
             var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
+            var isTemporaryTableCreated = false;
 
             try
             {
@@ -113,6 +114,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
                 stopwatch.Start();
 
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetCreateTemporaryIdTableCommand(databaseStoreService));
+                isTemporaryTableCreated = true;
 
                 stopwatch.Stop();
 
@@ -191,6 +193,18 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
                 // original exception and stack trace.
                 _logger.Error(e, "Failure while tracking exported audiology tests.");
 
+                if (isTemporaryTableCreated)
+                {
+                    try
+                    {
+                        databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(databaseStoreService));
+                    }
+                    catch (Exception dropException)
+                    {
+                        _logger.Error(dropException, $"Failure while dropping temporary table \"{_temporaryTableName}\".");
+                    }
+                }
+
                 throw;
             }
         }
@@ -201,6 +215,8 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
         /// </summary>
         public async Task TrackExportedAudiologyTestIdsAsync(Guid dataExchangeSystemId, IReadOnlyDictionary<Guid, DateTime> exportedAudiologyTestIds, CancellationToken cancellationToken)
         {
+            var isTemporaryTableCreated = false;
+
             if (dataExchangeSystemId == Guid.Empty)
             {
                 throw new ArgumentOutOfRangeException(nameof(dataExchangeSystemId));
@@ -233,6 +249,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
                 stopwatch.Start();
 
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(GetCreateTemporaryIdTableCommand(databaseStoreService), cancellationToken);
+                isTemporaryTableCreated = true;
 
                 stopwatch.Stop();
 
@@ -298,6 +315,18 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
             catch (Exception e)
             {
                 _logger.Error(e, "Failure while tracking exported audiology tests.");
+
+                if (isTemporaryTableCreated)
+                {
+                    try
+                    {
+                        databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(databaseStoreService));
+                    }
+                    catch (Exception dropException)
+                    {
+                        _logger.Error(dropException, $"Failure while dropping temporary table \"{_temporaryTableName}\".");
+                    }
+                }
 
                 throw;
             }
@@ -371,7 +400,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AudiologyTestManagement.AudiologyTest.Da
             commandTextBuilder.Append($",[{nameof(TemporaryIdTable.ExportDate)}] DateTime);");
             // The primary key on AudiologyTestId matches the uniqueness of the dictionary keys and
             // supports the join in the update.
-            commandTextBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.AudiologyTestId)} ASC)");
+            commandTextBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.AudiologyTestId)} ASC)");
 
             var commandText = commandTextBuilder.ToString();
             System.Data.IDbCommand result = dataStoreService.GetDbCommandCreationService().Create(commandText);
