@@ -48,7 +48,7 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
     /// </summary>
     public IEnumerable<Guid> VerifyExistenceByAudiologyTestId(IEnumerable<Guid> audiologyTestIds)
     {
-        var idList = audiologyTestIds.ToArray();
+        var idList = audiologyTestIds.Distinct().ToArray();
         
         if (!idList.Any())
         {
@@ -114,9 +114,8 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
             
             // drop temporary table
             var dropTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-            // On an exception the drop is skipped and the temp table remains on that connection
-            // until the session ends; a later call on the same instance would then fail creating a
-            // table with the same name.
+            // On an exception the catch below drops the temp table, so a later call on the same
+            // instance can create a table with the same name.
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTableCommand);
             stopwatch.Stop();
             _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
@@ -124,6 +123,7 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
         catch (Exception ex)
         {
             _logger.Error(ex, "Failure while loading existing audiology test IDs.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -136,7 +136,7 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
     /// </summary>
     public async Task<IEnumerable<Guid>> VerifyExistenceByAudiologyTestIdAsync(IEnumerable<Guid> audiologyTestIds, CancellationToken cancellationToken)
     {
-        var idList = audiologyTestIds.ToArray();
+        var idList = audiologyTestIds.Distinct().ToArray();
         
         if (!idList.Any())
         {
@@ -201,6 +201,7 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
         catch (Exception ex)
         {
             _logger.Error(ex, "Failure while loading existing audiology test IDs. (async)");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -241,10 +242,10 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
         var sb = new StringBuilder();
         sb.Append($"CREATE TABLE {_temporaryTableName} (");
         sb.Append($" [{nameof(TemporaryIdTable.Id)}] uniqueIdentifier NOT NULL);");
-        // The constraint is named after the temp table, so two instances on one connection get
-        // different constraint names; the primary key also rejects duplicate IDs, so a repeated
-        // input ID makes the insert throw.
-        sb.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+        // The constraint is named after the temp table and a new Guid, so every call gets a
+        // different constraint name; the primary key also rejects duplicate IDs, so the input
+        // IDs are made distinct before they are inserted.
+        sb.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
         
         var commandText = sb.ToString();
         
@@ -255,6 +256,18 @@ internal class VerifyAudiologyTestExistenceDataAccessService : IVerifyAudiologyT
         return dbCommand;
     }
     
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
+    }
+
     private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
     {
         var sb = new StringBuilder();
