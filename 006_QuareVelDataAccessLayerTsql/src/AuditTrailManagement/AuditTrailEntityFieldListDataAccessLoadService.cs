@@ -74,7 +74,7 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
 
     // Materialized once so the chunking below can index into a stable sequence and the input is
     // enumerated only once.
-    var idList = auditTrailDataEntryIds.ToArray();
+    var idList = auditTrailDataEntryIds.Distinct().ToArray();
 
     var databaseStoreService = _dataStoreFactoryService
       .GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreAuditTrail);
@@ -135,8 +135,8 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
       _logger.Debug($"Loading {fields.Count()} records took {stopwatch.ElapsedMilliseconds:N0} ms");
 
       stopwatch.Restart();
-      // Reached only on success; if any earlier step throws, this drop does not run and the
-      // temporary table stays on the connection.
+      // Reached only on success; if any earlier step throws, the catch below drops the
+      // temporary table.
       var dbCommand2 = GetDropTemporaryIdTableCommand(databaseStoreService);
       databaseStoreService
         .GetDbCommandExecutionService()
@@ -146,6 +146,7 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
     }
     catch (Exception exc) {
       _logger.Error(exc, "Failure while loading AuditTrailEntityFields.");
+      TryDropTemporaryIdTable(databaseStoreService);
       throw;
     }
 
@@ -158,7 +159,7 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
       throw new ArgumentNullException(nameof(auditTrailDataEntryIds));
     }
 
-    var idList = auditTrailDataEntryIds.ToArray();
+    var idList = auditTrailDataEntryIds.Distinct().ToArray();
 
     var databaseStoreService = _dataStoreFactoryService
       .GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreAuditTrail);
@@ -300,9 +301,9 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
     var commandTextBuilder = new StringBuilder();
     commandTextBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
     commandTextBuilder.Append(" [Id] uniqueIdentifier NOT NULL);");
-    // The primary key rejects duplicate ids, so an input list containing the same Guid twice makes
-    // the insert fail.
-    commandTextBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+    // The primary key rejects duplicate ids, so the ids are made distinct before they are
+    // inserted.
+    commandTextBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
 
     var commandText = commandTextBuilder.ToString();
 
@@ -311,6 +312,16 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
     dataStoreService.AssignTransactionOrConnection(dbCommand);
 
     return dbCommand;
+  }
+
+  private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+  {
+    try {
+      dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+    }
+    catch (Exception dropException) {
+      _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+    }
   }
 
   private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
