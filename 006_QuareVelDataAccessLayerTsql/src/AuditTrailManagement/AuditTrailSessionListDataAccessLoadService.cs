@@ -106,7 +106,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
         /// <summary>
         /// Throws ArgumentNullException for null and ArgumentOutOfRangeException for an empty list.
         /// The ids are written into a temporary table and then joined with the session table.
-        /// Duplicate ids break the insert because Id is the table's primary key.
+        /// Id is the table's primary key, so the ids are made distinct before they are inserted.
         /// </summary>
         public IEnumerable<AuditTrailSession> LoadAuditTrailSessionsBySessionIds(IEnumerable<Guid> sessionIds)
         {
@@ -117,7 +117,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
 
             // The ids are materialised once so the caller's sequence is enumerated only a single
             // time.
-            var idList = sessionIds.ToArray();
+            var idList = sessionIds.Distinct().ToArray();
 
             if (idList.Any() == false)
             {
@@ -204,8 +204,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
                 stopwatch.Restart();
 
                 var dropTemporaryIdTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-                // This drop is skipped when an earlier step throws, so the table stays until its
-                // connection closes.
+                // When an earlier step throws, the catch below drops the table instead.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryIdTableCommand);
 
                 stopwatch.Stop();
@@ -215,6 +214,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while loading AuditTrailSessions.");
+                TryDropTemporaryIdTable(databaseStoreService);
 
                 throw;
             }
@@ -233,7 +233,7 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
                 throw new ArgumentNullException(nameof(sessionIds));
             }
 
-            var idList = sessionIds.ToArray();
+            var idList = sessionIds.Distinct().ToArray();
 
             if (idList.Any() == false)
             {
@@ -540,8 +540,8 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
             // create, insert and join statements all use the same name.
             createTableStatementBuilder.Append($" [{nameof(TemporaryIdTable.Id)}] uniqueIdentifier NOT NULL");
             createTableStatementBuilder.Append($");");
-            // The primary key constraint name also includes the unique table name.
-            createTableStatementBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+            // The primary key constraint name gets a new Guid on each call, so it is unique in tempdb.
+            createTableStatementBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
 
             var createTableCommandSql = createTableStatementBuilder.ToString();
 
@@ -552,6 +552,18 @@ namespace QuareVel.DataAccessLayer.Tsql.AuditTrailManagement
             dataStoreService.AssignTransactionOrConnection(command);
 
             return command;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
