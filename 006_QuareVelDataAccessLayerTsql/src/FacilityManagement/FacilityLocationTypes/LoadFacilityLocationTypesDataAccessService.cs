@@ -56,18 +56,21 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command);
 
                 // The input is materialised once so that a lazy sequence is not enumerated twice.
-                var ids = facilityIds as Guid[] ?? facilityIds.ToArray();
-                // An empty id list produces an INSERT with no SELECT, which is invalid SQL and
-                // will throw.
-                var commandInsert = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
-                databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(commandInsert);
+                var ids = facilityIds.Distinct().ToArray();
+                // The insert is skipped for an empty id list, since an INSERT with no SELECT is
+                // invalid SQL.
+                if (ids.Length > 0)
+                {
+                    var commandInsert = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
+                    databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(commandInsert);
+                }
 
                 var commandLoad = GetLoadCommand(databaseStoreService);
                 var entitiesProviderService = databaseStoreService.GetEntitiesProviderService<FacilityLocationTypeAssociation>();
                 var fltaEntities = entitiesProviderService.Get(commandLoad);
 
-                // The drop runs only on success. After a failure the # table stays until its
-                // session ends, and the next call on the same connection fails at CREATE.
+                // After a failure the catch below drops the # table, so the next call on the
+                // same connection can create it again.
                 var dropCommand = GetDropTemporaryTableCommand(databaseStoreService);
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
 
@@ -76,6 +79,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
             catch (Exception exception)
             {
                 _logger.Error(exception, $"Failure while retrieving facility location types.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -92,9 +96,12 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
                 var command = GetCreateTemporaryTableCommand(databaseStoreService);
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(command, cancellationToken);
 
-                var ids = facilityIds as Guid[] ?? facilityIds.ToArray();
-                var commandInsert = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
-                await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(commandInsert, cancellationToken);
+                var ids = facilityIds.Distinct().ToArray();
+                if (ids.Length > 0)
+                {
+                    var commandInsert = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
+                    await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(commandInsert, cancellationToken);
+                }
 
                 var commandLoad = GetLoadCommand(databaseStoreService);
                 var entitiesProviderService = databaseStoreService.GetEntitiesProviderService<FacilityLocationTypeAssociation>();
@@ -108,6 +115,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
             catch (Exception exception)
             {
                 _logger.Error(exception, $"Failure while retrieving facility location types.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
         }
@@ -116,10 +124,10 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
         {
             var sb = new StringBuilder();
             sb.Append($"CREATE TABLE {_tempIdTableName}");
-            // A primary key on Id makes duplicate facility ids fail the insert instead of
-            // returning duplicated rows.
+            // A primary key on Id rejects duplicate facility ids, so the ids are made distinct
+            // before they are inserted.
             sb.Append($" ( {TempIdTableIdColumnName} uniqueIdentifier NOT NULL);");
-            sb.Append($" ALTER TABLE {_tempIdTableName} ADD CONSTRAINT [PK_{nameof(TemporaryIdTable)}] PRIMARY KEY ([{TempIdTableIdColumnName}] ASC);");
+            sb.Append($" ALTER TABLE {_tempIdTableName} ADD CONSTRAINT [PK_{_tempIdTableName.TrimStart('#')}] PRIMARY KEY ([{TempIdTableIdColumnName}] ASC);");
             var commandString = sb.ToString();
 
             var command = dataStoreService.GetDbCommandCreationService().Create(
@@ -128,10 +136,23 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
                 null,
                 null
             );
-            // No transaction is attached here, unlike the drop and load commands.
+            // The transaction is attached here, as for the drop and load commands.
             command.Connection = dataStoreService.GetDbConnection();
+            command.Transaction = dataStoreService.GetDbTransaction();
 
             return command;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_tempIdTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
@@ -189,6 +210,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
             }
 
             command.Connection = dataStoreService.GetDbConnection();
+            command.Transaction = dataStoreService.GetDbTransaction();
 
             return command;
         }
