@@ -77,17 +77,15 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
                 IDbCommand command01 = GetCreateTemporaryTableCommand(dataStoreService);
                 dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command01);
 
-                // The sequence is enumerated only once, and an array passed in is used without
-                // copying.
-                Guid[] idArray = locationTypeIds as Guid[] ?? locationTypeIds.ToArray();
+                // The sequence is enumerated only once, and the IDs are made distinct.
+                Guid[] idArray = locationTypeIds.Distinct().ToArray();
                 IDbCommand command02 = GetInsertUserIds2IntoTemporaryTableCommand(dataStoreService, idArray.ToArray());
                 dataStoreService.GetDbCommandExecutionService().ExecuteScalar(command02);
 
                 IDbCommand command03 = GetLoadCommand(dataStoreService);
                 IEnumerable<LocationType> locationTypes = dataStoreService.GetEntitiesProviderService<LocationType>().Get(command03);
 
-                // The drop runs only on success; if an earlier step throws, the temporary table is
-                // left until the session ends.
+                // If an earlier step throws, the catch below drops the temporary table.
                 IDbCommand command04 = GetDropTemporaryTableCommand(dataStoreService);
                 dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command04);
                 return locationTypes;
@@ -95,6 +93,7 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while retrieving facility location types.");
+                TryDropTemporaryIdTable(dataStoreService);
                 throw;
             }
         }
@@ -115,7 +114,7 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
                 IDbCommand command01 = GetCreateTemporaryTableCommand(databaseStoreService);
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(command01, cancellationToken);
 
-                Guid[] idArray = locationTypeIds as Guid[] ?? locationTypeIds.ToArray();
+                Guid[] idArray = locationTypeIds.Distinct().ToArray();
                 IDbCommand command02 = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, idArray.ToArray());
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(command02, cancellationToken);
 
@@ -129,17 +128,18 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while retrieving facility location types (async).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
         }
 
         /// <summary>
-        /// The primary key rejects duplicate IDs, so a caller passing the same ID twice makes the
-        /// insert fail. The constraint name is fixed and does not include the unique table suffix.
+        /// The primary key rejects duplicate IDs, so the IDs are made distinct before they are
+        /// inserted. The constraint name carries the unique table suffix.
         /// </summary>
         private IDbCommand GetCreateTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
         {
-            string tbname = "TemporaryIdTable";
+            string tbname = _tempIdTableName.TrimStart('#');
             StringBuilder sb = new StringBuilder();
             sb.Append($"CREATE TABLE {_tempIdTableName}");
             sb.Append($" ( {TempIdTableIdColumnName} uniqueIdentifier NOT NULL);");
@@ -148,7 +148,20 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
             string sqlText = sb.ToString();
             IDbCommand command = dataStoreService.GetDbCommandCreationService().Create(sqlText, CommandType.Text);
             command.Connection = dataStoreService.GetDbConnection();
+            command.Transaction = dataStoreService.GetDbTransaction();
             return command;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_tempIdTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
@@ -179,8 +192,12 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
 
                 sb.Append($"{prefix} SELECT {name}");
                 // The first SELECT follows a plain space; every later one is joined with UNION
-                // ALL. UNION ALL keeps duplicates, which then hit the primary key.
+                // ALL.
                 prefix = " UNION ALL ";
+            }
+            if (idx == 0)
+            {
+                sb.Append($" SELECT TOP 0 {TempIdTableIdColumnName} FROM {_tempIdTableName}");
             }
 
             string sqlCommandText = sb.ToString();
@@ -190,6 +207,7 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
                 command.Parameters?.Add(dbDataParameter);
             }
             command.Connection = dataStoreService.GetDbConnection();
+            command.Transaction = dataStoreService.GetDbTransaction();
             return command;
         }
 
