@@ -48,7 +48,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
         public IEnumerable<ContactAddress> LoadByIds(IEnumerable<Guid> contactAddressIds)
         {
             if (contactAddressIds == null) throw new ArgumentNullException(nameof(contactAddressIds));
-            var ids = contactAddressIds.ToArray();
+            var ids = contactAddressIds.Distinct().ToArray();
             // An empty list is rejected rather than returning nothing, so no temporary table is
             // ever created for zero IDs.
             if (!ids.Any()) throw new ArgumentOutOfRangeException(nameof(contactAddressIds));
@@ -116,9 +116,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
 
                 // Drop temporary id table if possible
                 var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-                // The drop runs only on success; if an earlier step throws, the table stays until
-                // the session ends or the transaction is rolled back, and a second call on the
-                // same instance would then fail to create it.
+                // If an earlier step throws, the catch below drops the table, so a second call on
+                // the same instance can create it again.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
 
                 stopwatch.Stop();
@@ -127,6 +126,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
             catch (Exception ex)
             {
                 _logger.Error(ex, "Failure while loading contact addresses.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -137,7 +137,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
         public async Task<IEnumerable<ContactAddress>> LoadByIdAsync(IEnumerable<Guid> contactAddressIds, CancellationToken cancellationToken)
         {
             if (contactAddressIds == null) throw new ArgumentNullException(nameof(contactAddressIds));
-            var idList = contactAddressIds.ToArray();
+            var idList = contactAddressIds.Distinct().ToArray();
             // Same rules as the synchronous version: null throws ArgumentNullException and an
             // empty list throws ArgumentOutOfRangeException.
             if (!idList.Any()) throw new ArgumentOutOfRangeException(nameof(contactAddressIds));
@@ -206,6 +206,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
             catch (Exception ex)
             {
                 _logger.Error(ex, "Failure while loading contact addresses (async).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -247,10 +248,10 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
             var commandStringBuilder = new StringBuilder();
             commandStringBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
             commandStringBuilder.Append($" [{nameof(TemporaryIdTable.Id)}] uniqueIdentifier NOT NULL);");
-            // The constraint name is built from the table name, so it is unique per instance as
-            // well; the primary key also rejects duplicate IDs, so a repeated ID in the input
-            // fails the insert.
-            commandStringBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+            // The constraint name is built from the table name and a new Guid, so it is unique per
+            // call; the primary key also rejects duplicate IDs, so the input IDs are made
+            // distinct before they are inserted.
+            commandStringBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
 
             var commandText = commandStringBuilder.ToString();
             var command = dataStoreService.GetDbCommandCreationService().Create(commandText);
@@ -258,6 +259,18 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.ContactAddres
             command.Transaction = dataStoreService.GetDbTransaction();
 
             return command;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         /// <summary>
