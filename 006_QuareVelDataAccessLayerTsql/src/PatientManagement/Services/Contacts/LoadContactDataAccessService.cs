@@ -61,7 +61,7 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
 
         // The IDs are copied once so the chunking loop can skip through a stable array instead of
         // enumerating the caller's sequence again on each pass.
-        var enumeratedIds = ids.ToArray();
+        var enumeratedIds = ids.Distinct().ToArray();
 
         // ReSharper disable once PossibleMultipleEnumeration
         if (!enumeratedIds.Any())
@@ -131,8 +131,7 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
             // Restart here is needed because the next timing follows without a separate Reset.
             stopwatch.Restart();
 
-            // The drop runs only when every earlier step succeeded. If a step throws, the table
-            // stays until the session ends.
+            // If a step throws, the catch below drops the table.
             var dropTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTableCommand);
 
@@ -144,6 +143,7 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
             // The error is logged and rethrown with its original stack trace, so callers still see
             // the database failure.
             _logger.Error(exception, "Failure while loading contacts.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -164,7 +164,7 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
         if (ids == null)
             throw new ArgumentNullException(nameof(ids));
 
-        var idList = ids.ToArray();
+        var idList = ids.Distinct().ToArray();
 
         // ReSharper disable once PossibleMultipleEnumeration
         if (!idList.Any())
@@ -228,8 +228,8 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
             stopwatch.Restart();
 
             var dropTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-            // If the token is cancelled before this point, the temporary table is not dropped and
-            // lives until the session ends.
+            // If the token is cancelled before this point, the catch below drops the temporary
+            // table.
             await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropTableCommand, cancellationToken);
 
             stopwatch.Stop();
@@ -238,6 +238,7 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
         catch (Exception exception)
         {
             _logger.Error(exception, "Failure while loading contacts (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -258,8 +259,8 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
         sqlBuilder.Append("SELECT ");
         sqlBuilder.Append(" " + columnsString);
         // The temporary table drives the join, so each requested ID that matches a contact yields
-        // one row. An ID passed twice would have failed earlier on the primary key of the
-        // temporary table.
+        // one row. An ID passed twice is inserted only once, because the IDs are made distinct
+        // before they are inserted.
         sqlBuilder.Append(" FROM " + _temporaryTableName + " as TMPIDS");
         sqlBuilder.Append(" INNER JOIN [" + nameof(Contact) + "] as " + tableAlias);
         sqlBuilder.Append(" ON " + tableAlias + "." + nameof(Contact.Id) + " = TMPIDS." + nameof(Contact.Id));
@@ -282,9 +283,9 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
         StringBuilder sqlBuilder = new StringBuilder();
         sqlBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
         sqlBuilder.Append(" [" + nameof(TemporaryIdTable.Id) + "] uniqueIdentifier NOT NULL);");
-        // The primary key makes the join an index seek, and it also rejects duplicate IDs with a
-        // constraint violation while they are inserted.
-        sqlBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+        // The primary key makes the join an index seek. It would reject duplicate IDs with a
+        // constraint violation, so the callers make the IDs distinct before they are inserted.
+        sqlBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
 
         var sqlText = sqlBuilder.ToString();
 
@@ -292,6 +293,18 @@ internal class LoadContactDataAccessService : ILoadContactDataAccessService
         dataStoreService.AssignTransactionOrConnection(command);
 
         return command;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     /// <summary>
