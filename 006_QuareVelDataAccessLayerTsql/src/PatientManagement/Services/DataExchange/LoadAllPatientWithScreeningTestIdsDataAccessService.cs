@@ -148,10 +148,10 @@ internal class LoadAllPatientWithScreeningTestIdsDataAccessService: ILoadAllPati
         sqlBuilder.Append($" LEFT JOIN [{_audiologyTestTable.Name}] AS {testAlias}");
         sqlBuilder.Append($"        ON {testAlias}.{_audiologyTestTable.Columns[nameof(AudiologyTestInformation.PatientId)].Name} = {patientAlias}.{_patientTable.Columns[nameof(Patient.Id)].Name}");
         // A patient with several matching tests yields one row per test, and a patient whose only
-        // tests are of other types does not appear at all.
-        sqlBuilder.Append($" WHERE {testAlias}.{_audiologyTestTable.Columns[nameof(AudiologyTestInformation.TestType)].Name} IN ({(int)AudiologyScreeningType.ScreeningFull}, {(int)AudiologyScreeningType.ScreeningLight}, {(int)AudiologyScreeningType.ScreeningInconclusive}, {(int)AudiologyScreeningType.DiagnosticInpatient}, {(int)AudiologyScreeningType.DiagnosticOutpatient}, {(int)AudiologyScreeningType.DiagnosticUs}) ");
-        // The IS NULL branch keeps the rows produced by the left join for patients without tests.
-        sqlBuilder.Append($" OR {testAlias}.{_audiologyTestTable.Columns[nameof(AudiologyTestInformation.TestType)].Name} IS NULL");
+        // tests are of other types appears once with a null test ID.
+        sqlBuilder.Append($"       AND ({testAlias}.{_audiologyTestTable.Columns[nameof(AudiologyTestInformation.TestType)].Name} IN ({(int)AudiologyScreeningType.ScreeningFull}, {(int)AudiologyScreeningType.ScreeningLight}, {(int)AudiologyScreeningType.ScreeningInconclusive}, {(int)AudiologyScreeningType.DiagnosticInpatient}, {(int)AudiologyScreeningType.DiagnosticOutpatient}, {(int)AudiologyScreeningType.DiagnosticUs}) ");
+        // The IS NULL branch also joins test rows that have no test type.
+        sqlBuilder.Append($" OR {testAlias}.{_audiologyTestTable.Columns[nameof(AudiologyTestInformation.TestType)].Name} IS NULL)");
 
         string commandText = sqlBuilder.ToString();
 
