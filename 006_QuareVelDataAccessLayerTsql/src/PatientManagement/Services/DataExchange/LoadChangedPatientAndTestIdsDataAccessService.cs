@@ -297,7 +297,8 @@ internal class LoadChangedPatientAndTestIdsDataAccessService : dataService::Data
         }
 
         if((patientAndTestChangeDetectionRule & dataService::DataExchange.PatientAndTestChangeDetectionRule.AudiologyTestModificationIndicatesObjectChanged) != 0
-            || (patientAndTestChangeDetectionRule & dataService::DataExchange.PatientAndTestChangeDetectionRule.AudiologyTestModificationIndicatesObjectChangedAndExportable) != 0) {
+            || (patientAndTestChangeDetectionRule & dataService::DataExchange.PatientAndTestChangeDetectionRule.AudiologyTestModificationIndicatesObjectChangedAndExportable) != 0
+            || (patientAndTestChangeDetectionRule & dataService::DataExchange.PatientAndTestChangeDetectionRule.AudiologyTestFreeCommentIndicatesObjectChanged) != 0) {
 
             sbQuery.Append($" LEFT JOIN {databaseTableAudiometry.Name} AS {patientLinkNameAudiometry}");
             sbQuery.Append($"   ON {patientLinkNameAudiometry}.{databaseTableAudiometry.GetColumnName("PatientId")} = {patientLinkNamePatient}.{databaseTablePatient.GetColumnName("Id")}");
