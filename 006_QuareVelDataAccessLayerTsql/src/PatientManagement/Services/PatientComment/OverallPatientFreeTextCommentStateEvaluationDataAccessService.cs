@@ -76,7 +76,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
 
             // The input is materialized once so it is not enumerated again by the emptiness check
             // and each chunk's Skip/Take.
-            var patientIdList = patientIds.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
 
             if (!patientIdList.Any())
             {
@@ -165,6 +165,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
                 // The exception is logged and rethrown with throw, keeping the original stack
                 // trace for callers.
                 _logger.Error(ex, "Failure while evaluating patient screening information.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
         }
@@ -182,7 +183,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
                 throw new ArgumentNullException(nameof(patientIds));
             }
 
-            var patientIdList = patientIds.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
 
             if (!patientIdList.Any())
             {
@@ -265,6 +266,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
                 // here as well.
                 _logger.Error(ex,
                               "Failure while evaluating patient screening information (async).");
+                TryDropTemporaryIdTable(databaseStoreService);
 
                 throw;
             }
@@ -287,16 +289,16 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
 
             // DISTINCT collapses a patient with several comments to a single row, so the result
             // holds at most one entry per patient.
-            queryBuilder.Append($"SELECT DISTINCT {commentAlias}.{_freeTextCommentTable.Columns[nameof(FreeTextComment.ReferenceId)].Name} AS {nameof(TemporaryIdTable.PatientId)}");
+            queryBuilder.Append($"SELECT DISTINCT {temporaryIdAlias}.{nameof(TemporaryIdTable.PatientId)} AS {nameof(TemporaryIdTable.PatientId)}");
 
-            // Rows come from the inner join below, so each returned patient has at least one
-            // matching comment and this CASE evaluates to 1 for every row. Patients without any
-            // comment produce no row at all.
-            queryBuilder.Append($", CASE WHEN (select count(*) FROM {_freeTextCommentTable.Name} AS {anotherCommentAlias} WHERE {commentAlias}.{_freeTextCommentTable.Columns[nameof(FreeTextComment.ReferenceId)].Name} = {anotherCommentAlias}.{_freeTextCommentTable.Columns[nameof(FreeTextComment.ReferenceId)].Name}) > 0  then CONVERT(bit, 1)");
+            // Rows come from the left join below, so every requested patient is returned. This
+            // CASE evaluates to 1 for a patient with at least one matching comment and to 0 for a
+            // patient without any comment.
+            queryBuilder.Append($", CASE WHEN (select count(*) FROM {_freeTextCommentTable.Name} AS {anotherCommentAlias} WHERE {temporaryIdAlias}.{nameof(TemporaryIdTable.PatientId)} = {anotherCommentAlias}.{_freeTextCommentTable.Columns[nameof(FreeTextComment.ReferenceId)].Name}) > 0  then CONVERT(bit, 1)");
             queryBuilder.Append($"   ELSE CONVERT(bit, 0)");
             queryBuilder.Append($"   END AS {nameof(DtoOverallPatientCommentState.HasComment)}");
             queryBuilder.Append($" FROM {_temporaryTableName} as {temporaryIdAlias}");
-            queryBuilder.Append($" INNER JOIN {_freeTextCommentTable.Name} AS {commentAlias}");
+            queryBuilder.Append($" LEFT JOIN {_freeTextCommentTable.Name} AS {commentAlias}");
             queryBuilder.Append($" ON {commentAlias}.{_freeTextCommentTable.Columns[nameof(FreeTextComment.ReferenceId)].Name} = {temporaryIdAlias}.{nameof(TemporaryIdTable.PatientId)}");
 
             var sql = queryBuilder.ToString();
@@ -319,9 +321,9 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
 
             queryBuilder.Append($" [{nameof(TemporaryIdTable.PatientId)}] uniqueIdentifier NOT NULL);");
 
-            // The primary key on PatientId means an ID that appears twice in the input makes an
-            // insert fail. That failure is then logged and rethrown.
-            queryBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)} ASC)");
+            // The primary key on PatientId rejects duplicate IDs, so the input IDs are made
+            // distinct before they are inserted.
+            queryBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)} ASC)");
 
             var sql = queryBuilder.ToString();
 
@@ -331,6 +333,18 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientCommen
 
             return command;
         }
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
+        }
+
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
         {
             var queryBuilder = new StringBuilder();
