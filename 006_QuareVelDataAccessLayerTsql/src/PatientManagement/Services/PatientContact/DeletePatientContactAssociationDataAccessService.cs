@@ -129,10 +129,8 @@ internal class DeletePatientContactAssociationDataAccessService : IDeletePatient
             var command      = GetDeletePatientContactAssociationCommand(dataStoreService, contactId, null, null);
             var rowsAffected = dataStoreService.GetDbCommandExecutionService()
                                                .ExecuteNonQuery(command);
-            // A contact linked to two patients deletes two rows and still ends in this exception,
-            // although the rows have already been removed unless an outer transaction rolls them
-            // back.
-            if (rowsAffected != 1)
+            // A contact may be linked to several patients, so any positive count is a success.
+            if (rowsAffected < 1)
             {
                 throw new DataStoreException("Patient contact association could not be deleted");
             }
@@ -159,7 +157,7 @@ internal class DeletePatientContactAssociationDataAccessService : IDeletePatient
             var command      = GetDeletePatientContactAssociationCommand(dataStoreService, contactId, null, null);
             var rowsAffected = await dataStoreService.GetDbCommandExecutionService()
                                                      .ExecuteNonQueryAsync(command, cancellationToken);
-            if (rowsAffected != 1)
+            if (rowsAffected < 1)
             {
                 throw new DataStoreException("Patient contact association could not be deleted");
             }
@@ -187,9 +185,8 @@ internal class DeletePatientContactAssociationDataAccessService : IDeletePatient
             // this relation matches.
             var command      = GetDeletePatientContactAssociationCommand(dataStoreService, null, patientId, contactRelationType);
             var rowsAffected = dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command);
-            // With two matching contacts, for example two contacts with the same relation, the
-            // count is 2 and this throws after deleting.
-            if (rowsAffected != 1)
+            // Several contacts may share the same relation, so any positive count is a success.
+            if (rowsAffected < 1)
             {
                 throw new DataStoreException("Patient contact association could not be deleted");
             }
@@ -217,7 +214,7 @@ internal class DeletePatientContactAssociationDataAccessService : IDeletePatient
             var command      = GetDeletePatientContactAssociationCommand(dataStoreService, null, patientId, contactRelationType);
             var rowsAffected = await dataStoreService.GetDbCommandExecutionService()
                                                      .ExecuteNonQueryAsync(command, cancellationToken);
-            if (rowsAffected != 1)
+            if (rowsAffected < 1)
             {
                 throw new DataStoreException("Patient contact association could not be deleted");
             }
