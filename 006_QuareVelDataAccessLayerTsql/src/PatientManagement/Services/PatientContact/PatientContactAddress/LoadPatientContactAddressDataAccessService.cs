@@ -96,7 +96,7 @@ internal class LoadPatientContactAddressDataAccessService : ILoadPatientContactA
     }
 
     /// <summary>
-    /// The addressType argument is not passed on; null is used, so addresses of every type are
+    /// The addressType argument is passed on; when it is null, addresses of every type are
     /// returned.
     /// </summary>
     public IEnumerable<ContactAddress> LoadPatientContactAddressesByContact(Guid contactId, AddressType? addressType)
@@ -109,7 +109,7 @@ internal class LoadPatientContactAddressDataAccessService : ILoadPatientContactA
 
             // Initialize must already have run: the command builder reads the cached table
             // metadata and throws if it is missing.
-            var command = GetLoadContactAddressesCommand(databaseStoreService, contactId, null);
+            var command = GetLoadContactAddressesCommand(databaseStoreService, contactId, addressType);
             var entitiesProviderService = databaseStoreService.GetEntitiesProviderService<ContactAddress>();
             var contactAddresses = entitiesProviderService.Get(command);
 
@@ -130,7 +130,7 @@ internal class LoadPatientContactAddressDataAccessService : ILoadPatientContactA
         {
             Initialize();
 
-            var command = GetLoadContactAddressesCommand(databaseStoreService, contactId, null);
+            var command = GetLoadContactAddressesCommand(databaseStoreService, contactId, addressType);
             var entitiesProviderService = databaseStoreService.GetEntitiesProviderService<ContactAddress>();
             var contactAddresses = await entitiesProviderService.GetAsync(command, cancellationToken);
 
