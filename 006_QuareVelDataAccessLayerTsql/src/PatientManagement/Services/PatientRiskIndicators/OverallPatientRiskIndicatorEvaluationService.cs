@@ -83,7 +83,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
 
             // The input is materialised once so it is enumerated a single time and the chunking
             // can index into it.
-            var patientIdList = patientIds.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
             // An empty input is rejected before any table is created.
             if (!patientIdList.Any())
             {
@@ -126,8 +126,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
                     else
                     {
                         var insertCommand = this.GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkPatientIds);
-                        // Duplicate IDs in the input break the temporary table's primary key, and
-                        // the insert throws.
+                        // The IDs were made distinct above, so the temporary table's primary key
+                        // is not violated.
                         databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertCommand);
                         processedIds += chunkPatientIds.Count;
                     }
@@ -148,8 +148,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
                 // Drop temporary table
                 stopwatch.Restart();
                 var dropCommand = this.GetDropTemporaryIdTableCommand(databaseStoreService);
-                // The drop runs only on success. If an exception is thrown, the table stays until
-                // the session ends, and a later call on the same instance reuses the same name.
+                // If an exception is thrown, the catch below drops the table, so a later call on
+                // the same instance can reuse the same name.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
                 stopwatch.Stop();
                 this._logger.Debug($"Dropping temporary table \"{this._temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
@@ -162,6 +162,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
                 // All exceptions, including cancellation and data store errors, are logged and
                 // then rethrown unchanged.
                 this._logger.Error(exception, "Failure while evaluating patient overall risk indicator.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
         }
@@ -182,7 +183,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
                 throw new ArgumentNullException(nameof(patientIds));
             }
 
-            var patientIdList = patientIds.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
             if (!patientIdList.Any())
             {
                 throw new ArgumentOutOfRangeException(nameof(patientIdList));
@@ -240,8 +241,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
                 // Drop temporary table
                 stopwatch.Restart();
                 var dropCommand = this.GetDropTemporaryIdTableCommand(databaseStoreService);
-                // Cancellation before this point skips the drop, and the table stays for the rest
-                // of the session.
+                // Cancellation before this point skips this drop; the catch below drops the table.
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropCommand, cancellationToken);
                 stopwatch.Stop();
                 this._logger.Debug($"Dropping temporary table \"{this._temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
@@ -252,6 +252,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
             catch (Exception exception)
             {
                 this._logger.Error(exception, "Failure while evaluating patient overall risk indicator.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
         }
@@ -298,12 +299,24 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientRiskIn
             commandText.Append($"CREATE TABLE {this._temporaryTableName} (");
             commandText.Append($" [{nameof(TemporaryIdTable.PatientId)}] uniqueIdentifier NOT NULL);");
             // The primary key also rejects duplicate IDs, so the input list must be distinct.
-            commandText.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)} ASC)");
+            commandText.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)} ASC)");
             var commandTextString = commandText.ToString();
             var command = dataStoreService.GetDbCommandCreationService().Create(commandTextString);
             command.Connection = dataStoreService.GetDbConnection();
             command.Transaction = dataStoreService.GetDbTransaction();
             return command;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         /// <summary>
