@@ -108,8 +108,8 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
 
         // The inputs are materialized once, so a lazy sequence is enumerated only once. Both the
         // emptiness checks and the chunked inserts then see the same items.
-        var patientIdList = patientIds.ToArray();
-        var testTypeList = testSequenceTypes.ToArray();
+        var patientIdList = patientIds.Distinct().ToArray();
+        var testTypeList = testSequenceTypes.Distinct().ToArray();
 
         // An empty list is rejected before any database work, so an empty INSERT with no SELECT is
         // never built.
@@ -200,8 +200,7 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
 
             // Drop the temporary table          
             stopwatch.Restart();
-            // The drop runs only on the success path. When an exception is thrown, control goes to
-            // the catch, and the table stays on the session.
+            // When an exception is thrown, control goes to the catch, which also drops the table.
             var commandDropTable = GetDropTemporaryIdTableCommand(databaseStoreService);
 
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(commandDropTable);
@@ -211,6 +210,7 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
         catch (Exception e)
         {
             _logger.Error(e, "Failure while evaluating patient screening information.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -232,8 +232,8 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
 
         // The async path mirrors Evaluate step for step. A change to one must be carried to the
         // other, or the sync and async results can differ.
-        var patientIdList = patientIds.ToArray();
-        var testTypeList = testSequenceTypes.ToArray();
+        var patientIdList = patientIds.Distinct().ToArray();
+        var testTypeList = testSequenceTypes.Distinct().ToArray();
 
         if (!patientIdList.Any())
         {
@@ -281,7 +281,7 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
                 var commandPopulateTempTable = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkPatientIds, testTypeList);
 
                 // The cancellation token is passed to each chunk. A cancel between chunks leaves a
-                // partly filled table, and the drop below does not run.
+                // partly filled table, which the catch below drops.
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(commandPopulateTempTable, cancellationToken);
 
                 processedIds += chunkPatientIds.Count;
@@ -323,10 +323,24 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
         catch (Exception e)
         {
             _logger.Error(e, "Failure while evaluating patient screening information (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
         return dtoPatientScreeningOverallResults;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService databaseStoreService)
+    {
+        try
+        {
+            var commandDropTable = GetDropTemporaryIdTableCommand(databaseStoreService);
+            databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(commandDropTable);
+        }
+        catch (Exception dropException)
+        {
+            _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" after a failure did not succeed: {dropException.Message}");
+        }
     }
 
     /// <summary>
@@ -487,10 +501,9 @@ internal class EvaluateCombinedScreeningOverallResultDataAccessService : IEvalua
         sb.Append($"CREATE TABLE {_temporaryTableName} (");
         sb.Append(" [PatientId]         uniqueIdentifier NOT NULL");
         sb.Append(",[TestSequenceType]  int              NOT NULL);");
-        // The primary key covers the pair of PatientId and TestSequenceType. A patient id passed
-        // twice, or a test sequence type passed twice, inserts the same pair again, and the insert
-        // fails with a key violation.
-        sb.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.TestSequenceType)}  ASC)");
+        // The primary key covers the pair of PatientId and TestSequenceType. Patient ids and test
+        // sequence types are made distinct before the insert, so no pair is inserted twice.
+        sb.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.TestSequenceType)}  ASC)");
 
         var command = sb.ToString();
         var dbCommand = dataStoreService.GetDbCommandCreationService().Create(command, CommandType.Text, null, null);
