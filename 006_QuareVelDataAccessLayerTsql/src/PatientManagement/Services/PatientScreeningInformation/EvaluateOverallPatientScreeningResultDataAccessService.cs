@@ -97,8 +97,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
 
             // Both inputs are materialised once, so a lazy sequence is enumerated only a single
             // time even though it is read for validation, chunking and counting.
-            var patientIdList = patientIds.ToArray();
-            var testTypeList = testTypes.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
+            var testTypeList = testTypes.Distinct().ToArray();
 
             if (!patientIdList.Any())
             {
@@ -150,8 +150,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
                     else
                     {
                         var insertIdsCommand = this.GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkPatientIds, testTypeList);
-                        // The patient id and test type pair is the table's primary key, so a
-                        // patient id repeated in the input makes this insert fail.
+                        // The patient id and test type pair is the table's primary key, so the
+                        // inputs are made distinct above.
                         databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertIdsCommand);
 
                         processedIds += chunkPatientIds.Count;
@@ -195,6 +195,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             catch (Exception exception)
             {
                 this._logger.Error(exception, "Failure while evaluating patient screening information.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -217,8 +218,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
                 throw new ArgumentNullException(nameof(testTypes));
             }
 
-            var patientIdList = patientIds.ToArray();
-            var testTypeList = testTypes.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
+            var testTypeList = testTypes.Distinct().ToArray();
 
             if (!patientIdList.Any())
             {
@@ -305,6 +306,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             catch (Exception exception)
             {
                 this._logger.Error(exception, "Failure while evaluating patient screening information (async).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -412,10 +414,10 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             // present, together with any other bits.
             if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
             {
-                // When the flag is set, Failed, TechImpairment and Refer rows are skipped, so the
+                // When the flag is set, NotTested and NotCompleted rows are skipped, so the
                 // newest remaining row supplies the result.
-                queryBuilder.Append($" AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.Failed} AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.TechImpairment}");
-                queryBuilder.Append($" AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.Refer}");
+                queryBuilder.Append($" AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.NotTested}");
+                queryBuilder.Append($" AND ati1.RightEarTestResult <> {(int)AudiologyTestResult.NotCompleted}");
             }
             // With equal TestDate values, TOP 1 without a further sort key can return either of
             // the tied rows.
@@ -431,8 +433,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             queryBuilder.Append(" AND ati2.SequenceGroupType IS NULL");
             if (lastAudiologyTestResultAggregationOptions.HasFlag(LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests))
             {
-                queryBuilder.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.Failed} AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.TechImpairment}");
-                queryBuilder.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.Refer}");
+                queryBuilder.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.NotTested}");
+                queryBuilder.Append($" AND ati2.LeftEarTestResult <> {(int)AudiologyTestResult.NotCompleted}");
             }
             // The left ear uses the same rule as the right ear, with its own TestObject value and
             // result column.
@@ -459,8 +461,9 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             queryBuilder.Append($"CREATE TABLE {this._temporaryTableName} (");
             queryBuilder.Append($" [{nameof(TemporaryIdTable.PatientId)}] uniqueIdentifier NOT NULL");
             queryBuilder.Append($",[{nameof(TemporaryIdTable.TestType)}] smallint NOT NULL);");
-            // The constraint name embeds the table name, so it is unique per instance as well.
-            queryBuilder.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.TestType)}  ASC)");
+            // The constraint name embeds the table name and a new GUID per call, so it is unique
+            // across sessions as well.
+            queryBuilder.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.TestType)}  ASC)");
 
             var query = queryBuilder.ToString();
 
@@ -470,6 +473,18 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
 
             return command;
         }
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
+        }
+
         /// <summary>
         /// Drops the temporary table so that a later call on the same connection can create it
         /// again under the same name.
