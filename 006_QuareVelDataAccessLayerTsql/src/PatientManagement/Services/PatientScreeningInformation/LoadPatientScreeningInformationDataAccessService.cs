@@ -82,7 +82,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
 
             // Materialized once so the input sequence is enumerated a single time, both for the
             // emptiness check and for the repeated Skip/Take batching below.
-            var patientIdList = patientIds.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
 
             // An empty ID list would produce an INSERT with no SELECT, so it is rejected up front
             // rather than sent to the server.
@@ -171,8 +171,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
 
                 stopwatch.Restart();
 
-                // The drop runs only on success; if any step above throws, the table is left in
-                // the session and a later call on this instance would fail to create it again.
+                // The drop runs here on success; if any step above throws, the catch block drops
+                // the table so a later call on this instance can create it again.
                 var dropTemporaryTreatmentsCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
 
                 databaseStoreService.GetDbCommandExecutionService()
@@ -185,6 +185,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while loading patient screening information.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -199,7 +200,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
                 throw new ArgumentNullException(nameof(patientIds));
             }
 
-            var patientIdList = patientIds.ToArray();
+            var patientIdList = patientIds.Distinct().ToArray();
 
             if (!patientIdList.Any())
             {
@@ -290,6 +291,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while loading patient screening information (async).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -333,8 +335,8 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
         }
 
         /// <summary>
-        /// The primary key means a duplicate ID in the input fails the insert of its batch with a
-        /// key violation instead of being ignored.
+        /// The primary key means a duplicate ID would fail the insert of its batch with a key
+        /// violation, so the input IDs are made distinct first.
         /// </summary>
         private IDbCommand GetCreateTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
         {
@@ -346,7 +348,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             commandTextBuilder.Append($" [{nameof(TemporaryIdTable.PatientId)}] uniqueIdentifier NOT NULL);");
             
             commandTextBuilder.Append($" ALTER TABLE {_temporaryTableName}");
-            commandTextBuilder.Append($" ADD CONSTRAINT [PK_{_temporaryTableName}]");
+            commandTextBuilder.Append($" ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}]");
             commandTextBuilder.Append($" PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}  ASC)");
 
             var commandText = commandTextBuilder.ToString();
@@ -357,6 +359,19 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientScreen
             command.Transaction = dataStoreService.GetDbTransaction();
 
             return command;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService()
+                    .ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
