@@ -106,7 +106,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
 
             // The input is materialized once, so a lazy sequence is enumerated a single time and
             // can then be sliced by index into chunks.
-            var referenceIdList = referenceIds.ToArray();
+            var referenceIdList = referenceIds.Distinct().ToArray();
 
             // An empty ID set is rejected before any database work starts, so no temporary table
             // is created for it.
@@ -122,6 +122,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 .GetStarted<IProvideDatabaseDataStoreService>(
                     DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
 
+            var isTemporaryTableCreated = false;
             try
             {
                 // Initialize() must run before the select command is built, because that builder
@@ -133,11 +134,11 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 // Create the temporary table for IDs
                 stopwatch.Start();
 
-                // The table has to exist before the first insert. Its primary key makes any
-                // duplicate reference ID in the input fail the insert, so callers must pass
-                // distinct IDs.
+                // The table has to exist before the first insert. Its primary key would reject a
+                // duplicate reference ID, so the input IDs are made distinct first.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(
                     GetCreateTemporaryIdTableCommand(databaseStoreService));
+                isTemporaryTableCreated = true;
                 stopwatch.Stop();
                 _logger.Debug($"Create table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -190,6 +191,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 // later call on the same session would otherwise fail to create it.
                 var dropTemporaryTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryTableCommand);
+                isTemporaryTableCreated = false;
                 stopwatch.Stop();
                 _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -200,6 +202,10 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 // The failure is logged and rethrown unchanged, so callers still see the original
                 // exception type and stack trace.
                 _logger.Error(e, "Failure while loading predefined comment associations by reference ids.");
+                if (isTemporaryTableCreated)
+                {
+                    TryDropTemporaryIdTable(databaseStoreService);
+                }
                 throw;
             }
         }
@@ -265,9 +271,9 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
             // The column name comes from nameof on the helper class, so the create, insert and
             // join statements stay in step if that property is renamed.
             builder.Append($" [{nameof(TemporaryIdTable.ReferenceId)}] uniqueIdentifier NOT NULL);");
-            // The constraint name embeds the per-instance table name. The primary key both speeds
-            // up the join and rejects duplicate IDs.
-            builder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
+            // The constraint name gets a new GUID on each call, as constraint names are shared by all
+            // sessions. The primary key both speeds up the join and rejects duplicate IDs.
+            builder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
 
             var deleteCommand = builder.ToString();
 
@@ -300,6 +306,22 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
         }
 
         /// <summary>
+        /// Drops the temporary ID table after a failure, logging any error from the drop itself.
+        /// </summary>
+        /// <param name="dataStoreService">See <see cref="IProvideDatabaseDataStoreService"/>.</param>
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Failure while dropping temporary table \"{_temporaryTableName}\".");
+            }
+        }
+
+        /// <summary>
         /// Creates an 'ADO.NET' command for inserting IDs into the temporary ID table.
         /// </summary>
         /// <param name="dataStoreService">See <see cref="IProvideDatabaseDataStoreService"/>.</param>
@@ -329,8 +351,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 parameters.Add(parameter);
 
                 // This builds "INSERT ... SELECT @p0 UNION ALL SELECT @p1 ...". UNION ALL keeps
-                // every row, so duplicates reach the primary key and fail there instead of being
-                // silently merged.
+                // every row; the IDs were made distinct before.
                 commandBuilder.Append($"{idSeparator} SELECT {parameterName}");
                 idSeparator = " UNION ALL ";
             }
@@ -411,7 +432,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
 
             // The async path mirrors the synchronous one step for step, with the same rules on
             // null, empty and duplicate input.
-            var referenceIdList = referenceIds.ToArray();
+            var referenceIdList = referenceIds.Distinct().ToArray();
 
             if (!referenceIdList.Any())
             {
@@ -422,6 +443,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 .GetStarted<IProvideDatabaseDataStoreService>(
                     DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
 
+            var isTemporaryTableCreated = false;
             try
             {
                 Initialize();
@@ -435,6 +457,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(
                     GetCreateTemporaryIdTableCommand(databaseStoreService),
                     cancellationToken);
+                isTemporaryTableCreated = true;
                 stopwatch.Stop();
                 _logger.Debug($"Create table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -486,6 +509,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 var dropTemporaryTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropTemporaryTableCommand,
                     cancellationToken);
+                isTemporaryTableCreated = false;
                 stopwatch.Stop();
                 _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -494,6 +518,10 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
             catch (Exception e)
             {
                 _logger.Error(e, "Failure while loading predefined comment associations by reference ids (async).");
+                if (isTemporaryTableCreated)
+                {
+                    TryDropTemporaryIdTable(databaseStoreService);
+                }
                 throw;
             }
         }
