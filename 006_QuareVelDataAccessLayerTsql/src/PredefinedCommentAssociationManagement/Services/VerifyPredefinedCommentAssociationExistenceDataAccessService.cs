@@ -62,7 +62,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
             IEnumerable<Guid> predefinedCommentAssociationIds)
         {
             // Unlike the list load service, there is no explicit null check before ToArray() here.
-            var idList = predefinedCommentAssociationIds.ToArray();
+            var idList = predefinedCommentAssociationIds.Distinct().ToArray();
 
             // An empty ID set is rejected before any table is created.
             if (!idList.Any())
@@ -72,6 +72,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
 
             // Every step runs on this store's connection, because the temporary table is visible
             // only to that session.
+            var isTemporaryTableCreated = false;
             var databaseStoreService = _dataStoreFactoryService
                 .GetStarted<IProvideDatabaseDataStoreService>(
                     DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
@@ -84,10 +85,11 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 // Create the temporary table for IDs
                 stopwatch.Start();
 
-                // The create must precede the inserts. Its primary key makes a duplicate
-                // association ID in the input fail the insert.
+                // The create must precede the inserts. Its primary key would reject a duplicate
+                // association ID, so the input IDs are made distinct first.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(
                     GetCreateTemporaryIdTableCommand(databaseStoreService));
+                isTemporaryTableCreated = true;
                 stopwatch.Stop();
                 _logger.Debug($"Create table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -138,6 +140,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 // name for the next call.
                 var dropTemporaryTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryTableCommand);
+                isTemporaryTableCreated = false;
                 stopwatch.Stop();
                 _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -147,6 +150,10 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
             {
                 // The exception is logged and rethrown as is.
                 _logger.Error(e, "Failure while loading existing predefined comment assocation IDs.");
+                if (isTemporaryTableCreated)
+                {
+                    TryDropTemporaryIdTable(databaseStoreService);
+                }
                 throw;
             }
         }
@@ -204,7 +211,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
             // insert and join statements in step.
             builder.Append($" [{nameof(TemporaryIdTable.Id)}] uniqueIdentifier NOT NULL);");
             builder.Append(
-                $" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+                $" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
 
             var deleteCommand = builder.ToString();
 
@@ -236,6 +243,23 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
         }
 
         /// <summary>
+        /// Drops the temporary ID table, logging instead of throwing when the drop fails.
+        /// </summary>
+        /// <param name="dataStoreService">See <see cref="IProvideDatabaseDataStoreService"/>.</param>
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(
+                    GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Failure while dropping temporary table \"{_temporaryTableName}\".");
+            }
+        }
+
+        /// <summary>
         /// Creates an 'ADO.NET' command for inserting IDs into the temporary ID table.
         /// </summary>
         /// <param name="dataStoreService">See <see cref="IProvideDatabaseDataStoreService"/>.</param>
@@ -261,8 +285,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                     false, DatabaseColumnType.UniqueIdentifier, null, ParameterDirection.Input);
                 parameters.Add(parameter);
 
-                // UNION ALL keeps every row, so duplicates are left for the primary key to reject
-                // rather than being merged silently.
+                // UNION ALL keeps every row; the IDs were made distinct before.
                 commandBuilder.Append($"{idSeparator} SELECT {parameterName}");
                 idSeparator = " UNION ALL ";
             }
@@ -308,13 +331,14 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
         {
             // Mirrors the synchronous method, with cancellation checked at each awaited database
             // call.
-            var idList = predefinedCommentAssociationIds.ToArray();
+            var idList = predefinedCommentAssociationIds.Distinct().ToArray();
 
             if (!idList.Any())
             {
                 throw new ArgumentOutOfRangeException(nameof(predefinedCommentAssociationIds));
             }
 
+            var isTemporaryTableCreated = false;
             var databaseStoreService = _dataStoreFactoryService
                 .GetStarted<IProvideDatabaseDataStoreService>(
                     DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
@@ -329,6 +353,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(
                     GetCreateTemporaryIdTableCommand(databaseStoreService),
                     cancellationToken);
+                isTemporaryTableCreated = true;
                 stopwatch.Stop();
                 _logger.Debug($"Create table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -377,6 +402,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
                 var dropTemporaryTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropTemporaryTableCommand,
                     cancellationToken);
+                isTemporaryTableCreated = false;
                 stopwatch.Stop();
                 _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
 
@@ -385,6 +411,10 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentAssociationManagement.S
             catch (Exception e)
             {
                 _logger.Error(e, "Failure while loading existing predefined comment assocation IDs.");
+                if (isTemporaryTableCreated)
+                {
+                    TryDropTemporaryIdTable(databaseStoreService);
+                }
                 throw;
             }
         }
