@@ -146,7 +146,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
 
             // Materialises the input once, so a lazy sequence is enumerated only once and chunking
             // can index into a stable array.
-            var predefinedCommentIdList = predefinedCommentIds.ToArray();
+            var predefinedCommentIdList = predefinedCommentIds.Distinct().ToArray();
 
             // An empty set is rejected, because the INSERT built from a chunk needs at least one
             // SELECT.
@@ -224,9 +224,9 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
                 stopwatch.Restart();
 
                 var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
-                // The drop runs only when everything before it succeeded. After an exception the
-                // table stays in place until the session ends, and the next call on the same
-                // instance would try to create the same name again.
+                // The drop runs here when everything before it succeeded. After an exception the
+                // catch block drops the table, so the next call on the same instance can create
+                // the same name again.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
 
                 stopwatch.Stop();
@@ -235,6 +235,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
             catch (Exception ex)
             {
                 _logger.Error(ex, $"Failure while loading predefined comments.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -248,7 +249,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
                 throw new ArgumentNullException(nameof(predefinedCommentIds));
             }
 
-            var predefinedCommentIdList = predefinedCommentIds.ToArray();
+            var predefinedCommentIdList = predefinedCommentIds.Distinct().ToArray();
 
             if (!predefinedCommentIdList.Any())
             {
@@ -332,6 +333,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
             catch (Exception ex)
             {
                 _logger.Error(ex, $"Failure while loading predefined comments (async).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -408,11 +410,11 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
         {
             var sqlCommandTextBuilder = new StringBuilder();
 
-            // Both statements run in one batch. The primary key makes a repeated ID in one load
-            // fail the insert with a key violation.
+            // Both statements run in one batch. The primary key would make a repeated ID fail the
+            // insert with a key violation, so the input IDs are made distinct first.
             sqlCommandTextBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
             sqlCommandTextBuilder.Append($" [{nameof(TemporaryIdTable.PredefinedCommentId)}] uniqueIdentifier NOT NULL);");
-            sqlCommandTextBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PredefinedCommentId)} ASC)");
+            sqlCommandTextBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PredefinedCommentId)} ASC)");
 
             var sqlCommandText = sqlCommandTextBuilder.ToString();
 
@@ -423,6 +425,18 @@ namespace QuareVel.DataAccessLayer.Tsql.PredefinedCommentManagement
             dataStoreService.AssignTransactionOrConnection(selectCommand);
 
             return selectCommand;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
