@@ -103,8 +103,8 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
 
             // These fallbacks are never reached after the checks above, and only keep the arrays
             // non-null.
-            var profileAccessPermissions = loadFilter.AccessPermissionIds?.ToArray() ?? new Guid[0];
-            var profileIds = loadFilter.UserProfileIds?.ToArray() ?? new Guid[0];
+            var profileAccessPermissions = loadFilter.AccessPermissionIds?.Distinct().ToArray() ?? new Guid[0];
+            var profileIds = loadFilter.UserProfileIds?.Distinct().ToArray() ?? new Guid[0];
 
             var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
             try
@@ -152,6 +152,8 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
                 string errorMessage = "Data store failure while loading access permission associations for a requested set of access permission ID's";
                 _logger.Error(dbException, errorMessage);
 
+                TryDropTemporaryTable(databaseStoreService);
+
                 // Wrap exception in new exception
                 throw new DataStoreException(errorMessage, dbException);
             }
@@ -161,6 +163,7 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
                 string errorMessage = "Failure while loading access permission associations for a requested set of access permission ID's";
                 _logger.Error(exception, errorMessage);
 
+                TryDropTemporaryTable(databaseStoreService);
                 throw;
             }
         }
@@ -175,8 +178,8 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
             if (loadFilter.AccessPermissionIds?.Any() != true) throw new ArgumentOutOfRangeException(nameof(loadFilter.AccessPermissionIds));
             if (loadFilter.UserProfileIds?.Any() != true) throw new ArgumentOutOfRangeException(nameof(loadFilter.UserProfileIds));
 
-            Guid[] profileAccessPermissions = loadFilter.AccessPermissionIds?.ToArray() ?? new Guid[0];
-            Guid[] profileIds = loadFilter.UserProfileIds?.ToArray() ?? new Guid[0];
+            Guid[] profileAccessPermissions = loadFilter.AccessPermissionIds?.Distinct().ToArray() ?? new Guid[0];
+            Guid[] profileIds = loadFilter.UserProfileIds?.Distinct().ToArray() ?? new Guid[0];
 
             IProvideDatabaseDataStoreService databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
             try
@@ -225,6 +228,8 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
                 string errorMessage = $"Data store failure while loading access permission associations for a requested set of access permission ID's async";
                 _logger.Error(dbException, errorMessage);
 
+                TryDropTemporaryTable(databaseStoreService);
+
                 // Wrap exception in new exception
                 throw new DataStoreException(errorMessage, dbException);
             }
@@ -234,6 +239,7 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
                 string errorMessage = $"Failure while loading access permission associations for a requested set of access permission ID's async";
                 _logger.Error(exception, errorMessage);
 
+                TryDropTemporaryTable(databaseStoreService);
                 throw;
             }
         }
@@ -298,15 +304,26 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
             tableScriptBuilder.Append($" ([{nameof(TemporaryAccessPermissionIdTable.UserProfileId)}] uniqueIdentifier NOT NULL");
             tableScriptBuilder.Append($" ,[{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}] uniqueIdentifier NOT NULL);");
             // The primary key is the (profile, permission) pair. A duplicate ID in either request
-            // list inserts the same pair twice, which fails with a key violation and reaches the
-            // caller as a DataStoreException.
-            tableScriptBuilder.Append($" ALTER TABLE [{_tempIdTableName}] ADD CONSTRAINT [PK_{nameof(TemporaryAccessPermissionIdTable)}] PRIMARY KEY ([{nameof(TemporaryAccessPermissionIdTable.UserProfileId)}],[{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}] ASC);");
+            // list would insert the same pair twice, so both lists are made distinct first.
+            tableScriptBuilder.Append($" ALTER TABLE [{_tempIdTableName}] ADD CONSTRAINT [PK_{nameof(TemporaryAccessPermissionIdTable)}_{Guid.NewGuid():N}] PRIMARY KEY ([{nameof(TemporaryAccessPermissionIdTable.UserProfileId)}],[{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}] ASC);");
 
             var createTableScript = tableScriptBuilder.ToString();
             var createDataStructureCommand = dataStoreService.GetDbCommandCreationService().Create(createTableScript, CommandType.Text);
             createDataStructureCommand.Connection = dataStoreService.GetDbConnection();
             createDataStructureCommand.Transaction = dataStoreService.GetDbTransaction();
             return createDataStructureCommand;
+        }
+
+        private void TryDropTemporaryTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_tempIdTableName}\" failed.");
+            }
         }
 
         /// <summary>
@@ -328,9 +345,9 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
 
         /// <summary>
         /// Builds one INSERT that adds every (profile, permission) combination as SELECT rows
-        /// joined by UNION ALL. Each profile gets one parameter, reused across its rows. Each pair
-        /// gets its own permission parameter, so the same permission ID is sent once per profile.
-        /// For example, 2 profiles and 3 permissions give 2 + 6 = 8 parameters and 6 SELECT rows.
+        /// joined by UNION ALL. Each profile gets one parameter, reused across its rows. Each
+        /// permission gets one parameter, reused across all profiles.
+        /// For example, 2 profiles and 3 permissions give 2 + 3 = 5 parameters and 6 SELECT rows.
         /// </summary>
         private IDbCommand GetInsertAccessPermissionIdsIntoTemporaryTableCommand(
             IProvideDatabaseDataStoreService dataStoreService
@@ -342,8 +359,18 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
 
             var dbParameters = new List<IDbDataParameter>();
             // Both counters run across the whole command, not per outer loop, so every parameter
-            // name is unique. The permission counter reaches profiles × permissions.
+            // name is unique. The permission counter reaches the number of permissions.
             int iUserProfileId = 0, iAccessPermissionId = 0;
+
+            var accessPermissionIdParameterNames = new List<string>();
+            foreach (var accessPermissionId in accessPermissionIds)
+            {
+                // Create parameter for access permission
+                var curAccessPermissionIdParameterName = $"@{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}{iAccessPermissionId++}";
+                var curAccessPermissionIdParameter = dataStoreService.GetDbCommandParameterService().Create(curAccessPermissionIdParameterName, accessPermissionId, false, DatabaseColumnType.Guid, null, ParameterDirection.Input);
+                dbParameters.Add(curAccessPermissionIdParameter);
+                accessPermissionIdParameterNames.Add(curAccessPermissionIdParameterName);
+            }
 
             // The first SELECT follows the column list directly. Every later one is prefixed with
             // UNION ALL, which keeps all rows as given.
@@ -355,13 +382,8 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
                 var curUserProfileIdParameter = dataStoreService.GetDbCommandParameterService().Create(curUserProfileIdParameterName, userProfileId, false, DatabaseColumnType.Guid, null, ParameterDirection.Input);
                 dbParameters.Add(curUserProfileIdParameter);
 
-                foreach (var accessPermissionId in accessPermissionIds)
+                foreach (var curAccessPermissionIdParameterName in accessPermissionIdParameterNames)
                 {
-                    // Create parameter for access permission
-                    var curAccessPermissionIdParameterName = $"@{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}{iAccessPermissionId++}";
-                    var curAccessPermissionIdParameter = dataStoreService.GetDbCommandParameterService().Create(curAccessPermissionIdParameterName, accessPermissionId, false, DatabaseColumnType.Guid, null, ParameterDirection.Input);
-                    dbParameters.Add(curAccessPermissionIdParameter);
-
                     // Add parameters to union construct
                     tableScriptBuilder.Append($"{unionTag} SELECT {curUserProfileIdParameterName}, {curAccessPermissionIdParameterName}");
 
