@@ -89,8 +89,8 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
                 stopwatch.Stop();
                 this._logger.Debug($"Receiving {loadedProfileAccessPermissions.Count()} IDs took {stopwatch.ElapsedMilliseconds} ms");
 
-                // The drop is not in a finally block, so if an earlier step throws, the table
-                // stays in the session and a later call on this instance hits a name clash.
+                // The drop is not in a finally block; if an earlier step throws, the catch blocks
+                // drop the table, so a later call on this instance hits no name clash.
                 stopwatch.Restart();
                 var dropTemporaryTableCommand = this.GetDropTemporaryTableCommand(databaseStoreService);
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryTableCommand);
@@ -100,12 +100,14 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
             {
                 const string exceptionMessage = "Data store failure while loading access permission associations for a requested set of access permission ID's";
                 this._logger.Error(exception, exceptionMessage);
+                TryDropTemporaryTable(databaseStoreService);
                 throw new DataStoreException(exceptionMessage, exception);
             }
             catch (Exception exception)
             {
                 const string exceptionMessage = "Failure while loading access permission associations for a requested set of access permission ID's";
                 this._logger.Error(exception, exceptionMessage);
+                TryDropTemporaryTable(databaseStoreService);
                 throw;
             }
 
@@ -160,12 +162,14 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
             {
                 const string exceptionMessage = "Data store failure while loading access permission associations for a requested set of access permission ID's";
                 this._logger.Error(exception, exceptionMessage);
+                TryDropTemporaryTable(databaseStoreService);
                 throw new DataStoreException(exceptionMessage, exception);
             }
             catch (Exception exception)
             {
                 const string exceptionMessage = "Failure while loading access permission associations for a requested set of access permission ID's";
                 this._logger.Error(exception, exceptionMessage);
+                TryDropTemporaryTable(databaseStoreService);
                 throw;
             }
 
@@ -179,12 +183,24 @@ namespace QuareVel.DataAccessLayer.Tsql.ProfileManagement.AccessPermissionAssoci
             commandTextBuilder.Append($" ([{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}] uniqueIdentifier NOT NULL);");
             // The primary key on the ID column enforces uniqueness in the temporary table and
             // supports the join in the load query.
-            commandTextBuilder.Append($" ALTER TABLE [{this._tempIdTableName}] ADD CONSTRAINT [PK_{nameof(TemporaryAccessPermissionIdTable)}] PRIMARY KEY ([{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}] ASC);");
+            commandTextBuilder.Append($" ALTER TABLE [{this._tempIdTableName}] ADD CONSTRAINT [PK_{nameof(TemporaryAccessPermissionIdTable)}_{Guid.NewGuid():N}] PRIMARY KEY ([{nameof(TemporaryAccessPermissionIdTable.AccessPermissionId)}] ASC);");
 
             var commandText = commandTextBuilder.ToString();
             var accessPermissionAssociationLoadCommand = dataStoreService.GetDbCommandCreationService().Create(commandText, CommandType.Text);
             dataStoreService.AssignTransactionOrConnection(accessPermissionAssociationLoadCommand);
             return accessPermissionAssociationLoadCommand;
+        }
+
+        private void TryDropTemporaryTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_tempIdTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
