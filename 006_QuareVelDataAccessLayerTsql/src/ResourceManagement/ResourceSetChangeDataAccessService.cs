@@ -129,11 +129,12 @@ internal class ResourceSetChangeDataAccessService : IChangeResourceSetDataAccess
             // moves a translation to another id or resource set.
             var dataManipulationService = databaseStoreService.GetDataManipulationService<ResourceTranslation>();
 
-            // Name plus culture form the match key; if more than one row shares them, all are
-            // changed and then reported as over-matched.
+            // Resource set, name plus culture form the match key; if more than one row shares them,
+            // all are changed and then reported as over-matched.
             var command = dataManipulationService.UseAllColumns()
                                                  .IgnoreColumn(s => s.ResourceId)
                                                  .IgnoreColumn(s => s.ResourceSetName)
+                                                 .WhereColumnValue(u => u.ResourceSetName, resource.ResourceSetName)
                                                  .WhereColumnValue(u => u.ResourceName, resource.ResourceName)
                                                  .WhereColumnValue(u => u.Culture, resource.Culture)
                                                  .GetUpdateCommand(databaseStoreService, resource);
