@@ -81,7 +81,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
 
         // The input is materialized once so the emptiness check, the chunking and the logged count
         // all see the same sequence.
-        var riskIndicatorIdList = riskIndicatorIds.ToArray();
+        var riskIndicatorIdList = riskIndicatorIds.Distinct().ToArray();
         // An empty list is rejected rather than returning an empty result, so callers must check
         // for emptiness themselves.
         if (!riskIndicatorIdList.Any())
@@ -138,8 +138,8 @@ internal class PatientRiskIndicatorListDataAccessLoadService
                     continue;
                 }
 
-                // The temporary table has a primary key on Id, so a duplicate id in the input
-                // makes this insert fail.
+                // The temporary table has a primary key on Id, so the input ids are made distinct
+                // above.
                 var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkPatientIds);
                 databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertCommand);
                 processedIds += chunkPatientIds.Count;
@@ -167,8 +167,8 @@ internal class PatientRiskIndicatorListDataAccessLoadService
             // Drop temporary table
 
             stopwatch.Restart();
-            // The drop runs only on success; if an earlier step throws, the table stays until the
-            // session ends, and a later call on the same session would fail creating it again.
+            // The drop runs here on success; if an earlier step throws, the catch block drops the
+            // table so a later call on the same session can create it again.
             var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
             stopwatch.Stop();
@@ -180,6 +180,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
             // The failure is logged and rethrown unchanged, so callers still see the original
             // exception.
             _logger.Error(exception, "Failure while loading patient risk indicators by risk indicator ids.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -199,7 +200,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
             throw new ArgumentNullException(nameof(riskIndicatorIds));
         }
 
-        var riskIndicatorIdList = riskIndicatorIds.ToArray();
+        var riskIndicatorIdList = riskIndicatorIds.Distinct().ToArray();
         if (!riskIndicatorIdList.Any())
         {
             throw new ArgumentOutOfRangeException(nameof(riskIndicatorIdList));
@@ -282,6 +283,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
         catch (Exception exception)
         {
             _logger.Error(exception, "Failure while loading patient risk indicators by risk indicator ids (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -300,7 +302,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
             throw new ArgumentNullException(nameof(patientIds));
         }
 
-        var patientIdList = patientIds.ToArray();
+        var patientIdList = patientIds.Distinct().ToArray();
         if (!patientIdList.Any())
         {
             throw new ArgumentOutOfRangeException(nameof(patientIdList));
@@ -383,6 +385,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
         catch (Exception exception)
         {
             _logger.Error(exception, "Failure while loading patient risk indicators by patient ids.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -402,7 +405,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
             throw new ArgumentNullException(nameof(patientIds));
         }
 
-        var patientIdList = patientIds.ToArray();
+        var patientIdList = patientIds.Distinct().ToArray();
         if (!patientIdList.Any())
         {
             throw new ArgumentOutOfRangeException(nameof(patientIdList));
@@ -483,6 +486,7 @@ internal class PatientRiskIndicatorListDataAccessLoadService
         catch (Exception exception)
         {
             _logger.Error(exception, "Failure while loading patient risk indicators by patient ids (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -543,14 +547,26 @@ internal class PatientRiskIndicatorListDataAccessLoadService
         commandText.Append($"CREATE TABLE {_temporaryTableName} (");
         commandText.Append(" [Id] uniqueIdentifier NOT NULL);");
         // The primary key keeps the ids unique and sorted for the join; the constraint name
-        // includes the per-instance table name.
-        commandText.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY (Id ASC)");
+        // gets a new GUID on each call, as constraint names are shared by all sessions.
+        commandText.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY (Id ASC)");
 
         var commandTextFinal = commandText.ToString();
         var dbCommand = dataStoreService.GetDbCommandCreationService().Create(commandTextFinal);
         dataStoreService.AssignTransactionOrConnection(dbCommand);
 
         return dbCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     /// <summary>
