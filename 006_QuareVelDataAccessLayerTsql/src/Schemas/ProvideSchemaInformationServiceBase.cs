@@ -32,9 +32,9 @@ internal abstract class ProvideSchemaInformationServiceBase : IProvideSchemaInfo
 
     public IEnumerator<KeyValuePair<Type, IDatabaseTable>> GetEnumerator()
     {
-        // IsValueCreated is false until Initialize first reads Value, so the first access starts
-        // the build. Later accesses skip it.
-        if (!DatabaseTablesDictionary.IsValueCreated) Initialize();
+        // The first access runs Initialize once, under a lock, and waits for it to finish.
+        // Later accesses skip it.
+        EnsureInitialized();
 
         return DatabaseTablesDictionary.Value.GetEnumerator();
     }
@@ -46,7 +46,7 @@ internal abstract class ProvideSchemaInformationServiceBase : IProvideSchemaInfo
 
     public bool Contains(Type entityType)
     {
-        if (!DatabaseTablesDictionary.IsValueCreated) Initialize();
+        EnsureInitialized();
 
         return DatabaseTablesDictionary.Value.ContainsKey(entityType);
     }
@@ -55,7 +55,7 @@ internal abstract class ProvideSchemaInformationServiceBase : IProvideSchemaInfo
     {
         get
         {
-            if (!DatabaseTablesDictionary.IsValueCreated) Initialize();
+            EnsureInitialized();
 
             // Both a missing key and a null entry throw, so callers always get a table or an
             // exception.
@@ -78,11 +78,28 @@ internal abstract class ProvideSchemaInformationServiceBase : IProvideSchemaInfo
         return this.Select(t => t.Value?.Name).Where(t => !string.IsNullOrWhiteSpace(t)).ToList();
     }
 
+    private void EnsureInitialized()
+    {
+        if (_initialized) return;
+
+        lock (_initializeLock)
+        {
+            if (_initialized) return;
+
+            Initialize();
+            _initialized = true;
+        }
+    }
+
     #endregion
 
     #region Fields
 
     protected Lazy<Dictionary<Type, IDatabaseTable>> DatabaseTablesDictionary { get; }
+
+    private readonly object _initializeLock = new object();
+
+    private volatile bool _initialized;
 
     #endregion
 }
