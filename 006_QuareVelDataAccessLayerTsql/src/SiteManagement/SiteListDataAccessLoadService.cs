@@ -94,7 +94,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
         {
             // Materialised once so the input sequence is enumerated a single time across all
             // batches.
-            var idList = siteIds.ToArray();
+            var idList = siteIds.Distinct().ToArray();
 
             // An empty id list is rejected rather than answered with an empty result.
             if (!idList.Any()) { throw new ArgumentOutOfRangeException(nameof(siteIds)); }
@@ -130,8 +130,8 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                     }
                     else
                     {
-                        // The table has a primary key on Id, so a duplicate id in siteIds fails
-                        // the insert with a key violation.
+                        // The table has a primary key on Id, so the ids in siteIds are made
+                        // distinct above.
                         var insertIdsCommand = this.GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkIds);
 
                         databaseStoreService.GetDbCommandExecutionService()
@@ -148,8 +148,8 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                 // table after it is gone.
                 sites = service.Get(loadCommand).ToList();
 
-                // The drop runs only on success. If any earlier step throws, the table stays on
-                // the connection until that connection closes.
+                // The drop runs here on success. If any earlier step throws, the catch block
+                // drops the table.
                 var dropTableCommand = this.GetDropTemporaryIdTableCommand(databaseStoreService);
 
                 databaseStoreService.GetDbCommandExecutionService()
@@ -158,6 +158,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
             catch (Exception ex)
             {
                 _logger.Error(ex, "Failure while loading sites by ID.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -169,7 +170,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
         /// </summary>
         public async Task<IEnumerable<Site>> LoadAsync(IEnumerable<Guid> siteIds, CancellationToken cancellationToken)
         {
-            var idList = siteIds.ToArray();
+            var idList = siteIds.Distinct().ToArray();
 
             if (!idList.Any()) { throw new ArgumentOutOfRangeException(nameof(siteIds)); }
 
@@ -221,6 +222,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
             catch (Exception ex)
             {
                 _logger.Error(ex, "Failure while loading sites by ID.");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -251,7 +253,7 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
             commandBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
             commandBuilder.Append($" [{nameof(Site.Id)}] uniqueIdentifier NOT NULL);");
             // The primary key makes the join on Id seekable and rejects duplicate ids.
-            commandBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(Site.Id)} ASC)");
+            commandBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(Site.Id)} ASC)");
 
             var command = commandBuilder.ToString();
 
@@ -261,6 +263,18 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
             dataStoreService.AssignTransactionOrConnection(dbCommand);
             return dbCommand;
         }
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
+        }
+
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
         {
             var commandBuilder = new StringBuilder();
