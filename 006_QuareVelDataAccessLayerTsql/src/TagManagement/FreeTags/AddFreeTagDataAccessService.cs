@@ -72,11 +72,10 @@ internal class AddFreeTagDataAccessService : IAddFreeTagDataAccessService
 
         try
         {
-            // A tag without an id is silently skipped: nothing is written and no exception is
-            // raised, so callers cannot tell a skip from a successful insert.
+            // A new tag without an id gets one here, so it is written like any other tag.
             if (freeTag.Id == Guid.Empty)
             {
-                return;
+                freeTag.Id = Guid.NewGuid();
             }
 
             // A caller-supplied creation time is kept; only the default DateTime.MinValue is
@@ -114,11 +113,10 @@ internal class AddFreeTagDataAccessService : IAddFreeTagDataAccessService
 
         try
         {
-            // Same silent skip as the synchronous path: an empty id returns a completed task
-            // without touching the database.
+            // Same as the synchronous path: a tag without an id gets one before the insert.
             if (freeTag.Id == Guid.Empty)
             {
-                return;
+                freeTag.Id = Guid.NewGuid();
             }
 
             freeTag.Created = freeTag.Created != DateTime.MinValue ? freeTag.Created : _dateTimeInformationService.Now;
