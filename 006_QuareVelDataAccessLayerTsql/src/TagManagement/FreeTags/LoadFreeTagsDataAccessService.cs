@@ -104,7 +104,7 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
 
         // Materialized once so the ids are enumerated a single time, and the emptiness check and
         // chunking see the same sequence.
-        var referenceIdList = referenceIds.ToArray();
+        var referenceIdList = referenceIds.Distinct().ToArray();
 
         if (!referenceIdList.Any())
         {
@@ -153,14 +153,15 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
             // deferring it would query a dropped table.
             freeTags = freeTagsProviderService.Get(query).ToList(); // Execute command
 
-            // The drop is not reached when an earlier step throws, so on failure the temporary
-            // table stays until the session ends.
+            // The drop is not reached when an earlier step throws; on failure the catch block
+            // drops the temporary table.
             var dropCommand = GetDropTemporaryIdTableCommand(dataStoreService1);
             dataStoreService1.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
         }
         catch (Exception exception)
         {
             _logger.Error(exception, $"Failure while loading free tags by reference ids (sync).");
+            TryDropTemporaryIdTable(dataStoreService1);
             throw;
         }
 
@@ -182,7 +183,7 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
             throw new ArgumentNullException(nameof(referenceIds));
         }
 
-        var referenceIdList = referenceIds.ToArray();
+        var referenceIdList = referenceIds.Distinct().ToArray();
 
         if (!referenceIdList.Any())
         {
@@ -229,6 +230,7 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
         catch (Exception exception)
         {
             _logger.Error(exception, $"Failure while loading free tags by reference ids (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -263,7 +265,7 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
         queryBuilder.Append($" FROM #{_temporaryTableName} as {temporaryIdTableAlias}");
         queryBuilder.Append($" INNER JOIN [{_freeTagTable.Name}] AS {freeTagTableAlias}");
         // Joining on the reference id returns every tag whose TagEntityReferenceId is in the id
-        // list; the primary key on the temporary table rejects duplicate ids in one call.
+        // list; the ids are made distinct before they reach the temporary table's primary key.
         queryBuilder.Append($" ON {temporaryIdTableAlias}.{nameof(TemporaryIdTable.ReferenceId)} = {freeTagTableAlias}.{_freeTagTable.Columns[nameof(FreeTag.TagEntityReferenceId)].Name}");
 
         var query = queryBuilder.ToString();
@@ -284,14 +286,26 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
         commandBuilder.Append($"CREATE TABLE #{_temporaryTableName} (");
         commandBuilder.Append($" [{nameof(TemporaryIdTable.ReferenceId)}] uniqueIdentifier NOT NULL);");
         // The primary key is added after creation so it can carry a name derived from the unique
-        // table name.
-        commandBuilder.Append($" ALTER TABLE #{_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
+        // table name and a new GUID per call, as constraint names are shared by all sessions.
+        commandBuilder.Append($" ALTER TABLE #{_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
 
         var query = commandBuilder.ToString();
 
         var dbCommand = dataStoreService.GetDbCommandCreationService().Create(query, CommandType.Text, null, null, Array.Empty<IDbDataParameter>());
         dataStoreService.AssignTransactionOrConnection(dbCommand);
         return dbCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     /// <summary>
