@@ -88,7 +88,7 @@ internal class LoadPredefinedTagAssociationDataAccessService : ILoadPredefinedTa
         }
 
         // The ids are materialised once, so a lazy sequence is enumerated only a single time.
-        var referenceIdList = referenceIds.ToArray();
+        var referenceIdList = referenceIds.Distinct().ToArray();
 
         if (!referenceIdList.Any())
         {
@@ -141,14 +141,15 @@ internal class LoadPredefinedTagAssociationDataAccessService : ILoadPredefinedTa
             var loadedPredefinedTags = dataStoreService.GetEntitiesProviderService<PredefinedTagAssociation>();
             predefinedTagAssociations = loadedPredefinedTags.Get(dbCommand).ToList();
 
-            // The temporary table is dropped only on success; if an earlier step throws, this step
-            // does not run.
+            // The temporary table is dropped here on success; if an earlier step throws, the catch
+            // block drops it.
             var deleteTemporaryTableCommand = GetDropTemporaryIdTableCommand(dataStoreService);
             dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(deleteTemporaryTableCommand);
         }
         catch (Exception e)
         {
             _logger.Error(e, "Failure while loading predefined comment associations by reference ids.");
+            TryDropTemporaryIdTable(dataStoreService);
             throw;
         }
 
@@ -163,7 +164,7 @@ internal class LoadPredefinedTagAssociationDataAccessService : ILoadPredefinedTa
             throw new ArgumentNullException(nameof(referenceIds));
         }
 
-        var referenceIdList = referenceIds.ToArray();
+        var referenceIdList = referenceIds.Distinct().ToArray();
 
         if (!referenceIdList.Any())
         {
@@ -213,6 +214,7 @@ internal class LoadPredefinedTagAssociationDataAccessService : ILoadPredefinedTa
         catch (Exception e)
         {
             _logger.Error(e, "Failure while loading predefined comment associations by reference ids.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -262,9 +264,10 @@ internal class LoadPredefinedTagAssociationDataAccessService : ILoadPredefinedTa
     {
         var sqlQueryBuilder = new StringBuilder();
         sqlQueryBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
-        // The primary key on ReferenceId means the same id passed twice makes the insert fail.
+        // The primary key on ReferenceId would reject an id passed twice, so the ids are made
+        // distinct first.
         sqlQueryBuilder.Append($" [{nameof(TemporaryIdTable.ReferenceId)}] uniqueIdentifier NOT NULL);");
-        sqlQueryBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
+        sqlQueryBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
 
         string sqlText = sqlQueryBuilder.ToString();
         var createCommand = dataStoreService.GetDbCommandCreationService().Create(sqlText);
@@ -272,6 +275,18 @@ internal class LoadPredefinedTagAssociationDataAccessService : ILoadPredefinedTa
         dataStoreService.AssignTransactionOrConnection(createCommand);
 
         return createCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
