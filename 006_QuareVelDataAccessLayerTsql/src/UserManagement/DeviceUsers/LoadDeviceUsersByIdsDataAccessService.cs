@@ -62,20 +62,20 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
 
                 // The input is enumerated once into an array, so a lazy sequence is not evaluated
                 // again for the insert and the count.
-                var userIdList = userIds as Guid[] ?? userIds.ToArray();
+                var userIdList = userIds.Distinct().ToArray();
                 var insertIdsIntoTemporaryTableCommand =
                     GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, userIdList.ToArray());
                 databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertIdsIntoTemporaryTableCommand);
                 
-                // TOP uses the number of IDs passed in. The primary key on the temp table accepts
-                // each ID only once, so a duplicate would make the insert fail.
+                // TOP uses the number of distinct IDs passed in. The primary key on the temp table
+                // accepts each ID only once, so the IDs are made distinct first.
                 var loadCommand = GetLoadCommand(databaseStoreService, userIdList.Length);
                 var loadUserProvider = databaseStoreService.GetEntitiesProviderService<User>();
                 var userList = loadUserProvider.Get(loadCommand);
 
                 var dropTemporaryTableCommand = GetDropTemporaryTableCommand(databaseStoreService);
-                // The drop runs only on success. If an earlier step throws, the temp table is not
-                // dropped here.
+                // The drop runs here on success. If an earlier step throws, the catch block drops
+                // the temp table.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryTableCommand);
 
                 return userList;
@@ -83,6 +83,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while retrieving user list by IDs.");
+                TryDropTemporaryTable(databaseStoreService);
                 throw;
             }
         }
@@ -100,7 +101,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(
                     createTemporaryTableCommand, cancellationToken);
 
-                var userIdList = userIds as Guid[] ?? userIds.ToArray();
+                var userIdList = userIds.Distinct().ToArray();
                 var insertIdsIntoTemporaryTableCommand =
                     GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, userIdList.ToArray());
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(
@@ -119,6 +120,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while retrieving user list by IDs (async).");
+                TryDropTemporaryTable(databaseStoreService);
                 throw;
             }
         }
@@ -133,12 +135,24 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
             stringBuilder.Append($"CREATE TABLE {_tempIdTableName}");
             stringBuilder.Append($" ( {TempIdTableIdColumnName} uniqueIdentifier NOT NULL);");
             stringBuilder.Append($" ALTER TABLE {_tempIdTableName}" +
-                                 $" ADD CONSTRAINT [PK_{nameof(TemporaryIdTable)}] PRIMARY KEY ([{TempIdTableIdColumnName}] ASC);");
+                                 $" ADD CONSTRAINT [PK_{nameof(TemporaryIdTable)}_{Guid.NewGuid():N}] PRIMARY KEY ([{TempIdTableIdColumnName}] ASC);");
             var sql = stringBuilder.ToString();
             // This command sets a connection but no transaction.
             var dbCommand = dataStoreService.GetDbCommandCreationService().Create(sql);
             dbCommand.Connection = dataStoreService.GetDbConnection();
             return dbCommand;
+        }
+
+        private void TryDropTemporaryTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_tempIdTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService)
