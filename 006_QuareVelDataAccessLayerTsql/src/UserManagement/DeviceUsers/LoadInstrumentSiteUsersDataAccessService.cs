@@ -109,8 +109,8 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
             stringBuilder.Append(" AND U.IsActive = 1");
             // This is the opposite of the filter in LoadHighPriorityUsersDataAccessService, so
             // that query and this one never return the same user. Rows with DevicePresence NULL
-            // fail both tests and appear in neither.
-            stringBuilder.Append(" AND U.DevicePresence != 1");
+            // fail the high-priority test and are returned here.
+            stringBuilder.Append(" AND (U.DevicePresence IS NULL OR U.DevicePresence != 1)");
             stringBuilder.Append($" WHERE I.ID = {instrumentIdParameter.ParameterName}");
             // Requiring I.SiteId to equal the given site makes the query return nothing when the
             // caller's site and the instrument's site differ.
