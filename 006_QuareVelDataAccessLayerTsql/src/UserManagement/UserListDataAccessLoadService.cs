@@ -129,8 +129,8 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
         /// <summary>
         /// Stages the IDs in a temporary table in chunks, joins it against the user table, then
         /// drops it. Null input throws ArgumentNullException and an empty sequence throws
-        /// ArgumentOutOfRangeException. A duplicate ID breaks the temp table primary key and makes
-        /// the insert fail.
+        /// ArgumentOutOfRangeException. Duplicate IDs are removed first, as they would break the
+        /// temp table primary key.
         /// </summary>
         public IEnumerable<User> LoadUsers(IEnumerable<Guid> userIds)
         {
@@ -139,7 +139,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
 
             // Materialized once so the chunking loop's repeated Skip/Take does not re-enumerate
             // the caller's sequence.
-            var userIdList = userIds.ToArray();
+            var userIdList = userIds.Distinct().ToArray();
 
             if (!userIdList.Any())
                 throw new ArgumentOutOfRangeException(nameof(userIdList));
@@ -148,6 +148,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 .GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
 
             IEnumerable<User> users;
+            var isTemporaryTableCreated = false;
 
             try
             {
@@ -162,6 +163,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 databaseStoreService
                     .GetDbCommandExecutionService()
                     .ExecuteNonQuery(GetCreateTemporaryIdTableCommand(databaseStoreService));
+                isTemporaryTableCreated = true;
                 stopwatch.Stop();
                 _logger.Debug($"Create table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
                 stopwatch.Reset();
@@ -207,19 +209,21 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 _logger.Debug($"Loading {users.Count()} records took {stopwatch.ElapsedMilliseconds:N0} ms");
 
                 stopwatch.Restart();
-                // The drop only runs on success; if an earlier step throws, the temp table remains
-                // until the session ends, and a later call on the same session fails to create it
-                // again.
+                // If an earlier step throws, the catch drops the temp table so a later call on the
+                // same session can create it again.
                 var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
                 databaseStoreService
                     .GetDbCommandExecutionService()
                     .ExecuteNonQuery(dropCommand);
+                isTemporaryTableCreated = false;
                 stopwatch.Stop();
                 _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
             }
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while loading users.");
+                if (isTemporaryTableCreated)
+                    TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -235,7 +239,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
             if (userIds is null)
                 throw new ArgumentNullException(nameof(userIds));
 
-            var userIdList = userIds.ToArray();
+            var userIdList = userIds.Distinct().ToArray();
 
             if (!userIdList.Any())
                 throw new ArgumentOutOfRangeException(nameof(userIdList));
@@ -244,6 +248,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 .GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
 
             IEnumerable<User> users;
+            var isTemporaryTableCreated = false;
 
             try
             {
@@ -257,6 +262,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 await databaseStoreService
                     .GetDbCommandExecutionService()
                     .ExecuteNonQueryAsync(GetCreateTemporaryIdTableCommand(databaseStoreService), cancellationToken);
+                isTemporaryTableCreated = true;
                 stopwatch.Stop();
                 _logger.Debug($"Create table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
                 stopwatch.Reset();
@@ -303,12 +309,15 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
                 await databaseStoreService
                     .GetDbCommandExecutionService()
                     .ExecuteNonQueryAsync(dropCommand, cancellationToken);
+                isTemporaryTableCreated = false;
                 stopwatch.Stop();
                 _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
             }
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while loading users (async).");
+                if (isTemporaryTableCreated)
+                    TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -386,7 +395,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
             // The primary key on UserId keeps IDs unique in the temp table and gives the join an
             // index.
             sb.Append($" [UserId] uniqueIdentifier NOT NULL);");
-            sb.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.UserId)} ASC)");
+            sb.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.UserId)} ASC)");
 
             var commandDefinition = sb.ToString();
 
@@ -456,6 +465,24 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement
             command.Transaction = dataStoreService.GetDbTransaction();
 
             return command;
+        }
+
+        /// <summary>
+        /// Drops the temporary ID table after a failed load; a failure of the drop itself is
+        /// logged so the original exception is the one rethrown.
+        /// </summary>
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService databaseStoreService)
+        {
+            try
+            {
+                databaseStoreService
+                    .GetDbCommandExecutionService()
+                    .ExecuteNonQuery(GetDropTemporaryIdTableCommand(databaseStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Failure while dropping temporary table \"{_temporaryTableName}\".");
+            }
         }
 
         /// <summary>
