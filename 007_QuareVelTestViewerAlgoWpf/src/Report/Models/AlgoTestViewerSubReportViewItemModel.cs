@@ -49,8 +49,9 @@ public class AlgoTestViewerSubReportViewItemModel
 
         using MemoryStream stream = new MemoryStream();
         encoder.Save(stream);
-        // The stream is disposed when the constructor ends, although the loaded image is still
-        // read from it later.
-        TestResultImage = System.Drawing.Image.FromStream(stream);
+        // The stream is disposed when the constructor ends, so the loaded image is copied into a
+        // bitmap that no longer reads from it.
+        using System.Drawing.Image loadedImage = System.Drawing.Image.FromStream(stream);
+        TestResultImage = new System.Drawing.Bitmap(loadedImage);
     }
 }
