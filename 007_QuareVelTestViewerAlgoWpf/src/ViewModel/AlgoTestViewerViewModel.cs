@@ -151,10 +151,9 @@ public class AlgoTestViewerViewModel : BinauralTestDetailTestViewerViewModel
 
 		if(IsHistogramVisible)
 		{
-			// A direct cast throws if an ear holds another test type; a missing ear gives an empty
-			// point list.
-			AbrBufferLeftEar = GetAbrHistogramChartData(((AlgoAbrTestInformation)LeftEarTestEntity)?.AbrCurveData, ((AlgoAbrTestInformation)LeftEarTestEntity)?.Sweeps);
-			AbrBufferRightEar = GetAbrHistogramChartData(((AlgoAbrTestInformation)RightEarTestEntity)?.AbrCurveData, ((AlgoAbrTestInformation)RightEarTestEntity)?.Sweeps);
+			// An ear that holds another test type, or a missing ear, gives an empty point list.
+			AbrBufferLeftEar = GetAbrHistogramChartData((LeftEarTestEntity as AlgoAbrTestInformation)?.AbrCurveData, (LeftEarTestEntity as AlgoAbrTestInformation)?.Sweeps);
+			AbrBufferRightEar = GetAbrHistogramChartData((RightEarTestEntity as AlgoAbrTestInformation)?.AbrCurveData, (RightEarTestEntity as AlgoAbrTestInformation)?.Sweeps);
 		}
 		else
 		{
