@@ -111,11 +111,17 @@ namespace QuareVel.Dto.PatientManagement
                     break;
             }
 
-            // The address call passes no address values, so it also resets Address1, Zip and City
-            // of an existing address to null.
+            // The address call only creates a missing address; an existing address keeps its values.
             if (createMissingAddress)
             {
-                dtoPatientInformation.GetOrCreateAddress(contactRelationType);
+                var existingAddress = contactRelationType == PatientManagement.ContactRelationType.Patient ? dtoPatientInformation.PatientContactAddress
+                    : contactRelationType == PatientManagement.ContactRelationType.BirthMother ? dtoPatientInformation.MotherContactAddress
+                    : contactRelationType == PatientManagement.ContactRelationType.PreferredContact ? dtoPatientInformation.CaregiverContactAddress
+                    : null;
+                if (existingAddress is null)
+                {
+                    dtoPatientInformation.GetOrCreateAddress(contactRelationType);
+                }
             }
 
             // Values are assigned after the address step and overwrite existing contents; null
