@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Extensions.Configuration;
 using QuareVel.Configuration.Json.Helper.PropertyValueProcessor.Contracts;
@@ -70,9 +71,9 @@ namespace QuareVel.Configuration.Json.Helper.PropertyValueProcessor
                 {
                     try
                     {
-                        // Convert.ChangeType parses with the current culture. For example, "1.5"
-                        // into double depends on the decimal separator.
-                        object? propertyFinalValue = Convert.ChangeType(configurationArrayItemValue, propertyElementType);
+                        // Convert.ChangeType parses with the invariant culture. For example, "1.5"
+                        // into double does not depend on the machine's decimal separator.
+                        object? propertyFinalValue = Convert.ChangeType(configurationArrayItemValue, propertyElementType, CultureInfo.InvariantCulture);
                         resultArray.SetValue(propertyFinalValue, index++);
                     }
                     catch (FormatException formatException)
