@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Configuration.Json;
 using QuareVel.Configuration.Json.Helper.PropertyValueProcessor.Contracts;
@@ -98,7 +99,7 @@ namespace QuareVel.Configuration.Json.Helper.PropertyValueProcessor
                     {
                         // For nullable types, conversion goes to the underlying type. For example,
                         // int? from "42" gives a boxed 42.
-                        propertyFinalValue = Convert.ChangeType(configurationPropertyValue, propertyConversionType);
+                        propertyFinalValue = Convert.ChangeType(configurationPropertyValue, propertyConversionType, CultureInfo.InvariantCulture);
                     }
                 }
                 return propertyFinalValue;
