@@ -170,7 +170,7 @@ internal class AuditTrailAuditTrailExecutedDbCommandParserService
                 return GetEntityNamesFromScalarExpression( parenthesisExpression.Expression, from );
             case ScalarSubquery scalarSubquery:
                 return GetQuerySpecificationsFromQueryExpression( scalarSubquery.QueryExpression ).SelectMany( querySpec =>
-                    querySpec.SelectElements.SelectMany( selectElement => GetEntityNamesFromSelectElement( selectElement, from ) ) );
+                    querySpec.SelectElements.SelectMany( selectElement => GetEntityNamesFromSelectElement( selectElement, querySpec.FromClause ?? from ) ) );
             case ValueExpression valueExpression:
                 return GetEntityNamesFromValueExpression( valueExpression );
         }
@@ -220,7 +220,7 @@ internal class AuditTrailAuditTrailExecutedDbCommandParserService
                     GetEntityNamesFromScalarExpression( expr: booleanTernaryExpression.SecondExpression, from: from ) );
             case ExistsPredicate existsPredicate:
                 return GetQuerySpecificationsFromQueryExpression( existsPredicate.Subquery.QueryExpression ).SelectMany(
-                    querySpec => querySpec.SelectElements.SelectMany( selectElem => GetEntityNamesFromSelectElement( element: selectElem, from: from ) ) );
+                    querySpec => querySpec.SelectElements.SelectMany( selectElem => GetEntityNamesFromSelectElement( element: selectElem, from: querySpec.FromClause ?? from ) ) );
             case FullTextPredicate fullTextPredicate:
                 return fullTextPredicate.Columns.Select( column =>
                     string.Join(
