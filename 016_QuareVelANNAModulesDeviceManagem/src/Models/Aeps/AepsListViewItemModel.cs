@@ -407,10 +407,9 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.Models.Aeps
                 // whenever a configuration setting is passed.
                 AbrAgeGroup = ageGroupOptionList.FirstOrDefault(i => i?.Value == (NormAreaPatientType)presetConfigurationSetting.AbrAgeGroup);
                 AssrLevel = assrLevelList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AssrLevel);
-                // Unlike the others this uses First, so it throws InvalidOperationException when
-                // no criterion option matches the stored value instead of leaving the property
-                // null.
-                AssrPassCriterion = criterionOptions.First(i => i?.Value == presetConfigurationSetting.AssrPassCriterion);
+                // Like the others, this leaves the property null when no criterion option matches
+                // the stored value.
+                AssrPassCriterion = criterionOptions.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AssrPassCriterion);
                 AssrMeasuringTime = measuringTimeOptions.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AssrMeasuringTime);
             }
 
