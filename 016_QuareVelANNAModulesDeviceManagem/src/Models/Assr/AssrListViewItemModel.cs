@@ -328,8 +328,8 @@ if (presetConfigurationSetting != null)
 // Left null, and so never changed or committed, when no setting object is passed or no option
 // matches.
 Level = levelList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.Level);
-// First, unlike its neighbours, throws when no criterion option matches the stored value.
-PassCriterion = criterionOptions.First(i => i?.Value == presetConfigurationSetting.PassCriterion);
+// Like its neighbours, stays null when no criterion option matches the stored value.
+PassCriterion = criterionOptions.FirstOrDefault(i => i?.Value == presetConfigurationSetting.PassCriterion);
 AutoStart = autoStartList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.AutoStart);
 MainsFrequencyConfiguration = mainsFrequencyConfigurationList.FirstOrDefault(i => i?.Value == presetConfigurationSetting.MainsFrequencyConfiguration);
 StimulusDuringPause = stimulusDuringPause.FirstOrDefault(i => i?.Value == presetConfigurationSetting.StimulusDuringPause);
