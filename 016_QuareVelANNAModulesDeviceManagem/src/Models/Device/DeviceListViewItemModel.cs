@@ -206,6 +206,7 @@ public class DeviceListViewItemModel : BindableBase, IListViewItemModel, IDataEr
         SupportShowTestResultAsQrCode = algoCommonSettings.DisplayQrResultOnDevice;
         // Each selectable setting starts on the first offered entry. An empty sequence gives a
         // null value.
+        ResultTermAlgo = resultTerms.FirstOrDefault();
         ResultTermQScreen = resultTerms.FirstOrDefault();
 
         // The QScreen timeouts and the CalibPause value are fixed starting values here and are not
