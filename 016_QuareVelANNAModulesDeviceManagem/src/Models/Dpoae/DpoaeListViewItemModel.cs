@@ -647,9 +647,8 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.Models.Dpoae
 
             // A criterion higher than the number of choices is lowered to the last choice. For
             // example, if the criterion is 4 and only 2 frequencies are checked, it becomes 2.
-            // With no choices the comparison with 0 is true, so this would call Last on an empty
-            // list.
-            if (this.PassCriterion?.Value > this.PassCriterionList.Count)
+            // With no choices the criterion is left as it is.
+            if (this.PassCriterion?.Value > this.PassCriterionList.Count && this.PassCriterionList.Count > 0)
             {
                 this.PassCriterion.Value = this.PassCriterionList.Last().Value;
             }
