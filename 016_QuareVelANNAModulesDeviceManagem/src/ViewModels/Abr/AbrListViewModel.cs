@@ -374,10 +374,20 @@ public class AbrListViewModel : ListViewModelBase<AbrListViewItemModel>, IAbrLis
 
         _cancellationTokenSource = new CancellationTokenSource();
 
-        await InitializeAsync(null, _cancellationTokenSource.Token);
-        // Focus is reset after reloading because the old row handle may no longer point to the
-        // same preset.
-        FocusedRowHandle = 0; // set focus to the first row
+        try
+        {
+            await InitializeAsync(null, _cancellationTokenSource.Token);
+            // Focus is reset after reloading because the old row handle may no longer point to the
+            // same preset.
+            FocusedRowHandle = 0; // set focus to the first row
+        }
+        catch (OperationCanceledException)
+        {
+        }
+        catch (Exception ex)
+        {
+            MessageBoxService.Show(ex.Message, StringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+        }
     }
 
     private async Task<(bool success, Guid? resultId, DateTime? modified)> SaveChangesAsync(AbrListViewItemModel selectedPresetElement, CancellationToken cancellationToken)
