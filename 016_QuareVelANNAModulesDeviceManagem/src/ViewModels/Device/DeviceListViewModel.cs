@@ -621,6 +621,15 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
 
                 Deletions = deletions;
 
+                var mainsFrequencies = new List<BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>>();
+                mainsFrequencies.AddRange(new[]
+                {
+                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "Auto", Value = InstrumentMainsFrequencyConfiguration.Auto},
+                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "50 Hz", Value = InstrumentMainsFrequencyConfiguration.FiftyHz},
+                    new BindableNameValueObject<string, InstrumentMainsFrequencyConfiguration?>{Name = "60 Hz", Value = InstrumentMainsFrequencyConfiguration.SixtyHz},
+                });
+                MainsFrequencies = mainsFrequencies;
+
                 var abrAutoStarters = new List<BindableNameValueObject<string, string>>();
                 abrAutoStarters.AddRange(new[]
                 {
@@ -739,7 +748,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
 
         /// <summary>
         /// This is async void because it is a command and event target. Exceptions from
-        /// InitializeAsync are not returned to a caller here.
+        /// InitializeAsync are shown in a message box here, not returned to a caller.
         /// </summary>
         private async void Refresh()
         {
@@ -753,9 +762,21 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Device
             // The newest source replaces the field, and Dispose cancels only whichever source was
             // created last by refresh, delete or save.
             _cancellationTokenSource = new CancellationTokenSource();
-            await InitializeAsync(null, _cancellationTokenSource.Token);
+            try
+            {
+                await InitializeAsync(null, _cancellationTokenSource.Token);
 
-            FocusedRowHandle = 0;
+                FocusedRowHandle = 0;
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception exception)
+            {
+                Logger.Error(exception, "Failure while refreshing instrument data.");
+
+                MessageBoxService.Show(exception.Message);
+            }
         }
 
         /// <summary>
