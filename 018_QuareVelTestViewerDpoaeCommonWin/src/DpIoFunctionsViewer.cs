@@ -479,6 +479,24 @@ public partial class DpIoFunctionsViewer : UserControl
             // frequency.
             _validDpStimulusLevelSeriesCache.Add(frequency, validSeries);
             _invalidDpStimulusLevelSeriesCache.Add(frequency, invalidSeries);
+            Series validNoiseSeries = new Series
+            {
+                ChartType = SeriesChartType.Line,
+                BorderWidth = 2,
+                BorderDashStyle = ChartDashStyle.Dash,
+                Color = color
+            };
+            Series invalidNoiseSeries = new Series
+            {
+                ChartType = SeriesChartType.Point,
+                Color = color,
+                MarkerStyle = MarkerStyle.Circle,
+                MarkerColor = color,
+                MarkerSize = 7,
+                MarkerBorderWidth = 1
+            };
+            _validNoiseFloorSeriesCache.Add(frequency, validNoiseSeries);
+            _invalidNoiseFloorSeriesCache.Add(frequency, invalidNoiseSeries);
             // Points are added in ascending stimulus level so the line series connects them from
             // left to right.
             foreach (DpSingleTestResult testResult in frequencyGroup.OrderBy((DpSingleTestResult tr) => tr.StimulusLevel2))
@@ -490,15 +508,19 @@ public partial class DpIoFunctionsViewer : UserControl
                 if (testResult.TestResult == JalrovexTestResultDetail.Finished)
                 {
                     validSeries.Points.Add(dpDataPoint);
+                    validNoiseSeries.Points.Add(noiseDataPoint);
                     continue;
                 }
                 dpDataPoint.ToolTip = string.Format(Resources.AppResources.DpIoFunctionsViewer_InvalidDpStimulusLevel_MarkerTooltip, testResult.StimulusLevel2, userFriendlyFrequencyText);
                 noiseDataPoint.ToolTip = string.Format(Resources.AppResources.DpIoFunctionsViewer_InvalidNoiseFloor_MarkerTooltip, testResult.StimulusLevel2, userFriendlyFrequencyText);
                 invalidSeries.Points.Add(dpDataPoint);
+                invalidNoiseSeries.Points.Add(noiseDataPoint);
             }
             if (chartIoFunctions.Series != null)
             {
                 // The marker series is added before the line series, so the line is drawn on top.
+                chartIoFunctions.Series.Add(invalidNoiseSeries);
+                chartIoFunctions.Series.Add(validNoiseSeries);
                 chartIoFunctions.Series.Add(invalidSeries);
                 chartIoFunctions.Series.Add(validSeries);
             }
