@@ -110,7 +110,7 @@ internal class SeedMeasurementPresetsService : ISeedDataService
             // caller sees the exception.
             throw;
         }
-        catch (SystemException ex)
+        catch (Exception ex)
         {
             _logger.Error(ex, "Failure while seeding measurement presets.");
             isSeedingSuccessfully = false;
