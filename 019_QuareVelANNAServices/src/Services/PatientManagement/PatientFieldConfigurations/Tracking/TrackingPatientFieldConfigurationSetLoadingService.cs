@@ -27,12 +27,33 @@ internal class TrackingPatientFieldConfigurationSetLoadingService : ILoadTrackin
 	}
 
 	/// <summary>
-	/// Both getters run the same load-and-merge, so GetDefault also returns user-saved fields when
-	/// any exist.
+	/// Returns the saved user fields merged over the tracking-system defaults; GetDefault returns
+	/// only the tracking-system defaults.
 	/// </summary>
 	public TrackingPatientFieldConfigurationSet GetCustomizedOrDefault() => this.Load();
 
-	public TrackingPatientFieldConfigurationSet GetDefault() => this.Load();
+	public TrackingPatientFieldConfigurationSet GetDefault() => this.LoadTrackingSystemDefault();
+
+	private TrackingPatientFieldConfigurationSet LoadTrackingSystemDefault()
+	{
+		try
+		{
+			var trackingSystemId = this._trackingSystemConfigurationLoadingService.Load().TrackingSystemConfigurationId;
+
+			TrackingPatientFieldConfigurationSet fromTrackingSystem = null;
+
+			if (trackingSystemId.HasValue) fromTrackingSystem = this._defaultTrackingPatientFieldConfigurationServices.FirstOrDefault(x => x?.Get().FieldConfigurationSetSignature == trackingSystemId.Value)?.Get();
+
+			if (fromTrackingSystem?.FieldConfigurations?.Any() != true) fromTrackingSystem = this._defaultTrackingPatientFieldConfigurationServices.FirstOrDefault(x => x?.Get().FieldConfigurationSetSignature == Signatures.FactoryDefaultSettings)?.Get();
+
+			return fromTrackingSystem;
+		}
+		catch (Exception e)
+		{
+			this._logger.Error(e, "Failure while loading tracking patient field configuration.");
+			throw;
+		}
+	}
 
 	/// <summary>
 	/// Holds no cached state, so there is nothing to reset.
