@@ -213,8 +213,7 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
                 // Seed permission
                 var addAccessPermissionResult = await _addAccessPermissionToProfileService.SeedAsync(userProfileId, newAccessPermissions, cancellationToken);
                 // A failed seed stops the loop at once. The failure flag makes the finally block
-                // roll back every profile already changed, but the message is not counted as
-                // added, so the container is deleted.
+                // roll back every profile already changed and keep the container with its message.
                 if(!addAccessPermissionResult.IsOperationSuccessful)
                 {
                     messageContainer.Add(SeedNewAccessPermissionCategory.SeededNewAccessPermissionFailed, $"{StringResources.UserProfileText} {profileName}: {newAccessPermissionNames}");
@@ -265,8 +264,8 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
             // commit in the finally block.
             if(!loadResult.IsOperationSuccessful)
             {
-                // A reload failure returns before messages are flagged, so the rollback happens
-                // but this message is dropped together with the container.
+                // A reload failure returns at once; the rollback happens and the failure flag
+                // keeps this message in the container.
                 messageContainer.Add(SeedNewAccessPermissionCategory.ReloadCurrentUserInformationFailed);
                 jobExecutionInformation.Result |= JobExecutionResult.Successfully | JobExecutionResult.Failure;
                 return jobExecutionInformation;
@@ -277,8 +276,8 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
                 jobExecutionInformation.Result |= JobExecutionResult.Successfully;
             }
             
-            // Only a run that reaches this point keeps its container; every earlier return and
-            // every exception leads to the container being deleted.
+            // A successful run keeps its container only when it holds messages; every failure
+            // keeps it through the failure flag.
             addedMessagesToMessageContainer = messageContainer.Any();
         }
         catch(Exception ex)
@@ -301,7 +300,7 @@ internal abstract class ReplaceUserProfileAssociationAccessPermissionService : I
             else
                 patientDataStoreService.Rollback();
 
-            if(addedMessagesToMessageContainer)
+            if(addedMessagesToMessageContainer || hasFailures)
             {
                 if(!hasFailures)
                     _containerManagerService.SetSummary(messageContainerSourceId, SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientSuccessfully, newAccessPermissionNames.ToString());
