@@ -224,8 +224,8 @@ internal abstract class SeedNewAccessPermissionServiceBase
         }
         catch (Exception ex)
         {
-            // The exception text goes into the container, but isSucceeded is false on this path,
-            // so the container is deleted in finally and only the log keeps the error.
+            // The exception text goes into the container, which the finally block publishes with
+            // the failed summary.
             messagingService.Add(DtoModel.SeedNewAccessPermissionCategory.Failure, ex.ToString());
             _logger.Error(ex, "Failure while seeding a new profile permission.");
             jobExecutionResult.Result |= JobExecutionResult.Failure;
@@ -240,9 +240,9 @@ internal abstract class SeedNewAccessPermissionServiceBase
             else
                 dataStoreService.Rollback();
 
-            // A summary is published only when the run reached the end of the reload step;
-            // otherwise the container is discarded.
-            if (isSucceeded)
+            // A summary is published when the run reached the end of the reload step or a failure
+            // was flagged; otherwise the container is discarded.
+            if (isSucceeded || hasJobFailures)
             {
                 if (!hasJobFailures)
                     _containerManagerService.SetSummary(containerId, SeedingSuccessfully, accessPermissionNames.ToString(), false);
