@@ -147,7 +147,7 @@ namespace QuareVel.ANNA.Services.Services.SystemMaintenance
             {
                 _logger.Error(e, "A failure occurred while packing local database.");
 
-                _messagingContainerManager.SetSummary(messageSourceId, SystemMaintenanceManagementMessageIds.DataStorePackingFailed);
+                _messagingContainerManager.SetSummary(messageSourceId, SystemMaintenanceMessageSummary.DataStorePackingFailed);
 
                 // Exceptions rethrown by PackLocalDataStore land here, so later databases are not
                 // packed.
