@@ -33,6 +33,7 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
     internal class DeviceDiscoveryService : IProvideDeviceDiscoveryService
     {
         private readonly object _initializationLocker = new object();
+        private readonly object _connectionStringBuilderLocker = new object();
 
         #region Internal Variables
 
@@ -210,8 +211,12 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
                 //   -> connection-strings are implicitly checked by type-signature...
                 if (communicationChannelInformation.TypeSignature == _ftdiCommunicationTypeSignature)
                 {
-                    _connectionStringBuilderService.Load(communicationChannelInformation.ConnectionString);
-                    var alsoKnownAs = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.AlsoKnownAs];
+                    string? alsoKnownAs;
+                    lock (_connectionStringBuilderLocker)
+                    {
+                        _connectionStringBuilderService.Load(communicationChannelInformation.ConnectionString);
+                        alsoKnownAs = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.AlsoKnownAs];
+                    }
 
                     if (_algo3iDeviceInformationService?.IsDetectedInComPort(alsoKnownAs!) == true)
                     {
@@ -329,9 +334,7 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
         {
             var connectionString = communicationChannelInformation.ConnectionString;
 
-            if (!_deviceInspectionInformation.ContainsKey(connectionString)) return;
-
-            var deviceInspectionInformation = _deviceInspectionInformation[connectionString];
+            if (!_deviceInspectionInformation.TryGetValue(connectionString, out var deviceInspectionInformation)) return;
 
             // Paused devices are skipped but their timer keeps running, so inspection picks up
             // again on the first tick after ResumeDevice.
@@ -426,10 +429,15 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
         private async Task<IClient?> GetFtdiUsbFullDeviceInformation(CommunicationChannelInformation communicationChannelInformation, ITypeResolverService typeResolverService, CancellationToken cancellationToken)
         {
             // The EPROM-String
-            _connectionStringBuilderService.Load(communicationChannelInformation.ConnectionString);
+            string epromString;
+            uint usbProductIdVendorId;
+            lock (_connectionStringBuilderLocker)
+            {
+                _connectionStringBuilderService.Load(communicationChannelInformation.ConnectionString);
 
-            var epromString = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.EpromDescription] ?? string.Empty;
-            var usbProductIdVendorId = GetUsbProductIdVendorId(_connectionStringBuilderService[FtdiUsbConnectionStringParameter.UsbVidPid]);
+                epromString = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.EpromDescription] ?? string.Empty;
+                usbProductIdVendorId = GetUsbProductIdVendorId(_connectionStringBuilderService[FtdiUsbConnectionStringParameter.UsbVidPid]);
+            }
 
             // Check if algo7I Device else QDock -> asag
             if (usbProductIdVendorId == 0x0C330020)
@@ -475,10 +483,15 @@ namespace QuareVel.ANNA.Modules.DeviceSynchronization.Services
 
         private async Task<bool> IsDeviceOnline(CommunicationChannelInformation communicationChannelInformation, ConnectedDeviceInformation connectedDeviceInformation, ITypeResolverService typeResolverService, CancellationToken cancellationToken)
         {
-            _connectionStringBuilderService.Load(communicationChannelInformation.ConnectionString);
+            string? epromString;
+            uint usbProductIdVendorId;
+            lock (_connectionStringBuilderLocker)
+            {
+                _connectionStringBuilderService.Load(communicationChannelInformation.ConnectionString);
 
-            var epromString = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.EpromDescription];
-            var usbProductIdVendorId = GetUsbProductIdVendorId(_connectionStringBuilderService[FtdiUsbConnectionStringParameter.UsbVidPid]);
+                epromString = _connectionStringBuilderService[FtdiUsbConnectionStringParameter.EpromDescription];
+                usbProductIdVendorId = GetUsbProductIdVendorId(_connectionStringBuilderService[FtdiUsbConnectionStringParameter.UsbVidPid]);
+            }
 
             // Check if algo7I Device else QDock -> asag
             // Check if is SENTIERO
