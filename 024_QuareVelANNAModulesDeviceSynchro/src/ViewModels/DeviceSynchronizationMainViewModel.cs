@@ -232,11 +232,10 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
                     if (algo3IDeviceInfomration != null)
                     {
 
-                        // The conditional call makes the lambda return null when the Algo3i
-                        // service could not be resolved. Task.Run treats a null task as completed,
-                        // so the await ends immediately.
+                        // When the Algo3i service could not be resolved, the lambda returns a
+                        // completed task, so the await ends immediately.
                         _runningTask = Task.Run(() =>
-                            _algo3iDeviceSynchronizationService?.SynchronizeAsync(algo3IDeviceInfomration, deviceInformation.ConnectionString, _cancellationTokenSource.Token));
+                            _algo3iDeviceSynchronizationService?.SynchronizeAsync(algo3IDeviceInfomration, deviceInformation.ConnectionString, _cancellationTokenSource.Token) ?? Task.CompletedTask);
                         await _runningTask;
 
                         return;
@@ -358,8 +357,8 @@ public class DeviceSynchronizationMainViewModel : ListViewModelBase<DeviceInform
         if (e == null) return;
 
         // Progress events can arrive from the background task, so the bound models are updated
-        // synchronously on the UI thread.
-        WpfThreadHelper.InvokeOnUiThread(() =>
+        // asynchronously on the UI thread.
+        WpfThreadHelper.BeginInvokeOnUiThread(() =>
         {
 
             if (_rightContentOverallProgressItemModel?.ProgressData != null)
