@@ -771,6 +771,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                     checkButton.ForeColor = Color.Black;
                 }
 
+                checkButton.Enabled = true;
                 _devExpressLayoutHelper.SetVisible(checkButton, true);
             }
         }
