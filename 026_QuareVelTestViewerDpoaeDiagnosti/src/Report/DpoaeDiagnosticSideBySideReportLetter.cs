@@ -209,10 +209,11 @@ public class DpoaeDiagnosticSideBySideReportLetter : XtraReport, IAcceptReportPa
 
         Dictionary<int, DpGramViewer.DpGramStimulusUiData> dpGramStimulusUiData = null;
         
-        // A missing mode counts as not DpGram.
-        var isDpGramTouchings = information.DpDiagnosticMode.GetValueOrDefault() == 3;
+        // Mode 4 draws the bar chart over the fixed diagnostic frequencies; every other mode,
+        // a missing one included, draws the DP-gram.
+        var isDpBarChartMode = information.DpDiagnosticMode.GetValueOrDefault() == 4;
         
-        if (isDpGramTouchings)
+        if (isDpBarChartMode)
         {
             // Handle the DP bar chart generation and display.
             _dpBarChartViewer.UpdateDpBarChart(
@@ -224,7 +225,7 @@ public class DpoaeDiagnosticSideBySideReportLetter : XtraReport, IAcceptReportPa
         }
         else
         {
-            // Only this branch fills the stimulus UI data; in DpGram mode it stays null when
+            // Only this branch fills the stimulus UI data; in bar chart mode it stays null when
             // passed to the table helper.
             dpGramStimulusUiData = _dpGramViewer.UpdateDpGram(information, _imagedchart, false);
         }
