@@ -3189,7 +3189,8 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             // reflection so that any StateDataType<T> can be handled. If the property value is
             // null, every later step is skipped and the field counts as invalid.
             var propertyType = modelValue?.GetType();
-            var currentValue = propertyType?.GetProperty("Value")?.GetValue(modelValue);
+            // The physician and audiologist edit values are plain strings and are read directly.
+            var currentValue = modelValue is string editValue ? editValue : propertyType?.GetProperty("Value")?.GetValue(modelValue);
             var validationErrorMessageProperty = propertyType?.GetProperty("ValidationError");
             validationErrorMessageProperty?.SetValue(modelValue, null);
 
@@ -3197,7 +3198,7 @@ namespace QuareVel.ANNA.Modules.Patient.Models
             var isValid = false;
             // String fields must be non-empty. Whitespace is not trimmed here, so "  " counts as
             // filled.
-            if (propertyType?.GetGenericArguments().FirstOrDefault() == typeof(string))
+            if (modelValue is string || propertyType?.GetGenericArguments().FirstOrDefault() == typeof(string))
             {
                 var currentString = currentValue as string;
                 isValid = !string.IsNullOrEmpty(currentString);
