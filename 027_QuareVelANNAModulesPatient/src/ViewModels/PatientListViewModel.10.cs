@@ -246,7 +246,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels {
                 var medicalRecordNumberFormatterService = medicalRecordNumberInformationService.MedicalRecordNumberFormatterService;
 
                 // This flag is set before streaming starts, so LoadAsync is blocked until the loop
-                // finishes. It is reset only on normal completion, including a break for logoff.
+                // finishes. It is reset when the load ends, whether it completes, breaks for logoff, or fails.
                 _isLoadingInBackground = true;
 
                 var asyncItems = _patientOverviewLoadService.LoadAsync(patientIds, chunkSize, cancellationToken);
@@ -294,6 +294,9 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels {
                 // swallowed and logged at debug level only.
                 _logger.Error(ex, "LoadPatientOverviewInBackground failed");
                 throw;
+            }
+            finally {
+                _isLoadingInBackground = false;
             }
         }
     }
