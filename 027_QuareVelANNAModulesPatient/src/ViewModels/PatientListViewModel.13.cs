@@ -69,6 +69,10 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
                     }
                 }
             }
+            catch (Exception exception)
+            {
+                _logger.Error(exception);
+            }
             finally
             {
                 IsWaiting = false;
