@@ -557,7 +557,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
 		protected virtual bool IsDeletePatientAvailable(PatientListViewItemModel patientItemModel)
 		{
-			if (IsWaiting && IsLayoutCustomization)
+			if (IsWaiting || IsLayoutCustomization)
 				return false;
 
 			if (UserHasDeletePermission)
