@@ -65,15 +65,16 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 }
             }
 
-            // Only the first other test sharing the GroupId gets its selection changed here.
-            var belongToGroupPatientTestListViewItemModel = CurrentPatient?.PatientTests?.FirstOrDefault(
+            // Every other test sharing the GroupId gets its selection changed here.
+            var belongToGroupPatientTestListViewItemModels = CurrentPatient?.PatientTests?.Where(
                 itemModel => itemModel != null && itemModel != changedItemModel &&
                         itemModel.GroupId.HasValue && changedItemModel.GroupId.HasValue &&
-                        itemModel.GroupId == changedItemModel.GroupId);
+                        itemModel.GroupId == changedItemModel.GroupId).ToList();
 
-            if (belongToGroupPatientTestListViewItemModel != null)
+            if (belongToGroupPatientTestListViewItemModels != null)
             {
-                belongToGroupPatientTestListViewItemModel.IsSelected = changedItemModel.IsSelected;
+                foreach (var belongToGroupPatientTestListViewItemModel in belongToGroupPatientTestListViewItemModels)
+                    belongToGroupPatientTestListViewItemModel.IsSelected = changedItemModel.IsSelected;
             }
         }
 
@@ -159,7 +160,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                     };
 
                 var testItemModelForBinaural =
-                    CurrentPatient?.PatientTests?.FirstOrDefault(item => item != null && item.TestId == testItemModel.BinauralTestId);
+                    CurrentPatient?.PatientTests?.FirstOrDefault(item => item != null && testItemModel.BinauralTestId.HasValue && item.TestId == testItemModel.BinauralTestId);
 
                 AudiologyTestInformation binauralAudiologyTestInformation = null;
                 if (testItemModelForBinaural != null)
