@@ -46,7 +46,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             // the new row is appended.
             if (isEditMode)
             {
-                var item = Data?.First(a => a.PatientId == patientId);
+                var item = Data?.FirstOrDefault(a => a.PatientId == patientId);
                 if (item != null)
                 {
                     item.PatientId = patient.PatientId;
@@ -123,6 +123,8 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
             // The source lives only for this load and is disposed when the block exits, whether
             // the load finishes or throws.
+            try
+            {
             using (_cancellationTokenSource = new CancellationTokenSource())
             {
                 var cancellationSourceToken = _cancellationTokenSource.Token;
@@ -184,11 +186,14 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                     }
                 }
             }
-
-            IsWaiting = false;
-            // The using block has already disposed this source, so the field is cleared to keep
-            // later code from reaching a disposed instance.
-            _cancellationTokenSource = null;
+            }
+            finally
+            {
+                IsWaiting = false;
+                // The using block has already disposed this source, so the field is cleared to keep
+                // later code from reaching a disposed instance.
+                _cancellationTokenSource = null;
+            }
         }
     }
 }
