@@ -192,13 +192,27 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
                 // not caught below.
                 List<DtoAudiologyTestOverview> dtoTests = loadAudiologyTestInformationService.GetById(patientId.Value).ToList();
 
-                // This collects the distinct authors of free-text comments only. Predefined
-                // comments and tags look their author up in the same user list, so an author found
-                // only there ends up with no user entry.
+                // This collects the distinct authors of free-text comments, predefined comments
+                // and tags, which all look their author up in the same user list.
                 List<Guid> userAssociation = dtoTests
 	                .SelectMany(dto => dto.FreeTextComments)
 	                .Where(x => x != null)
 	                .Select(x => x.NameOfEmployee)
+	                .Concat(dtoTests
+		                .Where(dto => dto?.PredefinedCommentAssociations != null)
+		                .SelectMany(dto => dto.PredefinedCommentAssociations)
+		                .Where(x => x != null)
+		                .Select(x => x.NameOfEmployee))
+	                .Concat(dtoTests
+		                .Where(dto => dto?.PredefinedTagAssociations != null)
+		                .SelectMany(dto => dto.PredefinedTagAssociations)
+		                .Where(x => x != null)
+		                .Select(x => x.NameOfEmployee))
+	                .Concat(dtoTests
+		                .Where(dto => dto?.FreeTags != null)
+		                .SelectMany(dto => dto.FreeTags)
+		                .Where(x => x != null)
+		                .Select(x => x.NameOfEmployee))
 	                .Distinct()
 	                .ToList();
                 
