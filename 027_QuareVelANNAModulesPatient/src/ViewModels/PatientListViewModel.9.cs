@@ -94,16 +94,16 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
                     MessageBoxImage.Warning);
             }
 
-            // The rows are refreshed even when the delete reported failure. The shown list is
-            // rebuilt from CurrentPatient without the deleted item, and CurrentPatient itself is
-            // left unchanged.
-            if (SelectedPatient != null)
+            // The rows are refreshed only after a successful delete. The shown list is rebuilt
+            // from CurrentPatient without the deleted item, and CurrentPatient itself is left
+            // unchanged.
+            if (success && SelectedPatient != null)
             {
                 SelectedPatient.PatientTests =
                     CurrentPatient?.PatientTests?.Except(new[] { testItemModel });
             }
 
-            if (SelectedPatient?.PatientTests?.Any() == true)
+            if (success && SelectedPatient?.PatientTests?.Any() == true)
             {
                 // The focus steps back one row and is clamped at 0. For example, handle 3 becomes
                 // 2, and handle 0 stays 0. When no tests remain, the focus is not touched.
@@ -117,9 +117,8 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
                 NotifyChangeToPatient(SelectedPatient.PatientId!.Value, isEditMode: true);
             }
 
-            // The success box depends only on UpdateWarning, so it also appears after a failed
-            // delete has already shown its warning.
-            if (_dataConfirmationSystemConfiguration is { UpdateWarning: true })
+            // The success box appears only after a successful delete with UpdateWarning on.
+            if (success && _dataConfirmationSystemConfiguration is { UpdateWarning: true })
             {
                 MessageBoxService.Show(PatientResources.Patient_DeleteTest_Success_MessageBox_Text, PatientResources.Patient_DeleteTest_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Information);
             }
@@ -203,7 +202,7 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
                     MessageBoxImage.Warning);
             }
 
-            if (CurrentPatient is not null)
+            if (success && CurrentPatient is not null)
             {
                 // The test is found by the comment's Id among its AdditionalTestData. If no test
                 // holds that Id, nothing changes on screen.
@@ -225,7 +224,7 @@ public partial class PatientListViewModel : ViewModelBase, IPatientListViewModel
                 }
             }
 
-            if (_dataConfirmationSystemConfiguration is { UpdateWarning: true })
+            if (success && _dataConfirmationSystemConfiguration is { UpdateWarning: true })
             {
                 MessageBoxService.Show(PatientResources.Patient_DeleteTestComment_Success_MessageBox_Text, PatientResources.Patient_DeleteTestComment_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Information);
             }
