@@ -12,7 +12,7 @@ namespace QuareVel.DataExchange.BavariaSolronor.Model;
 [DebuggerStepThroughAttribute()]
 [DesignerCategoryAttribute("code")]
 [XmlTypeAttribute(AnonymousType=true, Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
-public class MedicalRecordsPatientTestRecord {
+public partial class MedicalRecordsPatientTestRecord {
     
     private MedicalRecordsPatientTestRecordPatient patientField;
     
