@@ -319,6 +319,8 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
 
             // Decisions are made only when the buffer holds exactly 4 or 5 bytes. Any other count
             // sends no reply and waits for more data or the timeout.
+            try
+            {
             switch (receivedData.Count)
             {
                 // The bracketed frame is acknowledged alone, before the format byte arrives.
@@ -346,6 +348,16 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                     await communicationChannelService.WriteAsync(Algo3IConstants.NackSignal, cancellationToken);
                     tcs.TrySetResult(HeaderTransmissionResult.DeviceTransmissionFail);
                     break;
+            }
+            }
+            catch (OperationCanceledException)
+            {
+                tcs.TrySetCanceled();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "[Algo3iPatientDownload] Header reply could not be written");
+                tcs.TrySetResult(HeaderTransmissionResult.DeviceTransmissionFail);
             }
         }
     }
@@ -483,10 +495,24 @@ internal class Algo3iDownloadPatientDataService : IAlgo3IDownloadPatientDataServ
                 // Counts every completed record, including one that fails its CRC.
                 receivedRecords++;
                 var crcCheckOk = CheckCrc(receivedData);
+                try
+                {
                 await communicationChannelService.WriteAsync(crcCheckOk
                                                                  ? Algo3IConstants.AckSignal
                                                                  : Algo3IConstants.NackSignal,
                                                              cancellationToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    tcs.TrySetCanceled();
+                    return;
+                }
+                catch (Exception ex)
+                {
+                    _logger.Error(ex, "[Algo3iPatientDownload] Record reply could not be written");
+                    tcs.TrySetResult(DataTransmissionResult.DeviceTransmissionFail);
+                    return;
+                }
                 _logger.Debug(
                     $"[Algo3iPatientDownload] Current record is complete and crc check is {(crcCheckOk ? "valid" : "invalid")} and sent {(crcCheckOk ? "ack" : "nack")} signal");
 
