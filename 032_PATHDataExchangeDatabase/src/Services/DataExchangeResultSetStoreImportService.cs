@@ -1083,9 +1083,9 @@ namespace PATH.DataExchange.Database.Services
                               patientRiskIndicators,
                               cancellationToken);
 
-                    // If the missing-indicator lookup fails, the whole risk section is skipped
-                    // without a message. patientRiskIndicatorImportSuccessful stays true, so this
-                    // failure does not affect the overall result.
+                    // If the missing-indicator lookup fails, the whole risk section is skipped,
+                    // an error is reported and patientRiskIndicatorImportSuccessful is cleared, so
+                    // this failure fails the overall result.
                     if (loadMissingPatientRiskIndicatorsResult.IsOperationSuccessful)
                     {
                         loadPatientRiskIndicators
@@ -1190,6 +1190,14 @@ namespace PATH.DataExchange.Database.Services
                             throw new ApplicationException(
                                 "Patient risk indicator associations import was not successful.", ex);
                         }
+                    }
+                    else
+                    {
+                        messageContainer.Add(
+                            Model.DataExchangeDatabaseMessageCategory.Error,
+                            DataExchangeDataStoreStringResources.Import_PatientRiskIndicator_FailedToEvaluateMissingIds);
+
+                        patientRiskIndicatorImportSuccessful = false;
                     }
                 }
 
