@@ -278,7 +278,7 @@ LocationListViewModel : ListViewModelBase<LocationListViewItemModel>, ILocationL
 
     /// <summary>
     /// async void is used because the method is the DelegateCommand action and is also posted to
-    /// the UI thread. Exceptions from the reload are not caught here.
+    /// the UI thread. Exceptions from the reload are caught here so they do not reach the UI thread.
     /// </summary>
     private async void Refresh()
     {
@@ -289,10 +289,22 @@ LocationListViewModel : ListViewModelBase<LocationListViewItemModel>, ILocationL
             return;
         }
 
-        this._cancellationTokenSource = new CancellationTokenSource();
-        await this.InitializeAsync(null, this._cancellationTokenSource.Token);
-        // After a reload the focus returns to the first row.
-        this.FocusedRowHandle = 0;
+        try
+        {
+            this._cancellationTokenSource = new CancellationTokenSource();
+            await this.InitializeAsync(null, this._cancellationTokenSource.Token);
+            // After a reload the focus returns to the first row.
+            this.FocusedRowHandle = 0;
+        }
+        catch (OperationCanceledException)
+        {
+            // A reload cancelled by Dispose leaves the list as it is.
+        }
+        catch (Exception ex)
+        {
+            // A failed reload leaves the list as it is.
+            this.Logger.Error(ex);
+        }
     }
 
     #endregion
