@@ -283,9 +283,21 @@ public class SiteListViewModel : ListViewModelBase<SiteListViewItemModel>, ISite
         //
         //  Reload data.
         //
-        _cancellationTokenSource = new CancellationTokenSource();
+        try
+        {
+            _cancellationTokenSource = new CancellationTokenSource();
 
-        await InitializeAsync(null, _cancellationTokenSource.Token);
+            await InitializeAsync(null, _cancellationTokenSource.Token);
+        }
+        catch (OperationCanceledException)
+        {
+            return;
+        }
+        catch (Exception ex)
+        {
+            Logger.Error(ex);
+            return;
+        }
 
         // After a reload the first row is focused.
         FocusedRowHandle = 0;
