@@ -607,7 +607,17 @@ public abstract class ListViewModelBase<T> : NonGenericListViewModelBase
             // When the master list layout is not saved, the stored grid layout is cleared. The
             // next load then keeps the initial grid layout.
             UiLayoutConfiguration.CustomizedGridLayout = SaveMasterListLayout ? GridControlSaveRestoreService?.SaveLayoutToBuffer() : null;
-            await SaveUiLayoutSystemConfigurationService.AddOrUpdateSystemConfigurationAsync(Signatures.ComponentCoreServices, UiLayoutConfigurationSettingName, UiLayoutConfiguration, CancellationToken.None);
+            try
+            {
+                await SaveUiLayoutSystemConfigurationService.AddOrUpdateSystemConfigurationAsync(Signatures.ComponentCoreServices, UiLayoutConfigurationSettingName, UiLayoutConfiguration, CancellationToken.None);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+
+                MessageBoxService?.Show(string.Format(StringResources.Settings_SaveEntity_Error_MessageBox_Text, Environment.NewLine), StringResources.Settings_SaveEntity_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             // Called after storing, so the selection saved at the start of customization is
             // restored.
             FinalizeLayoutCustomization();
