@@ -479,11 +479,15 @@ namespace QuareVel.Infrastructure.IoC.Services
                     // Resolve goes through the root scope, which exists only after
                     // RegistrationComplete. Any exception from here is logged below and turns into
                     // false. Subscribers receive the instance the root scope holds for T1.
-                    var resolvedInstance = Resolve<T1>();
-                    ExternallyOwnedSingletonChanged?.Invoke(this, new ExternallyOwnedSingletonChangedEventArgs
+                    // Before that, nothing is resolved and no event is raised.
+                    if (_lifetimeScopeService != null)
                     {
-                        NewInstance = resolvedInstance
-                    });
+                        var resolvedInstance = Resolve<T1>();
+                        ExternallyOwnedSingletonChanged?.Invoke(this, new ExternallyOwnedSingletonChangedEventArgs
+                        {
+                            NewInstance = resolvedInstance
+                        });
+                    }
                 }
                 return true;
             }
