@@ -176,8 +176,8 @@ namespace QuareVel.Infrastructure.IoC.Services {
         /// Resolved type
         /// </returns>
         public object Resolve(string registeredTypeName, object[] args) {
-            // An empty or whitespace name returns null and logs nothing. The args are not passed
-            // on to the container.
+            // An empty or whitespace name returns null and logs nothing. The args are passed on to
+            // the container as positional constructor parameters.
             if (string.IsNullOrWhiteSpace(registeredTypeName)) return null;
 
             object resolvedType;
@@ -186,7 +186,9 @@ namespace QuareVel.Infrastructure.IoC.Services {
                 // assembly-qualified name, it only searches the calling assembly and mscorlib. The
                 // Resolve call that follows then fails, and the failure is logged and rethrown.
                 var type = Type.GetType(registeredTypeName);
-                resolvedType = _autofacLifetimeScope.Resolve(type);
+                resolvedType = args == null
+                    ? _autofacLifetimeScope.Resolve(type)
+                    : _autofacLifetimeScope.Resolve(type, args.Select((arg, i) => new PositionalParameter(i, arg)));
             }
             catch (Exception e) {
                 Logger.Error(e, "Failure while resolving type \"" + registeredTypeName + "\"");
