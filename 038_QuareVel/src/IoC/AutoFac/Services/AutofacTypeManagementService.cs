@@ -735,12 +735,16 @@ namespace QuareVel.IoC.AutoFac.Services
                             .SingleInstance().ExternallyOwned();
                     }
 
-                    // The singleton is resolved at once so that subscribers get the instance
-                    // through ExternallyOwnedSingletonChanged. The event is raised even when the
-                    // builder was skipped because the container was already built.
-                    var singletonInstance = Resolve<T1>();
-                    ExternallyOwnedSingletonChanged?.Invoke(this,
-                        new ExternallyOwnedSingletonChangedEventArgs {NewInstance = singletonInstance});
+                    // Once the container is built, the singleton is resolved at once so that
+                    // subscribers get the instance through ExternallyOwnedSingletonChanged. The
+                    // event is raised even when the builder was skipped because the container was
+                    // already built.
+                    if (_lifetimeScopeService != null)
+                    {
+                        var singletonInstance = Resolve<T1>();
+                        ExternallyOwnedSingletonChanged?.Invoke(this,
+                            new ExternallyOwnedSingletonChangedEventArgs {NewInstance = singletonInstance});
+                    }
                 }
             }
             catch (Exception ex)
@@ -770,11 +774,14 @@ namespace QuareVel.IoC.AutoFac.Services
                             .SingleInstance().ExternallyOwned();
                     }
 
-                    // This resolves t1 as passed. For an open generic type Autofac has no closed
-                    // service to build.
-                    var singletonInstance = Resolve(t1);
-                    ExternallyOwnedSingletonChanged?.Invoke(this,
-                        new ExternallyOwnedSingletonChangedEventArgs {NewInstance = singletonInstance});
+                    // This resolves t1 as passed once the container is built. For an open generic
+                    // type Autofac has no closed service to build, so nothing is resolved.
+                    if (_lifetimeScopeService != null && !t1.ContainsGenericParameters)
+                    {
+                        var singletonInstance = Resolve(t1);
+                        ExternallyOwnedSingletonChanged?.Invoke(this,
+                            new ExternallyOwnedSingletonChangedEventArgs {NewInstance = singletonInstance});
+                    }
                 }
             }
             catch (Exception ex)
@@ -1108,13 +1115,16 @@ namespace QuareVel.IoC.AutoFac.Services
             // LifetimeScopeService per Autofac scope.
             var autofacLifetimeScope = c?.Resolve<ILifetimeScope>();
             LifetimeScopeService lifetimeScopeService = default;
-            if (autofacLifetimeScope != null)
-                if (_typeResolverServices?.TryGetValue(autofacLifetimeScope, out lifetimeScopeService) ?? false)
-                    return lifetimeScopeService;
-            // This is reached only for an Autofac scope that has no wrapper yet, for example one
-            // begun by Autofac itself. That scope is wrapped as it is rather than starting a new
-            // child.
-            return CreateLifetimeScope("Autofac created lifetimescope.", autofacLifetimeScope);
+            lock (_typeResolverServices)
+            {
+                if (autofacLifetimeScope != null)
+                    if (_typeResolverServices?.TryGetValue(autofacLifetimeScope, out lifetimeScopeService) ?? false)
+                        return lifetimeScopeService;
+                // This is reached only for an Autofac scope that has no wrapper yet, for example one
+                // begun by Autofac itself. That scope is wrapped as it is rather than starting a new
+                // child.
+                return CreateLifetimeScope("Autofac created lifetimescope.", autofacLifetimeScope);
+            }
         }
 
         public IEnumerable<ITypeResolverService> NestedLifetimeScopes => _nestedLifetimeScopes;
@@ -1139,7 +1149,10 @@ namespace QuareVel.IoC.AutoFac.Services
             var newLifetimeScopeService = new LifetimeScopeService(newAutofacLifetimeScope, name, _typeResolverServices, _factoryDefaultSettingId);
             // Dictionary.Add throws on a duplicate key, so the same Autofac scope must never be
             // wrapped twice. GetScopedLifetimeScopeService looks it up first for that reason.
-            _typeResolverServices?.Add(newAutofacLifetimeScope, newLifetimeScopeService);
+            lock (_typeResolverServices)
+            {
+                _typeResolverServices?.Add(newAutofacLifetimeScope, newLifetimeScopeService);
+            }
             // Subscribing here lets a scope take itself out of the tracked list when it is
             // disposed on its own, so the list does not keep disposed scopes.
             newLifetimeScopeService.LifetimeScopeDisposing += OnNestedLifetimeScopeDisposing;
