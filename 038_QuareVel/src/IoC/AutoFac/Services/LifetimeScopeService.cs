@@ -206,8 +206,14 @@ namespace QuareVel.IoC.AutoFac.Services
             }
             var autofacLifetimeScope = _autofacLifetimeScope.BeginLifetimeScope();
             var ret = new LifetimeScopeService(autofacLifetimeScope, name, _typeResolverServices, _factoryDefaultSettingId);
-            // Entries are added to the shared dictionary without a lock.
-            _typeResolverServices?.Add(autofacLifetimeScope, ret);
+            // Entries are added to the shared dictionary under a lock on the dictionary itself.
+            if (_typeResolverServices is not null)
+            {
+                lock (_typeResolverServices)
+                {
+                    _typeResolverServices.Add(autofacLifetimeScope, ret);
+                }
+            }
             ret.LifetimeScopeDisposing += OnNestedLifetimeScopeDisposing;
             lock(_nestedLifeTimeScopeLocker)
             {
@@ -272,7 +278,13 @@ namespace QuareVel.IoC.AutoFac.Services
                 _autofacLifetimeScope.Dispose();
                 // The dictionary is shared with the parent and all sibling scopes, so this scope
                 // removes its own entry. It is keyed by the Autofac scope, not by this wrapper.
-                _typeResolverServices?.Remove(_autofacLifetimeScope);
+                if (_typeResolverServices is not null)
+                {
+                    lock (_typeResolverServices)
+                    {
+                        _typeResolverServices.Remove(_autofacLifetimeScope);
+                    }
+                }
             }
 
             // Set even when disposing is false, so every later call sees the scope as disposed.
