@@ -177,6 +177,12 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common.Helpers {
 				throw new System.ArgumentNullException( "control" );
 			}
 
+			if ( control is BaseEdit ) {
+				( control as BaseEdit ).Properties.ReadOnly = isReadOnly;
+			} else {
+				control.Enabled = !isReadOnly;
+			}
+
 			var foreColor = GetSkinForeColor();
 			var backColor = GetSkinBackColor();
 			SetReadOnly( control, isReadOnly, foreColor, backColor );
