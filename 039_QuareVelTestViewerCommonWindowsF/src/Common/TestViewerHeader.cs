@@ -55,6 +55,8 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
         protected override void Dispose(bool disposing)
         {
             // Only managed components are released when disposing is true.
+            if (disposing)
+                _viewModel.PropertyChanged -= OnViewModelPropertyChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
