@@ -84,6 +84,7 @@ internal class JoinPatientScreeningOverviewDataAccessService : IProvidePatientSc
 
         var overallStopWatch = new Stopwatch();
         var performanceWatch = new Stopwatch();
+        var tempTableCreated = false;
 
         try
         {
@@ -93,6 +94,7 @@ internal class JoinPatientScreeningOverviewDataAccessService : IProvidePatientSc
             // session, so these steps have to run on it in this order.
             var createCommand = GetCreateTemporaryTableCommand(dataStoreService);
             dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(createCommand);
+            tempTableCreated = true;
 
             performanceWatch.Stop();
             mLogger.Debug($"Tempoary Table Creation took {performanceWatch.ElapsedMilliseconds} ms");
@@ -116,9 +118,9 @@ internal class JoinPatientScreeningOverviewDataAccessService : IProvidePatientSc
             performanceWatch.Stop();
             performanceWatch.Restart();
 
-            // In the synchronous path the drop is skipped when an exception occurs, which leaves
-            // the table in place until the session ends.
+            // When an exception occurs before this point, the cleanup block drops the table instead.
             var dropCommand = GetDropTemporaryTableCommand(dataStoreService);
+            tempTableCreated = false;
             dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
 
             performanceWatch.Stop();
@@ -134,6 +136,13 @@ internal class JoinPatientScreeningOverviewDataAccessService : IProvidePatientSc
             mLogger.Error(ex, "Failure while loading patients.");
 
             throw;
+        }
+        finally
+        {
+            if (tempTableCreated)
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryTableCommand(dataStoreService));
+            }
         }
     }
 
