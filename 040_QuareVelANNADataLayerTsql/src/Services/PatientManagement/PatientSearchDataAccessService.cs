@@ -676,7 +676,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                    databaseStoreService.GetDbCommandParameterService()
                       .Create(
                          testDateEndDateParameterName,
-                         value: testDate.Value.Date.AddDays(1).Subtract(new TimeSpan(0, 0, 0, 0, 1)),
+                         value: testDate.Value.Date.AddDays(1),
                          true,
                          parameterType: DatabaseColumnType.Date);
 
@@ -878,7 +878,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                 stringBuilder.AppendLine($"{actualWhereClause} (");
                 stringBuilder.AppendLine($"        {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} >= {testDateStartDateParameterName}");
                 stringBuilder.AppendLine("        AND");
-                stringBuilder.AppendLine($"        {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} <= {testDateEndDateParameterName}");
+                stringBuilder.AppendLine($"        {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} < {testDateEndDateParameterName}");
                 stringBuilder.AppendLine("       )");
                 actualWhereClause = whereClauseExtension;
             }
