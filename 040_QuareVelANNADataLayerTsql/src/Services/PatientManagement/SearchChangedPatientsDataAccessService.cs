@@ -164,8 +164,8 @@ internal class SearchChangedPatientsDataAccessService :
             .Append($"        ON {patientScreeningInformationAlias}.{patientScreeningInformationTable.GetColumnName(nameof(PatientScreeningInformation.Id))} = {patientsAlias}.{patientTable.GetColumnName(nameof(Patient.Id))}")
             .Append(" WHERE ");
 
-        // If no date is given and the working list is excluded, the WHERE clause stays empty and
-        // the statement ends in "WHERE ", which is invalid SQL.
+        // If no date is given and the working list is excluded, the WHERE clause gets a condition
+        // that matches no row at the end, since no other condition is added.
         if (startDate.HasValue || endDate.HasValue)
         {
             DateTime? lowerDate = startDate;
@@ -236,6 +236,10 @@ internal class SearchChangedPatientsDataAccessService :
             sqlBuilder.Append($"{firstSeparator} (");
             sqlBuilder.Append($" {patientScreeningInformationAlias}.{patientScreeningInformationTable.GetColumnName(nameof(PatientScreeningInformation.IsOnWorkingList))} = {includeFromWorkingListName}");
             sqlBuilder.Append(")");
+        }
+        else if (firstSeparator.Length == 0)
+        {
+            sqlBuilder.Append("1 = 0");
         }
 
         string sql = sqlBuilder.ToString();
