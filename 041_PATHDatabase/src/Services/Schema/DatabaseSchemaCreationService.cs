@@ -169,6 +169,9 @@ namespace PATH.Database.Services.Schema
                 throw new InvalidOperationException();
 
             databaseTable.Columns.Remove(name);
+
+            if (databaseTable.ConcurrencyCheckColumn == databaseColumn)
+                databaseTable.ConcurrencyCheckColumn = null;
         }
 
         /// <summary>
