@@ -5,12 +5,12 @@ namespace QuareVel.ScreeningReports;
 public class DisplayNameProviderService : IDisplayNameProvider
 {
     /// <summary>
-    /// Returns the array's type name, not the joined accessors, and returns null when the array is
+    /// Returns the accessors joined with dots, and returns null when the array is
     /// null.
     /// </summary>
     public string GetFieldDisplayName(string[] fieldAccessors)
     {
-        return fieldAccessors?.ToString();
+        return fieldAccessors == null ? null : string.Join(".", fieldAccessors);
     }
 
     /// <summary>
