@@ -143,12 +143,12 @@ namespace QuareVel.ScreeningReports.Reports
                     var leftEarResultImageBytes = _audiologyTestResultImageBytesProviderService.Get(leftEarResult);
                     if (leftEarResultImageBytes != null)
                     {
-                        // The stream is disposed right after Image.FromStream. GDI+ images can
-                        // need their source stream for their whole lifetime, so disposing it may
-                        // cause later drawing to fail.
+                        // GDI+ images can need their source stream for their whole lifetime, so
+                        // the decoded image is copied into a bitmap before the stream is disposed.
                         using (var ms = new MemoryStream(leftEarResultImageBytes))
+                        using (var decodedImage = Image.FromStream(ms))
                         {
-                            leftEarResultImage = Image.FromStream(ms);
+                            leftEarResultImage = new Bitmap(decodedImage);
                         }
                     }
                 }
@@ -163,8 +163,9 @@ namespace QuareVel.ScreeningReports.Reports
                     if (rightEarResultImageBytes != null)
                     {
                         using (var ms = new MemoryStream(rightEarResultImageBytes))
+                        using (var decodedImage = Image.FromStream(ms))
                         {
-                            rightEarResultImage = Image.FromStream(ms);
+                            rightEarResultImage = new Bitmap(decodedImage);
                         }
                     }
                 }
@@ -181,7 +182,7 @@ namespace QuareVel.ScreeningReports.Reports
                     if (timeSpan.TotalDays >= 1)
                     {
                         // more than 1 day
-                        duration = $"{timeSpan:d}.{timeSpan:hh}:{timeSpan:mm}:{timeSpan:ss}";
+                        duration = $"{timeSpan:%d}.{timeSpan:hh}:{timeSpan:mm}:{timeSpan:ss}";
                     }
                     else if (timeSpan.TotalHours >= 1)
                     {
