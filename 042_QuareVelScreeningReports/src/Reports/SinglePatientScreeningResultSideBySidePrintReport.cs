@@ -236,7 +236,7 @@ namespace QuareVel.ScreeningReports.Reports
             _patientDemographicsCondensedSubReportControl});
          PageHeader.Height = 60;
          PageHeader.Name = "PageHeader";
-         PageHeader.PrintOn = PrintOnPages.NotWithReportFooter;
+         PageHeader.PrintOn = PrintOnPages.NotWithReportHeaderAndReportFooter;
          // 
          // PageFooter
          // 
