@@ -20,12 +20,17 @@ public partial class PatientDemographicsPrintSubReport : XtraReport, IAcceptRepo
 	private readonly PatientDemographicsQrCodePrintSubReport _demographicsQrCodeSubReport;
 	private readonly PatientCommentSubReport _commentSubReport;
 	private readonly bool _supportsBarQrCode;
+	private readonly System.Drawing.Point _originalCommentsLocation;
+	private readonly float _originalDetailBandHeight;
 
 	public ReportParameterSet ReportParameterSet { get; set; }
 
 	private PatientDemographicsPrintSubReport()
 	{
 		InitializeComponent();
+
+		_originalCommentsLocation = _patientCommentsSubReportControl.Location;
+		_originalDetailBandHeight = detailBand1.HeightF;
 
 		BeforePrint += OnBeforePrint;
 		// Unhooks the handler on dispose so the report does not keep the delegate after disposal.
@@ -128,11 +133,11 @@ public partial class PatientDemographicsPrintSubReport : XtraReport, IAcceptRepo
 				HideBarCode();
 
 				// Move the subreport up if no barcode.
-				_patientCommentsSubReportControl.Location = new System.Drawing.Point(_patientCommentsSubReportControl.Location.X, _patientCommentsSubReportControl.Location.Y - 48);
+				_patientCommentsSubReportControl.Location = new System.Drawing.Point(_originalCommentsLocation.X, _originalCommentsLocation.Y - 48);
 				// Removes the barcode row: the barcode sits at Y=92 with height 48, so the
 				// comments subreport at Y=140 moves to Y=92 and the band shrinks from 167 to 119.
 				// Both shifts must stay equal to the barcode height or a gap or overlap appears.
-				detailBand1.HeightF -= 48;
+				detailBand1.HeightF = _originalDetailBandHeight - 48;
 			}
 
 			if (!_viewModel.QrCodeEnable)
@@ -147,10 +152,10 @@ public partial class PatientDemographicsPrintSubReport : XtraReport, IAcceptRepo
 			HideQrCode();
 
 			// Move the subreport up if no barcode or qrcode.
-			_patientCommentsSubReportControl.Location = new System.Drawing.Point(_patientCommentsSubReportControl.Location.X, _patientCommentsSubReportControl.Location.Y - 48);
+			_patientCommentsSubReportControl.Location = new System.Drawing.Point(_originalCommentsLocation.X, _originalCommentsLocation.Y - 48);
 			// Same 48-unit shift as the barcode-only branch. The QR code sits beside the name rows
 			// at X=615 and is 92 high, so hiding it frees no vertical space.
-			detailBand1.HeightF -= 48;
+			detailBand1.HeightF = _originalDetailBandHeight - 48;
 		}
 
 		// Assigned last, after all layout changes, replacing the designer's empty object data
