@@ -25,6 +25,8 @@ namespace QuareVel.ScreeningReports.SubReports.PatientDemographics
         private readonly PatientCommentSubReport _commentSubReport;
         private readonly bool _supportsBarQrCode;
         private bool _isDisposed;
+        private readonly int _commentsBaseY;
+        private readonly float _detailBandBaseHeight;
 
         /// <summary>
         /// The public constructor chains here first, so the designer controls exist before the
@@ -33,6 +35,8 @@ namespace QuareVel.ScreeningReports.SubReports.PatientDemographics
         private PatientDemographicsSubReport()
         {
             InitializeComponent();
+            _commentsBaseY = _patientCommentsSubReportControl.Location.Y;
+            _detailBandBaseHeight = detailBand1.HeightF;
             BeforePrint += OnBeforePrint;
         }
 
@@ -153,8 +157,8 @@ namespace QuareVel.ScreeningReports.SubReports.PatientDemographics
                     // 152.
                     _xrBarCodePatientId.Visible = false;
                     _xrBarCodePatientId.HeightF = 0;
-                    _patientCommentsSubReportControl.Location = new Point(_patientCommentsSubReportControl.Location.X, _patientCommentsSubReportControl.Location.Y - 48);
-                    detailBand1.HeightF -= 48;
+                    _patientCommentsSubReportControl.Location = new Point(_patientCommentsSubReportControl.Location.X, _commentsBaseY - 48);
+                    detailBand1.HeightF = _detailBandBaseHeight - 48;
                 }
 
                 // QR-Code
@@ -176,8 +180,8 @@ namespace QuareVel.ScreeningReports.SubReports.PatientDemographics
                 _xrBarCodePatientId.HeightF = 0;
                 _demographicsQrCodeSubReportControl.HeightF = 0;
 
-                _patientCommentsSubReportControl.Location = new Point(_patientCommentsSubReportControl.Location.X, _patientCommentsSubReportControl.Location.Y - 48);
-                detailBand1.HeightF -= 48;
+                _patientCommentsSubReportControl.Location = new Point(_patientCommentsSubReportControl.Location.X, _commentsBaseY - 48);
+                detailBand1.HeightF = _detailBandBaseHeight - 48;
             }
 
             // The data source is set last, after the view model has loaded PatientData for this
