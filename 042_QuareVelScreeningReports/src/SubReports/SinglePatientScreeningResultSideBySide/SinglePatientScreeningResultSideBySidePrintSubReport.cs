@@ -46,12 +46,16 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
         private readonly ICreateReportParameterService _reportParameterCreationService;
         private readonly string _systemLanguage;
 
+        /// <summary>Number of sub-bands defined by the layout, before any are added at print time.</summary>
+        private readonly int _initialSubBandCount;
+
         /// <summary>
         /// Used only through the public constructor, which checks the required services.
         /// </summary>
         private SinglePatientScreeningResultSideBySidePrintSubReport()
         {
             InitializeComponent();
+            _initialSubBandCount = detailBand1.SubBands.Count;
 
             this.BeforePrint += OnBeforePrint;
 
@@ -94,6 +98,10 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
         /// </summary>
         private void OnBeforePrint(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Sub-bands added by an earlier print are removed, so each document is composed once.
+            while (detailBand1.SubBands.Count > _initialSubBandCount)
+                detailBand1.SubBands.RemoveAt(detailBand1.SubBands.Count - 1);
+
             // set ear images
             _tcImageLeftEarColumn.ApplyImage(ScreeningReports.Resources.ReportResources.Ear_Left);
             _tcImageRightEarColumn.ApplyImage(ScreeningReports.Resources.ReportResources.Ear_Right);
@@ -229,6 +237,8 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
 
                     SubreportTestData? rightTestData = unidentifiedTestData.FirstOrDefault(data => data.AudiologyTestInformation.ETestObject == TestObject.RightEar);
                     unidentifiedTestData.Remove(rightTestData!);
+                    if (leftTestData == null && rightTestData == null)
+                        break;
 
                     testData.Add(new AddLeftRightSubreportsData
                     {
