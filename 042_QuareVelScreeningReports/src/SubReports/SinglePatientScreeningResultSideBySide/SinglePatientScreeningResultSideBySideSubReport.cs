@@ -65,6 +65,7 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
         private SinglePatientScreeningResultSideBySideSubReport()
         {
             InitializeComponent();
+            _initialSubBandCount = detailBand1.SubBands.Count;
             BeforePrint += OnBeforePrint;
         }
 
@@ -131,6 +132,9 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
 
         private bool _isDisposed;
 
+        /// <summary>Number of sub-bands defined by the layout, before any are added at print time.</summary>
+        private readonly int _initialSubBandCount;
+
         protected override void Dispose(bool disposing)
         {
             // Dispose can be called more than once, so the event is unsubscribed only on the first
@@ -151,6 +155,10 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
 
         void OnBeforePrint(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Sub-bands added by an earlier print are removed, so each document is composed once.
+            while (detailBand1.SubBands.Count > _initialSubBandCount)
+                detailBand1.SubBands.RemoveAt(detailBand1.SubBands.Count - 1);
+
             // The ear column images are set on every print, before any subreports are added.
             var leftImage = ReportResources.Ear_Left;
             _tcImageLeftEarColumn.ApplyImage(leftImage);
@@ -274,6 +282,8 @@ namespace QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideB
                         dataList.Remove(left);
                         SubreportTestData right = dataList.FirstOrDefault(data => data.AudiologyTestInformation.ETestObject == TestObject.RightEar);
                         dataList.Remove(right);
+                        if (left == null && right == null)
+                            break;
                         subreportData.Add(new AddLeftRightSubreportsData { LeftTestData = left, RightTestData = right });
                     }
 
