@@ -15,6 +15,7 @@ public partial class SideBySideTestDetailsHeaderSubReport : XtraReport, IAcceptR
     private readonly ISetupReportService _reportSetupService;
     private readonly SideBySideTestDetailsHeaderSubReportViewModel _viewModel;
     private bool _isDisposed;
+    private float? _baseHeaderWidth;
 
     public ReportParameterSet ReportParameterSet { get; set; }
     public float CustomScale { get; set; }
@@ -78,9 +79,10 @@ public partial class SideBySideTestDetailsHeaderSubReport : XtraReport, IAcceptR
         _reportSetupService.ApplyPaperFormat(this);
         _reportSetupService.ApplySystemLanguageFont(this);
 
-        // The width is scaled in place, so it compounds on every print pass. With the default
-        // CustomScale of 0 the label width becomes 0.
-        _lbHeader.WidthF *= CustomScale;
+        // The width is scaled from the width captured on the first pass, so it does not compound.
+        // An unset CustomScale of 0 leaves the width unscaled.
+        _baseHeaderWidth ??= _lbHeader.WidthF;
+        _lbHeader.WidthF = _baseHeaderWidth.Value * (CustomScale > 0 ? CustomScale : 1f);
         _lbHeader.Font = new Font(Font.Name, Font.Size, FontStyle.Bold);
 
         _viewModel?.Initialize(ReportParameterSet);
