@@ -109,9 +109,9 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
                         var leftEarResultImageBytes = _audiologyTestResultImageBytesProviderService.Get(leftEarTestToAppend.ELeftEarTestResult);
                         if (leftEarResultImageBytes != null)
                         {
-                            // The stream is disposed at the end of this block, while the Image
-                            // built from it stays in use by the report.
-                            using var ms = new MemoryStream(leftEarResultImageBytes);
+                            // The stream is left open, since the Image built from it stays in
+                            // use by the report.
+                            var ms = new MemoryStream(leftEarResultImageBytes);
                             leftEarResultImage = Image.FromStream(ms);
                         }
                         leftEarInstrumentString = GetInstrumentName(leftEarTestToAppend, deserializedLeftEarTestInformation);
@@ -136,7 +136,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
                         var rightEarResultImageBytes = _audiologyTestResultImageBytesProviderService.Get(rightEarTestToAppend.ERightEarTestResult);
                         if (rightEarResultImageBytes != null)
                         {
-                            using var ms = new MemoryStream(rightEarResultImageBytes);
+                            var ms = new MemoryStream(rightEarResultImageBytes);
                             rightEarResultImage = Image.FromStream(ms);
                         }
                         rightEarInstrumentString = GetInstrumentName(rightEarTestToAppend, deserializedRightEarTestInformation);
@@ -239,8 +239,8 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
             var serviceTransducer = _typeResolverService.Resolve<IProvideTransducerDetailInformationService>();
 
             var transducerDetails = serviceTransducer.GetTransducerLabelsWithSerial(asagTestInformation)?.ToList();
-            // A null label list reaches Any() here unchanged.
-            if (!transducerDetails.Any()) return instrumentNameBuilder.ToString();
+            // A null or empty label list adds nothing.
+            if (transducerDetails == null || !transducerDetails.Any()) return instrumentNameBuilder.ToString();
             foreach (var td in transducerDetails)
                 if (!string.IsNullOrWhiteSpace(td))
                     instrumentNameBuilder.Append($"{Environment.NewLine}{td}");
