@@ -799,6 +799,11 @@ public class UserListViewItemModel : BindableBase, IListViewItemModel, IDataErro
 
 				this.DefaultFacility.Value = restoredFacility;
 			}
+			else if (this.DefaultFacility != null)
+			{
+				// Without a site no facility is offered, so the selection is cleared.
+				this.DefaultFacility.Value = null;
+			}
 		}
 
 		// Raised after every relayed change, so controls bound to IsChanged update for any field.
