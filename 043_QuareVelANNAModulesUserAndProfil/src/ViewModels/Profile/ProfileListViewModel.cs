@@ -404,7 +404,21 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.Profile
             }
 
             _cancellationTokenSource = new CancellationTokenSource();
-            await InitializeAsync(null, _cancellationTokenSource.Token);
+            try
+            {
+                await InitializeAsync(null, _cancellationTokenSource.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
+            catch (Exception ex)
+            {
+                if (!_isDisposed)
+                    MessageBoxService?.Show(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
+
+                return;
+            }
 
             // After a reload the first row is focused, since the earlier row position may no
             // longer refer to the same profile.
