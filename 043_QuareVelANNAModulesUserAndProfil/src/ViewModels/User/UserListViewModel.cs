@@ -562,8 +562,21 @@ namespace QuareVel.ANNA.Modules.UserAndProfile.ViewModels.User
             }
 
             _cancellationTokenSource = new CancellationTokenSource();
-            await InitializeAsync(null, _cancellationTokenSource.Token);
-            FocusedRowHandle = 0;
+            try
+            {
+                await InitializeAsync(null, _cancellationTokenSource.Token);
+                FocusedRowHandle = 0;
+            }
+            catch (OperationCanceledException)
+            {
+                // A cancelled refresh keeps the list as it was.
+            }
+            catch (Exception ex)
+            {
+                // A failed refresh keeps the list as it was and tells the user why.
+                if (!_isDisposed)
+                    MessageBoxService?.Show(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
         }
 
         private async Task<(bool success, Guid? messageId, DateTime? changeDate)> SaveUserChangesAsync(UserListViewItemModel selectedUserElement, CancellationToken cancellationToken)
