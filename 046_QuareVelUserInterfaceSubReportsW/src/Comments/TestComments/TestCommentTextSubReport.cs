@@ -18,6 +18,9 @@ public class TestCommentTextSubReport : XtraReport, IAcceptReportParameterSet
     private XRLabel _xrCommentLabel;
     private XRLabel _xrTimestampLabel;
     private XRLabel _xrExaminerLabel;
+    private float _timestampBaseWidth;
+    private float _commentBaseWidth;
+    private float _examinerBaseWidth;
 
     /// <summary>
     /// Paper format and font are applied before anything else so that Font below already reflects
@@ -49,11 +52,11 @@ public class TestCommentTextSubReport : XtraReport, IAcceptReportParameterSet
         _xrExaminerLabel.Font = new Font(Font.Name, fontSize);
 
 
-        // Widths are multiplied in place, so each further BeforePrint on the same instance scales
-        // them again.
-        _xrTimestampLabel.WidthF *= CustomScale;
-        _xrCommentLabel.WidthF *= CustomScale;
-        _xrExaminerLabel.WidthF *= CustomScale;
+        // Widths are derived from the layout widths, so each further BeforePrint on the same instance
+        // yields the same result.
+        _xrTimestampLabel.WidthF = _timestampBaseWidth * CustomScale;
+        _xrCommentLabel.WidthF = _commentBaseWidth * CustomScale;
+        _xrExaminerLabel.WidthF = _examinerBaseWidth * CustomScale;
 
         // Labels are laid out left to right from the timestamp: comment after the timestamp,
         // examiner after the comment.
@@ -83,6 +86,9 @@ public class TestCommentTextSubReport : XtraReport, IAcceptReportParameterSet
     private TestCommentTextSubReport()
     {
         InitializeComponent();
+        _timestampBaseWidth = _xrTimestampLabel.WidthF;
+        _commentBaseWidth = _xrCommentLabel.WidthF;
+        _examinerBaseWidth = _xrExaminerLabel.WidthF;
         base.BeforePrint += OnBeforePrint;
     }
 
