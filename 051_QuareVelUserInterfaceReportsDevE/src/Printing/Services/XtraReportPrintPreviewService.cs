@@ -246,8 +246,8 @@ public class XtraReportPrintPreviewService : IPrintPreviewService, INotifyProper
 		//check if a valid filename was defined
 		if (parameterSet.TryGet(Signatures.ReportParameterFileName, out object fileNameObj) && fileNameObj is string fileNameString && !string.IsNullOrEmpty(Path.GetExtension(fileNameString)))
 		{
-			if (string.IsNullOrEmpty(Path.GetExtension(fileNameString)))
-				filename = $"{fileNameString}";
+			if (!string.IsNullOrEmpty(Path.GetExtension(fileNameString)))
+				filename = Path.ChangeExtension(fileNameString, null);
 
 			if (!Path.IsPathRooted(filename))
 				filename = Path.Combine(printConfigurationSettings.SpoolDirectory, filename);
@@ -255,7 +255,7 @@ public class XtraReportPrintPreviewService : IPrintPreviewService, INotifyProper
 		else
 		{
 			//if no filename is defined we create one with a GUID inside the spool directory
-			filename = Path.Combine($"{printConfigurationSettings.SpoolDirectory}{Guid.NewGuid()}");
+			filename = Path.Combine(printConfigurationSettings.SpoolDirectory, $"{Guid.NewGuid()}");
 		}
 
 		XtraReport report;
@@ -265,9 +265,9 @@ public class XtraReportPrintPreviewService : IPrintPreviewService, INotifyProper
 
 			foreach (object parameterObject in parameterSet)
 			{
-				if (parameterObject is KeyValuePair<string, ReportParameter> parameter)
+				if (parameterObject is KeyValuePair<string, object> parameter && parameter.Value is ReportParameter reportParameter)
 				{
-					reportParameterSet.Add(parameter.Value);
+					reportParameterSet.Add(reportParameter);
 				}
 			}
 
