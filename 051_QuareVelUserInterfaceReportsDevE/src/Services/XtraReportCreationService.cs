@@ -100,7 +100,10 @@ namespace QuareVel.UserInterface.Reports.DevExpress.Services
 
             // Scopes are keyed by the report's hash code. A second report with the same hash code
             // makes Add throw an ArgumentException.
-            _reportLifetimeScopes.Add(report.GetHashCode(), typeResolverService);
+            lock (_reportLifetimeScopes)
+            {
+                _reportLifetimeScopes.Add(report.GetHashCode(), typeResolverService);
+            }
 
             return reportInstance;
         }
