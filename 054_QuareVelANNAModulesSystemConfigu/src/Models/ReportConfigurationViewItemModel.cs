@@ -242,12 +242,12 @@ namespace QuareVel.ANNA.Modules.SystemConfiguration.Models
             set => SetProperty(() => IsNew, value);
         }
         /// <summary>
-        /// Accepts the pending value of every setting as the new baseline. Logo must already be
-        /// assigned here, since it is called without a null check.
+        /// Accepts the pending value of every setting as the new baseline. Logo may be null and
+        /// is then skipped.
         /// </summary>
         public void Commit()
         {
-            Logo.Commit();
+            Logo?.Commit();
             PaperFormat.Commit();
             ReportOutputType.Commit();
             ReportAddress.Commit();
@@ -260,12 +260,12 @@ namespace QuareVel.ANNA.Modules.SystemConfiguration.Models
             IsNew = false;
         }
         /// <summary>
-        /// Restores every setting to its last committed value. Like Commit, this needs Logo to be
-        /// assigned. IsNew is left as it is.
+        /// Restores every setting to its last committed value. Like Commit, this skips a null
+        /// Logo. IsNew is left as it is.
         /// </summary>
         public void Revert()
         {
-            Logo.Revert();
+            Logo?.Revert();
             PaperFormat.Revert();
             ReportOutputType.Revert();
             ReportAddress.Revert();
