@@ -294,9 +294,15 @@ public class ReportConfigurationViewModel : ListViewModelBase<ReportConfiguratio
 			// the choice is dropped silently.
 			if (SelectedItem?.Logo is not null)
 			{
-				// The Bitmap constructor throws on an unreadable or non-image file, and nothing
-				// here catches it.
-				SelectedItem.Logo.Value = new Bitmap(openImageDialog.FileName);
+				// The Bitmap constructor throws on an unreadable or non-image file; the current
+				// logo is then kept.
+				try
+				{
+					SelectedItem.Logo.Value = new Bitmap(openImageDialog.FileName);
+				}
+				catch (Exception ex) when (ex is ArgumentException or OutOfMemoryException or System.Runtime.InteropServices.ExternalException)
+				{
+				}
 			}
 		}
 	}
