@@ -331,7 +331,7 @@ public class SystemConfigurationViewModel :
 
             // The shared DataConfirmationSystemConfiguration is swapped in before the save so the
             // new confirmation rules apply at once; if Save throws, the previous object is put
-            // back and the exception is swallowed, so success stays true.
+            // back and success is set to false.
             var oldSettings = DataConfirmationSystemConfiguration;
             DataConfirmationSystemConfiguration = confirmationSystemConfiguration;
 
@@ -342,6 +342,7 @@ public class SystemConfigurationViewModel :
             catch
             {
                 DataConfirmationSystemConfiguration = oldSettings;
+                success = false;
             }
         }
 
@@ -370,8 +371,8 @@ public class SystemConfigurationViewModel :
             SelectedItem.BackupFolder = (StateDataType<string>)backupConfiguration.BackupFolder;
         }
 
-        // Reports success even if a confirmation save was rolled back; only a missing SelectedItem
-        // yields false. The message id is always null here, so a failure message falls back to the
+        // Reports failure if a confirmation save was rolled back or SelectedItem is missing.
+        // The message id is always null here, so a failure message falls back to the
         // generic text.
         return (success, null, SelectedItem.Modified);
     }
