@@ -304,6 +304,10 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
                 // Each preset's configuration is loaded one by one through CreateItemModel, using
                 // the synchronous Load inside the projection. Unknown system types produce null
                 // entries in the list.
+                // InitializeHiTrack runs before loading so _hiTrackPickList exists when HiTrack
+                // item models are created.
+                InitializeHiTrack();
+
                 var allDataExchangeConfigurationPresets = await _loadDataExchangePresetListService.LoadAsync(cancellationToken);
 
                 var dataExchangePresets = allDataExchangeConfigurationPresets
@@ -335,16 +339,13 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
                                              })
                                              .ToList();
 
-                // Data is assigned before the Initialize* calls, so HiTrack configurations created
-                // above get the pick list from the previous initialization. On the first run that
-                // list is still empty.
+                // Data is assigned before the remaining Initialize* calls. The HiTrack pick list
+                // was already created before the item models above.
                 Data = dataExchangePresets;
                 Profiles = profiles;
                 Sites = sites;
-                // The order of these calls matters only for the HiTrack pick list. The synchronous
-                // Initialize runs them before loading data, so the pick list is ready when items
-                // are created.
-                InitializeHiTrack();
+                // The order of these calls does not matter; the HiTrack pick list is created
+                // before loading data.
                 InitializeEsp();
                 InitializeOz7();
                 InitializeXml();
@@ -712,7 +713,22 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
             // current time, and an existing one clears it.
             preset.FavoriteTimeStamp = preset.FavoriteTimeStamp is null ? _dateTimeInformationProviderService.Now : null;
 
-            await SaveItemChanges();
+            _cancellationTokenSource = new CancellationTokenSource();
+
+            var (result, id, modified) = await SaveChangesAsync(preset, _cancellationTokenSource.Token);
+
+            if (!result)
+            {
+                var messageInformationProvider = _messageInformationProviders.FirstOrDefault(x => x?.MessageCategoryId == DataExchangeManagementMessageIds.CategoryId);
+                var errorMessage = messageInformationProvider?.GetMessageTextOrDefault(id.GetValueOrDefault()) ?? UserInterface.Resources.StringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text;
+                MessageBoxService.Show(errorMessage, UserInterface.Resources.StringResources.Settings_SaveEntity_MessageBox_Caption, MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+                return;
+            }
+
+            preset.Modified = modified ?? _dateTimeInformationProviderService.Now;
+            preset.IsNew = false;
+            preset.Commit();
+            CommandManager.InvalidateRequerySuggested();
         }
 
         private void RefreshFavorites()
