@@ -264,7 +264,7 @@ namespace QuareVel.ANNA.Modules.Statistic.Models.PatientStatistic
                         this.StartDate.ValidationError = null;
                         this.EndDate.ValidationError = null;
 
-                        if (this.StatisticPeriod == StatisticPeriodType.Custom)
+                        if (this.StatisticPeriod?.Value == StatisticPeriodType.Custom)
                         {
                             // A date counts as in the future when it falls on or after the start
                             // of tomorrow, so today is still allowed.
@@ -289,7 +289,7 @@ namespace QuareVel.ANNA.Modules.Statistic.Models.PatientStatistic
                         this.StartDate.ValidationError = null;
                         this.EndDate.ValidationError = null;
 
-                        if (this.StatisticPeriod == StatisticPeriodType.Custom)
+                        if (this.StatisticPeriod?.Value == StatisticPeriodType.Custom)
                         {
                             if (this.EndDate?.Value.HasValue == true && this.EndDate.Value.Value.Date >= this._dateTimeInformationService.BeginningOfNextDay(this._dateTimeInformationService.Now).Date)
                             {
