@@ -297,7 +297,14 @@ internal class PatientStatisticViewModel : ViewModelBase, IPatientStatisticViewM
         _cancellationTokenSource = new CancellationTokenSource();
         var cancellationToken = _cancellationTokenSource.Token;
 
-        await SaveAsync(cancellationToken);
+        try
+        {
+            await SaveAsync(cancellationToken);
+        }
+        catch (Exception exception)
+        {
+            _logger.Error(exception, "Failure while saving layout configuration.");
+        }
     }
 
     private async Task SaveAsync(CancellationToken cancellationToken)
@@ -350,9 +357,9 @@ internal class PatientStatisticViewModel : ViewModelBase, IPatientStatisticViewM
     {
         if (IsLayoutCustomization)
         {
-            if (_uiLayoutConfiguration != null)
+            if (_uiLayoutConfiguration != null || _uiFactoryFormLayout?.Any() == true)
             {
-                if (_uiLayoutConfiguration.CustomizedFormLayout?.Any() == true)
+                if (_uiLayoutConfiguration?.CustomizedFormLayout?.Any() == true)
                 {
                     LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedFormLayout);
                     FinalizeLayoutCustomization();
@@ -385,7 +392,7 @@ internal class PatientStatisticViewModel : ViewModelBase, IPatientStatisticViewM
 
     protected virtual bool IsStartLayoutCustomizationAvailable()
     {
-        return !IsLayoutCustomization;
+        return UserHasLayoutCustomizationPermission && !IsLayoutCustomization;
     }
 
     private void StartLayoutCustomization()
@@ -425,8 +432,8 @@ internal class PatientStatisticViewModel : ViewModelBase, IPatientStatisticViewM
             LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactoryFormLayout);
         }
 
-        // This needs _uiLayoutConfiguration to be non-null, which holds only if the load returned
-        // a configuration or a save created one.
+        // The configuration is created here when neither the load nor a save provided one.
+        _uiLayoutConfiguration ??= new UiLayoutConfiguration();
         _uiLayoutConfiguration.CustomizedFormLayout = null;
         _uiLayoutConfiguration.CustomizedGridLayout = null;
 
