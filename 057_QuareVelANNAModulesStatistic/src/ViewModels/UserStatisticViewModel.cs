@@ -459,7 +459,14 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
             _cancellationTokenSource = new System.Threading.CancellationTokenSource();
             var cancellationToken = _cancellationTokenSource.Token;
 
-            await SaveAsync(cancellationToken);
+            try
+            {
+                await SaveAsync(cancellationToken);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "Failure while saving layout configuration.");
+            }
         }
 
         private async Task SaveAsync(System.Threading.CancellationToken cancellationToken)
@@ -515,12 +522,11 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
         {
             if (IsLayoutCustomization)
             {
-                // When no configuration was loaded, nothing is restored and only customization
-                // mode ends, so the on-screen changes stay until the next load.
-                if (_uiLayoutConfiguration != null)
+                // When no configuration was loaded, the captured factory layouts are restored.
+                if (_uiLayoutConfiguration != null || _uiFactoryFormLayout?.Any() == true || _uiUserGridLayout?.Any() == true)
                 {
                     // Revert to the previously customized layout configuration
-                    if (_uiLayoutConfiguration.CustomizedFormLayout?.Any() == true)
+                    if (_uiLayoutConfiguration?.CustomizedFormLayout?.Any() == true)
                     {
                         LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedFormLayout);
                         FinalizeLayoutCustomization();
@@ -534,7 +540,7 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
 
                     // The grid is reverted separately from the form, using the same order: saved
                     // customization first, then the factory layout.
-                    if (_uiLayoutConfiguration.CustomizedGridLayout?.Any() == true)
+                    if (_uiLayoutConfiguration?.CustomizedGridLayout?.Any() == true)
                     {
                         UserGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedGridLayout);
                     }
@@ -558,8 +564,8 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
         /// </summary>
         protected virtual bool IsStartLayoutCustomizationAvailable()
         {
-            // Allow only if a user is selected and the layout is not already being customized
-            if (CurrentUser == null)
+            // Allow only if the user may customize the layout, a user is selected and the layout is not already being customized
+            if (CurrentUser == null || !UserHasLayoutCustomizationPermission)
             {
                 return false;
             }
@@ -600,6 +606,7 @@ namespace QuareVel.ANNA.Modules.Statistic.ViewModels
             }
 
             // Remove customized version for all users
+            _uiLayoutConfiguration ??= new UiLayoutConfiguration();
             _uiLayoutConfiguration.CustomizedFormLayout = null;
             _uiLayoutConfiguration.CustomizedGridLayout = null;
             // This save is synchronous and not cancellable, unlike SaveAsync.
