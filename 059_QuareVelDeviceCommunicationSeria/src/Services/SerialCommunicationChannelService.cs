@@ -115,6 +115,11 @@ internal class SerialCommunicationChannelService : CommunicationChannelBaseServi
                     DtrEnable = true,
                     ReceivedBytesThreshold = 1,
                 };
+                if (DoListenOnPort)
+                {
+                    _serialPort.DataReceived += OnChannelDataReceived;
+                }
+
                 // Buffers are cleared right after opening so stale bytes from before the open
                 // never reach listeners.
                 _serialPort.Open();
@@ -198,6 +203,11 @@ internal class SerialCommunicationChannelService : CommunicationChannelBaseServi
                             DtrEnable = true,
                             ReceivedBytesThreshold = 1,
                         };
+                        if (DoListenOnPort)
+                        {
+                            _serialPort.DataReceived += OnChannelDataReceived;
+                        }
+
                         _serialPort.Open();
                         _serialPort.DiscardInBuffer();
                         _serialPort.DiscardOutBuffer();
@@ -368,7 +378,7 @@ internal class SerialCommunicationChannelService : CommunicationChannelBaseServi
         }
 
         // If listening starts before a port exists, only the flag is set and no handler is
-        // attached; TryOpen does not attach it later.
+        // attached; TryOpen attaches it when it creates the port.
         if (_serialPort is not null)
         {
             _serialPort.DataReceived += OnChannelDataReceived;
@@ -628,6 +638,10 @@ internal class SerialCommunicationChannelService : CommunicationChannelBaseServi
                 Logger.Debug("{0} Received {1} bytes: {2}", LoggerPrefix, offset, _provideHexDumpService.GetHexDump(dataToSend));
                 InformChannelDataReceivedListener(dataToSend);
             }
+        }
+        catch (Exception ex) when (!DoListenOnPort || _serialPort is not { IsOpen: true })
+        {
+            Logger.Debug($"{LoggerPrefix} Receive ended because the port was closed: {ex.Message}");
         }
         finally
         {
