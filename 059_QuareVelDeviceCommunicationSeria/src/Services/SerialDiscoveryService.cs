@@ -43,6 +43,8 @@ internal class SerialDiscoveryService : IProvideCommunicationChannelTypeDiscover
     private Task? _queueSerialConnectionTask;
     private ConcurrentBag<CommunicationChannelInformation>? _channelList;
 
+    private readonly object _queryLock = new object();
+
     private bool _isDisposed;
     private bool _isDaemonRunning;
     private SerialCommunicationSettings? _configurationSettings;
@@ -183,7 +185,17 @@ internal class SerialDiscoveryService : IProvideCommunicationChannelTypeDiscover
 
                     // Waiting here keeps queries strictly sequential; a burst of N device events
                     // produces N queries, and unchanged results raise no event.
-                    RunSerialQueryAsync().Wait(consumerToken);
+                    try
+                    {
+                        lock (_queryLock)
+                        {
+                            RunSerialQueryAsync().Wait(consumerToken);
+                        }
+                    }
+                    catch (Exception e) when (e is not OperationCanceledException)
+                    {
+                        _logger.Error(e, "[Serial-Discovery] Failure while processing device connection event");
+                    }
                 }
             }
         }
@@ -277,9 +289,12 @@ internal class SerialDiscoveryService : IProvideCommunicationChannelTypeDiscover
 
     public void Refresh()
     {
-        // Emptying the list first makes every current port be reported as New again.
-        _channelList = new ConcurrentBag<CommunicationChannelInformation>();
-        DiscoverSerialPorts();
+        lock (_queryLock)
+        {
+            // Emptying the list first makes every current port be reported as New again.
+            _channelList = new ConcurrentBag<CommunicationChannelInformation>();
+            DiscoverSerialPorts();
+        }
     }
 
     #endregion
@@ -316,12 +331,15 @@ internal class SerialDiscoveryService : IProvideCommunicationChannelTypeDiscover
 
     private void DiscoverSerialPorts()
     {
-        var lastDiscoveredList = _channelList;
+        lock (_queryLock)
+        {
+            var lastDiscoveredList = _channelList;
 
-        // Waits at most the configured timeout, 5000 ms by default; on timeout the report uses
-        // whatever _channelList holds at that moment.
-        TryQuerySerialPortsAsync().Wait(_configurationSettings?.OpenPortDetectionTimeoutInMs ?? 5000);
-        ReportChangesToListeners(_channelList, lastDiscoveredList);
+            // Waits at most the configured timeout, 5000 ms by default; on timeout the report uses
+            // whatever _channelList holds at that moment.
+            TryQuerySerialPortsAsync().Wait(_configurationSettings?.OpenPortDetectionTimeoutInMs ?? 5000);
+            ReportChangesToListeners(_channelList, lastDiscoveredList);
+        }
     }
 
     private Task<bool> TryQuerySerialPortsAsync()
