@@ -73,9 +73,8 @@ namespace QuareVel.Extensions.Services
                         value = arg;
                     }
 
-                    // A mismatched underlying type throws InvalidCastException here, which ends in
-                    // an empty string.
-                    var enumValue = (TEnum)value as Enum;
+                    // The value is converted to the enum's underlying type, whatever its width.
+                    var enumValue = Enum.ToObject(typeof(TEnum), value) as Enum;
                     var result = Format(enumValue, format);
                     return result;
                 }
