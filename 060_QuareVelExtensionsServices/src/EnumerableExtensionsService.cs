@@ -137,6 +137,7 @@ namespace QuareVel.Extensions.Services
             if (size <= 0)
             {
                 yield return new List<T>();
+                yield break;
             }
 
             var elementsList = elements?.ToList();
