@@ -165,6 +165,11 @@ namespace QuareVel.AdoNetCore.VistaDb.Services.DataStore
         private readonly object _dbConnectionInitializationLocker = new();
 
         /// <summary>
+        /// Set to 1 once the VistaDB logging sink has been added to the static logging.
+        /// </summary>
+        private static int _vistaDbLoggingSinkAdded;
+
+        /// <summary>
         /// The Db Connection (VistaDb specific)
         /// </summary>
         private VistaDBConnection? _dbConnection;
@@ -369,8 +374,11 @@ namespace QuareVel.AdoNetCore.VistaDb.Services.DataStore
             _dataStoreId = dataStoreId;
 
             // A VistaDB logging sink is added to the library's static logging and set to errors
-            // only. This affects the whole process, and every new instance adds another sink.
-            Logging.Add(new VistaDbLoggingService(logFactoryService));
+            // only. This affects the whole process, and the sink is added only once per process.
+            if (Interlocked.CompareExchange(ref _vistaDbLoggingSinkAdded, 1, 0) == 0)
+            {
+                Logging.Add(new VistaDbLoggingService(logFactoryService));
+            }
             Logging.LoggingLevel = LogLevel.Error;
 
             _trackDataStoreNestedOperationManagerService =
@@ -1261,8 +1269,7 @@ namespace QuareVel.AdoNetCore.VistaDb.Services.DataStore
         {
             // This is a re-entrancy guard. Loading the settings can run commands on this store,
             // and their execution events call back here; without the guard that would recurse
-            // forever. The flag is not reset if Load throws, so after such a failure later loads
-            // are skipped until the instance is recreated.
+            // forever. The flag is reset even if Load throws, so a later call can try again.
             if (_isLoadingAuditTrailConfigurationSettings)
             {
                 return;
@@ -1279,12 +1286,15 @@ namespace QuareVel.AdoNetCore.VistaDb.Services.DataStore
             {
                 _isLoadingAuditTrailConfigurationSettings = true;
                 this.CachedAuditTrailConfigurationSettings = _auditTrailConfigurationSettingsService.Load();
-                _isLoadingAuditTrailConfigurationSettings = false;
             }
             catch (Exception exception)
             {
                 _logger.Error(exception, "Failure while loading audit trail configuration settings");
                 throw;
+            }
+            finally
+            {
+                _isLoadingAuditTrailConfigurationSettings = false;
             }
         }
         #endregion
