@@ -517,12 +517,13 @@ internal class DataManipulationCommandService<T> : IProvideDataManipulationComma
         Initialize();
         
         // Parameters are rebuilt from scratch, so an existing command is reused with the current
-        // entity's values; where parameters are not added back here.
+        // entity's values; where parameters are added back after the set values.
         dbCommand.Parameters?.Clear();
         
         // we are setting the parameters (values / definition of used properties in this case)
         var parameters = GetDbParameterList(dataStoreService, DatabaseSchemaDefinition, entity);
-        var parameterValues = parameters.Values.ToArray();
+        var whereParameters = GetWhereDbParameterList(dataStoreService, DatabaseSchemaDefinition);
+        var parameterValues = parameters.Values.Concat(whereParameters.Values).ToArray();
 
         foreach (var p in parameterValues)
         {
