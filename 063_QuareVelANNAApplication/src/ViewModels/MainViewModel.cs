@@ -484,13 +484,13 @@ namespace QuareVel.ANNA.Application.ViewModels
 
                 var deviceNavigationItem = args.Parameter as DeviceNavigationItemModel;
 
-                if (deviceNavigationItem?.Content is DeviceInformationItemModel)
+                if (deviceNavigationItem?.Content is DeviceInformationItemModel deviceInformationItem)
                 {
                     // Each connected device gets its own scope, keyed by the module source plus
-                    // the device item Id. Two devices of the same module then never share view
+                    // the device information Id. Two devices of the same module then never share view
                     // models. RemoveDeviceMenuItem builds the same "ModuleName_Id" key to find the
                     // scope again.
-                    key = $"{source}_{deviceNavigationItem.Id}";
+                    key = $"{source}_{deviceInformationItem.Id}";
                 }
 
                 ITypeResolverService lts;
@@ -601,7 +601,7 @@ namespace QuareVel.ANNA.Application.ViewModels
                 }
                 else
                 {
-                    foundSelectedMenuItem = foundMenuItem.FirstOrDefault(x => x?.Content == args.Parameter);
+                    foundSelectedMenuItem = foundMenuItem.FirstOrDefault(x => ReferenceEquals(x, args.Parameter));
                 }
 
                 if (foundSelectedMenuItem != null)
