@@ -125,8 +125,8 @@ public partial class AudiogramReportA4 : DevExpress.XtraReports.UI.XtraReport,
         // sub-reports are added twice.
         this.AppendSubReport(_patientDemographicsSubReport, ReportParameterSet, ReportContentPosition.Header);
         this.AppendSubReport(_printPreviewCommentReport, ReportParameterSet, ReportContentPosition.Header);
-        this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.Footer);
-        this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.Row);
+        this.AppendSubReport(_patientDemographicsCondensedSubReport, ReportParameterSet, ReportContentPosition.Row);
+        this.AppendSubReport(_commonPageFooterReport, ReportParameterSet, ReportContentPosition.Footer);
 
         PtaViewerHelper.AddAudiogramImagesToChart(chartLeftEar, true);
         PtaViewerHelper.AddAudiogramImagesToChart(chartRightEar, true);
