@@ -131,7 +131,8 @@ namespace QuareVel.Reports.Services
                     rootOffsetLeft = rootOffsetRight = Math.Max(rootOffsetLeft, rootOffsetRight);
                     testTypeSignature = at.TestTypeSignature;
                     countOfTestType = audiologyTestInformations.Count(t => t?.TestTypeSignature == testTypeSignature);
-                    thisTestIsAssr = false;
+                    itemCounter = 1;
+                    thisTestIsAssr = itemCounter == countOfTestType;
                 }
 
                 // Tests without a type signature are not placed, but they still advance
