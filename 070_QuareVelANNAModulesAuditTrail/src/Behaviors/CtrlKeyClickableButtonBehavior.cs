@@ -16,10 +16,9 @@ namespace QuareVel.ANNA.Modules.AuditTrail.Behaviors
         {
             base.OnAttached();
 
-            // Handlers are registered on Window with handledEventsToo set, so Ctrl presses are
+            // The handler observes all processed keyboard input, so Ctrl presses are
             // seen even when another element already handled them.
-            EventManager.RegisterClassHandler(typeof(Window), Keyboard.KeyDownEvent, new KeyEventHandler(this.OnKeyDown), true);
-            EventManager.RegisterClassHandler(typeof(Window), Keyboard.KeyUpEvent, new KeyEventHandler(this.OnKeyUp), true);
+            InputManager.Current.PostProcessInput += this.OnPostProcessInput;
 
             // Starts disabled so the button needs Ctrl held before it can be clicked.
             if (AssociatedObject != null) AssociatedObject.IsEnabled = false;
@@ -30,10 +29,17 @@ namespace QuareVel.ANNA.Modules.AuditTrail.Behaviors
             // Re-enables the button so it works normally once the behavior is removed.
             if (AssociatedObject != null) AssociatedObject.IsEnabled = true;
 
-            EventManager.RegisterClassHandler(typeof(Window), Keyboard.KeyUpEvent, new KeyEventHandler(this.OnKeyUp), true);
-            EventManager.RegisterClassHandler(typeof(Window), Keyboard.KeyDownEvent, new KeyEventHandler(this.OnKeyDown), true);
+            InputManager.Current.PostProcessInput -= this.OnPostProcessInput;
 
             base.OnDetaching();
+        }
+
+        private void OnPostProcessInput(object sender, ProcessInputEventArgs e)
+        {
+            var keyArgs = e.StagingItem.Input as KeyEventArgs;
+            if (keyArgs == null) return;
+            if (keyArgs.RoutedEvent == Keyboard.KeyDownEvent) this.OnKeyDown(sender, keyArgs);
+            else if (keyArgs.RoutedEvent == Keyboard.KeyUpEvent) this.OnKeyUp(sender, keyArgs);
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)
