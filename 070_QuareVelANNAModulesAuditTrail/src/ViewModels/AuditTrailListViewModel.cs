@@ -259,7 +259,7 @@ public class AuditTrailListViewModel : ViewModelBase, IAuditTrailListViewModel, 
 
     private bool IsStartLayoutCustomizationAvailable()
     {
-        return !IsLayoutCustomization;
+        return UserHasLayoutCustomizationPermission && !IsLayoutCustomization;
     }
 
     private bool IsResetLayoutCustomizationInternalAvailable()
@@ -323,36 +323,33 @@ public class AuditTrailListViewModel : ViewModelBase, IAuditTrailListViewModel, 
 
         // Each layout goes back to its saved customization, or to the captured original when no
         // saved customization exists.
-        if (_uiLayoutConfiguration != null)
+        if (_uiLayoutConfiguration?.CustomizedFormLayout?.Any() == true)
         {
-            if (_uiLayoutConfiguration.CustomizedFormLayout?.Any() == true)
-            {
-                LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedFormLayout);
-                FinalizeLayoutCustomization();
-            }
-            else if (_uiFactoryFormLayout?.Any() == true)
-            {
-                LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactoryFormLayout);
-                FinalizeLayoutCustomization();
-            }
+            LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedFormLayout);
+            FinalizeLayoutCustomization();
+        }
+        else if (_uiFactoryFormLayout?.Any() == true)
+        {
+            LayoutControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactoryFormLayout);
+            FinalizeLayoutCustomization();
+        }
 
-            if (_uiLayoutConfiguration.CustomizedItemGridLayout?.Any() == true)
-            {
-                ItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedItemGridLayout);
-            }
-            else if (_uiFactoryItemGridLayout?.Any() == true)
-            {
-                ItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactoryItemGridLayout);
-            }
+        if (_uiLayoutConfiguration?.CustomizedItemGridLayout?.Any() == true)
+        {
+            ItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedItemGridLayout);
+        }
+        else if (_uiFactoryItemGridLayout?.Any() == true)
+        {
+            ItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactoryItemGridLayout);
+        }
 
-            if (_uiLayoutConfiguration.CustomizedSelectedItemGridLayout?.Any() == true)
-            {
-                SelectedItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedSelectedItemGridLayout);
-            }
-            else if (_uiFactorySelectedItemGridLayout?.Any() == true)
-            {
-                SelectedItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactorySelectedItemGridLayout);
-            }
+        if (_uiLayoutConfiguration?.CustomizedSelectedItemGridLayout?.Any() == true)
+        {
+            SelectedItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiLayoutConfiguration.CustomizedSelectedItemGridLayout);
+        }
+        else if (_uiFactorySelectedItemGridLayout?.Any() == true)
+        {
+            SelectedItemGridControlSaveRestoreService?.RestoreLayoutFromBuffer(_uiFactorySelectedItemGridLayout);
         }
 
         FinalizeLayoutCustomization();
@@ -506,12 +503,12 @@ public class AuditTrailListViewModel : ViewModelBase, IAuditTrailListViewModel, 
 
     private void Load()
     {
+        // Reset happens before the worker starts, so any later Wait blocks until this run has
+        // finished.
+        _manualReset.Reset();
+
         Task.Run(async () =>
         {
-            // Reset happens on the worker thread, so a Wait that runs before this line can pass
-            // even though this run has started.
-            _manualReset.Reset();
-
             IsWaiting = true;
 
             // The field is the handle other callers cancel; it is disposed at the end of the using
