@@ -131,7 +131,8 @@ public class DpoaeScreeningTestViewerViewModel : TestViewerViewModel
              dpoaeScreeningTestInformation.DpoaeElements?.Length != dpoaeScreeningTestInformation.NumberOfPoints ||
              dpoaeScreeningTestInformation.NoiseElements?.Length != dpoaeScreeningTestInformation.NumberOfPoints ||
              dpoaeScreeningTestInformation.Frequency2NominalLevelElements?.Length != dpoaeScreeningTestInformation.NumberOfPoints ||
-             dpoaeScreeningTestInformation.Frequency2Elements?.Length != dpoaeScreeningTestInformation.NumberOfPoints )
+             dpoaeScreeningTestInformation.Frequency2Elements?.Length != dpoaeScreeningTestInformation.NumberOfPoints ||
+             dpoaeScreeningTestInformation.SingleResultElements?.Length != dpoaeScreeningTestInformation.NumberOfPoints )
         {
             return;
         }
