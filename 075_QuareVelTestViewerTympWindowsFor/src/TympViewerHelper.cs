@@ -121,9 +121,8 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
                 // Traces are computed before TraceY and TraceDaPaList are read below.
                 testInformation.CalculateTraces();
             }
-            // The area is found by name and set up only on its first use on this chart; later
-            // calls keep the first X range even if DaPaMin or DaPaMax change, while the Y settings
-            // are always recomputed further down.
+            // The area is found by name and set up only on its first use on this chart; the X range
+            // and the Y settings are updated on every call further down.
             var area = chart1.ChartAreas.FindByName("tympChartArea") ?? new ChartArea("tympChartArea");
             if (!chart1.ChartAreas.Contains(area))
             {
@@ -159,6 +158,9 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
                 area.AxisY.LabelStyle.Enabled = true;
                 chart1.ChartAreas.Add(area);
             }
+            area.AxisX.Maximum = maxDaPa;
+            area.AxisX.Minimum = minDaPa;
+            area.AxisY.Title = "ml";
             double maxY = 0;
             double minY = 0;
             chart1.Series.Clear();
@@ -265,7 +267,7 @@ namespace QuareVel.TestViewer.Tymp.WindowsForms
                     chart1.Series.Add(regularSeries);
 
                     // Probe tones other than 226 Hz plot the raw trace, and the axis is
-                    // relabelled; once changed, the title stays changed on later calls.
+                    // relabelled; later calls reset the title before drawing.
                     area.AxisY.Title = "mmho";
                 }
             }
