@@ -67,18 +67,15 @@ namespace QuareVel.UserInterface.Model.ParameterSets
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentNullException(nameof(name));
 
-            // The ContainsKey check runs outside the lock, and the two branches give Add upsert
+            // The ContainsKey check runs inside the lock, and the two branches give Add upsert
             // behaviour: an existing name is overwritten and does not throw.
-            if (_parameters.ContainsKey(name))
+            lock (_parameterLocker)
             {
-                lock (_parameterLocker)
+                if (_parameters.ContainsKey(name))
                 {
                     _parameters[name] = value;
                 }
-            }
-            else
-            {
-                lock (_parameterLocker)
+                else
                 {
                     _parameters.Add(name, value);
                 }
@@ -99,18 +96,15 @@ namespace QuareVel.UserInterface.Model.ParameterSets
 
             // The factory runs inside the lock, so a slow or throwing factory holds the lock until
             // it returns; an exception leaves the dictionary unchanged.
-            if (_parameters.ContainsKey(name))
+            lock (_parameterLocker)
             {
-                lock (_parameterLocker)
+                if (_parameters.ContainsKey(name))
                 {
                     // The factory is invoked at add time and only its result is stored, so later
                     // calls do not re-evaluate it.
                     _parameters[name] = value();
                 }
-            }
-            else
-            {
-                lock (_parameterLocker)
+                else
                 {
                     _parameters.Add(name, value());
                 }
