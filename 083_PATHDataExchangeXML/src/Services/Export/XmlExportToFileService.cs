@@ -784,12 +784,12 @@ public class XmlExportToFileService : IXmlExportToFileService
         UsedStuffContainer usedStuff)
     {    
         List<DtoExportPatientData> exportDataList = exportData.ToList();
-        List<Contact> contacts = exportDataList.Where(d => d?.PediatricianContact != null).Select(d => d.PediatricianContact).ToList();
-        List<QuareVel.PatientManagement.Model.ContactType> contactTypes = exportDataList.Where(d => d?.Pediatrician != null).Select(d => d.Pediatrician).ToList();
-        List<ContactAddress> contactAddresses = exportDataList.Where(d => d?.PediatricianAddress != null).Select(d => d.PediatricianAddress).ToList();
+        List<Contact> contacts = exportDataList.Where(d => d?.PediatricianContact != null).Select(d => d.PediatricianContact).Distinct().ToList();
+        List<QuareVel.PatientManagement.Model.ContactType> contactTypes = exportDataList.Where(d => d?.Pediatrician != null).Select(d => d.Pediatrician).Distinct().ToList();
+        List<ContactAddress> contactAddresses = exportDataList.Where(d => d?.PediatricianAddress != null).Select(d => d.PediatricianAddress).Distinct().ToList();
         List<ContactToContactAddressAssociation> allAssociations =
             exportDataList.Where(d => d?.PediatricianContactToContactAddressAddressAssociation != null)
-                .Select(d => d.PediatricianContactToContactAddressAddressAssociation).ToList();
+                .Select(d => d.PediatricianContactToContactAddressAddressAssociation).Distinct().ToList();
 
         // If there are no contacts or no contact types, no physicians are written.
         if (!contacts.Any() || !contactTypes.Any())
