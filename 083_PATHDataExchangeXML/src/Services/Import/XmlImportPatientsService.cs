@@ -1089,6 +1089,11 @@ namespace PATH.DataExchange.XML.Services.Import
         {
             var anyContact = false;
 
+            if (importContacts == null)
+            {
+                return anyContact;
+            }
+
             foreach (var importContact in importContacts)
             {
                 var relationType = ConvertContactTypeType(importContact.ContactType1);
