@@ -64,7 +64,7 @@ namespace QuareVel.ApplicationManagement.Services
                 // picks which keyed registration of the name provider to resolve.
                 var trackingSystemConfiguration = _trackingSystemLoadService.Load();
 
-                var trackingSystemSignature = trackingSystemConfiguration.TrackingSystemConfigurationId;
+                var trackingSystemSignature = trackingSystemConfiguration?.TrackingSystemConfigurationId;
                 // The name provider is keyed by the configured tracking system id. With no id, or
                 // no registration for it, the name line is never logged.
                 if (trackingSystemSignature.HasValue && typeResolverService.IsResolvable<IProvideCommonTrackingSystemInformationService>(trackingSystemSignature.Value))
