@@ -189,6 +189,11 @@ namespace QuareVel.AuditTrailManagement
                 databaseStoreService?.Reinitialize();
                 configurationStoreService?.Reinitialize();
 
+                if (!success)
+                {
+                    throw new InvalidOperationException($"Audit trail information could not be saved (message id: {messageIdentifier}).");
+                }
+
             }
             catch (Exception e)
             {
