@@ -88,8 +88,8 @@ namespace QuareVel.DataExchange
                                                                                                                    .Select(ewi => ewi.Id)
                                                                                                                    .ToList();
 
-                                                                          // The collected ids end up in the bag, but this
-                                                                          // method never reads them afterwards.
+                                                                          // The collected ids end up in the bag and later
+                                                                          // select the additional test detail data to copy.
                                                                           if(entityIdCollection.Any()) Parallel.ForEach(entityIdCollection, relatedPatientDataPrimaryIds.Add);
                                                                       }
                                                                   }
@@ -148,7 +148,10 @@ namespace QuareVel.DataExchange
                 // Find additional test data
                 foreach(var dataType in additionalTestDataTypes)
                 {
-                    var additionalTestData = sourceDataExchangeResultSet.Get(dataType)?.ToArray();
+                    var additionalTestData = sourceDataExchangeResultSet.Get(dataType)?
+                                                                        .Cast<IProvideAdditionalTestDetailData>()
+                                                                        .Where(t => relatedPatientDataPrimaryIds.Any(id => id == t.ReferenceId))
+                                                                        .ToArray();
                     if((additionalTestData != null) && additionalTestData.Any())
                     {
                         targetDataExchangeResultSet.TryAddResults(dataType, additionalTestData);
