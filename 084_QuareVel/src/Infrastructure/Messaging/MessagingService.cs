@@ -29,9 +29,9 @@ namespace QuareVel.Infrastructure.Messaging
 
         public IEnumerator<KeyValuePair<T, (string, DateTime)>> GetEnumerator()
         {
-            // Taking a snapshot into a ConcurrentBag means the enumeration order need not match
+            // Taking a snapshot into a List keeps the enumeration order matching
             // insertion order.
-            var collection = new ConcurrentBag<KeyValuePair<T, (string, DateTime)>>();
+            var collection = new List<KeyValuePair<T, (string, DateTime)>>();
 
             foreach (var message in _lazyMessageQueue.Value)
             {
