@@ -142,8 +142,8 @@ internal class VerifyPatientRiskIndicatorExistenceService : IVerifyPatientRiskIn
                 $"Loading {existingPatientRiskIndicators.Count()} associations took {stopwatch.ElapsedMilliseconds:N0} ms");
 
             stopwatch.Restart();
-            // The drop only runs on success; if an earlier step throws, the table remains until
-            // the session ends.
+            // The drop runs here on success; if an earlier step throws, the catch block drops
+            // the table.
             var dropTemporaryTableCommand =
                 GetDropTemporaryIdTableCommand(
                     databaseStoreService);
@@ -159,6 +159,7 @@ internal class VerifyPatientRiskIndicatorExistenceService : IVerifyPatientRiskIn
         {
             _logger.Error(ex,
                 "Failure while loading existing patient risk indicators associations.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
     }
@@ -259,6 +260,7 @@ internal class VerifyPatientRiskIndicatorExistenceService : IVerifyPatientRiskIn
         {
             _logger.Error(ex,
                 "Failure while loading existing patient risk indicators associations.");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
     }
@@ -315,7 +317,7 @@ internal class VerifyPatientRiskIndicatorExistenceService : IVerifyPatientRiskIn
         // A composite primary key on (PatientId, RiskIndicatorId) gives the join an index and
         // rejects duplicate pairs.
         idTableCreationQueryBuilder.Append(
-            $" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.RiskIndicatorId)} ASC)");
+            $" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)}, {nameof(TemporaryIdTable.RiskIndicatorId)} ASC)");
         var idTableCreationSqlStatement =
             idTableCreationQueryBuilder.ToString();
         var idTableCreationCommand = dataStoreService
@@ -324,6 +326,18 @@ internal class VerifyPatientRiskIndicatorExistenceService : IVerifyPatientRiskIn
         idTableCreationCommand.Connection = dataStoreService.GetDbConnection();
         idTableCreationCommand.Transaction = dataStoreService.GetDbTransaction();
         return idTableCreationCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     private IDbCommand GetDropTemporaryIdTableCommand(

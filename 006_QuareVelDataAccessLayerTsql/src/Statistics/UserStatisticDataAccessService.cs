@@ -137,6 +137,8 @@ internal class UserStatisticDataAccessService : IProvideUserStatisticDataAccessS
             //log
             this._logger.Error(exception, "Failure while loading examiner statistics.");
 
+            TryDropTemporaryIdTable(databaseStoreService);
+
             //and rethrow
             throw;
         }
@@ -255,7 +257,7 @@ internal class UserStatisticDataAccessService : IProvideUserStatisticDataAccessS
         command.Append($",[{nameof(TemporaryIdTable.TestType)}] smallint NOT NULL);");
         // The primary key on (UserAccountId, TestType) makes a duplicate user id in the input fail
         // the insert, because the same pair would be inserted twice.
-        command.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.UserAccountId)}, {nameof(TemporaryIdTable.TestType)}  ASC)");
+        command.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.UserAccountId)}, {nameof(TemporaryIdTable.TestType)}  ASC)");
         var statement = command.ToString();
         var createTemporaryTableCommand = dataStoreService.GetDbCommandCreationService().Create(statement, commandType: CommandType.Text);
         // The connection and transaction are set directly instead of through
@@ -264,6 +266,18 @@ internal class UserStatisticDataAccessService : IProvideUserStatisticDataAccessS
         createTemporaryTableCommand.Connection = dataStoreService.GetDbConnection();
         createTemporaryTableCommand.Transaction = dataStoreService.GetDbTransaction();
         return createTemporaryTableCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)

@@ -169,9 +169,8 @@ internal class LoadOz7ExportDataAccessService : ILoadOz7ExportDataAccessService
                 OzLoadFilter.ConsiderPatientWithTestsOnly | OzLoadFilter.Ordered);
             var oz7Records = await databaseStoreService.GetEntitiesProviderService<DtoOz7ExportData>().GetAsync(loadCommand, cancellationToken);
 
-            // The drop runs only on success. If an earlier step throws, the table stays in the
-            // session until the connection closes, and a later call on this instance with the same
-            // name would fail at CREATE.
+            // The drop runs here on success. If an earlier step throws, the catch block drops the
+            // table, so a later call on this instance with the same name can CREATE it again.
             var dropTemporaryIdTableCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
             await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropTemporaryIdTableCommand, cancellationToken);
 
@@ -180,6 +179,7 @@ internal class LoadOz7ExportDataAccessService : ILoadOz7ExportDataAccessService
         catch (Exception exception)
         {
             _logger.Error(exception, "Failure while loading selected Oz7 patients and tests (async).");
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
     }
@@ -339,14 +339,26 @@ internal class LoadOz7ExportDataAccessService : ILoadOz7ExportDataAccessService
         var sqlBuilder = new StringBuilder();
         sqlBuilder.Append($"CREATE TABLE {_temporaryTableName} (");
         sqlBuilder.Append($" [{nameof(TemporaryIdTable.PatientId)}] uniqueIdentifier NOT NULL);");
-        // The primary key is named after the table, which keeps the constraint name unique per
-        // instance.
-        sqlBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)} ASC)");
+        // The primary key is named after the table and a new GUID per call, which keeps the
+        // constraint name unique across sessions.
+        sqlBuilder.Append($" ALTER TABLE {_temporaryTableName} ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.PatientId)} ASC)");
 
         var sqlText = sqlBuilder.ToString();
         var command = dataStoreService.GetDbCommandCreationService().Create(sqlText, System.Data.CommandType.Text);
         dataStoreService.AssignTransactionOrConnection(command);
         return command;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     /// <summary>

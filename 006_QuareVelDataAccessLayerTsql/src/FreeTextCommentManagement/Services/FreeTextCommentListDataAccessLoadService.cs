@@ -195,6 +195,7 @@ internal class FreeTextCommentListDataAccessLoadService : Contracts.FreeTextComm
         {
             this._logger.Error(exception, "Failure while loading freetext comments by reference ids.");
 
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -292,6 +293,7 @@ internal class FreeTextCommentListDataAccessLoadService : Contracts.FreeTextComm
         {
             this._logger.Error(exception, "Failure while loading freetext comments by reference ids (async).");
 
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 
@@ -369,13 +371,25 @@ internal class FreeTextCommentListDataAccessLoadService : Contracts.FreeTextComm
         // The primary key supports the join on ReferenceId and rejects duplicate IDs. The two
         // statements run as one batch.
         builder.Append(" [ReferenceId] uniqueIdentifier NOT NULL);");
-        builder.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
+        builder.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.ReferenceId)} ASC)");
         var sql = builder.ToString();
 
         var dbCommand = dataStoreService.GetDbCommandCreationService().Create(sql);
         dataStoreService.AssignTransactionOrConnection(dbCommand);
 
         return dbCommand;
+    }
+
+    private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+    {
+        try
+        {
+            dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+        }
+        catch (Exception dropException)
+        {
+            _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+        }
     }
 
     /// <summary>Get SQL-command to drop temporary id table.</summary>

@@ -128,8 +128,8 @@ namespace QuareVel.DataAccessLayer.Tsql.FreeTextCommentManagement.Services
 
                 stopwatch.Restart();
 
-                // The drop runs only on success. If an earlier step throws, the table stays until
-                // the connection closes.
+                // The drop runs here on success. If an earlier step throws, the catch block drops
+                // the table.
                 IDbCommand dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
 
@@ -141,6 +141,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FreeTextCommentManagement.Services
             {
                 _logger.Error(exc, $"Failure while loading existing free text comment IDs.");
 
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -241,6 +242,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FreeTextCommentManagement.Services
             {
                 _logger.Error(exc, $"Failure while loading existing free text comment IDs.");
 
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -292,7 +294,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FreeTextCommentManagement.Services
             sb.Append($"CREATE TABLE {_temporaryTableName} (");
             sb.Append($" [{nameof(TemporaryIdTable.Id)}] uniqueIdentifier NOT NULL);");
             sb.Append($" ALTER TABLE {_temporaryTableName}");
-            sb.Append($" ADD CONSTRAINT [PK_{_temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+            sb.Append($" ADD CONSTRAINT [PK_{_temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
 
             string query = sb.ToString();
 
@@ -301,6 +303,18 @@ namespace QuareVel.DataAccessLayer.Tsql.FreeTextCommentManagement.Services
             cmd.Transaction = dataStoreService.GetDbTransaction();
 
             return cmd;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)

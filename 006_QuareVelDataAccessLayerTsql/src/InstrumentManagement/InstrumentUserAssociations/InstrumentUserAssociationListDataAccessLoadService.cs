@@ -120,8 +120,8 @@ namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentUserAssoc
                 // Drop temporary ID table
                 stopwatch.Restart();
                 var dropTemporaryIdTableCommand = this.GetDropTemporaryIdTableCommand(databaseStoreService);
-                // The drop only runs when every earlier step succeeded. After an exception the
-                // temporary table is left behind on the session.
+                // The drop runs here when every earlier step succeeded. After an exception the
+                // catch blocks drop the temporary table.
                 databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTemporaryIdTableCommand);
                 this._logger.Debug($"Load Patient Data: Drop temporary table took {stopwatch.ElapsedMilliseconds:N0} ms");
                 stopwatch.Stop();
@@ -131,11 +131,13 @@ namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentUserAssoc
             catch (DbException e)
             {
                 this._logger.Error(e, "Failure while loading instrument users associations by IDs (sync).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw new DataStoreException("Failure while loading instrument users associations.", e);
             }
             catch (Exception e)
             {
                 this._logger.Error(e, "Failure while loading instrument users associations by IDs (sync).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -212,11 +214,13 @@ namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentUserAssoc
             catch (DbException e)
             {
                 this._logger.Error(e, "Failure while loading instrument users associations by IDs (sync).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw new DataStoreException("Failure while loading instrument users associations.", e);
             }
             catch (Exception e)
             {
                 this._logger.Error(e, "Failure while loading instrument users associations by IDs (sync).");
+                TryDropTemporaryIdTable(databaseStoreService);
                 throw;
             }
 
@@ -264,9 +268,9 @@ namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentUserAssoc
             var builder = new StringBuilder();
             builder.Append($"CREATE TABLE {this._temporaryTableName} (");
             builder.Append($" [{nameof(TemporaryIdTable.Id)}] uniqueIdentifier NOT NULL);");
-            // The constraint name embeds the per-instance table name, so each temporary table gets
-            // its own primary key name.
-            builder.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
+            // The constraint name embeds the per-instance table name and a new GUID per call, so
+            // each temporary table gets its own primary key name.
+            builder.Append($" ALTER TABLE {this._temporaryTableName} ADD CONSTRAINT [PK_{this._temporaryTableName}_{Guid.NewGuid():N}] PRIMARY KEY ({nameof(TemporaryIdTable.Id)} ASC)");
             var sql = builder.ToString();
 
             var createTemporaryIdTableCommand = dataStoreService.GetDbCommandCreationService().Create(sql);
@@ -274,6 +278,18 @@ namespace QuareVel.DataAccessLayer.Tsql.InstrumentManagement.InstrumentUserAssoc
             createTemporaryIdTableCommand.Transaction = dataStoreService.GetDbTransaction();
 
             return createTemporaryIdTableCommand;
+        }
+
+        private void TryDropTemporaryIdTable(IProvideDatabaseDataStoreService dataStoreService)
+        {
+            try
+            {
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetDropTemporaryIdTableCommand(dataStoreService));
+            }
+            catch (Exception dropException)
+            {
+                _logger.Error(dropException, $"Dropping temporary table \"{_temporaryTableName}\" failed.");
+            }
         }
 
         private IDbCommand GetDropTemporaryIdTableCommand(IProvideDatabaseDataStoreService dataStoreService)
