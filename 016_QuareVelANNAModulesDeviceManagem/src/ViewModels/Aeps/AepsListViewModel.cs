@@ -469,7 +469,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Aeps
 
         /// <summary>
         /// This is async void because commands need a void handler, so exceptions from the reload
-        /// are not observed by any caller. It returns early when the view is inactive.
+        /// are shown in a message box here. It returns early when the view is inactive.
         /// </summary>
         private async void Refresh()
         {
@@ -478,10 +478,20 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Aeps
 
             _cancellationTokenSource = new CancellationTokenSource();
 
-            await InitializeAsync(null, _cancellationTokenSource.Token);
+            try
+            {
+                await InitializeAsync(null, _cancellationTokenSource.Token);
 
-            // The reload replaces every row, so the focus goes back to the first row.
-            FocusedRowHandle = 0;
+                // The reload replaces every row, so the focus goes back to the first row.
+                FocusedRowHandle = 0;
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception ex)
+            {
+                MessageBoxService.Show(ex.Message, StringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
     }
 }

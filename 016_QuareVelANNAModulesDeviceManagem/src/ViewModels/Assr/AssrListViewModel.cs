@@ -401,8 +401,18 @@ public class AssrListViewModel : ListViewModelBase<AssrListViewItemModel>, IAssr
         }
 
         _cancellationTokenSource = new CancellationTokenSource();
-        await InitializeAsync(null, _cancellationTokenSource.Token);
-        FocusedRowHandle = 0;
+        try
+        {
+            await InitializeAsync(null, _cancellationTokenSource.Token);
+            FocusedRowHandle = 0;
+        }
+        catch (OperationCanceledException)
+        {
+        }
+        catch (Exception ex)
+        {
+            MessageBoxService.Show(ex.Message, QuareVel.ANNA.UserInterface.Resources.StringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+        }
     }
 
     /// <summary>

@@ -562,7 +562,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 		}
 
 		/// <summary>
-		/// This is async void, so an exception thrown by the load is not returned to the command.
+		/// This is async void, so an exception thrown by the load is shown here, not returned to the command.
 		/// Refresh only runs while the view is active, and afterwards focus returns to the first
 		/// row.
 		/// </summary>
@@ -571,8 +571,18 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			if (base.IsActive)
 			{
 				_cancellationTokenSource = new CancellationTokenSource();
-				await InitializeAsync(null, _cancellationTokenSource.Token);
-				base.FocusedRowHandle = 0;
+				try
+				{
+					await InitializeAsync(null, _cancellationTokenSource.Token);
+					base.FocusedRowHandle = 0;
+				}
+				catch (OperationCanceledException)
+				{
+				}
+				catch (Exception ex)
+				{
+					base.MessageBoxService.Show(ex.Message, UiStringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+				}
 			}
 		}
 
