@@ -95,8 +95,7 @@ public class ReplaceExistingCustomizedWithSolronorBavariaMrnService : IProvideAs
     // holding no messages.
     IMessagingService<ReplaceSolronorBavariaMrnCategory> messagingService = _containerManagerService.CreateMessageContainer<ReplaceSolronorBavariaMrnCategory>(containerId);
     // This stays false when an exception occurs, because Any() is only evaluated on the success
-    // path. A failure message therefore leads to the container being deleted instead of getting a
-    // failed summary.
+    // path; a failure keeps the container through the failure flag and gets a failed summary.
     bool messagingResults = false;
 
     // Obtained outside the try block. An exception here propagates to the caller without any
@@ -153,7 +152,7 @@ public class ReplaceExistingCustomizedWithSolronorBavariaMrnService : IProvideAs
         dataStore.Rollback();
       }
 
-      if (messagingResults)
+      if (messagingResults || hasErrors)
       {
         if (!hasErrors)
         {
