@@ -13,6 +13,7 @@ public partial class SideBySideTestDetailsHeaderPrintSubReport : XtraReport, IAc
 {
     private readonly ISetupReportService _reportSetupService;
     private readonly SideBySideTestDetailsHeaderSubReportViewModel _viewModel;
+    private float? _baseHeaderWidth;
 
     public ReportParameterSet ReportParameterSet { get; set; }
     public float CustomScale { get; set; }
@@ -51,9 +52,10 @@ public partial class SideBySideTestDetailsHeaderPrintSubReport : XtraReport, IAc
         _reportSetupService.ApplyPaperFormat(this);
         _reportSetupService.ApplySystemLanguageFont(this);
 
-        // The width is multiplied in place, so each further print pass scales it again. A scale of
-        // 0, the default, collapses the label to zero width.
-        _lbHeader.WidthF *= CustomScale;
+        // The width is scaled from the width captured on the first pass, so it does not compound.
+        // An unset CustomScale of 0 leaves the width unscaled.
+        _baseHeaderWidth ??= _lbHeader.WidthF;
+        _lbHeader.WidthF = _baseHeaderWidth.Value * (CustomScale > 0 ? CustomScale : 1f);
         _lbHeader.Font = new Font(Font.Name, Font.Size, FontStyle.Bold);
 
         // The view model must be initialized before ReportData is read below.

@@ -22,6 +22,10 @@ public class TestCommentPhotoSubReport : XtraReport, IAcceptReportParameterSet
     private DevExpress.XtraReports.UI.XRPictureBox _xrPhotoPictureBox;
     private DevExpress.XtraReports.UI.XRLabel _xrTimestampLabel;
     private DevExpress.XtraReports.UI.XRLabel _xrExaminerLabel;
+    private SizeF _timestampBaseSize;
+    private SizeF _photoBaseSize;
+    private SizeF _examinerBaseSize;
+    private float _detailBaseHeight;
 
     /// <summary>
     /// The parent sets this before printing. Every size in OnBeforePrint is multiplied by it.
@@ -31,6 +35,10 @@ public class TestCommentPhotoSubReport : XtraReport, IAcceptReportParameterSet
     private TestCommentPhotoSubReport()
     {
         InitializeComponent();
+        _timestampBaseSize = _xrTimestampLabel.SizeF;
+        _photoBaseSize = _xrPhotoPictureBox.SizeF;
+        _examinerBaseSize = _xrExaminerLabel.SizeF;
+        _detailBaseHeight = Detail.HeightF;
 
         BeforePrint += OnBeforePrint;
     }
@@ -66,16 +74,16 @@ public class TestCommentPhotoSubReport : XtraReport, IAcceptReportParameterSet
         _xrExaminerLabel.Font = (DXFont)new Font(Font.Name, fontSize);
 
         // Scale controls to the boundaries of the parent.
-        _xrTimestampLabel.WidthF *= CustomScale;
-        // Sizes are multiplied in place, so every run on the same instance compounds. For example,
-        // 0.5 applied twice gives 0.25.
-        _xrTimestampLabel.HeightF *= CustomScale;
+        _xrTimestampLabel.WidthF = _timestampBaseSize.Width * CustomScale;
+        // Sizes are derived from the layout sizes, so every run on the same instance gives the
+        // same result.
+        _xrTimestampLabel.HeightF = _timestampBaseSize.Height * CustomScale;
 
-        _xrPhotoPictureBox.WidthF *= CustomScale;
-        _xrPhotoPictureBox.HeightF *= CustomScale;
+        _xrPhotoPictureBox.WidthF = _photoBaseSize.Width * CustomScale;
+        _xrPhotoPictureBox.HeightF = _photoBaseSize.Height * CustomScale;
 
-        _xrExaminerLabel.WidthF *= CustomScale;
-        _xrExaminerLabel.HeightF *= CustomScale;
+        _xrExaminerLabel.WidthF = _examinerBaseSize.Width * CustomScale;
+        _xrExaminerLabel.HeightF = _examinerBaseSize.Height * CustomScale;
 
         // Adjust the positions of the controls.
         _xrPhotoPictureBox.LeftF = _xrTimestampLabel.LeftF + _xrTimestampLabel.WidthF;
@@ -84,7 +92,7 @@ public class TestCommentPhotoSubReport : XtraReport, IAcceptReportParameterSet
         _xrExaminerLabel.LeftF = _xrPhotoPictureBox.LeftF + _xrPhotoPictureBox.WidthF;
 
         // Scale the vertical dimensions of the report.
-        Detail.HeightF *= CustomScale;
+        Detail.HeightF = _detailBaseHeight * CustomScale;
 
         // Bind the given data to the report.
         ReportParameterSet.TryGetComplexValue(Signatures.ReportParameterTestDetailComments, out TestCommentSubReportViewModel.ViewUiCommentData viewUiCommentData);

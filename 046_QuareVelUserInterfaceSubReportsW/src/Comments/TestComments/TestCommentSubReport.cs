@@ -33,6 +33,10 @@ public class TestCommentSubReport: XtraReport, IAcceptReportParameterSet
     private XRLabel _xrTimestampLabel;
     private XRLabel _xrCommentLabel;
     private XRLabel _xrExaminerLabel;
+    private float _timestampBaseWidth;
+    private float _commentBaseWidth;
+    private float _examinerBaseWidth;
+    private float _lineBaseWidth;
     #region Zoom Per Field
 
     /// <summary>
@@ -49,6 +53,10 @@ public class TestCommentSubReport: XtraReport, IAcceptReportParameterSet
     private TestCommentSubReport()
     {
         InitializeComponent();
+        _timestampBaseWidth = _xrTimestampLabel.WidthF;
+        _commentBaseWidth = _xrCommentLabel.WidthF;
+        _examinerBaseWidth = _xrExaminerLabel.WidthF;
+        _lineBaseWidth = line1.WidthF;
         BeforePrint += OnBeforePrint;
     }
 
@@ -98,10 +106,12 @@ public class TestCommentSubReport: XtraReport, IAcceptReportParameterSet
             AssignFontToLabel(_xrExaminerLabel, listHeaderFont);
         }
 
-        _xrTimestampLabel.WidthF *= CustomScale;
-        _xrCommentLabel.WidthF *= CustomScale;
-        _xrExaminerLabel.WidthF *= CustomScale;
-        line1.WidthF *= CustomScale;
+        // Widths are derived from the layout widths, so each further BeforePrint on the same instance
+        // yields the same result.
+        _xrTimestampLabel.WidthF = _timestampBaseWidth * CustomScale;
+        _xrCommentLabel.WidthF = _commentBaseWidth * CustomScale;
+        _xrExaminerLabel.WidthF = _examinerBaseWidth * CustomScale;
+        line1.WidthF = _lineBaseWidth * CustomScale;
 
         // Re-chains the left edges after scaling so the columns stay adjacent. For example,
         // timestamp left 0 and width 100 at scale 0.8 gives the comment column left 80.

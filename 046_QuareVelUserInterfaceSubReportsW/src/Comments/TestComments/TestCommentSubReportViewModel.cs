@@ -152,11 +152,9 @@ public class TestCommentSubReportViewModel : ObservableEntity, IViewModel
                 }
 
                 // A new Image is decoded on every read, and each check of PhotoImage decodes the
-                // bytes again.
-                using (MemoryStream memoryStream = new MemoryStream(PhotoRawData))
-                {
-                    return Image.FromStream(memoryStream);
-                }
+                // bytes again. The stream is left open, since the Image needs it while the report
+                // draws it.
+                return Image.FromStream(new MemoryStream(PhotoRawData));
             }
         }
     }
