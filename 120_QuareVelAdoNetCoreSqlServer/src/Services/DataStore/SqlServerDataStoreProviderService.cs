@@ -396,8 +396,8 @@ internal class SqlServerDataStoreProviderService : IProvideDatabaseDataStoreServ
 	private void LoadAuditTrailConfigurationSetting()
 	{
 		// The loading flag stops re-entry if loading the configuration itself runs commands that
-		// reach this property again. The flag is reset only on success, so after a failed load it
-		// stays true and no later load is attempted, and auditing then defaults to enabled.
+		// reach this property again. The flag is reset even if the load fails, so a later call
+		// can try again.
 		if (_isLoadingAuditTrailConfigurationSettings || CachedAuditTrailConfigurationSettings != null)
 		{
 			return;
@@ -406,12 +406,15 @@ internal class SqlServerDataStoreProviderService : IProvideDatabaseDataStoreServ
 		{
 			_isLoadingAuditTrailConfigurationSettings = true;
 			CachedAuditTrailConfigurationSettings = _auditTrailConfigurationSettingsService.Load();
-			_isLoadingAuditTrailConfigurationSettings = false;
 		}
 		catch (Exception exc)
 		{
 			_logger.Error(exc, "Failure while loading audit trail configuration settings");
 			throw;
+		}
+		finally
+		{
+			_isLoadingAuditTrailConfigurationSettings = false;
 		}
 	}
 
