@@ -139,7 +139,8 @@ namespace QuareVel.JALROVEX.Services.DataExchange
 
                                                     if (l2.Any())
                                                     {
-                                                        // Collected ids are not read later in this method.
+                                                        // The collected ids select the additional test
+                                                        // detail data copied below.
                                                         Parallel.ForEach(l2, relatedPatientDataPrimaryIds.Add);
                                                     }
                                                 }
@@ -190,7 +191,7 @@ namespace QuareVel.JALROVEX.Services.DataExchange
                         cancellationToken);
 
                 // Runs after the parallel pass so the target already holds every patient-linked
-                // entity; every entity of each recorded type is copied without a patient filter.
+                // entity; only entities whose ReferenceId is the Id of a copied entity are copied.
                 foreach (var additionalTestDataType in additionalTestDataTypes)
                 {
                     if (additionalTestDataType == null)
@@ -198,7 +199,10 @@ namespace QuareVel.JALROVEX.Services.DataExchange
                         continue;
                     }
 
-                    var entities = sourceDataExchangeResultSet.GetEntities(additionalTestDataType).ToArray();
+                    var entities = sourceDataExchangeResultSet.GetEntities(additionalTestDataType)
+                        .Cast<IProvideAdditionalTestDetailData>()
+                        .Where(t => relatedPatientDataPrimaryIds.Contains(t.ReferenceId))
+                        .ToArray();
 
                     if (entities.Any())
                     {
