@@ -16,6 +16,7 @@ namespace QuareVel.TestViewer.Common.Wpf.Report.View
     private DetailBand detailBand1;
     private BottomMarginBand bottomMarginBand1;
     private XRPictureBox _xrResult;
+    private System.Drawing.SizeF _resultBaseSize;
 
     /// <summary>
     /// Used only through the public constructor, which adds the services after the layout is
@@ -24,6 +25,7 @@ namespace QuareVel.TestViewer.Common.Wpf.Report.View
     private WpfTestViewerSubReport()
     {
       InitializeComponent();
+      _resultBaseSize = _xrResult.SizeF;
 
       CustomScale = 1F;
 
@@ -55,6 +57,8 @@ namespace QuareVel.TestViewer.Common.Wpf.Report.View
 
     private void OnBeforePrint(object sender, System.ComponentModel.CancelEventArgs e)
     {
+      // Each print starts from the layout size, so the scaling below does not compound.
+      _xrResult.SizeF = _resultBaseSize;
       _reportSetupService.ApplyPaperFormat(this);
       _reportSetupService.ApplySystemLanguageFont(this);
 
