@@ -335,7 +335,21 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Comment
                 return;
 
             _cancellationTokenSource = new CancellationTokenSource();
-            await InitializeAsync(null, _cancellationTokenSource.Token);
+            try
+            {
+                await InitializeAsync(null, _cancellationTokenSource.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
+            catch (Exception ex)
+            {
+                if (!_isDisposed)
+                    MessageBoxService?.Show(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
+
+                return;
+            }
 
             // After a reload the focus returns to the first row.
             FocusedRowHandle = 0;

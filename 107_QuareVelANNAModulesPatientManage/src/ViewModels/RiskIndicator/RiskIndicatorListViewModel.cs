@@ -394,7 +394,21 @@ public class RiskIndicatorListViewModel : ListViewModelBase<RiskIndicatorListVie
         // Each refresh gets a new source, and only the latest one is canceled on Dispose.
         _cancellationTokenSource = new CancellationTokenSource();
 
-        await InitializeAsync(null, _cancellationTokenSource.Token);
+        try
+        {
+            await InitializeAsync(null, _cancellationTokenSource.Token);
+        }
+        catch (OperationCanceledException)
+        {
+            return;
+        }
+        catch (Exception ex)
+        {
+            if (!_isDisposed)
+                MessageBoxService?.Show(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
+
+            return;
+        }
         FocusedRowHandle = 0;
     }
 
