@@ -492,7 +492,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
         protected virtual bool IsStartLayoutCustomizationAvailable()
         {
             if (SelectedItem == null) return false;
-            return !IsLayoutCustomization;
+            return UserHasLayoutCustomizationPermission && !IsLayoutCustomization;
         }
 
         protected virtual bool IsResetLayoutCustomizationAvailable()

@@ -600,7 +600,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 			if (IsWaiting)
 				return false;
 
-			return !IsLayoutCustomization;
+			return UserHasLayoutCustomizationPermission && !IsLayoutCustomization;
 		}
 
 		protected virtual bool IsResetLayoutCustomizationInternalAvailable()
