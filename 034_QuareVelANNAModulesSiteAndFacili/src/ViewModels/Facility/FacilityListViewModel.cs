@@ -273,9 +273,22 @@ public class FacilityListViewModel : ListViewModelBase<FacilityListViewItemModel
             return;
         }
 
-        // The source is kept so that Dispose can cancel a reload that is still in flight.
-        _cancellationTokenSource = new CancellationTokenSource();
-        await InitializeAsync(null, _cancellationTokenSource.Token);
+        try
+        {
+            // The source is kept so that Dispose can cancel a reload that is still in flight.
+            _cancellationTokenSource = new CancellationTokenSource();
+            await InitializeAsync(null, _cancellationTokenSource.Token);
+        }
+        catch (OperationCanceledException)
+        {
+            return;
+        }
+        catch (Exception ex)
+        {
+            Logger.Error(ex);
+            return;
+        }
+
         FocusedRowHandle = 0;
     }
 
