@@ -144,9 +144,11 @@ namespace QuareVel.IoC.AutoFac.Services
             try
             {
                 // The name must be one Type.GetType accepts. Any failure is traced with that name
-                // and rethrown.
+                // and rethrown. The args are passed on as positional constructor parameters.
                 var type = Type.GetType(registeredTypeName);
-                ret = _autofacLifetimeScope.Resolve(type!);
+                ret = args == null
+                    ? _autofacLifetimeScope.Resolve(type!)
+                    : _autofacLifetimeScope.Resolve(type!, args.Select((arg, i) => new PositionalParameter(i, arg)));
             }
             catch (Exception ex)
             {
