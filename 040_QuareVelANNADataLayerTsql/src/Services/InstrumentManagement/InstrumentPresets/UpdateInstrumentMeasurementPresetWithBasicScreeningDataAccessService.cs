@@ -74,12 +74,14 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.InstrumentManagement.InstrumentP
             Initialize();
 
             var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(Signatures.DataStoreConfigurations);
+            var tempTableCreated = false;
 
             try
             {
                 // The temp table lives only on the session that created it, so every later command
                 // must run on the same connection or transaction.
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(GetCreateTemporaryIdTableCommand(databaseStoreService), cancellationToken);
+                tempTableCreated = true;
     
                 // Each batch becomes one parameter per id; 120 ids give inserts of 50, 50 and 20.
                 const int chunkSize = 50;
@@ -115,9 +117,9 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.InstrumentManagement.InstrumentP
                 // rejects a repeated id at insert time.
                 var affectedRecords = await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(updateDbCommand, cancellationToken);
 
-                // The drop only runs on success; on an exception the temp table stays until the
-                // session ends.
+                // On an exception before this point, the cleanup block drops the table instead.
                 var dropDbCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
+                tempTableCreated = false;
 
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropDbCommand, cancellationToken);
 
@@ -129,6 +131,13 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.InstrumentManagement.InstrumentP
             {
                 _logger.Error(ex, "Failure while updating category for test presets to basic screening (async).");
                 throw;
+            }
+            finally
+            {
+                if (tempTableCreated)
+                {
+                    await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(GetDropTemporaryIdTableCommand(databaseStoreService), CancellationToken.None);
+                }
             }
         }
 

@@ -90,6 +90,7 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
 
         IProvideDatabaseDataStoreService databaseStoreService =
             _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(Signatures.DataStorePatientAndTests);
+        bool tempTableCreated = false;
 
         try
         {
@@ -97,6 +98,7 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
             // same connection. AssignTransactionOrConnection is used for each command for that
             // reason.
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(this.GetCreateTemporaryIdTableCommand(databaseStoreService));
+            tempTableCreated = true;
 
             // Each insert carries one parameter per id, so 50 per batch keeps the statement small.
             // For example, 120 ids become batches of 50, 50 and 20, and the loop ends on the empty
@@ -129,9 +131,9 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
             IDbCommand dbUpdateCommand = this.GetScreeningConsentUpdateDbCommand(databaseStoreService);
             int entries = databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dbUpdateCommand);
 
-            // The drop only runs after a successful update. If an earlier step throws, the table
-            // remains until the session ends.
+            // If an earlier step throws, the cleanup block drops the table instead.
             IDbCommand dropCommand = this.GetDropTemporaryIdTableCommand(databaseStoreService);
+            tempTableCreated = false;
             databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
 
             _logger.Info($"Updated screening consent of {entries} patient records");
@@ -142,6 +144,13 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
         {
             _logger.Error(exception, "Failure while updating screening consent for issue 26563 (sync).");
             throw;
+        }
+        finally
+        {
+            if (tempTableCreated)
+            {
+                databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(this.GetDropTemporaryIdTableCommand(databaseStoreService));
+            }
         }
     }
 
@@ -161,11 +170,13 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
 
         IProvideDatabaseDataStoreService databaseStoreService =
             _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(Signatures.DataStorePatientAndTests);
+        bool tempTableCreated = false;
 
         try
         {
             await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(
                 this.GetCreateTemporaryIdTableCommand(databaseStoreService), cancellationToken);
+            tempTableCreated = true;
 
             // Same batching as the sync path: 50 ids per insert, ending on the first empty slice.
             const int chunkSize = 50;
@@ -193,6 +204,7 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
                 dbUpdateCommand, cancellationToken);
 
             IDbCommand dropCommand = this.GetDropTemporaryIdTableCommand(databaseStoreService);
+            tempTableCreated = false;
             await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropCommand, cancellationToken);
 
             _logger.Info($"Updated screening consent of {entries} patient records");
@@ -203,6 +215,14 @@ internal class UpdatePatientWithScreeningConsentNoButTestsDataAccessService :
         {
             _logger.Error(exception, "Failure while updating screening consent for issue 26563 (async).");
             throw;
+        }
+        finally
+        {
+            if (tempTableCreated)
+            {
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(
+                    this.GetDropTemporaryIdTableCommand(databaseStoreService), CancellationToken.None);
+            }
         }
     }
 
