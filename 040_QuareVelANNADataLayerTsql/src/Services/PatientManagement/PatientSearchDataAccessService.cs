@@ -460,8 +460,8 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                     stringBuilder.Append($"   {cShortName}.{contactSchema.GetColumnName(nameof(Contact.DateOfBirth))}");
                     // TOP 1 with ORDER BY ... DESC picks the most recent test date for this
                     // patient. A patient with no tests yields NULL here, so the next fallback
-                    // applies.
-                    stringBuilder.Append($",( SELECT TOP 1 {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))}");
+                    // applies. The test date is converted to date, as Created is below.
+                    stringBuilder.Append($",( SELECT TOP 1 CONVERT(date,{atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))})");
                     stringBuilder.Append($"  FROM     {audiologyTestSchema.Name} as {atShortName}");
                     stringBuilder.Append($"  WHERE    {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.PatientId))} = {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.PatientId))}");
                     stringBuilder.Append($"  ORDER BY {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} DESC");
@@ -480,7 +480,7 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.PatientManagement
                     // birth date nor a test is excluded, because NULL never satisfies the range.
                     stringBuilder.Append(" AND COALESCE (");
                     stringBuilder.Append($"   {cShortName}.{contactSchema.GetColumnName(nameof(Contact.DateOfBirth))}");
-                    stringBuilder.Append($",( SELECT TOP 1 {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))}");
+                    stringBuilder.Append($",( SELECT TOP 1 CONVERT(date,{atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))})");
                     stringBuilder.Append($"  FROM     {audiologyTestSchema.Name} as {atShortName}");
                     stringBuilder.Append($"  WHERE    {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.PatientId))} = {pcaShortName}.{patientContactAssociationSchema.GetColumnName(nameof(PatientContactAssociation.PatientId))}");
                     stringBuilder.Append($"  ORDER BY {atShortName}.{audiologyTestSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} DESC");
