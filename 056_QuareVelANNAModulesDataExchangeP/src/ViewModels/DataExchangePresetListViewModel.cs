@@ -553,7 +553,7 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
 
         /// <summary>
         /// async void because it is used as a command action and as a UI-thread callback.
-        /// Exceptions from InitializeAsync are not observed by any caller.
+        /// A cancelled reload is ignored and a failed one is logged.
         /// </summary>
         private async void Refresh()
         {
@@ -563,7 +563,19 @@ namespace QuareVel.ANNA.Modules.DataExchangePreset.ViewModels
             }
 
             _cancellationTokenSource = new CancellationTokenSource();
-            await InitializeAsync(null, _cancellationTokenSource.Token);
+            try
+            {
+                await InitializeAsync(null, _cancellationTokenSource.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return;
+            }
 
             // Focus returns to the first row after every reload.
             FocusedRowHandle = 0;
