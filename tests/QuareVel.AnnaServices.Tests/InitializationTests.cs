@@ -1,3 +1,4 @@
+using QuareVel.ANNA.Dto.ProfileManagement.Maintenance;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.ApplicationManagement.Model;
 using QuareVel.Configuration.Contracts.Services;
@@ -9,6 +10,7 @@ using QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset.Abr
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JobManagement;
 using QuareVel.JobManagement.Services;
+using QuareVel.Messaging.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.FieldConfigurations.Tracking;
 using QuareVel.PatientManagement.Model;
 using QuareVel.PatientManagement.Model.FieldConfigurations;
@@ -166,6 +168,21 @@ public sealed class InitializationTests
         var granted = fixture.Get<ILoadProfileAccessPermissionAssociationListService>().Load(profile.Id).Where(a => a.AccessPermissionFlag).Select(a => a.AccessPermissionId);
         Assert.Equal(new[] { PatientManagementPermissions.AddPatients, PatientManagementPermissions.EditPatients }.OrderBy(g => g), granted.OrderBy(g => g));
         Assert.Equal(JobRequirementState.NotRequired, job.JobInformation.IsExecutionRequired());
+    }
+
+    [Fact]
+    public async Task APermissionReplacementThatFailsIsReportedAsFailed()
+    {
+        using var fixture = AnnaServicesFixture.Create();
+        await fixture.InitializeAsync(Signatures.FactoryDefaultSettings);
+        fixture.AddProfile("Screeners", PatientManagementPermissions.AddAndEditPatients);
+        var summaries = new List<object>();
+        fixture.Get<IMessagingContainerManagerService>().MessageSourceSummarySet += (_, e) => summaries.Add(e.SummaryInfo.Summary);
+
+        // With no user logged on, as when the job runs automatically, the session can't be reloaded.
+        await fixture.Resolver.Resolve<IProvideAsyncJobService>(Signatures.ReplacePatientAddAndEditAccessPermissionJob).RunAsync(CancellationToken.None);
+
+        Assert.Equal(new object[] { SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientFailed }, summaries);
     }
 
     private static async Task<List<InstrumentMeasurementPreset>> LoadPresetsAsync(AnnaServicesFixture fixture) =>

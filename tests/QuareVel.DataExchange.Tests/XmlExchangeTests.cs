@@ -111,4 +111,33 @@ public sealed class XmlExchangeTests : IDisposable
         // unreadable (with the reason) and as not imported.
         Assert.Equal(3, messages.Count(m => m.StartsWith(nameof(XmlDataExchangeMessageCategory.Error))));
     }
+
+    [Fact]
+    public void ImportAddsAPatientWhoseRecordHasNoContacts()
+    {
+        var folder = _fixture.NewFolder("import");
+        var patientId = Guid.NewGuid();
+        File.WriteAllText(Path.Combine(folder, "a.xml"), $"<XiMpLe xmlns=\"http://tempuri.org/Ximple.xsd\"><Patients><Patient><Id>{patientId}</Id>"
+            + "<PatientRecordNumber>MRN-1</PatientRecordNumber><Created>2024-05-06T10:00:00</Created><Modified>2024-05-06T10:00:00</Modified></Patient></Patients></XiMpLe>");
+
+        var (summary, _, messages) = _fixture.RunPreset(Signatures.DataExchangeAnnaXimple, new XmlConfigurationSetting { IsImport = true, ImportDirectory = folder });
+
+        Assert.True(XmlDataExchangeSummary.Ok.Equals(summary), string.Join("\n", messages));
+        Assert.Equal("MRN-1", _fixture.Get<ILoadDtoPatientInformationService>().LoadByIds(new[] { patientId }).Entities.Single().Patient.PatientRecordNumber);
+    }
+
+    [Fact]
+    public void SkippedPatientsAreReportedInFileOrder()
+    {
+        var folder = _fixture.NewFolder("import");
+        File.WriteAllText(Path.Combine(folder, "a.xml"), "<XiMpLe xmlns=\"http://tempuri.org/Ximple.xsd\"><Patients>"
+            + "<Patient><Id>first</Id><Created>2024-05-06T10:00:00</Created><Modified>2024-05-06T10:00:00</Modified></Patient>"
+            + "<Patient><Id>second</Id><Created>2024-05-06T10:00:00</Created><Modified>2024-05-06T10:00:00</Modified></Patient></Patients></XiMpLe>");
+
+        var (_, _, messages) = _fixture.RunPreset(Signatures.DataExchangeAnnaXimple, new XmlConfigurationSetting { IsImport = true, ImportDirectory = folder });
+
+        var skipped = messages.Where(m => m.StartsWith(nameof(XmlDataExchangeMessageCategory.ImportPatientSkipped))).ToList();
+        Assert.Equal(2, skipped.Count);
+        Assert.True(skipped[0].Contains("first") && skipped[1].Contains("second"), string.Join("\n", skipped));
+    }
 }

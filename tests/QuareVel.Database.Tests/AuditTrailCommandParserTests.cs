@@ -24,6 +24,9 @@ public class AuditTrailCommandParserTests
         Assert.Equal(new[] { "Patient", "Contact" }, tables);
         Assert.Equal(new[] { "Patient.Id", "Contact.Name" }, columns);
 
+        (_, _, columns) = parser.Parse(new SqlCommand("SELECT p.Id, (SELECT c.Name FROM Contact c WHERE c.Id = p.ContactId) FROM Patient p"));
+        Assert.Equal(new[] { "Patient.Id", "Contact.Name" }, columns);
+
         (operation, tables, columns) = parser.Parse(new SqlCommand("INSERT INTO Patient (Id, Name) VALUES (@Id, @Name)"));
         Assert.Equal(AuditTrailOperation.Insert, operation);
         Assert.Equal(new[] { "Id", "Name" }, columns);

@@ -141,6 +141,28 @@ public class ConfigurationAndRecordsDataAccessTests
     });
 
     [Fact]
+    public void FreeTagWithoutIdIsStoredAndLoadedOnce() => Run(fixture =>
+    {
+        var referenceId = Guid.NewGuid();
+        fixture.Resolver.Resolve<IAddFreeTagDataAccessService>().Add(new FreeTag { TagEntityReferenceId = referenceId, Name = "Left ear" });
+        var loaded = fixture.Resolver.Resolve<ILoadFreeTagsDataAccessService>().LoadByReferenceId(new[] { referenceId, referenceId });
+        Assert.Equal("Left ear", Assert.Single(loaded).Name);
+    });
+
+    [Fact]
+    public void ResourceChangeLeavesTheSameResourceOfAnotherSetAlone() => Run(fixture =>
+    {
+        var add = fixture.Resolver.Resolve<IAddResourceSetDataAccessService>();
+        add.AddResource(new ResourceTranslation { ResourceSetName = "Main", ResourceName = "Title", Culture = "en", ResourceText = "Patients", ResourceType = "Text" });
+        add.AddResource(new ResourceTranslation { ResourceSetName = "Reports", ResourceName = "Title", Culture = "en", ResourceText = "Patients", ResourceType = "Text" });
+        var load = fixture.Resolver.Resolve<ILoadResourceSetListDataAccessService>();
+        var loaded = load.LoadResources("Title").Single(r => r.ResourceSetName == "Main");
+        loaded.ResourceText = "Babies";
+        fixture.Resolver.Resolve<IChangeResourceSetDataAccessService>().ChangeResource(loaded);
+        Assert.Equal("Patients", load.LoadResources("Title").Single(r => r.ResourceSetName == "Reports").ResourceText);
+    });
+
+    [Fact]
     public void ResourceIsAddedLoadedChangedAndDeleted() => Run(fixture =>
     {
         var resource = new ResourceTranslation { ResourceSetName = "Main", ResourceName = "Title", Culture = "en", ResourceText = "Patients", ResourceType = "Text" };

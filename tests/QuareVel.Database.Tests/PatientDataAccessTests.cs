@@ -8,6 +8,7 @@ using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.ContactAddressAssociations;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.ContactAddresses;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.Contacts;
+using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.DataExchange;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.PatientAudiologyTest;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.PatientContact;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.PatientContact.PatientContactAddress;
@@ -146,6 +147,44 @@ public class PatientDataAccessTests
     }
 
     [Fact]
+    public void ContactAddressesAreLoadedByTypeAndAContactOfTwoPatientsIsUnlinkedFromBoth()
+    {
+        using var fixture = DatabaseFixture.Create();
+        var dataStoreService = Start(fixture, Signatures.DataStorePatientAndTests);
+        var patients = new[] { AddPatient(fixture, "MRN-1"), AddPatient(fixture, "MRN-2") };
+        var contact = new Contact { Id = Guid.NewGuid(), Surname = "Doe" };
+        Get<IAddContactDataAccessService>(fixture).Add(contact);
+        foreach (var patient in patients)
+        {
+            Get<IAddPatientContactAssociationDataAccessService>(fixture).Add(
+                new PatientContactAssociation { PatientId = patient.Id, ContactId = contact.Id, RelationToPatient = ContactRelationType.BirthMother });
+        }
+        foreach (var (city, addressType) in new[] { ("Springfield", AddressType.Primary), ("Shelbyville", AddressType.Additional) })
+        {
+            var address = new ContactAddress { Id = Guid.NewGuid(), City = city };
+            Get<IAddContactAddressDataAccessService>(fixture).Add(address);
+            Get<IAddContactAddressAssociationDataAccessService>(fixture).Add(
+                new ContactToContactAddressAssociation { ContactId = contact.Id, ContactAddressId = address.Id, AddressType = addressType });
+        }
+
+        Assert.Equal("Shelbyville", Assert.Single(Get<ILoadPatientContactAddressDataAccessService>(fixture).LoadPatientContactAddressesByContact(contact.Id, AddressType.Additional)).City);
+        Get<IDeletePatientContactAssociationDataAccessService>(fixture).DeletePatientContactAssociation(contact.Id);
+        Assert.All(patients, patient => Assert.Empty(Get<ILoadPatientContactDataAccessService>(fixture).LoadPatientContactsByPatient(patient.Id, null)));
+        dataStoreService.Commit();
+    }
+
+    [Fact]
+    public void ChangedPatientsAreLoadedByTheTestCommentRuleAlone()
+    {
+        using var fixture = DatabaseFixture.Create();
+        var dataStoreService = Start(fixture, Signatures.DataStorePatientAndTests);
+        AddPatient(fixture, "MRN-1");
+
+        Assert.Empty(Get<ILoadChangedPatientAndTestIdsDataAccessService>(fixture).Load(Signatures.DataExchangeOz7, PatientAndTestChangeDetectionRule.AudiologyTestFreeCommentIndicatesObjectChanged));
+        dataStoreService.Commit();
+    }
+
+    [Fact]
     public void ContactTypeIsAddedLoadedChangedAndDeleted()
     {
         using var fixture = DatabaseFixture.Create();
@@ -260,6 +299,40 @@ public class PatientDataAccessTests
     }
 
     [Fact]
+    public void LastResultWithoutIncompleteTestsIsTheNewestRefer()
+    {
+        using var fixture = DatabaseFixture.Create();
+        var dataStoreService = Start(fixture, Signatures.DataStorePatientAndTests);
+        var patient = AddPatient(fixture, "MRN-1");
+        foreach (var (day, testResult) in new[] { (1, AudiologyTestResult.Pass), (2, AudiologyTestResult.Refer), (3, AudiologyTestResult.NotCompleted) })
+        {
+            Get<IAddAudiologyTestInformationDataAccessService>(fixture).Add(new AudiologyTestInformation
+            {
+                Id = Guid.NewGuid(), TestDetailId = Guid.NewGuid(), PatientId = patient.Id, TestTypeSignature = Guid.NewGuid(), ETestType = TestType.TeoaeScreening,
+                ETestObject = TestObject.RightEar, TestDate = new DateTime(2020, 5, day), TestName = "TEOAE", ERightEarTestResult = testResult
+            });
+        }
+
+        var result = Assert.Single(Get<IEvaluateScreeningOverallResultDataAccessService>(fixture).EvaluateLastResult(
+            new[] { patient.Id }, new[] { TestType.TeoaeScreening }, LastAudiologyTestResultAggregationOption.IgnoreIncompleteAudiologyTests));
+        Assert.Equal(AudiologyTestResult.Refer, result.RightEarTestResult);
+        dataStoreService.Commit();
+    }
+
+    [Fact]
+    public void ScreeningOverviewIsLoadedAgainAfterAFailedLoad()
+    {
+        using var fixture = DatabaseFixture.Create();
+        var dataStoreService = Start(fixture, Signatures.DataStorePatientAndTests);
+        var patient = AddPatient(fixture, "MRN-1");
+        var overviewService = Get<IProvidePatientScreeningOverviewDataAccessService>(fixture);
+
+        Assert.ThrowsAny<Exception>(() => overviewService.Get(new[] { patient.Id, patient.Id }));
+        Assert.Equal(patient.Id, Assert.Single(overviewService.Get(new[] { patient.Id })).PatientId);
+        dataStoreService.Commit();
+    }
+
+    [Fact]
     public void PatientsAreFoundByRecordNumberNameBirthDateAndTestResult()
     {
         using var fixture = DatabaseFixture.Create();
@@ -286,6 +359,8 @@ public class PatientDataAccessTests
         Assert.Equal(new[] { patient.Id }, searchService.SearchByDoB(new DateTime(2020, 5, 1), new DateTime(2020, 5, 1), MissingDoBRuleType.Ignore));
         Assert.Equal(new[] { other.Id }, searchService.SearchByDoB(DateTime.Today, null, MissingDoBRuleType.UseCreationTimeStamp));
         Assert.Equal(new[] { other.Id }, searchService.SearchByDoB(new DateTime(2020, 5, 2), new DateTime(2020, 5, 3), MissingDoBRuleType.UseFirstTestDate));
+        Assert.Equal(new[] { other.Id }, searchService.SearchByDoB(new DateTime(2020, 5, 2), new DateTime(2020, 5, 2), MissingDoBRuleType.UseFirstTestDate));
+        Assert.Empty(Get<ISearchChangedPatientsDataAccessService>(fixture).Search(null, null, false));
         Assert.Equal(new[] { patient.Id }, searchService.SearchByOverviewFields(null!, "Do", "Ja", new DateTime(2020, 5, 1), null, null, false, false));
         Assert.Equal(new[] { other.Id }, searchService.SearchByOverviewFields(null!, null!, null!, null, new DateTime(2020, 5, 2), AudiologyTestResult.Refer, false, false));
         Assert.Empty(searchService.SearchByOverviewFields("MRN-1", "Smith", null!, null, null, null, false, false));

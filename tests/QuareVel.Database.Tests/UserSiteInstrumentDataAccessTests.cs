@@ -1,11 +1,13 @@
 using QuareVel.ANNA.DataLayer.Contracts.Services.InstrumentManagement.InstrumentPresets;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.DataAccessLayer.Contracts.FacilityManagement.Services;
+using QuareVel.DataAccessLayer.Contracts.FacilityManagement.Services.FacilityLocationTypes;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services.InstrumentFacilityAssociations;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services.InstrumentMeasurementPreset;
 using QuareVel.DataAccessLayer.Contracts.InstrumentManagement.Services.InstrumentUserAssociations;
 using QuareVel.DataAccessLayer.Contracts.LocationManagement.Services;
+using QuareVel.DataAccessLayer.Contracts.LocationManagement.Services.LocationTypes;
 using QuareVel.DataAccessLayer.Contracts.ProfileManagement;
 using QuareVel.DataAccessLayer.Contracts.ProfileManagement.Services;
 using QuareVel.DataAccessLayer.Contracts.ProfileManagement.Services.AccessPermissionAssociations;
@@ -13,6 +15,7 @@ using QuareVel.DataAccessLayer.Contracts.SiteManagement.Services;
 using QuareVel.DataAccessLayer.Contracts.UserManagement;
 using QuareVel.DataAccessLayer.Contracts.UserManagement.Services;
 using QuareVel.DataAccessLayer.Contracts.UserManagement.Services.Authentication;
+using QuareVel.DataAccessLayer.Contracts.UserManagement.Services.DeviceUsers;
 using QuareVel.DataStore.Contracts.Model;
 using QuareVel.DataStore.Contracts.Services;
 using QuareVel.Dto.InstrumentManagement;
@@ -208,6 +211,23 @@ public sealed class UserSiteInstrumentDataAccessTests : IDisposable
     }
 
     [Fact]
+    public void LocationTypesOfFacilitiesAreLoadedByIdsInTheTransaction()
+    {
+        var site = new Site { Id = Guid.NewGuid(), Name = "North", Code = "N" };
+        Get<IAddSiteDataAccessService>().AddSite(site);
+        var facility = new Facility { Id = Guid.NewGuid(), SiteId = site.Id, Name = "Ward", Code = "W", OrderNumber = 1 };
+        Get<IAddFacilityDataAccessService>().AddFacility(facility);
+        var locationType = new LocationType { Id = Guid.NewGuid(), Name = "Delivery room", Code = "DR" };
+        Get<IAddLocationDataAccessService>().AddLocation(locationType);
+        Get<IAddFacilityLocationTypeAssociationDataAccessService>().AddFacilityLocationTypeAssociation(
+            new FacilityLocationTypeAssociation { FacilityId = facility.Id, LocationTypeId = locationType.Id });
+
+        Assert.Equal(locationType.Id, Assert.Single(Get<ILoadFacilityLocationTypesDataAccessService>().Get(new[] { facility.Id })).LocationTypeId);
+        Assert.Empty(Get<ILoadFacilityLocationTypesDataAccessService>().Get(Array.Empty<Guid>()));
+        Assert.Equal("DR", Assert.Single(Get<ILoadLocationTypesDataAccessServices>().Get(new[] { locationType.Id })).Code);
+    }
+
+    [Fact]
     public void InstrumentWithUsersAndFacilitiesIsAddedLoadedChangedAndDeleted()
     {
         var instrument = new Instrument { Id = Guid.NewGuid(), Name = "Screener 1", Code = "S1", Serial = "123456", Manufacturer = 1, DeviceType = 7 };
@@ -238,6 +258,18 @@ public sealed class UserSiteInstrumentDataAccessTests : IDisposable
         Assert.Empty(Get<ILoadInstrumentFacilityAssociationListDataAccessService>().LoadInstrumentFacilityAssociationsByInstrumentIds(new[] { instrument.Id }));
         Get<IDeleteInstrumentDataAccessService>().DeleteInstrument(instrument.Id);
         Assert.Empty(Get<ILoadInstrumentListDataAccessService>().LoadInstruments(new DtoInstrumentLoadFilter { InstrumentId = instrument.Id }));
+    }
+
+    [Fact]
+    public void InstrumentSiteUsersIncludeUsersWithoutDevicePresence()
+    {
+        var siteId = Guid.NewGuid();
+        var instrument = new Instrument { Id = Guid.NewGuid(), Name = "Screener 1", Code = "S1", Serial = "123456", DeviceType = 7, SiteId = siteId };
+        Get<IAddInstrumentDataAccessService>().AddInstrument(instrument);
+        var user = new User { Id = Guid.NewGuid(), LoginName = "anna", Forename = "Anna", Surname = "Berg", Password = "secret", ProfileId = Guid.NewGuid(), Language = "de", IsActive = true, SiteId = siteId };
+        Get<IAddUserDataAccessService>().AddUser(user);
+
+        Assert.Equal(new[] { user.Id }, Get<ILoadInstrumentSiteUsersDataAccessService>().LoadInstrumentUsersBySiteId(instrument.Id, siteId, 10));
     }
 
     [Fact]

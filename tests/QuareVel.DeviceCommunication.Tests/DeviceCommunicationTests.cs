@@ -88,6 +88,21 @@ public sealed class DeviceCommunicationTests : IDisposable
     }
 
     [Fact]
+    public async Task QueuedRequestForAnUnknownSignatureFailsInsteadOfHanging()
+    {
+        var factory = _resolver.Resolve<IProvideCommunicationChannelFactoryService>();
+        var connectionString = $"{ConnectionStringKey.Signature}={Guid.NewGuid()}";
+
+        // The second request is served by the same queue consumer.
+        for (var i = 0; i < 2; i++)
+        {
+            var request = factory.GetWhenAvailable(connectionString, CancellationToken.None);
+            Assert.Same(request, await Task.WhenAny(request, Task.Delay(TimeSpan.FromSeconds(20))));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => request);
+        }
+    }
+
+    [Fact]
     public void SerialChannelFailsOnAMissingPortAndUnknownSignaturesAreRejected()
     {
         var factory = _resolver.Resolve<IProvideCommunicationChannelFactoryService>();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using QuareVel.Configuration.Contracts.Model;
@@ -20,6 +21,8 @@ public class DeviceSettings
     public string Name { get; set; }
     public LoggingLevel Level { get; set; }
     public Guid? Id { get; set; }
+    public double Gain { get; set; }
+    public double[] Levels { get; set; }
     public string[] Hosts { get; set; }
     public DeviceServer Primary { get; set; }
     public DeviceServer[] Servers { get; set; }
@@ -95,6 +98,23 @@ public sealed class ConfigurationTests : IDisposable
         // ... but a number that does not parse fails the whole load.
         var exception = Assert.Throws<LoadFileConfigurationException>(() => Load("{ \"Port\": \"abc\" }"));
         Assert.IsType<FormatException>(exception.InnerException);
+    }
+
+    [Fact]
+    public void NumbersAreReadTheSameUnderACommaDecimalCulture()
+    {
+        var culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var loaded = Load("{ \"Gain\": 1.5, \"Levels\": [ 0.25, 2.5 ] }");
+            Assert.Equal(1.5, loaded.Gain);
+            Assert.Equal([0.25, 2.5], loaded.Levels);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -133,6 +133,43 @@ public class MainReportTests
         Assert.Equal(new[] { (0f, 0f), (357f, 0f), (175f, 50f) }, placed);
     }
 
+    /// <summary>A test's side by side sub-report that keeps the parameters it was handed.</summary>
+    private sealed class ProbeReport : XtraReport, IAcceptReportParameterSet
+    {
+        public Guid? Signature { get; init; }
+        public ReportParameterSet ReportParameterSet { get; set; }
+    }
+
+    private sealed class ProbeSubReports(List<ProbeReport> made) : IProvideSubReportCreationService
+    {
+        public bool TryCreate<T>(QuareVel.UserInterface.Model.Reports.SubReports.SubReportInformation information, out T reportInstance) where T : class
+        {
+            var report = new ProbeReport { Signature = information.DetailReportSignature };
+            made.Add(report);
+            reportInstance = report as T;
+            return true;
+        }
+    }
+
+    [Fact]
+    public void SideBySideTestsPrintTheAssrLegendBelowTheLastAssrTestAlsoAfterAnotherTestType()
+    {
+        var made = new List<ProbeReport>();
+        var service = new QuareVel.Reports.Services.XtraSideBySidePatientTestsReportCreationService(new ProbeSubReports(made), Container().Resolve<ICreateReportParameterService>());
+
+        service.Append(new XtraReport(), new Dictionary<AudiologyTestInformation, IJalrovexTestInformation>
+        {
+            [Key(TestObject.RightEar, Signatures.TestMaus, day: 5)] = new JalrovexMausTest(),
+            [Key(TestObject.LeftEar, Signatures.TestMaus, day: 4)] = new JalrovexMausTest(),
+            [Key(TestObject.RightEar, Signatures.TestAssr, day: 5)] = new JalrovexMausTest(),
+            [Key(TestObject.LeftEar, Signatures.TestAssr, day: 4)] = new JalrovexMausTest(),
+        }, ReportPaperFormat.A4);
+
+        var legends = made.Where(report => report.Signature == Signatures.TestAssr)
+            .Select(report => report.ReportParameterSet.Single(parameter => parameter.Name == Signatures.ReportParameterPrintLegend).Value);
+        Assert.Equal(new object[] { false, true }, legends);
+    }
+
     [Fact]
     public void SideBySideReportWithoutSelectedTestsPrintsNothing()
     {

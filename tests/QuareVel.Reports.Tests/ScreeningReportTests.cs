@@ -8,6 +8,7 @@ using QuareVel.IoC.Contracts.Services;
 using QuareVel.PatientManagement.Model;
 using QuareVel.ScreeningReports;
 using QuareVel.ScreeningReports.Reports;
+using QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideBySide;
 using QuareVel.ScreeningReports.SubReports.TestDetailsHeader;
 using QuareVel.UserInterface.Contracts.Reports.Services;
 using QuareVel.UserInterface.Model.Reports;
@@ -61,6 +62,38 @@ public class ScreeningReportTests
         Assert.Contains("\t02:05\tExaminer", rows[0]);
         Assert.Contains("AABR 40 dB", rows[1]);
         Assert.Contains("\t01:02:05\tSecond examiner", rows[1]);
+    }
+
+    [Fact]
+    public void BasicReportPrintsTheDaysOfATestLastingADayOrLonger()
+    {
+        var resolver = ScreeningReportsContainer.Create();
+        var report = resolver.Resolve<SinglePatientScreeningResultBasicPrintReport>();
+        var dayLongTest = new AudiologyTestInformation
+        {
+            Id = Guid.NewGuid(), ETestType = TestType.AbrScreening, ETestObject = TestObject.LeftEar, TestName = "AABR 35 dB",
+            TestDate = new DateTime(2024, 3, 4, 10, 0, 0), Duration = 90_125_000, ELeftEarTestResult = AudiologyTestResult.Pass, UserName = "Examiner",
+        };
+        report.ReportParameterSet = PatientWithTests(resolver, new[] { dayLongTest });
+
+        var row = Assert.Single(Export(report).Split('\n'), line => line.Contains("AABR"));
+
+        Assert.Contains("\t1.01:02:05\tExaminer", row);
+    }
+
+    [Fact]
+    public void SideBySideResultsOfATestOnNeitherEarFinishPrinting()
+    {
+        var resolver = ScreeningReportsContainer.Create();
+        var results = resolver.Resolve<SinglePatientScreeningResultSideBySidePrintSubReport>();
+        var couplerTest = new AudiologyTestInformation { Id = Guid.NewGuid(), ETestType = TestType.AbrScreening, ETestObject = TestObject.None, TestTypeSignature = Guid.NewGuid(), TestName = "Coupler" };
+        var tests = new Dictionary<AudiologyTestInformation[], (IEnumerable<FreeTextComment>, IEnumerable<PredefinedCommentAssociation>)>
+        {
+            [new[] { couplerTest }] = (Enumerable.Empty<FreeTextComment>(), Enumerable.Empty<PredefinedCommentAssociation>()),
+        };
+        results.ReportParameterSet = new ReportParameterSet { resolver.Resolve<ICreateReportParameterService>().Create(Signatures.ReportParameterAudiologyTestInformationList, tests) };
+
+        Assert.True(Task.Run(() => Export(results)).Wait(TimeSpan.FromSeconds(30)));
     }
 
     [Fact]
