@@ -48,7 +48,10 @@ namespace QuareVel.TestViewer.Common.Wpf.Report.Models
 
       using MemoryStream ms = new();
       encoder.Save(ms);
-      TestResultImage = DrawingImage.FromStream(ms);
+      // The stream is disposed when the constructor ends, so the loaded image is copied into a
+      // bitmap that no longer reads from it.
+      using DrawingImage loadedImage = DrawingImage.FromStream(ms);
+      TestResultImage = new System.Drawing.Bitmap(loadedImage);
     }
 
     public DrawingImage TestResultImage { get; set; }
