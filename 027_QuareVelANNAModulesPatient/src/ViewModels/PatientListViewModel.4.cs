@@ -557,7 +557,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
 		protected virtual bool IsDeletePatientAvailable(PatientListViewItemModel patientItemModel)
 		{
-			if (IsWaiting && IsLayoutCustomization)
+			if (IsWaiting || IsLayoutCustomization)
 				return false;
 
 			if (UserHasDeletePermission)
@@ -600,7 +600,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 			if (IsWaiting)
 				return false;
 
-			return !IsLayoutCustomization;
+			return UserHasLayoutCustomizationPermission && !IsLayoutCustomization;
 		}
 
 		protected virtual bool IsResetLayoutCustomizationInternalAvailable()
