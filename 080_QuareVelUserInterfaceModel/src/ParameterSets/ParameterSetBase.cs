@@ -67,18 +67,11 @@ namespace QuareVel.UserInterface.Model.ParameterSets
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentNullException(nameof(name));
 
-            // The ContainsKey check runs inside the lock, and the two branches give Add upsert
-            // behaviour: an existing name is overwritten and does not throw.
+            // The indexer gives Add upsert behaviour under the lock: an existing name is
+            // overwritten and does not throw.
             lock (_parameterLocker)
             {
-                if (_parameters.ContainsKey(name))
-                {
-                    _parameters[name] = value;
-                }
-                else
-                {
-                    _parameters.Add(name, value);
-                }
+                _parameters[name] = value;
             }
         }
 
@@ -98,16 +91,9 @@ namespace QuareVel.UserInterface.Model.ParameterSets
             // it returns; an exception leaves the dictionary unchanged.
             lock (_parameterLocker)
             {
-                if (_parameters.ContainsKey(name))
-                {
-                    // The factory is invoked at add time and only its result is stored, so later
-                    // calls do not re-evaluate it.
-                    _parameters[name] = value();
-                }
-                else
-                {
-                    _parameters.Add(name, value());
-                }
+                // The factory is invoked at add time and only its result is stored, so later
+                // calls do not re-evaluate it.
+                _parameters[name] = value();
             }
         }
 
