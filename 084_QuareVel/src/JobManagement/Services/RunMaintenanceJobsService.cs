@@ -666,13 +666,32 @@ namespace QuareVel.JobManagement.Services
                                 throw new InvalidOperationException($"A dependency \"{dependantDependencyId}\" has been defined by \"{currentNodeDependency.JobInformation.Signature}\" but is not available.");
                             }
 
-                            // The nested dependency is processed through a one-element array, so
-                            // its own dependencies are looked up only within that array.
-                            BuildDependencyMap(new[] { dependantDependency }, maintenanceGraph);
+                            // The nested dependency is processed together with the jobs it depends
+                            // on, so its own dependencies are looked up within that set.
+                            BuildDependencyMap(GetJobWithDependencies(dependantDependency, maintenanceServices), maintenanceGraph);
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Returns the job followed by all jobs it depends on, directly or indirectly, taken from the available services.
+        /// </summary>
+        private IProvideAsyncJobService[] GetJobWithDependencies(IProvideAsyncJobService job, IProvideAsyncJobService[] maintenanceServices)
+        {
+            var result = new List<IProvideAsyncJobService> { job };
+            for (var i = 0; i < result.Count; i++)
+            {
+                foreach (var dependencyId in result[i].JobInformation?.DependencyIds ?? Enumerable.Empty<Guid>())
+                {
+                    var dependency = maintenanceServices.FirstOrDefault(j => j?.JobInformation.Signature == dependencyId);
+                    if (dependency != null && result.Contains(dependency) == false)
+                        result.Add(dependency);
+                }
+            }
+
+            return result.ToArray();
         }
 
         /// <summary>
