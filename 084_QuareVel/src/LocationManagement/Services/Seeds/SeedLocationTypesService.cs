@@ -75,7 +75,7 @@ namespace QuareVel.LocationManagement.Services.Seeds
             IProvideDataStoreService databaseStoreService = this._dataStoreFactoryService.Get<IProvideDataStoreService>(DataStoreConfigurations);
 
             // Starts true, so the early returns below leave it set and the finally block commits.
-            // Only DataStoreException and SystemException clear it and cause a rollback.
+            // Any exception or a failed association save clears it and causes a rollback.
             // Cancellation also rolls back, because OperationCanceledException is a
             // SystemException.
             bool isSeedingSuccessfully = true;
@@ -169,6 +169,13 @@ namespace QuareVel.LocationManagement.Services.Seeds
                                 };
 
                                 (bool success, Guid? newId) = await this._facilityLocationTypeSaveService.AddFacilityLocationTypeAssociationAsync(facilityLocationTypeAssociation, cancellationToken);
+
+                                if (!success)
+                                {
+                                    this._logger.Error("Failed to link a location type to a site while seeding.");
+                                    isSeedingSuccessfully = false;
+                                    return;
+                                }
                             }
                         }
                     }
@@ -180,7 +187,7 @@ namespace QuareVel.LocationManagement.Services.Seeds
                 isSeedingSuccessfully = false;
                 throw;
             }
-            catch (SystemException ex)
+            catch (Exception ex)
             {
                 this._logger.Error(ex, "Failure while seeding sites");
                 isSeedingSuccessfully = false;
@@ -190,8 +197,8 @@ namespace QuareVel.LocationManagement.Services.Seeds
             {
                 if (!isSeedingSuccessfully)
                 {
-                    // Rollback runs only after one of the two caught exception types, and those
-                    // are rethrown afterwards.
+                    // Rollback runs after a caught exception, which is rethrown afterwards, or
+                    // after a failed association save.
                     databaseStoreService.Rollback();
                 }
                 else
