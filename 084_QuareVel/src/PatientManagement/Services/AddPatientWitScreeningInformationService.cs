@@ -69,8 +69,9 @@ internal class AddPatientWitScreeningInformationService : IAddPatientWithScreeni
 			if (addPatientWithScreeningInformationResult.IsOperationSuccessful)
 			{
 				var (isPatientScreeningInformationSavingSuccessful, patientSaveMessageId) = _savePatientScreeningInformationService.AddPatientScreeningInformation(patientScreeningInformation);
-				// A screening save that reports failure without throwing still leaves
-				// isOperationSuccessful true, so the patient add is committed.
+				// A screening save that reports failure without throwing clears
+				// isOperationSuccessful, so the patient add is rolled back.
+				isOperationSuccessful = isPatientScreeningInformationSavingSuccessful;
 				return new DtoBusinessEntity(isPatientScreeningInformationSavingSuccessful, patientSaveMessageId);
 			}
 			return new DtoBusinessEntity(addPatientWithScreeningInformationResult.IsOperationSuccessful, addPatientWithScreeningInformationResult.MessageId);
@@ -140,6 +141,7 @@ internal class AddPatientWitScreeningInformationService : IAddPatientWithScreeni
 			if (addPatientWithScreeningInformationResult.IsOperationSuccessful)
 			{
 				var (isPatientScreeningInformationSavingSuccessful, patientSaveMessageId) = await _savePatientScreeningInformationService.AddPatientScreeningInformationAsync(patientScreeningInformation, cancellationToken);
+				isOperationSuccessful = isPatientScreeningInformationSavingSuccessful;
 				return new DtoBusinessEntity(isPatientScreeningInformationSavingSuccessful, patientSaveMessageId);
 			}
 			return new DtoBusinessEntity(addPatientWithScreeningInformationResult.IsOperationSuccessful, addPatientWithScreeningInformationResult.MessageId);
