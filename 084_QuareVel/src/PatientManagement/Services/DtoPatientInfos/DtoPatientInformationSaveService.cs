@@ -255,6 +255,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
             // Both save paths get the same patient-and-tests store. Every data-access call below
             // is expected to join the transaction opened on it.
             IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
+            var entitiesWithNewId = new List<IProvideEntityWithId>();
 
             try
             {
@@ -308,10 +309,11 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     {   // add contact and patient-contact association
 
                         // The id is assigned before Add so the same value can be used in the
-                        // patient-contact association written right after. The new id also stays
-                        // on the submitted object, so a second save of the same object takes the
-                        // change path instead of adding a duplicate.
+                        // patient-contact association written right after. Once the save commits,
+                        // the new id stays on the submitted object, so a second save of the same
+                        // object takes the change path instead of adding a duplicate.
                         dtoPatientInformation.PatientContact.Id = Guid.NewGuid();
+                        entitiesWithNewId.Add(dtoPatientInformation.PatientContact);
                         _addContactDataAccessService.Add(dtoPatientInformation.PatientContact);
 
                         // The relation type is what tells this contact apart from the mother's and
@@ -346,8 +348,9 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         {   // add contact address and contact-contactaddress association
 
                             // The id is assigned before both writes. The association below needs
-                            // it, and it stays on the submitted object for later saves.
+                            // it, and once the save commits it stays on the submitted object.
                             dtoPatientInformation.PatientContactAddress.Id = Guid.NewGuid();
+                            entitiesWithNewId.Add(dtoPatientInformation.PatientContactAddress);
                             _addContactAddressDataAccessService.Add(dtoPatientInformation.PatientContactAddress);
 
                             // At this point PatientContact is never null, because line 278
@@ -390,6 +393,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     {   // add contact and patient-contact association
 
                         dtoPatientInformation.MotherContact.Id = Guid.NewGuid();
+                        entitiesWithNewId.Add(dtoPatientInformation.MotherContact);
                         _addContactDataAccessService.Add(dtoPatientInformation.MotherContact);
 
                         _addPatientContactAssociationDataAccessService.Add(
@@ -419,6 +423,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         {   // add contact address and contact-contactaddress association
 
                             dtoPatientInformation.MotherContactAddress.Id = Guid.NewGuid();
+                            entitiesWithNewId.Add(dtoPatientInformation.MotherContactAddress);
                             _addContactAddressDataAccessService.Add(dtoPatientInformation.MotherContactAddress);
 
                             // MotherContact's id is set by this point, either stored before or
@@ -457,6 +462,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     {   // add contact and patient-contact association
 
                         dtoPatientInformation.CaregiverContact.Id = Guid.NewGuid();
+                        entitiesWithNewId.Add(dtoPatientInformation.CaregiverContact);
                         _addContactDataAccessService.Add(dtoPatientInformation.CaregiverContact);
 
                         _addPatientContactAssociationDataAccessService.Add(
@@ -486,6 +492,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         {   // add contact address and contact-contactaddress association
 
                             dtoPatientInformation.CaregiverContactAddress.Id = Guid.NewGuid();
+                            entitiesWithNewId.Add(dtoPatientInformation.CaregiverContactAddress);
                             _addContactAddressDataAccessService.Add(dtoPatientInformation.CaregiverContactAddress);
 
                             _addContactAddressAssociationDataAccessService.Add(
@@ -665,6 +672,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                 // back. Catch clauses are tried in order, so this one stays ahead of the broader
                 // clauses that follow.
                 databaseStoreService.Rollback();
+                entitiesWithNewId.ForEach(e => e.Id = Guid.Empty);
                 // The patient id is read with ?. because Patient may be null. The log message must
                 // not throw while an exception is being handled.
                 _logger.Error(ex, $"Data store concurrency failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
@@ -677,6 +685,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                 // Other store failures are also rolled back and returned as a failed result with
                 // DataStoreSaveFailure, not thrown.
                 databaseStoreService.Rollback();
+                entitiesWithNewId.ForEach(e => e.Id = Guid.Empty);
                 _logger.Error(exDataStore, $"Data store failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
                 return new DtoBusinessEntity(false, PatientManagementMessageIds.DataStoreSaveFailure);
             }
@@ -686,6 +695,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                 // keeps the original stack trace. Unlike the store failures, the caller sees the
                 // exception itself, not a result.
                 databaseStoreService.Rollback();
+                entitiesWithNewId.ForEach(e => e.Id = Guid.Empty);
                 _logger.Error(ex, $"Failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
                 throw;
             }
@@ -703,6 +713,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
             if (dtoPatientInformation == null) throw new ArgumentNullException(nameof(dtoPatientInformation));
 
             IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
+            var entitiesWithNewId = new List<IProvideEntityWithId>();
 
             try
             {
@@ -748,8 +759,9 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     {   // add contact and patient-contact association
 
                         // The id is assigned before AddAsync so the association written next can
-                        // reference it, and so it stays on the submitted object.
+                        // reference it, and so it stays on the submitted object once committed.
                         dtoPatientInformation.PatientContact.Id = Guid.NewGuid();
+                        entitiesWithNewId.Add(dtoPatientInformation.PatientContact);
                         await _addContactDataAccessService.AddAsync(dtoPatientInformation.PatientContact, cancellationToken);
 
                         await _addPatientContactAssociationDataAccessService.AddAsync(
@@ -781,6 +793,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         {   // add contact address and contact-contactaddress association
 
                             dtoPatientInformation.PatientContactAddress.Id = Guid.NewGuid();
+                            entitiesWithNewId.Add(dtoPatientInformation.PatientContactAddress);
                             await _addContactAddressDataAccessService.AddAsync(dtoPatientInformation.PatientContactAddress, cancellationToken);
 
                             await _addContactAddressAssociationDataAccessService.AddAsync(
@@ -817,6 +830,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     {   // add contact and patient-contact association
 
                         dtoPatientInformation.MotherContact.Id = Guid.NewGuid();
+                        entitiesWithNewId.Add(dtoPatientInformation.MotherContact);
                         await _addContactDataAccessService.AddAsync(dtoPatientInformation.MotherContact, cancellationToken);
 
                         await _addPatientContactAssociationDataAccessService.AddAsync(
@@ -846,6 +860,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         {   // add contact address and contact-contactaddress association
 
                             dtoPatientInformation.MotherContactAddress.Id = Guid.NewGuid();
+                            entitiesWithNewId.Add(dtoPatientInformation.MotherContactAddress);
                             await _addContactAddressDataAccessService.AddAsync(dtoPatientInformation.MotherContactAddress, cancellationToken);
 
                             await _addContactAddressAssociationDataAccessService.AddAsync(
@@ -882,6 +897,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                     {   // add contact and patient-contact association
 
                         dtoPatientInformation.CaregiverContact.Id = Guid.NewGuid();
+                        entitiesWithNewId.Add(dtoPatientInformation.CaregiverContact);
                         await _addContactDataAccessService.AddAsync(dtoPatientInformation.CaregiverContact, cancellationToken);
 
                         await _addPatientContactAssociationDataAccessService.AddAsync(
@@ -911,6 +927,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                         {   // add contact address and contact-contactaddress association
 
                             dtoPatientInformation.CaregiverContactAddress.Id = Guid.NewGuid();
+                            entitiesWithNewId.Add(dtoPatientInformation.CaregiverContactAddress);
                             await _addContactAddressDataAccessService.AddAsync(dtoPatientInformation.CaregiverContactAddress, cancellationToken);
 
                             await _addContactAddressAssociationDataAccessService.AddAsync(
@@ -1052,6 +1069,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                 // Concurrency failures roll back and return ConcurrencyFailure. This clause is
                 // tried before the broader ones below.
                 databaseStoreService.Rollback();
+                entitiesWithNewId.ForEach(e => e.Id = Guid.Empty);
                 _logger.Error(ex, $"Data store concurrency failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\" (async).");
                 return new DtoBusinessEntity(false, PatientManagementMessageIds.ConcurrencyFailure);
             }
@@ -1060,6 +1078,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                 // Other store failures roll back and return DataStoreSaveFailure rather than
                 // throwing.
                 databaseStoreService.Rollback();
+                entitiesWithNewId.ForEach(e => e.Id = Guid.Empty);
                 _logger.Error(exDataStore, $"Data store failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\" (async).");
                 return new DtoBusinessEntity(false, PatientManagementMessageIds.DataStoreSaveFailure);
             }
@@ -1068,6 +1087,7 @@ namespace QuareVel.PatientManagement.Services.DtoPatientInfos
                 // Any remaining exception, including one raised by cancellation that is not caught
                 // above, is rolled back, logged and rethrown with its original stack trace.
                 databaseStoreService.Rollback();
+                entitiesWithNewId.ForEach(e => e.Id = Guid.Empty);
                 _logger.Error(ex, $"Failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\" (async).");
                 throw;
             }
