@@ -34,7 +34,8 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers.Denmark
 
             // The configuration is loaded once, when the constructor runs. Only reading the
             // Severity flag is deferred.
-            _lazyDoDeepCheck = new Lazy<bool>(medicalRecordNumberConfigurationService.Load().Severity);
+            var configuration = medicalRecordNumberConfigurationService.Load();
+            _lazyDoDeepCheck = new Lazy<bool>(() => configuration.Severity);
         }
 
     #endregion
