@@ -122,11 +122,18 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
                             = _patientScreeningInformationLoadService.Load(patientIdListWithSinglePatient)
                                                                      .FirstOrDefault();
 
-                        // Stops without saving when the record is gone or the try limit is
-                        // reached; the patient is then skipped silently and the transaction still
-                        // commits.
+                        // Skips the patient when the record is gone; reaching the try limit rolls
+                        // back and reports failure.
                         if (patientScreeningInformation is null || updateOperation >= maxUpdateOperations)
                         {
+                            if (patientScreeningInformation is not null)
+                            {
+                                databaseStoreService.Rollback();
+
+                                return new DtoBusinessEntity(false,
+                                                             PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
+                            }
+
                             continueUpdateProcedure = false;
                         }
 
@@ -159,15 +166,18 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
                             _patientScreeningInformationSaveService.UpdatePatientScreeningInformation(
                                 patientScreeningInformation);
 
-                        // Only a concurrency failure leads to another round; success or any other
-                        // failure ends the loop for this patient without raising an error.
+                        // Only a concurrency failure leads to another round; success ends the loop
+                        // for this patient and any other failure rolls back and reports failure.
                         if (isTransactionSuccessful)
                         {
                             continueUpdateProcedure = false;
                         }
                         else if (messageId != PatientManagementMessageIds.ConcurrencyFailure)
                         {
-                            continueUpdateProcedure = false;
+                            databaseStoreService.Rollback();
+
+                            return new DtoBusinessEntity(false,
+                                                         PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
                         }
                     }
 
@@ -175,8 +185,7 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
                 } while (continueUpdateProcedure);
             }
 
-            // Reached even when some patients could not be saved, so the result can be true while
-            // flags stay stale.
+            // Reached only when every changed patient was saved or its record is gone.
             databaseStoreService.Commit();
 
             return new DtoBusinessEntity(true);
@@ -265,10 +274,18 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
                                                                                      cancellationToken)).
                             FirstOrDefault();
 
-                        // Gives up on this patient when the record is gone or the limit is
-                        // reached; the other patients are still processed and committed.
+                        // Gives up on this patient when the record is gone; reaching the limit
+                        // rolls back and reports failure.
                         if (patientScreeningInformation is null || updateOperation >= maxUpdateOperations)
                         {
+                            if (patientScreeningInformation is not null)
+                            {
+                                databaseStoreService.Rollback();
+
+                                return new DtoBusinessEntity(false,
+                                                             PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
+                            }
+
                             continueUpdateProcedure = false;
                         }
 
@@ -303,15 +320,18 @@ internal class EvaluateOverallPatientCommentService : IEvaluateOverallPatientCom
                                 patientScreeningInformation,
                                 cancellationToken);
 
-                        // Retries only on a concurrency failure; every other result ends the loop
-                        // for this patient.
+                        // Retries only on a concurrency failure; success ends the loop for this
+                        // patient and any other failure rolls back and reports failure.
                         if (isTransactionSuccessful)
                         {
                             continueUpdateProcedure = false;
                         }
                         else if (messageId != PatientManagementMessageIds.ConcurrencyFailure)
                         {
-                            continueUpdateProcedure = false;
+                            databaseStoreService.Rollback();
+
+                            return new DtoBusinessEntity(false,
+                                                         PatientManagementMessageIds.FailureWhileEvaluatingPatientScreeningInformation);
                         }
                     }
 
