@@ -84,7 +84,13 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // missing-date rule.
                 var patientIdsByDoB = _searchPatientDataAccessService.SearchByDoB(dobStartDate, dobEndDate, missingDoBRule);
 
-                // An unsuccessful search or an empty result is not an error: the transaction is
+                if (!patientIdsByDoB.IsOperationSuccessful)
+                {
+                    databaseStoreService.Rollback();
+                    return new DtoBusinessEntity(false, PatientManagementMessageIds.FailureWhileRebuildingPatientScreeningInformation);
+                }
+
+                // An empty result is not an error: the transaction is
                 // committed with no changes and success is returned.
                 if (patientIdsByDoB.IsOperationSuccessful && patientIdsByDoB.Values.Any())
                 {
@@ -144,6 +150,12 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // or Commit.
                 var patientIdsByDoB = await _searchPatientDataAccessService.SearchByDoBAsync(dobStartDate, dobEndDate, missingDoBRule, cancellationToken);
 
+                if (!patientIdsByDoB.IsOperationSuccessful)
+                {
+                    databaseStoreService.Rollback();
+                    return new DtoBusinessEntity(false, PatientManagementMessageIds.FailureWhileRebuildingPatientScreeningInformation);
+                }
+
                 if (patientIdsByDoB.IsOperationSuccessful && patientIdsByDoB.Values.Any())
                 {
                     var allTestTypesWithMostRecentStrategy = new List<TestType>
@@ -160,8 +172,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                     await _evaluatePatientScreeningInformationService.EvaluateAsync(patientIdsByDoB.Values, allTestTypesWithMostRecentStrategy, allRelevantTestSequenceTypes, cancellationToken);
                 }
 
-                // A failed or empty search still commits and reports success, as in the
-                // synchronous method.
+                // An empty search still commits and reports success, as in the synchronous method.
                 databaseStoreService.Commit();
                 return new DtoBusinessEntity(true);
             }
