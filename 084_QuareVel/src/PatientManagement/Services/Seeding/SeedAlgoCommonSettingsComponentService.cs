@@ -71,11 +71,10 @@ internal class SeedAlgoCommonSettingsComponentService : ISeedComponentService
 		{
 			_logger.Error(ex, "Data store failure while seeding AlgoCommonSettings component.");
 			isOperationSuccessful = false;
-			// Only DataStoreException and SystemException trigger a rollback; other exceptions
-			// leave the flag true, so the finally block commits.
+			// Every exception clears the flag, so the finally block rolls back.
 			throw;
 		}
-		catch (SystemException ex2)
+		catch (Exception ex2)
 		{
 			_logger.Error(ex2, "Failure while seeding AlgoCommonSettings component.");
 			isOperationSuccessful = false;
