@@ -19,9 +19,18 @@ internal class SelectedPatientIdsProviderService : IProvideSelectedPatientIdsSer
 
 	/// <summary>
 	/// Returns a snapshot copy so callers can enumerate while others modify the set; this copy is
-	/// taken without the lock.
+	/// taken under the lock.
 	/// </summary>
-	public IEnumerable<Guid> PatientIds => _selectedPatientIds.ToList();
+	public IEnumerable<Guid> PatientIds
+	{
+		get
+		{
+			lock (_selectedPatientIdsLocker)
+			{
+				return _selectedPatientIds.ToList();
+			}
+		}
+	}
 
 	public event PropertyChangedEventHandler PropertyChanged;
 
