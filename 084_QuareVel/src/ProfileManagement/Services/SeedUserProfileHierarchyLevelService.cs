@@ -104,10 +104,8 @@ namespace QuareVel.ProfileManagement.Services
         {
           if (activeExistingUserProfileHierarchyLevel != null)
           {
-            // FirstOrDefault detaches only the first profile found on this level; any other
-            // profile on the same level keeps its reference.
-            var existingProfile = existingProfiles.FirstOrDefault(p => p?.UserProfileHierarchyLevelId == activeExistingUserProfileHierarchyLevel.Id);
-            if (existingProfile != null)
+            // Every profile found on this level is detached from it.
+            foreach (var existingProfile in existingProfiles.Where(p => p?.UserProfileHierarchyLevelId == activeExistingUserProfileHierarchyLevel.Id))
             {
               existingProfile.UserProfileHierarchyLevelId = null;
               // The profile's current permissions are reloaded and passed back so the update does
