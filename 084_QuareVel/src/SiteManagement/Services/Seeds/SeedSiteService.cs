@@ -92,7 +92,7 @@ namespace QuareVel.SiteManagement.Services.Seeds
                 // Rethrown after logging; the flag set above makes the finally block roll back.
                 throw;
             }
-            catch (SystemException systemEx)
+            catch (Exception systemEx)
             {
                 _logger.Error(systemEx, "Failure while seeding sites");
                 isSeedingSuccessfully = false;
