@@ -46,8 +46,8 @@ internal class AddPredefinedTagAssociationService : IAddPredefinedTagAssociation
             throw new ArgumentNullException(nameof(predefinedTagAssociation));
 
         var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
-        // Starts true, so only a DataStoreException triggers rollback; other exceptions leave it
-        // true and the finally commits while the exception propagates.
+        // Starts true and is cleared on any exception, so the finally rolls back on failure
+        // and commits only on success.
         var isSuccessfully = true;
         try
         {
@@ -68,6 +68,7 @@ internal class AddPredefinedTagAssociationService : IAddPredefinedTagAssociation
         catch (Exception ex)
         {
 
+            isSuccessfully = false;
             _logger.Error(ex, "Failure while adding predefined tag association.");
             throw;
 
@@ -114,6 +115,7 @@ internal class AddPredefinedTagAssociationService : IAddPredefinedTagAssociation
         catch (Exception ex)
         {
 
+            isSuccessfully = false;
             _logger.Error(ex, "Failure while adding predefined tag association (async).");
             throw;
 
