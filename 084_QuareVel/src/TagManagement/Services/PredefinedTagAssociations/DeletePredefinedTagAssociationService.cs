@@ -45,8 +45,8 @@ internal class DeletePredefinedTagAssociationService : IDeletePredefinedTagAssoc
     {
 
         var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStorePatientAndTests);
-        // Starts true, so only a DataStoreException rolls back; any other exception is logged and
-        // rethrown with the transaction committed.
+        // Starts true and is cleared on any exception, so a failed delete rolls back; exceptions other
+        // than DataStoreException are logged and rethrown.
         var isSuccessfully = true;
         try
         {
@@ -67,6 +67,7 @@ internal class DeletePredefinedTagAssociationService : IDeletePredefinedTagAssoc
         catch (Exception ex)
         {
 
+            isSuccessfully = false;
             _logger.Error(ex, $"Failure while deleting predefined tag associations for reference ID {referenceId}.");
             throw;
 
@@ -110,6 +111,7 @@ internal class DeletePredefinedTagAssociationService : IDeletePredefinedTagAssoc
         catch (Exception ex)
         {
 
+            isSuccessfully = false;
             _logger.Error(ex, $"Failure while deleting predefined tag associations for reference ID {referenceId} (async).");
             throw;
 
