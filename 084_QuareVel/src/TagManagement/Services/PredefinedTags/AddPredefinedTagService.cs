@@ -36,8 +36,8 @@ namespace QuareVel.TagManagement.Services.PredefinedTags
 
             var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
 
-            // Decides in the finally block whether to commit or roll back; it is true unless a
-            // DataStoreException was caught.
+            // Decides in the finally block whether to commit or roll back; it is true unless an
+            // exception was caught.
             var isSuccessfully = true;
 
             try
@@ -57,8 +57,9 @@ namespace QuareVel.TagManagement.Services.PredefinedTags
             }
             catch (Exception ex)
             {
-                // Any other exception is logged and rethrown, and the flag is still true, so the
-                // finally block commits.
+                // Any other exception is logged and rethrown, and the flag is cleared, so the
+                // finally block rolls back.
+                isSuccessfully = false;
                 _logger.Error(ex, "Failure while adding predefined tag.");
                 throw;
             }
@@ -93,7 +94,7 @@ namespace QuareVel.TagManagement.Services.PredefinedTags
                 databaseStoreService.StartTransaction(null);
 
                 // A cancellation surfaces here as a non-data-store exception, so it is logged and
-                // rethrown, and the commit still runs.
+                // rethrown, and the transaction is rolled back.
                 await _addPredefinedTagDataAccessService.AddAsync(predefinedTag, cancellationToken);                
             }
             catch (DataStoreException ex)
@@ -103,6 +104,7 @@ namespace QuareVel.TagManagement.Services.PredefinedTags
             }
             catch (Exception ex)
             {
+                isSuccessfully = false;
                 _logger.Error(ex, "Failure while adding predefined tag (async)");
                 throw;
             }
