@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Bson;
+using Newtonsoft.Json.Serialization;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.Serialization.Bson.Model;
 using QuareVel.Serialization.Contracts.Services;
@@ -55,6 +56,7 @@ namespace QuareVel.Serialization.Bson.Services
                 using (BsonDataReader bsonReader = new BsonDataReader(memoryStream))
                 {
                     JsonSerializer jsonSerializer = new JsonSerializer();
+                    bsonReader.ReadRootValueAsArray = jsonSerializer.ContractResolver.ResolveContract(typeof(T)) is JsonArrayContract;
                     deserializedEntity = jsonSerializer.Deserialize<T>(bsonReader);
                 }
             }
