@@ -262,7 +262,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
 
             // The cast assumes the patient count fits in an int.
             asagDevice.NumberOfPatients = (int)deviceInformationFlashRecord.NumberOfPatients;
-            asagDevice.NumberOfTests = asagDevice.NumberOfTests;
+            asagDevice.NumberOfTests = (int)deviceInformationFlashRecord.NumberOfTests;
             asagDevice.IsPathTrackWirelessDevice =
                 deviceInformationFlashRecord.IsPathTrackWirelessDevice == 1u;
 
