@@ -61,11 +61,12 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 if (energyOptionInformation.PowerTimeoutMin != null &&
                     energyOptionInformation.DisplayTimeoutMin != null)
                 {
+                    var powerTimeoutMin = energyOptionInformation.PowerTimeoutMin.Value;
                     energyOptionInformation.PowerTimeoutMin =
-                        Math.Max(energyOptionInformation.PowerTimeoutMin.Value,
+                        Math.Max(powerTimeoutMin,
                                  energyOptionInformation.DisplayTimeoutMin.Value);
                     energyOptionInformation.DisplayTimeoutMin =
-                        Math.Min(energyOptionInformation.PowerTimeoutMin.Value,
+                        Math.Min(powerTimeoutMin,
                                  energyOptionInformation.DisplayTimeoutMin.Value);
                 }
 
