@@ -22,7 +22,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             var deviceUserAccounts = new List<UserFlashRecord>();
             // Users are written sorted by OrderNumber and then LoginName, so the device list order
             // follows that order and not the input order.
-            var orderedUsers = users.OrderBy((u) => u.OrderNumber).ThenBy((u) => u.LoginName).ToList();
+            var orderedUsers = users.Where((u) => u != null).OrderBy((u) => u.OrderNumber).ThenBy((u) => u.LoginName).ToList();
             foreach (var user in orderedUsers)
             {
                 // Only null users are skipped here.
