@@ -87,12 +87,12 @@ internal class UserProfileConverterService : IConvertUserProfileService
         var grantedFirmwareAccessPermissions = new List<Guid>();
 
         // Platform permissions with no firmware counterpart are dropped. Several platforms map to
-        // the same firmware permission, so the list can hold duplicates when a profile carries
-        // permissions from more than one platform.
+        // the same firmware permission, so each firmware permission is added only once even when
+        // a profile carries permissions from more than one platform.
         foreach (var platformPermission in permissions)
         {
             var firmwarePermission = GetFirmwarePermission(platformPermission);
-            if (firmwarePermission != null)
+            if (firmwarePermission != null && !grantedFirmwareAccessPermissions.Contains((Guid)firmwarePermission))
             {
                 grantedFirmwareAccessPermissions.Add((Guid)firmwarePermission);
             }
@@ -101,7 +101,7 @@ internal class UserProfileConverterService : IConvertUserProfileService
         // Inverted permissions are stored as their opposite: a granted one is removed and a
         // missing one is added. For example, a profile granted ADD_PAT but not CAMERA_PHOTO or
         // CAMERA_SCAN ends up without ADD_PAT and with both camera entries. Remove takes out only
-        // the first occurrence, so a duplicate of an inverted permission still leaves one copy.
+        // the first occurrence, which suffices because the list above holds no duplicates.
         foreach (var invertedPermission in _firmwareInvertedPermissions)
         {
             if (grantedFirmwareAccessPermissions.Contains(invertedPermission))
