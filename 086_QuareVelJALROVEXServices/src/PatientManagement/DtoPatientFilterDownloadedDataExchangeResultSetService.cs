@@ -39,13 +39,13 @@ internal class DtoPatientFilterDownloadedDataExchangeResultSetService : IFilterD
 
         if (patientIds.Any())
         {
-            // CancellationToken.None means a copy still running after the wait below is not
-            // cancelled and goes on in the background.
+            // CancellationToken.None means the copy is not cancelled; the wait below blocks
+            // until it ends.
             Task copyTask = _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, false, CancellationToken.None);
-            // Waits at most 5000 ms. If the copy faulted, Wait throws AggregateException instead
+            // Waits until the copy ends. If the copy faulted, Wait throws AggregateException instead
             // of returning.
-            copyTask.Wait(5000);
-            // On timeout the method returns early, so no message is sent and users are not copied.
+            copyTask.Wait();
+            // If the copy has not completed, the method returns early, so no message is sent and users are not copied.
             if (!copyTask.IsCompleted)
             {
                 return;
@@ -79,7 +79,7 @@ internal class DtoPatientFilterDownloadedDataExchangeResultSetService : IFilterD
 
         if (patientIds.Any())
         {
-            // Unlike the synchronous path, this await has no timeout; only the token limits it.
+            // Like the synchronous path, this await has no timeout; only the token limits it.
             await _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, false, cancellationToken);
         }
 
