@@ -57,11 +57,9 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             if (patientIds.Any())
             {
                 var copyDataTask = _patientRelatedDataCopyService.CopyAsync(patientIds, sourceDataExchangeResultSet, targetDataExchangeResultSet, false, CancellationToken.None);
-                // Blocks for at most five seconds. If the copy has not finished by then, the
-                // method returns without sending the message or copying users, and the copy may
-                // still finish later.
-                copyDataTask.Wait(5000);
-                if (!copyDataTask.IsCompleted) return;
+                // Blocks until the copy has finished, so the message and the user copy always
+                // follow it.
+                copyDataTask.Wait();
             }
 
             // Only a messaging service typed on the synchronization category gets the message. Any
@@ -101,7 +99,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             // Get patient IDs from the filtered DtoPatientInformation
             var patientIds = dtoPatients.Select(p => p.Patient.Id).ToList();
 
-            // Unlike the synchronous path, this awaits the copy with no time limit and stops only
+            // Like the synchronous path, this awaits the copy with no time limit; it stops only
             // through the cancellation token.
             if (patientIds.Any())
             {
