@@ -67,11 +67,12 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
 
             if (cancellationToken.IsCancellationRequested) { return DeviceErrorCode.Cancelled; }
             if (checkReadinessCommand.ExecutionState != DeviceCommandState.TransmissionSuccessful) { return DeviceErrorCode.CommunicationError; }
-            // An empty readiness reply ends the upload as NoError without sending the patient.
-            if (checkReadinessCommand.ReceivedPayloadData is null || !checkReadinessCommand.ReceivedPayloadData.Any()) { return DeviceErrorCode.NoError; }
+            // A missing reply list ends the upload as CommunicationError without sending the patient.
+            // An empty reply means ready, as the readiness check reads it, so the upload goes on.
+            if (checkReadinessCommand.ReceivedPayloadData is null) { return DeviceErrorCode.CommunicationError; }
 
             byte[] deviceStatusBytes = null;
-            // Starts at 0 so a one-byte reply matches no status check and the upload goes on.
+            // Starts at 0 so an empty or one-byte reply matches no status check and the upload goes on.
             ushort? receivedDeviceStatus = 0;
             if (checkReadinessCommand.ReceivedPayloadData.Count > 1)
             {
