@@ -45,12 +45,12 @@ public class S4HDataExchangePluginOptions
     /// </remarks>
     public S4HDataExchangePluginOptions()
     {
-        // Defaults: messages are not stored locally, and server certificates are not validated.
+        // Defaults: messages are not stored locally, and server certificates are validated.
         this.StoreMessagesLocally = false;
         // Null means the configuration is requested through the sync-all message instead of read
         // from a file.
         this.LoadConfigFromFile = null;
-        this.ValidateCertificate = false;
+        this.ValidateCertificate = true;
         // Enables all four tracking channels by default. Assigning this property replaces the
         // whole combination, so a value that lists only some flags turns the others off.
         this.ExportDataTrackingOptions = S4HDataTrackingOptions.AuditTrail | S4HDataTrackingOptions.TestTags | S4HDataTrackingOptions.MessageHub | S4HDataTrackingOptions.Report;
