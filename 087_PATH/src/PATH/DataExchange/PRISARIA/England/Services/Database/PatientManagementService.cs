@@ -130,10 +130,9 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Database
                     _stringBuilderService.AppendWithSeparator(
                         forenamesBuilder, " ", contact.Forename1, contact.Forename2, contact.Initial);
                     var fullNameBuilder =  new StringBuilder();
-                    // Only the forenames string is passed, so the ", " separator is never placed
-                    // and the full name equals the space-joined forenames; the surname is not part
-                    // of it.
-                    _stringBuilderService.AppendWithSeparator(fullNameBuilder, ", ", forenamesBuilder.ToString());
+                    // The full name is the surname and the space-joined forenames, separated by
+                    // ", ".
+                    _stringBuilderService.AppendWithSeparator(fullNameBuilder, ", ", contact.Surname, forenamesBuilder.ToString());
                     exportPatient.FullName = fullNameBuilder.ToString();
                 }
 
