@@ -131,7 +131,7 @@ internal class S4HDataExchangeTrackingManager : IProvideS4HDataExchangeTrackingM
 
             try
             {
-                item.TrackTestExportFailed(dataExchangeContext, localExportPatient, localTest, s4HTestRecords, s4HTransmissionId, failureDescription, additionalTagDataType, additionalTagData, null);
+                item.TrackTestExportFailed(dataExchangeContext, localExportPatient, localTest, s4HTestRecords, s4HTransmissionId, failureDescription, additionalTagDataType, additionalTagData, additionalTagDataChecksum);
             }
             catch (Exception ex)
             {
