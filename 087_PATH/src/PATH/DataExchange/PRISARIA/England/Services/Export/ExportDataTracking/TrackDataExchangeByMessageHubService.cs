@@ -159,8 +159,8 @@ internal class TrackDataExchangeByMessageHubService : ITrackS4HDataExchangeServi
     }
 
     /// <summary>
-    /// Failures are recorded only for user, device and facility types. Any other TS4H adds no
-    /// message at all, not even the failure description.
+    /// Failures are described with entity details only for user, device and facility types. Any
+    /// other TS4H adds the failure description alone.
     /// </summary>
     public void TrackImportFailed<TS4H, TLocal>(IS4HDataExchangeContext dataExchangeContext, TS4H s4HEntity,
         TLocal localEntity, EspDataExchangeMessageCategory messageCategory,
@@ -204,6 +204,11 @@ internal class TrackDataExchangeByMessageHubService : ITrackS4HDataExchangeServi
                     $"Failure while importing S4H facility \"{s4HFacility.FacilityName}\".");
             }
 
+            AppendInformation(messageInformation, Environment.NewLine, failureDescription);
+            dataExchangeContext.MessageService.Add(messageCategory, messageInformation.ToString());
+        }
+        else
+        {
             AppendInformation(messageInformation, Environment.NewLine, failureDescription);
             dataExchangeContext.MessageService.Add(messageCategory, messageInformation.ToString());
         }
