@@ -260,9 +260,10 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
                             if (!updateResult.IsOperationSuccessful)
                             {
                                 dataExchangeContext.TrackingService.TrackMessage(dataExchangeContext, EspDataExchangeMessageCategory.InstrumentImportFailure, _instrumentManagementMessageInformationService.GetMessageTextOrDefault(updateResult.MessageId));
-                                // A failed update leaves the instrument out of the known set, so
-                                // the deletion step will try to remove it later. Its code is also
+                                // A failed update still keeps the instrument in the known set, so
+                                // the deletion step will not remove it. Its code is
                                 // not marked as handled, so a later duplicate entry may retry it.
+                                knownInstrumentIds.Add(existingInstrumentToUpdate.Id);
                                 continue;
                             }
                         }
