@@ -251,6 +251,11 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import {
 						_saveRiskIndicatorService.UpdateRiskIndicator(riskIndicator, _noNeedForTranslations);
 					}
 				}
+				else {
+					// Falls back to the entry whose Id equals the Guid derived from the
+					// normalized name.
+					keepThemActiveRiskIndicatorMap.TryGetValue(guid, out riskIndicator);
+				}
 
 				// Found it ...
 				if( riskIndicator is not null ) {
