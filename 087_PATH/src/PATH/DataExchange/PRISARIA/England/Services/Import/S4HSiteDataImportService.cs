@@ -419,7 +419,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services.Import
 			if (!receivedEspFacilities.Any())
 			{
 				//according to client we should not deactivate facilities when nothing comes back from backend (safetynet)
-				return (success: true, locationAdded: null, activeFacilities: activeFacilities);
+				return (success: true, locationAdded: null, activeFacilities: new HashSet<Guid>(currentFacilities.Where(f => f != null).Select(f => f.Id)));
 			}
 
 			try
