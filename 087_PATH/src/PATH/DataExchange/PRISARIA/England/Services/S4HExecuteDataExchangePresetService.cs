@@ -143,6 +143,7 @@ namespace PATH.DataExchange.PRISARIA.England.Services
                     // The error message adds the manufacturer id, site code and URL so a failure
                     // can be traced to the preset that was used.
                     exportPatientTestSuccessfully = false;
+                    s4HExportAllTestDataResult = (false, true, null);
                     var msg = new StringBuilder(ex.Message);
                     msg.AppendLine();
                     msg.AppendLine("Technical Information:");
