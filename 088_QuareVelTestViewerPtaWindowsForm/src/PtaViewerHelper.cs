@@ -814,9 +814,10 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 						var airConductionValue = "-";
 
 						// AudiogramThresholdList and MaskingAirList are indexed by frequency
-						// position with no null or length check. They must be at least as long as
+						// position with no length check. When present, they must be at least as long as
 						// AudiogramFrequencyList whenever their column is shown.
-						if (testInformation.AudiogramThresholdList[freqIndex] != NotTestedValue)
+						if (testInformation.AudiogramThresholdList != null &&
+						    testInformation.AudiogramThresholdList[freqIndex] != NotTestedValue)
 						{
 							airConductionValue = $"{testInformation.AudiogramThresholdList[freqIndex]}";
 
@@ -832,7 +833,7 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 						if (showMaskingAir)
 						{
 							var airMaskingValue = "-";
-							if (testInformation.MaskingAirList[freqIndex] != NotTestedValue)
+							if (testInformation.MaskingAirList != null && testInformation.MaskingAirList[freqIndex] != NotTestedValue)
 							{
 								airMaskingValue = $"{testInformation.MaskingAirList[freqIndex]}";
 							}
@@ -866,7 +867,7 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 						if (showMaskingBone)
 						{
 							var boneMaskingValue = "-";
-							if (testInformation.MaskingBoneList[freqIndex] != NotTestedValue)
+							if (testInformation.MaskingBoneList != null && testInformation.MaskingBoneList[freqIndex] != NotTestedValue)
 							{
 								boneMaskingValue = $"{testInformation.MaskingBoneList[freqIndex]}";
 							}
