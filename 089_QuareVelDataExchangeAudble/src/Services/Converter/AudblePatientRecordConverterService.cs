@@ -880,7 +880,10 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
                         patient.CaregiverContactAddress?.CellPhone,
                         false,
                         50),
-                CaregiverState = String.Empty,
+                CaregiverState = _toAudbleDataValueConverterService.GetString(
+                    patient.CaregiverContactAddress?.State,
+                    false,
+                    50),
                 CaregiverLanguage = String.Empty,
                 CaregiverRelation = String.Empty,
                 InsuranceCode = string.Empty,
@@ -912,7 +915,7 @@ namespace QuareVel.DataExchange.Audble.Services.Converter
                         out var countryName))
                 {
                     hiTrackPatient.CaregiverState = _toAudbleDataValueConverterService.GetString(
-                        countryName,
+                        patient.CaregiverContactAddress.State,
                         false,
                         50);
                 }
