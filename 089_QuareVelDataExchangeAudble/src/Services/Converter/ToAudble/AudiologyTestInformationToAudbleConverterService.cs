@@ -225,7 +225,7 @@ internal class AudiologyTestInformationToAudbleConverterService :
                     leftEarTestDetails,
                     rightEarAudiologyTestInformation,
                     rightEarTestDetails),
-                A3i_ABRModelSpecified = false
+                A3i_ABRModelSpecified = true
             };
 
             testRecord.TestConfluenceReferences = new string[] { };
