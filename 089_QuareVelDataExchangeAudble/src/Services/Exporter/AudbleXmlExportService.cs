@@ -275,10 +275,10 @@ internal class AudbleXmlExportService : IExportAudbleDataService
             var testInstanceList = new List<MedicalRecordsPatientTestRecordTest>();
             if (arrayOfPossiblyMergableTestsForBothEars is not null && arrayOfPossiblyMergableTestsForBothEars.Any())
             {
-                foreach (var testToExport in patient.Tests)
+                foreach (var testToExport in arrayOfPossiblyMergableTestsForBothEars)
                 {
-                    // Skip already exported unilaterals
-                    if (exportedTestsInventory.ContainsKey(testToExport.TestDetailId) || skippedTestInventory.Contains(testToExport.TestDetailId))
+                    // Skip null entries and already exported unilaterals
+                    if (testToExport is null || exportedTestsInventory.ContainsKey(testToExport.TestDetailId) || skippedTestInventory.Contains(testToExport.TestDetailId))
                     {
                         continue;
                     }
