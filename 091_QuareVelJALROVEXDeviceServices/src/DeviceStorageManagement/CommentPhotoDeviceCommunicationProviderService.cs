@@ -44,7 +44,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
                 filename = GetFileName(id);
                 var (isDeviceConnectionOk, photoRawData) =
                     await _deviceFileCopyService.TryCopyFromDeviceAsync(communicationChannelService, filename, null, cancellationToken);
-                if (!isDeviceConnectionOk) return (true, Array.Empty<byte>());
+                if (!isDeviceConnectionOk) return (false, null);
                 return (true, photoRawData);
             }
             catch (Exception ex) when (ex is not OperationCanceledException)
