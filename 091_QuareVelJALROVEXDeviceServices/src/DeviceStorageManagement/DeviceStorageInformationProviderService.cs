@@ -91,6 +91,7 @@ namespace QuareVel.JALROVEX.DeviceServices.DeviceStorageManagement
 
                     // This flag allows only one quick format per call.
                     isStorageMediumQuickFormatExecuted = true;
+                    continue;
                 }
                 else
                 {
