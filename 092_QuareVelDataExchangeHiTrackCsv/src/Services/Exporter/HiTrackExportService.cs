@@ -150,6 +150,7 @@ internal class HiTrackExportService : IHiTrackExportService
             {
                 _logger.Error("HiTrack: Export failed.");
                 messagingService.Add(HiTrackDataExchangeMessageCategory.ExportFailure, Resources.HiTrack_ExportFailure);
+                return false;
             }
         }
         catch (Exception e)
