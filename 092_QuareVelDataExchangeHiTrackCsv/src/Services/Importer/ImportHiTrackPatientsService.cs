@@ -212,7 +212,9 @@ internal class ImportHiTrackPatientsService : HiTrackImportBase, IImportHiTrackP
                         }
 
                         // Get it from the cache first
-                        bool foundInCache = !dtoCache.TryGetValue(medicalRecordNumber, out Dto.PatientManagement.DtoPatientInformation existingDtoPatient);
+                        Dto.PatientManagement.DtoPatientInformation existingDtoPatient = null;
+                        bool foundInCache = !string.IsNullOrEmpty(medicalRecordNumber) &&
+                                            !dtoCache.TryGetValue(medicalRecordNumber, out existingDtoPatient);
 
                         if (foundInCache)
                         {
