@@ -58,8 +58,8 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.FocusRequest
         #region Methods
 
         /// <summary>
-        /// Detaches from the previous requester before attaching to the new one, so a behavior
-        /// never listens to two requesters.
+        /// Attaches to the new requester; the change callback has already detached the previous
+        /// one, so a behavior never listens to two requesters.
         /// </summary>
         private void OnFocusRequesterChanged(IFocusRequester<T> focusRequester)
         {
@@ -113,7 +113,17 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.FocusRequest
             "FocusRequester", 
             typeof(IFocusRequester<T>), 
             typeof(AddFocusRequest<T>), 
-            new PropertyMetadata((d,e) => (d as AddFocusRequest<T>)?.OnFocusRequesterChanged(e.NewValue as IFocusRequester<T>)));
+            new PropertyMetadata((d,e) =>
+            {
+                var behavior = d as AddFocusRequest<T>;
+                var oldRequester = e.OldValue as IFocusRequester<T>;
+                if (behavior != null && oldRequester != null)
+                {
+                    oldRequester.FocusRequested -= behavior.OnFocusRequested;
+                }
+
+                behavior?.OnFocusRequesterChanged(e.NewValue as IFocusRequester<T>);
+            }));
 
         public static DependencyProperty TokenProperty = DependencyProperty.Register(
             "Token", 
