@@ -140,7 +140,7 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
 
         /// <summary>
         /// Synchronous initialization: failures in report creation are logged and leave
-        /// DocumentSource unchanged.
+        /// DocumentSource empty.
         /// </summary>
         public void Initialize(ReportParameterSet reportParameterSet)
         {
@@ -208,19 +208,21 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
             {
                 DisposeOldDocumentSource();
 
-                _report = await _reportCreationService.TryCreateAsync<IReport>(ReportParameterSet, cancellationToken);
-                if (_report == null)
+                var report = await _reportCreationService.TryCreateAsync<IReport>(ReportParameterSet, cancellationToken);
+                if (report == null)
                 {
                     throw new ApplicationException("There was an error while creating an instance of the requested report.");
                 }
 
-                // A report created after cancellation is kept in _report but never shown, and is
-                // disposed on the next load or on dispose.
+                // A report created after cancellation is never shown and is disposed here, as the
+                // load that cancelled this one no longer holds it.
                 if (cancellationToken.IsCancellationRequested)
                 {
+                    report.Dispose();
                     return;
                 }
 
+                _report = report;
                 await CallCreateDocumentAsync(_report, cancellationToken);
 
                 DocumentSource = _report;
@@ -392,9 +394,14 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
             var task = InitializeDocumentSourceAsync(cancellationTokenSource.Token);
             _runningTaskInfo = (task, cancellationTokenSource);
 
-            await task;
-
-            IsWaiting = false;
+            try
+            {
+                await task;
+            }
+            finally
+            {
+                IsWaiting = false;
+            }
         }
 
         /// <summary>
@@ -469,17 +476,27 @@ namespace QuareVel.UserInterface.Wpf.WithDevExpress.Printing.ViewModel
         /// </summary>
         private async void DisposeOldDocumentSource()
         {
-            _runningTaskInfo.CancellationTokenSource?.Cancel();
+            var (runningTask, runningCancellationTokenSource) = _runningTaskInfo;
+            var report = _report;
+            _runningTaskInfo = (null, null);
+            _report = null;
+            DocumentSource = null;
 
-            if (_runningTaskInfo.Task != null)
+            runningCancellationTokenSource?.Cancel();
+
+            if (runningTask != null)
             {
-                await _runningTaskInfo.Task;
+                try
+                {
+                    await runningTask;
+                }
+                catch (Exception)
+                {
+                    // Failures of the previous load were already logged by that load.
+                }
             }
 
-            _runningTaskInfo = (null, null);
-
-            _report?.Dispose();
-            _report = null;
+            report?.Dispose();
         }
 
         public IServiceContainer ServiceContainer { get; }
