@@ -31,10 +31,12 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Teoae
         }
 
         /// <summary>
-        /// Auto-property with no setter or initializer, so it always returns Guid.Empty unless a
-        /// subclass overrides it.
+        /// Returns the screening test-type signature.
         /// </summary>
-        public override Guid DataExchangeEntitySignature { get; }
+        public override Guid DataExchangeEntitySignature
+        {
+            get { return TestTypeSignature; }
+        }
 
         /// <summary>
         /// Overridden only to attach a column mapping; the value is still stored in the base class.
