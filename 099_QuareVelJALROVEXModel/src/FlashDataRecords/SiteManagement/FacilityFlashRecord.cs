@@ -65,9 +65,10 @@ namespace QuareVel.JALROVEX.Model.FlashDataRecords.SiteManagement
                 throw new ArgumentNullException(nameof(locationTypeIds));
             }
 
-            // An empty array leaves the current location types untouched instead of clearing them.
+            // An empty array clears all current location types.
             if (!locationTypeIds.Any())
             {
+                _locationTypes = new Guid?[MaxNumberOfLocationTypes];
                 return;
             }
 
