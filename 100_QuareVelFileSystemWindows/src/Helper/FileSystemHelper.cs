@@ -354,7 +354,7 @@ namespace QuareVel.FileSystem.Windows.Helper
       }
       else
       {
-        result = Directory.GetFiles(directoryName);
+        result = Directory.GetFiles(directoryName, "*", searchOption);
       }
 
       return result;
