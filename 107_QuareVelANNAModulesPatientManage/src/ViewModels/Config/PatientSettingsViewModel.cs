@@ -971,9 +971,9 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                         pfds.OrderNumber.Value = i++;
                     }
 
-                    // Field presence, order numbers and QR membership are written back only when
-                    // the field grid reports a change; otherwise TrackingPatientFields is left
-                    // unset on the saved object.
+                    // Field presence and order numbers are written back only when the field grid
+                    // reports a change; otherwise TrackingPatientFields is left unset on the saved
+                    // object.
                     if (selectedItem.MandatoryGroupLevels?.IsChanged == true)
                     {
                         foreach (var fieldConfiguration in _configurableDevicePatientFields.FieldConfigurations)
@@ -1025,6 +1025,26 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                                 FieldConfigurations = _configurableDevicePatientFields?.FieldConfigurations
                             };
                     }
+                    else
+                    {
+                        foreach (var fieldConfiguration in _configurableDevicePatientFields.FieldConfigurations)
+                        {
+                            if(fieldConfiguration is null)
+                                continue;
+
+                            var f = selectedItem.MandatoryGroupLevels?.Value?.FirstOrDefault(
+                                f => f.Value == fieldConfiguration.FieldNumber);
+                            if (f is not null && f.IsInQrCode == true)
+                            {
+                                qrCodePatientFieldDisplayOrders.Add(
+                                    (
+                                        patientFieldNumber: fieldConfiguration.FieldNumber,
+                                        displayOrder: (int)f.OrderNumber.Value
+                                    )
+                                );
+                            }
+                        }
+                    }
 
                     // The patient test date is always appended to the QR code field list, with a
                     // display order equal to the number of grid rows, so it sorts after every
@@ -1032,9 +1052,8 @@ namespace QuareVel.ANNA.Modules.PatientManagement.ViewModels.Config
                     // 11.
                     qrCodePatientFieldDisplayOrders.Add(((PatientFieldNumber)PatientTestDateFieldNumber, patientFields.Count));
 
-                    // The QR code field list is rebuilt here from the rows marked IsInQrCode, but
-                    // those rows are only collected when MandatoryGroupLevels has changed;
-                    // otherwise the saved list holds only the test date entry.
+                    // The QR code field list is rebuilt here from the rows marked IsInQrCode,
+                    // which are collected whether or not MandatoryGroupLevels has changed.
                     dtoPatientManagementConfiguration.QrBarCodeConfiguration =
                         new PatientManagementQrBarCodeConfiguration()
                         {
