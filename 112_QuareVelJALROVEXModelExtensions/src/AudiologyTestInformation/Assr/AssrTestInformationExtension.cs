@@ -118,16 +118,15 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
             var listCount = assrTestInformation.ThresholdFrequenciesList?.Length ?? 0;
             for (int i = 0; i < listCount; i++)
             {
-               // Indexes past the end of the left-ear values are skipped for both ears, so
-               // right-ear values beyond the left list's length are never used.
-               if (i >= (assrTestInformation.ThresholdFrequenciesList?.Length ?? 0)
-                   || i >= (assrTestInformation.ThresholdValuesLeftEarList?.Length ?? 0))
+               // Indexes past the end of the frequency list are skipped; each ear only uses
+               // indexes within its own values list.
+               if (i >= (assrTestInformation.ThresholdFrequenciesList?.Length ?? 0))
                {
                   continue;
                }
 
                var frequency = assrTestInformation.ThresholdFrequenciesList?.ElementAt(i) ?? 0;
-               if (hasLeftEarValues)
+               if (hasLeftEarValues && i < assrTestInformation.ThresholdValuesLeftEarList.Length)
                {
                   var threshold = assrTestInformation.ThresholdValuesLeftEarList?.ElementAt(i) ?? 0;
                   ushort assrPointResult;
@@ -167,7 +166,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                   }
                }
 
-               if (hasRightEarValues)
+               if (hasRightEarValues && i < assrTestInformation.ThresholdValuesRightEarList.Length)
                {
                   var threshold = assrTestInformation.ThresholdValuesRightEarList?.ElementAt(i) ?? 0;
                   ushort assrPointResult;
