@@ -28,8 +28,8 @@ public static class StructuralExtensions
             return a.CompareTo(b, StructuralComparisons.StructuralComparer);
         }
 
-        // A null a sorts after a non-null b here (returns 1), and two nulls are equal.
-        return b is null ? 0 : 1;
+        // A null a sorts before a non-null b here (returns -1), and two nulls are equal.
+        return b is null ? 0 : -1;
     }
 
     /// <summary>
