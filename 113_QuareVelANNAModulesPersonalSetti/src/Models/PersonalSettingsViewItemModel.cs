@@ -290,6 +290,7 @@ namespace QuareVel.ANNA.Modules.PersonalSetting.Models
             // Commit makes the current values the new baseline, so afterwards IsChanged reports
             // false for each committed wrapper.
             Password.Commit();
+            Verification.Commit();
             Language.Commit();
             Modified.Commit();
             DefaultFacility.Commit();
