@@ -286,14 +286,18 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
                 }
                 catch (FT_EXCEPTION ex)
                 {
-                    // Only the FT_EXCEPTION path releases the shared-usage slot; a
-                    // CommunicationChannelException thrown inside the try escapes without this
-                    // call.
+                    // Every failure inside the try releases the shared-usage slot taken at the
+                    // start of Open.
                     TryReduceSharedUsage(ConnectionString);
 
                     IsReady = false;
                     Logger.Error(ex, $"{LoggerPrefix} Failure while opening USB port");
                     throw new CommunicationChannelException(string.Format(Resources.UniversalSerialBusChannel_FailureOpenUSB, ConnectionString), ex);
+                }
+                catch (Exception)
+                {
+                    TryReduceSharedUsage(ConnectionString);
+                    throw;
                 }
                 finally
                 {
@@ -319,7 +323,7 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
 
         /// <summary>
         /// Stops the listener, drops subscribers, releases shared usage and closes the driver
-        /// handle; Closed may be notified twice when the port was never open.
+        /// handle; Closed may be notified twice when the port is already closed.
         /// </summary>
         public override void Close()
         {
@@ -333,6 +337,11 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
             if (_ftdiPort == null || _ftdiPort.IsOpen == false)
             {
                 NotifyChannelStateChangedListeners(CommunicationChannelState.Closed);
+
+                if (_ftdiPort == null)
+                {
+                    return;
+                }
             }
 
             lock (_portLocker)
@@ -396,9 +405,13 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
                 try
                 {
                     Logger.Debug($"{LoggerPrefix} Sending out [{rawData.Length}] bytes on communication channel. Dump [{_provideHexDumpService.GetHexDump(rawData)}]");
-                    // The byte count written by the driver is not checked, so a partial write is
-                    // not reported.
-                    _ftdiPort.Write(rawData, rawData.Length, ref byteWritten);
+                    // A failed driver status or a partial write is reported as an error.
+                    var writeResult = _ftdiPort.Write(rawData, rawData.Length, ref byteWritten);
+                    if (writeResult != FT_STATUS.FT_OK || byteWritten != rawData.Length)
+                    {
+                        Logger.Error($"{LoggerPrefix} Failure while writing to communication channel. Driver reported {writeResult}, wrote [{byteWritten}] of [{rawData.Length}] bytes.");
+                        throw new CommunicationChannelException(string.Format(Resources.UniversalSerialBusChannel_ClosingCommunicationChannel, ConnectionString));
+                    }
                     Logger.Debug($"{LoggerPrefix} Sent out [{rawData.Length}] bytes on communication channel. Dump [{_provideHexDumpService.GetHexDump(rawData)}]");
 
                     _lastDataPackageTimeStamp = DateTime.Now;
