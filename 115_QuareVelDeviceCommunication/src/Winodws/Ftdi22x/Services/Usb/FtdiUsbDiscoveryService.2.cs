@@ -354,7 +354,7 @@ namespace QuareVel.Device.Communication.Windows.Ftdi22x.Services.Usb
 
                 Logger.Debug($"[FTDI-Discovery] Delaying port detection for {portDetectionDelay} ms");
 
-                var ftdiDeviceList = GetFtdiDeviceList(_configurationSettings?.OpenPortDetectionTimeoutInMs);
+                var ftdiDeviceList = GetFtdiDeviceList(_configurationSettings?.OpenPortDetectionTimeoutInMs ?? 5000);
                 for (var ftdiDeviceNumber = 0; ftdiDeviceNumber < ftdiDeviceList.Length; ftdiDeviceNumber++)
                 {
                     // Cancellation returns normally with the ports inspected so far, and
