@@ -79,13 +79,13 @@ namespace QuareVel.TestViewer.Common.Wpf.TestViewers.ViewModels
 
          // Ear properties are set only when the primary test object is RightEar or LeftEar; any
          // other value leaves them as they were.
-         if (primaryAudiologyTestInformation?.ETestObject == TestObject.RightEar) {
+         if (primaryAudiologyTestInformation?.ETestObject == TestObject.LeftEar) {
             LeftEarAudiologyTestInformation = primaryAudiologyTestInformation;
             LeftEarTestEntity = primaryTestDetails;
             RightEarAudiologyTestInformation = leadingAudiologyTestInformation;
             RightEarTestEntity = leadingTestInformation;
          }
-         else if (primaryAudiologyTestInformation?.ETestObject == TestObject.LeftEar) {
+         else if (primaryAudiologyTestInformation?.ETestObject == TestObject.RightEar) {
             RightEarAudiologyTestInformation = primaryAudiologyTestInformation;
             RightEarTestEntity = primaryTestDetails;
             LeftEarAudiologyTestInformation = leadingAudiologyTestInformation;
