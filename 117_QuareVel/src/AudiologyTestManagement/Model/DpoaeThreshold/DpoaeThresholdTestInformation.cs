@@ -55,13 +55,13 @@ namespace QuareVel.AudiologyTestManagement.Model.DpoaeThreshold
         /// <inheritdoc />
         public override Guid DataExchangeEntitySignature
         {
-            // Not overridden in DpoaeDiagnosticTestInformation, so diagnostic records also return
-            // the threshold signature here, unlike DetailTestTypeSignature.
+            // Not overridden in DpoaeDiagnosticTestInformation; diagnostic records return their
+            // diagnostic signature here through DetailTestTypeSignature.
             get
             {
                 // Keep the entity signature equal to the detail signature for this class; exchange
                 // lookups that pair the two rely on them matching.
-                return TestTypeSignature;
+                return DetailTestTypeSignature;
             }
         }
 
