@@ -176,11 +176,11 @@ namespace QuareVel.AdoNetCore.SqlServer.Services.DatabaseUpdate
                 // Keys whose reference table has no name are skipped completely.
                 if (!string.IsNullOrEmpty(foreignKeyEntry?.ReferenceTable.Name))
                 {
-                    // The whole local column list goes inside one pair of brackets, so keys with
-                    // several columns form a single bracketed name.
+                    // Each local column goes inside its own pair of brackets, so keys with
+                    // several columns list each name separately.
                     scriptBuilder.AppendLine(string.Concat($"IF (SELECT COUNT(*) FROM [sys].[objects] WHERE [name] = '{foreignKeyName}' AND [type] = 'F' AND [parent_object_id] = ({tableObjectIdSubQuery})) = 0{Environment.NewLine}" +
                         $"BEGIN{Environment.NewLine}" +
-                        $"  ALTER TABLE [{dbTableName}] ADD CONSTRAINT [{foreignKeyName}] FOREIGN KEY ([{string.Join(",", dbTableFKColumns)}]) REFERENCES [{foreignKeyEntry.ReferenceTable.Name}]({string.Join(", ", dbTableFKReferenceColumns)}){Environment.NewLine}" +
+                        $"  ALTER TABLE [{dbTableName}] ADD CONSTRAINT [{foreignKeyName}] FOREIGN KEY ([{string.Join("],[", dbTableFKColumns)}]) REFERENCES [{foreignKeyEntry.ReferenceTable.Name}]({string.Join(", ", dbTableFKReferenceColumns)}){Environment.NewLine}" +
                         $"END{Environment.NewLine}", ";"));
                 }
             }
