@@ -85,6 +85,7 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
             // it disposes only a channel this method opened itself.
             var serviceContainerId = deviceSynchronizationContext.MessageServiceContainerId;
             var hasActiveCommunicationChannel = deviceSynchronizationContext.CommunicationChannelService is not null;
+            var isDevicePaused = false;
             try
             {
                 var synchronizationConfiguration = _loadDockingStationSynchronizationConfiguration.Load();
@@ -102,8 +103,9 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
                     // station, so the answer is "no update".
                     if (string.IsNullOrWhiteSpace(deviceSynchronizationContext.DeviceConnectionString)) return false;
                     // The device is paused before a channel is requested, and ResumeDevice in the
-                    // finally block undoes this once a channel was stored.
+                    // finally block undoes this.
                     _deviceDiscoveryService.PauseDevice(deviceSynchronizationContext.DeviceConnectionString);
+                    isDevicePaused = true;
                 }
 
                 try
@@ -175,13 +177,16 @@ namespace QuareVel.JALROVEX.DockServices.DockingStationManagement
             }
             finally
             {
-                // Only a channel opened by this method is disposed and cleared, and only then is
-                // the paused device resumed. A channel supplied by the caller is left open.
+                // Only a channel opened by this method is disposed and cleared, and a device paused
+                // by this method is resumed. A channel supplied by the caller is left open.
                 if (!hasActiveCommunicationChannel && deviceSynchronizationContext.CommunicationChannelService is not null)
                 {
                     deviceSynchronizationContext.CommunicationChannelService.Dispose();
                     deviceSynchronizationContext.CommunicationChannelService = null;
+                }
 
+                if (isDevicePaused)
+                {
                     _deviceDiscoveryService.ResumeDevice(deviceSynchronizationContext.DeviceConnectionString);
                 }
             }
