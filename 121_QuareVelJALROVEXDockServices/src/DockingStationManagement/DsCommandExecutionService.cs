@@ -89,7 +89,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
                 // Null or empty notifications are ignored, so an empty chunk never counts as a
                 // reply.
                 if (e is not { } received || !received.RawData.Any()) return;
-                receivedCommandData.AddRange(received.RawData);
+                lock (receivedCommandData) receivedCommandData.AddRange(received.RawData);
             };
             communicationService.ChannelDataReceivedEventHandler += channelDataReceived;
 
@@ -106,7 +106,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
                 while (watchDog?.IsRunning ?? false)
                 {
                     Thread.Sleep(50);
-                    if (receivedCommandData.Any() || isCommandTimedOut) break;
+                    lock (receivedCommandData) if (receivedCommandData.Any() || isCommandTimedOut) break;
                 }
 
             }
@@ -119,7 +119,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
 
             // A missing reply is reported as Failed even when the watchdog also fired, so TimedOut
             // is only returned when some data arrived and the timeout flag was set as well.
-            if (!receivedCommandData.Any())
+            lock (receivedCommandData) if (!receivedCommandData.Any())
             {
                 _logger.Error($"QDock command \"{dsCommand.ExecutionCommand}\" failed (sync). No data received from docking station.");
                 return (DsCommandState.Failed, Array.Empty<byte>());
@@ -144,7 +144,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
             }
 
             _logger.Info($"QDock command \"{dsCommand.ExecutionCommand}\" has been executed successfully (sync).");
-            return (DsCommandState.Successfully, receivedCommandData.ToArray());
+            lock (receivedCommandData) return (DsCommandState.Successfully, receivedCommandData.ToArray());
         }
         catch (Exception e)  when (!(e is OperationCanceledException))
         {
@@ -194,7 +194,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
             channelDataReceived = (s, e) =>
             {
                 if (e is not { } received || !received.RawData.Any()) return;
-                receivedCommandData.AddRange(received.RawData);
+                lock (receivedCommandData) receivedCommandData.AddRange(received.RawData);
             };
             communicationChannelService.ChannelDataReceivedEventHandler += channelDataReceived;
 
@@ -215,7 +215,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
                     // Leaves on the first received chunk, so the reply may still be incomplete at
                     // this point; the handler stays subscribed until the outer finally, so later
                     // chunks can still be appended before the result array is taken.
-                    if (receivedCommandData.Any() || isCommandTimedOut) break;
+                    lock (receivedCommandData) if (receivedCommandData.Any() || isCommandTimedOut) break;
                 }
 
             }
@@ -233,7 +233,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
                 return (DsCommandState.Failed, Array.Empty<byte>());
             }
 
-            if (!receivedCommandData.Any())
+            lock (receivedCommandData) if (!receivedCommandData.Any())
             {
                 _logger.Error($"QDock command \"{dsCommand.ExecutionCommand}\" failed (async). No data received from docking station.");
                 return (DsCommandState.Failed, Array.Empty<byte>());
@@ -257,7 +257,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
             }
 
             _logger.Info($"QDock command \"{dsCommand.ExecutionCommand}\" has been executed successfully (async).");
-            return (DsCommandState.Successfully, receivedCommandData.ToArray());
+            lock (receivedCommandData) return (DsCommandState.Successfully, receivedCommandData.ToArray());
         }
         catch (Exception e)  when (!(e is OperationCanceledException))
         {
