@@ -117,9 +117,17 @@ namespace QuareVel.Nora.PatientViewer
             {
                 // Both buttons are disabled before Execute so they cannot be clicked again while
                 // the refresh runs.
-                ResetInstrumentListButton.IsEnabled = false;
-                SelectedInstrumentResetButton.IsEnabled = false;
-                dataContext.RefreshInstrumentSelectionCommand.Execute(null);
+                try
+                {
+                    ResetInstrumentListButton.IsEnabled = false;
+                    SelectedInstrumentResetButton.IsEnabled = false;
+                    dataContext.RefreshInstrumentSelectionCommand.Execute(null);
+                }
+                finally
+                {
+                    ResetInstrumentListButton.IsEnabled = true;
+                    SelectedInstrumentResetButton.IsEnabled = true;
+                }
                 // Posted at Send priority so button states are re-evaluated once Execute returns.
                 Dispatcher?.BeginInvoke(DispatcherPriority.Send, new Action(CommandManager.InvalidateRequerySuggested));
             }
