@@ -97,13 +97,13 @@ namespace QuareVel.JALROVEX.FlashData.Services
     
     /// <summary>
     /// Enums are rejected even though their underlying type is primitive; only primitive numeric
-    /// types and Guid are accepted. Decimal is written as Float, so it loses precision.
+    /// types, decimal and Guid are accepted. Decimal is written as Float, so it loses precision.
     /// </summary>
     public byte[] Serialize<T>(T? value) where T : struct
     {
       byte[] valueRawData;
 
-      if ((typeof(T).IsPrimitive) && (!typeof(T).IsEnum))
+      if ((typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && (!typeof(T).IsEnum))
       {
         switch (Type.GetTypeCode(typeof(T)))
         {
