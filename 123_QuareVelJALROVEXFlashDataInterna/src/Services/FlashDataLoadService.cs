@@ -159,7 +159,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services
                 break;
               }
 
-              var dataRemaining = rawDataFieldTokenAndSize.ToByteArray(0, (int)numberOfBytesRemaining);
+              var dataRemaining = br.ReadBytes((int)numberOfBytesRemaining);
               bool allBytesAreZeroOrAllOnes = true;
               long validationPosition = position;
               // Only 0x00 and 0xFF count as padding after the end marker; any other byte fails the
