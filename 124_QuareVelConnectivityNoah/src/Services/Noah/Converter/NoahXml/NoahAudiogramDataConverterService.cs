@@ -312,11 +312,11 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
             // masking. The per-point masking values below are still filtered one by one.
             if (masking.Any(p => p > ValidLimit))
             {
-                // Masking is always sent to an air conductor on the side of the stimulus. Only a
-                // left air or bone stimulus maps to left, so binaural, free-field and unknown
+                // Masking is always sent to an air conductor on the side opposite the stimulus. Only a
+                // right air or bone stimulus maps to left, so binaural, free-field and unknown
                 // stimuli fall through to the right side.
-                audiogram.AudMeasurementConditions.MaskingSignalOutput = (audiogram.AudMeasurementConditions.StimulusSignalOutput == SignalOutput_Type.AirConductorLeft ||
-                                                                          audiogram.AudMeasurementConditions.StimulusSignalOutput == SignalOutput_Type.BoneConductorLeft)
+                audiogram.AudMeasurementConditions.MaskingSignalOutput = (audiogram.AudMeasurementConditions.StimulusSignalOutput == SignalOutput_Type.AirConductorRight ||
+                                                                          audiogram.AudMeasurementConditions.StimulusSignalOutput == SignalOutput_Type.BoneConductorRight)
                     ? SignalOutput_Type.AirConductorLeft
                     : SignalOutput_Type.AirConductorRight;
                 audiogram.AudMeasurementConditions.MaskingSignalType = AudioMetricMeasurementConditions_TypeStimulusSignalType.NarrowBandNoise;
