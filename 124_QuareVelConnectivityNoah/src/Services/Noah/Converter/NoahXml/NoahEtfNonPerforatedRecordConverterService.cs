@@ -88,16 +88,15 @@ namespace QuareVel.Connectivity.Noah.Services.Noah.Converter.NoahXml
                     case 2:
                         lengths[0] = notFixedP[0];
                         lengths[1] = notFixedP[1] - notFixedP[0] - 1;
-                        // This count includes the marker at notFixedP[1]. With 15 values and a
-                        // marker at 9 it gives 6, although only 5 points follow the marker, so the
-                        // last array slot stays null.
-                        lengths[2] = etfNonPerforatedTestInformation.TracedaPaList.Length - notFixedP[1];
+                        // This count leaves out the marker at notFixedP[1]. With 15 values and a
+                        // marker at 9 it gives 5, the number of points that follow the marker.
+                        lengths[2] = etfNonPerforatedTestInformation.TracedaPaList.Length - notFixedP[1] - 1;
                         break;
                     case 1:
                         lengths[0] = notFixedP[0];
-                        // This count also includes the marker itself, so the last slot of the
-                        // second curve stays null.
-                        lengths[1] = etfNonPerforatedTestInformation.TracedaPaList.Length - notFixedP[0];
+                        // This count also leaves out the marker itself, so every slot of the
+                        // second curve is filled.
+                        lengths[1] = etfNonPerforatedTestInformation.TracedaPaList.Length - notFixedP[0] - 1;
                         break;
                     default:
                         // With no markers, or with more than two, all values are counted into the
