@@ -6,6 +6,9 @@ using System.Linq;
 using Himsa.Noah.Modules;
 using QuareVel.Connectivity.Noah.Contracts.Services;
 using QuareVel.Infrastructure.Annotations;
+using QuareVel.Infrastructure.Logging.Contracts.Services;
+using QuareVel.Infrastructure.Logging.Model;
+using QuareVel.Infrastructure.Logging.Services;
 
 #endregion
 
@@ -18,6 +21,8 @@ namespace QuareVel.Connectivity.Noah.Services.Noah
     public class NoahEventPublishingService : IPublishNoahEventsService, ICallbackHandler, IDisposable
     {
         #region Fields
+
+        private static readonly ILogger Logger = LogFactory.Instance.Create(Log.DataExchange);
 
         /// <summary>
         /// Kept so that Dispose can detach from the same event publisher this instance subscribed
@@ -141,7 +146,15 @@ namespace QuareVel.Connectivity.Noah.Services.Noah
                 case NotificationType.NOTIFICATION_SEARCHPATIENT_CLOSED:
                     // indicates the current patient has changed -- there has also been raised a notification about pending disconnect...
 
-                    PatientChanged?.BeginInvoke(this, EventArgs.Empty, null, null);
+                    var patientChanged = PatientChanged;
+                    if (patientChanged != null)
+                        foreach (EventHandler<EventArgs> handler in patientChanged.GetInvocationList())
+                            handler.BeginInvoke(this, EventArgs.Empty, result =>
+                            {
+                                // A handler's exception is logged here instead of being lost.
+                                try { handler.EndInvoke(result); }
+                                catch (Exception ex) { Logger.Error(ex, "A patient changed handler failed."); }
+                            }, null);
                     break;
                 case NotificationType.NOTIFICATION_NEWPATIENT:
 
