@@ -49,6 +49,9 @@ namespace QuareVel.DataExchangeManagement.Services
                 case DataExchangeDataType.DateTimeArray:
                     return DataExchangeDataType.DateTime;
 
+                case DataExchangeDataType.StringArray:
+                    return DataExchangeDataType.String;
+
                 // A new array member added to the enum must get its own case here, otherwise it is
                 // returned as is and treated as its own element type.
                 default:
