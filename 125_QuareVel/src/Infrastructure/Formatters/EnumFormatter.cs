@@ -21,9 +21,21 @@ namespace QuareVel.Infrastructure.Formatters
 
         public string Format(string format, object arg, IFormatProvider formatProvider)
         {
-            // Non-enum arguments become null here, so they are formatted as null or as the bare
-            // format text.
-            return Format(arg as Enum, format);
+            // Enum arguments are printed by member name unless a specifier is given; other
+            // arguments keep their own formatting.
+            Enum enumArg = arg as Enum;
+            if (enumArg != null)
+            {
+                return string.IsNullOrEmpty(format) ? Format(enumArg) : enumArg.ToString(format);
+            }
+
+            IFormattable formattable = arg as IFormattable;
+            if (formattable != null)
+            {
+                return formattable.ToString(format, null);
+            }
+
+            return arg != null ? arg.ToString() : string.Empty;
         }
 
         public static string Format(Enum enumElement, string format = null)
@@ -85,10 +97,8 @@ namespace QuareVel.Infrastructure.Formatters
                     }
                     else
                     {
-                        // A boxed int? with a value unboxes to int, so only int-based enums
-                        // succeed here; byte or long bases throw, and the empty string is
-                        // returned.
-                        enumValue = arg;
+                        // Enum.ToObject yields a boxed TEnum for any underlying type.
+                        enumValue = Enum.ToObject(typeof (TEnum), arg.Value);
                     }
 
                     return Format(((TEnum)enumValue) as Enum, format);
