@@ -113,9 +113,12 @@ namespace QuareVel.Infrastructure.Logging.Services
             }
 
             // Cached loggers are returned regardless of revisionId, so a later revision id for the
-            // same name is ignored. The dictionary is not locked, so concurrent first calls can
-            // race.
-            _loggerInventory.TryGetValue(loggerName, out returnLogger);
+            // same name is ignored. Access to the dictionary is locked; if concurrent first calls
+            // both create a logger, the one cached first is returned to both.
+            lock (_loggerInventory)
+            {
+                _loggerInventory.TryGetValue(loggerName, out returnLogger);
+            }
 
             if (returnLogger == null)
             {
@@ -171,7 +174,18 @@ namespace QuareVel.Infrastructure.Logging.Services
                     if (returnLogger != null)
                     {
                         returnLogger.RevisionId = revisionId;
-                        _loggerInventory.Add(loggerName, returnLogger);
+                        lock (_loggerInventory)
+                        {
+                            ILogger existingLogger;
+                            if (_loggerInventory.TryGetValue(loggerName, out existingLogger))
+                            {
+                                returnLogger = existingLogger;
+                            }
+                            else
+                            {
+                                _loggerInventory.Add(loggerName, returnLogger);
+                            }
+                        }
                     }
                 }
             }
