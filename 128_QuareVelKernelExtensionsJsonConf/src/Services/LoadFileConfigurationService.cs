@@ -116,7 +116,7 @@ namespace QuareVel.Kernel.Extensions.JsonConfiguration.Services
             // rules.
             foreach (string propertyNodeName in _jsonConfigurationProvider.GetChildKeys(new string[0], parentPath).Distinct())
             {
-                PropertyInfo property = configurationSectionType.GetProperty(propertyNodeName, BindingFlags.Instance | BindingFlags.Public);
+                PropertyInfo property = configurationSectionType.GetProperty(propertyNodeName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.IgnoreCase);
                 Type configurationSectionPropertyType = property?.PropertyType;
 
                 // JSON nodes with no matching public instance property are skipped silently rather
