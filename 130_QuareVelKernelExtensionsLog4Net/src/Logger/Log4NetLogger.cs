@@ -66,9 +66,9 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
                 return;
 
             // A null message skips string.Format, so the exception-only overloads log without a
-            // format call. A non-null message with unmatched placeholders throws FormatException
-            // from string.Format.
-            this._log.Error(message == null ? null : string.Format(message, messageArgs), exception);
+            // format call. A message without arguments is logged as is; with arguments, unmatched
+            // placeholders throw FormatException from string.Format.
+            this._log.Error(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
@@ -89,7 +89,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsWarningEnabled)
                 return;
 
-            this._log.Warn(message == null ? null : string.Format(message, messageArgs), exception);
+            this._log.Warn(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
@@ -110,7 +110,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsInfoEnabled)
                 return;
 
-            this._log.Info(message == null ? null : string.Format(message, messageArgs), exception);
+            this._log.Info(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
@@ -131,7 +131,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsDebugEnabled)
                 return;
 
-            this._log.Debug(message == null ? null : string.Format(message, messageArgs), exception);
+            this._log.Debug(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
