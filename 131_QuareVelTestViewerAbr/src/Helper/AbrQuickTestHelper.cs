@@ -152,7 +152,7 @@ namespace QuareVel.TestViewer.Abr.Helper
                 var xValue = (markerValues[IndexBl] * 16) / 10;
                 // Averages samples from index-2 to index+2; the start is clamped at 0 but the end
                 // is not, so a marker near the end must leave two samples after it.
-                var index = (xValue - plotStart) ?? 0;
+                var index = xValue - (plotStart ?? 0);
                 int count = 0;
                 var start = Math.Max((int)index - EcgAmpSmooth, 0);
                 for (int i = start; i <= index + EcgAmpSmooth; i++)
@@ -167,7 +167,7 @@ namespace QuareVel.TestViewer.Abr.Helper
             if (markerFlags[IndexSp] != 0)
             {
                 var xValue = (markerValues[IndexSp] * 16) / 10;
-                var index = (xValue - plotStart) ?? 0;
+                var index = xValue - (plotStart ?? 0);
                 int count = 0;
                 var start = Math.Max((int)index - EcgAmpSmooth, 0);
                 for (int i = start; i <= index + EcgAmpSmooth; i++)
@@ -183,7 +183,7 @@ namespace QuareVel.TestViewer.Abr.Helper
             if (markerFlags[IndexAp] != 0)
             {
                 var xValue = (markerValues[IndexAp] * 16) / 10;
-                var index = (xValue - plotStart) ?? 0;
+                var index = xValue - (plotStart ?? 0);
                 int count = 0;
                 var start = Math.Max((int)index - EcgAmpSmooth, 0);
                 for (int i = start; i <= index + EcgAmpSmooth; i++)
