@@ -43,7 +43,7 @@ namespace QuareVel.TestViewer.Abr.Model
                     var normAreaFlagValue = waveNumber / 2;
                     // A null NormAreasToShow makes the lifted comparison false, so no wave is
                     // selected.
-                    return ((NormAreasToShow & (1 << normAreaFlagValue)) != 0);
+                    return ((NormAreasToShow & (1 << normAreaFlagValue)) > 0);
 
                 default:
                     return false;
