@@ -129,6 +129,7 @@ namespace QuareVel.TestViewer.Abr.Services
             try
             {
                 chart?.Series?.Clear();
+                chart?.Annotations?.Clear();
 
                 // Clearing from the end keeps the remaining indexes valid while removing; the Y
                 // labels are rebuilt from the traces below.
