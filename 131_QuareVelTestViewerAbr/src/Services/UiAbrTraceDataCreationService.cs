@@ -260,15 +260,15 @@ namespace QuareVel.TestViewer.Abr.Services {
 
                     // When the weighted trace has no trace data (fresh set), we create a matching array
                     if (weightedUiAbrTrace.WeightedData == null || weightedUiAbrTrace.WeightedData.Length == 0) {
-                        // The array is sized from the first visible trace of the level. A later
-                        // trace with more samples than that would index past the array.
+                        // The array is sized from the first visible trace of the level. Samples of
+                        // a later trace beyond that size are not added.
                         weightedUiAbrTrace.WeightedData = new float[maxWeightedTraceSamplesCount];
                     }
 
                     // The sum is weighted: each sample adds value × scale × weight, and a missing
                     // weight counts as 0. AverageWeightSum collects the divisor. It becomes null
                     // if any weight is null, because of nullable addition.
-                    for (var i = tracesDuration; i <= tracesEnd; i++) {
+                    for (var i = tracesDuration; i <= tracesEnd && i < weightedUiAbrTrace.WeightedData.Length; i++) {
                         // uses the scaling factor of the current trace (using AbrTraceWeightSum[i] is WRONG since the weighted
                         // average does not contain different weightings, but the current SI in each trace);
                         // currentScalingFactors[i] contains the SI that was in effect when trace i was recorded.
@@ -363,7 +363,7 @@ namespace QuareVel.TestViewer.Abr.Services {
                     }
 
                     // Each sample adds value × scale × weight, with the weight defaulting to 0.
-                    for (var i = tracesDuration; i <= tracesEnd; i++) {
+                    for (var i = tracesDuration; i <= tracesEnd && i < result.WeightedData.Length; i++) {
                         // uses the scaling factor of the current trace (using AbrTraceWeightSum[i] is WRONG since the weighted
                         // average does not contain different weightings, but the current SI in each trace);
                         // currentScalingFactors[i] contains the SI that was in effect when trace i was recorded.
