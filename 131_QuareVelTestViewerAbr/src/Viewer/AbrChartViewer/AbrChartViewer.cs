@@ -1026,6 +1026,10 @@ public class AbrChartViewer : UserControl
         if (AbrQuickTestHelper.IsJewettMovementAllowed(this._viewModel.AbrTestEntity) &&
             this._accessPermissionVerificationService.HasPermission(PatientManagementPermissions.ModifyTests))
         {
+            this._abrChart.MouseClick -= this.OnJewettMarkerClicked;
+            this._abrChart.MouseDown -= this.OnAbrChartMouseDown;
+            this._abrChart.MouseUp -= this.OnAbrChartMouseUp;
+            this._abrChart.MouseMove -= this.OnAbrChartMouseMove;
             this._abrChart.MouseClick += this.OnJewettMarkerClicked;
             this._abrChart.MouseDown += this.OnAbrChartMouseDown;
             this._abrChart.MouseUp += this.OnAbrChartMouseUp;
@@ -1068,9 +1072,9 @@ public class AbrChartViewer : UserControl
 
                 if (clickedAbrTraceSeries != null)
                 {
-                    // The loop index, the trace's position in the dictionary, is compared with
-                    // HighlightedAbrTraceNumber, not the dictionary key.
-                    if (i == highlightedAbrTraceNumber)
+                    // The trace's TraceNumber is compared with HighlightedAbrTraceNumber, not the
+                    // loop index.
+                    if (traceKeyValuePair.Value.TraceNumber == highlightedAbrTraceNumber)
                     {
                         clickedAbrTraceSeries.BorderWidth = 3;
                     }
@@ -1090,7 +1094,7 @@ public class AbrChartViewer : UserControl
 
                 if (clickedAbrTraceSeries != null)
                 {
-                    if (i == highlightedAbrTraceNumber)
+                    if (traceKeyValuePair.Value.TraceNumber == highlightedAbrTraceNumber)
                     {
                         clickedAbrTraceSeries.BorderWidth = 3;
                     }
