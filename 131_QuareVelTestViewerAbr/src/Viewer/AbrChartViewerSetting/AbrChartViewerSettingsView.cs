@@ -171,7 +171,7 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrChartViewerSetting
 
         private void OnAbrTraceOrderingChanged(object sender, EventArgs e)
         {
-            if (_processingViewModelChanges)
+            if (_processingViewModelChanges || (sender is CheckButton checkButton && !checkButton.Checked))
                 return;
 
             // An unrecognised sender falls back to ByTime.
