@@ -48,9 +48,16 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer
 
         private string _textEditEnter;
 
+        private readonly string _defaultLevelCaption;
+
+        private readonly string _defaultAveragesCaption;
+
         internal AbrDetailsInformationView()
         {
             InitializeComponent();
+
+            _defaultLevelCaption = levelColumn.Caption;
+            _defaultAveragesCaption = averagesColumn.Caption;
 
             gridView1.PopupMenuShowing += DevExpressGridViewHelper.PopupMenuShowing;
 
@@ -352,20 +359,22 @@ namespace QuareVel.TestViewer.Abr.Viewer.AbrDetailsViewer
                 {
                     gridView1.Columns.ColumnByName("levelColumn").Caption = AbrViewerResources.AbrQuickViewer_Rate;
                 }
+                else
+                {
+                    gridView1.Columns.ColumnByName("levelColumn").Caption = _defaultLevelCaption;
+                }
                 if (showAverageReject)
                 {
                     gridView1.Columns.ColumnByName("averagesColumn").Caption = AbrViewerResources.Abr_AveragesReject;
                 }
+                else
+                {
+                    gridView1.Columns.ColumnByName("averagesColumn").Caption = _defaultAveragesCaption;
+                }
 
-                if (isQuickAbr)
-                {
-                    gridView1.Columns.ColumnByName("maskColumn").Visible = false;
-                }
-                if (isQuickAbr || isECochG)
-                {
-                    gridView1.Columns.ColumnByName("labelColumn").Visible = false;
-                    gridView1.Columns.ColumnByName("traceStyleColumn").Visible = false;
-                }
+                gridView1.Columns.ColumnByName("maskColumn").Visible = !isQuickAbr;
+                gridView1.Columns.ColumnByName("labelColumn").Visible = !(isQuickAbr || isECochG);
+                gridView1.Columns.ColumnByName("traceStyleColumn").Visible = !(isQuickAbr || isECochG);
 
                 // The result label is cleared on every refresh so an earlier result does not stay
                 // on screen when the current test has none.
