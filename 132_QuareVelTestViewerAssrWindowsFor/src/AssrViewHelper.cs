@@ -179,6 +179,11 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             var frequencies = assrTestResults.Select(ap => ap.Frequency).OrderBy(f => f).Distinct().ToList();
             if (frequencies.Any())
             {
+                foreach (var oldColumn in gridViewAssrTestResults.Columns.Cast<GridColumn>().Where(c => c.Name?.StartsWith(GridColumnFrequencyNamePrefix) == true).ToList())
+                {
+                    gridViewAssrTestResults.Columns.Remove(oldColumn);
+                }
+
                 // Second: Build columns
                 foreach (var frequency in frequencies)
                 {
@@ -217,7 +222,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             {
                 throw new ArgumentNullException(nameof(adaptiveChart));
             }
-            // The order of images does not matter, because markers are looked up by name.
+            // The order of images does not matter, because markers are looked up by name. A
+            // chart takes each name once, so the images of an earlier call are cleared first.
+            adaptiveChart.Images.Clear();
             adaptiveChart.Images.Add(AddingImagesToChart("AssrRedSquare"));
             adaptiveChart.Images.Add(AddingImagesToChart("AssrBlueSquare"));
             adaptiveChart.Images.Add(AddingImagesToChart("AssrRedSquareArr"));
@@ -249,6 +256,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             // Old series are removed before anything else, including the early returns below, so a
             // chart without a chart area ends up empty.
             adaptiveChart.Series.Clear();
+            adaptiveChart.Annotations.Clear();
 
             var chartArea = adaptiveChart.ChartAreas.FirstOrDefault();
             if (chartArea == null)
@@ -558,6 +566,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
 
             assrDetailChart.Visible = true;
             assrDetailChart.Series.Clear();
+            assrDetailChart.Annotations.Clear();
 
             // Only the chart area with this exact name is used. Without it, the chart is left
             // visible with its series cleared.
