@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
@@ -28,6 +29,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 
 		private readonly IConvertFlashToPcDataValueService _convertFlashToPcDataValueService;
 		private bool _isDisposed;
+		private readonly List<XRControl> _addedControls = new List<XRControl>();
 
 		#endregion Private Fields
 
@@ -141,6 +143,12 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 			if (testDetail == null) {
 				return;
 			}
+			// Remove the controls added by an earlier run so they are not shown twice.
+			foreach (var addedControl in _addedControls) {
+				Detail.Controls.Remove(addedControl);
+				addedControl.Dispose();
+			}
+			_addedControls.Clear();
 			var testParameterString = AssrViewHelper.GetTestParameterSummary(testDetail.GetAssrPointList(_convertFlashToPcDataValueService).ToList());
 			xrLabelTestSettings.Text = testParameterString;
 
@@ -174,6 +182,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 					xrAssrDetailTableLeftEar.KeepTogether = true;
 					Detail.AddControlToBand(xrAssrDetailTableLeftEar, labelLeftEar, 10);
 					lastControl = xrAssrDetailTableLeftEar;
+					_addedControls.AddRange(new XRControl[] { labelRightEar, xrAssrDetailTableRightEar, labelLeftEar, xrAssrDetailTableLeftEar });
 					break;
 				default:
 					// Any single-side code gets one table for the test's own ear.
@@ -181,6 +190,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 					xrAssrDetailTable.KeepTogether = true;
 					Detail.AddControlToBand(xrAssrDetailTable, testDetail.CheckIsAssrAdaptiveTest() ? (XRControl)winControlContainer2 : xrLabelTestSettings, 10);
 					lastControl = xrAssrDetailTable;
+					_addedControls.Add(xrAssrDetailTable);
 					break;
 			}
 
@@ -192,6 +202,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 			xrLabelNote.LocationF = new PointF(100, lastControl.Location.Y + lastControl.Height + 5);
 			xrLabelNote.Width = 500;
 			Detail.AddControlToBand(xrLabelNote);
+			_addedControls.Add(xrLabelNote);
 		}
 
 		#endregion Private helper
