@@ -143,16 +143,16 @@ namespace QuareVel.TestViewer.Basd.WindowsForms
 		}
 
         /// <summary>
-        /// Writes the value into the label and hides the row only when the value is null and a row
-        /// item is given. Nothing here makes a hidden row visible again, so a row hidden for one
-        /// test stays hidden for later tests shown in this viewer.
+        /// Writes the value into the label. When a row item is given, the row is hidden when the
+        /// value is null and shown otherwise, so a row hidden for one test shows again for a later
+        /// test that has the value.
         /// </summary>
         private static void SetTextOrHide(LabelControl labelControl, string value, LayoutControlItem control = null)
 		{
 			labelControl.Text = value;
-			if (value == null && control != null)
+			if (control != null)
 		    {
-				control.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+				control.Visibility = value == null ? DevExpress.XtraLayout.Utils.LayoutVisibility.Never : DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 			}
 		}
 	}
