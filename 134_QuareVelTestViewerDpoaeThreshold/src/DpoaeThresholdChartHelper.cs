@@ -20,6 +20,7 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
         private const string DpThresholdCircleGrey = "DPThreshold_circle_grey";
         private const string DpThresholdSquareGrey = "DPThreshold_square_grey";
         private const string DpThresholdVGrey = "Threshold_v_grey";
+        private const string NoDataAnnotationName = "DpoaeThreshold_NoData";
 
         /// <summary>
         /// Rebuilds the chart from scratch on every call: it clears the series, then plots one line
@@ -29,6 +30,12 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
         public static void UpdateDpoaeThresholdChart(DpoaeThresholdTestInformation testDetail, Chart chart, bool isPrintedReport = true)
         {
             chart.Series.Clear();
+
+            Annotation noDataAnnotation = chart.Annotations.FindByName(NoDataAnnotationName);
+            if (noDataAnnotation != null)
+            {
+                chart.Annotations.Remove(noDataAnnotation);
+            }
 
             ChartArea chartArea = chart.ChartAreas.FindByName("dpoaeThresholdChartArea");
             if (chartArea == null)
@@ -83,6 +90,8 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
             ay.LabelAutoFitMinFontSize = 8;
             ay.IsLabelAutoFit = true;
 
+            ay.StripLines.Clear();
+
             // Coloured bands appear only on screen; printed reports skip them.
             if (!isPrintedReport)
             {
@@ -121,6 +130,7 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
 
                 chart.Annotations.Add(new CalloutAnnotation
                 {
+                    Name = NoDataAnnotationName,
                     AxisX = ax,
                     AxisY = ay,
                     IsSizeAlwaysRelative = false,
