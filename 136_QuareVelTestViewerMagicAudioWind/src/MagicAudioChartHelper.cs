@@ -24,8 +24,8 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
                 throw new ArgumentNullException(nameof(magicAudioChart));
             }
             
-            // Series are cleared on every call, but custom labels, strip lines and annotations on
-            // the area are added without clearing, so repeated calls on one chart add them again.
+            // Series are cleared on every call, and the custom labels, strip lines and annotations
+            // are cleared once the area is found, so repeated calls on one chart do not add them again.
             magicAudioChart.Series?.Clear();
 
             var area = magicAudioChart.ChartAreas.FindByName("magicAudioChartArea");
@@ -35,6 +35,10 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
             {
                 return;
             }
+
+            magicAudioChart.Annotations.Clear();
+            area.AxisX.CustomLabels.Clear();
+            area.AxisY.StripLines.Clear();
 
             // With no frequency list the axes become linear 0 to 10, so the callout at X 4, Y 3
             // sits near the middle of the plot.
@@ -132,9 +136,9 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
                 // A frequency of zero is skipped and does not update the previous frequency.
                 if (pop == 0) continue;
 
-                // If the frequency is not in the audiogram list, index 0 is used, so that point
-                // takes the first threshold and symbol.
-                var i = 0;
+                // If the frequency is not in the audiogram list, it is skipped and does not update
+                // the previous frequency.
+                var i = -1;
                 for (var index = 0; index < frequencyList.Length; index++)
                 {
                     if (frequencyList[index] != pop) continue;
@@ -142,6 +146,8 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
                     i = index;
                     break;
                 }
+
+                if (i < 0) continue;
 
                 var index2 = points.AddXY(pop, thresholdList[i]);
                 var point = points[index2];
