@@ -125,23 +125,25 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
             label_result4.Text = $"{tScores[4]}";
             label_result5.Text = $"{tScores[5]}";
             // Each rating colour depends on the score, the age reference group and the score's
-            // position, so the index passed must match the tScores index. The cast to int throws
-            // when AgeRef is null, so this line requires an age reference even though the check
-            // further down allows for none.
-            label_result0.BackColor = MausTestViewer.GetResultColor(tScores[0], (int)testInformation.AgeRef, 0);
-            // The text colour is derived from the background just set, so it must be assigned
-            // after BackColor or the text could be unreadable against the shading.
-            label_result0.ForeColor = MausTestViewer.GetForeColorFor(label_result0.BackColor);
-            label_result1.BackColor = MausTestViewer.GetResultColor(tScores[1], (int)testInformation.AgeRef, 1);
-            label_result1.ForeColor = MausTestViewer.GetForeColorFor(label_result1.BackColor);
-            label_result2.BackColor = MausTestViewer.GetResultColor(tScores[2], (int)testInformation.AgeRef, 2);
-            label_result2.ForeColor = MausTestViewer.GetForeColorFor(label_result2.BackColor);
-            label_result3.BackColor = MausTestViewer.GetResultColor(tScores[3], (int)testInformation.AgeRef, 3);
-            label_result3.ForeColor = MausTestViewer.GetForeColorFor(label_result3.BackColor);
-            label_result4.BackColor = MausTestViewer.GetResultColor(tScores[4], (int)testInformation.AgeRef, 4);
-            label_result4.ForeColor = MausTestViewer.GetForeColorFor(label_result4.BackColor);
-            label_result5.BackColor = MausTestViewer.GetResultColor(tScores[5], (int)testInformation.AgeRef, 5);
-            label_result5.ForeColor = MausTestViewer.GetForeColorFor(label_result5.BackColor);
+            // position, so the index passed must match the tScores index. Without an age
+            // reference the scores are printed without shading.
+            if (testInformation.AgeRef != null)
+            {
+                label_result0.BackColor = MausTestViewer.GetResultColor(tScores[0], (int)testInformation.AgeRef, 0);
+                // The text colour is derived from the background just set, so it must be assigned
+                // after BackColor or the text could be unreadable against the shading.
+                label_result0.ForeColor = MausTestViewer.GetForeColorFor(label_result0.BackColor);
+                label_result1.BackColor = MausTestViewer.GetResultColor(tScores[1], (int)testInformation.AgeRef, 1);
+                label_result1.ForeColor = MausTestViewer.GetForeColorFor(label_result1.BackColor);
+                label_result2.BackColor = MausTestViewer.GetResultColor(tScores[2], (int)testInformation.AgeRef, 2);
+                label_result2.ForeColor = MausTestViewer.GetForeColorFor(label_result2.BackColor);
+                label_result3.BackColor = MausTestViewer.GetResultColor(tScores[3], (int)testInformation.AgeRef, 3);
+                label_result3.ForeColor = MausTestViewer.GetForeColorFor(label_result3.BackColor);
+                label_result4.BackColor = MausTestViewer.GetResultColor(tScores[4], (int)testInformation.AgeRef, 4);
+                label_result4.ForeColor = MausTestViewer.GetForeColorFor(label_result4.BackColor);
+                label_result5.BackColor = MausTestViewer.GetResultColor(tScores[5], (int)testInformation.AgeRef, 5);
+                label_result5.ForeColor = MausTestViewer.GetForeColorFor(label_result5.BackColor);
+            }
 
             // Only groups 0 to 2 have a caption; any other value leaves label_ageref with its
             // designer text.
