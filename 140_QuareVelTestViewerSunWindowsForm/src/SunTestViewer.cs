@@ -150,6 +150,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 				{
 					// Show threshold
 					this._devExpressLayoutHelper.SetVisible(this._testLevel, false);
+					this._devExpressLayoutHelper.SetVisible(this._testThreshold, true);
 					isKWordTest = true;
 					this._testThreshold.Text = testInformation.GetThresholdText();
 				}
@@ -158,12 +159,14 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 					// Formats the level, for example TestLevel 65 becomes "65" plus a space and
 					// the Common_DbHl text.
 					this._testLevel.Text = Convert.ToString(testInformation.TestLevel) + " " + ModelExtensionResources.Common_DbHl;
+					this._devExpressLayoutHelper.SetVisible(this._testLevel, true);
 					this._devExpressLayoutHelper.SetVisible(this._testThreshold, false);
 				}
 			}
 			else
 			{
 				this._testLevel.Text = $"{testInformation.TestLevel} {ModelExtensionResources.Common_DbHl}";
+				this._devExpressLayoutHelper.SetVisible(this._testLevel, true);
 				this._devExpressLayoutHelper.SetVisible(this._testThreshold, false);
 			}
 
@@ -181,6 +184,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms
 				// Shows the score over the total, for example Score 18 and TotalNr 25 give "18 /
 				// 25".
 				this.result.Text = $"{testInformation.Score} / {testInformation.TotalNr}";
+				this.layoutResult.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 			}
 
 			this._langauge.Text = testInformation.GetLanguageName();
