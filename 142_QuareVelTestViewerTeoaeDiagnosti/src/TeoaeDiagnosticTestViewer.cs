@@ -225,8 +225,8 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
     {
       var centerFrequencies = new[] { 1000, 1500, 2000, 3000, 4000 };
 
-      // Annotations are not cleared here, unlike the wave chart. Each call adds new callouts to
-      // those already on the chart.
+      // Annotations are cleared here, like the wave chart, so each call starts from an empty chart.
+      chart.Annotations.Clear();
       chart.Series.Clear();
       chart.AntiAliasing = AntiAliasingStyles.All;
 
@@ -436,6 +436,8 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
           chartArea.AxisY.Minimum = 0;
           chartArea.AxisY.Maximum = 10;
 
+          chart.Series.Clear();
+
           chart.Annotations.Add(
             new CalloutAnnotation
             {
@@ -469,6 +471,7 @@ namespace QuareVel.TestViewer.TeoaeDiagnostic.WindowsForms
 
         chartArea.AxisX.LabelStyle.Enabled = false;
         chartArea.AxisX.Minimum = 0;
+        chartArea.AxisX.Maximum = double.NaN;
         chartArea.AxisX.IsLogarithmic = false;
         chartArea.AxisX.MajorGrid.Enabled = false;
         chartArea.AxisX.Enabled = AxisEnabled.False;
