@@ -283,8 +283,8 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms
 			if (mainArea != null)
 			{
 				// An empty GraphList, a missing sampling rate or a null testDetail all lead to the
-				// no-data callout instead. Series are only cleared on the data path, so the else
-				// branch keeps whatever series were already in the chart.
+				// no-data callout instead. Series are cleared on both paths, so no earlier
+				// series stays in the chart.
 				if ((testDetail != null) && (testDetail.GraphList.Length != 0) && testDetail.FrequencySamplingRate.HasValue)
 				{
 					// With an odd GraphList length, the integer division drops the last sample.
@@ -299,6 +299,7 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms
 					mainArea.BorderWidth = 0;
 					mainArea.AxisX.LabelStyle.Enabled = false;
 					mainArea.AxisX.Minimum = 0;
+					mainArea.AxisX.Maximum = double.NaN;
 					mainArea.AxisX.IsLogarithmic = false;
 					mainArea.AxisX.MajorGrid.Enabled = false;
 					mainArea.AxisX.Enabled = AxisEnabled.False;
@@ -430,6 +431,8 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms
 					mainArea.AxisX.IsLogarithmic = false;
 					mainArea.AxisX.Minimum = 0;
 					mainArea.AxisX.Maximum = 10;
+
+					chart.Series.Clear();
 
 					mainArea.AxisY.Minimum = 0;
 					mainArea.AxisY.Maximum = 10;
