@@ -74,7 +74,7 @@ internal class SeedAuditTrailConfigurationComponentService : ISeedComponentServi
 			// roll back.
 			throw;
 		}
-		catch (SystemException ex2)
+		catch (Exception ex2)
 		{
 			_logger.Error(ex2, "Failure while seeding AuditTrailConfigurationSettings component.");
 			isOperationSuccessful = false;
@@ -82,8 +82,7 @@ internal class SeedAuditTrailConfigurationComponentService : ISeedComponentServi
 		}
 		finally
 		{
-			// Exceptions not derived from DataStoreException or SystemException keep the flag
-			// true, so the transaction is committed even then.
+			// Every caught exception clears the flag, so the transaction is rolled back then.
 			if (!isOperationSuccessful)
 			{
 				databaseStoreService.Rollback();

@@ -74,7 +74,7 @@ internal class SeedCommonSystemConfigurationComponentService : ISeedComponentSer
 			// After logging, the exception is rethrown; the cleared flag leads to a rollback.
 			throw;
 		}
-		catch (SystemException ex2)
+		catch (Exception ex2)
 		{
 			_logger.Error(ex2, "Failure while seeding CommonSystemConfiguration component.");
 			isOperationSuccessful = false;
@@ -82,8 +82,7 @@ internal class SeedCommonSystemConfigurationComponentService : ISeedComponentSer
 		}
 		finally
 		{
-			// Only the two caught exception types clear the flag; any other exception still ends
-			// in a commit.
+			// Every caught exception clears the flag, so any exception ends in a rollback.
 			if (!isOperationSuccessful)
 			{
 				databaseStoreService.Rollback();

@@ -115,10 +115,10 @@ internal class SeedDtoPatientManagementConfigurationComponentService : ISeedComp
             success = false;
             throw;
         }
-        catch (SystemException systemException)
+        catch (Exception systemException)
         {
-            // SystemException covers runtime faults such as null references and invalid
-            // operations. It logs and rolls back the same way as a data store failure.
+            // Any other exception, such as a null reference or an invalid operation, is logged
+            // and rolled back the same way as a data store failure.
             _logger.Error(systemException, "Failure while seeding DtoPatientManagementConfiguration component.");
             success = false;
             throw;

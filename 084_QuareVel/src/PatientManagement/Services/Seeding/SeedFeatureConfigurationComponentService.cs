@@ -75,7 +75,7 @@ public class SeedFeatureConfigurationComponentService : ISeedComponentService
             success = false;
             throw;
         }
-        catch (SystemException systemException)
+        catch (Exception systemException)
         {
             // This handles runtime faults from resolving, building or saving the configuration,
             // with the same rollback as a data store failure.

@@ -75,7 +75,7 @@ internal class SeedSiteFacilityManagementConfigurationComponentService : ISeedCo
             success = false;
             throw;
         }
-        catch (SystemException systemException)
+        catch (Exception systemException)
         {
             // This covers runtime faults during resolve, build or save, which are handled like
             // data store failures: log, roll back, rethrow.

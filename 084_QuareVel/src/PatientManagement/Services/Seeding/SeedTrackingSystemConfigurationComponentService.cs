@@ -75,7 +75,7 @@ internal class SeedTrackingSystemConfigurationComponentService : ISeedComponentS
             success = false;
             throw;
         }
-        catch (SystemException systemException)
+        catch (Exception systemException)
         {
             // Runtime faults while resolving, building or saving are handled like data store
             // failures.

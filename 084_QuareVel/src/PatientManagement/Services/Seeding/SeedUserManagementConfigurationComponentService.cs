@@ -75,7 +75,7 @@ internal class SeedUserManagementConfigurationComponentService : ISeedComponentS
             success = false;
             throw;
         }
-        catch (SystemException systemException)
+        catch (Exception systemException)
         {
             // Runtime faults during resolve, build or save are handled like data store failures:
             // log, roll back, rethrow.

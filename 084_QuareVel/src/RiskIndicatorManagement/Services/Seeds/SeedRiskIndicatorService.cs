@@ -61,9 +61,8 @@ internal class SeedRiskIndicatorService : ISeedDataService
     }
 
     /// <summary>
-    /// The whole run shares one transaction. It commits in the finally block unless a
-    /// DataStoreException or SystemException was caught; those are logged and rethrown after
-    /// rollback.
+    /// The whole run shares one transaction. It commits in the finally block unless an
+    /// exception was caught; it is logged and rethrown after rollback.
     /// </summary>
     public async Task SeedAsync(Guid seedProviderServiceId, CancellationToken cancellationToken)
     {
@@ -269,7 +268,7 @@ internal class SeedRiskIndicatorService : ISeedDataService
 
             throw;
         }
-        catch (SystemException e)
+        catch (Exception e)
         {
             _logger.Error(e, "Failure while seeding risk indicators");
             isSeedingSuccessfully = false;

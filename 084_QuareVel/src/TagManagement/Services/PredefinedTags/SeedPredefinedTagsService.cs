@@ -131,7 +131,7 @@ internal class SeedPredefinedTagsService : ISeedDataService
             throw;
 
         }
-        catch (SystemException sysEx)
+        catch (Exception sysEx)
         {
 
             _logger.Error(sysEx, "Failure while seeding predefined tags.");
