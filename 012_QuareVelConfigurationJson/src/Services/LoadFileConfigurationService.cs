@@ -133,9 +133,9 @@ namespace QuareVel.Configuration.Json.Services
                 {
                     continue;
                 }
-                // Matching goes by public instance property name. JSON keys with no matching
-                // property are skipped quietly.
-                PropertyInfo? configurationSectionProperty = configurationSectionType.GetProperty(childKey, BindingFlags.Public | BindingFlags.Instance);
+                // Matching goes by public instance property name, ignoring case as the provider
+                // does. JSON keys with no matching property are skipped quietly.
+                PropertyInfo? configurationSectionProperty = configurationSectionType.GetProperty(childKey, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                 Type? propertyType = configurationSectionProperty?.PropertyType;
                 if(propertyType == null)
                 {
