@@ -96,15 +96,15 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
                                       && assrTestInformation.ThresholdValuesRightEarList.Any();
 
                 // The ear value and type lists are read by the same index as the frequency list.
-                // Each one that is used must be at least as long as the frequency list, or
-                // indexing throws.
+                // Each ear only uses indexes within its own values list; a type list that is used
+                // must be at least as long as its ear's values list, or indexing throws.
                 for (var i = 0; i < assrTestInformation.ThresholdFrequenciesList.Length; i++)
                 {
 
                     var frequency = assrTestInformation.ThresholdFrequenciesList[i];
                     ushort level;
                     AssrPointResult result;
-                    if (leftEarHasNews)
+                    if (leftEarHasNews && i < assrTestInformation.ThresholdValuesLeftEarList.Length)
                     {
                         level = assrTestInformation.ThresholdValuesLeftEarList[i];
                         // When the device stored explicit threshold types, they are cast straight
@@ -150,7 +150,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
                         }
                     }
 
-                    if (rightEarHasNews)
+                    if (rightEarHasNews && i < assrTestInformation.ThresholdValuesRightEarList.Length)
                     {
                         level = assrTestInformation.ThresholdValuesRightEarList[i];
                         if (assrTestInformation.ThresholdTypesRightEarList != null && assrTestInformation.ThresholdTypesRightEarList.Any())
