@@ -26,8 +26,14 @@ namespace QuareVel.Extensions.Services
 
         public string Format(string format, object arg, IFormatProvider formatProvider)
         {
-            // A non-enum arg becomes null here, so only the format string is applied.
-            return Format(arg as Enum, format);
+            // Enum arguments are printed by member name unless a specifier is given; other
+            // arguments keep their own formatting.
+            if (arg is Enum enumArg)
+            {
+                return string.IsNullOrEmpty(format) ? Format(enumArg) : enumArg.ToString(format);
+            }
+
+            return arg is IFormattable formattable ? formattable.ToString(format, null) : arg?.ToString() ?? string.Empty;
         }
 
         public string Format(Enum enumElement, string format = null)
