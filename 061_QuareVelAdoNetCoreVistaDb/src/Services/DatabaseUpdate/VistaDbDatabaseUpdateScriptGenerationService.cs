@@ -148,7 +148,7 @@ internal class VistaDbDatabaseUpdateScriptGenerationService : IProvideDatabaseUp
             scriptBuilder.AppendLine(
                 $"IF (SELECT COUNT(*) FROM [sys].[objects] WHERE [name] = '{foreignKeyPair.Key}' AND [type] = 'F' AND [parent_object_id] = ({GetTableObjectIdSubQuery(dbTable.Name)})) = 0{Environment.NewLine}" +
                 $"BEGIN{Environment.NewLine}" +
-                $"  ALTER TABLE [{dbTable.Name}] ADD CONSTRAINT [{foreignKeyPair.Key}] FOREIGN KEY ([{string.Join(",", columns)}]) REFERENCES [{foreignKeyEntry.ReferenceTable.Name}]({string.Join(", ", referenceColumns)}){Environment.NewLine}" +
+                $"  ALTER TABLE [{dbTable.Name}] ADD CONSTRAINT [{foreignKeyPair.Key}] FOREIGN KEY ([{string.Join("],[", columns)}]) REFERENCES [{foreignKeyEntry.ReferenceTable.Name}]({string.Join(", ", referenceColumns)}){Environment.NewLine}" +
                 $"END{Environment.NewLine};");
         }
 
