@@ -192,9 +192,10 @@ namespace QuareVel.JALROVEX.Services.DataExchange
 
                 // Runs after the parallel pass so the target already holds every patient-linked
                 // entity; only entities whose ReferenceId is the Id of a copied entity are copied.
+                // ABR Jewett markers are left to the pass below.
                 foreach (var additionalTestDataType in additionalTestDataTypes)
                 {
-                    if (additionalTestDataType == null)
+                    if (additionalTestDataType == null || additionalTestDataType == typeof(AbrQuickJewettMarker))
                     {
                         continue;
                     }
@@ -210,8 +211,8 @@ namespace QuareVel.JALROVEX.Services.DataExchange
                     }
                 }
 
-                // Markers were already copied in full by the loop above; this pass adds again only
-                // those whose ReferenceId matches a copied AbrQuickTestInformation Id.
+                // Markers are skipped by the loop above; this pass adds only those whose
+                // ReferenceId matches a copied AbrQuickTestInformation Id.
                 foreach (var additionalTestDataType in additionalTestDataTypes)
                 {
                     if (additionalTestDataType == typeof(AbrQuickJewettMarker))
