@@ -168,7 +168,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement {
 
 			// Only the primitive type codes listed here are accepted. Other primitives, such as
 			// Boolean or Char, fall through to the default case and throw.
-			if (typeof(T).IsPrimitive && !typeof(T).IsEnum) {
+			if ((typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && !typeof(T).IsEnum) {
 				switch (Type.GetTypeCode(typeof(T))) {
 
 					case TypeCode.Byte:

@@ -603,13 +603,13 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 	/// </exception>
 	public byte[] Serialize<T>(T? value) where T : struct
 	{
-		// Only primitive numeric types, Guid and DateTime are supported. Anything else throws
-		// InvalidOperationException.
+		// Only primitive numeric types, decimal, Guid and DateTime are supported. Anything else
+		// throws InvalidOperationException.
 		byte[] result;
 
 		// Primitive types are mapped by type code. Boolean, Char, IntPtr and UIntPtr are primitive
 		// but reach the default case and throw.
-		if (typeof(T).IsPrimitive && !typeof(T).IsEnum)
+		if ((typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && !typeof(T).IsEnum)
 		{
 			switch (Type.GetTypeCode(typeof(T)))
 			{
