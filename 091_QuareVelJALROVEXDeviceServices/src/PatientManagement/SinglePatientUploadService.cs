@@ -100,13 +100,8 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
             if (checkReadinessCommand.ExecutionState != QuareVel.JALROVEX.Communication.Contracts.ApplicationLayer.Model.DeviceCommandState.Performed)
                 return DeviceErrorCode.CommunicationError;
 
-            // An empty readiness reply counts as Success and skips the upload, switch and screen
-            // steps entirely.
-            if (checkReadinessCommand.ReceivedPayloadData.Any() == false)
-                return DeviceErrorCode.None;
-
-            // A reply of only one byte keeps this at 0, so it matches neither error code below and
-            // the upload goes on.
+            // An empty or one-byte reply keeps this at 0, so it matches neither error code below and
+            // the upload goes on; an empty reply means ready, as the readiness check reads it.
             ushort? deviceErrorCodePayload = 0;
 
             if (checkReadinessCommand.ReceivedPayloadData.Count > 1)
