@@ -43,7 +43,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Dpoae
         /// </summary>
         public override TestType TestType { get => QuareVel.AudiologyTestManagement.Model.Enums.TestType.DpoaeScreening; }
 
-        public override Guid DataExchangeEntitySignature { get; }
+        public override Guid DataExchangeEntitySignature { get => TestTypeSignature; }
 
         /// <summary>
         /// Actual test duration (in seconds)

@@ -53,7 +53,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeThreshold
         /// This matches DetailTestTypeSignature, so the exchange entity and the test detail resolve
         /// to the same type.
         /// </summary>
-        public override Guid DataExchangeEntitySignature { get => TestTypeSignature; }
+        public override Guid DataExchangeEntitySignature { get => DetailTestTypeSignature; }
 
         /// <summary>
         /// Preset name
