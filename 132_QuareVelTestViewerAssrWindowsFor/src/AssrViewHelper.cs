@@ -312,6 +312,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             // back on here.
             chartArea.AxisX.IsLogarithmic = true;
             chartArea.AxisX.LogarithmBase = 10;
+            chartArea.AxisX.CustomLabels.Clear();
             chartArea.AxisX.CustomLabels.Add(AddLogarithmicLabel(250));
             chartArea.AxisX.CustomLabels.Add(AddLogarithmicLabel(500));
             chartArea.AxisX.CustomLabels.Add(AddLogarithmicLabel(1000));
@@ -336,6 +337,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             chartArea.AxisY.Interval = 10;
             // The bands cover -10..20 (green), 20..40 (peach) and 40..100 (grey) on the level
             // axis.
+            chartArea.AxisY.StripLines.Clear();
             chartArea.AxisY.StripLines.Add(new StripLine { StripWidth = 30, IntervalOffset = -10, BackColor = Color.PaleGreen });
             chartArea.AxisY.StripLines.Add(new StripLine { StripWidth = 20, IntervalOffset = 20, BackColor = Color.PeachPuff });
             chartArea.AxisY.StripLines.Add(new StripLine { StripWidth = 60, IntervalOffset = 40, BackColor = Color.Gainsboro });

@@ -1,4 +1,5 @@
 ﻿using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -31,6 +32,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
     {
         private readonly IConvertFlashToPcDataValueService _convertFlashToPcDataValueService;
         private bool _isDisposed;
+        private readonly List<XRControl> _addedControls = new List<XRControl>();
 
         /// <summary>
         /// Registers this page as an A4 ASSR detail page that starts on a new page, selected by the
@@ -107,6 +109,13 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             {
                 return;
             }
+            // Remove the controls added by an earlier run so they are not shown twice.
+            foreach (var addedControl in _addedControls)
+            {
+                Detail.Controls.Remove(addedControl);
+                addedControl.Dispose();
+            }
+            _addedControls.Clear();
             var testPoints = testDetail.GetAssrPointList(_convertFlashToPcDataValueService).ToList();
             var testParameterTestInformation = AssrViewHelper.GetTestParameterSummary(testPoints);
             xrLabelTestSettings.Text = testParameterTestInformation;
@@ -147,6 +156,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                         xrLeftEarTable.KeepTogether = true;
                         Detail.AddControlToBand(xrLeftEarTable, xrLeftEarLabel, 10);
                         lastControl = xrLeftEarTable;
+                        _addedControls.AddRange(new XRControl[] { xrRightEarLabel, xrRightEarTable, xrLeftEarLabel, xrLeftEarTable });
                         break;
                     }
                 default:
@@ -155,6 +165,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                         xrAssrEarTable.KeepTogether = true;
                         Detail.AddControlToBand(xrAssrEarTable, isAdaptiveTest ? (XRControl)winControlContainer2 : xrLabelTestSettings, 10);
                         lastControl = xrAssrEarTable;
+                        _addedControls.Add(xrAssrEarTable);
                         break;
                     }
             }
@@ -166,6 +177,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             xrLegendTable.LocationF = new PointF(100, lastControl.Location.Y  + lastControl.Height + 5);
             xrLegendTable.Width = 500; 
             Detail.AddControlToBand(xrLegendTable);
+            _addedControls.Add(xrLegendTable);
         }
 
         public ReportParameterSet ReportParameterSet { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Linq;
 using DevExpress.XtraReports.UI;
@@ -35,6 +36,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
         private readonly IConvertFlashToPcDataValueService _convertFlashToPcDataValueService;
 
         private bool _isDisposed;
+        private readonly List<XRControl> _addedControls = new List<XRControl>();
 
         /// <summary>
         /// Builds the designer layout and hooks BeforePrint, where all data-dependent layout
@@ -135,6 +137,14 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                 return;
             }
 
+            // Remove the controls added by an earlier run so they are not shown twice.
+            foreach (var addedControl in _addedControls)
+            {
+                Detail.Controls.Remove(addedControl);
+                addedControl.Dispose();
+            }
+            _addedControls.Clear();
+
             // Both column headers get the same header box layout from the same test.
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, (AudiologyTestInformation)audiologyTestInformationEntry, assrTestInformation);
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, (AudiologyTestInformation)audiologyTestInformationEntry, assrTestInformation);
@@ -227,6 +237,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                         ? assrAdaptiveChartContainer2
                         : (XRControl)xrLeftEarTestSettings,
                     10);
+                _addedControls.AddRange(new XRControl[] { table, leftEarTable });
             }
             else
             {
@@ -250,6 +261,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                         ? assrAdaptiveChartContainer
                         : (XRControl)xrRightEarTestSettings,
                     10);
+                _addedControls.Add(table);
             }
 
             bool printLegend;
@@ -258,7 +270,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             if (ReportParameterSet.TryGetSimpleValue(ParameterNames.ReportParameterPrintLegend, out printLegend) && printLegend)
             {
                 // The legend is appended after the ear tables.
-                this.AddControlToDetailBand(AssrViewHelper.CreateDetailLegendTable(Font));
+                var legendTable = AssrViewHelper.CreateDetailLegendTable(Font);
+                this.AddControlToDetailBand(legendTable);
+                _addedControls.Add(legendTable);
             }
         }
 

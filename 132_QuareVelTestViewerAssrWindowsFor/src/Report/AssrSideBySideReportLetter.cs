@@ -38,6 +38,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
         private readonly IConvertFlashToPcDataValueService _convertFlashToPcDataValueService;
 
         private bool _isDisposed;
+        private readonly List<XRControl> _addedControls = new List<XRControl>();
 
         #endregion
 
@@ -142,6 +143,14 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 
             #endregion
 
+            // Remove the controls added by an earlier run so they are not shown twice.
+            foreach (var addedControl in _addedControls)
+            {
+                Detail.Controls.Remove(addedControl);
+                addedControl.Dispose();
+            }
+            _addedControls.Clear();
+
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, (AudiologyTestInformation)audiologyTestInformation, assrTestInformation);
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, (AudiologyTestInformation)audiologyTestInformation, assrTestInformation);
 
@@ -213,6 +222,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                     !AssrTestInformationExtension.CheckIsAssrAdaptiveTest(assrTestInformation)
                         ? xrRightEarTestSettings
                         : (XRControl)assrAdaptiveChartContainer);
+                _addedControls.Add(assrDetailTable);
 
                 assrDetailTable = AssrViewHelper.CreateDetailXrTable(
                     DeviceEarCode.LeftEar,
@@ -224,6 +234,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                     !AssrTestInformationExtension.CheckIsAssrAdaptiveTest(assrTestInformation)
                         ? xrLeftEarTestSettings
                         : (XRControl)assrAdaptiveChartContainer2);
+                _addedControls.Add(assrDetailTable);
             }
             else
             {
@@ -244,6 +255,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                     !AssrTestInformationExtension.CheckIsAssrAdaptiveTest(assrTestInformation)
                         ? xrRightEarTestSettings
                         : (XRControl)assrAdaptiveChartContainer);
+                _addedControls.Add(assrDetailTable);
             }
 
             // Print legend if necessary
@@ -251,7 +263,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                 && printLegend)
             {
                 // The legend is added after the tables so it follows them in the band.
-                this.AddControlToDetailBand(AssrViewHelper.CreateDetailLegendTable(Font));
+                var legendTable = AssrViewHelper.CreateDetailLegendTable(Font);
+                this.AddControlToDetailBand(legendTable);
+                _addedControls.Add(legendTable);
             }
         }
 
