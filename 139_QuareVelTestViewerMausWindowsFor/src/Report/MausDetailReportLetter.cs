@@ -179,29 +179,32 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
 
             //Colors depending on age and result values
 
-            label_result0.BackColor = MausTestViewer.GetResultColor(scores[0], testInformation.AgeRef.Value, 0);
-            // Foreground is derived from the back colour just set, so it must follow that
-            // assignment.
-            label_result0.ForeColor = MausTestViewer.GetForeColorFor(label_result0.BackColor);
+            if (testInformation.AgeRef != null)
+            {
+                label_result0.BackColor = MausTestViewer.GetResultColor(scores[0], testInformation.AgeRef.Value, 0);
+                // Foreground is derived from the back colour just set, so it must follow that
+                // assignment.
+                label_result0.ForeColor = MausTestViewer.GetForeColorFor(label_result0.BackColor);
 
-            label_result1.BackColor = MausTestViewer.GetResultColor(scores[1], testInformation.AgeRef.Value, 1);
-            label_result1.ForeColor = MausTestViewer.GetForeColorFor(label_result1.BackColor);
+                label_result1.BackColor = MausTestViewer.GetResultColor(scores[1], testInformation.AgeRef.Value, 1);
+                label_result1.ForeColor = MausTestViewer.GetForeColorFor(label_result1.BackColor);
 
-            label_result2.BackColor = MausTestViewer.GetResultColor(scores[2], testInformation.AgeRef.Value, 2);
-            label_result2.ForeColor = MausTestViewer.GetForeColorFor(label_result2.BackColor);
+                label_result2.BackColor = MausTestViewer.GetResultColor(scores[2], testInformation.AgeRef.Value, 2);
+                label_result2.ForeColor = MausTestViewer.GetForeColorFor(label_result2.BackColor);
 
-            label_result3.BackColor = MausTestViewer.GetResultColor(scores[3], testInformation.AgeRef.Value, 3);
-            label_result3.ForeColor = MausTestViewer.GetForeColorFor(label_result3.BackColor);
+                label_result3.BackColor = MausTestViewer.GetResultColor(scores[3], testInformation.AgeRef.Value, 3);
+                label_result3.ForeColor = MausTestViewer.GetForeColorFor(label_result3.BackColor);
 
-            label_result4.BackColor = MausTestViewer.GetResultColor(scores[4], testInformation.AgeRef.Value, 4);
-            label_result4.ForeColor = MausTestViewer.GetForeColorFor(label_result4.BackColor);
+                label_result4.BackColor = MausTestViewer.GetResultColor(scores[4], testInformation.AgeRef.Value, 4);
+                label_result4.ForeColor = MausTestViewer.GetForeColorFor(label_result4.BackColor);
 
-            label_result5.BackColor = MausTestViewer.GetResultColor(scores[5], testInformation.AgeRef.Value, 5);
-            label_result5.ForeColor = MausTestViewer.GetForeColorFor(label_result5.BackColor);
+                label_result5.BackColor = MausTestViewer.GetResultColor(scores[5], testInformation.AgeRef.Value, 5);
+                label_result5.ForeColor = MausTestViewer.GetForeColorFor(label_result5.BackColor);
+            }
 
             // Only 0, 1 and 2 map to titles; any other value leaves label_ageref with its designer
-            // text while the scores are still coloured.
-            switch (testInformation.AgeRef.Value)
+            // text while the scores are still coloured. Without a value neither is changed.
+            switch (testInformation.AgeRef)
             {
                 case 0:
                     label_ageref.Text = AppResources.Maus_AgeReference_1;

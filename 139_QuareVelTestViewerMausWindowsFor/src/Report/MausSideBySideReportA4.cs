@@ -110,7 +110,7 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
             
             var scores = MausTestViewer.CalculateResultScores(testInformation);
-            var ageRef = testInformation.AgeRef.Value;
+            var ageRef = testInformation.AgeRef;
 
             var result_controls = new[]
             {
@@ -127,7 +127,10 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
                 
                 // result
                 control.Text      = $"{val}";
-                control.BackColor = MausTestViewer.GetResultColor(val, ageRef, idx);
+                // Without an age reference the score is printed without shading.
+                if (ageRef == null)
+                    continue;
+                control.BackColor = MausTestViewer.GetResultColor(val, ageRef.Value, idx);
                 // This must follow the BackColor assignment, because the foreground is derived
                 // from it.
                 control.ForeColor = MausTestViewer.GetForeColorFor(control.BackColor);

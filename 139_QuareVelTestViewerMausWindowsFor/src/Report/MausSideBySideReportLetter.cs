@@ -123,7 +123,7 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
       _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation, testInformation);
 
       var scores = MausTestViewer.CalculateResultScores(testInformation);
-      var age = testInformation.AgeRef.Value;
+      var age = testInformation.AgeRef;
 
       // The order must match the score index, because GetResultColor takes i as the subtest index.
       // scores needs at least six entries or the loop throws IndexOutOfRangeException.
@@ -135,7 +135,13 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
         var score = scores[i];
 
         label.Text      = $@"{score}";
-        label.BackColor = MausTestViewer.GetResultColor(score, age, i);
+        // Without an age reference the score is printed without shading.
+        if (age == null)
+        {
+          continue;
+        }
+
+        label.BackColor = MausTestViewer.GetResultColor(score, age.Value, i);
         // The foreground is derived from the background just set, so this line must follow the
         // BackColor assignment.
         label.ForeColor = MausTestViewer.GetForeColorFor(label.BackColor);
