@@ -3,12 +3,14 @@ using QuareVel.AudiologyTestManagement.Contracts.Services.AudiologyTest;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.CommentManagement.Model;
+using QuareVel.Configuration.Contracts.Services;
 using QuareVel.DataExchange.Model;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.FreeTextCommentManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.DataExchange;
 using QuareVel.PatientManagement.Contracts.Services.DtoPatientInfos;
+using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
 using QuareVel.PatientManagement.Model;
 using QuareVel.PredefinedCommentAssociationManagement.Contracts.Services;
 using QuareVel.PredefinedCommentManagement.Contracts.Services;
@@ -185,5 +187,16 @@ public sealed class PatientTests : IDisposable
         var exported = Assert.Single(Get<ILoadAllExportPatientsAndTestsService>().Get(export).Entities);
 
         Assert.Equal(test.TestDetailId, Assert.Single(exported.Tests).TestDetailId);
+    }
+
+    [Fact]
+    public void DanishPatientIdWithAWrongChecksumIsRefusedWhenTheDeepCheckIsOn()
+    {
+        Get<ISaveConfigurationService<MedicalRecordNumberConfiguration>>().Save(new MedicalRecordNumberConfiguration(MedicalRecordTypes.CprDk, null, severity: true));
+
+        var validation = _fixture.Resolver.Resolve<IMedicalRecordNumberInformationService>(MedicalRecordTypes.CprDk).MedicalRecordNumberValidationService;
+
+        Assert.True(validation.IsValid("070761-4285"));
+        Assert.False(validation.IsValid("070761-4286"));
     }
 }

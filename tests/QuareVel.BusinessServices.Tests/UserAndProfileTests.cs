@@ -1,3 +1,4 @@
+using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services;
 using QuareVel.ProfileManagement.Contracts.Services.ProfileAccessPermissions;
@@ -115,5 +116,22 @@ public sealed class UserAndProfileTests : IDisposable
         Assert.Equal((false, UserManagementMessageIds.AutoLoginUserDeactivation), Get<ISaveUserService>().UpdateUser(user));
         Assert.Equal((false, UserManagementMessageIds.DeleteRequestRejectedProtectedSystemAccount), Get<IDeleteUserService>().DeleteUser(Signatures.AdministratorUserId));
         Assert.True(Assert.Single(Get<ILoadUserListService>().Load(false)).IsActive);
+    }
+
+    [Fact]
+    public async Task EveryProfileLeavesAHierarchyLevelThatTheSeedNoLongerHolds()
+    {
+        var level = new UserProfileHierarchyLevel { Id = Guid.NewGuid(), Name = "Ward", Level = 5, IsActive = true };
+        Assert.True(Get<ISaveUserProfileHierarchyLevelService>().AddProfileHierarchyLevel(level).Success);
+        var profiles = new[] { _fixture.AddProfile("Screeners"), _fixture.AddProfile("Nurses") };
+        foreach (var profile in profiles)
+        {
+            profile.UserProfileHierarchyLevelId = level.Id;
+            Assert.True(Get<ISaveProfileService>().UpdateProfile(profile, Get<ILoadProfileAccessPermissionAssociationListService>().Load(profile.Id)).Success);
+        }
+
+        await _fixture.Resolver.Resolve<ISeedDataService>(ServiceSignature.ProfileHierarchyLevelDataSeedingService).SeedAsync(Signatures.FactoryDefaultSettings, CancellationToken.None);
+
+        Assert.All(profiles, profile => Assert.Null(Get<ILoadProfileListService>().Load(profile.Id).UserProfileHierarchyLevelId));
     }
 }

@@ -1,7 +1,10 @@
 using Himsa.Noah.Modules;
 using QuareVel.AudiologyTestManagement.Model;
+using QuareVel.AudiologyTestManagement.Model.Pta;
 using QuareVel.AudiologyTestManagement.Model.TeoaeQuick;
 using QuareVel.Connectivity.Noah.Contracts.Services;
+using QuareVel.Connectivity.Noah.Contracts.Services.Converter.NoahXml;
+using QuareVel.Connectivity.Noah.Model.NoahAudiogram;
 using QuareVel.Encryption;
 using QuareVel.FlashDataManagement.Model;
 using QuareVel.Nora.Connectivity.Contracts.Services;
@@ -70,6 +73,21 @@ public sealed class NoahModuleTests : IDisposable
         Assert.Equal(MD5Engine.GetMD5HashGuid("7"), patient.Id);
         Assert.Equal("Byron", patient.PatientContactAssociations.Select(a => a.Contact.Surname).First(s => !string.IsNullOrEmpty(s)));
         Assert.Equal("TEOAE quick", Assert.Single(container.Resolve<IProvideExternalPatientTestsService>().GetCurrentPatientTests()).TestDescription);
+    }
+
+    [Fact]
+    public void MaskingOfALeftEarAudiogramIsSentToTheRightEar()
+    {
+        var test = new PtaTestInformation
+        {
+            Id = Guid.NewGuid(), Ear = DeviceEarCode.LeftEar, TestTimeStamp = DateTime.Now, AudiogramFrequencyList = [1000],
+            AudiogramThresholdList = [30], AudiogramThresholdResultList = [0], MaskingAirList = [50]
+        };
+
+        var audiogram = NoahContainer.Create().Resolve<INoahAudiogramDataConverterService>().ConvertPtaTestsToNoah([test]).Single().Item1.ToneThresholdAudiogram.Single();
+
+        Assert.Equal((SignalOutput_Type.AirConductorLeft, SignalOutput_Type.AirConductorRight),
+            (audiogram.AudMeasurementConditions.StimulusSignalOutput, audiogram.AudMeasurementConditions.MaskingSignalOutput));
     }
 
     [Fact]

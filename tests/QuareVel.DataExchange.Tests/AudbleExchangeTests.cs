@@ -3,6 +3,9 @@ using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.DataExchange.Audble.Contracts.Model;
 using QuareVel.DataExchange.Audble.Model.MessageHub;
 using QuareVel.DataExchange.Model;
+using QuareVel.Dto.PatientManagement;
+using QuareVel.PatientManagement.Contracts.Services.DtoPatientInfos;
+using QuareVel.PatientManagement.Model;
 using Xunit;
 
 namespace QuareVel.DataExchange.Tests;
@@ -32,6 +35,27 @@ public sealed class AudbleExchangeTests : IDisposable
         var records = XDocument.Load(Assert.Single(Directory.GetFiles(folder, "audble_*.xml")));
         Assert.Equal(2, records.Descendants("PatientTestRecord").Count());
         Assert.Equal(new[] { "Berg", "Lind" }, records.Descendants("LastName").Select(e => e.Value).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void ExportWritesTheCaregiversStateAsTheCaregiverState()
+    {
+        var dto = new DtoPatientInformation();
+        dto.GetOrCreatePatientWithContact(Guid.NewGuid(), "Mia", "Berg");
+        dto.GetOrCreateContact(ContactRelationType.PreferredContact, "Eva", "Berg");
+        var address = dto.GetOrCreateAddress(ContactRelationType.PreferredContact, "1 High Street", "CM1 1AA", "Chelmsford");
+        address.State = "Essex";
+        address.Country = "GB";
+        Assert.True(_fixture.Get<IAddDtoPatientInformationService>().Add(dto).IsOperationSuccessful);
+        var folder = _fixture.NewFolder("audble");
+
+        _fixture.RunPreset(Signatures.DataExchangeZalrorioAudble, new AudbleExportConfigurationSetting
+        {
+            ExportDirectory = folder, ExportSelection = (int)ExportSelection.ChangedPatientsAndTests
+        });
+
+        var records = XDocument.Load(Assert.Single(Directory.GetFiles(folder, "audble_*.xml")));
+        Assert.Equal("Essex", records.Descendants().Single(e => e.Name.LocalName == "CaregiverState").Value);
     }
 
     [Fact]

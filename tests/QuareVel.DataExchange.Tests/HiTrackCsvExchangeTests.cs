@@ -164,6 +164,20 @@ public sealed class HiTrackCsvExchangeTests : IDisposable
     }
 
     [Fact]
+    public void ImportCreatesEachPatientWithoutARecordNumber()
+    {
+        AddTrackingSystemRiskIndicators();
+        var folder = ImportFolder(("Patients", Row((2, "Lind"), (5, "20240501")) + "\r\n" + Row((2, "Berg"), (5, "20240502"))));
+
+        var (summary, messages) = Import(folder, (int)HiTrackImportKind.Patients);
+
+        Assert.True(HiTrackDataExchangeSummary.Ok.Equals(summary), string.Join("\n", messages));
+        var ids = _fixture.Get<ISearchPatientsService>().GetAll().Values.ToArray();
+        var patients = _fixture.Get<ILoadDtoPatientInformationService>().LoadByIds(ids).Entities;
+        Assert.Equal(new[] { "Berg", "Lind" }, patients.Select(p => p.PatientContact.Surname).OrderBy(s => s));
+    }
+
+    [Fact]
     public void PickListImportKeepsTheFirstOfADuplicateCodeAndDeactivatesWhatIsNotShown()
     {
         var folder = ImportFolder(("RaceTypes", "1,Asian,1,Y\r\n01,Other name,2,Y\r\n2,White,3,N"));

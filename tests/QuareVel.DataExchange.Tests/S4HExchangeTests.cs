@@ -59,6 +59,17 @@ public sealed class S4HExchangeTests : IDisposable
     }
 
     [Fact]
+    public void ASyncWithoutFacilityDataLeavesTheFacilitiesActive()
+    {
+        Run(SyncResponse("pass",
+            "<SiteFacilityData><Facility><FacilityID>F1</FacilityID><FacilityName>Maternity</FacilityName><FacilityType>Inpatient</FacilityType></Facility></SiteFacilityData>"));
+
+        var (_, messages) = Run(SyncResponse("pass", string.Empty));
+
+        Assert.True(_fixture.Get<ILoadFacilityListService>().Load(true).Any(f => f.Name == "Maternity"), string.Join("\n", messages));
+    }
+
+    [Fact]
     public void ARefusedSyncIsRecordedWithItsReasonAndImportsNothing()
     {
         var (summary, messages) = Run(SyncResponse("fail", "<FailureReason>Unknown site</FailureReason>"));

@@ -1,9 +1,12 @@
+using QuareVel.DataExchange.Contracts.Services.DataExchangeResultSets;
 using QuareVel.DeviceConfigurationSynchronization.Services;
 using QuareVel.InstrumentManagement.Contracts.Model;
 using QuareVel.JALROVEX.DeviceServices.Contracts.ConfigurationManagement;
 using QuareVel.JALROVEX.DeviceServices.Contracts.PatientManagement;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
 using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.JALROVEX.Model.Diagnostic;
+using QuareVel.JALROVEX.Services.Contracts.DataExchange;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.DeviceSynchronization.Model;
 
@@ -82,6 +85,24 @@ public sealed class DeviceDownloadUploadTests
             Assert.EndsWith($"-{(int)DeviceType.QScreen}-090-{((AsagDevice)context.Device).Serial}-config.bin", dump);
             Assert.Equal(uploadedRawData, File.ReadAllBytes(dump));
         }
+    }
+
+    [Fact]
+    public async Task ThePatientDataCopyTakesEachJewettMarkerOfAnAbrTestOnce()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var source = fixture.Get<ICreateDataExchangeResultSetService>().Create();
+        var target = fixture.Get<ICreateDataExchangeResultSetService>().Create();
+        var patientId = Guid.NewGuid();
+        var test = new AbrQuickTestInformation { Id = Guid.NewGuid(), PatientId = patientId };
+        var marker = new AbrQuickJewettMarker { Id = Guid.NewGuid(), ReferenceId = test.Id };
+        source.AddEntity(test);
+        source.AddEntity(marker);
+
+        await fixture.Get<IProvidePatientRelatedDataExchangeResultSetCopyService>().CopyAsync(new List<Guid> { patientId }, source, target, false, CancellationToken.None);
+
+        Assert.Same(test, Assert.Single(target.GetEntities<AbrQuickTestInformation>()));
+        Assert.Same(marker, Assert.Single(target.GetEntities<AbrQuickJewettMarker>()));
     }
 
     [Fact]

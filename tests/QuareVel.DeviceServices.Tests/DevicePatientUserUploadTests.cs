@@ -4,6 +4,8 @@ using QuareVel.DeviceConfigurationSynchronization.Services;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.InstrumentManagement.Contracts.Model;
 using QuareVel.InstrumentManagement.Contracts.Services;
+using QuareVel.InstrumentManagement.Model.Platform.Algo;
+using QuareVel.InstrumentManagement.Model.Platform.Sentiero;
 using QuareVel.InstrumentManagement.Model.Platform.QScreen.MeasurementPreset.Dpoae;
 using QuareVel.JALROVEX.DeviceServices.Contracts.ConfigurationManagement;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
@@ -13,9 +15,11 @@ using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 using QuareVel.JALROVEX.Model.FlashDataRecords.UserManagement;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.ConfigurationManagement.UserProfileManagement;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
 using QuareVel.PatientManagement.Contracts.Services.WorkLists;
+using QuareVel.ProfileManagement.Model;
 using QuareVel.Serialization.Contracts.Services;
 
 namespace QuareVel.DeviceServices.Tests;
@@ -65,5 +69,21 @@ public sealed class DevicePatientUserUploadTests
         Assert.All(uploadedDpoaePresets, p => Assert.All(p.MinimumFrequencyLevels, level => Assert.Equal(-30f, level)));
         // The device has no communication licence: its patient data upload is not allowed.
         Assert.Empty(reader.Get<PatientFlashRecord>(flashData!));
+    }
+
+    [Fact]
+    public void AnAddPatientRightThatAProfileHasOnTwoPlatformsReachesTheDeviceAsGranted()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var profileId = Guid.NewGuid();
+
+        var record = Assert.Single(fixture.Get<IConvertUserProfileService>().Convert(new[]
+        {
+            new ProfileAccessPermissionAssociation { ProfileId = profileId, AccessPermissionId = Algo7iPermissions.Algo7iAddPatients, AccessPermissionFlag = true },
+            new ProfileAccessPermissionAssociation { ProfileId = profileId, AccessPermissionId = SentieroPermissions.SentieroAddPatients, AccessPermissionFlag = true },
+        }));
+
+        // The device reads adding patients the other way round: a granted right is left out of the record.
+        Assert.DoesNotContain((Guid?)FirmwareUserPermissions.GUID_USER_RIGHT_ADD_PAT, Enumerable.Range(0, 20).Select(i => record[i]));
     }
 }

@@ -70,4 +70,51 @@ public sealed class TestViewerContextTests
             Assert.IsType(type, binaural.LeadingTestEntity);
         }
     }
+
+    [Fact]
+    public void TheBinauralViewerShowsEachEarsStoredTestOnThatEar()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var leftId = Guid.NewGuid();
+        var rightId = Guid.NewGuid();
+
+        // A binaural Algo ABR test as the device import stores it: one record per ear, each
+        // naming the other ear's record as its partner.
+        AudiologyTestInformation Stored(Guid id, DeviceEarCode ear, Guid partnerId)
+        {
+            var flashData = fixture.Get<ICreateFlashDataService>().CreateEmptyFlashData();
+            flashData.Add(new TestDetailFlashRecord
+            {
+                RecordIdentifier = (ushort)FlashDataRecordIdentifier.AlgoAbrRecord, PrimaryRecordId = id, ReferenceId = Guid.NewGuid(), Ear = ear,
+                BinauralTestInformationId = partnerId,
+            });
+            Assert.True(fixture.Get<ICreateInstrumentRawDataService>().TryCreateRawData(flashData, out var rawData));
+            Assert.True(fixture.Get<ILoadFlashDataService>().TryLoad(rawData, false, out var stored));
+            return new AudiologyTestInformation
+            {
+                Id = id, TestDetailId = id, ETestObject = ear == DeviceEarCode.LeftEar ? TestObject.LeftEar : TestObject.RightEar,
+                TestRawData = stored!.Get((ushort)FlashDataRecordIdentifier.AlgoAbrRecord).Single().GetRawData(),
+                TestRawDataSerializerId = Signatures.SerializerPathFlashDataWithTestDetails,
+            };
+        }
+
+        var left = Stored(leftId, DeviceEarCode.LeftEar, rightId);
+        var right = Stored(rightId, DeviceEarCode.RightEar, leftId);
+
+        // Whichever ear's test is selected, each test is shown on its own ear.
+        foreach (var primary in new[] { left, right })
+        {
+            var context = fixture.Get<ICreateTestViewerContextService>().Create();
+            context.AudiologyTests = new[] { left, right };
+            context.PrimaryAudiologyTestId = primary.TestDetailId;
+
+            var binaural = new BinauralTestDetailTestViewerViewModel(fixture.Resolver);
+            binaural.Initialize(context);
+
+            Assert.Same(left, binaural.LeftEarAudiologyTestInformation);
+            Assert.Same(right, binaural.RightEarAudiologyTestInformation);
+            Assert.Equal(DeviceEarCode.LeftEar, ((IJalrovexTestInformation)binaural.LeftEarTestEntity).Ear);
+            Assert.Equal(DeviceEarCode.RightEar, ((IJalrovexTestInformation)binaural.RightEarTestEntity).Ear);
+        }
+    }
 }

@@ -91,6 +91,41 @@ public class FlashDataTests
         Assert.Throws<DataConverterException>(() => toPc.GetValue(DataExchangeDataType.Int16Array, new byte[] { 1, 2, 3 }));
     }
 
+    [Fact]
+    public void ErasedFlashBehindTheEndMarkerIsPadding()
+    {
+        var tms = new AutofacTypeManagementService();
+        DependencyRegistrationFlashDataManagement.Register(tms);
+        tms.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
+        tms.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
+        tms.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
+        var kernel = new KernelServicesOutsideThisJob();
+        tms.TryRegisterTypeWithInstance<IProvideEventLogService>(kernel);
+        tms.TryRegisterTypeWithInstance<ICreatePatientService>(kernel);
+        tms.TryRegisterTypeWithInstance<IProvideMedicalRecordNumberNormalizationService>(kernel);
+        tms.TryRegisterTypeWithInstance<IMedicalRecordNumberConfigurationService>(kernel);
+        var deserializer = tms.RegistrationComplete().Resolve<IDeserializeDeviceRawDataService>();
+
+        var toFlash = new PcToFlashDataValueConverterService();
+        var image = new List<byte>();
+        void Field(UniqueFieldNumbers ufn, DataExchangeDataType type, object value)
+        {
+            var payload = toFlash.GetByteArray(type, value);
+            image.AddRange(toFlash.GetByteArray(DataExchangeDataType.UInt16, ufn));
+            image.AddRange(toFlash.GetByteArray(DataExchangeDataType.UInt16, payload.Length));
+            image.AddRange(payload);
+        }
+
+        Field(UniqueFieldNumbers.Sync, DataExchangeDataType.UInt16, 0xC3C3);
+        Field(UniqueFieldNumbers.RecordIdentifier, DataExchangeDataType.UInt16, 0x20FF);
+        Field(UniqueFieldNumbers.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid());
+        Field(UniqueFieldNumbers.UserLoginName, DataExchangeDataType.String, "anna");
+        // The rest of a device's flash is erased: 0xFF up to its end, far more than one header.
+        image.AddRange(Enumerable.Repeat((byte)0xFF, 64));
+
+        Assert.Equal("anna", deserializer.Deserialize(image.ToArray()).Get<User>().Single().LoginName);
+    }
+
     /// <summary>Users need no patient or record number service; the event log is not looked at.</summary>
     private sealed class KernelServicesOutsideThisJob : IProvideEventLogService, ICreatePatientService,
         IProvideMedicalRecordNumberNormalizationService, IMedicalRecordNumberConfigurationService

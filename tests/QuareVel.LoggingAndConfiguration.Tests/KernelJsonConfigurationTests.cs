@@ -45,6 +45,15 @@ public sealed class KernelJsonConfigurationTests : IDisposable
     }
 
     [Fact]
+    public void CamelCasedKeysFillTheProperties()
+    {
+        var loaded = Load("{ \"port\": 4711, \"primary\": { \"port\": 8080 } }");
+
+        Assert.Equal(4711, loaded.Port);
+        Assert.Equal(8080, loaded.Primary?.Port);
+    }
+
+    [Fact]
     public void ANumberThatDoesNotParseFailsTheLoad()
     {
         var exception = Assert.Throws<LoadFileConfigurationException>(() => Load("{ \"Port\": \"abc\" }"));

@@ -57,6 +57,21 @@ public sealed class Log4NetRegistrationTests : IDisposable, IApplicationSystemIn
     }
 
     [Fact]
+    public void BracesInAMessageWithoutArgumentsAreLoggedAsTheyAre()
+    {
+        ConfigureLogging("{ \"AppenderNames\": [ \"RollingFileAppender\" ] }");
+
+        var logger = LogFactory.Instance.Create("Startup");
+        logger.Error("Answer {\"state\": 1}");
+        logger.Info("Request {id}");
+        LogManager.GetRepository(typeof(Log4NetLogger).Assembly).Shutdown();
+
+        var text = File.ReadAllText(Path.Combine(_folder, "NoRa_Beta.txt"));
+        Assert.Contains("[Startup ERROR] Answer {\"state\": 1}", text);
+        Assert.Contains("[Startup INFO] Request {id}", text);
+    }
+
+    [Fact]
     public void WithoutAppenderNamesNoLogFileIsCreated()
     {
         ConfigureLogging("{ }");

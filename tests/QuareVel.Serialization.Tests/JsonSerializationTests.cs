@@ -50,6 +50,18 @@ public class JsonSerializationTests
     }
 
     [Fact]
+    public void BsonBytesOfAListRoundTrip()
+    {
+        var serializer = _resolver.Resolve<IProvideJsonSerializationService<byte[]>>();
+        var deserializer = _resolver.Resolve<IEntityDeserializationProviderService<byte[]>>();
+
+        var bytes = serializer.Serialize(new List<PresetSetting> { new() { Name = "DPOAE" }, new() { Name = "TEOAE" } });
+        var result = deserializer.Deserialize<List<PresetSetting>>(bytes);
+
+        Assert.Equal(new[] { "DPOAE", "TEOAE" }, result.Select(p => p.Name));
+    }
+
+    [Fact]
     public void EmptyInputGivesNullAndMalformedInputThrows()
     {
         var json = _resolver.Resolve<IEntityDeserializationProviderService<string>>();

@@ -12,6 +12,7 @@ using QuareVel.TestViewer.Abr.Model;
 using QuareVel.TestViewer.Abr.Reports.AbrDetailReport;
 using QuareVel.TestViewer.Abr.Reports.SideBySideReport;
 using QuareVel.TestViewer.Abr.Services;
+using QuareVel.TestViewer.Abr.Viewer.UiData;
 using QuareVel.TransducerManagement.Contracts.Services;
 using QuareVel.TransducerManagement.Model;
 
@@ -71,6 +72,24 @@ public class AbrTests
         Assert.Equal(string.Format("SP/AP {0:0.00}", 0.25), AbrQuickTestHelper.SpApMarkerText(50, 200));
         Assert.Equal(string.Empty, AbrQuickTestHelper.SpApMarkerText(50, 0));
         Assert.Equal(string.Empty, AbrQuickTestHelper.ApMarkerText(null));
+    }
+
+    [Fact]
+    public void WeightedAverageOfALevelWhoseLaterTraceIsLongerSumsTheSamplesOfTheFirstTracesLength()
+    {
+        // Two traces at one level; the later one holds more samples than the first.
+        static UiAbrTrace Trace(int sequenceNumber, int samples) =>
+            new() { TraceNumber = sequenceNumber, TestSequenceNumber = sequenceNumber, StimulusLevel = 60, IsVisible = true, AbrTraceRawData = Enumerable.Repeat((sbyte)1, samples).ToArray() };
+        var traces = new[] { Trace(0, 4), Trace(1, 6) };
+        var test = new AbrQuickTestInformation { TestTypeCode = FlashDataRecordIdentifiers.AbrRecord };
+        var traceData = Container.Create(DependencyRegistrationAbr.Register).Resolve<UiAbrTraceDataCreationService>();
+
+        var weighted = (WeightedUiAbrTrace)Assert.Single(traceData.CreateWeightedAverageAbrTraceData(test, traces, 6).Values);
+        var adjusted = traceData.AdjustWeightedAbrTraceData(test, traces, 6, traces[1], weighted);
+
+        Assert.Equal(new float[] { 2, 2, 2, 2 }, weighted.WeightedData);
+        Assert.Equal(new float[] { 2, 2, 2, 2 }, adjusted.WeightedData);
+        Assert.Equal(2, adjusted.AverageWeightSum);
     }
 
     [Fact]

@@ -51,6 +51,24 @@ public class AssrTests
     }
 
     [Fact]
+    public void ResultGridFilledForAnotherTestShowsOnlyThatTestsFrequencies()
+    {
+        var grid = new GridControl();
+        var view = new GridView(grid);
+        grid.MainView = view;
+        AssrViewHelper.InitializeAssrFixedModeGrid(grid, view);
+        var rightEarAt2000Hz = new DeviceImage(0x80C1)
+            .Field(UniqueFieldNumbers.TestedEar, DataExchangeDataType.Int8, (int)DeviceEarCode.RightEar)
+            .Field(UniqueFieldNumbers.AssrPoints, DataExchangeDataType.UInt8Array, Point(DeviceEarCode.RightEar, 2000, 40, AssrPointResult.Pass))
+            .Read<AssrTestInformation>();
+
+        AssrViewHelper.UpdateTestResultsGrid(grid, view, BothEarsTest(), FlashToPc);
+        AssrViewHelper.UpdateTestResultsGrid(grid, view, rightEarAt2000Hz, FlashToPc);
+
+        Assert.Equal(new[] { 2000 }, view.Columns.Where(column => column.Tag != null).Select(column => Convert.ToInt32(column.Tag)));
+    }
+
+    [Fact]
     public void EarTableOfTheReportsMarksPassedPointsGreenAndTakesOneEarOnly()
     {
         var table = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.LeftEar, BothEarsTest(), new Font("Arial", 8f), FlashToPc);

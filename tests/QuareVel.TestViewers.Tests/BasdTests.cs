@@ -52,6 +52,17 @@ public class BasdTests
     }
 
     [Fact]
+    public void RowsHiddenForOneTestShowAgainForALaterTestThatHasTheirValues()
+    {
+        var viewer = Show(LippTestMode.Wav);
+
+        viewer.Start(Read(LippTestMode.Df));
+
+        Assert.True(IsInLayout(viewer, "labelFrequency") && IsInLayout(viewer, "labelTrials") && IsInLayout(viewer, "labelReversals"));
+        Assert.Equal("12", Label(viewer, "labelTrials").Text);
+    }
+
+    [Fact]
     public void DetailReportPrintsTheTrialsAndMarksMissingValues()
     {
         var typeResolver = Container.Create(DependencyRegistrationReportsDevExpress.RegisterReportsDependencies, DependencyRegistrationBasdViewerWindowsForms.RegisterReports);

@@ -56,6 +56,21 @@ public class MausTests
     }
 
     [Fact]
+    public void DetailReportPrintsTheScoresOfATestWithoutAgeReferenceUnshaded()
+    {
+        var typeResolver = Container.Create(DependencyRegistrationReportsDevExpress.RegisterReportsDependencies, DependencyRegistrationMausViewerWindowsForms.RegisterTestReports);
+        MausSubReportRegistrationService.RegisterSubReports(typeResolver.Resolve<IProvideSubReportRegistrationService>());
+        var test = YoungestAgeGroupTest();
+        test.AgeRef = null;
+
+        var report = SunTests.Print(typeResolver, test);
+
+        var labels = Enumerable.Range(0, 6).Select(i => report.AllControls<DevExpress.XtraReports.UI.XRLabel>().Single(l => l.Name == "label_result" + i)).ToList();
+        Assert.Equal(Scores.Select(s => s.ToString()), labels.Select(l => l.Text));
+        Assert.DoesNotContain(labels, l => Bands.Contains(l.BackColor));
+    }
+
+    [Fact]
     public void AScoreEqualToABandLimitReachesTheNextBandAndOlderChildrenNeedMore()
     {
         // Syllable sequences, youngest group: limits 10, 17, 30, 36; oldest group: 12, 20, 32, 35.

@@ -33,4 +33,24 @@ public class PtaTests
         Assert.Equal(new[] { null, null, "-" }, Column("AirMaskingValueRight"));
         Assert.Contains(view.Bands, band => band.Children.Count == 2);
     }
+
+    [Fact]
+    public void ResultTableShowsAnAirTestBesideABoneOnlyTest()
+    {
+        var air = new PtaTestInformation { Ear = DeviceEarCode.LeftEar, AudiogramFrequencyList = new[] { 500 },
+            AudiogramThresholdList = new[] { 20 }, MaskingAirList = new[] { 35 } };
+        var bone = new PtaTestInformation { Ear = DeviceEarCode.RightEar, AudiogramFrequencyList = new[] { 500 },
+            ThresholdsBoneList = new[] { 15 }, MaskingBoneList = new[] { 30 } };
+        using var grid = new GridControl();
+
+        PtaViewerHelper.UpdateAudioResultTable(grid, new BandedGridView(), new List<PtaTestInformation> { air, bone });
+
+        var rows = ((IEnumerable<object>)grid.DataSource).ToList();
+        IEnumerable<string> Column(string name) => rows.Select(row => ((string)row.GetType().GetProperty(name).GetValue(row))?.Trim());
+        Assert.Equal(new[] { "20", null }, Column("AirConductionValueLeft"));
+        Assert.Equal(new[] { "-", null }, Column("BoneMaskingValueLeft"));
+        Assert.Equal(new[] { null, "-" }, Column("AirConductionValueRight"));
+        Assert.Equal(new[] { null, "-" }, Column("AirMaskingValueRight"));
+        Assert.Equal(new[] { null, "15" }, Column("BoneConductionValueRight"));
+    }
 }

@@ -57,6 +57,26 @@ public class SunTests
     }
 
     [Fact]
+    public void AfterAnAdaptiveTestTheViewerShowsTheLevelAndScoreOfAFixedLevelTestAgain()
+    {
+        var adaptiveTest = new DeviceImage(0x80CB)
+            .Field(UniqueFieldNumbers.SunLevelMode, DataExchangeDataType.UInt32, (uint)SunLevelMode.Adaptive)
+            .Field(UniqueFieldNumbers.SunTotalNr, DataExchangeDataType.UInt32, 8u)
+            .Field(UniqueFieldNumbers.SunTrainingItems, DataExchangeDataType.Int32, 2)
+            .Field(UniqueFieldNumbers.SunSignalNoiseRatioList, DataExchangeDataType.FloatArray, new[] { 9f, 9f, 9f, 9f, 9f, 9f, -2f, -3f, -4f, -5f, -6f, 9f })
+            .Read<SunTestInformation>();
+        var viewer = (SunTestViewer)Container.Create(DependencyRegistrationSunViewerWindowsForms.RegisterSunTestViewerWindowsForms, RegisterViewerServices)
+            .Show(adaptiveTest);
+        Assert.True(viewer.Shows("_testThreshold") && !viewer.Shows("_testLevel"));
+
+        viewer.Start(GermanFixedLevelTest());
+
+        Assert.True(viewer.Shows("_testLevel") && !viewer.Shows("_testThreshold"));
+        var scoreRow = viewer.Find<DevExpress.XtraLayout.LayoutControl>().Select(layout => layout.GetItemByControl(viewer.Find<LabelControl>().Single(l => l.Name == "result"))).Single(item => item != null);
+        Assert.NotEqual(DevExpress.XtraLayout.Utils.LayoutVisibility.Never, scoreRow.Visibility);
+    }
+
+    [Fact]
     public void DetailReportShowsTheMeanSnrOfAnAdaptiveTestAndItsStoredResult()
     {
         var typeResolver = Container.Create(DependencyRegistrationReportsDevExpress.RegisterReportsDependencies, DependencyRegistrationSunViewerWindowsForms.RegisterTestReports);
