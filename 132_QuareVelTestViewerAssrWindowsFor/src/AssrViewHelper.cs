@@ -23,6 +23,7 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Resources;
+using QuareVel.UserInterface.Reports.DevExpress.Extensions;
 using CommonAppResources = QuareVel.TestViewer.Common.WindowsForms.Resources.AppResources;
 
 namespace QuareVel.TestViewer.Assr.WindowsForms
@@ -919,6 +920,20 @@ namespace QuareVel.TestViewer.Assr.WindowsForms
             row3.Cells.Add(new XRTableCell { Text = Resources.AppResources.Assr_Legend_Impedance_1_2 });
             table.Rows.AddRange(new[] { row1, row2, row3 });
             return table;
+        }
+
+        /// <summary>
+        /// Removes from the band and disposes the controls that an earlier print of a report added,
+        /// so a report printed again shows its tables and legend once.
+        /// </summary>
+        public static void RemoveAddedControls(DetailBand band, List<XRControl> addedControls)
+        {
+            foreach (var addedControl in addedControls)
+            {
+                band.RemoveControlFromBand(addedControl);
+                addedControl.Dispose();
+            }
+            addedControls.Clear();
         }
 
         /// <summary>

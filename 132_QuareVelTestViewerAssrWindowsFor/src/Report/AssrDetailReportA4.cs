@@ -110,12 +110,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
                 return;
             }
             // Remove the controls added by an earlier run so they are not shown twice.
-            foreach (var addedControl in _addedControls)
-            {
-                Detail.Controls.Remove(addedControl);
-                addedControl.Dispose();
-            }
-            _addedControls.Clear();
+            AssrViewHelper.RemoveAddedControls(Detail, _addedControls);
             var testPoints = testDetail.GetAssrPointList(_convertFlashToPcDataValueService).ToList();
             var testParameterTestInformation = AssrViewHelper.GetTestParameterSummary(testPoints);
             xrLabelTestSettings.Text = testParameterTestInformation;

@@ -144,11 +144,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
 				return;
 			}
 			// Remove the controls added by an earlier run so they are not shown twice.
-			foreach (var addedControl in _addedControls) {
-				Detail.Controls.Remove(addedControl);
-				addedControl.Dispose();
-			}
-			_addedControls.Clear();
+			AssrViewHelper.RemoveAddedControls(Detail, _addedControls);
 			var testParameterString = AssrViewHelper.GetTestParameterSummary(testDetail.GetAssrPointList(_convertFlashToPcDataValueService).ToList());
 			xrLabelTestSettings.Text = testParameterString;
 

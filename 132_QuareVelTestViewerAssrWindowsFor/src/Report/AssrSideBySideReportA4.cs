@@ -138,12 +138,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             }
 
             // Remove the controls added by an earlier run so they are not shown twice.
-            foreach (var addedControl in _addedControls)
-            {
-                Detail.Controls.Remove(addedControl);
-                addedControl.Dispose();
-            }
-            _addedControls.Clear();
+            AssrViewHelper.RemoveAddedControls(Detail, _addedControls);
 
             // Both column headers get the same header box layout from the same test.
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, (AudiologyTestInformation)audiologyTestInformationEntry, assrTestInformation);

@@ -144,12 +144,7 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             #endregion
 
             // Remove the controls added by an earlier run so they are not shown twice.
-            foreach (var addedControl in _addedControls)
-            {
-                Detail.Controls.Remove(addedControl);
-                addedControl.Dispose();
-            }
-            _addedControls.Clear();
+            AssrViewHelper.RemoveAddedControls(Detail, _addedControls);
 
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader, (AudiologyTestInformation)audiologyTestInformation, assrTestInformation);
             _sideBySideReportLayoutService.ApplyHeaderBoxLayout(labelHeader2, (AudiologyTestInformation)audiologyTestInformation, assrTestInformation);
