@@ -65,10 +65,17 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsErrorEnabled)
                 return;
 
-            // A null message skips string.Format, so the exception-only overloads log without a
-            // format call. A message without arguments is logged as is; with arguments, unmatched
-            // placeholders throw FormatException from string.Format.
-            this._log.Error(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
+            this._log.Error(FormatMessage(message, messageArgs), exception);
+        }
+
+        /// <summary>
+        /// A null message skips string.Format, so the exception-only overloads log without a
+        /// format call. A message without arguments is logged as is; with arguments, unmatched
+        /// placeholders throw FormatException from string.Format.
+        /// </summary>
+        private static string FormatMessage(string message, object[] messageArgs)
+        {
+            return message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs);
         }
 
         /// <inheritdoc />
@@ -89,7 +96,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsWarningEnabled)
                 return;
 
-            this._log.Warn(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
+            this._log.Warn(FormatMessage(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
@@ -110,7 +117,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsInfoEnabled)
                 return;
 
-            this._log.Info(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
+            this._log.Info(FormatMessage(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
@@ -131,7 +138,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Logger
             if (!IsDebugEnabled)
                 return;
 
-            this._log.Debug(message == null || messageArgs == null || messageArgs.Length == 0 ? message : string.Format(message, messageArgs), exception);
+            this._log.Debug(FormatMessage(message, messageArgs), exception);
         }
 
         /// <inheritdoc />
