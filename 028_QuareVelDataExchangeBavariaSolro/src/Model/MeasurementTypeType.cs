@@ -1,21 +1,32 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
 namespace QuareVel.DataExchange.BavariaSolronor.Model
 {
-    using System.Xml.Serialization;
+    [GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [SerializableAttribute()]
+    [XmlType(AnonymousType = false, Namespace = "urn:solronor-bayern-de:hoerscreening-xml")]
+    public enum MeasurementTypeType
+    {
+        ABR,
 
-    /// <summary>
-    /// Member names become XML text; renaming one changes the output.
-    /// </summary>
-    [System.Xml.Serialization.XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
-    public enum MeasurementTypeType {
-        
-        OAE,
-        
-        TEOAE,
-        
         DPOAE,
-        
-        AABR,
-        
-        NoScreening,
+
+        TEOAE,
+
+        DIAGNOSTIC,
+
+        DPOAE_DIAGNOSTIC,
+
+        CSDPOAEEXTENDED,
+
+        CSDPOAEGRAM,
+
+        CSPTAUDIOGRAM,
+
+        CLINICAL,
+
+        UNKNOWN,
     }
 }

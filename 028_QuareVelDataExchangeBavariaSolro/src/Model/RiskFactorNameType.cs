@@ -1,36 +1,62 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
 namespace QuareVel.DataExchange.BavariaSolronor.Model
 {
-    using System.Xml.Serialization;
+    [GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [SerializableAttribute()]
+    [XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
+    public enum RiskFactorNameType
+    {
+        AbnormalApgarScores,
+        
+        BacterialMeningitis,
+        
+        BirthWeight,
+        
+        CareGiverConsern,
+        
+        CongenitalInfection,
+        
+        CranioFacialAnomalies,
+        
+        FamilyHistory,
+        
+        HeadTrauma,
+        
+        Hyperbilirubinemia,
+        
+        Illness,
+        
+        MechanicalVentilation,
+        
+        Neonatal,
+        
+        IntensivStation,
+        
+        OtoxicMedication,
+        
+        ProgressivHlSyndromes,
+        
+        Recurrent,
+        
+        Stigmata,
+        
+        AntibioticTherapy,
+        
+        LKG,
 
-    /// <summary>
-    /// Names are written to the XML verbatim. The declaration order is not alphabetical, so
-    /// reordering changes the underlying int values.
-    /// </summary>
-    [System.Xml.Serialization.XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
-    public enum RiskFactorNameType {
+        EarlyBirth, 
         
-        B,
+        PerinatalInfection, 
         
-        D,
+        ProlongedVentilation, 
         
-        E,
+        SevereAsphyxiaAtBirth, 
         
-        K,
+        SyndromeAssociated, 
         
-        H,
-        
-        C,
-        
-        F,
-        
-        G,
-        
-        I,
-        
-        L,
-        
-        N,
-        
-        M,
+        Other,
     }
 }

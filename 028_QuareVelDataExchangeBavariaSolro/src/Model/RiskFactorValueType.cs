@@ -1,23 +1,20 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
 namespace QuareVel.DataExchange.BavariaSolronor.Model
 {
-    using System.Xml.Serialization;
-
-    [System.Xml.Serialization.XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
-    public enum RiskFactorValueType {
-
-        /// <summary>
-        /// Both No/Yes and N/Y exist; each is written by its own name.
-        /// </summary>
+    [GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [SerializableAttribute()]
+    [XmlType(AnonymousType = false, Namespace = "urn:solronor-bayern-de:hoerscreening-xml")]
+    public enum RiskFactorValueType
+    {
         Empty,
 
         Unknown,
 
-        No,
+        False,
 
-        Yes,
-
-        Y,
-
-        N,
+        True,
     }
 }

@@ -1,17 +1,18 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
 namespace QuareVel.DataExchange.BavariaSolronor.Model
 {
-    using System.Xml.Serialization;
-
-    [System.Xml.Serialization.XmlType(Namespace = "urn:solronor-bayern-de:hoerscreening-xml")]
-    public enum RiskFactorsPresenceValueType
-    {
-        /// <summary>
-        /// Empty is the default (0) for an unset field.
-        /// </summary>
-        Empty,
-
+    [GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [SerializableAttribute()]
+    [XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
+    public enum RiskFactorsPresenceValueType {
+        
         Unknown,
-
-        Known,
+        
+        No,
+        
+        Yes,
     }
 }

@@ -1,23 +1,17 @@
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
 namespace QuareVel.DataExchange.BavariaSolronor.Model
 {
-    using System.Xml.Serialization;
-
-    /// <summary>
-    /// Enum member names are written to the XML as they stand, so renaming one changes the output.
-    /// </summary>
-    [System.Xml.Serialization.XmlType(Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=false, Namespace="urn:solronor-bayern-de:hoerscreening-xml")]
     public enum ScreeningType {
         
-        VPP,
+        UNKNOWN,
         
-        Check,
+        INITIAL,
         
-        Monitoring,
-        
-        MonitoringConfirmation,
-        
-        CheckNoScreening,
-        
-        MonitoringConfirmationNoScreening,
+        FOLLOW_UP,
     }
 }

@@ -1,138 +1,185 @@
-using QuareVel.DataExchangeManagement.Model;
+namespace QuareVel.DataExchangeManagement.Services;
+
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace QuareVel.DataExchangeManagement.Services;
-#region ***SaveDataExchangeConfigurationPresetService***********************************************************
+using global::QuareVel.AuditTrail.Contracts.Model;
+using global::QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services;
+using global::QuareVel.DataExchangeManagement.Model;
+using global::QuareVel.DataStore.Contracts.Model;
+using global::QuareVel.DataStore.Contracts.Services;
+using global::QuareVel.Logger.Contracts.Services;
+
 /// <summary>
-/// A service implementation to save <see cref="DataExchangeConfigurationPreset"/>s.
+/// Saves data-exchange configuration presets inside a transaction on the configurations data store.
+/// Data-store failures come back as (false, message id); other exceptions are logged and rethrown
+/// after rollback.
 /// </summary>
-/// <remarks>
-/// Initializes a new instance of the <see cref="SaveDataExchangeConfigurationPresetService"/> class.
-/// </remarks>
-///  <param name="logFactoryService">An instance of the log factory service of type <see cref="QuareVel.Logger.Contracts.Services.ILogFactoryService"/> to allow logging.</param>
-///  <param name="dataStoreFactoryService">An instance of the data store factory service of type <see cref="QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService"/> to get access to the underlying data store.</param>
-///  <param name="saveDataExchangeConfigurationPresetDataAccessService">An instance of the data access service of type <see cref="QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ISaveDataExchangeConfigurationPresetDataAccessService"/> for saving the preset to the underlying data store.</param>
-///  <exception cref="System.ArgumentNullException"><paramref name="logFactoryService"/>, <paramref name="dataStoreFactoryService"/> or <paramref name="saveDataExchangeConfigurationPresetDataAccessService"/> is <c>null</c>.</exception>
-internal class SaveDataExchangeConfigurationPresetService(
-    QuareVel.Logger.Contracts.Services.ILogFactoryService logFactoryService,
-    QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService dataStoreFactoryService,
-    QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ISaveDataExchangeConfigurationPresetDataAccessService saveDataExchangeConfigurationPresetDataAccessService)
-    : ISaveDataExchangeConfigurationPresetService
+internal class SaveDataExchangeConfigurationPresetService : ISaveDataExchangeConfigurationPresetService
 {
-    #region fields
-    /// <summary>
-    /// The logger is created inside the field initializer. The null check on the factory comes
-    /// first, so a null factory throws instead of failing on Create.
-    /// </summary>
-    private readonly QuareVel.Logger.Contracts.Services.ILogger _logger = logFactoryService?.Create(QuareVel.Constants.LoggerName) ?? throw new System.ArgumentNullException(nameof(logFactoryService));
-    private readonly QuareVel.DataStore.Contracts.Services.IProvideDataStoreFactoryService _dataStoreFactoryService = dataStoreFactoryService ?? throw new System.ArgumentNullException(nameof(dataStoreFactoryService));
-    private readonly QuareVel.DataAccessLayer.Contracts.DataExchangeManagement.Services.ISaveDataExchangeConfigurationPresetDataAccessService _saveDataExchangeConfigurationPresetDataAccessService = saveDataExchangeConfigurationPresetDataAccessService ?? throw new System.ArgumentNullException(nameof(saveDataExchangeConfigurationPresetDataAccessService));
-    #endregion
+    private readonly ILogger _logger;
+    private readonly IProvideDataStoreFactoryService _dataStoreFactoryService;
+    private readonly IAddDataExchangeConfigurationPresetDataAccessService _addDataExchangeConfigurationPresetDataAccessService;
+    private readonly IChangeDataExchangeConfigurationPresetDataAccessService _changeDataExchangeConfigurationPresetDataAccessService;
 
-    #region methods
-    #region public
-    #region SaveDataExchangeConfigurationPreset
-    /// <summary>
-    /// Saves the <see cref="DataExchangeConfigurationPreset"/> to the database and return the save result.
-    /// </summary>
-    /// <param name="dataExchangeConfigurationPreset">The <see cref="DataExchangeConfigurationPreset"/> to save to the database.</param>
-    /// <param name="customCorrelationId">(optional) A custom correlation id, which may be used from related message ids, after the save operation finished. (Used for a undo operation.)</param>
-    /// <param name="unChanged">(optional) Flagging the configruation preset to not have changed values comparing to last time. Default: value is false.</param>
-    /// <returns>
-    /// The <see cref="DataExchangeConfigurationPreset"/> after the save operation, the save result as boolean and a unique message identifier from the view model messages to show to the user.
-    /// </returns>
-    /// <exception cref="System.ArgumentNullException"><paramref name="dataExchangeConfigurationPreset"/> is <c>null</c>.</exception>
-    public SaveConfigurationPresetResult SaveDataExchangeConfigurationPreset(DataExchangeConfigurationPreset dataExchangeConfigurationPreset, System.Guid? customCorrelationId = null, bool unChanged = false)
+    public SaveDataExchangeConfigurationPresetService(ILogFactoryService logFactoryService, IProvideDataStoreFactoryService dataStoreFactoryService, IAddDataExchangeConfigurationPresetDataAccessService addDataExchangeConfigurationPresetDataAccessService, IChangeDataExchangeConfigurationPresetDataAccessService changeDataExchangeConfigurationPresetDataAccessService)
     {
-        // Validated before a data store is fetched, so a null argument never opens a transaction.
-        if (dataExchangeConfigurationPreset is null)
-            throw new System.ArgumentNullException(nameof(dataExchangeConfigurationPreset));
+        if (logFactoryService is null)
+            throw new ArgumentNullException(nameof(logFactoryService));
 
-        // Every call asks the factory for the store keyed by DataStoreConfigurations. All of these
-        // services use that key, so they all work against the same store.
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        _dataStoreFactoryService = dataStoreFactoryService ?? throw new ArgumentNullException(nameof(dataStoreFactoryService));
+        _addDataExchangeConfigurationPresetDataAccessService = addDataExchangeConfigurationPresetDataAccessService ?? throw new ArgumentNullException(nameof(addDataExchangeConfigurationPresetDataAccessService));
+        _changeDataExchangeConfigurationPresetDataAccessService = changeDataExchangeConfigurationPresetDataAccessService ?? throw new ArgumentNullException(nameof(changeDataExchangeConfigurationPresetDataAccessService));
+        _logger = logFactoryService.Create(Constants.LoggerName);
+    }
+
+    /// <summary>
+    /// Returns (true, null) when the preset was committed, otherwise (false, message id). A null
+    /// preset throws before any transaction is opened.
+    /// </summary>
+    public (bool, Guid?) AddDataExchangeConfigurationPreset(DataExchangeConfigurationPreset preset)
+    {
+        if (preset is null)
+            throw new ArgumentNullException(nameof(preset));
+
+        var dataStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
-            // Starting the transaction inside the try means a failure to start still reaches
-            // Rollback.
-            databaseStoreService.StartTransaction();
-            DataExchangeConfigurationPreset? savedPreset = _saveDataExchangeConfigurationPresetDataAccessService.SaveDataExchangeConfigurationPreset(dataExchangeConfigurationPreset, unChanged);
-            databaseStoreService.Commit();
+            preset.ConfigurationBlob = preset.ConfigurationBlob;
 
-            // The success result still carries GeneralDatabaseFailure as its message id, so
-            // callers have to read the boolean flag and not the message id. The null-forgiving
-            // operator hides a null return from the data access layer.
-            return new(savedPreset!, true, DataExchangeManagementMessageIds.GeneralDatabaseFailure, customCorrelationId);
+            // The transaction must be open before the data-access call so that a failure inside it
+            // can be undone by the Rollback in the catch blocks.
+            dataStoreService.StartTransaction(null);
+
+            _addDataExchangeConfigurationPresetDataAccessService.AddDataExchangeConfigurationPreset(preset);
+
+            dataStoreService.Commit();
+
+            // The second element is always null on success; callers read a message id only when
+            // the first element is false.
+            return (true, default);
         }
-        catch (QuareVel.DataStore.Contracts.Model.DataStoreException)
+        catch (DataStoreException)
         {
-            // Data store failures are rolled back and turned into a failed result without logging.
-            // In that result the preset is null even though its type says otherwise.
-            databaseStoreService.Rollback();
-            return new(null!, false, DataExchangeManagementMessageIds.GeneralDatabaseFailure, customCorrelationId);
+            dataStoreService.Rollback();
+            return (false, DataExchangeManagementMessageIds.GeneralDatabaseFailure);
         }
-        catch (System.Exception exception)
+        catch (Exception e)
         {
-            // Any other exception is rolled back, logged with the preset's name and id, and then
-            // rethrown unchanged.
-            databaseStoreService.Rollback();
-            _logger.Error(exception, $"Failure while saving data exchange configuration \"{dataExchangeConfigurationPreset.Name}\" (\"{dataExchangeConfigurationPreset.Id}\").");
+            dataStoreService.Rollback();
+            _logger.Error(e, "Failure while adding data exchange preset.");
+            // Rethrown after rollback so unexpected failures are not turned into a message code.
             throw;
         }
     }
 
-    #region SaveDataExchangeConfigurationPresetAsync
-    /// <summary>
-    /// Asynchronously, saves the <see cref="DataExchangeConfigurationPreset"/> to the database and return the save result.
-    /// </summary>
-    /// <param name="dataExchangeConfigurationPreset">The <see cref="DataExchangeConfigurationPreset"/> to save to the database.</param>
-    /// <param name="cancellationToken">The cancellation token instance to cancel the operation.</param>
-    /// <param name="customCorrelationId">(optional) A custom correlation id, which may be used from related message ids, after the save operation finished. (Used for a undo operation.)</param>
-    /// <param name="unChanged">(optional) Flagging the configruation preset to not have changed values comparing to last time. Default: value is false.</param>
-    /// <returns>
-    /// The <see cref="DataExchangeConfigurationPreset"/> after the save operation, the save result as boolean and a unique message identifier from the view model messages to show to the user.
-    /// </returns>
-    /// <exception cref="System.ArgumentNullException"><paramref name="dataExchangeConfigurationPreset"/> is <c>null</c>.</exception>
-    public async Task<SaveConfigurationPresetResult> SaveDataExchangeConfigurationPresetAsync(DataExchangeConfigurationPreset dataExchangeConfigurationPreset, CancellationToken cancellationToken, System.Guid? customCorrelationId = null, bool unChanged = false)
+    public async Task<(bool, Guid?)> AddDataExchangeConfigurationPresetAsync(DataExchangeConfigurationPreset preset, CancellationToken cancellationToken)
     {
-        if (dataExchangeConfigurationPreset is null)
-            throw new System.ArgumentNullException(nameof(dataExchangeConfigurationPreset));
+        if (preset is null)
+            throw new ArgumentNullException(nameof(preset));
 
-        // Same store key as in the synchronous save.
-        QuareVel.DataStore.Contracts.Services.IProvideDataStoreService databaseStoreService = _dataStoreFactoryService.Get<QuareVel.DataStore.Contracts.Services.IProvideDataStoreService>(QuareVel.DependencyRegistrationServices.DataStoreConfigurations);
+        var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
 
         try
         {
-            databaseStoreService.StartTransaction();
-            // The null-forgiving operator here changes nothing at runtime, because the field was
-            // already null-checked in the initializer.
-            DataExchangeConfigurationPreset? savedPreset = await _saveDataExchangeConfigurationPresetDataAccessService!.SaveDataExchangeConfigurationPresetAsync(dataExchangeConfigurationPreset, cancellationToken, unChanged);
+            preset.ConfigurationBlob = preset.ConfigurationBlob;
+
+            databaseStoreService.StartTransaction(null);
+            await _addDataExchangeConfigurationPresetDataAccessService.AddDataExchangeConfigurationPresetAsync(preset, cancellationToken);
             databaseStoreService.Commit();
 
-            // As in the synchronous save, a successful result still carries GeneralDatabaseFailure
-            // as its message id.
-            return new(savedPreset!, true, DataExchangeManagementMessageIds.GeneralDatabaseFailure, customCorrelationId);
+            return (true, default);
         }
-        catch (QuareVel.DataStore.Contracts.Model.DataStoreException)
+        catch (DataStoreException)
         {
             databaseStoreService.Rollback();
-            // On a data store failure the caller gets a result with a null preset and the flag set
-            // to false.
-            return new(null!, false, DataExchangeManagementMessageIds.GeneralDatabaseFailure, customCorrelationId);
+            return (false, DataExchangeManagementMessageIds.GeneralDatabaseFailure);
         }
-        catch (System.Exception exception)
+        catch (Exception e)
         {
             databaseStoreService.Rollback();
-            // The log text ends in "async" so it can be told apart from the synchronous path.
-            _logger.Error(exception, $"Failure while saving data exchange configuration \"{dataExchangeConfigurationPreset.Name}\" (\"{dataExchangeConfigurationPreset.Id}\") async.");
+            _logger.Error(e, "Failure while adding data exchange preset async.");
             throw;
         }
     }
-    #endregion
-    #endregion
-    #endregion
-    #endregion
+
+    /// <summary>
+    /// Same contract as the add path, with one more result: a concurrency failure returns the
+    /// ConcurrencyFailure message id.
+    /// </summary>
+    public (bool, Guid?) UpdateDataExchangeConfigurationPreset(DataExchangeConfigurationPreset preset)
+    {
+        if (preset is null)
+            throw new ArgumentNullException(nameof(preset));
+
+        var dataStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
+
+        try
+        {
+            preset.ConfigurationBlob = preset.ConfigurationBlob;
+
+            dataStoreService.StartTransaction(null);
+            _changeDataExchangeConfigurationPresetDataAccessService.ChangeDataExchangeConfigurationPreset(preset);
+            dataStoreService.Commit();
+
+            return (true, default);
+        }
+        catch (DataStoreException)
+        {
+            dataStoreService.Rollback();
+            return (false, DataExchangeManagementMessageIds.GeneralDatabaseFailure);
+        }
+        catch (DataStoreConcurrencyException)
+        {
+            dataStoreService.Rollback();
+            return (false, DataExchangeManagementMessageIds.ConcurrencyFailure);
+        }
+        catch (Exception e)
+        {
+            dataStoreService.Rollback();
+            _logger.Error(e, "Failure while updating data exchange preset.");
+            throw;
+        }
+    }
+
+    /// <summary>
+    /// Async form of the update. The cancellation token reaches only the data-access call; it is
+    /// not passed to StartTransaction or Commit.
+    /// </summary>
+    public async Task<(bool, Guid?)> UpdateDataExchangeConfigurationPresetAsync(DataExchangeConfigurationPreset preset, CancellationToken cancellationToken)
+    {
+        if (preset is null)
+            throw new ArgumentNullException(nameof(preset));
+
+        var databaseStoreService = _dataStoreFactoryService.Get<IProvideDataStoreService>(DependencyRegistrationServices.DataStoreConfigurations);
+
+        try
+        {
+            preset.ConfigurationBlob = preset.ConfigurationBlob;
+
+            databaseStoreService.StartTransaction(null);
+            await _changeDataExchangeConfigurationPresetDataAccessService.ChangeDataExchangeConfigurationPresetAsync(preset, cancellationToken);
+            databaseStoreService.Commit();
+
+            return (true, default);
+        }
+        catch (DataStoreException)
+        {
+            databaseStoreService.Rollback();
+            return (false, DataExchangeManagementMessageIds.GeneralDatabaseFailure);
+        }
+        catch (DataStoreConcurrencyException)
+        {
+            databaseStoreService.Rollback();
+            return (false, DataExchangeManagementMessageIds.ConcurrencyFailure);
+        }
+        catch (Exception e)
+        {
+            databaseStoreService.Rollback();
+            _logger.Error(e, "Failure while updating data exchange preset async.");
+            throw;
+        }
+    }
 }
-#endregion
