@@ -126,21 +126,21 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
       stopwatch.Reset();
       stopwatch.Start();
 
-      var dbCommand1 = GetAuditTrailEntityFieldLoadCommand(databaseStoreService);
+      var loadCommand = GetAuditTrailEntityFieldLoadCommand(databaseStoreService);
       var entitiesProviderService = databaseStoreService.GetEntitiesProviderService<AuditTrailEntityField>();
       // Copied into a list so the reader is consumed before the table is dropped and Count() below
       // does not run the query again.
-      fields = [.. entitiesProviderService.Get(dbCommand1)];
+      fields = [.. entitiesProviderService.Get(loadCommand)];
       stopwatch.Stop();
       _logger.Debug($"Loading {fields.Count()} records took {stopwatch.ElapsedMilliseconds:N0} ms");
 
       stopwatch.Restart();
       // Reached only on success; if any earlier step throws, the catch below drops the
       // temporary table.
-      var dbCommand2 = GetDropTemporaryIdTableCommand(databaseStoreService);
+      var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
       databaseStoreService
         .GetDbCommandExecutionService()
-        .ExecuteNonQuery(dbCommand2);
+        .ExecuteNonQuery(dropCommand);
       stopwatch.Stop();
       _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");
     }
@@ -220,11 +220,11 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
       stopwatch.Reset();
       stopwatch.Start();
 
-      var dbCommand1 = GetAuditTrailEntityFieldLoadCommand(databaseStoreService);
+      var loadCommand = GetAuditTrailEntityFieldLoadCommand(databaseStoreService);
 
       var entitiesProviderService = databaseStoreService.GetEntitiesProviderService<AuditTrailEntityField>();
       // Materialized before the finally block drops the table the query reads from.
-      fields = [.. await entitiesProviderService.GetAsync(dbCommand1, cancellationToken)];
+      fields = [.. await entitiesProviderService.GetAsync(loadCommand, cancellationToken)];
 
       stopwatch.Stop();
       _logger.Debug($"Loading {fields.Count()} records took {stopwatch.ElapsedMilliseconds:N0} ms");
@@ -249,10 +249,10 @@ internal class AuditTrailEntityFieldListDataAccessLoadService : ILoadAuditTrailE
           cancellationToken = CancellationToken.None;
         }
 
-        var dbCommand2 = GetDropTemporaryIdTableCommand(databaseStoreService);
+        var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
         await databaseStoreService
           .GetDbCommandExecutionService()
-          .ExecuteNonQueryAsync(dbCommand2, cancellationToken);
+          .ExecuteNonQueryAsync(dropCommand, cancellationToken);
 
         stopwatch.Stop();
         _logger.Debug($"Dropping temporary table \"{_temporaryTableName}\" took {stopwatch.ElapsedMilliseconds:N0} ms");

@@ -86,8 +86,8 @@ namespace QuareVel.DataAccessLayer.Tsql.Common
                         kvp => kvp.Value?.GetValue(primaryKeyValueObject));
                 var keyInfo = string.Join(", ", dataTablePrimaryKeyNames
                     .Where(pkName => !string.IsNullOrEmpty(pkName))
-                    .Select(pkName => (string) $"{pkName} \"{(primaryKeyValueObjectValues.TryGetValue(pkName, out var pkValue) ? pkValue : null)}\""));
-                _logger.Error(ex, (string) $"Failure while checking concurrency for \"{typeof(T)}\" having {keyInfo}.");
+                    .Select(pkName => $"{pkName} \"{(primaryKeyValueObjectValues.TryGetValue(pkName, out var pkValue) ? pkValue : null)}\""));
+                _logger.Error(ex, $"Failure while checking concurrency for \"{typeof(T)}\" having {keyInfo}.");
                 throw;
             }
         }
@@ -121,8 +121,8 @@ namespace QuareVel.DataAccessLayer.Tsql.Common
                         kvp => kvp.Value?.GetValue(primaryKeyValueObject));
                 var keyInfo = string.Join(", ", dataTablePrimaryKeyNames
                     .Where(pkName => !string.IsNullOrEmpty(pkName))
-                    .Select(pkName => (string) $"{pkName} \"{(primaryKeyValueObjectValues.TryGetValue(pkName, out var pkValue) ? pkValue : null)}\""));
-                _logger.Error(ex, (string) $"Failure while checking concurrency for \"{typeof(T)}\" having {keyInfo}.");
+                    .Select(pkName => $"{pkName} \"{(primaryKeyValueObjectValues.TryGetValue(pkName, out var pkValue) ? pkValue : null)}\""));
+                _logger.Error(ex, $"Failure while checking concurrency for \"{typeof(T)}\" having {keyInfo}.");
                 throw;
             }
         }

@@ -46,18 +46,18 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement
             _logger = logFactoryService.Create(Constants.LoggerName);
         }
 
-        public bool IsFacilityUsedByAnyUser(Guid siteId)
+        public bool IsFacilityUsedByAnyUser(Guid facilityId)
         {
             var dataBaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
             try
             {
                 Initialize();
 
-                var command = GetQueryCommand(dataBaseStoreService, siteId);
+                var command = GetQueryCommand(dataBaseStoreService, facilityId);
                 var commandExecutionService = dataBaseStoreService.GetDbCommandExecutionService();
                 // Any non-zero count means at least one user is assigned.
-                var numberOfSiteCodes = (int)(commandExecutionService.ExecuteScalar(command) ?? 0);
-                return numberOfSiteCodes != 0;
+                var numberOfUsers = (int)(commandExecutionService.ExecuteScalar(command) ?? 0);
+                return numberOfUsers != 0;
             }
             catch (Exception exception)
             {
@@ -67,7 +67,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement
         }
 
         public async Task<bool> IsFacilityUsedByAnyUserAsync(
-            Guid siteId,
+            Guid facilityId,
             CancellationToken cancellationToken)
         {
             var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
@@ -75,10 +75,10 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement
             {
                 Initialize();
 
-                var command = GetQueryCommand(databaseStoreService, siteId);
+                var command = GetQueryCommand(databaseStoreService, facilityId);
                 var commandExecutionService = databaseStoreService.GetDbCommandExecutionService();
-                var numberOfSiteCodes = (int)(await commandExecutionService.ExecuteScalarAsync(command, cancellationToken) ?? 0);
-                return numberOfSiteCodes != 0;
+                var numberOfUsers = (int)(await commandExecutionService.ExecuteScalarAsync(command, cancellationToken) ?? 0);
+                return numberOfUsers != 0;
             }
             catch (Exception exception)
             {
@@ -87,16 +87,16 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement
             }
         }
 
-        private IDbCommand GetQueryCommand(IProvideDatabaseDataStoreService databaseStoreService, Guid siteId)
+        private IDbCommand GetQueryCommand(IProvideDatabaseDataStoreService databaseStoreService, Guid facilityId)
         {
             if (databaseStoreService == null) throw new ArgumentNullException(nameof(databaseStoreService));
 
             const string where = "WHERE";
             // The parameter name is built from the SiteId column but is compared against
             // FacilityId in the WHERE clause; only its name comes from SiteId.
-            var siteDataParameter = databaseStoreService.GetDbCommandParameterService().Create(
+            var facilityIdParameter = databaseStoreService.GetDbCommandParameterService().Create(
                 $"{where}{_userTable.Columns[nameof(User.SiteId)].Name}",
-                siteId);
+                facilityId);
 
             const string aliasS = "S";
 
@@ -104,7 +104,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement
 
             sb.Append($"SELECT COUNT(*)");
             sb.Append($" FROM [{_userTable.Name}] as {aliasS}");
-            sb.Append($" WHERE {aliasS}.{_userTable.Columns[nameof(User.FacilityId)].Name} = {siteDataParameter.ParameterName}");
+            sb.Append($" WHERE {aliasS}.{_userTable.Columns[nameof(User.FacilityId)].Name} = {facilityIdParameter.ParameterName}");
 
             var commandString = _stringService.TrimWhiteSpaces(sb.ToString());
 
@@ -113,7 +113,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement
                 CommandType.Text,
                 null,
                 null,
-                siteDataParameter
+                facilityIdParameter
                 );
 
             command.Connection = databaseStoreService.GetDbConnection();

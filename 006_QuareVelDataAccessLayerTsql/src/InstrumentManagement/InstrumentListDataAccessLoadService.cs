@@ -115,7 +115,7 @@ internal class InstrumentListDataAccessLoadService : ILoadInstrumentListDataAcce
 		var instrumentDmlService = databaseStoreService.GetDataManipulationService<Instrument>();
 		// ClientSignature is left out of the select, so loaded instruments never carry that value
 		// from this query.
-		var step1 = instrumentDmlService.UseAllColumns().IgnoreColumn((Instrument p) => p.ClientSignature);
+		var selectBuilder = instrumentDmlService.UseAllColumns().IgnoreColumn((Instrument p) => p.ClientSignature);
 
 		// Apply filter parameters
 		if (dtoInstrumentLoadFilter != null)
@@ -124,7 +124,7 @@ internal class InstrumentListDataAccessLoadService : ILoadInstrumentListDataAcce
 			// field unset, selects all instruments.
 			if (dtoInstrumentLoadFilter.InstrumentId.HasValue)
 			{
-				step1.WhereColumnValue((Instrument i) => i.Id, dtoInstrumentLoadFilter.InstrumentId);
+				selectBuilder.WhereColumnValue((Instrument i) => i.Id, dtoInstrumentLoadFilter.InstrumentId);
 			}
 		}
 
@@ -134,7 +134,7 @@ internal class InstrumentListDataAccessLoadService : ILoadInstrumentListDataAcce
 		{
 			if (dtoInstrumentLoadFilter.ManufacturerCode.HasValue)
 			{
-				step1.WhereColumnValue((Instrument i) => i.Manufacturer, dtoInstrumentLoadFilter.ManufacturerCode);
+				selectBuilder.WhereColumnValue((Instrument i) => i.Manufacturer, dtoInstrumentLoadFilter.ManufacturerCode);
 			}
 		}
 
@@ -142,7 +142,7 @@ internal class InstrumentListDataAccessLoadService : ILoadInstrumentListDataAcce
 		{
 			if (dtoInstrumentLoadFilter.DeviceType.HasValue)
 			{
-				step1.WhereColumnValue((Instrument i) => i.DeviceType, dtoInstrumentLoadFilter.DeviceType);
+				selectBuilder.WhereColumnValue((Instrument i) => i.DeviceType, dtoInstrumentLoadFilter.DeviceType);
 			}
 		}
 
@@ -150,10 +150,10 @@ internal class InstrumentListDataAccessLoadService : ILoadInstrumentListDataAcce
 		// match against an empty serial.
 		if (!String.IsNullOrWhiteSpace(dtoInstrumentLoadFilter?.Serial))
 		{
-			step1.WhereColumnValue((Instrument i) => i.Serial, dtoInstrumentLoadFilter.Serial);
+			selectBuilder.WhereColumnValue((Instrument i) => i.Serial, dtoInstrumentLoadFilter.Serial);
 		}
 
-		var result = step1.GetSelectCommand(databaseStoreService);
+		var result = selectBuilder.GetSelectCommand(databaseStoreService);
 
 		return result;
 	}

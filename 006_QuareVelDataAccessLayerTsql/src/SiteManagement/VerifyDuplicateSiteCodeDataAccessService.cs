@@ -66,8 +66,8 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
                 // COUNT(*) returns an int in SQL Server, so the unboxing cast matches; a null
                 // scalar is treated as zero.
                 var numberOfSites = (int)(dbCommandExecutionService.ExecuteScalar(command) ?? 0);
-                var isSiteLinkedToAnyFacility = numberOfSites != 0;
-                return isSiteLinkedToAnyFacility;
+                var isSiteCodeDuplicate = numberOfSites != 0;
+                return isSiteCodeDuplicate;
             }
             catch (Exception ex)
             {
@@ -90,8 +90,8 @@ namespace QuareVel.DataAccessLayer.Tsql.SiteManagement
 
                 var result = await dbCommandExecutionService.ExecuteScalarAsync(command, cancellationToken);
                 var numberOfSites = (int)(result ?? 0);
-                var isSiteLinkedToAnyFacility = numberOfSites != 0;
-                return isSiteLinkedToAnyFacility;
+                var isSiteCodeDuplicate = numberOfSites != 0;
+                return isSiteCodeDuplicate;
             }
             catch (Exception ex)
             {

@@ -102,10 +102,10 @@ internal class VerifySiteUsedByInstrumentDataAccessService : IVerifySiteUsedByIn
             // A null scalar is read as zero, so a missing result counts as no instruments. The
             // cast expects the result to be a boxed int, which is what SQL Server COUNT(*)
             // returns.
-            int numberOfSites = (int)(service.ExecuteScalar(comand) ?? default(int));
+            int numberOfInstruments = (int)(service.ExecuteScalar(comand) ?? default(int));
 
             // Any count other than zero, for example 3, means the site is still referenced.
-            return numberOfSites != default(int);
+            return numberOfInstruments != default(int);
         }
         catch (Exception exception)
         {
@@ -139,14 +139,14 @@ internal class VerifySiteUsedByInstrumentDataAccessService : IVerifySiteUsedByIn
             // ready before the command is built.
             Initialize();
 
-            var queueCommand = GetQueryCommand(dataStore, siteId);
+            var queryCommand = GetQueryCommand(dataStore, siteId);
 
             var service = dataStore.GetDbCommandExecutionService();
             // The cancellation token is passed only to the execution step; building the command
             // does not observe it.
-            int numberOfSites = (int)(await service.ExecuteScalarAsync(queueCommand, cancellationToken) ?? default(int));
+            int numberOfInstruments = (int)(await service.ExecuteScalarAsync(queryCommand, cancellationToken) ?? default(int));
 
-            return numberOfSites != default(int);
+            return numberOfInstruments != default(int);
         }
         catch (Exception exception)
         {

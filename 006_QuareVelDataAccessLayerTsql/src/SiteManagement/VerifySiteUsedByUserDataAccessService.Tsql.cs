@@ -97,10 +97,10 @@ internal class VerifySiteUsedByUserDataAccessService : IVerifySiteUsedByUserData
             var service = dbDataStore.GetDbCommandExecutionService();
             // A null scalar is read as zero, so a missing result counts as no users. The cast
             // expects the result to be a boxed int.
-            int numberOfSites = (int)(service.ExecuteScalar(comand) ?? default(int));
+            int numberOfUsers = (int)(service.ExecuteScalar(comand) ?? default(int));
 
             // Any count other than zero means at least one user row still points at the site.
-            return numberOfSites != default(int);
+            return numberOfUsers != default(int);
         }
         catch (Exception exception)
         {
@@ -132,14 +132,14 @@ internal class VerifySiteUsedByUserDataAccessService : IVerifySiteUsedByUserData
         {
             Initialize();
 
-            var queueCommand = GetQueryCommand(dataStore, siteId);
+            var queryCommand = GetQueryCommand(dataStore, siteId);
 
             var service = dataStore.GetDbCommandExecutionService();
             // The cancellation token is passed only to the execution step; building the command
             // does not observe it.
-            int numberOfSites = (int)(await service.ExecuteScalarAsync(queueCommand, cancellationToken) ?? default(int));
+            int numberOfUsers = (int)(await service.ExecuteScalarAsync(queryCommand, cancellationToken) ?? default(int));
 
-            return numberOfSites != default(int);
+            return numberOfUsers != default(int);
         }
         catch (Exception exception)
         {

@@ -61,7 +61,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
                 // invalid SQL.
                 if (ids.Length > 0)
                 {
-                    var commandInsert = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
+                    var commandInsert = GetInsertIdsIntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
                     databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(commandInsert);
                 }
 
@@ -99,7 +99,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
                 var ids = facilityIds.Distinct().ToArray();
                 if (ids.Length > 0)
                 {
-                    var commandInsert = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
+                    var commandInsert = GetInsertIdsIntoTemporaryTableCommand(databaseStoreService, ids.ToArray());
                     await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(commandInsert, cancellationToken);
                 }
 
@@ -173,7 +173,7 @@ namespace QuareVel.DataAccessLayer.Tsql.FacilityManagement.FacilityLocationTypes
             return command;
         }
 
-        private IDbCommand GetInsertUserIds2IntoTemporaryTableCommand(
+        private IDbCommand GetInsertIdsIntoTemporaryTableCommand(
             IProvideDatabaseDataStoreService dataStoreService,
             Guid[] ids)
         {

@@ -74,20 +74,20 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
                 // The steps must run in this order on one connection: create the temporary table,
                 // fill it with the IDs, join it against the location types, then drop it. The
                 // temporary table exists only within the session that created it.
-                IDbCommand command01 = GetCreateTemporaryTableCommand(dataStoreService);
-                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command01);
+                IDbCommand createTableCommand = GetCreateTemporaryTableCommand(dataStoreService);
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(createTableCommand);
 
                 // The sequence is enumerated only once, and the IDs are made distinct.
                 Guid[] idArray = locationTypeIds.Distinct().ToArray();
-                IDbCommand command02 = GetInsertUserIds2IntoTemporaryTableCommand(dataStoreService, idArray.ToArray());
-                dataStoreService.GetDbCommandExecutionService().ExecuteScalar(command02);
+                IDbCommand insertIdsCommand = GetInsertIdsIntoTemporaryTableCommand(dataStoreService, idArray.ToArray());
+                dataStoreService.GetDbCommandExecutionService().ExecuteScalar(insertIdsCommand);
 
-                IDbCommand command03 = GetLoadCommand(dataStoreService);
-                IEnumerable<LocationType> locationTypes = dataStoreService.GetEntitiesProviderService<LocationType>().Get(command03);
+                IDbCommand loadCommand = GetLoadCommand(dataStoreService);
+                IEnumerable<LocationType> locationTypes = dataStoreService.GetEntitiesProviderService<LocationType>().Get(loadCommand);
 
                 // If an earlier step throws, the catch below drops the temporary table.
-                IDbCommand command04 = GetDropTemporaryTableCommand(dataStoreService);
-                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(command04);
+                IDbCommand dropTableCommand = GetDropTemporaryTableCommand(dataStoreService);
+                dataStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropTableCommand);
                 return locationTypes;
             }
             catch (Exception exception)
@@ -111,18 +111,18 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
             IProvideDatabaseDataStoreService databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStoreConfigurations);
             try
             {
-                IDbCommand command01 = GetCreateTemporaryTableCommand(databaseStoreService);
-                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(command01, cancellationToken);
+                IDbCommand createTableCommand = GetCreateTemporaryTableCommand(databaseStoreService);
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(createTableCommand, cancellationToken);
 
                 Guid[] idArray = locationTypeIds.Distinct().ToArray();
-                IDbCommand command02 = GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, idArray.ToArray());
-                await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(command02, cancellationToken);
+                IDbCommand insertIdsCommand = GetInsertIdsIntoTemporaryTableCommand(databaseStoreService, idArray.ToArray());
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(insertIdsCommand, cancellationToken);
 
-                IDbCommand command03 = GetLoadCommand(databaseStoreService);
-                IEnumerable<LocationType> locationTypes = await databaseStoreService.GetEntitiesProviderService<LocationType>().GetAsync(command03, cancellationToken);
+                IDbCommand loadCommand = GetLoadCommand(databaseStoreService);
+                IEnumerable<LocationType> locationTypes = await databaseStoreService.GetEntitiesProviderService<LocationType>().GetAsync(loadCommand, cancellationToken);
 
-                IDbCommand command04 = GetDropTemporaryTableCommand(databaseStoreService);
-                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(command04, cancellationToken);
+                IDbCommand dropTableCommand = GetDropTemporaryTableCommand(databaseStoreService);
+                await databaseStoreService.GetDbCommandExecutionService().ExecuteNonQueryAsync(dropTableCommand, cancellationToken);
                 return locationTypes;
             }
             catch (Exception exception)
@@ -176,7 +176,7 @@ namespace QuareVel.DataAccessLayer.Tsql.LocationManagement.LocationTypes
             return command;
         }
 
-        private IDbCommand GetInsertUserIds2IntoTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService, Guid[] ids)
+        private IDbCommand GetInsertIdsIntoTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService, Guid[] ids)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append($"INSERT INTO {_tempIdTableName} ({TempIdTableIdColumnName})");

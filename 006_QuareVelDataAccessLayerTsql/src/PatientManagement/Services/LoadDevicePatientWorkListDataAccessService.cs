@@ -88,7 +88,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services
             // per patient, with column aliases that must match the DtoDevicePatient property
             // names.
             dataStoreService.ArgumentNullException(nameof(dataStoreService));
-            IDbCommand info;
+            IDbCommand command;
 
             const string PSI = "PSI";
             const string P   = "P";
@@ -252,7 +252,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services
 
                 // Any exception is logged and rethrown unchanged, so the caller sees the original
                 // stack trace.
-                info = dataStoreService.GetDbCommandCreationService()
+                command = dataStoreService.GetDbCommandCreationService()
                                        .Create(text);
             }
             catch (System.Exception exc)
@@ -262,7 +262,7 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services
                 throw;
             }
 
-            return info;
+            return command;
         }
 
         private IEnumerable<DtoDevicePatient> GetDevicePatients(IProvideDatabaseDataStoreService dataStoreService, IDbCommand command)

@@ -112,7 +112,7 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
             throw new ArgumentOutOfRangeException(nameof(referenceIdList));
         }
 
-        var dataStoreService1 = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
+        var databaseStoreService = _dataStoreFactoryService.GetStarted<IProvideDatabaseDataStoreService>(DependencyRegistrationDataAccessServiceTsql.DataStorePatientAndTests);
 
         IEnumerable<FreeTag> freeTags;
 
@@ -122,7 +122,7 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
 
             // The temporary table must exist before any chunk insert or the join query runs; all
             // commands go through the same data store so they share its connection.
-            dataStoreService1.GetDbCommandExecutionService().ExecuteNonQuery(GetCreateTemporaryIdTableCommand(dataStoreService1));
+            databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(GetCreateTemporaryIdTableCommand(databaseStoreService));
 
             // Ids are inserted 50 per statement, each as its own parameter; for example 120 ids
             // take three inserts of 50, 50 and 20, then the next Skip yields nothing and the loop
@@ -141,27 +141,27 @@ internal class LoadFreeTagsDataAccessService : ILoadFreeTagsDataAccessService
                     continue;
                 }
 
-                var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(dataStoreService1, chunkFreeTags);
-                dataStoreService1.GetDbCommandExecutionService().ExecuteScalar(insertCommand);
+                var insertCommand = GetInsertIdsIntoTemporaryIdTableCommand(databaseStoreService, chunkFreeTags);
+                databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertCommand);
 
                 processedIds += chunkFreeTags.Count;
             }
 
-            var query = GetLoadFreeTagsByReferenceIdsCommand(dataStoreService1);
-            var freeTagsProviderService = dataStoreService1.GetEntitiesProviderService<FreeTag>();
+            var query = GetLoadFreeTagsByReferenceIdsCommand(databaseStoreService);
+            var freeTagsProviderService = databaseStoreService.GetEntitiesProviderService<FreeTag>();
             // ToList runs the query now, before the temporary table is dropped on the next lines;
             // deferring it would query a dropped table.
             freeTags = freeTagsProviderService.Get(query).ToList(); // Execute command
 
             // The drop is not reached when an earlier step throws; on failure the catch block
             // drops the temporary table.
-            var dropCommand = GetDropTemporaryIdTableCommand(dataStoreService1);
-            dataStoreService1.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
+            var dropCommand = GetDropTemporaryIdTableCommand(databaseStoreService);
+            databaseStoreService.GetDbCommandExecutionService().ExecuteNonQuery(dropCommand);
         }
         catch (Exception exception)
         {
             _logger.Error(exception, $"Failure while loading free tags by reference ids (sync).");
-            TryDropTemporaryIdTable(dataStoreService1);
+            TryDropTemporaryIdTable(databaseStoreService);
             throw;
         }
 

@@ -64,7 +64,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
                 // again for the insert and the count.
                 var userIdList = userIds.Distinct().ToArray();
                 var insertIdsIntoTemporaryTableCommand =
-                    GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, userIdList.ToArray());
+                    GetInsertUserIdsIntoTemporaryTableCommand(databaseStoreService, userIdList.ToArray());
                 databaseStoreService.GetDbCommandExecutionService().ExecuteScalar(insertIdsIntoTemporaryTableCommand);
                 
                 // TOP uses the number of distinct IDs passed in. The primary key on the temp table
@@ -103,7 +103,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
 
                 var userIdList = userIds.Distinct().ToArray();
                 var insertIdsIntoTemporaryTableCommand =
-                    GetInsertUserIds2IntoTemporaryTableCommand(databaseStoreService, userIdList.ToArray());
+                    GetInsertUserIdsIntoTemporaryTableCommand(databaseStoreService, userIdList.ToArray());
                 await databaseStoreService.GetDbCommandExecutionService().ExecuteScalarAsync(
                     insertIdsIntoTemporaryTableCommand, cancellationToken);
                 
@@ -166,7 +166,7 @@ namespace QuareVel.DataAccessLayer.Tsql.UserManagement.DeviceUsers
             return dbCommand;
         }
 
-        private IDbCommand GetInsertUserIds2IntoTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService, Guid[] userIds)
+        private IDbCommand GetInsertUserIdsIntoTemporaryTableCommand(IProvideDatabaseDataStoreService dataStoreService, Guid[] userIds)
         {
             var stringBuilder = new StringBuilder();
             stringBuilder.Append($"INSERT INTO {_tempIdTableName} ({TempIdTableIdColumnName})");

@@ -137,10 +137,10 @@ internal class CommunicationChannelFactoryService :
         }
         lock (_lockObject)
         {
-            if (_communicationChannelServiceConsumerInfoDictionary.TryGetValue(connectionString, out var info2) && info2 is not null)
+            if (_communicationChannelServiceConsumerInfoDictionary.TryGetValue(connectionString, out var existingInfo) && existingInfo is not null)
             {
                 _logger.Debug($"[CommunicationChannelFactoryService] Communication channel consumer info found.");
-                return info2;
+                return existingInfo;
             }
 
             _logger.Debug($"[CommunicationChannelFactoryService] Communication channel consumer info not found. Creating it now.");

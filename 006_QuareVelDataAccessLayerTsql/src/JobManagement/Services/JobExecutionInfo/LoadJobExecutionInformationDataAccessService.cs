@@ -164,12 +164,12 @@ namespace QuareVel.DataAccessLayer.Tsql.JobManagement.Services.JobExecutionInfo
 
 
 	string versionParameterName = "@Version";
-    IDbDataParameter signatureParameter1 = databaseStoreService.GetDbCommandParameterService()
+    IDbDataParameter versionParameter = databaseStoreService.GetDbCommandParameterService()
 		.Create(versionParameterName,
 		 jobVersion,
 		 parameterType: DatabaseColumnType.NVarChar,
 		 parameterDirection: ParameterDirection.Input);
-	parameters.Add(signatureParameter1);
+	parameters.Add(versionParameter);
 
 	// Build command text
 	StringBuilder commandTextBuilder = new StringBuilder();

@@ -41,12 +41,9 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.PatientContac
         /// </summary>
         private readonly string _temporaryTableName = $"#TMPPCAIDS_{Guid.NewGuid().ToString().Replace("-", "_")}";
 
-        /// <summary>
-        /// The cast to object forces a reference null check, even if the type overloads ==.
-        /// </summary>
         public LoadPatientContactAssociationDataAccessService([NotNull] ILogFactoryService logFactoryService, [NotNull] IProvideDataStoreFactoryService dataStoreFactoryService)
         {
-            if (((object)logFactoryService) == null)
+            if (logFactoryService == null)
             {
                 throw new ArgumentNullException(nameof(logFactoryService));
             }

@@ -256,11 +256,11 @@ namespace QuareVel.DataAccessLayer.Tsql.PatientManagement.Services.WorkLists
             // single character before the command is created.
             text = Regex.Replace(text,	@"(\s)\s+", @"$1");         // replace multiple spaces with one space
 
-            IDbCommand info = dataStoreService.GetDbCommandCreationService().Create(text);
+            IDbCommand command = dataStoreService.GetDbCommandCreationService().Create(text);
             // Binds the command to the store's current transaction or connection so the caller can
             // execute it directly.
-            dataStoreService.AssignTransactionOrConnection(info);
-            return info;
+            dataStoreService.AssignTransactionOrConnection(command);
+            return command;
             }
             catch(System.Exception exc)
             {

@@ -16,13 +16,13 @@ namespace QuareVel.DataAccessLayer.Contracts.FacilityManagement.Services
         /// This method returns whether any user references the facility with the given ID.
         /// </summary>
         // ######################################################################
-        bool IsFacilityUsedByAnyUser(Guid siteId);
+        bool IsFacilityUsedByAnyUser(Guid facilityId);
 
         // ######################################################################
         /// <summary>
         /// This method returns whether any user references the facility with the given ID asynchronously.
         /// </summary>
         // ######################################################################
-        Task<bool> IsFacilityUsedByAnyUserAsync(Guid siteId, CancellationToken cancellationToken);
+        Task<bool> IsFacilityUsedByAnyUserAsync(Guid facilityId, CancellationToken cancellationToken);
     }
 }
