@@ -221,8 +221,8 @@ public partial class DpIoFunctionsViewer : UserControl
                     {
                         Frequency2 = frequencies[i],
                         StimulusLevel2 = levels[i],
-                        Dpoae = responseLevels[i] - 44.5,
-                        Noise = noiseLevels[i] - 44.5,
+                        Dpoae = responseLevels[i] - DpSingleTestResult.DpCorrectionValue,
+                        Noise = noiseLevels[i] - DpSingleTestResult.DpCorrectionValue,
                         TestResult = singleResults[i]
                     });
                 }
@@ -252,7 +252,7 @@ public partial class DpIoFunctionsViewer : UserControl
                     {
                         minimumLevel -= 5;
                     }
-                    chartArea.AxisX.Minimum = (double)minimumLevel;
+                    chartArea.AxisX.Minimum = minimumLevel;
                     chartArea.AxisX.Title = AppResources.DpIoFunctionsViewer_AxisX_Title;
                     chartArea.AxisX.TitleAlignment = StringAlignment.Far;
                     chartArea.AxisY.LabelStyle.Enabled = true;
@@ -368,26 +368,26 @@ public partial class DpIoFunctionsViewer : UserControl
             {
                 return;
             }
-            Series series = null;
+            Series validDpSeries = null;
             // Each frequency can own up to four series; any not found in a cache is skipped.
-            if (_validDpStimulusLevelSeriesCache.TryGetValue(frequency, out series))
+            if (_validDpStimulusLevelSeriesCache.TryGetValue(frequency, out validDpSeries))
             {
-                ToggleSeries(series, checkEdit.Checked);
+                ToggleSeries(validDpSeries, checkEdit.Checked);
             }
-            Series series2 = null;
-            if (_invalidDpStimulusLevelSeriesCache.TryGetValue(frequency, out series2))
+            Series invalidDpSeries = null;
+            if (_invalidDpStimulusLevelSeriesCache.TryGetValue(frequency, out invalidDpSeries))
             {
-                ToggleSeries(series2, checkEdit.Checked);
+                ToggleSeries(invalidDpSeries, checkEdit.Checked);
             }
-            Series series3 = null;
-            if (_validNoiseFloorSeriesCache.TryGetValue(frequency, out series3))
+            Series validNoiseFloorSeries = null;
+            if (_validNoiseFloorSeriesCache.TryGetValue(frequency, out validNoiseFloorSeries))
             {
-                ToggleSeries(series3, checkEdit.Checked);
+                ToggleSeries(validNoiseFloorSeries, checkEdit.Checked);
             }
-            Series series4 = null;
-            if (_invalidNoiseFloorSeriesCache.TryGetValue(frequency, out series4))
+            Series invalidNoiseFloorSeries = null;
+            if (_invalidNoiseFloorSeriesCache.TryGetValue(frequency, out invalidNoiseFloorSeries))
             {
-                ToggleSeries(series4, checkEdit.Checked);
+                ToggleSeries(invalidNoiseFloorSeries, checkEdit.Checked);
             }
         }
     }
@@ -633,7 +633,7 @@ public partial class DpIoFunctionsViewer : UserControl
         {
             // Dividing by 1000f avoids integer division: 1500 gives 1.5, and 2000 gives 2. Values
             // below 1000 use the Hz format instead.
-            double frequencyInKhz = System.Math.Round((double)(frequency / 1000f), 1);
+            double frequencyInKhz = System.Math.Round(frequency / 1000f, 1);
             stringBuilder.AppendFormat(AppResources.DpIoFunctionsViewer_FrequencyDisplay_Khz, frequencyInKhz);
         }
         else

@@ -10,6 +10,7 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms
     using QuareVel.JALROVEX.Model.AudiologyTestInformation;
     using QuareVel.JALROVEX.Model.AudiologyTestInformation.Reflex;
     using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Reflex;
+    using QuareVel.JALROVEX.Model.FlashData;
     using QuareVel.IoC.Contracts.Services;
     using QuareVel.TestViewer.Common.WindowsForms;
     using QuareVel.TestViewer.Common.WindowsForms.Common.Helpers;
@@ -742,7 +743,7 @@ namespace QuareVel.TestViewer.Reflex.WindowsForms
             // Lev-OaeResLevel
             var dataPoint = new DataPoint(reflexTrace.Trace.Length / 2, 0)
             {
-                Label = (int)testInformation.TestTypeCode == 32945 ? reflexTrace.Level.ToString() : GetFrequencyLabelShort(reflexTrace.Frequency) + ": " + testInformation.GetLevelText(reflexTrace.Level), 
+                Label = testInformation.TestTypeCode == FlashDataRecordIdentifier.EReflexRecord ? reflexTrace.Level.ToString() : GetFrequencyLabelShort(reflexTrace.Frequency) + ": " + testInformation.GetLevelText(reflexTrace.Level), 
                 Font = new Font("Arial", 7), 
                 MarkerColor = Color.Transparent
             };

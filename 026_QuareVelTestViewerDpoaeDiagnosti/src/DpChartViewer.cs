@@ -121,9 +121,9 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                 checkButtonStimulusLevel10
             };
 
-            foreach (var l in _levelButtons)
+            foreach (var levelButton in _levelButtons)
             {
-                l.Click += OnStimulusLevelSelectionClicked;
+                levelButton.Click += OnStimulusLevelSelectionClicked;
             }
 
             HideCheckButtons(_levelButtons);
@@ -298,8 +298,8 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                 // Reset before the empty check, so an early return leaves the click handler with
                 // no levels from the previous test.
                 _stimulusDataDictionary = new Dictionary<int, DpStimulusData>();
-                var ls = levels.Distinct().ToList();
-                if (!ls.Any())
+                var distinctLevels = levels.Distinct().ToList();
+                if (!distinctLevels.Any())
                     return false;
 
                 _stimulusDataDictionary = DpSingleResultSet.CreateDpStimulusData(frequencies, levels, responseLevels, noiseLevels, singleResults);
@@ -382,7 +382,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                     var k = 1;
                     // Label k spans k ± 0.5, the same 1-based positions CreateDpBarChartSeries
                     // uses for bars. Both walk _supportedFrequencies in the same order.
-                    foreach (var r in _supportedFrequencies)
+                    foreach (var supportedFrequency in _supportedFrequencies)
                     {
                         var customLabel = new CustomLabel()
                         {
@@ -390,7 +390,7 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                             ToPosition = k + 0.5,
                             LabelMark = LabelMarkStyle.SideMark,
                             GridTicks = GridTickTypes.TickMark,
-                            Text = GetUserFriendlyFrequencyText(r)
+                            Text = GetUserFriendlyFrequencyText(supportedFrequency)
                         };
                         axisX.CustomLabels.Add(customLabel);
                         k++;
@@ -644,8 +644,8 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                 foreach (var supportedFrequency in supportedFrequencies)
                 {
                     //Find the value matching the frequency of interest
-                    var trArray = testRun.FirstOrDefault(t => t.Frequency2 == supportedFrequency);
-                    if (trArray == null)
+                    var singleTestResult = testRun.FirstOrDefault(t => t.Frequency2 == supportedFrequency);
+                    if (singleTestResult == null)
                     {
                         // shift...
                         i++;
@@ -658,22 +658,22 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                     var dpDataPoint = new DataPoint(i + 0.10F, new double[]
                     {
                         MinStimulusLevel, //Bottom (0 position)
-                        trArray.Dpoae //Top (1 position)
+                        singleTestResult.Dpoae //Top (1 position)
                     });
 
                     var noiseDataPoint = new DataPoint(i - 0.10F, new double[]
                     {
                         MinStimulusLevel, //Bottom (0 position)
-                        trArray.Noise //Top (1 position)
+                        singleTestResult.Noise //Top (1 position)
                     });
 
-                    if (trArray.TestResult == JalrovexTestResultDetail.Pass)
+                    if (singleTestResult.TestResult == JalrovexTestResultDetail.Pass)
                     {
                         // Add Pass 'Annotation' (pass image)
                         var passAnnotation = new ImageAnnotation
                         {
                             Image = "Pass",
-                            AnchorDataPoint = trArray.Dpoae > trArray.Noise ? dpDataPoint : noiseDataPoint
+                            AnchorDataPoint = singleTestResult.Dpoae > singleTestResult.Noise ? dpDataPoint : noiseDataPoint
                         };
                         annotations.Add(passAnnotation);
 
@@ -683,25 +683,25 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                         if (enableNoiseFloor)
                             noiseSeries.Points.Add(noiseDataPoint);
                     }
-                    else if (trArray.TestResult == JalrovexTestResultDetail.Referred)
+                    else if (singleTestResult.TestResult == JalrovexTestResultDetail.Referred)
                     {
                         // Add Refer 'Annotation' (refer image)
                         var failAnnotation = new ImageAnnotation
                         {
                             Image = "Refer",
-                            AnchorDataPoint = trArray.Dpoae > trArray.Noise ? dpDataPoint : noiseDataPoint
+                            AnchorDataPoint = singleTestResult.Dpoae > singleTestResult.Noise ? dpDataPoint : noiseDataPoint
                         };
                         annotations.Add(failAnnotation);
 
                         // Refer and skipped bars get tooltips that include the level and
                         // frequency. Pass bars keep the series tooltip.
-                        dpDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidDpStimulusLevelSeries_Tooltip, nominalLevel, trArray.Frequency2);
+                        dpDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidDpStimulusLevelSeries_Tooltip, nominalLevel, singleTestResult.Frequency2);
                         dpSeries.Points.Add(dpDataPoint);
 
                         if (enableNoiseFloor)
                         {
                             noiseSeries.Points.Add(noiseDataPoint);
-                            noiseDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidNoiselSeries_Tooltip, nominalLevel, trArray.Frequency2);
+                            noiseDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidNoiselSeries_Tooltip, nominalLevel, singleTestResult.Frequency2);
                         }
                     }
                     else
@@ -710,17 +710,17 @@ namespace QuareVel.TestViewer.DpoaeDiagnostic.WindowsForms
                         var skippedAnnotation = new ImageAnnotation
                         {
                             Image = "Skipped",
-                            AnchorDataPoint = trArray.Dpoae > trArray.Noise ? dpDataPoint : noiseDataPoint
+                            AnchorDataPoint = singleTestResult.Dpoae > singleTestResult.Noise ? dpDataPoint : noiseDataPoint
                         };
                         annotations.Add(skippedAnnotation);
 
-                        dpDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidDpStimulusLevelSeries_Tooltip, nominalLevel, trArray.Frequency2);
+                        dpDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidDpStimulusLevelSeries_Tooltip, nominalLevel, singleTestResult.Frequency2);
                         dpSeries.Points.Add(dpDataPoint);
 
                         if (enableNoiseFloor)
                         {
                             noiseSeries.Points.Add(noiseDataPoint);
-                            noiseDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidNoiselSeries_Tooltip, nominalLevel, trArray.Frequency2);
+                            noiseDataPoint.ToolTip = string.Format(AppResources.DpGramViewer_InvalidNoiselSeries_Tooltip, nominalLevel, singleTestResult.Frequency2);
                         }
                     }
 

@@ -83,13 +83,13 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                 checkLevel9,
                 checkLevel10
             };
-            foreach (var cb in  _levelCheckboxes)
+            foreach (var levelCheckbox in  _levelCheckboxes)
             {
                 // Any check-box that the designer did not create is skipped rather than
                 // subscribed.
-                if (cb != null)
+                if (levelCheckbox != null)
                 {
-                    cb.CheckedChanged += OnLevelVisibilityToggled;
+                    levelCheckbox.CheckedChanged += OnLevelVisibilityToggled;
                 }
             }
 
@@ -192,15 +192,15 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
         /// </summary>
         public void UpdateTestDetails()
         {
-            var t = _dpGramViewerViewModel.TestInformation as DpoaeDiagnosticTestInformation;
+            var testInformation = _dpGramViewerViewModel.TestInformation as DpoaeDiagnosticTestInformation;
             // A test with zero points is treated the same as no test and shows the no-data
             // callout.
-            if (t == null || t.NumberOfPoints == null || t.NumberOfPoints == 0)
+            if (testInformation == null || testInformation.NumberOfPoints == null || testInformation.NumberOfPoints == 0)
             {
                 UpdateDpGram((DpoaeDiagnosticTestInformation)null, null);
                 return;
             }
-            UpdateDpGram(t, null);
+            UpdateDpGram(testInformation, null);
         }
         #endregion
 
@@ -492,11 +492,11 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                 return;
             }
             // Retrieve the stimulus level associated with this check-box.
-            int idx;
+            int stimulusLevel;
             try
             {
                 // The Tag is boxed as an int, so the unboxing cast only works for an int value.
-                idx = (int)checkEdit.Tag;
+                stimulusLevel = (int)checkEdit.Tag;
             }
             catch (InvalidCastException)
             {
@@ -532,9 +532,9 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                 var firstCheckedCheckbox = _levelCheckboxes.FirstOrDefault(_ => _.Checked);
                 if (firstCheckedCheckbox != null)
                 {
-                    var al = (int)firstCheckedCheckbox.Tag;
+                    var checkedLevel = (int)firstCheckedCheckbox.Tag;
                     // If a level has no entry, pointsOnChart stays null and nothing is toggled.
-                    _dpDataByStimulus.TryGetValue(al, out var pointsOnChart);
+                    _dpDataByStimulus.TryGetValue(checkedLevel, out var pointsOnChart);
                     if (pointsOnChart != null)
                     {
                         if (pointsOnChart.NoiseSeriesArea != null)
@@ -588,17 +588,17 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
             }
             
             // Toggle the series in the chart if data the check-box is associated with stimulus data
-            if (_dpDataByStimulus.TryGetValue((int)idx, out var pointsOnChart2))
+            if (_dpDataByStimulus.TryGetValue(stimulusLevel, out var toggledLevelPoints))
             {
-                if (pointsOnChart2.ResponseSeries != null)
+                if (toggledLevelPoints.ResponseSeries != null)
                 {
-                    ToggleSeries(pointsOnChart2.ResponseSeries, checkEdit.Checked, DpGramChart);
+                    ToggleSeries(toggledLevelPoints.ResponseSeries, checkEdit.Checked, DpGramChart);
                 }
-                if (pointsOnChart2.NoiseSeries != null)
+                if (toggledLevelPoints.NoiseSeries != null)
                 {
                     // A noise line is shown only while the box is checked and more than one level
                     // is selected, which matches the rule in ApplyDpGramValues.
-                    ToggleSeries(pointsOnChart2.NoiseSeries, (checkEdit.Checked && showSingleSelection), DpGramChart);
+                    ToggleSeries(toggledLevelPoints.NoiseSeries, (checkEdit.Checked && showSingleSelection), DpGramChart);
                 }
             }
             
@@ -726,7 +726,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                     // This is a range point spanning from -30, the bottom of the level axis, up to
                     // the noise value, so the grey noise area fills everything below the noise
                     // floor.
-                    var noisePoint2 = new DataPoint(singleTestResult.Frequency2, new[] {-30, singleTestResult.Noise});
+                    var noiseAreaPoint = new DataPoint(singleTestResult.Frequency2, new[] {-30, singleTestResult.Noise});
 
                     // The tooltip shows the response rounded to one decimal, for example 4.56
                     // becomes 4.6.
@@ -750,7 +750,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
                     }
                     dpDataItem.ResponseSeries.Points.Add(dpoaeResultPoint);
                     dpDataItem.NoiseSeries.Points.Add(noisePoint);
-                    dpDataItem.NoiseSeriesArea.Points.Add(noisePoint2);
+                    dpDataItem.NoiseSeriesArea.Points.Add(noiseAreaPoint);
                 }
 
                 #region add normative data based on the currently computed level and frequency
@@ -838,11 +838,11 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.DpGram
         {
             // Only the point colours are changed here, so each point keeps its own colour,
             // including the grey discarded points, and only the alpha is replaced.
-            foreach (var s in chart.Series)
+            foreach (var series in chart.Series)
             {
-                foreach (var d in s.Points)
+                foreach (var point in series.Points)
                 {
-                    d.Color = Color.FromArgb(alpha, d.Color);
+                    point.Color = Color.FromArgb(alpha, point.Color);
                 }
             }
         }

@@ -17,7 +17,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Models
 		{
 			// Keyed by stimulus level 2; each level that has at least one non-zero frequency gets
 			// one bucket, created before any result is added.
-			var ratioDict = new Dictionary<int, DpStimulusData>();
+			var stimulusDataByLevel = new Dictionary<int, DpStimulusData>();
 
 			try
 			{
@@ -25,10 +25,10 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Models
 				{
 					// A zero frequency marks an unused slot, so its level gets no bucket; a
 					// repeated level keeps the bucket it already has.
-					if (frequencies[i] == 0 || ratioDict.ContainsKey(levels[i]))
+					if (frequencies[i] == 0 || stimulusDataByLevel.ContainsKey(levels[i]))
 						continue;
 
-					ratioDict.Add(levels[i], new DpStimulusData());
+					stimulusDataByLevel.Add(levels[i], new DpStimulusData());
 				}
 
 				for (var i = 0; i < frequencies.Length; i++)
@@ -48,11 +48,11 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Models
 						TestResult = singleResults[i],
 					};
 
-					DpStimulusData foundDict = null;
+					DpStimulusData stimulusData = null;
 					// A result whose level got no bucket in the first pass is silently left out.
-					if (ratioDict.TryGetValue(singleResult.StimulusLevel2, out foundDict))
+					if (stimulusDataByLevel.TryGetValue(singleResult.StimulusLevel2, out stimulusData))
 					{
-						foundDict?.SingleTestResults.Add(singleResult);
+						stimulusData?.SingleTestResults.Add(singleResult);
 					}
 				}
 			}
@@ -61,7 +61,7 @@ namespace QuareVel.TestViewer.Dpoae.Common.WindowsForms.Models
 				throw;
 			}
 
-			return ratioDict;
+			return stimulusDataByLevel;
 		}
 	}
 }

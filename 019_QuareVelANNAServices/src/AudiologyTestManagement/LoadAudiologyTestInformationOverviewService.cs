@@ -231,7 +231,7 @@ internal class LoadAudiologyTestInformationOverviewService : ILoadAudiologyTestI
                 CommonTestName = _testTypeNameService.Get((int)at.TestType),
                 TestName = at.TestName,
                 TestTimeStamp = at.TestDate,
-                Ear = (TestObject)(int)at.TestObject,
+                Ear = (TestObject)at.TestObject,
                 RightEarTestResult = (AudiologyTestResult?)at.RightEarTestResult,
                 LeftEarTestResult = (AudiologyTestResult?)at.LeftEarTestResult,
                 DurationMs = at.Duration,

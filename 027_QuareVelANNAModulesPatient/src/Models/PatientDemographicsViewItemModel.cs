@@ -2397,19 +2397,19 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                 // without an index argument would throw, so it is excluded.
                 if (p.Name != "Item")
                 {
-                    var vm = p.GetValue(this, null);
-                    if (vm != null)
+                    var propertyValue = p.GetValue(this, null);
+                    if (propertyValue != null)
                     {
-                        Type tt = vm.GetType();
+                        Type valueType = propertyValue.GetType();
                         // Only StateDataType<T> values are committed. Lookup lists,
                         // MandatoryFields and plain values such as IsNew or the ids are left as
                         // they are.
-                        if (tt.IsGenericType && tt.GetGenericTypeDefinition() == typeof(StateDataType<>))
+                        if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(StateDataType<>))
                         {
                             // The method is looked up by the name "Commit" on the field's own
                             // closed generic type.
-                            var method = tt.GetMethod(nameof(Commit));
-                            method?.Invoke(vm, null);
+                            var method = valueType.GetMethod(nameof(Commit));
+                            method?.Invoke(propertyValue, null);
                         }
                     }
                 }
@@ -2439,16 +2439,16 @@ namespace QuareVel.ANNA.Modules.Patient.Models
                 }
                 else if (p.Name != "Item")
                 {
-                    var vm = p.GetValue(this, null);
-                    if (vm != null)
+                    var propertyValue = p.GetValue(this, null);
+                    if (propertyValue != null)
                     {
-                        Type tt = vm.GetType();
-                        if (tt.IsGenericType && tt.GetGenericTypeDefinition() == typeof(StateDataType<>))
+                        Type valueType = propertyValue.GetType();
+                        if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(StateDataType<>))
                         {
                             // The method is looked up by the name "Revert" on the field's own
                             // closed generic type.
-                            var method = tt.GetMethod(nameof(Revert));
-                            method?.Invoke(vm, null);
+                            var method = valueType.GetMethod(nameof(Revert));
+                            method?.Invoke(propertyValue, null);
                         }
                     }
                 }

@@ -64,8 +64,8 @@ public class PatientListViewHelperService : BindableBase, IDisposable
         {
             try
             {
-                var ct = Data?.Count(p => p?.IsOnWorkingList == true) ?? 0;
-                return ct;
+                var count = Data?.Count(p => p?.IsOnWorkingList == true) ?? 0;
+                return count;
             }
             catch (System.InvalidOperationException ex)
             {
@@ -79,8 +79,8 @@ public class PatientListViewHelperService : BindableBase, IDisposable
         {
             try
             {
-                var ct = Data?.Count(p => p?.IsOverallRefer == true) ?? 0;
-                return ct;
+                var count = Data?.Count(p => p?.IsOverallRefer == true) ?? 0;
+                return count;
             }
             catch (System.InvalidOperationException ex)
             {
@@ -101,8 +101,8 @@ public class PatientListViewHelperService : BindableBase, IDisposable
                 // rows. Today is midnight, so with a cutoff 28 days back at 00:00, anything
                 // modified later that day or since is counted. Items with no PatientModified value
                 // are never counted.
-                var ct = Data?.Count(p => p?.PatientModified != null && p.PatientModified >= fourWeeksAgo) ?? 0;
-                return ct;
+                var count = Data?.Count(p => p?.PatientModified != null && p.PatientModified >= fourWeeksAgo) ?? 0;
+                return count;
             }
             catch (System.InvalidOperationException ex)
             {

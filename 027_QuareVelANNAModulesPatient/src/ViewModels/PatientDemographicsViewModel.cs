@@ -535,9 +535,9 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
         private bool IsOpenCommentPhotoWindowAvailable(RowDoubleClickEventArgs args)
         { 
             var cellData = args.Source.GetRowElementByRowHandle(args.HitInfo.RowHandle).DataContext as RowData;
-            var cmt = cellData?.Row as PatientDemographicsComment;
+            var comment = cellData?.Row as PatientDemographicsComment;
             
-            return cmt?.PhotoRawData?.Length > 0;
+            return comment?.PhotoRawData?.Length > 0;
         }
 
         private bool IsCustomMaskAvailable(CustomMaskEventArgs args) => true;
@@ -1162,8 +1162,8 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
         private void OpenCommentPhotoWindow(RowDoubleClickEventArgs args)
         {
             var cellData = args?.Source?.GetRowElementByRowHandle(args.HitInfo.RowHandle).DataContext as RowData;
-            var cmt = cellData?.Row as PatientDemographicsComment;
-            if (!(cmt?.PhotoRawData?.Length > 0))
+            var comment = cellData?.Row as PatientDemographicsComment;
+            if (!(comment?.PhotoRawData?.Length > 0))
             {
                 return;
             }
@@ -1171,7 +1171,7 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
             if (CommentPhotoViewerWindowService != null)
             {
                 CommentPhotoViewerWindowService.Close();
-                _commentPhotoViewModel.ViewModelParameter = cmt.PhotoRawData;
+                _commentPhotoViewModel.ViewModelParameter = comment.PhotoRawData;
                 CommentPhotoViewerWindowService.Title = StringResources.CommentPhotoWindow_ViewCommentPhotoWindow_Title;
                 CommentPhotoViewerWindowService.Show(_commentPhotoViewModel);
             }

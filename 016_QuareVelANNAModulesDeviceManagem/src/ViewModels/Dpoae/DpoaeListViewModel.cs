@@ -360,9 +360,9 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			// The provider for the current application system is used if one is registered.
 			// Otherwise the QLink provider is the fallback.
 			IProvideSupportedMeasurementPresetDeviceTypesService supportedMeasurementPresetDeviceTypesService = typeResolverService.IsResolvable<IProvideSupportedMeasurementPresetDeviceTypesService>(system) ? typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(system) : typeResolverService.Resolve<IProvideSupportedMeasurementPresetDeviceTypesService>(ApplicationSystem.QLink);
-			IEnumerable<DeviceType> enumerable = supportedMeasurementPresetDeviceTypesService.GetSupportedDeviceTypes();
+			IEnumerable<DeviceType> supportedDeviceTypes = supportedMeasurementPresetDeviceTypesService.GetSupportedDeviceTypes();
 			List<RibbonBarButtonItem> presetsList = new List<RibbonBarButtonItem>();
-			foreach (DeviceType item in enumerable)
+			foreach (DeviceType item in supportedDeviceTypes)
 			{
 				// Device types that do not support the DPOAE preset type get no ribbon button.
 				if (!supportedMeasurementPresetDeviceTypesService.GetSupportedPresetTypes(item).Contains(Signatures.InstrumentMeasurementPresetDpoae))
@@ -462,7 +462,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			QScreenDpoaePresetConfigurationSetting? qScreenConfigurationSettings = null;
 			// Only device type 30212 gets a configuration setting object. Every other device type
 			// starts with null settings and is saved without a configuration blob.
-			if ((int)deviceType == 30212)
+			if (deviceType == DeviceType.QScreen)
 			{
 				qScreenConfigurationSettings = new QScreenDpoaePresetConfigurationSetting();
 			}
@@ -494,8 +494,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 						text = UiStringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text;
 					}
 
-					string messageBoxText = text;
-					base.MessageBoxService.Show(messageBoxText, UiStringResources.Settings_SaveEntity_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Warning);
+					base.MessageBoxService.Show(text, UiStringResources.Settings_SaveEntity_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Warning);
 					return false;
 				}
 
@@ -529,8 +528,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 						text = UiStringResources.Settings_Common_StoreOperation_Unsuccess_MessageBox_Text;
 					}
 
-					string messageBoxText = text;
-					base.MessageBoxService.Show(messageBoxText, UiStringResources.Settings_DeleteEntity_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Warning);
+					base.MessageBoxService.Show(text, UiStringResources.Settings_DeleteEntity_MessageBox_Caption, MessageBoxButton.OK, MessageBoxImage.Warning);
 					return false;
 				}
 			}
@@ -596,7 +594,7 @@ namespace QuareVel.ANNA.Modules.DeviceManagement.ViewModels.Dpoae
 			string? qScreenDpoaePresetConfigSerialized = null;
 			// The configuration blob is built only for device type 30212. For any other device
 			// type ConfigurationBlob is saved as null, which overwrites any blob stored before.
-			if ((int)selectedPresetElement.DeviceType == 30212)
+			if (selectedPresetElement.DeviceType == DeviceType.QScreen)
 			{
 				QScreenDpoaePresetConfigurationSetting settings = new QScreenDpoaePresetConfigurationSetting
 				{

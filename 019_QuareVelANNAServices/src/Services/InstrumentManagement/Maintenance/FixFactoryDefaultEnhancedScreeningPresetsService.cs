@@ -196,7 +196,7 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
             {
                 // UserId and UserLoginName may be null when no user is authenticated, for example
                 // when the job runs automatically.
-                var at = new AuditTrailSession
+                var auditTrailSession = new AuditTrailSession
                          {
                              Id = Guid.NewGuid(),
                              Origin = AuditTrailSignatures.MaintenanceFixEnhancedScreeningPresets,
@@ -210,10 +210,10 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
                 var auditTrailDataEntryId = Guid.NewGuid();
                 // A single Modification entry lists every affected preset, with one "@Id" field
                 // per preset, so three presets give three fields under one entry.
-                var at_dataEntry = new DtoAuditTrailDataEntry
+                var auditTrailDataEntry = new DtoAuditTrailDataEntry
                                    {
                                        Id = auditTrailDataEntryId,
-                                       SessionId = at.Id,
+                                       SessionId = auditTrailSession.Id,
                                        Sequence = 0,
                                        EntityName = "InstrumentMeasurementPreset",
                                        Operation = AuditTrailOperation.Modification,
@@ -233,16 +233,16 @@ namespace QuareVel.ANNA.Services.Services.InstrumentManagement.Maintenance
                                                    .ToList()
                                    };
 
-                var at_info = new DtoAuditTrailInformation
+                var auditTrailInformation = new DtoAuditTrailInformation
                               {
-                                  Session = at,
-                                  Entries = new[] { at_dataEntry }
+                                  Session = auditTrailSession,
+                                  Entries = new[] { auditTrailDataEntry }
                               };
 
                 // The audit session is given to the transaction so the audit save and the preset
                 // update are committed or rolled back together.
-                configurationDataStoreService.StartTransaction(at);
-                (bool hasSaveSucceeded, Guid? errorSignature) = await _auditTrailInformationSaveService.SaveAsync(at_info, cancellationToken);
+                configurationDataStoreService.StartTransaction(auditTrailSession);
+                (bool hasSaveSucceeded, Guid? errorSignature) = await _auditTrailInformationSaveService.SaveAsync(auditTrailInformation, cancellationToken);
 
                 // A failed audit save is turned into an exception so the catch block sets Failure
                 // and the preset update never runs without its audit record.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuareVel.AudiologyTestManagement.Model.Abr;
 using QuareVel.Extensions;
+using QuareVel.FlashDataManagement.Model;
 
 namespace QuareVel.AudiologyTestManagement.Extensions.Abr
 {
@@ -38,15 +39,15 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
         }
         public static bool IsEAbr(this AbrQuickTestInformation testInformation)
         {
-            return (int)testInformation.TestTypeCode == 32984;
+            return testInformation.TestTypeCode == FlashDataRecordIdentifiers.EAbrRecord;
         }
         public static bool IsECochG(this AbrQuickTestInformation testInformation)
         {
-            return (int)testInformation.TestTypeCode == 32960;
+            return testInformation.TestTypeCode == FlashDataRecordIdentifiers.ECochGRecord;
         }
         public static bool IsQuickAbr(this AbrQuickTestInformation testInformation)
         {
-            return (int)testInformation.TestTypeCode == 32967;
+            return testInformation.TestTypeCode == FlashDataRecordIdentifiers.QuickAbrRecord;
         }
         /// <summary>
         /// Null test information or null Options both read as disabled.
@@ -684,14 +685,14 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Abr
         /// </summary>
         public static int GetDefaultNumberOfJewettsPerTrace(this AbrQuickTestInformation testInformation)
         {
-            switch ((int)testInformation.TestTypeCode)
+            switch (testInformation.TestTypeCode)
             {
-                case 32960: // ECochG
+                case FlashDataRecordIdentifiers.ECochGRecord: // ECochG
                     return 7;
-                case 32967: // Quick ABR
+                case FlashDataRecordIdentifiers.QuickAbrRecord: // Quick ABR
                     return 0;
-                case 32974: // ABR Quick Threshold
-                case 32984: // eABR
+                case FlashDataRecordIdentifiers.AbrRecord: // ABR Quick Threshold
+                case FlashDataRecordIdentifiers.EAbrRecord: // eABR
                 default:
                     return 4;
             }

@@ -233,20 +233,20 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
 
             // Header length in bytes for each layout: 16, 22 or 24. Any bytes after the header are
             // the critical curve.
-            var right = 24;
+            var headerLength = 24;
             if (isCK5520)
             {
-                right = 16;
+                headerLength = 16;
             }
             else if (isCK5530)
             {
-                right = 22;
+                headerLength = 22;
             }
 
             var assrPoint = new AssrPoint();
             // A block shorter than the header leaves the point at its default values, but it is
             // still returned.
-            if (assrPointRawData.Length >= right)
+            if (assrPointRawData.Length >= headerLength)
             {
                 // Each field is a 16-bit value at an even byte offset, decoded by the flash
                 // converter.
@@ -273,12 +273,12 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
 
             // Example: revision 4700 with a 30-byte block gives a 24-byte header and a 6-byte
             // critical curve. A block of exactly header length gets no curve.
-            if (assrPointRawData.Length > right)
+            if (assrPointRawData.Length > headerLength)
             {
-                var length = assrPointRawData.Length - right;
-                var byte2 = new byte[length];
-                Array.Copy(assrPointRawData, right, byte2, 0, length);
-                assrPoint.CriticalCurve = flashDataConverter.ToUInt8Array(byte2, length);
+                var length = assrPointRawData.Length - headerLength;
+                var criticalCurveBytes = new byte[length];
+                Array.Copy(assrPointRawData, headerLength, criticalCurveBytes, 0, length);
+                assrPoint.CriticalCurve = flashDataConverter.ToUInt8Array(criticalCurveBytes, length);
             }
 
             return assrPoint;

@@ -12,10 +12,10 @@ namespace QuareVel.AudiologyTestManagement.Extensions.DpoaeThreshold
         /// </summary>
         public static double[] GetCorrectedElements(this DpoaeThresholdTestInformation dpoaeThresholdTestInformation, double[] elements)
         {
-            return FixArrayBy(elements, -44.5d);
+            return FixArrayBy(elements, -DpSingleTestResult.DpCorrectionValue);
         }
 
-        private static double[] FixArrayBy(double[] rawArray, double d)
+        private static double[] FixArrayBy(double[] rawArray, double offset)
         {
             if (rawArray == null)
             {
@@ -24,7 +24,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.DpoaeThreshold
             double[] fixedArray = new double[rawArray.Length];
             for (int i = 0; i < fixedArray.Length; i++)
             {
-                fixedArray[i] = rawArray[i] + d;
+                fixedArray[i] = rawArray[i] + offset;
             }
             return fixedArray;
         }
@@ -81,9 +81,9 @@ namespace QuareVel.AudiologyTestManagement.Extensions.DpoaeThreshold
                     continue;
                 }
 
-                foreach (var str in strListPair.Value)
+                foreach (var singleTestResult in strListPair.Value)
                 {
-                    frequencies.Add(str.Frequency2);
+                    frequencies.Add(singleTestResult.Frequency2);
                 }
             }
 
@@ -160,8 +160,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.DpoaeThreshold
         {
             if (ratio != 0)
             {
-                var f1 = (double?)f2;
-                var calcF1 = f1 / ratio;
+                var calcF1 = f2 / ratio;
                 if (calcF1 != null)
                 {
                     return (int)calcF1;

@@ -45,24 +45,24 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Etf
 		/// </summary>
 		private static Complex[] GetConversionConstants(this EtfTestInformation etfTestInformation)
 		{
-			var conversionConstant001 = new Complex(0, 0);
-			var conversionConstant_003 = new Complex(0, 0);
+			var conversionConstantM = new Complex(0, 0);
+			var conversionConstantN = new Complex(0, 0);
 
 			if (etfTestInformation.ConversionConstantsDB != null)
 			{
 				// Layout is little-endian per BitConverter on common hosts: M as two floats at
 				// offsets 4 and 8, N at 12 and 16; the leading UInt16 is read but not used.
 				var sampleFrequencyHertz = BitConverter.ToUInt16(etfTestInformation.ConversionConstantsDB, 0);
-				conversionConstant001 = new Complex(
+				conversionConstantM = new Complex(
 					BitConverter.ToSingle(etfTestInformation.ConversionConstantsDB, 4),
 					BitConverter.ToSingle(etfTestInformation.ConversionConstantsDB, 8));
 
-				conversionConstant_003 = new Complex(
+				conversionConstantN = new Complex(
 					BitConverter.ToSingle(etfTestInformation.ConversionConstantsDB, 12),
 					BitConverter.ToSingle(etfTestInformation.ConversionConstantsDB, 16));
 			}
 
-			return new[] { conversionConstant001, conversionConstant_003 };
+			return new[] { conversionConstantM, conversionConstantN };
 		}
 
 	}

@@ -18,7 +18,7 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Sun
         {
             string dbSnrText = ModelExtensionResources.Common_DbSnr;
             string noRsult = ModelExtensionResources.SunTestInformation_ThresholdTextValue_Empty;
-            string res;
+            string thresholdText;
 
             if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any())
             {
@@ -39,14 +39,14 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Sun
                 // comment 1: der ersten 6 Worte kann vernachlässigt werden, es kann sich deshalb nicht auf den ersten 10 Worten beziehen!
                 double lssn = Math.Round(sum / ((double)lastFirstItem - 5), 1);
 
-                res = $"{lssn:F1} {dbSnrText}";
+                thresholdText = $"{lssn:F1} {dbSnrText}";
             }
             else
             {
-                res = noRsult + " " + dbSnrText;
+                thresholdText = noRsult + " " + dbSnrText;
             }
 
-            return res;
+            return thresholdText;
         }
 
         /// <summary>Gets the name of the noise type.</summary>
