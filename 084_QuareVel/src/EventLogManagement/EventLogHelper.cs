@@ -53,11 +53,11 @@ namespace QuareVel.EventLogManagement
                         exceptionData = memoryStream.ToArray();
                     }
                 }
-                catch (Exception exception1)
+                catch (Exception serializationException)
                 {
                     // A serialization failure is logged and not rethrown, so the exception entry
                     // is still added, with null Data.
-                    Logger.Error(exception1, "Failure while serializing exception for event log");
+                    Logger.Error(serializationException, "Failure while serializing exception for event log");
                 }
 
                 var eventInformation = new EventInformation()
@@ -77,11 +77,11 @@ namespace QuareVel.EventLogManagement
                     xmlSerializer.Serialize(memoryStream, data);
                     blob = memoryStream.ToArray();
                 }
-                catch (Exception exception2)
+                catch (Exception serializationException)
                 {
                     // A failure here leaves blob null and the text entry is still added without
                     // data.
-                    Logger.Error(exception2, "Failure while serializing data blob for event log");
+                    Logger.Error(serializationException, "Failure while serializing data blob for event log");
                 }
             }
 
@@ -399,20 +399,19 @@ namespace QuareVel.EventLogManagement
         /// Decodes a blob written by Add back into the string array. Failures are logged and return
         /// null rather than throwing.
         /// </summary>
-        private static string[] DeserializeDataBlob(byte[] b)
+        private static string[] DeserializeDataBlob(byte[] blob)
         {
-            if (b == null || b.Length == 0)
+            if (blob == null || blob.Length == 0)
             {
                 return new string[]{};
             }
 
             try
             {
-                MemoryStream memoryStream = new MemoryStream(b);
+                MemoryStream memoryStream = new MemoryStream(blob);
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(string[]));
 
-                object obj = xmlSerializer.Deserialize(memoryStream);
-                return (string[])obj;
+                return (string[])xmlSerializer.Deserialize(memoryStream);
 
             }
             catch (Exception exception)

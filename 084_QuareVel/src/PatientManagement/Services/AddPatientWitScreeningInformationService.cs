@@ -83,16 +83,16 @@ internal class AddPatientWitScreeningInformationService : IAddPatientWithScreeni
 			_logger.Error(ex, $"Data store concurrency failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
 			return new DtoBusinessEntity(false, PatientManagementMessageIds.ConcurrencyFailure);
 		}
-		catch (DataStoreException ex2)
+		catch (DataStoreException ex)
 		{
 			isOperationSuccessful = false;
-			_logger.Error(ex2, $"Data store failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
+			_logger.Error(ex, $"Data store failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
 			return new DtoBusinessEntity(false, PatientManagementMessageIds.DataStoreSaveFailure);
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
 			isOperationSuccessful = false;
-			_logger.Error(ex3, $"Failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
+			_logger.Error(ex, $"Failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
 			// The flag is cleared before rethrowing, so the transaction is rolled back before the
 			// exception leaves the method.
 			throw;
@@ -152,16 +152,16 @@ internal class AddPatientWitScreeningInformationService : IAddPatientWithScreeni
 			_logger.Error(ex, $"Data store concurrency failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
 			return new DtoBusinessEntity(false, PatientManagementMessageIds.ConcurrencyFailure);
 		}
-		catch (DataStoreException ex2)
+		catch (DataStoreException ex)
 		{
 			isOperationSuccessful = false;
-			_logger.Error(ex2, $"Data store failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
+			_logger.Error(ex, $"Data store failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
 			return new DtoBusinessEntity(false, PatientManagementMessageIds.DataStoreSaveFailure);
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
 			isOperationSuccessful = false;
-			_logger.Error(ex3, $"Failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
+			_logger.Error(ex, $"Failure while saving patient with ID \"{dtoPatientInformation.Patient?.Id}\".");
 			throw;
 		}
 		finally

@@ -16,8 +16,7 @@ public class PatientTypeDetectionService : IDetectPatientTypeService
 			throw new ArgumentNullException("patient");
 		}
 		// Two well-known IDs count as anonymous; any other ID does not.
-		bool result = patient.Id == WellKnownPatientIds.DefaultAnonymous || patient.Id == WellKnownPatientIds.AnonymousOnEcoInstruments;
-		return result;
+		return patient.Id == WellKnownPatientIds.DefaultAnonymous || patient.Id == WellKnownPatientIds.AnonymousOnEcoInstruments;
 	}
 
 	public bool IsSessionPatient(Patient patient, Contact patientContact)
@@ -41,8 +40,7 @@ public class PatientTypeDetectionService : IDetectPatientTypeService
 	{
 		// No null guard here, so a null patient throws a NullReferenceException rather than an
 		// ArgumentNullException.
-		bool result = patient.PatientType == PatientType.ManagedByTrackingSystem;
-		return result;
+		return patient.PatientType == PatientType.ManagedByTrackingSystem;
 	}
 
 	public bool IsLocallyManagedPatient(Patient patient)
@@ -51,7 +49,6 @@ public class PatientTypeDetectionService : IDetectPatientTypeService
 		{
 			throw new ArgumentNullException("patient");
 		}
-		bool result = patient.PatientType == PatientType.ManagedLocally;
-		return result;
+		return patient.PatientType == PatientType.ManagedLocally;
 	}
 }

@@ -89,10 +89,10 @@ internal class LoadDatabaseSystemConfigurationService<T> : ILoadSystemConfigurat
             if (string.IsNullOrWhiteSpace(serialization))
                 return new T();
 
-            var result1 = _entityDeserializationProviderService.Deserialize<T>(serialization);
+            var configuration = _entityDeserializationProviderService.Deserialize<T>(serialization);
             // A null deserialization result falls back to a default instance, so callers always
             // get an object.
-            return result1 ?? new T();
+            return configuration ?? new T();
         }
         catch (Exception exception)
         {
@@ -142,8 +142,8 @@ internal class LoadDatabaseSystemConfigurationService<T> : ILoadSystemConfigurat
             if (string.IsNullOrWhiteSpace(serialization))
                 return new T();
 
-            var result1 = _entityDeserializationProviderService.Deserialize<T>(serialization);
-            return result1 ?? new T();
+            var configuration = _entityDeserializationProviderService.Deserialize<T>(serialization);
+            return configuration ?? new T();
         }
         catch (Exception exception)
         {

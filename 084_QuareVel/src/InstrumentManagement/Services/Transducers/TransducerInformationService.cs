@@ -32,59 +32,59 @@ namespace QuareVel.InstrumentManagement.Services.Transducers
         /// </summary>
         public GenericTransducerType GetGenericTransducerType(ProbeTypes probeType)
         {
-            switch ((int)probeType)
+            switch (probeType)
             {
-                case 34304:
-                case 34305:
-                case 34306:
-                case 41472:
-                case 41600:
-                case 41728:
-                case 53377:
-                case 53392:
-                case 53393:
-                case 53394:
-                case 53761:
-                case 56646:
-                case 56677:
-                case 56678:
+                case ProbeTypes.Bast:
+                case ProbeTypes.Bast2:
+                case ProbeTypes.PathEcc:
+                case ProbeTypes.Hda200:
+                case ProbeTypes.Hda280:
+                case ProbeTypes.Hda300:
+                case ProbeTypes.Pd81:
+                case ProbeTypes.MaicoDD45:
+                case ProbeTypes.Tdh39:
+                case ProbeTypes.Me70:
+                case (ProbeTypes)53761:
+                case ProbeTypes.MaicoDD45Uncorrected:
+                case ProbeTypes.MaicoDD65:
+                case ProbeTypes.DD45Contra:
                     return GenericTransducerType.Headphone;
-                case 41530:
-                case 41531:
-                case 41533:
-                case 41534:
-                case 41546:
-                case 41547:
-                case 41548:
-                case 41779:
-                case 41780:
+                case ProbeTypes.Er3A:
+                case ProbeTypes.OtoInsert:
+                case ProbeTypes.Er3C:
+                case ProbeTypes.Ip30:
+                case ProbeTypes.GbeEarphone:
+                case ProbeTypes.Er3CMono:
+                case ProbeTypes.Ip30Mono:
+                case ProbeTypes.Piep:
+                case ProbeTypes.Piepm:
                     return GenericTransducerType.InsertEarPhone;
-                case 34577:
-                case 34578:
-                case 34579:
-                case 34833:
-                case 34834:
-                case 34835:
-                case 34836:
-                case 34837:
-                case 34838:
-                case 34839:
-                case 34840:
-                case 52931:
-                case 65029:
-                case 65031:
-                case 65043:
+                case ProbeTypes.TeoaeNewBorn:
+                case ProbeTypes.TeoaeChild:
+                case ProbeTypes.TeoaeChild2:
+                case ProbeTypes.DpoaeNewBorn:
+                case ProbeTypes.DpoaeChild:
+                case ProbeTypes.DpoaeVIP:
+                case ProbeTypes.DpoaeChild2:
+                case ProbeTypes.DpoaeAlpha:
+                case ProbeTypes.DpoaeTymp:
+                case ProbeTypes.DpoaeVIP2:
+                case ProbeTypes.DpoaeTymp2:
+                case ProbeTypes.TalkThrough:
+                case ProbeTypes.AccuScreen2Teoae:
+                case ProbeTypes.AccuScreen2Dpoae:
+                case ProbeTypes.AccuScreen2Coupler:
                     return GenericTransducerType.EarProbe;
-                case 2929:
-                case 2930:
-                case 2945:
-                case 2946:
+                case ProbeTypes.Bone:
+                case ProbeTypes.BoneWithKey:
+                case ProbeTypes.B81:
+                case ProbeTypes.B81WithKey:
                     return GenericTransducerType.BoneConductor;
-                case 41726:
-                case 41727:
+                case ProbeTypes.GalvanicallyIsolatedFreeFieldSpeaker:
+                case ProbeTypes.FreeField:
                     return GenericTransducerType.Speaker;
-                case 41712:
-                case 52930:
+                case ProbeTypes.LineOut:
+                case ProbeTypes.TriggerCable:
                     return GenericTransducerType.Other;
                 default:
                     return GenericTransducerType.NotValid;

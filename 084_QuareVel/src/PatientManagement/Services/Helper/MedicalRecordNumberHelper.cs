@@ -210,7 +210,7 @@ namespace QuareVel.PatientManagement.Services.Helper
             int sum = WeightedSum(digits, weights) % 90 + 10;
 
             // Calculation of the check number 1st digit
-            int maximum = sum / 10;
+            int check1 = sum / 10;
 
             // Calculation of the check number 2nd digit
             int check2 = sum % 10;
@@ -220,7 +220,7 @@ namespace QuareVel.PatientManagement.Services.Helper
             {
                 return false;
             }
-            if (digits[1] != maximum)
+            if (digits[1] != check1)
             {
                 return false;
             }

@@ -22,10 +22,10 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers
                 return false;
 
             List<int> d = new List<int>();
-            String string1 = mrn.Trim();
-            for (int i = 0; i < string1.Length; i++)
+            String trimmedMrn = mrn.Trim();
+            for (int i = 0; i < trimmedMrn.Length; i++)
             {
-                char ch = string1[i];
+                char ch = trimmedMrn[i];
                 if ('0' <= ch && ch <= '9')
                     d.Add(CharUnicodeInfo.GetDecimalDigitValue(ch));
                 else if (ignore == null || Array.IndexOf(ignore, ch) < 0)

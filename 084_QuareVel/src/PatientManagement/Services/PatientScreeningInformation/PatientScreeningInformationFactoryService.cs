@@ -37,7 +37,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
 			{
 				Id = patientId,
 				IsOnWorkingList = true,
-				WorkListRemovalReason = 112,
+				WorkListRemovalReason = (int)PatientWorkListState.ChangedByNewPatient,
 				WorkListChangeUserId = _userAuthenticationService.AuthenticationUserInformation?.UserId,
 				WorkListChangeTimestamp = _dateTimeInformationService.Now,
 				OverallRiskIndicator = RiskIndicatorManagement.Model.RiskIndicatorValueType.No,

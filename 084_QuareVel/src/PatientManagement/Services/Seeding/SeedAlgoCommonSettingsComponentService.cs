@@ -74,9 +74,9 @@ internal class SeedAlgoCommonSettingsComponentService : ISeedComponentService
 			// Every exception clears the flag, so the finally block rolls back.
 			throw;
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			_logger.Error(ex2, "Failure while seeding AlgoCommonSettings component.");
+			_logger.Error(ex, "Failure while seeding AlgoCommonSettings component.");
 			isOperationSuccessful = false;
 			throw;
 		}

@@ -74,9 +74,9 @@ internal class SeedAuditTrailConfigurationComponentService : ISeedComponentServi
 			// roll back.
 			throw;
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			_logger.Error(ex2, "Failure while seeding AuditTrailConfigurationSettings component.");
+			_logger.Error(ex, "Failure while seeding AuditTrailConfigurationSettings component.");
 			isOperationSuccessful = false;
 			throw;
 		}

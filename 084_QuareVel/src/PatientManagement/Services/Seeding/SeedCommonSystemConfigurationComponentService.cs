@@ -74,9 +74,9 @@ internal class SeedCommonSystemConfigurationComponentService : ISeedComponentSer
 			// After logging, the exception is rethrown; the cleared flag leads to a rollback.
 			throw;
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			_logger.Error(ex2, "Failure while seeding CommonSystemConfiguration component.");
+			_logger.Error(ex, "Failure while seeding CommonSystemConfiguration component.");
 			isOperationSuccessful = false;
 			throw;
 		}

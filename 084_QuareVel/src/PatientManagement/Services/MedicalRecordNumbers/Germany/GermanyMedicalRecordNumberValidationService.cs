@@ -71,15 +71,15 @@ namespace QuareVel.PatientManagement.Services.MedicalRecordNumbers.Germany
             var product = sum % 90 + 10;
             // Continuing the example, the tens digit 1 must equal digits[1] and the units digit 5
             // must equal the omitted digit.
-            var tempresult = product / 10;
-            var product1 = product % 10;
+            var tensDigit = product / 10;
+            var unitsDigit = product % 10;
 
-            if (digits[omitted] != product1)
+            if (digits[omitted] != unitsDigit)
             {
                 return false; // 1. checksum failed
             }
 
-            if (digits[1] != tempresult)
+            if (digits[1] != tensDigit)
             {
                 return false; // 2. checksum failed
             }
