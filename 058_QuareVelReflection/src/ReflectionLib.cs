@@ -106,8 +106,8 @@ namespace QuareVel.Reflection.Helper
                 || ex is NotSupportedException
                 || ex is SecurityException)
             {
-                string v = string.Format(CultureInfo.InvariantCulture, $"Failure while constructing instance of type {typeof(T)}");
-                throw new ReflectionHelperException(v, ex);
+                string message = string.Format(CultureInfo.InvariantCulture, $"Failure while constructing instance of type {typeof(T)}");
+                throw new ReflectionHelperException(message, ex);
             }
 
             return returnValue;

@@ -25,32 +25,32 @@ namespace QuareVel.Algo3i.Services
         public IEnumerable<PatientStruct> GetAll(byte[] rawBytes)
         {
             // using byte arrays
-            int deserializeSize1 = Algo3IConstants.DeviceDataRecordSize;
+            int payloadSize = Algo3IConstants.DeviceDataRecordSize;
             int recordSize = Algo3IConstants.DeviceRawDataRecordSize;
             // Each raw record starts with two bytes that are not part of the decoded data, and
             // ends with a two-byte CRC.
             int offSet = 2;
             var patientStructs = new List<PatientStruct>();
             int x = 0;
-            var buffer1 = new byte[deserializeSize1];
+            var payloadBuffer = new byte[payloadSize];
 
             // A trailing partial record shorter than recordSize is ignored.
             while (x + recordSize <= rawBytes.Length)
             {
-                Buffer.BlockCopy(rawBytes, x + offSet, buffer1, 0, deserializeSize1);
+                Buffer.BlockCopy(rawBytes, x + offSet, payloadBuffer, 0, payloadSize);
 
                 // The CRC is read with BitConverter, so it follows the host byte order, which is
-                // little-endian on Android.
+                // little-endian on x86 and x64.
                 var crcBytes = new byte[2];
                 Buffer.BlockCopy(rawBytes, x + recordSize - 2, crcBytes, 0, 2);
                 uint checkSum = BitConverter.ToUInt16(crcBytes, 0);
 
                 // Only the copied payload is checked; a record with a bad CRC is skipped silently
                 // and the scan goes on.
-                var isCrcValid = CrcExtensions.CheckCrc(buffer1, deserializeSize1, (ushort)checkSum);
+                var isCrcValid = CrcExtensions.CheckCrc(payloadBuffer, payloadSize, (ushort)checkSum);
                 if (isCrcValid)
                 {
-                    var converted = GetOne(buffer1);
+                    var converted = GetOne(payloadBuffer);
 
                     patientStructs.Add(converted);
                 }

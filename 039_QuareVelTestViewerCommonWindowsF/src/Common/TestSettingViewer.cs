@@ -19,6 +19,7 @@ using QuareVel.JALROVEX.Model.AudiologyTestInformation.Match;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Sun;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.TeoaeDiagnostic;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.TeoaeQuick;
+using QuareVel.JALROVEX.Model.FlashData;
 using QuareVel.JALROVEX.Model.Extensions;
 using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr;
 using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr;
@@ -525,7 +526,7 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
                 return;
             // Adaptive shows the adaptive caption, and any other mode shows the predefined
             // caption.
-            var text = (SunLevelMode)levelMode == SunLevelMode.Adaptive
+            var text = levelMode == SunLevelMode.Adaptive
                 ? CybeVoResources.Common_Adaptive
                 : CybeVoResources.Common_Predefined;
             AddRowToParent(CybeVoResources.Settings_Parameter_Mode, text, parentRow);
@@ -605,8 +606,8 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
             // Only these two result codes produce a row. Any other value, or null, adds nothing.
             var text = calibrationResult switch
             {
-                4099 => CybeVoResources.Common_Ok,
-                4104 => CybeVoResources.Common_Skipped,
+                (int)FlashDataValue.CalibrationOk => CybeVoResources.Common_Ok,
+                (int)FlashDataValue.CalibrationSkipped => CybeVoResources.Common_Skipped,
                 _ => string.Empty
             };
             if (!string.IsNullOrEmpty(text))

@@ -67,14 +67,14 @@ public class AssemblyInformationService : IProvideAssemblyInformationService
     }
 
     /* Step 2 in case no version found by previous step look for an fallback version information */
-    var versionAttribute2 =
+    var fileVersionAttribute =
       assembly.GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false)
         .Cast<AssemblyFileVersionAttribute>()
         .FirstOrDefault(aa => !string.IsNullOrEmpty(aa?.Version));
 
     // A file version attribute with an empty version is skipped by the filter, so the constant is
     // returned in that case too.
-    return versionAttribute2?.Version ?? "0.0.0.1";
+    return fileVersionAttribute?.Version ?? "0.0.0.1";
   }
 
   /// <summary>

@@ -65,8 +65,8 @@ internal class DataStoreConnectionStringProviderService : IProvideDataStoreConne
     private string GetProtected(string databaseConnectionString)
     {
         var keyContainerCspParameters = _asymmetricEncryptionKeyProviderService.Get(_container);
-        var unprotectedValue = _asymmetricEncryptionService.EncryptStringToBase64(databaseConnectionString, keyContainerCspParameters);
+        var protectedValue = _asymmetricEncryptionService.EncryptStringToBase64(databaseConnectionString, keyContainerCspParameters);
 
-        return unprotectedValue;
+        return protectedValue;
     }
 }

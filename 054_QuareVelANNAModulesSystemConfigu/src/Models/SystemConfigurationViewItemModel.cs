@@ -307,12 +307,12 @@ public class SystemConfigurationViewItemModel : BindableBase, IListViewItemModel
     {
         get
         {
-            var t = new System.Text.StringBuilder();
+            var errors = new System.Text.StringBuilder();
 
-            if (SystemLanguage?.ValidationError?.Length > 0) t.AppendLine(SystemLanguage?.ValidationError);
-            if (BackupFolder?.ValidationError?.Length > 0) t.AppendLine(BackupFolder?.ValidationError);
+            if (SystemLanguage?.ValidationError?.Length > 0) errors.AppendLine(SystemLanguage?.ValidationError);
+            if (BackupFolder?.ValidationError?.Length > 0) errors.AppendLine(BackupFolder?.ValidationError);
             
-            return t.ToString();
+            return errors.ToString();
         }
     }
     

@@ -614,8 +614,8 @@ internal class SerialCommunicationChannelService : CommunicationChannelBaseServi
             {
                 // Caps the read at the space left in the block, e.g. offset 65000 with 2000 queued
                 // reads only 536 bytes, then the block is flushed.
-                int bytesToRead2 = Math.Min(bytesToRead, 65536 - offset);
-                int bytesRead = _serialPort.Read(buffer, offset, bytesToRead2);
+                int readSize = Math.Min(bytesToRead, 65536 - offset);
+                int bytesRead = _serialPort.Read(buffer, offset, readSize);
                 offset += bytesRead;
 
                 // Read may return fewer bytes than asked, so the flush happens only when the block

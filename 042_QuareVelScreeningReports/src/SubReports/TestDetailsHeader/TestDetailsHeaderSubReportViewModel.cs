@@ -87,7 +87,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
             var systemLanguage = GetSystemLanguage();
             // The configured system language must be a valid culture name, otherwise the
             // CultureInfo constructor throws.
-            var c = new CultureInfo(systemLanguage);
+            var cultureInfo = new CultureInfo(systemLanguage);
             Image leftEarResultImage = null;
             string leftEarInstrumentString = null;
             Image rightEarResultImage = null;
@@ -119,7 +119,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
                     // The ear name is set whenever raw data exist, even if deserialization
                     // returned null. The right-ear block runs later and overwrites it, so with
                     // both ears present the right ear's name is shown.
-                    earName = _testObjectNameService.GetTestObjectName((int)leftEarTestToAppend.TestObject, c);
+                    earName = _testObjectNameService.GetTestObjectName((int)leftEarTestToAppend.TestObject, cultureInfo);
                 }
             }
 
@@ -144,7 +144,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
                 }
                 // Unlike the left-ear block, this runs even when TestRawData is null, so a
                 // right-ear test with no raw data still sets the ear name.
-                earName = _testObjectNameService.GetTestObjectName((int)rightEarTestToAppend.TestObject, c);
+                earName = _testObjectNameService.GetTestObjectName((int)rightEarTestToAppend.TestObject, cultureInfo);
             }
 
             AudiologyTestInformation baseTestInformationToAppend;
@@ -156,7 +156,7 @@ namespace QuareVel.ScreeningReports.SubReports.TestDetailsHeader
 
             if (baseTestInformationToAppend == null)
                 return;
-            var typeOfTestString = _testTypeNameProviderService.Get((int)baseTestInformationToAppend.TestType, c);
+            var typeOfTestString = _testTypeNameProviderService.Get((int)baseTestInformationToAppend.TestType, cultureInfo);
             var reportData = new SubReportTestDetailData
             {
                 Type = typeOfTestString

@@ -124,10 +124,10 @@ public class ProfileListViewItemModel : BindableBase, IListViewItemModel, IDataE
 			if (permissions != null)
 			{
 				permissions.PropertyChanged -= OnPropertyChanged;
-				List<ProfileListViewPermission> value2 = Permissions.Value;
-				if (value2 != null)
+				List<ProfileListViewPermission> oldPermissionList = Permissions.Value;
+				if (oldPermissionList != null)
 				{
-					foreach (ProfileListViewPermission item in value2)
+					foreach (ProfileListViewPermission item in oldPermissionList)
 					{
 						item.PropertyChanged -= OnPermissionPropertyChanged;
 					}
@@ -141,20 +141,20 @@ public class ProfileListViewItemModel : BindableBase, IListViewItemModel, IDataE
 			{
 				// Each copy gets its own IsChecked wrapper, so edits to it do not reach the
 				// permissions of the incoming list.
-				List<ProfileListViewPermission> list = value.Value.Select((ProfileListViewPermission p) => new ProfileListViewPermission(p)).ToList();
-				stateDataType = new StateDataType<List<ProfileListViewPermission>>(value.Value, list);
+				List<ProfileListViewPermission> permissionCopies = value.Value.Select((ProfileListViewPermission p) => new ProfileListViewPermission(p)).ToList();
+				stateDataType = new StateDataType<List<ProfileListViewPermission>>(value.Value, permissionCopies);
 			}
 			SetProperty(() => Permissions, stateDataType);
 			permissions = Permissions;
 			if (permissions != null)
 			{
 				permissions.PropertyChanged += OnPropertyChanged;
-				List<ProfileListViewPermission> value3 = Permissions.Value;
-				if (value3 != null)
+				List<ProfileListViewPermission> newPermissionList = Permissions.Value;
+				if (newPermissionList != null)
 				{
-					foreach (ProfileListViewPermission item2 in value3)
+					foreach (ProfileListViewPermission item in newPermissionList)
 					{
-						item2.PropertyChanged += OnPermissionPropertyChanged;
+						item.PropertyChanged += OnPermissionPropertyChanged;
 					}
 				}
 			}

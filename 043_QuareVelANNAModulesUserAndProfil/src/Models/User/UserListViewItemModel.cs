@@ -939,8 +939,8 @@ public class UserListViewItemModel : BindableBase, IListViewItemModel, IDataErro
 						// which counts as valid.
 						this.Password.ValidationError = satisfied ? null : this._messageIdService?.GetMessageTextOrDefault(outMessageId);
 
-						var (satisfied2, outMessageId2) = this._passwordComplexityValidationService.IsPasswordComplexitySatisfied(this.ConfirmPassword.Value);
-						this.ConfirmPassword.ValidationError = satisfied2 ? null : this._messageIdService?.GetMessageTextOrDefault(outMessageId2);
+						var (confirmSatisfied, confirmOutMessageId) = this._passwordComplexityValidationService.IsPasswordComplexitySatisfied(this.ConfirmPassword.Value);
+						this.ConfirmPassword.ValidationError = confirmSatisfied ? null : this._messageIdService?.GetMessageTextOrDefault(confirmOutMessageId);
 					}
 				}
 			}

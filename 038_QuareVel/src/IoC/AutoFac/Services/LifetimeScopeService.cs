@@ -259,15 +259,15 @@ namespace QuareVel.IoC.AutoFac.Services
             if (disposing)
             {
                 LifetimeScopeDisposing?.Invoke(this, EventArgs.Empty);
-                List<ITypeResolverService> tmp;
+                List<ITypeResolverService> nestedLifetimeScopesCopy;
                 lock(_nestedLifeTimeScopeLocker)
                 {
                     // Take a copy under the lock, then dispose outside it. Each child's disposal
                     // raises its event, and the handler removes that child from this list, which
                     // would change the list while the loop is still enumerating it.
-                    tmp = _nestedLifetimeScopes.ToList();
+                    nestedLifetimeScopesCopy = _nestedLifetimeScopes.ToList();
                 }
-                foreach (var nestedLifetimeScope in tmp)
+                foreach (var nestedLifetimeScope in nestedLifetimeScopesCopy)
                 {
                     ((IDisposable)nestedLifetimeScope).Dispose();
                 }

@@ -155,17 +155,17 @@ namespace QuareVel.ANNA.DataLayer.Tsql.Services.InstrumentManagement.InstrumentP
 
             const string parameterCategory = "@Category";
             // Category 0 is written as the basic screening value.
-            var parameter0 = dataStoreService.GetDbCommandParameterService().Create(parameterCategory, 0, false, DatabaseColumnType.Byte, null, ParameterDirection.Input);
+            var dataParameterCategory = dataStoreService.GetDbCommandParameterService().Create(parameterCategory, 0, false, DatabaseColumnType.Byte, null, ParameterDirection.Input);
             
             const string parameterModified = "@Modified";
             // One timestamp is taken per call, so every preset in the update gets the same
             // Modified value.
-            var parameter1 = dataStoreService.GetDbCommandParameterService().Create(parameterModified, _dateTimeInformationService.Now, false, DatabaseColumnType.DateTimeOffset, null, ParameterDirection.Input);
+            var dataParameterModified = dataStoreService.GetDbCommandParameterService().Create(parameterModified, _dateTimeInformationService.Now, false, DatabaseColumnType.DateTimeOffset, null, ParameterDirection.Input);
             
             var parameters = new[]
                              {
-                                 parameter0,
-                                 parameter1
+                                 dataParameterCategory,
+                                 dataParameterModified
                              };
 
             var builder = new StringBuilder();

@@ -57,7 +57,7 @@ internal class AudbleDataExchangeMessageCategoryConverterService: IConvertMessag
                 };
                 // Localized heading for the category; an unlisted category gets null, which also
                 // becomes the entry's Category.
-                string? category2 = category switch
+                string? categoryText = category switch
                 {
                     AudbleDataExchangeMessageCategory.Error_GeneralFailureWhileExportingData => StringResources.AudbleDataExchangeMessageCategory_GeneralFailureWhileExportingData,
                     AudbleDataExchangeMessageCategory.Error_FailureWhileLoadingExportData => StringResources.AudbleDataExchangeMessageCategory_FailureWhileLoadingExportData,
@@ -82,9 +82,9 @@ internal class AudbleDataExchangeMessageCategoryConverterService: IConvertMessag
                 // null or blank the line break is dropped, so the text is just the description.
                 return new MessageHubMessageEntity
                 {
-                    Category = category2,
+                    Category = categoryText,
                     Image = image,
-                    Text = category2 + (string.IsNullOrWhiteSpace(category2) ? string.Empty : Environment.NewLine) + description,
+                    Text = categoryText + (string.IsNullOrWhiteSpace(categoryText) ? string.Empty : Environment.NewLine) + description,
                     Timestamp = timestamp
                 };
             }

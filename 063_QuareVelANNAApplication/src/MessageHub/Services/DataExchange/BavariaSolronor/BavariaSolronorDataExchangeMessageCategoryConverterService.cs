@@ -26,32 +26,32 @@ internal class BavariaSolronorDataExchangeMessageCategoryConverterService : ICon
         var result = containerContent.Select(item =>
         {
             // A new converter is made for each item so that the lambda has no shared state.
-            ImageConverter c = new ImageConverter();
+            ImageConverter imageConverter = new ImageConverter();
 
             (var messageHubMessageCategory, (var text, var timestamp)) = item;
 
             // Get image.
             byte[]? image = messageHubMessageCategory switch
             {
-                BavariaSolronorDataExchangeMessageCategory.ConfigurationMissing => (byte[]?)c.ConvertTo(IconResources.Settings2, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.GeneralFailureWhileExportingData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.FailureWhileLoadingExportData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.NoPatientTestDataToExport => (byte[]?)c.ConvertTo(IconResources.skip_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.FailureWhileCreatingXmlData => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.FailureWritingExportFile => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.FailureCreatingExportFileChecksum => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.FailureWhileMarkingExportedRecords => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.OutputFolderNotExist => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.OutputFolderNameInvalid => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.ExportDataSelectionInvalid => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientRejectedTracking => (byte[]?)c.ConvertTo(IconResources.safe_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientRejectedScreening => (byte[]?)c.ConvertTo(IconResources.error, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientExported => (byte[]?)c.ConvertTo(IconResources.ok_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientMissedScreening => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientWaitingForScreening => (byte[]?)c.ConvertTo(IconResources.hourglass_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientExportedWithIssues => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientDemographicsChangeNotPossible => (byte[]?)c.ConvertTo(IconResources.warning_48, typeof(byte[])),
-                BavariaSolronorDataExchangeMessageCategory.PatientDiagnosticTestsNotPossibleToSend => (byte[]?)c.ConvertTo(IconResources.info_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.ConfigurationMissing => (byte[]?)imageConverter.ConvertTo(IconResources.Settings2, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.GeneralFailureWhileExportingData => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileLoadingExportData => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.NoPatientTestDataToExport => (byte[]?)imageConverter.ConvertTo(IconResources.skip_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileCreatingXmlData => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWritingExportFile => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureCreatingExportFileChecksum => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.FailureWhileMarkingExportedRecords => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.OutputFolderNotExist => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.OutputFolderNameInvalid => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.ExportDataSelectionInvalid => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientRejectedTracking => (byte[]?)imageConverter.ConvertTo(IconResources.safe_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientRejectedScreening => (byte[]?)imageConverter.ConvertTo(IconResources.error, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientExported => (byte[]?)imageConverter.ConvertTo(IconResources.ok_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientMissedScreening => (byte[]?)imageConverter.ConvertTo(IconResources.warning_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientWaitingForScreening => (byte[]?)imageConverter.ConvertTo(IconResources.hourglass_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientExportedWithIssues => (byte[]?)imageConverter.ConvertTo(IconResources.warning_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientDemographicsChangeNotPossible => (byte[]?)imageConverter.ConvertTo(IconResources.warning_48, typeof(byte[])),
+                BavariaSolronorDataExchangeMessageCategory.PatientDiagnosticTestsNotPossibleToSend => (byte[]?)imageConverter.ConvertTo(IconResources.info_48, typeof(byte[])),
                 _ => null
             };
 

@@ -42,7 +42,7 @@ internal class BavariaSolronorSummaryConverterService : IConvertSourceSummarySer
     /// <returns>The created message entity.</returns>
     public MessageHubSummaryEntity? Convert(BavariaSolronorDataExchangeSummary summary, object data)
     {
-        ImageConverter c = new ImageConverter();
+        ImageConverter imageConverter = new ImageConverter();
 
         // A payload that is not the expected type becomes null. The description is then null and
         // is rendered as an empty string below.
@@ -115,7 +115,7 @@ internal class BavariaSolronorSummaryConverterService : IConvertSourceSummarySer
 
                 // The icon is converted to bytes so that the entity can hold it without depending
                 // on System.Drawing types.
-                message.PresentDataImage = (byte[]?)c.ConvertTo(IconResources.opened_folder_48, typeof(byte[]));
+                message.PresentDataImage = (byte[]?)imageConverter.ConvertTo(IconResources.opened_folder_48, typeof(byte[]));
                 message.PresentDataCommandToolTip = StringResources.MessageHubAction_OpenFolder;
             }
         }

@@ -30,32 +30,32 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
             // a new converter is made for each message.
             return containerContent.Select(item =>
                   {
-                      var translationService = new ImageConverter();
+                      var imageConverter = new ImageConverter();
                       (var category, (string messageText, DateTime timestamp)) = item;
 
                       // Categories not listed here get a null image, so the entry is shown without
                       // an icon.
                       var image = category switch
                       {
-                          Oz7DataExchangeMessageCategory.StartExportInfo => translationService.ConvertTo(ANNAUIResources.IconResources.Data_Exchange_Play, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.ConfigurationMissing => translationService.ConvertTo(ANNAUIResources.IconResources.Settings2, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.GeneralFailureWhileExportingData => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.FailureWhileLoadingExportData => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.NoPatientTestDataToExport => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithConversionFailure => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithWriteToTargetFailure => translationService.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.ExportedPatientAndTestsToFileInfo => translationService.ConvertTo(ANNAUIResources.IconResources.info_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.OutputFolderNotExist => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.ExportDataSelectionInvalid => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.OutputFolderNameInvalid => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.ExportedTestSuccessfully => translationService.ConvertTo(ANNAUIResources.IconResources.ok_48, typeof(byte[])) as byte[],
-                          Oz7DataExchangeMessageCategory.FailureWhileMarkingExportedRecords => translationService.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.StartExportInfo => imageConverter.ConvertTo(ANNAUIResources.IconResources.Data_Exchange_Play, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ConfigurationMissing => imageConverter.ConvertTo(ANNAUIResources.IconResources.Settings2, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.GeneralFailureWhileExportingData => imageConverter.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.FailureWhileLoadingExportData => imageConverter.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.NoPatientTestDataToExport => imageConverter.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithConversionFailure => imageConverter.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.SkippedTestRecordWithWriteToTargetFailure => imageConverter.ConvertTo(ANNAUIResources.IconResources.skip_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ExportedPatientAndTestsToFileInfo => imageConverter.ConvertTo(ANNAUIResources.IconResources.info_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.OutputFolderNotExist => imageConverter.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ExportDataSelectionInvalid => imageConverter.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.OutputFolderNameInvalid => imageConverter.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.ExportedTestSuccessfully => imageConverter.ConvertTo(ANNAUIResources.IconResources.ok_48, typeof(byte[])) as byte[],
+                          Oz7DataExchangeMessageCategory.FailureWhileMarkingExportedRecords => imageConverter.ConvertTo(ANNAUIResources.IconResources.error, typeof(byte[])) as byte[],
                           _ => null,
                       };
 
                       // Categories not listed here, such as MatchPatient200, CustomizeMessage900
                       // and Save201, get a null caption. Their text is then the message alone.
-                      var category2Image = category switch
+                      var categoryText = category switch
                       {
                           Oz7DataExchangeMessageCategory.GeneralFailureWhileExportingData => "General failure while exporting data.",
                           Oz7DataExchangeMessageCategory.FailureWhileLoadingExportData => StringResources.Oz7DataExchangeMessageCategory_FailureWhileLoadingExportData,
@@ -75,9 +75,9 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
                       // a newline, then "B". A null caption gives just "B".
                       return new MessageHubMessageEntity
                       {
-                          Category = category2Image,
+                          Category = categoryText,
                           Image = image,
-                          Text = category2Image + (!string.IsNullOrWhiteSpace(category2Image) ? Environment.NewLine : string.Empty) + messageText,
+                          Text = categoryText + (!string.IsNullOrWhiteSpace(categoryText) ? Environment.NewLine : string.Empty) + messageText,
                           Timestamp = timestamp,
                       };
                   });

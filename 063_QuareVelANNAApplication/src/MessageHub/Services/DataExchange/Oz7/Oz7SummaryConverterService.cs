@@ -67,7 +67,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
         /// <returns></returns>
         public MessageHubSummaryEntity Convert(Oz7DataExchangeSummary summary, object data)
         {
-            var translationService = new ImageConverter();
+            var imageConverter = new ImageConverter();
             // Data of any other type, or null, is treated as no detail. The description then
             // becomes an empty string rather than null.
             var info = data as Oz7DataExchangeSummaryData;
@@ -120,7 +120,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.Oz7
 
                 // The entry stores the folder icon as bytes. The result is null if the conversion
                 // gives something other than a byte array.
-                result.PresentDataImage = translationService.ConvertTo(IconResources.opened_folder_48, typeof(byte[])) as byte[];
+                result.PresentDataImage = imageConverter.ConvertTo(IconResources.opened_folder_48, typeof(byte[])) as byte[];
                 result.PresentDataCommandToolTip = "Open folder";
             }
 

@@ -28,7 +28,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
         public MessageHubSummaryEntity Convert(EspDataExchangeSummary summary, object data)
         {
             // One converter is created per call and is used only for the report icon below.
-            var translationService = new ImageConverter();
+            var imageConverter = new ImageConverter();
 
             var result = new MessageHubSummaryEntity
             {
@@ -48,7 +48,7 @@ namespace QuareVel.ANNA.Application.MessageHub.Services.DataExchange.S4H
 
                 // The entry stores the icon as bytes rather than as a bitmap. The result is null
                 // if the conversion gives something other than a byte array.
-                result.PresentDataImage = translationService.ConvertTo(IconResources.Save, typeof(byte[])) as byte[];
+                result.PresentDataImage = imageConverter.ConvertTo(IconResources.Save, typeof(byte[])) as byte[];
                 result.PresentDataCommandToolTip = StringResources.Esp_DataExchange_Display_Report;
             }
 
