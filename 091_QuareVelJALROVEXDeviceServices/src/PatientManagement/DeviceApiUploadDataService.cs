@@ -153,8 +153,8 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                     int numberOfRisksAssignedFalse = assignedRisks.Count(ria => ria?.RiskIndicatorValue == 2);
                     
                     var culture = !string.IsNullOrWhiteSpace(asagDevice.Language) ? CultureInfo.GetCultureInfo(asagDevice.Language) : CultureInfo.GetCultureInfo("en");
-                    var yesString = GetNonEmptyStringForResourceName2(AsagModelResources.ResourceManager, "PatientRiskIndicators_NumberOfAssignedRisks_Yes", culture);
-                    var noString = GetNonEmptyStringForResourceName2(AsagModelResources.ResourceManager, "PatientRiskIndicators_NumberOfAssignedRisks_No", culture);
+                    var yesString = GetNonEmptyStringForNonNullResourceName(AsagModelResources.ResourceManager, "PatientRiskIndicators_NumberOfAssignedRisks_Yes", culture);
+                    var noString = GetNonEmptyStringForNonNullResourceName(AsagModelResources.ResourceManager, "PatientRiskIndicators_NumberOfAssignedRisks_No", culture);
                     // The summary is written into the record objects returned by GetEntities, so
                     // the upload below sends these values.
                     patientFlashRecord.RiskFactorSummary = numberOfRisksAssignedFalse + yesString + ";" + numberOfRisksAssigned + noString;
@@ -286,7 +286,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
         /// Unlike the method above, only a null name returns null here. An empty name is still
         /// passed to ResourceManager.GetString.
         /// </summary>
-        internal static string GetNonEmptyStringForResourceName2(ResourceManager resourceManger, string resourceName, CultureInfo cultureInfo) 
+        internal static string GetNonEmptyStringForNonNullResourceName(ResourceManager resourceManger, string resourceName, CultureInfo cultureInfo) 
         {
             if (resourceName == null) return null;
     
@@ -299,7 +299,7 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 if (cultureInfo?.Name != "en")
                 {
                     // Recursive call with "en" culture
-                    return GetNonEmptyStringForResourceName2(resourceManger, resourceName, CultureInfo.GetCultureInfo("en"));
+                    return GetNonEmptyStringForNonNullResourceName(resourceManger, resourceName, CultureInfo.GetCultureInfo("en"));
                 }
             }
             

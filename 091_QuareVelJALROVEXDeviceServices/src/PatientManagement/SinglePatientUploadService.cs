@@ -112,10 +112,10 @@ namespace QuareVel.JALROVEX.DeviceServices.PatientManagement
                 deviceErrorCodePayload = BitConverter.ToUInt16(errorcodeBytes, 0);
             }
 
-            if ((int?)deviceErrorCodePayload == 0x8047)
+            if (deviceErrorCodePayload == 0x8047)
                 return DeviceErrorCode.DeviceInMeasuringMode;
 
-            if ((int?)deviceErrorCodePayload == 0x8046)
+            if (deviceErrorCodePayload == 0x8046)
                 return DeviceErrorCode.CommonError;
 
             // The patient is wrapped in a result set because the serializer takes a result set,

@@ -99,7 +99,7 @@ namespace QuareVel.TestViewer.Assr.Screening.Wpf.ViewModel
                 {
                     if (assrPoint != null)
                     {
-                        var obj = new AssrPointItemModel()
+                        var pointItem = new AssrPointItemModel()
                         {
                             AxisYStart = 0,
                             AxisYEnd = 100,
@@ -125,23 +125,23 @@ namespace QuareVel.TestViewer.Assr.Screening.Wpf.ViewModel
 
                             // Spreads samples over the x axis: sample i lands at (i + 1) / 120 *
                             // 120, so index 0 plots at 1 and index 119 at 120.
-                            var x = (float)((i + 1) / 120.0) * obj.AxisXEnd;
+                            var x = (float)((i + 1) / 120.0) * pointItem.AxisXEnd;
                             var y = (float)assrPoint.CriticalCurve[i];
                             values.Add(new PointF(x, y));
                         }
 
-                        obj.Values = values;
+                        pointItem.Values = values;
 
                         // The fail zone spans x 60 to 120 and y 0 to 80; integer division makes
                         // AxisYEnd / 100 * 80 equal 80 only while AxisYEnd is a multiple of 100.
-                        var failXStart = obj.AxisXEnd / 2;
-                        var failYStart = obj.AxisYEnd / 100 * 80;
-                        obj.FailZone = new List<PointF>()
+                        var failXStart = pointItem.AxisXEnd / 2;
+                        var failYStart = pointItem.AxisYEnd / 100 * 80;
+                        pointItem.FailZone = new List<PointF>()
                         {
                             new PointF(failXStart, 0),
-                            new PointF(obj.AxisXEnd, failYStart)
+                            new PointF(pointItem.AxisXEnd, failYStart)
                         };
-                        plotList.Add(obj);
+                        plotList.Add(pointItem);
                     }
                 }
             }

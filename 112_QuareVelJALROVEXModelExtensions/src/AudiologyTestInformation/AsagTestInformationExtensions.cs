@@ -1,4 +1,5 @@
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.JALROVEX.Model.FlashData;
 using QuareVel.AudiologyTestManagement.Model;
 using DeviceEarCode = QuareVel.JALROVEX.Model.AudiologyTestInformation.DeviceEarCode;
 
@@ -9,9 +10,9 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation;
 /// </summary>
 public static class AsagTestInformationExtensions
 {
-    private const int ReflexAdmittanceTestTypeCode = 32962;
+    private const int ReflexAdmittanceTestTypeCode = (int)FlashDataRecordIdentifier.EtfNonPerforatedRecord;
 
-    private const int QuickAbrTestTypeCode = 32967;
+    private const int QuickAbrTestTypeCode = (int)FlashDataRecordIdentifier.QuickAbrRecord;
 
     /// <summary>
     /// Gets the proper test detail name to be displayed based on the input parameters.

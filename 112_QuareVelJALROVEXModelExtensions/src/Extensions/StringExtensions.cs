@@ -113,10 +113,10 @@ public static class StringExtensions
         // ASCII encoding turns characters outside ASCII into '?' bytes; Unicode gives two
         // little-endian bytes per UTF-16 unit. Example: "A" becomes "41" with ASCII and "41 00"
         // with Unicode.
-        var b = useAscii ? Encoding.ASCII.GetBytes(text) : Encoding.Unicode.GetBytes(text);
-        if (b.Length > 0)
+        var bytes = useAscii ? Encoding.ASCII.GetBytes(text) : Encoding.Unicode.GetBytes(text);
+        if (bytes.Length > 0)
         {
-            foreach (var value in b)
+            foreach (var value in bytes)
             {
                 sb.AppendFormat("{0:x2} ", value);
             }

@@ -22,11 +22,11 @@ public class NoiseBarValueToColorConverter : IValueConverter
       }
 
       // interpolate colors
-      var color1 = Color.FromRgb(75, 200, 75);
-      var color2 = Color.FromRgb(200, 75, 75);
-      double red = color1.R + ((color2.R - color1.R) * measurement);
-      double green = color1.G + ((color2.G - color1.G) * measurement);
-      double blue = color1.B + ((color2.B - color1.B) * measurement);
+      var greenColor = Color.FromRgb(75, 200, 75);
+      var redColor = Color.FromRgb(200, 75, 75);
+      double red = greenColor.R + ((redColor.R - greenColor.R) * measurement);
+      double green = greenColor.G + ((redColor.G - greenColor.G) * measurement);
+      double blue = greenColor.B + ((redColor.B - greenColor.B) * measurement);
 
       // The byte casts truncate, so 137.5 becomes 137; outside 0-100 the channels leave the byte
       // range and the result is not clamped.

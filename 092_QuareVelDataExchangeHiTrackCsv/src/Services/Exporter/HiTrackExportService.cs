@@ -838,7 +838,7 @@ internal class HiTrackExportService : IHiTrackExportService
         if (gestationalAge == null)
             return;
 
-        hiTrackTest.GestationalAge = (int)gestationalAge;
+        hiTrackTest.GestationalAge = gestationalAge;
     }
 
     /// <summary>

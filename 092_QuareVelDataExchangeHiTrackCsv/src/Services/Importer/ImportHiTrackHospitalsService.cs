@@ -237,9 +237,7 @@ internal class ImportHiTrackHospitalsService : HiTrackImportBase, IImportHiTrack
     foundIds.Add(facilityId);
 
     facilityToImport.Name        = UpdateField(facilityToImport.Name, hiTrackHospital.Fullname, ref wasChanged);
-    // The conversion goes through int first. If OrderNumber is a wider or floating type, it is
-    // narrowed here before being compared with the stored value.
-    facilityToImport.OrderNumber = UpdateField(facilityToImport.OrderNumber, (int?)(int)hiTrackHospital.OrderNumber, ref wasChanged);
+    facilityToImport.OrderNumber = UpdateField(facilityToImport.OrderNumber, hiTrackHospital.OrderNumber, ref wasChanged);
 
     var shouldBeActive = hiTrackHospital.Show.HasValue("Y");
 

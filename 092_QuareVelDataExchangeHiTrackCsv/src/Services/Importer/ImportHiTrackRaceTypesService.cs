@@ -106,7 +106,7 @@ namespace QuareVel.DataExchange.HiTrack.Csv.Services.Importer
             raceType.Name = UpdateField(raceType.Name, hiTrackRaceType.Fullname, ref updatedEntity);
             // A missing order number becomes short.MaxValue (32767), so unordered types sort after
             // every explicitly numbered one.
-            raceType.OrderNumber = UpdateField(raceType.OrderNumber, (int?)(hiTrackRaceType.OrderNumber ?? short.MaxValue), ref updatedEntity);
+            raceType.OrderNumber = UpdateField(raceType.OrderNumber, hiTrackRaceType.OrderNumber ?? short.MaxValue, ref updatedEntity);
 
             // Only a Show value of "Y" keeps the type active; any other value, including empty,
             // deactivates it.

@@ -183,7 +183,7 @@ internal class ImportHiTrackScreenersService : HiTrackImportBase, IImportHiTrack
         }
 
         // Update fields
-        result.OrderNumber = UpdateField(result.OrderNumber, (int)screener.OrderNumber, ref fieldsChanged);
+        result.OrderNumber = UpdateField(result.OrderNumber, screener.OrderNumber, ref fieldsChanged);
         result.Language = UpdateField(result.Language, language, ref fieldsChanged);
         // The row sets the active state on every import. Only the value "Y" makes the user active,
         // so an empty or other value deactivates it.

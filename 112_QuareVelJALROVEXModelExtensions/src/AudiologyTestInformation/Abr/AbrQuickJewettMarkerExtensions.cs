@@ -256,7 +256,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
 		public static JewettMarkerState[] GetECochGValidFlagsForTrace(this AbrQuickJewettMarker abrQuickJewettMarker, int traceNumber, int numberOfJewettsPerTrace)
 		{
 			var returnValue = new JewettMarkerState[numberOfJewettsPerTrace];
-			int num = 0;
+			int copiedCount = 0;
 
 			var ecochgValidFlags = abrQuickJewettMarker.GetEcochgValidFlags2D();
 			if (ecochgValidFlags != null && traceNumber < ecochgValidFlags.Length)
@@ -267,10 +267,10 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Abr
 					var count = Math.Min(numberOfJewettsPerTrace, ecochgValidFlagForTrace.Length);
 					for (var index = 0; index < count; ++index)
 						returnValue[index] = (JewettMarkerState)ecochgValidFlagForTrace[index];
-					num = count;
+					copiedCount = count;
 				}
 			}
-			for (var index = num; index < numberOfJewettsPerTrace; ++index)
+			for (var index = copiedCount; index < numberOfJewettsPerTrace; ++index)
 				returnValue[index] = JewettMarkerState.Removed;
 			return returnValue;
 		}

@@ -134,7 +134,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                   // otherwise the result is worked out from the raw point list.
                   if (assrTestInformation.ThresholdTypesLeftEarList != null && assrTestInformation.ThresholdTypesLeftEarList.Any() && i < (assrTestInformation.ThresholdTypesLeftEarList?.Length ?? 0))
                   {
-                     assrPointResult = (ushort)assrTestInformation.ThresholdTypesLeftEarList[i];
+                     assrPointResult = assrTestInformation.ThresholdTypesLeftEarList[i];
                   }
                   else
                   {
@@ -226,7 +226,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
       /// </returns>
       private static List<AssrPoint> GetAssrPoints(List<byte[]> assrPointsRawData, int firmwareRevision, IConvertFlashToPcDataValueService flashDataConverter)
       {
-         var list = new List<AssrPoint>();
+         var points = new List<AssrPoint>();
 
          var assrPointsRawDataArray = assrPointsRawData?.ToArray() ?? Array.Empty<byte[]>();
 
@@ -240,12 +240,12 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
                var point = GetAssrPoint(singleTestPoints, firmwareRevision, flashDataConverter);
                if (point != null)
                {
-                  list.Add(point);
+                  points.Add(point);
                }
             }
          }
 
-         return list;
+         return points;
       }
 
       /// <summary>

@@ -27,7 +27,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Match
         {
             // Only a noise mode of 0 means no noise; a null record or a null mode counts as noise
             // mode.
-            if ((int?)testInformation?.NoiseMode == 0)
+            if (testInformation?.NoiseMode == 0)
                 return false;
 
             return true;

@@ -24,7 +24,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Reflex
             if (flashDataConversionService == null)
                 throw new ArgumentNullException(nameof(flashDataConversionService));
 
-            var list = new List<ReflexTrace>();
+            var traces = new List<ReflexTrace>();
 
             List<byte[]> traceMetadata = reflexTestInformation.ReflexTraceMetadata;
             List<byte[]> traceCurve = reflexTestInformation.ReflexTraceCurve;
@@ -32,17 +32,17 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Reflex
             // Metadata and curve entries are paired by index, so lists of different lengths give
             // no traces at all rather than mismatched pairs.
             if (traceMetadata == null || traceCurve == null || traceMetadata.Count != traceCurve.Count)
-                return list;
+                return traces;
 
             int count = traceMetadata.Count;
             for (int i = 0; i < count; i++)
             {
                 ReflexTrace trace = GetOneReflexTrace(traceMetadata[i], traceCurve[i], flashDataConversionService);
                 if (trace != null)
-                    list.Add(trace);
+                    traces.Add(trace);
             }
 
-            return list;
+            return traces;
         }
 
         /// <summary>

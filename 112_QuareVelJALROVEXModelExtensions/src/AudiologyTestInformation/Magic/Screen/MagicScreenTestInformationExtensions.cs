@@ -165,7 +165,7 @@ public static class MagicScreenTestInformationExtensions
                         }
                     }
                 }
-                catch (InvalidCastException icex)
+                catch (InvalidCastException)
                 {
                 }
 

@@ -120,7 +120,7 @@ namespace QuareVel.AudiologyTestManagement.Model.Match
         /// <summary>
         /// Noise mode means NoiseMode is present and nonzero; null counts as not noise mode.
         /// </summary>
-        public bool IsNoiseModeTest => NoiseMode != null && (int?)NoiseMode != 0;
+        public bool IsNoiseModeTest => NoiseMode != null && NoiseMode != 0;
 
         /// <summary>
         /// Declared Int16 on the wire while the property is int, so values outside the Int16 range

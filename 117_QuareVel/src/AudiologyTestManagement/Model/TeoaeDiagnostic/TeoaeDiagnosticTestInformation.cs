@@ -146,13 +146,13 @@ namespace QuareVel.AudiologyTestManagement.Model.TeoaeDiagnostic
                 {
                     // Everything above the low byte is taken as the total element count. The shift
                     // is arithmetic, so a negative stored value gives a negative total.
-                    int j = (OverallCriterium.Value >> 8);
+                    int total = (OverallCriterium.Value >> 8);
                     // Shifting left 24 and back right 24 keeps the low byte and sign-extends it. A
                     // low byte of 0x07 gives 7, but 0xFF gives -1, not 255.
-                    int k = ((OverallCriterium.Value << 24) >> 24);
+                    int met = ((OverallCriterium.Value << 24) >> 24);
                     // The output is "met/total". For example, OverallCriterium 0x0C07 (3079) gives
-                    // j = 12 and k = 7, which prints "7/12".
-                    return string.Format("{0}/{1}", k, j);
+                    // total = 12 and met = 7, which prints "7/12".
+                    return string.Format("{0}/{1}", met, total);
                 }
                 else
                     return string.Empty;

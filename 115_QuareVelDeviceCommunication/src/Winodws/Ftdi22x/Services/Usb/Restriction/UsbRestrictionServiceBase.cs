@@ -48,14 +48,14 @@ namespace QuareVel.Device.Communication.Winodws.Ftdi22x.Services.Usb.Restriction
 
                 foreach (var id in SupportedUsbIds)
                 {
-                    ushort u1 = (ushort) (id >> 16);
+                    ushort vid = (ushort) (id >> 16);
                     // Shifting left then right keeps the low 16 bits, e.g. 0x04036001 gives
                     // 0x6001.
-                    ushort u2 = (ushort) ((id << 16) >> 16);
+                    ushort pid = (ushort) ((id << 16) >> 16);
 
                     // For 0x04036001 this builds "USB\VID_0403&PID_6001"; the comparison is
                     // culture-sensitive and case-sensitive.
-                    string vidPid = $"USB\\VID_{u1:X4}&PID_{u2:X4}";
+                    string vidPid = $"USB\\VID_{vid:X4}&PID_{pid:X4}";
 
                     if (wmiDeviceId.StartsWith(vidPid))
                     {
