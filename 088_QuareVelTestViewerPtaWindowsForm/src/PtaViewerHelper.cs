@@ -1301,10 +1301,10 @@ namespace QuareVel.TestViewer.Pta.WindowsForms
 					// The lookup is by reflection on the runtime type, so the names built from a
 					// category prefix plus "Left" or "Right" must match the property names
 					// exactly. An unknown name is ignored silently.
-					var pi = GetType()
+					var propertyInfo = GetType()
 						.GetProperty(propertyName);
 
-					pi?.SetValue(this, value);
+					propertyInfo?.SetValue(this, value);
 				}
 			}
 		}

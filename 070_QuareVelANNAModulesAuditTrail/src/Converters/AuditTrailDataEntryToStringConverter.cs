@@ -19,12 +19,11 @@ namespace QuareVel.ANNA.Modules.AuditTrail.Converters
         {
             // Anything that is not an AuditTrailDataEntry, including null, yields null, so the
             // cell stays empty.
-            Object o = value as AuditTrailDataEntry;
-            if (o == null) return null;
+            AuditTrailDataEntry dataEntry = value as AuditTrailDataEntry;
+            if (dataEntry == null) return null;
 
-            AuditTrailDataEntry de = o as AuditTrailDataEntry;
-            String entityName = de.EntityName;
-            Guid? subEntity = de.SubEntity;
+            String entityName = dataEntry.EntityName;
+            Guid? subEntity = dataEntry.SubEntity;
             // The sub-entity is compared against known signatures; the first match wins and
             // appends a localized tag, e.g. "Address (Patient)".
             if (subEntity == AuditTrailSignatures.DataEntrySubEntityPatient) return entityName + " (" + StringResources.AuditTrailDataEntryToStringConverter_Patient + ")";

@@ -129,9 +129,9 @@ namespace QuareVel.UserInterface.Model.ParameterSets
             value = default(T);
             // The stored value may itself be null or default, so true means only that the name
             // exists.
-            if (_parameters.TryGetValue(name, out var temp))
+            if (_parameters.TryGetValue(name, out var storedValue))
             {
-                value = temp;
+                value = storedValue;
                 return true;
             }
 

@@ -148,14 +148,14 @@ namespace QuareVel.UserInterface.Model.Reports
 
             // A boxed value is unboxed only to its exact type, so an int stored under a name read
             // as long fails the cast and returns false.
-            var obj = Parameters[name]?.Value;
-            if (obj != null)
+            var boxedValue = Parameters[name]?.Value;
+            if (boxedValue != null)
             {
                 try
                 {
                     // A nullable T is excluded by the struct constraint, so the cast unboxes
                     // straight to T.
-                    value = (T)obj;
+                    value = (T)boxedValue;
                 }
                 catch (InvalidCastException)
                 {

@@ -135,13 +135,13 @@ namespace QuareVel.JALROVEX.Services.DataExchange
                                                         return;
                                                     }
 
-                                                    var l2 = list.Cast<IProvideEntityWithId>().Where(ewi => ewi != null).Select(ewi => ewi.Id).ToList();
+                                                    var relatedEntityIds = list.Cast<IProvideEntityWithId>().Where(ewi => ewi != null).Select(ewi => ewi.Id).ToList();
 
-                                                    if (l2.Any())
+                                                    if (relatedEntityIds.Any())
                                                     {
                                                         // The collected ids select the additional test
                                                         // detail data copied below.
-                                                        Parallel.ForEach(l2, relatedPatientDataPrimaryIds.Add);
+                                                        Parallel.ForEach(relatedEntityIds, relatedPatientDataPrimaryIds.Add);
                                                     }
                                                 }
                                             }
@@ -163,11 +163,11 @@ namespace QuareVel.JALROVEX.Services.DataExchange
                                                         return;
                                                     }
 
-                                                    var l2 = list.Cast<IProvideEntityWithId>().Where(ewi => ewi != null).Select(ewi => ewi.Id).ToList();
+                                                    var relatedEntityIds = list.Cast<IProvideEntityWithId>().Where(ewi => ewi != null).Select(ewi => ewi.Id).ToList();
 
-                                                    if (l2.Any())
+                                                    if (relatedEntityIds.Any())
                                                     {
-                                                        Parallel.ForEach(l2, relatedPatientDataPrimaryIds.Add);
+                                                        Parallel.ForEach(relatedEntityIds, relatedPatientDataPrimaryIds.Add);
                                                     }
                                                 }
                                             }

@@ -211,10 +211,8 @@ namespace QuareVel.JALROVEX.Services.DeviceManagement
                         }
                     }
 
-                    // A separate name is used because operationSucceeded is scoped to the
-                    // existence-check block above.
-                    var operationSucceeded2 = await _commentPhotoDeviceCommunicationProviderService.SendDeviceCommentPhotoAsync(communicationChannelService, freeTextComment.Id, freeTextComment.PhotoRawData, cancellationToken);
-                    if (!operationSucceeded2)
+                    var photoSent = await _commentPhotoDeviceCommunicationProviderService.SendDeviceCommentPhotoAsync(communicationChannelService, freeTextComment.Id, freeTextComment.PhotoRawData, cancellationToken);
+                    if (!photoSent)
                     {
                         uploadResultInformation.TransmissionResult = CommentPhotoDeviceUploadResultStateType.UploadFailed;
                         continue;

@@ -271,10 +271,9 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 			if (entityType == typeof(User))
 			{
 				// Users
-				var users1 = users;
 				// Uses the user list read above the loop, so users are enumerated from the result
 				// set only once.
-				IEnumerable<UserFlashRecord> userFlashRecords = this._userConverterService.Convert(users1, true);
+				IEnumerable<UserFlashRecord> userFlashRecords = this._userConverterService.Convert(users, true);
 				flashData.Add(userFlashRecords);
 			}
 			else if (entityType == typeof(ProfileAccessPermissionAssociation))
@@ -733,10 +732,10 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 		// encode to an empty array add nothing.
 		foreach (T currentProp in inProperties)
 		{
-			byte[] tmp = this.Serialize<T>(currentProp);
-			if (tmp?.Any() == true)
+			byte[] elementBytes = this.Serialize<T>(currentProp);
+			if (elementBytes?.Any() == true)
 			{
-				result.AddRange(tmp);
+				result.AddRange(elementBytes);
 			}
 		}
 
@@ -755,22 +754,22 @@ internal sealed class DeviceRawDataSerializationService : ISerializeDeviceRawDat
 		// The field number is cast to ushort, so it has to fit in 16 bits.
 		byte[] ufnAsByte = this.Serialize<ushort>((ushort)ufn) ?? Array.Empty<byte>();
 
-		byte[] temp = this.Serialize(value) ?? Array.Empty<byte>();
+		byte[] valueBytes = this.Serialize(value) ?? Array.Empty<byte>();
 		// The length field holds the payload size, not the total size. A payload longer than 65535
 		// bytes would not fit the ushort cast.
-		byte[] tempLength = this.Serialize<ushort>((ushort)temp.Length) ?? Array.Empty<byte>();
+		byte[] valueLengthBytes = this.Serialize<ushort>((ushort)valueBytes.Length) ?? Array.Empty<byte>();
 
 		// The 4 header bytes are the field number and the length, 2 bytes each. For example, a
 		// 4-byte payload gives an 8-byte result with the payload starting at offset 4.
-		byte[] result = new byte[4 + temp.Length];
+		byte[] result = new byte[4 + valueBytes.Length];
 
 		System.Buffer.BlockCopy(ufnAsByte, 0, result, 0, ufnAsByte.Length);
-		System.Buffer.BlockCopy(tempLength, 0, result, ufnAsByte.Length, tempLength.Length);
+		System.Buffer.BlockCopy(valueLengthBytes, 0, result, ufnAsByte.Length, valueLengthBytes.Length);
 
 		// A zero-length payload leaves only the 4 header bytes, with a length of 0.
-		if (temp.Length > 0) // it can be an empty object, we dont need this
+		if (valueBytes.Length > 0) // it can be an empty object, we dont need this
 		{
-			System.Buffer.BlockCopy(temp, 0, result, ufnAsByte.Length + tempLength.Length, temp.Length);
+			System.Buffer.BlockCopy(valueBytes, 0, result, ufnAsByte.Length + valueLengthBytes.Length, valueBytes.Length);
 		}
 
 		return result;

@@ -95,7 +95,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             // The bar code length is stored as half the digits plus 128, so 10 digits gives 133.
             // When no length is set, 6 is used, which gives 134 (12 digits). Only Interleaved2of5 uses this
             // value.
-            var n = (byte)(((patientQrBarCodeConfiguration.BarCodeNumberOfDigits / 2) ?? 6) + 128);
+            var barCodeLengthByte = (byte)(((patientQrBarCodeConfiguration.BarCodeNumberOfDigits / 2) ?? 6) + 128);
 
             switch (patientQrBarCodeConfiguration.BarCodeFormat)
             {
@@ -111,7 +111,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                 case BarCodeFormat.Code128:
                     return new byte[] { 128, 0 };
                 case BarCodeFormat.Interleaved2of5:
-                    return new byte[] { 25, n };
+                    return new byte[] { 25, barCodeLengthByte };
             }
             // An unknown format yields an empty array, which the parser ignores because it needs
             // exactly two bytes.
@@ -185,7 +185,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
         public PatientManagementQrBarCodeConfiguration GetQrBarCodeConfiguration(string? qrCodeFormatString, byte[]? barCodeFormatValues)
         {
             // Whatever cannot be parsed keeps the configuration's default value.
-            var r = new PatientManagementQrBarCodeConfiguration();
+            var configuration = new PatientManagementQrBarCodeConfiguration();
 
             // parse qr format string
             if (!string.IsNullOrEmpty(qrCodeFormatString))
@@ -197,8 +197,8 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                 // match fail, so no captures are produced.
                 var qrCodeFormatStringRegEx = new Regex(@"^([a-fA-F0-9]{2}(?:" + separatorsRegEx + @")?)*$");
 
-                var m = qrCodeFormatStringRegEx.Match(qrCodeFormatString);
-                var groups = m.Groups;
+                var match = qrCodeFormatStringRegEx.Match(qrCodeFormatString);
+                var groups = match.Groups;
                 if (groups.Count >= 2)  // entire string and capture group 1
                 {
                     var captures = groups[1].Captures;  // holds the hex digit pair portions, e.g. "00",":"
@@ -213,7 +213,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                     // field.
                     if (ufnFieldNumbers.Any(f => f != PatientFieldNumber.Undefined))
                     {
-                        r.QrCodePatientFields = ufnFieldNumbers.ToArray();
+                        configuration.QrCodePatientFields = ufnFieldNumbers.ToArray();
                     }
 
                     // try to extract separator from first capture. 
@@ -230,7 +230,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
 
                             if (!string.IsNullOrEmpty(separator) && _qrCodeStringSeparators.ContainsValue(separator[0]))
                             {
-                                r.QrCodeFormatStringSeparator = _qrCodeStringSeparators.First(kvp => kvp.Value == separator[0]).Key;
+                                configuration.QrCodeFormatStringSeparator = _qrCodeStringSeparators.First(kvp => kvp.Value == separator[0]).Key;
                             }
                         }
                     }
@@ -244,32 +244,32 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
                 {
                     // The pair 39,1 reads back as Code39NoChecksum, matching the bytes GetBarCodeFormat
                     // writes for Code39.
-                    r.BarCodeFormat = (barCodeFormatValues[1] == 1) ? BarCodeFormat.Code39NoChecksum : BarCodeFormat.Code39;
+                    configuration.BarCodeFormat = (barCodeFormatValues[1] == 1) ? BarCodeFormat.Code39NoChecksum : BarCodeFormat.Code39;
                 }
 
                 else if (barCodeFormatValues[0] == 93)
                 {
-                    r.BarCodeFormat = BarCodeFormat.Code93;
+                    configuration.BarCodeFormat = BarCodeFormat.Code93;
                 }
 
                 else if (barCodeFormatValues[0] == 128)
                 {
-                    r.BarCodeFormat = BarCodeFormat.Code128;
+                    configuration.BarCodeFormat = BarCodeFormat.Code128;
                 }
 
                 else if (barCodeFormatValues[0] == 25)
                 {
-                    r.BarCodeFormat = BarCodeFormat.Interleaved2of5;
+                    configuration.BarCodeFormat = BarCodeFormat.Interleaved2of5;
 
                     // This reverses the 128 + digits/2 encoding, so 134 gives 12. A value between
                     // 1 and 127 gives a negative digit count.
                     if (barCodeFormatValues[1] > 0)
                     {
-                        r.BarCodeNumberOfDigits = (barCodeFormatValues[1] - 128) * 2;
+                        configuration.BarCodeNumberOfDigits = (barCodeFormatValues[1] - 128) * 2;
                     }
                 }
             }
-            return r;
+            return configuration;
         }
 
         #endregion IProvidePatientDemographicsQrCodeFacilitiesService implementation
@@ -298,11 +298,11 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             return fn(fieldValue, fieldType);
         }
 
-        private PatientFieldNumber ParsePatientFieldNumber(string str)
+        private PatientFieldNumber ParsePatientFieldNumber(string hexPair)
         {
             // The prefix and the pair are joined and parsed as hex, so "05" becomes 0x7105. A
             // value that is not a defined UniqueFieldNumber maps to None.
-            var success = ushort.TryParse(UfnHexPrefix + str, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out ushort ufn); // parse "00" to 0x7100
+            var success = ushort.TryParse(UfnHexPrefix + hexPair, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out ushort ufn); // parse "00" to 0x7100
             var ufnValueDefined = Enum.IsDefined(typeof(UniqueFieldNumber), ufn);
             if (!success || !ufnValueDefined)
             {

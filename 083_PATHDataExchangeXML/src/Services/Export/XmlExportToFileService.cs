@@ -450,7 +450,7 @@ public class XmlExportToFileService : IXmlExportToFileService
         {
             if (allLocations.TryGetValue(locationId, out QuareVel.LocationManagement.Model.LocationType? location) && location != null)
             {
-                LocationTypeType exportedLocations1 = new()
+                LocationTypeType exportedLocation = new()
                 {
                     Id = GetTargetValue(locationId),
                     Name = location.Name,
@@ -459,7 +459,7 @@ public class XmlExportToFileService : IXmlExportToFileService
                     Created = location.Created,
                     Modified = location.Modified
                 };
-                exportedLocations.Add(exportedLocations1);
+                exportedLocations.Add(exportedLocation);
             }
         }
 
@@ -610,10 +610,10 @@ public class XmlExportToFileService : IXmlExportToFileService
         // PredefinedComment are ignored.
         foreach (DtoPredefinedCommentTranslations dictionaryPair in _loadPredefinedCommentListService.Load(false))
         {
-            QuareVel.CommentManagement.Model.PredefinedComment? pc = dictionaryPair.PredefinedComment;
-            if (pc != null)
+            QuareVel.CommentManagement.Model.PredefinedComment? predefinedComment = dictionaryPair.PredefinedComment;
+            if (predefinedComment != null)
             {
-                dictionaryMap[pc.Id] = dictionaryPair;
+                dictionaryMap[predefinedComment.Id] = dictionaryPair;
             }
         }
 

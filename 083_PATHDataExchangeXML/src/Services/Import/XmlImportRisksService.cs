@@ -96,10 +96,10 @@ namespace PATH.DataExchange.XML.Services.Import
                 currentRisks[risk.Id] = (risk, translations);
             }
 
-            foreach (var r in importRisks)
+            foreach (var importRisk in importRisks)
             {
                 var skipped = true;
-                var id = r.Id;
+                var id = importRisk.Id;
                 try
                 {
                     if (!Guid.TryParse(id, out var riskId))
@@ -110,7 +110,7 @@ namespace PATH.DataExchange.XML.Services.Import
                     // For an unknown ID, current is the default tuple with both parts null, so
                     // TransformRisk builds a new risk.
                     currentRisks.TryGetValue(riskId, out var current);
-                    var (changeState, risk, translations) = TransformRisk(riskId, r, current.Risk, current.Translations);
+                    var (changeState, risk, translations) = TransformRisk(riskId, importRisk, current.Risk, current.Translations);
                     if (risk is null || translations is null)
                     {
                         continue;

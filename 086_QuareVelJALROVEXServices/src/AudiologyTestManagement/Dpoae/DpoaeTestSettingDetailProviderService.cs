@@ -17,7 +17,7 @@ internal class DpoaeTestSettingDetailProviderService : Contracts.AudiologyTestMa
 
         // Bit 0 is set when the test is frequency modulated. Example: settings 9 (binary 1001)
         // gives true here and true for AsFastAsPossible.
-        return (int?)(dpoaeTestSettings & (int)DpoaeTestSetting.IsDpoaeFrequencyModulated) != 0;
+        return (dpoaeTestSettings & (int)DpoaeTestSetting.IsDpoaeFrequencyModulated) != 0;
     }
 
     public string IsFrequencyModulatedText(int? dpoaeTestSettings)
@@ -50,7 +50,7 @@ internal class DpoaeTestSettingDetailProviderService : Contracts.AudiologyTestMa
 
         // Bit 1 marks a multi-frequency DPOAE test. Example: settings 2 gives true; settings 1
         // gives false.
-        return (int?)(dpoaeTestSettings & (int)DpoaeTestSetting.IsMultiFrequencyDpoae) != 0;
+        return (dpoaeTestSettings & (int)DpoaeTestSetting.IsMultiFrequencyDpoae) != 0;
     }
 
     public string IsMultiChannelText(int? dpoaeTestSettings)
@@ -82,7 +82,7 @@ internal class DpoaeTestSettingDetailProviderService : Contracts.AudiologyTestMa
         }
 
         // Bit 3 marks an as-fast-as-possible test. Example: settings 8 or 9 gives true.
-        return (int?)(dpoaeTestSettings & (int)DpoaeTestSetting.AsFastAsPossible) != 0;
+        return (dpoaeTestSettings & (int)DpoaeTestSetting.AsFastAsPossible) != 0;
     }
 
     public string IsAsFastAsPossibleText(int? dpoaeTestSettings)

@@ -218,7 +218,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal
                                 ushort declaredPayloadSize = _flashToPcDataValueConverterService.ToUInt16(_enumerableService.ToArray(ufnField.RawData, 2, 2), 0);
 
                                 // The payload size as a matter of fact.
-                                int actualPayloadSize = (int)ufnField.RawData.Length - headerSize;
+                                int actualPayloadSize = ufnField.RawData.Length - headerSize;
 
                                 // A field shorter than its declared size is skipped. A longer one
                                 // is cut to the declared size. For example, with 10 raw bytes (6

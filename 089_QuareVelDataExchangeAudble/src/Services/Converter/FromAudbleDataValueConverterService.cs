@@ -31,7 +31,7 @@ public class FromAudbleDataValueConverterService : IConvertFromAudbleDataValueSe
             return null;
         }
 
-        var s = new StringBuilder();
+        var cleanedValue = new StringBuilder();
 
         // Starting as true drops leading separators.
         var addSpace = true;
@@ -62,11 +62,11 @@ public class FromAudbleDataValueConverterService : IConvertFromAudbleDataValueSe
                 addSpace = false;
             }
 
-            s.Append(currentChar);
+            cleanedValue.Append(currentChar);
         }
 
         // Trim removes the single trailing space a final separator run leaves behind.
-        return s.ToString().Trim();
+        return cleanedValue.ToString().Trim();
     }
 
     public DateTime? GetValue(DateTime value)

@@ -59,12 +59,12 @@ internal class AudblePatientRiskFactorConverterService : IConvertToAudblePatient
         };
 
         // The entry name is the translated text for the indicator id, never the raw id.
-        var p = new MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair()
+        var valuePair = new MedicalRecordsPatientTestRecordPatientDataRiskFactorValuePair()
         {
             name = allRiskIndicatorTranslations[patientRisk.RiskIndicatorId],
             value = riskFactorDto,
         };
 
-        return (true, p);
+        return (true, valuePair);
     }
 }

@@ -7,6 +7,7 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.JALROVEX.Model;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.JALROVEX.Model.FlashData;
 using QuareVel.JALROVEX.Model.Extensions;
 using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 using QuareVel.Extensions.Contracts.Services;
@@ -118,14 +119,14 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
                 LeftEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.LeftEar ||
                                                                             testFlashRecord.Ear == DeviceEarCode.LeftLoudspeaker ||
                                                                             testFlashRecord.Ear == DeviceEarCode.BothLoudspeakers ||
-                                                                            (int)testFlashRecord.Ear.GetValueOrDefault() == 0x7077 ||
+                                                                            testFlashRecord.Ear == DeviceEarCode.BothEarsObsolete ||
                                                                             testFlashRecord.Ear == DeviceEarCode.BothEars)
                 ? (short)_asagTestResultConverterService.Convert(testFlashRecord.TestResult.Value)
                 : null,
                 RightEarTestResult = testFlashRecord.TestResult.HasValue && (testFlashRecord.Ear == DeviceEarCode.RightEar ||
                                                                              testFlashRecord.Ear == DeviceEarCode.RightLoudspeaker ||
                                                                              testFlashRecord.Ear == DeviceEarCode.BothLoudspeakers ||
-                                                                             (int)testFlashRecord.Ear.GetValueOrDefault() == 0x7077 ||
+                                                                             testFlashRecord.Ear == DeviceEarCode.BothEarsObsolete ||
                                                                              testFlashRecord.Ear == DeviceEarCode.BothEars)
                 ? (short)_asagTestResultConverterService.Convert(testFlashRecord.TestResult.Value)
                 : null,
@@ -149,7 +150,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
 
             // For this test type code the name built here replaces the name that was resolved
             // above.
-            if ((int)testFlashRecord.TestTypeCode == 0x80D4)
+            if (testFlashRecord.TestTypeCode == FlashDataRecordIdentifier.AlgoAbrRecord)
             {
                 if (testFlashRecord is AlgoAbrTestFlashRecord algoAbrTestFlashRecord && algoAbrTestFlashRecord.ScreeningMethodAndLevel != null)
                 {

@@ -121,7 +121,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             result.Forename = GetString(dtoDevicePatient.Forename);
             result.Surname = GetString(dtoDevicePatient.Surname);
             // Time of day is dropped here and stored separately in TimeOfBirth.
-            result.DateOfBirth = (DateTime?)(dtoDevicePatient.DateOfBirth?.Date); // only the date so we can have a displayed value of a patient dob without the dateTime representation issue
+            result.DateOfBirth = dtoDevicePatient.DateOfBirth?.Date; // only the date so we can have a displayed value of a patient dob without the dateTime representation issue
 
             // Is DateTime.DateOfBirth.HasValue, build value for TimeOfBirth.
             if (dtoDevicePatient.DateOfBirth.HasValue)
@@ -168,7 +168,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecor
             // Mother properties
             result.MotherForename = GetString(dtoDevicePatient.MotherForename);
             result.MotherSurname = GetString(dtoDevicePatient.MotherSurname);
-            result.MotherDoB = (DateTime?)(dtoDevicePatient.MotherDoB?.Date); // only the date so we can have a displayed value of a patient dob without the dateTime representation issue
+            result.MotherDoB = dtoDevicePatient.MotherDoB?.Date; // only the date so we can have a displayed value of a patient dob without the dateTime representation issue
             // Unlike the other text fields, the email is copied without trimming or blank-to-null
             // conversion.
             result.Email = dtoDevicePatient.MotherEMail1;

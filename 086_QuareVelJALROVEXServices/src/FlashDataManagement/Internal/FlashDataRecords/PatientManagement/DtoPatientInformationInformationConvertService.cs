@@ -3,6 +3,7 @@ using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDat
 using QuareVel.Dto.PatientManagement;
 using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
 using QuareVel.PatientManagement.Model;
+using DefaultDataValues = QuareVel.InstrumentManagement.Model.DefaultDataValues;
 
 namespace QuareVel.JALROVEX.Services.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
 
@@ -99,22 +100,22 @@ internal class
         patient.PatientRecordNumber = normalizedMedicalRecordNumber;
         patient.HospitalId = patientFlashRecord.HospitalId;
 
-        // Codes not listed here leave NicuStatus at its default; 19970 and 19969 must match the
+        // Codes not listed here leave NicuStatus at its default; these codes must match the
         // values written back in the reverse conversion.
-        if (patientFlashRecord.NicuStatus == 19970)
+        if (patientFlashRecord.NicuStatus == (int)DefaultDataValues.NicuStatusNo)
         {
             patient.NicuStatus = NicuStatus.No;
         }
-        else if (patientFlashRecord.NicuStatus == 19969)
+        else if (patientFlashRecord.NicuStatus == (int)DefaultDataValues.NicuStatusYes)
         {
             patient.NicuStatus = NicuStatus.Yes;
         }
 
-        if (patientFlashRecord.ConsentState == 17153)
+        if (patientFlashRecord.ConsentState == (int)DefaultDataValues.ConsentStateFull)
         {
             patient.ConsentState = ConsentStatus.Full;
         }
-        else if (patientFlashRecord.ConsentState == 17154)
+        else if (patientFlashRecord.ConsentState == (int)DefaultDataValues.ConsentStateScreening)
         {
             patient.ConsentState = ConsentStatus.Screening;
         }
@@ -130,24 +131,24 @@ internal class
             patient.ScreeningConsent = ScreeningConsentType.No;
         }
 
-        if (patientFlashRecord.PatientProtocol == 20482)
+        if (patientFlashRecord.PatientProtocol == (int)DefaultDataValues.PatientProtocolNicuBaby)
         {
             patient.Protocol = PatientProtocol.NicuBaby;
         }
-        else if (patientFlashRecord.PatientProtocol == 20481)
+        else if (patientFlashRecord.PatientProtocol == (int)DefaultDataValues.PatientProtocolWellBaby)
         {
             patient.Protocol = PatientProtocol.WellBaby;
         }
 
-        if (patientFlashRecord.TrackingConsent == 21505)
+        if (patientFlashRecord.TrackingConsent == (int)DefaultDataValues.TrackingConsentFullTracking)
         {
             patient.TrackingConsent = TrackingConsentType.FullTracking;
         }
-        else if (patientFlashRecord.TrackingConsent == 21506)
+        else if (patientFlashRecord.TrackingConsent == (int)DefaultDataValues.TrackingConsentSimpleTracking)
         {
             patient.TrackingConsent = TrackingConsentType.SimpleTracking;
         }
-        else if (patientFlashRecord.TrackingConsent == 21507)
+        else if (patientFlashRecord.TrackingConsent == (int)DefaultDataValues.TrackingConsentNoTracking)
         {
             patient.TrackingConsent = TrackingConsentType.NoTracking;
         }
@@ -202,8 +203,8 @@ internal class
         // A patient contact is created only when at least one birth, gender or name field carries
         // data, so PatientContact stays null for blank records.
         if (patientFlashRecord.DateOfBirth is not null || patientFlashRecord.TimeOfBirth is not null ||
-            patientFlashRecord.Gender == 18177 || patientFlashRecord.Gender == 18178 ||
-            patientFlashRecord.Gender == 18179 ||
+            patientFlashRecord.Gender == (int)DefaultDataValues.GenderMale || patientFlashRecord.Gender == (int)DefaultDataValues.GenderFemale ||
+            patientFlashRecord.Gender == (int)DefaultDataValues.GenderIndeterminate ||
             !string.IsNullOrWhiteSpace(patientFlashRecord.Forename) ||
             !string.IsNullOrWhiteSpace(patientFlashRecord.Surname) ||
             !string.IsNullOrWhiteSpace(patientFlashRecord.Height) ||
@@ -235,15 +236,15 @@ internal class
 
             patientContact.Surname = patientFlashRecord.Surname;
 
-            if (patientFlashRecord.Gender == 18177)
+            if (patientFlashRecord.Gender == (int)DefaultDataValues.GenderMale)
             {
                 patientContact.Gender = Gender.Male;
             }
-            else if (patientFlashRecord.Gender == 18178)
+            else if (patientFlashRecord.Gender == (int)DefaultDataValues.GenderFemale)
             {
                 patientContact.Gender = Gender.Female;
             }
-            else if (patientFlashRecord.Gender == 18179)
+            else if (patientFlashRecord.Gender == (int)DefaultDataValues.GenderIndeterminate)
             {
                 patientContact.Gender = Gender.Indeterminate;
             }
@@ -358,29 +359,29 @@ internal class
 
         if (patient.NicuStatus == NicuStatus.No)
         {
-            flashRecord.NicuStatus = 19970;
+            flashRecord.NicuStatus = (int)DefaultDataValues.NicuStatusNo;
         }
         else if (patient.NicuStatus == NicuStatus.Yes)
         {
-            flashRecord.NicuStatus = 19969;
+            flashRecord.NicuStatus = (int)DefaultDataValues.NicuStatusYes;
         }
 
         if (patient.ConsentState == ConsentStatus.Full)
         {
-            flashRecord.ConsentState = 17153;
+            flashRecord.ConsentState = (int)DefaultDataValues.ConsentStateFull;
         }
         else if (patient.ConsentState == ConsentStatus.Screening)
         {
-            flashRecord.ConsentState = 17154;
+            flashRecord.ConsentState = (int)DefaultDataValues.ConsentStateScreening;
         }
 
         if (patient.Protocol == PatientProtocol.NicuBaby)
         {
-            flashRecord.PatientProtocol = 20482;
+            flashRecord.PatientProtocol = (int)DefaultDataValues.PatientProtocolNicuBaby;
         }
         else if (patient.Protocol == PatientProtocol.WellBaby)
         {
-            flashRecord.PatientProtocol = 20481;
+            flashRecord.PatientProtocol = (int)DefaultDataValues.PatientProtocolWellBaby;
         }
 
         // Values 1 and 2 must match the integer values of ScreeningConsentType that the reading
@@ -396,15 +397,15 @@ internal class
 
         if (patient.TrackingConsent == TrackingConsentType.FullTracking)
         {
-            flashRecord.TrackingConsent = 21505;
+            flashRecord.TrackingConsent = (int)DefaultDataValues.TrackingConsentFullTracking;
         }
         else if (patient.TrackingConsent == TrackingConsentType.SimpleTracking)
         {
-            flashRecord.TrackingConsent = 21506;
+            flashRecord.TrackingConsent = (int)DefaultDataValues.TrackingConsentSimpleTracking;
         }
         else if (patient.TrackingConsent == TrackingConsentType.NoTracking)
         {
-            flashRecord.TrackingConsent = 21507;
+            flashRecord.TrackingConsent = (int)DefaultDataValues.TrackingConsentNoTracking;
         }
 
         if (patient.PatientType == PatientType.ManagedByTrackingSystem)
@@ -438,15 +439,15 @@ internal class
 
             if (patientContact.Gender == Gender.Male)
             {
-                flashRecord.Gender = 18177;
+                flashRecord.Gender = (int)DefaultDataValues.GenderMale;
             }
             else if (patientContact.Gender == Gender.Female)
             {
-                flashRecord.Gender = 18178;
+                flashRecord.Gender = (int)DefaultDataValues.GenderFemale;
             }
             else if (patientContact.Gender == Gender.Indeterminate)
             {
-                flashRecord.Gender = 18179;
+                flashRecord.Gender = (int)DefaultDataValues.GenderIndeterminate;
             }
 
             flashRecord.Height = patientContact.Height;
