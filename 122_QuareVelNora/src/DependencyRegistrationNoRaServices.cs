@@ -81,7 +81,7 @@ namespace QuareVel.Nora
     {
       var infrastructureTypeManagement = new InfrastructureTypeRegistrationService(typeManagement);
 
-      // The kernel logger that 084's log factory uses, beside log4net's kernel extension.
+      // The kernel logger that the business services' log factory uses, beside log4net's kernel extension.
       DependencyRegistrationLog4NetLogger.RegisterServices(typeManagement, Signatures.FactoryDefaultSettings, Path.ChangeExtension(configurationFileName, ".log"));
       DependencyRegistrationKernelServices.Register(typeManagement);
 
@@ -163,7 +163,7 @@ namespace QuareVel.Nora
       DependencyRegistrationFlashDataManagement.Register(infrastructureTypeManagement);
       // The flash data reader and writer find each record type's fields through the model's columns.
       typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
-      // The flash data loader logs what it skips in the event log (084 registers none).
+      // The flash data loader logs what it skips in the event log (the business services register none).
       typeManagement.TryRegisterTypeAsLifetimeScope<IProvideEventLogService, EventLogService>();
       DependencyRegistrationsAsagKernel.RegisterServices(typeManagement);
       DependencyRegistrationAsagServices.RegisterServices(typeManagement);

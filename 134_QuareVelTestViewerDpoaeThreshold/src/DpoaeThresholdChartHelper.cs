@@ -167,16 +167,16 @@ namespace QuareVel.TestViewer.DpoaeThreshold.WindowsForms
 
                 int thresholdValue = arrThresholdValues[i];
                 int pointIndex = points.AddXY(arrF2Values[i] / 1000.0, thresholdValue);
-                DataPoint p = points[pointIndex];
+                DataPoint dataPoint = points[pointIndex];
 
                 // A point above the -10 dB top of the axis is drawn without the connecting dash
                 // style set.
                 if (thresholdValue < -10)
                 {
-                    p.BorderDashStyle = ChartDashStyle.NotSet;
+                    dataPoint.BorderDashStyle = ChartDashStyle.NotSet;
                 }
 
-                AddMarker(thresholdType, p, testDetail.Ear);
+                AddMarker(thresholdType, dataPoint, testDetail.Ear);
             }
 
             // When every type code is 0, a single placeholder point at 1.5 kHz, -10 dB is added,

@@ -128,20 +128,20 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
             var hasDashedLines = symbolList.Contains(10) || symbolList.Contains(22);
 
             //judge frequency which is not exist in audiogramFrequency list
-            var popFreq = testDetail.FrequenciesList.Distinct().OrderBy(f => f).ToList();
-            var life = 0;
+            var sortedFrequencies = testDetail.FrequenciesList.Distinct().OrderBy(f => f).ToList();
+            var previousFrequency = 0;
             var points = ear.Points;
-            foreach (var pop in popFreq)
+            foreach (var frequency in sortedFrequencies)
             {
                 // A frequency of zero is skipped and does not update the previous frequency.
-                if (pop == 0) continue;
+                if (frequency == 0) continue;
 
                 // If the frequency is not in the audiogram list, it is skipped and does not update
                 // the previous frequency.
                 var i = -1;
                 for (var index = 0; index < frequencyList.Length; index++)
                 {
-                    if (frequencyList[index] != pop) continue;
+                    if (frequencyList[index] != frequency) continue;
 
                     i = index;
                     break;
@@ -149,13 +149,13 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
 
                 if (i < 0) continue;
 
-                var index2 = points.AddXY(pop, thresholdList[i]);
-                var point = points[index2];
+                var pointIndex = points.AddXY(frequency, thresholdList[i]);
+                var point = points[pointIndex];
 
                 // A point within one octave of the previous one is dashed when dashed lines are
                 // on; for example, 3000 after 2000 (3000 <= 4000). A larger jump, such as 4000
                 // after 1000, is always solid.
-                if (pop <= life*2)
+                if (frequency <= previousFrequency*2)
                 {
                     if (hasDashedLines)
                     {
@@ -171,7 +171,7 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms
                 AddMarker(symbolList[i], point, magicAudioChart);
                 // The octave test compares each point only with the frequency plotted just before
                 // it.
-                life = pop;
+                previousFrequency = frequency;
             }
 
             //no data point exist

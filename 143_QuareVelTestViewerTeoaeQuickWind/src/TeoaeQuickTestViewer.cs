@@ -318,37 +318,37 @@ namespace QuareVel.TestViewer.TeoaeQuick.WindowsForms
 
 					chart.Series.Clear();
 
-					Series series0 = new Series();
+					Series sigmaBandSeries = new Series();
 
                     // The points go out from 5*mult to 13*mult at -3 and then again at +3.
                     // Together they form the shaded area series whose tooltip names the +/- 3
                     // sigma band. Keep this point order if the band is changed.
                     for (int i = 5; i <= 13; i++)
                     {
-	                    series0.Points.Add(new DataPoint(i * mult, -3));
+	                    sigmaBandSeries.Points.Add(new DataPoint(i * mult, -3));
                     }
 
                     for (int i = 5; i <= 13; i++)
                     {
-	                    series0.Points.Add(new DataPoint(i * mult, 3));
+	                    sigmaBandSeries.Points.Add(new DataPoint(i * mult, 3));
                     }
 
-					series0.ChartArea = "waveFormChartArea";
-					series0.ChartType = SeriesChartType.Area;
-					series0.Color = Color.NavajoWhite;
-					series0.ToolTip = @"+/- 3 sigma band";
+					sigmaBandSeries.ChartArea = "waveFormChartArea";
+					sigmaBandSeries.ChartType = SeriesChartType.Area;
+					sigmaBandSeries.Color = Color.NavajoWhite;
+					sigmaBandSeries.ToolTip = @"+/- 3 sigma band";
 
-					chart.Series.Add(series0);
+					chart.Series.Add(sigmaBandSeries);
 
-					Series series00 = new Series();
-					series00.Points.Add(new DataPoint(0, 0));
-					series00.Points.Add(new DataPoint(13 * mult, 0));
+					Series zeroLineSeries = new Series();
+					zeroLineSeries.Points.Add(new DataPoint(0, 0));
+					zeroLineSeries.Points.Add(new DataPoint(13 * mult, 0));
 
-					series00.ChartArea = "waveFormChartArea";
-					series00.ChartType = SeriesChartType.Line;
-					series00.Color = Color.Black;
+					zeroLineSeries.ChartArea = "waveFormChartArea";
+					zeroLineSeries.ChartType = SeriesChartType.Line;
+					zeroLineSeries.Color = Color.Black;
 
-					chart.Series.Add(series00);
+					chart.Series.Add(zeroLineSeries);
 
 
                     Series series1 = new Series();

@@ -6,7 +6,7 @@ namespace QuareVel.JALROVEX;
 
 /// <summary>
 /// Registers the JALROVEX kernel services: the converters between flash memory values and PC values,
-/// for the kernel's contracts and for the older ones (125) that the flash data reader and writer take.
+/// for the kernel's contracts and for the older infrastructure ones that the flash data reader and writer take.
 /// </summary>
 public static class DependencyRegistrationsAsagKernel
 {

@@ -134,7 +134,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
             if (dsCommand is DsSendingCommand sendingCommand)
             {
                 //check ack value
-                var acknowledge = (byte)receivedCommandData[0];
+                var acknowledge = receivedCommandData[0];
                 if (sendingCommand.CommandExecutionAcknowledge != acknowledge)
                 {
                     // X4 pads the byte to four hex digits, so 0x15 is logged as 0x0015.
@@ -248,7 +248,7 @@ internal class DsCommandExecutionService : IExecuteDsCommandService
             if (dsCommand is DsSendingCommand sendingCommand)
             {
                 //check ack value
-                var acknowledge = (byte)receivedCommandData[0];
+                var acknowledge = receivedCommandData[0];
                 if (sendingCommand.CommandExecutionAcknowledge != acknowledge)
                 {
                     _logger.Error($"QDock returned invald acknowledge 0x{acknowledge:X4} for command \"{dsCommand.ExecutionCommand}\" (async).");

@@ -69,7 +69,7 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Services
                                                   };
             
             // Configure appenders.
-            Hierarchy h = (Hierarchy) LogManager.GetRepository(Assembly.GetCallingAssembly());
+            Hierarchy hierarchy = (Hierarchy) LogManager.GetRepository(Assembly.GetCallingAssembly());
             // The provider may return null when no appender names are configured. In that case the
             // method exits before the root level is set and before the hierarchy is marked
             // configured.
@@ -78,13 +78,13 @@ namespace QuareVel.Kernel.Extensions.Log4Net.Services
                 return;
 
             foreach (ILog4NetAppenderConfiguration appenderConfiguration in appenderConfigurations)
-                h.Root.AddAppender(appenderConfiguration.Appender);
+                hierarchy.Root.AddAppender(appenderConfiguration.Appender);
 
             // Set root logger level, e.g. the most verbose setting that is supported.
-            h.Root.Level = converter(informationSource.Switch.Level);
+            hierarchy.Root.Level = converter(informationSource.Switch.Level);
             // Marking the hierarchy configured only after the appenders and level are set means a
             // partial setup is never flagged as complete.
-            h.Configured = true;
+            hierarchy.Configured = true;
         }
     }
 }

@@ -154,7 +154,7 @@ namespace QuareVel.TestViewer.Abr.Helper
                 // is not, so a marker near the end must leave two samples after it.
                 var index = xValue - (plotStart ?? 0);
                 int count = 0;
-                var start = Math.Max((int)index - EcgAmpSmooth, 0);
+                var start = Math.Max(index - EcgAmpSmooth, 0);
                 for (int i = start; i <= index + EcgAmpSmooth; i++)
                 {
                     blValue += sampleValues[i];
@@ -169,7 +169,7 @@ namespace QuareVel.TestViewer.Abr.Helper
                 var xValue = (markerValues[IndexSp] * 16) / 10;
                 var index = xValue - (plotStart ?? 0);
                 int count = 0;
-                var start = Math.Max((int)index - EcgAmpSmooth, 0);
+                var start = Math.Max(index - EcgAmpSmooth, 0);
                 for (int i = start; i <= index + EcgAmpSmooth; i++)
                 {
                     ampValue += sampleValues[i];
@@ -185,7 +185,7 @@ namespace QuareVel.TestViewer.Abr.Helper
                 var xValue = (markerValues[IndexAp] * 16) / 10;
                 var index = xValue - (plotStart ?? 0);
                 int count = 0;
-                var start = Math.Max((int)index - EcgAmpSmooth, 0);
+                var start = Math.Max(index - EcgAmpSmooth, 0);
                 for (int i = start; i <= index + EcgAmpSmooth; i++)
                 {
                     ampValue += sampleValues[i];

@@ -196,20 +196,20 @@ namespace QuareVel.TestViewer.Abr.Services
                 // by AddResourceImages.
                 switch (viewerSettings.AbrTraceSortOption)
                 {
-                    case 1:
+                    case (int)AbrTraceSortOption.ByStimulusLevel:
                         sortOptionIcon.Image = "sort_by_intensity_icon_alpha_transparanet_20px_";
                         break;
 
-                    case 2:
+                    case (int)AbrTraceSortOption.Overlapped:
                         sortOptionIcon.Image = "sort_merge_icon_alpha_22px";
                         break;
 
-                    case 3:
+                    case (int)AbrTraceSortOption.WeightedAverage:
                         sortOptionIcon.Image = "sort_average_icon_alpha_22px";
                         break;
 
-                    case 100:
-                    case 101:
+                    case (int)AbrTraceSortOption.CustomizedAbrTraces:
+                    case (int)AbrTraceSortOption.CustomizedWeightedAverageTraces:
                         sortOptionIcon.Image = "gender_neutral_user_filled_22";
                         break;
 

@@ -146,10 +146,10 @@ namespace QuareVel.TestViewer.Abr.Services {
                         switch (testEntity.SelectedAbrChartType) {
                             // Saved Y positions are applied only for chart types 0, 1, 2 and 100.
                             // Other types leave YPositionSaved unset.
-                            case 0:
-                            case 1:
-                            case 2:
-                            case 100:
+                            case (int)AbrTraceSortOption.Chronologically:
+                            case (int)AbrTraceSortOption.ByStimulusLevel:
+                            case (int)AbrTraceSortOption.Overlapped:
+                            case (int)AbrTraceSortOption.CustomizedAbrTraces:
                                 // Use the saved position in test order
                                 uiAbrTrace.YPositionSaved = testEntity.AbrTracesYPositions != null && testEntity.AbrTracesYPositions.Any()
                                     ? (double?)testEntity.AbrTracesYPositions[testSequenceNumber]
@@ -210,7 +210,7 @@ namespace QuareVel.TestViewer.Abr.Services {
 
                     // Saved positions for weighted traces apply only to chart types 3 and 101, and
                     // only when useSavePosition is true.
-                    var recalculateWeightedTracesLocation = testEntity.SelectedAbrChartType == 3 || testEntity.SelectedAbrChartType == 101;
+                    var recalculateWeightedTracesLocation = testEntity.SelectedAbrChartType == (int)AbrTraceSortOption.WeightedAverage || testEntity.SelectedAbrChartType == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces;
                     if (recalculateWeightedTracesLocation && useSavePosition) {
                         // Use saved position for new weighted traces
                         weightedUiAbrTrace.YPositionSaved = (testEntity != null && testEntity.AbrTracesYPositions != null && testEntity.AbrTracesYPositions.Any()) 
@@ -318,7 +318,7 @@ namespace QuareVel.TestViewer.Abr.Services {
 
             // For chart types 3 and 101 the positions are copied again. They are the same values
             // already set in the initializer above.
-            var recalculateWeightedTracesLocation = testEntity.SelectedAbrChartType == 3 || testEntity.SelectedAbrChartType == 101;
+            var recalculateWeightedTracesLocation = testEntity.SelectedAbrChartType == (int)AbrTraceSortOption.WeightedAverage || testEntity.SelectedAbrChartType == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces;
             // The adjustment rebuilds the level's sum from every trace with that level, so it
             // picks up the changed single trace.
             if (recalculateWeightedTracesLocation) {

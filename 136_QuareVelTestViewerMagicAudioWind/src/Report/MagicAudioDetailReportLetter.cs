@@ -145,30 +145,30 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             }
 
             // try to read the audiology test information
-            object authorizationInformation;
+            object audiologyTestInformation;
             // The test information must be an AudiologyTestInformation, or printing goes ahead
             // with the chart unfilled.
             if (null == ReportParameterSet ||
-                !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out authorizationInformation) ||
-                !(authorizationInformation is AudiologyTestInformation))
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out audiologyTestInformation) ||
+                !(audiologyTestInformation is AudiologyTestInformation))
             {
                 return;
             }
 
-            object tmp;
+            object testDetailInformation;
             // Unlike the two checks above, a missing or non-ITestInformation detail parameter
             // throws rather than returning. It needs the null check again because it is evaluated
             // independently.
             if (null == ReportParameterSet ||
-                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out tmp) ||
-                !(tmp is ITestInformation))
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out testDetailInformation) ||
+                !(testDetailInformation is ITestInformation))
             {
                 throw new ArgumentNullException("TestDetailInformation");
             }
 
             // Any other ITestInformation type is skipped without error, so this report only ever
             // draws MagicAudio tests.
-            var magicAudioTestInformation = tmp as MagicAudioTestInformation;
+            var magicAudioTestInformation = testDetailInformation as MagicAudioTestInformation;
             if (null == magicAudioTestInformation)
             {
                 return;
@@ -398,27 +398,27 @@ namespace QuareVel.TestViewer.MagicAudio.WindowsForms.Report
             }
 
             // try to read the audiology test information
-            object authorizationInformation;
+            object audiologyTestInformation;
             if (null == ReportParameterSet ||
-                !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out authorizationInformation) ||
-                !(authorizationInformation is AudiologyTestInformation))
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out audiologyTestInformation) ||
+                !(audiologyTestInformation is AudiologyTestInformation))
             {
                 return;
             }
 
-            object tmp;
+            object testDetailInformation;
             // Unlike the two checks above, a missing or non-ITestInformation detail parameter
             // throws instead of returning.
             if (null == ReportParameterSet ||
-                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out tmp) ||
-                !(tmp is ITestInformation))
+                !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out testDetailInformation) ||
+                !(testDetailInformation is ITestInformation))
             {
                 throw new ArgumentNullException("TestDetailInformation");
             }
 
             // Other ITestInformation types are skipped without error; only MagicAudio tests are
             // drawn.
-            var magicAudioTestInformation = tmp as MagicAudioTestInformation;
+            var magicAudioTestInformation = testDetailInformation as MagicAudioTestInformation;
             if (null == magicAudioTestInformation)
             {
                 return;

@@ -81,12 +81,12 @@ namespace QuareVel.TestViewer.Maus.WindowsForms.Report
 
         private void OnBeforePrint(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(ReportParameterTestDetailId, out var value1) || !(value1 is Guid))
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(ReportParameterTestDetailId, out var testDetailId) || !(testDetailId is Guid))
             {
                 return;
             }
 
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(ReportParameterAudiologyTestInformation, out var value2) || !(value2 is AudiologyTestInformation))
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(ReportParameterAudiologyTestInformation, out var audiologyTestInformation) || !(audiologyTestInformation is AudiologyTestInformation))
             {
                 return;
             }

@@ -121,7 +121,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
                 return;
             }
 
-            var sma = false;
+            var isAdaptiveTestMode = false;
 
             // A null level mode is treated like a fixed-level test, and the level is shown in dB
             // HL.
@@ -129,7 +129,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             {
                 if (testInformation.LevelMode == SunLevelMode.Adaptive)
                 {
-                    sma = true;
+                    isAdaptiveTestMode = true;
 
                     var adaptiveModeLabel = AppResources.SunDetailSubReport_AdaptiveModeLabelText;
                     // The resource text may or may not end in a colon. Appending one only when it
@@ -190,7 +190,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
 
             // An adaptive run has no item score, so the score line shows a placeholder instead of
             // "Score / TotalNr".
-            if (sma)
+            if (isAdaptiveTestMode)
             {
                 scoreConcatenationString = "--";
             }

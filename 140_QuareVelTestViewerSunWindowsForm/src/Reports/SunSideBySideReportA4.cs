@@ -46,27 +46,27 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
 
         void OnBeforePrint(object sender, PrintEventArgs e)
         {
-            object obj;
+            object testDetailId;
             // A missing test detail id or test information leaves the labels at their designer
             // text and prints without throwing.
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out obj) || !(obj is Guid)) return;
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out testDetailId) || !(testDetailId is Guid)) return;
 
-            object ati_obj;
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out ati_obj) || !((ati_obj as AudiologyTestInformation) is AudiologyTestInformation)) return;
+            object audiologyTestInformation;
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out audiologyTestInformation) || !(audiologyTestInformation is AudiologyTestInformation)) return;
 
-            object tdi;
+            object testDetailInformation;
             // Unlike the checks above, missing test detail information aborts printing with an
             // exception.
-            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out tdi) || !(tdi is ITestInformation))
+            if (ReportParameterSet == null || !ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out testDetailInformation) || !(testDetailInformation is ITestInformation))
             {
                 throw new ArgumentNullException("TestDetailInformation");
             }
-            var ti = tdi as SunTestInformation;
+            var sunTestInformation = testDetailInformation as SunTestInformation;
             // Other ITestInformation types are ignored quietly, so this section prints only for
             // Sun tests.
-            if (ti == null) return;
+            if (sunTestInformation == null) return;
 
-            FillFields((AudiologyTestInformation)ati_obj, ti);
+            FillFields((AudiologyTestInformation)audiologyTestInformation, sunTestInformation);
         }
 
         private void FillFields(AudiologyTestInformation audiologyTestInformation, SunTestInformation testInformation)
@@ -130,22 +130,22 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             
 
 
-            string value1;
+            string scoreText;
             // In adaptive mode the result is the average signal-to-noise ratio, so the score is
             // not shown.
             if (isAdaptive)
             {
-                value1 = "--";
+                scoreText = "--";
             }
             else
             {
                 var misunderstood = testInformation.NotUnderstood.GetValueOrDefault();
                 // The format string skips placeholder {1}, so the misunderstood count is passed
                 // but never printed. Only "score / total" appears.
-                value1 = string.Format("{0} / {2}", testInformation.Score, misunderstood, testInformation.TotalNr);
+                scoreText = string.Format("{0} / {2}", testInformation.Score, misunderstood, testInformation.TotalNr);
             }
 
-            scoreValue.Text = value1;
+            scoreValue.Text = scoreText;
             xrLanguageValue.Text = testInformation.GetLanguageName();
             charactersValue.Text = testInformation.GetCharacterSetName();
 

@@ -254,8 +254,7 @@ namespace QuareVel.TestViewer.Sun.WindowsForms.Reports
             }
             else
             {
-                var nt = testInformation.NotUnderstood;
-                var notUnderstood = nt ?? 0;
+                var notUnderstood = testInformation.NotUnderstood ?? 0;
 
                 // Shows the score over the total count, for example "17 / 20". Adaptive tests show
                 // "--" instead.

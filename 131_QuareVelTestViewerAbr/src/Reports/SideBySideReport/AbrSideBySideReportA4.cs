@@ -97,44 +97,44 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
 
     private void OnBeforePrint(object sender, PrintEventArgs e) {
       #region get TestInformation
-      Object v1;
+      Object testDetailId;
       // Without a Guid test detail id the section prints with its design-time texts and empty
       // charts, and no error is raised.
-      if ((null == ReportParameterSet) || (!ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out v1)) || (!(v1 is Guid)))
+      if ((null == ReportParameterSet) || (!ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailId, out testDetailId)) || (!(testDetailId is Guid)))
         return;
 
-      Object v2;
+      Object testDetailInformation;
       // Once a detail id is present, missing or mistyped test information is treated as an error
       // rather than skipped.
-      if ((null == ReportParameterSet) || (!ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out v2)) || (!(v2 is ITestInformation)))
+      if ((null == ReportParameterSet) || (!ReportParameterSet.TryGetValue(Signatures.ReportParameterTestDetailInformation, out testDetailInformation)) || (!(testDetailInformation is ITestInformation)))
         throw new ArgumentNullException("TestDetailInformation");
 
-      var uiAbrTrace = v2 as AbrQuickTestInformation;
+      var abrQuickTestInformation = testDetailInformation as AbrQuickTestInformation;
       #endregion
       // Only AbrQuickTestInformation is rendered; any other ITestInformation leaves the section
       // unfilled.
-      if (null == uiAbrTrace)
+      if (null == abrQuickTestInformation)
         return;
 
       // The marker is read before FixJewetts runs, so it reflects the test as passed in, not as
       // adjusted by that call.
-      var latestJewettMarkerOrDefault = uiAbrTrace.GetLatestJewettMarkerOrDefault();
-      uiAbrTrace.FixJewetts();
+      var latestJewettMarkerOrDefault = abrQuickTestInformation.GetLatestJewettMarkerOrDefault();
+      abrQuickTestInformation.FixJewetts();
 
       #region tests
-      var isQuickAbr = uiAbrTrace.IsQuickAbr();
-      var isEAbr = uiAbrTrace.IsEAbr();
-      var isECochG = uiAbrTrace.IsECochG();
+      var isQuickAbr = abrQuickTestInformation.IsQuickAbr();
+      var isEAbr = abrQuickTestInformation.IsEAbr();
+      var isECochG = abrQuickTestInformation.IsECochG();
       #endregion
 
       #region set AbrSettings
 
-      var abrSettings = _abrSettingsService.CreateSettingsFromTestInformation(uiAbrTrace);
+      var abrSettings = _abrSettingsService.CreateSettingsFromTestInformation(abrQuickTestInformation);
 
       #endregion
 
       ReportParameterSet.TryGetValue(Signatures.ReportParameterAudiologyTestInformation, out var audiologyTestInformation);
-      _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation as AudiologyTestManagement.Model.AudiologyTestInformation, uiAbrTrace);
+      _sideBySideReportLayoutService.ApplyHeaderBoxLayout(xrLabel2, audiologyTestInformation as AudiologyTestManagement.Model.AudiologyTestInformation, abrQuickTestInformation);
 
       Dictionary<int, UiAbrTrace> abrTraces;
 
@@ -152,7 +152,7 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
         this.SuspendLayout();
         // This call also produces abrTraces and normAreaSet, which the level-latency chart, the
         // detail data and the added report parameter all depend on, so it must stay first.
-        _abrDiagramPlotService.Plot(chart1, uiAbrTrace, latestJewettMarkerOrDefault, abrSettings, out abrTraces, out normAreaSet);
+        _abrDiagramPlotService.Plot(chart1, abrQuickTestInformation, latestJewettMarkerOrDefault, abrSettings, out abrTraces, out normAreaSet);
         printableComponentContainer1.PrintableComponent = chart1;
       }
       finally {
@@ -173,7 +173,7 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
           this.SuspendLayout();
           // Reuses the traces and norm area from the waveform plot so both charts show the same
           // data.
-          _levelLatencyDiagramPlotService.Plot(abrTraces, uiAbrTrace, normAreaSet, chart2, true);
+          _levelLatencyDiagramPlotService.Plot(abrTraces, abrQuickTestInformation, normAreaSet, chart2, true);
           printableComponentContainer2.PrintableComponent = chart2;
         }
         finally {
@@ -184,7 +184,7 @@ namespace QuareVel.TestViewer.Abr.Reports.SideBySideReport {
 
       #region get abrDetailData
 
-      UiReportAbrDetailData uiReportData = _abrUiReportAbrDetailDataProviderService.Get(uiAbrTrace, abrTraces);
+      UiReportAbrDetailData uiReportData = _abrUiReportAbrDetailDataProviderService.Get(abrQuickTestInformation, abrTraces);
 
       #endregion
 

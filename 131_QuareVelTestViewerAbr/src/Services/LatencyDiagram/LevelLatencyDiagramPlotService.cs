@@ -144,18 +144,18 @@ namespace QuareVel.TestViewer.Abr.Services.LatencyDiagram {
                     // A missing key leaves trace null, and that trace index is skipped.
                     abrTraces.TryGetValue(i,out var trace);
                     if (trace != null && trace.IsVisible) {
-                        var jvs = trace.AbrTraceJewettValidFlags;
-                        var jws = trace.AbrTraceJewetts;
-                        if (jvs != null && jws != null) {
+                        var jewettValidFlags = trace.AbrTraceJewettValidFlags;
+                        var jewetts = trace.AbrTraceJewetts;
+                        if (jewettValidFlags != null && jewetts != null) {
                             // Index j matches waveLabels, so flag and latency 0, 1, 2 belong to
                             // waves I, III and V.
                             for (var j = 0; j < 3; j++) {
-                                if (jvs[j] == JewettMarkerState.Active || jvs[j] == JewettMarkerState.ActiveAutoSetByInstrument) {
+                                if (jewettValidFlags[j] == JewettMarkerState.Active || jewettValidFlags[j] == JewettMarkerState.ActiveAutoSetByInstrument) {
                                     // X is this trace's entry in stimulusLevel, so that array
                                     // needs at least NumberOfTraces entries. The latency is
                                     // divided by ten, so a stored 56 plots at 5.6 on the 0 to 13 Y
                                     // axis.
-                                    wavesSeries[j].Points.Add(new DataPoint(stimulusLevel[i], jws[j] / 10.0));
+                                    wavesSeries[j].Points.Add(new DataPoint(stimulusLevel[i], jewetts[j] / 10.0));
                                 }
                             }
                         }

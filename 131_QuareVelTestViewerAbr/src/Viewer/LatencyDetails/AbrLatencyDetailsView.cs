@@ -69,10 +69,10 @@ namespace QuareVel.TestViewer.Abr.Viewer.LatencyDetails
             }
             foreach (var obj in bandedGridView1.Bands)
             {
-                var gridColumn = obj as GridBand;
-                if (gridColumn != null)
+                var gridBand = obj as GridBand;
+                if (gridBand != null)
                 {
-                    gridColumn.OptionsBand.AllowMove = false;
+                    gridBand.OptionsBand.AllowMove = false;
                 }
             }
 
