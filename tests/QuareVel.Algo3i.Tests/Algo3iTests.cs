@@ -25,7 +25,7 @@ using QuareVel.TrackingManagement.Model;
 namespace QuareVel.Algo3i.Tests;
 
 /// <summary>
-/// The Algo3i part (031) in the container as the program's bootstrap registers its kernel,
+/// The Algo3i part in the container as the program's bootstrap registers its kernel,
 /// settings, timer, hashing and business services, talking to a device stand-in on its serial port.
 /// </summary>
 public class Algo3iTests
@@ -179,8 +179,8 @@ public class Algo3iTests
             typeManagementService.TryRegisterTypeAsLifetimeScope<IProvideAudiologyTestResultTextService, ResultTexts>(trackingSystemId);
         }
 
-        // The serial port with the device, and the parts not in the build yet: the data exchange
-        // result sets (095) and the store into the database (032).
+        // The serial port with the device, and the parts not in this test's build: the data exchange
+        // result sets and the store into the database.
         typeManagementService.TryRegisterExistingSingletonInstance<IProvideCommunicationChannelFactoryService>(device);
         var store = new Store();
         typeManagementService.TryRegisterExistingSingletonInstance<IStoreDataExchangeResultSetService>(store);

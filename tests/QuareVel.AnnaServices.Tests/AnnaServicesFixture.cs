@@ -24,7 +24,7 @@ namespace QuareVel.AnnaServices.Tests;
 
 /// <summary>
 /// The container as the application's bootstrap registers it for the init verb (the parts that
-/// build, in its order, with the business services of 084 and the ANNA services of 019), on one
+/// build, in its order, with the business services and the ANNA services), on one
 /// fresh VistaDB file per data store in a temp folder; the connection information is kept in the
 /// internal storage, as the database login window keeps it.
 /// </summary>
@@ -49,7 +49,7 @@ public sealed class AnnaServicesFixture : IDisposable
         var folder = Path.Combine(Path.GetTempPath(), "QuareVel.AnnaServices.Tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         var typeManagementService = ProgramContainer.RegisterServices(folder, "QuareVel.AnnaServices.Tests.log");
-        // The tracking system's CSV exchange (092), which holds its init seeding, before the ANNA services as in the bootstrap.
+        // The tracking system's CSV exchange, which holds its init seeding, before the ANNA services as in the bootstrap.
         QuareVel.DataExchange.HiTrack.Csv.DependencyRegistrationDataExchangeHiTrackServices.Register(typeManagementService);
         ProgramContainer.RegisterAnnaServices(typeManagementService);
 

@@ -15,7 +15,7 @@ namespace QuareVel.BusinessServices.Tests;
 
 /// <summary>
 /// The container as the application's bootstrap registers it for the main application (the parts
-/// that build, in its order, with the business services of 084), on one fresh VistaDB file per
+/// that build, in its order, with the business services), on one fresh VistaDB file per
 /// data store in a temp folder; the connection information is kept in the internal storage, as
 /// the database login window keeps it.
 /// </summary>

@@ -8,7 +8,7 @@ using QuareVel.Nora.Model;
 namespace QuareVel.Connectivity.Tests;
 
 /// <summary>
-/// NoRa's container as its App builds it, through 122's own registrations, on an empty
+/// NoRa's container as its App builds it, through NoRa's own registrations, on an empty
 /// configuration file in a temporary folder; the WPF parts (the user interface services and the
 /// main window) are left out, the window's view model is registered as the patient viewer
 /// registers it.

@@ -38,7 +38,7 @@ namespace QuareVel.Database.Tests;
 
 /// <summary>
 /// Comments, tags, resources, system configuration, data exchange, jobs, statistics and the audit
-/// trail through the registered 006 data access services, as the program uses them within a started
+/// trail through the registered data access services, as the program uses them within a started
 /// data store.
 /// </summary>
 public class ConfigurationAndRecordsDataAccessTests

@@ -187,7 +187,7 @@ public sealed class DatabaseFixture : IDisposable
     }
 
     /// <summary>
-    /// The audit trail services of the business layer (084); with the audit trail off the data
+    /// The audit trail services of the business layer; with the audit trail off the data
     /// store never calls them.
     /// </summary>
     private sealed class AuditTrailServicesOff : IAuditTrailGlobalInformationStorageService, ISaveDtoAuditTrailInformationService,

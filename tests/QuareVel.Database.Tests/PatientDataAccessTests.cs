@@ -29,7 +29,7 @@ namespace QuareVel.Database.Tests;
 
 /// <summary>
 /// Patients, their contacts, addresses, risk indicators and tests, and the lists they refer to,
-/// through the services that 006 and 040 register, on the data stores as the program starts them.
+/// through the services that the data access layer and the ANNA data layer register, on the data stores as the program starts them.
 /// </summary>
 public class PatientDataAccessTests
 {

@@ -27,7 +27,7 @@ using MausTest = QuareVel.AudiologyTestManagement.Model.Maus.MausTestInformation
 namespace QuareVel.Reports.Tests;
 
 /// <summary>
-/// The patient reports of part 065 (detail and side by side), registered as the application's
+/// The patient reports (detail and side by side), registered as the application's
 /// bootstrap registers them, with the MAUS viewer's sub-reports standing for a test's detail.
 /// </summary>
 public class MainReportTests

@@ -16,7 +16,7 @@ using QuareVel.UserInterface.Model.Reports;
 namespace QuareVel.Reports.Tests;
 
 /// <summary>
-/// The screening reports (042) for a patient with two ABR screenings, read back from their text
+/// The screening reports for a patient with two ABR screenings, read back from their text
 /// export. The detail and side by side reports also print each test's viewer, which is WPF and
 /// does not run under Mono; their per-test headers are printed here as those reports print them.
 /// </summary>

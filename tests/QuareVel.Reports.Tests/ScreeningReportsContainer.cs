@@ -85,7 +85,7 @@ internal static class ScreeningReportsContainer
         QuareVel.Hashing.Md5.DependencyRegistrationMd5Hashing.RegisterServices(typeManagementService);
         // The program registers no device part yet; the Algo3i part deserializes its tests for the reports.
         QuareVel.Algo3i.DependencyRegistrationAlgo3IServices.Register(typeManagementService);
-        // The rest of the WPF user interface registration (035) does not load under Mono.
+        // The rest of the WPF user interface registration does not load under Mono.
         typeManagementService.TryRegisterTypeAsLifetimeScope<IProvideAudiologyTestResultImageBytesService, ProvideAudiologyTestResultImageBytesService>();
 
         Stored(typeManagementService, new AuditTrailConfigurationSettings { EnableAuditTrail = false });
@@ -94,9 +94,9 @@ internal static class ScreeningReportsContainer
         Stored(typeManagementService, new TrackingSystemConfiguration());
         Stored(typeManagementService, new PatientManagementQrBarCodeConfiguration());
         Stored(typeManagementService, new MedicalRecordNumberConfiguration());
-        // The JALROVEX services (086), which register this one in the program, are not in the build yet.
+        // The JALROVEX services, which register this one in the program, are not registered here.
         typeManagementService.TryRegisterExistingSingletonInstance<IProvidePatientDemographicsQrCodeFacilitiesService>(new QrCodeFacilities());
-        // The data exchange part (095), which makes result sets for device imports, is not in the build yet.
+        // The data exchange part, which makes result sets for device imports, is not registered here.
         typeManagementService.TryRegisterExistingSingletonInstance<ICreateDataExchangeResultSetService>(new QrCodeFacilities());
         registerMore?.Invoke(typeManagementService);
         return typeManagementService.RegistrationComplete();

@@ -1,4 +1,4 @@
-// The device discovery of the device synchronization module (024) and the settings it reads, as the
+// The device discovery of the device synchronization module and the settings it reads, as the
 // program registers them, shared by the test projects that resolve it.
 using QuareVel.Algo3I.Contracts.Model;
 using QuareVel.ANNA.Modules.DeviceSynchronization;
@@ -14,7 +14,7 @@ namespace QuareVel.Tests.Shared;
 internal static class DeviceDiscoveryRegistration
 {
     /// <summary>
-    /// 024's registration line for its internal discovery service (the module's registration touches
+    /// The device synchronization module's registration line for its internal discovery service (the module's registration touches
     /// WPF), the loader of its detection settings, and the Algo3i settings file loader that the
     /// bootstrap registers (the discovery resolves the Algo3i device service).
     /// </summary>

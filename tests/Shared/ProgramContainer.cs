@@ -1,4 +1,4 @@
-// The container as the application's bootstrap (063 AppBootstrap) registers it for the main
+// The container as the application's bootstrap (AppBootstrap) registers it for the main
 // application, up to the business services, shared by the test projects that build it.
 using System.IO;
 using PATH.Database;
@@ -62,7 +62,7 @@ internal static class ProgramContainer
     public static TypeRegistrationParameter[] FileNameParameters(string folder) =>
         new[] { TypeRegistrationParameter.Create("fileName", Path.Combine(folder, "AppConfig.json")) };
 
-    /// <summary>The registrations up to the business services (084) and the job configuration.</summary>
+    /// <summary>The registrations up to the business services and the job configuration.</summary>
     public static AutofacTypeManagementService RegisterServices(string folder, string logName)
     {
         File.WriteAllText(Path.Combine(folder, "AppConfig.json"), "{}");
@@ -115,7 +115,7 @@ internal static class ProgramContainer
         return typeManagementService;
     }
 
-    /// <summary>The ANNA data layer (040) and services (019), registered after the reports.</summary>
+    /// <summary>The ANNA data layer and services, registered after the reports.</summary>
     public static void RegisterAnnaServices(ITypeRegistrationService typeManagementService)
     {
         DependencyRegistrationAnnaTsql.RegisterServices(typeManagementService);
