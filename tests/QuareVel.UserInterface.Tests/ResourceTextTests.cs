@@ -14,7 +14,7 @@ public sealed class ResourceTextTests
         // The test runs from <repository>/tests/<project>/bin/<configuration>/net48.
         var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
         var root = output.Parent!.Parent!.Parent!.Parent!.Parent!.FullName;
-        var projects = Regex.Matches(File.ReadAllText(Path.Combine(root, "QuareVel.ANNA.sln")), @"""(\d{3}_[^""]+)\.csproj""")
+        var projects = Regex.Matches(File.ReadAllText(Path.Combine(root, "QuareVel.ANNA.sln")), @"""((?:QuareVel|PATH)\.[^""\\]+\\[^""]+)\.csproj""")
             .Cast<Match>().Select(m => m.Groups[1].Value.Replace('\\', '/')).ToList();
         const BindingFlags Static = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         var classes = 0;
