@@ -1,3 +1,5 @@
+using QuareVel.JALROVEX.Model.FlashData;
+
 namespace QuareVel.JALROVEX.Services.AudiologyTestManagement.Common;
 
 internal class CalibrationResultStatusProviderService : Contracts.AudiologyTestManagement.Common.IProvideCalibrationResultStatusService
@@ -15,9 +17,9 @@ internal class CalibrationResultStatusProviderService : Contracts.AudiologyTestM
 
         switch (calibrationResult)
         {
-            case 4099:
+            case (int)FlashDataValue.CalibrationOk:
                 return Resources.StringResources.Common_Calibration_Ok;
-            case 4104:
+            case (int)FlashDataValue.CalibrationSkipped:
                 return Resources.StringResources.Common_Calibration_Skipped;
             default:
                 return Resources.StringResources.Common_NotApplicable;
