@@ -1,4 +1,6 @@
+using System.Data;
 using PATH.Database.Contracts.Services.Schema;
+using QuareVel.AdoNetCore.Model;
 using QuareVel.AdoNetCore.Contracts.Services.DataStore;
 using QuareVel.DataAccessLayer.Contracts.PatientManagement.Services.NurseryTypes;
 using QuareVel.DataStore.Contracts.Model;
@@ -76,6 +78,38 @@ public class DatabaseJobTests
         command.CommandText = "SELECT [Name] FROM [NurseryType]";
         Assert.Equal("Well baby", command.ExecuteScalar());
         Assert.Equal("Well baby", Assert.Single(fixture.Query(Configurations, "SELECT [Name] FROM [NurseryType]")));
+    }
+
+    [Fact]
+    public void ProtectedConnectionStringIsReplacedByANewOne()
+    {
+        using var fixture = DatabaseFixture.Create(initialize: false);
+        var connectionStringService = fixture.Resolver.Resolve<IProvideDataStoreConnectionStringService>();
+        var information = new DataStoreConnectionInformation { DataStoreId = Configurations, ProviderId = Signatures.VistaDb };
+
+        connectionStringService.Set(information, "Data Source=old.vdb6");
+        connectionStringService.Set(information, "Data Source=new.vdb6");
+
+        Assert.Equal((true, "Data Source=new.vdb6"), (information.IsProtected, connectionStringService.Get(information)));
+    }
+
+    [Fact]
+    public void ExecutedCommandsReportTheirOperation()
+    {
+        using var fixture = DatabaseFixture.Create();
+        var dataStoreService = fixture.Resolver.Resolve<IProvideDataStoreFactoryService>().Get<IProvideDatabaseDataStoreService>(Configurations);
+        var executionService = dataStoreService.GetDbCommandExecutionService();
+        var operations = new List<DbCommandExecutedOperation>();
+        executionService.DbCommandExecuted += (_, e) => operations.Add(e.Operation);
+        dataStoreService.Start();
+        var command = dataStoreService.GetDbCommandCreationService().Create("SELECT COUNT(*) FROM [NurseryType]");
+        dataStoreService.AssignTransactionOrConnection(command);
+
+        executionService.ExecuteScalar(command);
+        executionService.ExecuteReader(command, CommandBehavior.Default).Dispose();
+        dataStoreService.Commit();
+
+        Assert.Equal(new[] { DbCommandExecutedOperation.CommandExecution, DbCommandExecutedOperation.Reader }, operations.ToArray());
     }
 
     [Fact]

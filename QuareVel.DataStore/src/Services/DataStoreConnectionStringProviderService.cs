@@ -32,20 +32,17 @@ internal class DataStoreConnectionStringProviderService : IProvideDataStoreConne
     }
 
     /// <summary>
-    /// With encrypt set, an entry already marked protected is left unchanged and the new plain text
-    /// is ignored. Without it, the plain text is stored and the protected flag is cleared.
+    /// With encrypt set, the plain text is stored encrypted and the entry is marked protected.
+    /// Without it, the plain text is stored and the protected flag is cleared.
     /// </summary>
     public void Set(DataStoreConnectionInformation dataStoreConnectionInformation, string plainTextConnectionString, bool encrypt = true)
     {
         if (encrypt)
         {
-            if (!dataStoreConnectionInformation.IsProtected)
-            {
-                // Encrypting comes before setting the flag, so if encryption throws, the entry
-                // keeps its old string and flag.
-                dataStoreConnectionInformation.ConnectionString = GetProtected(plainTextConnectionString);
-                dataStoreConnectionInformation.IsProtected = true;
-            }
+            // Encrypting comes before setting the flag, so if encryption throws, the entry
+            // keeps its old string and flag.
+            dataStoreConnectionInformation.ConnectionString = GetProtected(plainTextConnectionString);
+            dataStoreConnectionInformation.IsProtected = true;
         }
         else
         {

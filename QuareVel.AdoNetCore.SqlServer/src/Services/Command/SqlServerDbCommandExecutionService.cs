@@ -43,7 +43,7 @@ internal class
 
 			// The event is raised before the null check, so handlers can see a null result just
 			// before the DataStoreException is thrown.
-			CallDbCommandExecutedHandle(dbCommand, result);
+			CallDbCommandExecutedHandle(dbCommand, result, DbCommandExecutedOperation.Reader);
 
 			return result ??
 			       throw new DataStoreException(
@@ -66,7 +66,7 @@ internal class
 			// it.
 			SqlDataReader result = await sqlCommand.ExecuteReaderAsync(commandBehavior, cancellationToken);
 
-			CallDbCommandExecutedHandle(dbCommand, result);
+			CallDbCommandExecutedHandle(dbCommand, result, DbCommandExecutedOperation.Reader);
 
 			return result ??
 			       throw new DataStoreException(
@@ -155,13 +155,13 @@ internal class
 	/// Handlers run synchronously on the calling thread; an exception in a handler propagates to
 	/// the caller even though the command already succeeded.
 	/// </summary>
-	private void CallDbCommandExecutedHandle(IDbCommand dbCommand, object? executionResultObject)
+	private void CallDbCommandExecutedHandle(IDbCommand dbCommand, object? executionResultObject, DbCommandExecutedOperation operation = DbCommandExecutedOperation.CommandExecution)
 	{
 		// Call event
 		DbCommandExecutedEventArgs e = new()
 		{
 			DataStoreId = _dataStoreId,
-			Operation = DbCommandExecutedOperation.CommandExecution,
+			Operation = operation,
 			Command = dbCommand,
 			ExecutionResultObject = executionResultObject
 		};

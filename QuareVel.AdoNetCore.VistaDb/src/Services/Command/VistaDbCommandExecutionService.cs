@@ -63,7 +63,7 @@ internal class VistaDbCommandExecutionService : IExecuteDbCommandService
         var dataReader = dbCommand.ExecuteReader(commandBehavior);
         // Listeners are notified before the null check, so they may receive a null reader in the
         // case where the caller then gets a DataStoreException.
-        CallDbCommandExecutedHandle(dbCommand, dataReader);
+        CallDbCommandExecutedHandle(dbCommand, dataReader, DbCommandExecutedOperation.Reader);
         return dataReader ?? throw new DataStoreException("Command execution failed and returned null.");
     }
 
@@ -79,7 +79,7 @@ internal class VistaDbCommandExecutionService : IExecuteDbCommandService
 
         // Only the provider's async call sees the token; logging and the event run synchronously.
         var dataReader = await vistaDbCommand.ExecuteReaderAsync(commandBehavior, cancellationToken);
-        CallDbCommandExecutedHandle(dbCommand, dataReader);
+        CallDbCommandExecutedHandle(dbCommand, dataReader, DbCommandExecutedOperation.Reader);
         return dataReader ?? throw new DataStoreException("Command execution failed and returned null.");
     }
 
@@ -146,15 +146,15 @@ internal class VistaDbCommandExecutionService : IExecuteDbCommandService
     }
 
     /// <summary>
-    /// Every caller gets the same Reader operation value, including the non-query and scalar paths;
-    /// listeners must tell the kinds apart by the result object's type.
+    /// The reader paths report the Reader operation; the non-query and scalar paths report
+    /// CommandExecution.
     /// </summary>
-    private void CallDbCommandExecutedHandle(IDbCommand dbCommand, object executionResultObject)
+    private void CallDbCommandExecutedHandle(IDbCommand dbCommand, object executionResultObject, DbCommandExecutedOperation operation = DbCommandExecutedOperation.CommandExecution)
     {
         var eventArgs = new DbCommandExecutedEventArgs
         {
             DataStoreId = _dataStoreId,
-            Operation = DbCommandExecutedOperation.Reader,
+            Operation = operation,
             Command = dbCommand,
             ExecutionResultObject = executionResultObject
         };
