@@ -21,7 +21,7 @@ public sealed class StatisticsTests : IDisposable
 
     private T Get<T>() => _fixture.Get<T>();
 
-    private Guid AddPatient(DateTime dateOfBirth)
+    private Guid AddPatient(DateTime? dateOfBirth)
     {
         var dto = new DtoPatientInformation();
         dto.GetOrCreatePatientWithContact(Guid.NewGuid(), "Mia", "Berg");
@@ -32,11 +32,11 @@ public sealed class StatisticsTests : IDisposable
     }
 
     /// <summary>A screening test of one ear, recorded as the device import records it.</summary>
-    private void AddTeoaeTest(Guid patientId, Guid userId, TestObject ear, AudiologyTestResult result) =>
+    private void AddTeoaeTest(Guid patientId, Guid userId, TestObject ear, AudiologyTestResult result, DateTime? testDate = null) =>
         Assert.True(Get<IAddAudiologyTestInformationService>().Add(new AudiologyTestInformation
         {
             Id = Guid.NewGuid(), TestDetailId = Guid.NewGuid(), PatientId = patientId, TestType = (short)TestType.TeoaeScreening, TestObject = (short)ear,
-            TestDate = Birth.AddDays(1), UserAccountId = userId,
+            TestDate = testDate ?? Birth.AddDays(1), UserAccountId = userId,
             RightEarTestResult = ear == TestObject.RightEar ? (short)result : null, LeftEarTestResult = ear == TestObject.LeftEar ? (short)result : null
         }).IsOperationSuccessful);
 
@@ -59,6 +59,22 @@ public sealed class StatisticsTests : IDisposable
         var users = await Get<IProvideUserStatisticsService>().GetStatisticAsync(new[] { user.Id }, null, null, teoae, CancellationToken.None);
         var single = Assert.Single(users.Statistics);
         Assert.Equal((3L, 1L, 75), (single.ResultsPass, single.ResultsRefer, single.PercentagePass));
+    }
+
+    [Fact]
+    public async Task APatientWithoutBirthDateIsDatedByItsOwnFirstTest()
+    {
+        var user = _fixture.AddUser("anna", "secret", _fixture.AddProfile("Screeners").Id);
+        var withoutBirth = AddPatient(null);
+        var older = AddPatient(Birth.AddYears(-1));
+        AddTeoaeTest(withoutBirth, user.Id, TestObject.RightEar, AudiologyTestResult.Pass);
+        AddTeoaeTest(older, user.Id, TestObject.RightEar, AudiologyTestResult.Pass, Birth.AddYears(-1));
+        var teoae = new[] { TestType.TeoaeScreening };
+        Assert.True(Get<IEvaluatePatientScreeningInformationService>().Evaluate(new[] { withoutBirth, older }, teoae, Array.Empty<TestSequenceType>()).IsOperationSuccessful);
+
+        var patients = await Get<IProvidePatientStatisticsService>().GetStatisticAsync(Birth, Birth.AddDays(2), MissingDoBRuleType.UseFirstTestDate, teoae, CancellationToken.None);
+
+        Assert.Equal(1L, patients.TeoaePassNullPatients);
     }
 
     [Theory]

@@ -191,7 +191,7 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
             {
                 sqlCommand.Append(" AND COALESCE(");
                 sqlCommand.Append($"  {contactAlias}.{contactSchema.GetColumnName(nameof(Contact.DateOfBirth))}");
-                sqlCommand.Append($", CONVERT(date, ( SELECT TOP 1 {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} FROM {atiSchema.Name} as {atiAlias} ORDER BY {atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} ASC))");
+                sqlCommand.Append($", CONVERT(date, ( SELECT TOP 1 {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} FROM {atiSchema.Name} as {atiAlias} WHERE {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.PatientId))} = {patientContactAssiciationAlias}.{pcaSchema.GetColumnName(nameof(PatientContactAssociation.PatientId))} ORDER BY {atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} ASC))");
                 sqlCommand.Append($", CONVERT(date,{contactAlias}.{contactSchema.GetColumnName(nameof(Contact.Created))})");
                 sqlCommand.Append(")");
             }
@@ -199,7 +199,7 @@ internal class PatientStatisticDataAccessService : IProvidePatientStatisticDataA
             {
                 sqlCommand.Append(" AND COALESCE(");
                 sqlCommand.Append($"  {contactAlias}.{contactSchema.GetColumnName(nameof(Contact.DateOfBirth))}");
-                sqlCommand.Append($", CONVERT(date, ( SELECT TOP 1 {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} FROM {atiSchema.Name} as {atiAlias} ORDER BY {atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} ASC))");
+                sqlCommand.Append($", CONVERT(date, ( SELECT TOP 1 {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} FROM {atiSchema.Name} as {atiAlias} WHERE {atiAlias}.{atiSchema.GetColumnName(nameof(AudiologyTestInformation.PatientId))} = {patientContactAssiciationAlias}.{pcaSchema.GetColumnName(nameof(PatientContactAssociation.PatientId))} ORDER BY {atiSchema.GetColumnName(nameof(AudiologyTestInformation.TestDate))} ASC))");
                 sqlCommand.Append(")");
             }
             else if (statisticDoBRule.HasFlag(MissingDoBRuleType.UseCreationTimeStamp))
