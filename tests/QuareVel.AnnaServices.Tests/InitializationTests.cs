@@ -185,6 +185,15 @@ public sealed class InitializationTests
         Assert.Equal(new object[] { SeedNewAccessPermissionSummary.SeedSplitAddAndEditPatientFailed }, summaries);
     }
 
+    [Fact]
+    public void ThePermissionSeedingJobsAreRegisteredUnderTheirSignatures()
+    {
+        using var fixture = AnnaServicesFixture.Create();
+
+        Assert.All(new[] { Signatures.SeedQScreenAddPatientAccessPermissionJob, Signatures.SeedQScreenAllowUsageQrAndBarcodeScannerAccessPermissionJob, Signatures.SeedSentieroAddPatientAccessPermissionJob },
+            signature => Assert.True(fixture.Resolver.IsResolvable<IProvideAsyncJobService>(signature)));
+    }
+
     private static async Task<List<InstrumentMeasurementPreset>> LoadPresetsAsync(AnnaServicesFixture fixture) =>
         (await fixture.Get<ILoadInstrumentMeasurementPresetListService>().LoadAsync(CancellationToken.None)).ToList();
 

@@ -100,7 +100,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
                 JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAddEditPatientAccessPermissionService>(
-                Signatures.SeedQScreenAllowEnhancedScreeningAccessPermissionJob,
+                Signatures.SeedQScreenAddPatientAccessPermissionJob,
                 null);
 
             #endregion
@@ -147,7 +147,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
                 JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedQScreenAllowUsageOfQrAndBarcodeScannerPermissionService>(
-                Signatures.SeedQScreenAllowUsagePhotoCameraAccessPermissionJob,
+                Signatures.SeedQScreenAllowUsageQrAndBarcodeScannerAccessPermissionJob,
                 null);
 
             #endregion
@@ -163,7 +163,7 @@ namespace QuareVel.ANNA.Services.Services.ProfileManagement
                 JobExecutionType.ApplicationMaintenance,
                 null);
             _ = typeRegistrationService.TryRegisterTypeAsLifetimeScope<IProvideAsyncJobService, SeedSentieroAddEditPatientAccessPermissionService>(
-                Signatures.SeedSentieroEditEmptyPatientAccessPermissionJob,
+                Signatures.SeedSentieroAddPatientAccessPermissionJob,
                 null);
 
             #endregion
