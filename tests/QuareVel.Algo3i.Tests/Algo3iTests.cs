@@ -124,6 +124,19 @@ public class Algo3iTests
         Assert.Empty(store.Stored);
     }
 
+    [Fact]
+    public async Task CancelledSynchronizationIsReportedAsFailed()
+    {
+        var (resolver, _) = Container(new Algo3iDevice());
+        var summaries = Summaries(resolver);
+
+        var result = await Task.Run(() => resolver.Resolve<ISynchronizationAlgo3IDeviceService>()
+            .SynchronizeAsync(new Algo3IDeviceInformation(), "COM7", new CancellationToken(true)));
+
+        Assert.False(result.IsOperationSuccessful);
+        Assert.Equal(Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, summaries.Last());
+    }
+
     /// <summary>
     /// One raw record as the device sends it: two lead bytes, the record and its CRC-16.
     /// </summary>

@@ -158,6 +158,7 @@ namespace QuareVel.Algo3i.Services
                 exceptionMessageContainer?.Add(Algo3IDeviceDataSynchronizationCategory.OperationCancelled, StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_DataDownloadCancelled
                     + Environment.NewLine + StringResources.Algo3IDeviceDataSynchronizationCategory_DatadownloadFailed_OperationCancelled);
                 _messagingContainerManager.SetSummary(currentSourceId, Algo3IDeviceSynchronizationSummary.DeviceSynchronizationFailed, algo3ISyncrhonizationDetailData);
+                return new DataExchangeResult(false);
             }
             catch (Exception)
             {
