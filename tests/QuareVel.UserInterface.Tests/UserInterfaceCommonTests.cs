@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Input;
+using QuareVel.ANNA.UserInterface.Models;
 using QuareVel.UserInterface.Common;
 using QuareVel.UserInterface.Contracts.Gui.Services;
 using QuareVel.UserInterface.Contracts.Gui.Services.Dialogs;
@@ -32,6 +33,17 @@ public class UserInterfaceCommonTests
         Assert.False(registry.TryGet(Information(null, Guid.NewGuid()), out subReportType));
         Assert.Null(subReportType);
         Assert.Throws<ArgumentNullException>(() => registry.Register(null));
+    }
+
+    [Fact]
+    public void ReRegisteringAKeyWithAnotherSubReportTypeReplacesTheOldOne()
+    {
+        var registry = Container.Resolve<IProvideSubReportRegistrationService>(DependencyRegistrationUserInterfaceCommon.RegisterServices);
+        registry.Register(Information(typeof(string), DetailReportSignature));
+        registry.Register(Information(typeof(int), DetailReportSignature));
+
+        Assert.True(registry.TryGet(Information(null, DetailReportSignature), out var subReportType));
+        Assert.Equal(typeof(int), subReportType);
     }
 
     [Fact]
@@ -67,6 +79,32 @@ public class UserInterfaceCommonTests
         Assert.Equal(new Size(1, 1), image.Size);
         Assert.Null(images.Get(new byte[0]));
         Assert.NotNull(Container.Resolve<IProvideFileSaveAsDialogService>(DependencyRegistrationUserInterfaceWindowsForms.RegisterFileDialogDependencies));
+    }
+
+    [Fact]
+    public void CommittingARenamedDeviceKeepsItsData()
+    {
+        var device = new DeviceInformationItemModel { DeviceName = "Old", DeviceTypeCode = 5, ConnectionString = "COM3", Serial = "S1", BatteryLoad = 80, MemoryUsed = 40, IsNew = true };
+        device.DeviceName.Value = "New";
+
+        device.Commit();
+
+        Assert.Equal(("New", 5, "COM3", "S1", 80, 40, false), (device.DeviceName.Value, device.DeviceTypeCode, device.ConnectionString, device.Serial, device.BatteryLoad, device.MemoryUsed, device.IsSynchronizationAllowed));
+        Assert.False(device.IsChanged || device.IsNew);
+    }
+
+    [Fact]
+    public void RevertingAnInvalidEditLetsEditorsSeeTheErrorCleared()
+    {
+        var name = new StateDataType<string>("Old") { Value = "" };
+        name.ValidationError = "invalid";
+        string errorSeen = "none";
+        name.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(name.Value)) errorSeen = name[nameof(name.Value)]; };
+
+        name.Revert();
+
+        Assert.Null(errorSeen);
+        Assert.Equal("Old", name.Value);
     }
 
     private sealed class Command : ICommand

@@ -154,18 +154,11 @@ namespace QuareVel.ANNA.UserInterface.Models
         }
 
         /// <summary>
-        /// Besides committing the name, this resets the other device fields to fixed defaults and
-        /// clears IsNew; IsCharging, IsPowerConnected and the sync data are left as they are.
+        /// Commits the name and clears IsNew; the other device fields are left as they are.
         /// </summary>
         public void Commit()
         {
             DeviceName?.Commit();
-            DeviceTypeCode = 0;
-            ConnectionString = null;
-            Serial = null;
-            BatteryLoad = null;
-            MemoryUsed = 0;
-            IsSynchronizationAllowed = true;            
             IsNew = false;
         }
 

@@ -115,7 +115,7 @@ namespace QuareVel.ANNA.UserInterface.Models
         public void Revert()
         {
             Value = OriginalValue;
-            Error = null;
+            ValidationError = null;
         }
 
         /// <summary>

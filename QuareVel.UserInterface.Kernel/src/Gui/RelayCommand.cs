@@ -12,6 +12,10 @@ namespace QuareVel.UserInterface.Gui
         {
         }
 
-        public override event EventHandler CanExecuteChanged;
+        public override event EventHandler CanExecuteChanged
+        {
+            add => System.Windows.Input.CommandManager.RequerySuggested += value;
+            remove => System.Windows.Input.CommandManager.RequerySuggested -= value;
+        }
     }
 }

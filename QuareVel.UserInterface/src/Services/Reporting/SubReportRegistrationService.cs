@@ -38,16 +38,13 @@ namespace QuareVel.UserInterface.Services.Reporting
         throw new ArgumentNullException(nameof(subReportInformation));
       }
 
-      // An entry equal in all five fields, including the sub-report type, is replaced, so
-      // re-registering the same mapping never leaves a duplicate behind.
+      // An entry with the same four keys is replaced, whatever its sub-report type, so each key
+      // keeps only the type registered last.
       SubReportInformation fallenOutOfScope = _registry.Where(sri => sri != null).FirstOrDefault(sri =>
                                               sri.ContentType == subReportInformation.ContentType &&
                                               sri.PageConsumption == subReportInformation.PageConsumption &&
                                               sri.PaperFormat == subReportInformation.PaperFormat &&
-                                              sri.SubReportType == subReportInformation.SubReportType &&
                                               sri.DetailReportSignature == subReportInformation.DetailReportSignature);
-      // An entry with the same keys but a different sub-report type is not removed here, so
-      // several types can end up registered for one key.
       if (fallenOutOfScope != null)
       {
         _registry.Remove(fallenOutOfScope);
@@ -73,8 +70,8 @@ namespace QuareVel.UserInterface.Services.Reporting
         throw new ArgumentNullException(nameof(subReportInformationRequest));
       }
 
-      // The sub-report type is left out of the match because it is the value being looked up; when
-      // several entries share these four keys, whichever the set enumerates first wins.
+      // The sub-report type is left out of the match because it is the value being looked up;
+      // Register keeps at most one entry for these four keys.
       SubReportInformation subReportInformation = _registry.Where(sri => sri != null).FirstOrDefault(sri =>
                                               sri.PaperFormat == subReportInformationRequest.PaperFormat &&
                                               sri.PageConsumption == subReportInformationRequest.PageConsumption &&
