@@ -9,9 +9,11 @@ using QuareVel.PatientManagement.Model;
 using QuareVel.ScreeningReports;
 using QuareVel.ScreeningReports.Reports;
 using QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultSideBySide;
+using QuareVel.ScreeningReports.SubReports.SinglePatientScreeningResultTestDetail;
 using QuareVel.ScreeningReports.SubReports.TestDetailsHeader;
 using QuareVel.UserInterface.Contracts.Reports.Services;
 using QuareVel.UserInterface.Model.Reports;
+using QuareVel.UserInterface.Reports.DevExpress.Contracts.Services;
 
 namespace QuareVel.Reports.Tests;
 
@@ -97,6 +99,25 @@ public class ScreeningReportTests
     }
 
     [Fact]
+    public void DetailResultsBreakThePageBetweenTestGroupsOnly()
+    {
+        // The groups' own sections print the WPF viewer, so the sections are laid out, not printed.
+        var resolver = ScreeningReportsContainer.Create();
+        var results = new DetailResults(resolver);
+        var noComments = (Enumerable.Empty<FreeTextComment>(), Enumerable.Empty<PredefinedCommentAssociation>());
+        var tests = new Dictionary<AudiologyTestInformation[], (IEnumerable<FreeTextComment>, IEnumerable<PredefinedCommentAssociation>)>
+        {
+            [new[] { LeftEarTest }] = noComments, [new[] { RightEarTest }] = noComments,
+        };
+        results.ReportParameterSet = new ReportParameterSet { resolver.Resolve<ICreateReportParameterService>().Create(Signatures.ReportParameterAudiologyTestInformationList, tests) };
+
+        results.LayOutSections();
+
+        var sections = results.Bands.OfType<DetailBand>().Single().SubBands;
+        Assert.Equal(new[] { true, false }, sections.Select(section => section.Controls.OfType<XRPageBreak>().Any()));
+    }
+
+    [Fact]
     public void DetailHeaderOfABinauralTestShowsTheBothEarsRecord()
     {
         // The header's layout file is not in the repository, so its view model is read directly.
@@ -143,6 +164,12 @@ public class ScreeningReportTests
             parameters.Create(Signatures.ReportParameterPatients, (patient, (Enumerable.Empty<FreeTextComment>(), Enumerable.Empty<PredefinedCommentAssociation>()))),
             parameters.Create(Signatures.ReportParameterAudiologyTestInformationList, tests),
         };
+    }
+
+    private sealed class DetailResults(ITypeResolverService resolver) : SinglePatientScreeningResultTestDetailSubReport(
+        resolver.Resolve<ISetupReportService>(), resolver, resolver.Resolve<ICreateReportParameterService>())
+    {
+        public void LayOutSections() => OnBeforePrint(new System.Drawing.Printing.PrintEventArgs());
     }
 
     private static string Export(XtraReport report)

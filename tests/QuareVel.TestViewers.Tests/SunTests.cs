@@ -10,9 +10,14 @@ using QuareVel.FlashDataManagement.Contracts.Services.ValueConverter;
 using QuareVel.FlashDataManagement.Services.ValueConverter;
 using QuareVel.InstrumentManagement.Model;
 using QuareVel.IoC.Contracts.Services;
+using QuareVel.JALROVEX.Services.Contracts.AudiologyTestManagement;
 using QuareVel.ResourceManagement.Contracts.Services;
+using QuareVel.TestViewer.Common.WindowsForms.Common;
+using QuareVel.TestViewer.Contracts.Viewers;
+using QuareVel.TestViewer.Contracts.Viewers.TestSettings;
 using QuareVel.TestViewer.Sun.WindowsForms;
 using QuareVel.TestViewer.Sun.WindowsForms.Reports;
+using QuareVel.UserInterface.Contracts.Gui.Services.ViewModels;
 using QuareVel.UserInterface.Contracts.Reports;
 using QuareVel.UserInterface.Contracts.Reports.Services;
 using QuareVel.UserInterface.Model.Reports;
@@ -112,6 +117,24 @@ public class SunTests
         Assert.Equal(SunTestResult.InvalidResponse, Result(SunLanguageId.German, 12, AudiologyTestResultDetail.Referred));
     }
 
+    [Fact]
+    public void SettingsViewerFillsItsGridWhenTheViewModelItWasBuiltWithGetsATest()
+    {
+        var resolver = Container.Create(RegisterViewerServices, QuareVel.Extensions.DependencyRegistrationExtensions.RegisterServices, r =>
+        {
+            r.TryRegisterTypeAsLifetimeScope<QuareVel.JALROVEX.Kernel.Contracts.Services.ValueConverter.IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
+            r.TryRegisterExistingSingletonInstance<IProvideDetailTestNameService>(new NoDetailTestNames());
+            r.TryRegisterTypeAsLifetimeScope<ITestSettingsViewer, TestSettingViewer>();
+        });
+        var viewer = (TestSettingViewer)resolver.Resolve<ITestSettingsViewer>();
+        var test = GermanFixedLevelTest();
+        test.TestName = "Quick";
+
+        ((IProvideViewModelInitialization)resolver.Resolve<ITestViewerViewModel>()).Initialize(test);
+
+        Assert.Equal("  Preset Name: Quick", viewer.Find<DevExpress.XtraVerticalGrid.VGridControl>().Single().GetLines().LastOrDefault());
+    }
+
     /// <summary>
     /// Finds the test's detail report as the patient report asks for it and prints it with the test.
     /// </summary>
@@ -133,6 +156,11 @@ public class SunTests
     }
 
     internal static string Label(XtraReport report, string name) => report.AllControls<XRLabel>().Single(label => label.Name == name).Text;
+
+    private sealed class NoDetailTestNames : IProvideDetailTestNameService
+    {
+        public string GetTestNameByOrderedPreferredCriteria(string testDetailName, QuareVel.JALROVEX.Model.FlashData.FlashDataRecordIdentifier flashRecordIdentifier, QuareVel.AudiologyTestManagement.Model.Enums.TestType testType) => throw new NotSupportedException();
+    }
 
     private sealed class ResourcesOutsideThisJob : IProvideStaticResourcesService
     {

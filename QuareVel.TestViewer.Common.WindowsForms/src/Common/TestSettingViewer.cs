@@ -96,11 +96,11 @@ namespace QuareVel.TestViewer.Common.WindowsForms.Common
             IProvideDetailTestNameService detailTestNameService,
             IProvideEnumFormatterService enumFormatterService) : this(convertFlashToPcDataValueService, detailTestNameService, enumFormatterService)
         {
-            // Assigning the backing field directly does not go through the ViewModel setter, so no
-            // PropertyChanged handler is attached here.
+            // The view model is assigned through the ViewModel setter, which attaches the
+            // PropertyChanged handler.
             _staticResourceService = staticResourceService ??
                                      throw new ArgumentNullException(nameof(staticResourceService));
-            _viewModel = testViewModel ?? throw new ArgumentNullException(nameof(testViewModel));
+            ViewModel = testViewModel ?? throw new ArgumentNullException(nameof(testViewModel));
         }
 
         #region Methods

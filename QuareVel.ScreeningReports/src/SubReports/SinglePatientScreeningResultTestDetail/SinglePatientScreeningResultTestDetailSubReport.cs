@@ -128,9 +128,9 @@ public partial class SinglePatientScreeningResultTestDetailSubReport : XtraRepor
             // A separate sub report instance is resolved for every group, because each one
             // receives its own parameter set.
             var subReport = _typeResolverService.Resolve<ScreeningResultTestDetailReportSubReport>();
-            // The page break flag is false for the first non-empty group and true for every later
-            // one, so the first group's section never carries a page break.
-            this.AppendSubReportAssignParameterSet(subReport, reportParameterSetSubReport, ReportContentPosition.Detail, appendPageBreak: reportSubPositionIndex > 1);
+            // The page break follows its section, so every non-empty group but the last carries one
+            // and each group starts a new page without a trailing empty page.
+            this.AppendSubReportAssignParameterSet(subReport, reportParameterSetSubReport, ReportContentPosition.Detail, appendPageBreak: reportSubPositionIndex < dictionary.Keys.Count(tests => tests.Length > 0));
         }
     }
 
