@@ -100,6 +100,7 @@ public partial class SinglePatientScreeningResultTestDetailSubReport : XtraRepor
         // Counts only groups that produce a section. Skipped empty groups do not advance it, so
         // they cannot shift where page breaks start.
         var reportSubPositionIndex = 0;
+        var sectionCount = dictionary.Keys.Count(tests => tests.Length > 0);
         foreach (var entry in dictionary)
         {
             var audiologyTestInformation = entry.Key;
@@ -130,7 +131,7 @@ public partial class SinglePatientScreeningResultTestDetailSubReport : XtraRepor
             var subReport = _typeResolverService.Resolve<ScreeningResultTestDetailReportSubReport>();
             // The page break follows its section, so every non-empty group but the last carries one
             // and each group starts a new page without a trailing empty page.
-            this.AppendSubReportAssignParameterSet(subReport, reportParameterSetSubReport, ReportContentPosition.Detail, appendPageBreak: reportSubPositionIndex < dictionary.Keys.Count(tests => tests.Length > 0));
+            this.AppendSubReportAssignParameterSet(subReport, reportParameterSetSubReport, ReportContentPosition.Detail, appendPageBreak: reportSubPositionIndex < sectionCount);
         }
     }
 
