@@ -113,6 +113,20 @@ public class DatabaseJobTests
     }
 
     [Fact]
+    public void StatementsLeaveOutColumnsTheTableLacks()
+    {
+        using var fixture = DatabaseFixture.Create();
+        var table = fixture.Resolver.Resolve<IProvideSchemaInformationService>(Configurations)[typeof(NurseryType)];
+        var dataStoreService = fixture.Resolver.Resolve<IProvideDataStoreFactoryService>().Get<IProvideDatabaseDataStoreService>(Configurations);
+        var templates = dataStoreService.GetSqlStatementTemplateService();
+        var parameter = dataStoreService.GetDbCommandParameterService().Create("@Name", "Well baby");
+
+        Assert.Equal("INSERT INTO [NurseryType] ([Name]) VALUES (@Name)",
+            templates.GetInsertStatement(table, new Dictionary<string, IDbDataParameter> { ["Unknown"] = parameter, ["Name"] = parameter }));
+        Assert.Empty(fixture.Query(Configurations, templates.GetSelectStatement(table, new[] { "Unknown", "Name" }, new Dictionary<string, IDbDataParameter>())));
+    }
+
+    [Fact]
     public void NurseryTypeIsAddedLoadedChangedAndDeleted()
     {
         using var fixture = DatabaseFixture.Create();

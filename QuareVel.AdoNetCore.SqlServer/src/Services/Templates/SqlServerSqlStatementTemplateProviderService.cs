@@ -41,9 +41,8 @@ internal class SqlServerSqlStatementTemplateProviderService : IProvideSqlStateme
             if (databaseTableColumns.Contains(columnName))
             {
                 columns.Append($"{separator}{columnName.SanitizeTsql()}");
+                separator = ",";
             }
-
-            separator = ",";
         }
 
         return _stringService.TrimWhiteSpaces($"SELECT  {columns} FROM [{databaseTable.Name}]{GetWhereClause(databaseTable, databaseTableColumns, whereColumnParameters)}");
@@ -71,9 +70,8 @@ internal class SqlServerSqlStatementTemplateProviderService : IProvideSqlStateme
                 {
                     columns.Append($"{separator}{columnName.SanitizeTsql()}");
                     values.Append($"{separator}{parameter!.ParameterName}");
+                    separator = ",";
                 }
-
-                separator = ",";
             }
         }
 

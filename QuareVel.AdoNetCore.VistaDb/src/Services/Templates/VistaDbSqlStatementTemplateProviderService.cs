@@ -60,11 +60,11 @@ namespace QuareVel.AdoNetCore.VistaDb.Services.Templates
                 if (databaseTableColumns.Contains(columnName))
                 {
                     columns.Append($"{separator}{columnName.SanitizeTsql()}");
-                }
 
-                // The separator is set after every requested name, even a skipped one, so a
-                // skipped first name still puts a comma in front of the next match.
-                separator = ",";
+                    // The separator is set only after a listed name, so a skipped name puts no
+                    // comma in front of the next match.
+                    separator = ",";
+                }
             }
 
             var clause = new StringBuilder();
@@ -143,15 +143,14 @@ namespace QuareVel.AdoNetCore.VistaDb.Services.Templates
                 // and free of stray commas.
                 if (!string.IsNullOrEmpty(parameter?.ParameterName))
                 {
-                    // An unknown column is skipped here but still sets the separator below, so a
-                    // later match gets a leading comma.
+                    // An unknown column is skipped here without setting the separator, so a later
+                    // match gets no leading comma.
                     if (databaseTableColumns.Contains(columnName))
                     {
                         columns.Append($"{separator}{columnName.SanitizeTsql()}");
                         values.Append($"{separator}{parameter.ParameterName}");
+                        separator = ",";
                     }
-
-                    separator = ",";
                 }
             }
 
