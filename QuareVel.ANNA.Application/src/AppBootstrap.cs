@@ -1632,8 +1632,8 @@ public class AppBootstrap
             catch (Exception exception)
             {
                 // _logger is assigned only in Setup, so an exception thrown by an earlier step
-                // reaches this line while _logger is still null.
-                _logger.Error(exception, "An unexpected error occurred and the application stopped working.");
+                // reaches this line while _logger is still null and is then not logged.
+                _logger?.Error(exception, "An unexpected error occurred and the application stopped working.");
                 _ = ThemedMessageBox.Show(
                     StringResources.Application_Dialog_Error,
                     StringResources.Application_UnexpectedError,
