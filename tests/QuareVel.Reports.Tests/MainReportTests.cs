@@ -230,4 +230,15 @@ public class MainReportTests
         Assert.NotEmpty(reports);
         Assert.All(reports, report => Assert.Equal(ReportPaperFormat.A4, report.PaperFormat));
     }
+
+    [Fact]
+    public void DetailReportOfferedForLetterPaperIsTheLetterLayout()
+    {
+        var resolver = Container();
+        var providers = new IProvideReportService[] { resolver.Resolve<PatientDetailReportA4>(), resolver.Resolve<PatientDetailReportLetter>() };
+
+        var letterReports = providers.SelectMany(provider => provider.Get()).Where(report => report.PaperFormat == ReportPaperFormat.Letter);
+
+        Assert.Equal(typeof(PatientDetailReportLetter), Assert.Single(letterReports).Type);
+    }
 }

@@ -197,7 +197,7 @@ public sealed partial class PatientDetailReportA4 : DevExpress.XtraReports.UI.Xt
     private static IEnumerable<ReportInformation> CreateReportInformation()
     {
         // Both entries share one Guid and title and differ only in paper format, so the same
-        // report type is offered for A4 and for Letter.
+        // report type is offered for A4 and for Default; Letter has its own report class.
         return new[] { 
 				new ReportInformation(
 					new Guid("C987E7F2-1DD0-4A5E-A8A2-DF06B0D9E7B8"), 
@@ -209,7 +209,7 @@ public sealed partial class PatientDetailReportA4 : DevExpress.XtraReports.UI.Xt
 					new Guid("C987E7F2-1DD0-4A5E-A8A2-DF06B0D9E7B8"), 
 					() => "Detail Report",
 					typeof(PatientDetailReportA4),
-					UserInterface.Model.Reports.ReportPaperFormat.Letter
+					UserInterface.Model.Reports.ReportPaperFormat.Default
 				)};
     }
     #endregion

@@ -381,8 +381,8 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
             return _lazyReportInformationList.Value;
         }
         /// <summary>
-        /// Registers the same report id, name and type for both A4 and Letter, so the report is
-        /// offered in both paper formats.
+        /// Registers the same report id, name and type for both A4 and Default, so the report is
+        /// offered in both paper formats; Letter has its own report class.
         /// </summary>
         private static IEnumerable<ReportInformation> CreateReportInformation()
         {
@@ -392,7 +392,7 @@ namespace QuareVel.Reports.MainReports.PatientImmittanceReport
 
             var portraitReportInformation =
                 new ReportInformation(new Guid("8F42A0EE-78B4-452A-8511-617E8F621265"), () => "Immittance",
-                    typeof(ImmittanceReportA4), ReportPaperFormat.Letter);
+                    typeof(ImmittanceReportA4), ReportPaperFormat.Default);
 
             return new[] { reportInformation, portraitReportInformation };
         }
