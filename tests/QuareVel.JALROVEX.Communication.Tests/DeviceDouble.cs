@@ -20,6 +20,9 @@ internal sealed class DeviceDouble(Func<byte[], BinaryBlockDataPackage?> readBlo
             Task.Delay(20).ContinueWith(_ => ChannelDataReceivedEventHandler?.Invoke(this, new ChannelDataReceivedEventArgs(writeBlock(reply))));
     }
 
+    /// <summary>Data the device sends of its own accord, delivered at once.</summary>
+    public void Send(BinaryBlockDataPackage block) => ChannelDataReceivedEventHandler?.Invoke(this, new ChannelDataReceivedEventArgs(writeBlock(block)));
+
     public string ConnectionString { get; set; } = string.Empty;
     public CommunicationSpeedType Speed { get; set; }
     public CommunicationSpeedType DefaultSpeed { get; set; }

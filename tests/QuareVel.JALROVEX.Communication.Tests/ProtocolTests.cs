@@ -182,4 +182,48 @@ public sealed class ProtocolTests : IDisposable
         Assert.Equal(DeviceCommandState.CommunicationChannelIsNotAvailable, (await ExecuteAsync(command, silentDevice)).ExecutionState);
         Assert.Equal(2, silentDevice.BlocksWritten);
     }
+
+    [Fact]
+    public async Task DataArrivingAfterTheCallerCancelsIsAnsweredWithAnAbort()
+    {
+        using var cancellation = new CancellationTokenSource();
+        var sent = new List<PackageState>();
+        DeviceDouble device = null!;
+        device = Device(block =>
+        {
+            sent.Add(block.State);
+            if (sent.Count == 1)
+            {
+                // The caller cancels while the command goes out, and the device answers at once.
+                cancellation.Cancel();
+                device.Send(Reply(block, PackageState.PackageAcknowledged));
+            }
+            return null;
+        });
+        var executionService = _resolver.Resolve<IDeviceCommandExecutionService>();
+        executionService.CommunicationChannelService = device;
+        var command = DeviceCommands.Reboot;
+
+        await Assert.ThrowsAnyAsync<OperationCanceledException>(() => executionService.ExecuteAsync(command, cancellation.Token));
+
+        Assert.Equal(2, sent.Count);
+        Assert.Equal(PackageState.CommunicationAborted, sent[1]);
+        Assert.Equal(DeviceCommandState.Canceled, command.ExecutionState);
+    }
+
+    [Fact]
+    public void TheListenerPassesTheFirstRequestsPayloadToItsSubscribers()
+    {
+        var payLoad = new byte[] { 1, 2, 3 };
+        var device = Device(_ => null);
+        var listener = _resolver.Resolve<IProvideDeviceCommandListenerService>();
+        listener.CommunicationChannelService = device;
+        DeviceCommand? received = null;
+        listener.DeviceCommandReceivedEventHandler += (_, e) => received = e.DeviceCommand;
+        listener.Start();
+
+        device.Send(CreatePackages(DeviceCommands.HandlePrintRequest, payLoad).Single());
+
+        Assert.Equal(payLoad, received?.DeviceRawDataPayLoad);
+    }
 }

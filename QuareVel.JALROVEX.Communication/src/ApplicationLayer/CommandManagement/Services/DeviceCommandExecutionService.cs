@@ -303,9 +303,10 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
         }
 
         /// <summary>
-        /// Transmits a data package based on the raw data presented.
+        /// Transmits a data package based on the raw data presented. An Abort package still goes
+        /// out once cancellation is requested; any other package is refused then.
         /// </summary>
-        private void Transmit(byte[] rawDataPackage)
+        private void Transmit(byte[] rawDataPackage, bool isAbortPackage = false)
         {
             _logger.Debug($"{_logPrefix} Sending data package block.");
 
@@ -319,7 +320,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                     _deviceCommandExecutionWatchDog.Restart();
                 }
                 
-                _cancellationToken.ThrowIfCancellationRequested();
+                if (!isAbortPackage)
+                    _cancellationToken.ThrowIfCancellationRequested();
                 _communicationChannelService!.Write(rawDataPackage);
                 
                 bool handleRetransmission = false;
@@ -355,7 +357,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                         {
                             _dataPackageRetransmissionAttempts++;
 
-                            Transmit(rawDataPackage);
+                            Transmit(rawDataPackage, isAbortPackage);
                         }
                     }
                     else
@@ -426,7 +428,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             byte[] convertedPackageResponse = _communicationRawDataCreationService.Create(binaryBlockDataPackage);
 
-            Transmit(convertedPackageResponse);
+            Transmit(convertedPackageResponse, binaryBlockDataPackage.State == PackageState.CommunicationAborted);
 
             // If result state is send to communication channel then the instrument has to exit
             // the communication channel mode because it has been aborted from the PC side.

@@ -42,7 +42,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
         private readonly string _logPrefix = "[DeviceCommandListenerService]";
         private DeviceCommand? _lastReceivedCommand;
-        private List<byte>? _receivedCommandPayLoadData;
+        private List<byte>? _receivedCommandPayLoadData = new List<byte>();
         private PackageState _lastSentPackageResponse;
         private List<byte>? _incompleteReceivedData;
         /// <summary>
@@ -417,9 +417,8 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                     if (_lastReceivedCommand is { IsPayLoadEncrypted: false }
                                             && package.PayLoad is { Length: > 0 })
                                     {
-                                        // The accumulator is never created before the first
-                                        // completed PackageRequested transaction, so until then
-                                        // this append does nothing.
+                                        // The accumulator exists from construction, so the
+                                        // first transaction's blocks are collected too.
                                         _receivedCommandPayLoadData?.AddRange(package.PayLoad);
                                     }
                                     else
