@@ -337,6 +337,7 @@ public static class Signatures
     public static readonly string ConfigurationSettingMessageHubUiLayoutConfiguration = "ConfigurationSettingMessageHubUiLayoutConfiguration";
     public static readonly string ConfigurationSettingAuditTrailUiLayoutConfiguration = "ConfigurationSettingAuditTrailUiLayoutConfiguration";
     public static readonly string DataExchangeFavoriteSystemConfiguration = "DataExchangeFavoriteSystemConfiguration";
+    public static readonly string MessagingNotificationSystemConfiguration = "MessagingNotificationSystemConfiguration";
 
     public static string MiraApplicationName => "Mira";
     public static string MiraPrintTrayApplicationName => "Mira Print Tray";

@@ -1,4 +1,6 @@
+using QuareVel.ApplicationManagement.Model;
 using QuareVel.Configuration.Contracts.Services;
+using QuareVel.DataExchangeManagement.Model;
 using QuareVel.FeatureManagement;
 using QuareVel.Infrastructure.FieldConfigurations;
 using QuareVel.PatientManagement.Model.FieldConfigurations;
@@ -31,6 +33,15 @@ public sealed class ConfigurationTests : IDisposable
         Assert.Equal("de", Load<CommonSystemConfiguration>().SystemLanguage);
         Assert.Equal((true, false), (Load<FeatureConfiguration>().IsAbrScreeningEnabled, Load<FeatureConfiguration>().IsTeoaeScreeningEnabled));
         Assert.Equal(("Ward 3", true), (Load<ReportConfiguration>().ReportAddress, Load<ReportConfiguration>().DisplayQrcode));
+    }
+
+    [Fact]
+    public void MessagingNotificationConfigurationKeepsTheDataExchangeFavoritesApart()
+    {
+        Save(new DataExchangeFavoriteSystemConfiguration { MaxMainMenuFavoritesCount = 7 });
+        Save(new MessagingNotificationSystemConfiguration { NotificationFlyoutDisplayDuration = 2000 });
+
+        Assert.Equal((7, 2000), (Load<DataExchangeFavoriteSystemConfiguration>().MaxMainMenuFavoritesCount, Load<MessagingNotificationSystemConfiguration>().NotificationFlyoutDisplayDuration));
     }
 
     [Fact]

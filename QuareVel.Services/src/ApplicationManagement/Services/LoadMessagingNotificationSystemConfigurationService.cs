@@ -41,7 +41,7 @@ namespace QuareVel.ApplicationManagement.Services
             // different configuration entry.
             return _systemConfigurationLoadService.Load(
                 Signatures.ConfigurationComponentIdSystemConfiguration,
-                Signatures.DataExchangeFavoriteSystemConfiguration);
+                Signatures.MessagingNotificationSystemConfiguration);
         }
     }
 }

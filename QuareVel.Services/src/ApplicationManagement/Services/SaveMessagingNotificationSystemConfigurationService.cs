@@ -21,7 +21,7 @@ namespace QuareVel.ApplicationManagement.Services
 
         public void Save(MessagingNotificationSystemConfiguration configuration)
         {
-            _systemConfigurationSaveService.AddOrUpdateSystemConfiguration(Signatures.ConfigurationComponentIdSystemConfiguration, Signatures.DataExchangeFavoriteSystemConfiguration, configuration);
+            _systemConfigurationSaveService.AddOrUpdateSystemConfiguration(Signatures.ConfigurationComponentIdSystemConfiguration, Signatures.MessagingNotificationSystemConfiguration, configuration);
         }
     }
 }

@@ -92,8 +92,7 @@ class DtoPatientInformationSummaryProviderService : IProvideDtoPatientInformatio
 
 			if (!string.IsNullOrWhiteSpace(dtoPatientInformation.MotherContact?.SocialSecurityNumber))
 			{
-				// The label used here is the mother's date of birth label, although the value
-				// shown is the social security number.
+				// The mother's social security number is shown under its own label.
 				sb.Append($"{provideStringPrefixService.Get()}{FieldLabelResources.PatientField_MotherSocialSecurityNumber}: {dtoPatientInformation.MotherContact.SocialSecurityNumber}");
 			}
 

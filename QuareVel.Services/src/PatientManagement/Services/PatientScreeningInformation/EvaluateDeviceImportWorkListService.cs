@@ -150,7 +150,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                 // Clearing this flag makes the finally block roll back instead of commit.
                 isSuccessful = false;
                 _logger.Error(e, "Error evaluating device imported worklist data.");
-                return new DtoBusinessResultEntity<Guid>(false);
+                return new DtoBusinessResultEntity<bool>(false);
             }
             finally
             {
