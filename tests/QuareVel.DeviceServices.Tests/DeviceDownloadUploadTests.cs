@@ -73,6 +73,39 @@ public sealed class DeviceDownloadUploadTests
     }
 
     [Fact]
+    public async Task AConfigurationWhoseCommitTheDeviceRefusesIsNotReportedAsUploaded()
+    {
+        var (fixture, context) = await ConnectAsync(null);
+        using (fixture)
+        {
+            fixture.Device.RefusedCommands.Add("BCFR");
+
+            Assert.False((await UploadConfigurationAsync(fixture, context)).Success);
+        }
+    }
+
+    [Theory]
+    [InlineData("BCFS")]
+    [InlineData("BCFR")]
+    public async Task APatientAndTestUploadWhoseTransactionTheDeviceRefusesFailsAndReturnsTheLineToItsSpeed(string refusedCommand)
+    {
+        var (fixture, context) = await ConnectAsync(null);
+        using (fixture)
+        {
+            var device = (AsagDevice)context.Device;
+            var configuration = await fixture.Get<IAcquireDeviceConfigurationService<IClient>>().GetAsync(device,
+                fixture.Get<IProvideDeviceApplicationPlatformService>().Get(device.DeviceType ?? 0), null!, device, null, device, device, device, CancellationToken.None);
+            fixture.Device.RefusedCommands.Add(refusedCommand);
+
+            var (success, _) = await fixture.Get<IUploadPatientAndTestService>().TryUploadPatientAndTestDataAsync(context.CommunicationChannelService!,
+                configuration.Entity!, device, context.MessageServiceContainerId, CancellationToken.None);
+
+            Assert.False(success);
+            Assert.Equal(context.CommunicationChannelService!.DefaultSpeed, context.CommunicationChannelService.Speed);
+        }
+    }
+
+    [Fact]
     public async Task TheDiagFlashDataDumpWritesTheUploadedConfiguration()
     {
         var (fixture, context) = await ConnectAsync(DumpFlashData);

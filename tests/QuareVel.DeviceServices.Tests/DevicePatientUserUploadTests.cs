@@ -16,9 +16,11 @@ using QuareVel.JALROVEX.Model.FlashDataRecords.UserManagement;
 using QuareVel.JALROVEX.Services.Contracts.DeviceManagement;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.ConfigurationManagement.UserProfileManagement;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.FlashDataRecords.PatientManagement;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
 using QuareVel.PatientManagement.Contracts.Services.WorkLists;
+using QuareVel.PatientManagement.Model;
 using QuareVel.ProfileManagement.Model;
 using QuareVel.Serialization.Contracts.Services;
 
@@ -85,5 +87,30 @@ public sealed class DevicePatientUserUploadTests
 
         // The device reads adding patients the other way round: a granted right is left out of the record.
         Assert.DoesNotContain((Guid?)FirmwareUserPermissions.GUID_USER_RIGHT_ADD_PAT, Enumerable.Range(0, 20).Select(i => record[i]));
+    }
+
+    [Fact]
+    public void APatientsRaceTypeReadFromTheDeviceIsWrittenBackToIt()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var converter = fixture.Get<IConvertDtoPatientInformationService>();
+        var raceTypeId = Guid.NewGuid();
+
+        var dto = Assert.Single(converter.Convert(new[] { new PatientFlashRecord { PrimaryRecordId = Guid.NewGuid(), Forename = "Mia", Surname = "Berg", RaceType = raceTypeId } }));
+
+        Assert.Equal(raceTypeId, Assert.Single(converter.Convert(new[] { dto })).RaceType);
+    }
+
+    [Theory]
+    [InlineData(BarCodeFormat.Code39)]
+    [InlineData(BarCodeFormat.Code39NoChecksum)]
+    public void ABarCodeFormatWrittenToTheDeviceIsReadBackAsItself(BarCodeFormat format)
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var facilities = fixture.Get<IProvidePatientDemographicsQrCodeFacilitiesService>();
+
+        var bytes = facilities.GetBarCodeFormat(new PatientManagementQrBarCodeConfiguration { BarCodeFormat = format });
+
+        Assert.Equal(format, facilities.GetQrBarCodeConfiguration(null!, bytes).BarCodeFormat);
     }
 }

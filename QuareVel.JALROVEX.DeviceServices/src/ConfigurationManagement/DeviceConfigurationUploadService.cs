@@ -308,11 +308,12 @@ internal class DeviceConfigurationUploadService : IUploadDeviceConfigurationServ
             }
 
             var endDataTransactionSuccess = await _deviceDataTransactionService.CommitAsync(communicationChannelService, cancellationToken);
-            // A failed commit adds its own entry. Execution then continues to the success message
-            // and return below.
+            // A failed commit adds its own entry and ends the upload as failed, without the success
+            // message.
             if (!endDataTransactionSuccess)
             {
                 messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedConfigurationTransactionFailed, null);
+                return (false, null);
             }
 
             messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationCompletedSuccessfully, StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationCompletedSuccessfully_UploadOkMessage);

@@ -95,9 +95,9 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
 
         /// <summary>
         /// Runs the upload as a fixed sequence. Before the data transaction starts, only
-        /// serialization failure aborts it. Inside the transaction, only a failed transaction start
-        /// or a failed configuration upload returns false. Every other failed step only adds a
-        /// partial-sync message and the sequence continues.
+        /// serialization failure aborts it. Inside the transaction, only a failed transaction start,
+        /// a failed configuration upload or a failed commit returns false. Every other failed step
+        /// only adds a partial-sync message and the sequence continues.
         /// </summary>
         public async Task<(bool success, byte[] uploadedRawData)> TryUploadPatientAndTestDataAsync(
             ICommunicationChannelService communicationChannelService,
@@ -150,8 +150,8 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             if (asagDeviceSynchronizationSettings.DumpConfigurationFlashData)
                 _dumpFlashDataService.Dump(deviceRawData, "config");                                                                        
 
-            // Maximum speed is set before the bulk transfer. Default speed is restored only on the
-            // path that reaches the end of this method.
+            // Maximum speed is set before the bulk transfer. Every later return closes the message
+            // window and restores default speed first.
             await _switchCommunicationSpeedService.SwitchToMaxSpeedAsync(communicationChannelService, messageContainerSourceId, cancellationToken);
 
             // The result of showing the message is ignored. A device that cannot show it is still
@@ -170,8 +170,10 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             if (!await _deviceDataTransactionService.StartAsync(communicationChannelService, cancellationToken))
             {
                 // Without a transaction the cleanup and upload steps must not run, so this is one
-                // of the two hard failures.
+                // of the hard failures.
                 messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_CantPrepareTransactionMessage);
+                await _deviceMessageWindowCloseService.TryCloseAsync(communicationChannelService, cancellationToken);
+                await _switchCommunicationSpeedService.SwitchToDefaultSpeedAsync(communicationChannelService, messageContainerSourceId, cancellationToken);
                 return (false, null);
             }
 
@@ -188,9 +190,11 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             // upload device configuration data as block
             if (!await _flashDataUploadService.TryUploadAsync(communicationChannelService, asagDevice, deviceRawData, cancellationToken))
             {
-                // A failed block upload is the second hard failure. The transaction is not
+                // A failed block upload is another hard failure. The transaction is not
                 // committed and no raw data is returned.
                 messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.DeviceConfigurationFailed, Resources.StringResources.AsagDeviceDataSynchronizationCategory_DeviceConfigurationFailed_FailedToUploadDeviceConfigMessage);
+                await _deviceMessageWindowCloseService.TryCloseAsync(communicationChannelService, cancellationToken);
+                await _switchCommunicationSpeedService.SwitchToDefaultSpeedAsync(communicationChannelService, messageContainerSourceId, cancellationToken);
                 return (false, null);
             }
 
@@ -203,10 +207,15 @@ namespace QuareVel.JALROVEX.DeviceServices.ConfigurationManagement
             if (!await _deviceGarbageCollectorService.TryCollectAsync(communicationChannelService, cancellationToken))
                 messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.GarbageCollectorFailed);
 
-            // A failed commit does not abort the method. It is reported as the device being out of
-            // sync with the source, and the method still returns true with the uploaded data.
+            // A failed commit is a hard failure as well, so the upload is not reported as done
+            // and no raw data is returned.
             if (!await _deviceDataTransactionService.CommitAsync(communicationChannelService, cancellationToken))
+            {
                 messageContainer.Add(JalrovexDeviceDataSynchronizationCategory.CompletedConfigurationTransactionFailed);
+                await _deviceMessageWindowCloseService.TryCloseAsync(communicationChannelService, cancellationToken);
+                await _switchCommunicationSpeedService.SwitchToDefaultSpeedAsync(communicationChannelService, messageContainerSourceId, cancellationToken);
+                return (false, null);
+            }
 
             // Check cancel again. Ensure that the message window is closedd.
             cancellationToken.ThrowIfCancellationRequested();

@@ -101,7 +101,7 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             {
                 case BarCodeFormat.Code39:
                     // These byte pairs must match the ones GetQrBarCodeConfiguration parses. Note
-                    // that the parser maps 39 with 1 to Code39NoChecksum, and 39 with anything else to
+                    // that the parser maps 39 with 0 to Code39NoChecksum, and 39 with anything else to
                     // Code39.
                     return new byte[] { 39, 1 };
                 case BarCodeFormat.Code39NoChecksum:
@@ -242,9 +242,9 @@ namespace QuareVel.JALROVEX.Services.PatientManagement
             {
                 if (barCodeFormatValues[0] == 39)
                 {
-                    // The pair 39,1 reads back as Code39NoChecksum, matching the bytes GetBarCodeFormat
-                    // writes for Code39.
-                    configuration.BarCodeFormat = (barCodeFormatValues[1] == 1) ? BarCodeFormat.Code39NoChecksum : BarCodeFormat.Code39;
+                    // The pair 39,0 reads back as Code39NoChecksum, matching the bytes GetBarCodeFormat
+                    // writes for Code39NoChecksum.
+                    configuration.BarCodeFormat = (barCodeFormatValues[1] == 0) ? BarCodeFormat.Code39NoChecksum : BarCodeFormat.Code39;
                 }
 
                 else if (barCodeFormatValues[0] == 93)

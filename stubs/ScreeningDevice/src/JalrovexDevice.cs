@@ -54,6 +54,11 @@ public class JalrovexDevice : SimulatedFtdiDevice
     public List<byte[]> DisplayedMessages { get; } = new();
 
     /// <summary>
+    /// The commands the device refuses: it aborts them instead of carrying them out.
+    /// </summary>
+    public HashSet<string> RefusedCommands { get; } = new();
+
+    /// <summary>
     /// Line noise: the next data blocks the device sends arrive with a payload byte changed.
     /// </summary>
     public int NoisyBlocks { get; set; }
@@ -117,7 +122,7 @@ public class JalrovexDevice : SimulatedFtdiDevice
                     break;
                 }
 
-                var reply = Execute(block.Command, _commandPayload.ToArray());
+                var reply = RefusedCommands.Contains(block.Command) ? null : Execute(block.Command, _commandPayload.ToArray());
                 SendBlock(new Block(block.Command, block.Number, block.Total, reply == null ? Aborted : Acknowledged, null, reply ?? Array.Empty<byte>()));
                 AfterAcknowledge(block.Command, _commandPayload.ToArray());
                 break;

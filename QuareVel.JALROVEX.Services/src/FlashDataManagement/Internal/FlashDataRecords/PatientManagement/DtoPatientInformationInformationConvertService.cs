@@ -462,11 +462,10 @@ internal class
 
             flashRecord.AlsoKnownAs = patientContact.AlsoKnownAs;
 
-            // RaceType is taken from the contact here, while reading stores it on Patient, so the
-            // value does not round-trip through the same object.
-            if (patientContact.RaceTypeId.HasValue)
+            // RaceType is taken from Patient, where reading stores it.
+            if (patient.RaceTypeId.HasValue)
             {
-                flashRecord.RaceType = patientContact.RaceTypeId;
+                flashRecord.RaceType = patient.RaceTypeId;
             }
         }
 
