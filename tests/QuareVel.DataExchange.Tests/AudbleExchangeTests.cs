@@ -2,6 +2,8 @@ using System.Xml.Linq;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.DataExchange.Audble.Contracts.Model;
 using QuareVel.DataExchange.Audble.Model.MessageHub;
+using QuareVel.DataExchange.Audble.Model.Version2_0;
+using QuareVel.DataExchange.Audble.Services.Converter;
 using QuareVel.DataExchange.Model;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.PatientManagement.Contracts.Services.DtoPatientInfos;
@@ -56,6 +58,18 @@ public sealed class AudbleExchangeTests : IDisposable
 
         var records = XDocument.Load(Assert.Single(Directory.GetFiles(folder, "audble_*.xml")));
         Assert.Equal("Essex", records.Descendants().Single(e => e.Name.LocalName == "CaregiverState").Value);
+    }
+
+    [Fact]
+    public void AScreeningOnlyConsentConvertsBackToScreeningOnly()
+    {
+        var converter = new AudbleScreeningConsentTypeConverterService();
+        var (_, screeningConsent, trackingConsent) = converter.TryConvert(new ConsentStatusType { Value = ConsentStatusValue.ScreeningOnly });
+
+        var (isConverted, consentStatus) = converter.TryConvert(screeningConsent, trackingConsent);
+
+        Assert.True(isConverted);
+        Assert.Equal(ConsentStatusValue.ScreeningOnly, consentStatus.Value);
     }
 
     [Fact]

@@ -37,11 +37,18 @@ public class AudbleScreeningConsentTypeConverterService : IConvertScreeningConse
             return (true, audbleConsentStatusType);
         }
 
-        // Consent with any tracking other than ScreeningAndConsultationProviderApproved, for
-        // example ScreeningOnly, returns false with Empty.
+        // Consent with any tracking other than FullTracking or NoTracking, for example
+        // SimpleTracking, returns false with Empty.
         if (screeningConsentType == ScreeningConsentType.Yes && trackingConsentType == TrackingConsentType.FullTracking)
         {
             audbleConsentStatusType.Value = ConsentStatusValue.Full;
+
+            return (true, audbleConsentStatusType);
+        }
+
+        if (screeningConsentType == ScreeningConsentType.Yes && trackingConsentType == TrackingConsentType.NoTracking)
+        {
+            audbleConsentStatusType.Value = ConsentStatusValue.ScreeningOnly;
 
             return (true, audbleConsentStatusType);
         }
