@@ -5,15 +5,12 @@ using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.CommentManagement.Model;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.DataExchange.Model;
-using QuareVel.DataExchange.Model.DataExchangeResultSets;
-using QuareVel.Dto;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.FreeTextCommentManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.DataExchange;
 using QuareVel.PatientManagement.Contracts.Services.DtoPatientInfos;
 using QuareVel.PatientManagement.Contracts.Services.MedicalRecordNumbers;
-using QuareVel.PatientManagement.Contracts.Services.WorkLists;
 using QuareVel.PatientManagement.Model;
 using QuareVel.PredefinedCommentAssociationManagement.Contracts.Services;
 using QuareVel.PredefinedCommentManagement.Contracts.Services;
@@ -190,31 +187,6 @@ public sealed class PatientTests : IDisposable
         var exported = Assert.Single(Get<ILoadAllExportPatientsAndTestsService>().Get(export).Entities);
 
         Assert.Equal(test.TestDetailId, Assert.Single(exported.Tests).TestDetailId);
-    }
-
-    [Fact]
-    public async Task CancelledWorkListEvaluationOfADeviceImportFailsWithABooleanResult()
-    {
-        var result = await Get<IEvaluateDeviceImportWorkListService>().EvaluateAsync(new ImportedEntities(NewPatient("Berg")), null!, new CancellationToken(true));
-
-        Assert.False(Assert.IsType<DtoBusinessResultEntity<bool>>(result).IsOperationSuccessful);
-    }
-
-    /// <summary>The entities of one device import; only reading them is needed here.</summary>
-    private sealed class ImportedEntities : IDataExchangeResultSet
-    {
-        private readonly object[] _entities;
-        public ImportedEntities(params object[] entities) => _entities = entities;
-        public IEnumerable<T> GetEntities<T>() => _entities.OfType<T>().ToList();
-        public IEnumerable<object> GetEntities(Type type) => _entities.Where(type.IsInstanceOfType).ToList();
-        public IEnumerable<Type> GetEntityTypes() => _entities.Select(entity => entity.GetType()).Distinct().ToList();
-        public bool IsAnyDataAvailable() => _entities.Length > 0;
-        public void AddEntity(Type type, object entity) => throw new NotSupportedException();
-        public void AddEntity<T>(T entity) => throw new NotSupportedException();
-        public void AddEntityRange(Type type, IEnumerable<object> entities) => throw new NotSupportedException();
-        public void AddEntityRange<T>(IEnumerable<T> entities) => throw new NotSupportedException();
-        public void RemoveEntity<T>(T entity) => throw new NotSupportedException();
-        public void RemoveEntity<T>(T entity, IEqualityComparer<T> comparer) => throw new NotSupportedException();
     }
 
     [Fact]

@@ -3,10 +3,12 @@ using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.DataExchange.Contracts.Services.DataExchangeResultSets;
 using QuareVel.DataExchange.Model;
+using QuareVel.Dto;
 using QuareVel.Dto.PatientManagement;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.DtoPatientInfos;
 using QuareVel.PatientManagement.Contracts.Services.PatientAudiologyTest;
+using QuareVel.PatientManagement.Contracts.Services.WorkLists;
 using Xunit;
 
 namespace QuareVel.DataExchange.Tests;
@@ -61,5 +63,18 @@ public sealed class DatabaseExchangeTests : IDisposable
         Assert.Contains(second.Messages, m => m.StartsWith(nameof(DataExchangeDatabaseMessageCategory.SkippedExistingTestRecord)));
         Assert.Equal("Berg", _fixture.Get<ILoadDtoPatientInformationService>().LoadByIds(new[] { patient.Patient.Id }).Entities.Single().PatientContact.Surname);
         Assert.Single(_fixture.Get<ILoadPatientAudiologyTestService>().LoadByPatientId(patient.Patient.Id));
+    }
+
+    [Fact]
+    public async Task CancelledWorkListEvaluationOfADeviceImportFailsWithABooleanResult()
+    {
+        var patient = new DtoPatientInformation();
+        patient.GetOrCreatePatientWithContact(Guid.NewGuid(), "Mia", "Berg");
+        var resultSet = _fixture.Get<ICreateDataExchangeResultSetService>().Create();
+        resultSet.AddEntity(patient);
+
+        var result = await _fixture.Get<IEvaluateDeviceImportWorkListService>().EvaluateAsync(resultSet, null!, new CancellationToken(true));
+
+        Assert.False(Assert.IsType<DtoBusinessResultEntity<bool>>(result).IsOperationSuccessful);
     }
 }
