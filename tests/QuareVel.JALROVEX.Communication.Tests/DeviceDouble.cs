@@ -17,7 +17,7 @@ internal sealed class DeviceDouble(Func<byte[], BinaryBlockDataPackage?> readBlo
         BlocksWritten++;
         var reply = readBlock(data) is { } block ? answer(block) : null;
         if (reply != null)
-            Task.Delay(20).ContinueWith(_ => ChannelDataReceivedEventHandler?.Invoke(this, new ChannelDataReceivedEventArgs(writeBlock(reply))));
+            Task.Delay(20).ContinueWith(_ => Send(reply));
     }
 
     /// <summary>Data the device sends of its own accord, delivered at once.</summary>
