@@ -7,6 +7,7 @@ using QuareVel.Device.Communication.Contracts.TransportLayer.CommunicationLayer.
 using QuareVel.Device.Communication.Model;
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.Hashing.Md5.Contracts.Services;
+using QuareVel.JALROVEX.DockServices.Contracts.Services.DockPackages;
 using QuareVel.JALROVEX.DockServices.Contracts.Services.DockingStationManagement;
 using QuareVel.JALROVEX.DockServices.Contracts.Services.DockingStationManagement.Eprom;
 using QuareVel.JALROVEX.DockServices.Model;
@@ -145,6 +146,25 @@ public sealed class DeviceSynchronizationTests
         {
             FTDI.Detach(station);
         }
+    }
+
+    [Fact]
+    public void TheLatestDockPackageIsTheOneWithTheHighestVersionInItsName()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        Directory.CreateDirectory(Path.Combine(fixture.Folder, "QDockSoftware"));
+        foreach (var version in new[] { 99, 100 })
+        {
+            using var zip = ZipFile.Open(Path.Combine(fixture.Folder, "QDockSoftware", $"QDOCK{version}.QDS"), ZipArchiveMode.Create);
+            using var stream = zip.CreateEntry("QDockSoftware.xml").Open();
+            new XmlSerializer(typeof(QDockSoftware)).Serialize(stream, new QDockSoftware
+            {
+                Description = $"QDock {version}", Date = new DateTime(2024, 3, 5), Version = $"{version}",
+                QDockSoftwarePackages = new[] { new QDockSoftwarePackage { Type = FileType.BridgeWare, Version = version, FileName = "BRIDGE.BIN" } },
+            });
+        }
+
+        Assert.Equal("QDock 100", fixture.Get<IProvideDockPackagesService>().GetLatest(true).Description);
     }
 
     [Fact]

@@ -4,9 +4,15 @@ using QuareVel.AudiologyTestManagement.Contracts.Services.TestDetails;
 using QuareVel.AudiologyTestManagement.Model;
 using QuareVel.AudiologyTestManagement.Model.Enums;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation;
+using QuareVel.DataExchange.Model;
+using QuareVel.JALROVEX.Kernel.Contracts.Services.ValueConverter;
+using QuareVel.JALROVEX.Model;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.Abr;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Assr;
+using QuareVel.JALROVEX.Model.AudiologyTestInformation.Sun;
 using QuareVel.JALROVEX.Model.AudiologyTestInformation.TeoaeQuick;
 using QuareVel.JALROVEX.Model.FlashData;
+using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr;
 using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.RawData;
@@ -116,5 +122,37 @@ public sealed class TestViewerContextTests
             Assert.Equal(DeviceEarCode.LeftEar, ((IJalrovexTestInformation)binaural.LeftEarTestEntity).Ear);
             Assert.Equal(DeviceEarCode.RightEar, ((IJalrovexTestInformation)binaural.RightEarTestEntity).Ear);
         }
+    }
+
+    [Fact]
+    public void TheJalrovexReaderReadsTheLanguageOfASpeechInNoiseTest()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        // A speech-in-noise record whose language field holds the two-letter code 'de'.
+        var record = new List<byte>();
+        foreach (var (ufn, type, value) in new (UniqueFieldNumber, DataExchangeDataType, object)[]
+                 {
+                     (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
+                     (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.SunRecord),
+                     (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
+                     (UniqueFieldNumber.SunLanguageId, DataExchangeDataType.UInt32, (uint)SunLanguageId.German),
+                 })
+        {
+            Assert.True(fixture.Get<ICreateInstrumentRawDataFieldService>().TryCreate((ushort)ufn, type, value, out var field));
+            record.AddRange(field);
+        }
+
+        var test = fixture.Get<IDeserializeTestDetailDataService>().Deserialize(record.ToArray(), 100, null);
+
+        Assert.Equal(SunLanguageId.German, Assert.IsType<SunTestInformation>(test).LanguageId);
+    }
+
+    [Fact]
+    public void AnAssrTestWhoseSettingsBlockIsTooShortHasNoSettings()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var test = new AssrTestInformation { Settings = new byte[30] };
+
+        Assert.Null(test.GetAssrSetting(fixture.Get<IConvertFlashToPcDataValueService>()));
     }
 }

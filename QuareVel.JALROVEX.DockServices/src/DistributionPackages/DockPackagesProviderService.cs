@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using QuareVel.ApplicationManagement.Contracts.Services;
 using QuareVel.JALROVEX.DockServices.Contracts.Model.DockPackages;
 using QuareVel.JALROVEX.DockServices.Contracts.Services.DockPackages;
@@ -198,10 +199,10 @@ internal class DockPackagesProviderService : IProvideDockPackagesService
                 return null;
             }
 
-            // "Latest" means the greatest file name in ordinal-descending string order, not a date
-            // from the package. For example, "pkg_9" sorts before "pkg_10", so the first of these
-            // tried is "pkg_9".
-            foreach (var packageFile in packageFiles.OrderByDescending(name => name))
+            // "Latest" means the greatest file name in descending order, not a date from the
+            // package. Numbers in the name are compared by value, so "pkg_10" is tried before
+            // "pkg_9".
+            foreach (var packageFile in packageFiles.OrderByDescending(name => Regex.Replace(name, @"\d+", m => m.Value.PadLeft(10, '0'))))
             {
                 if (string.IsNullOrWhiteSpace(packageFile))
                 {
@@ -256,7 +257,7 @@ internal class DockPackagesProviderService : IProvideDockPackagesService
 
             // Uses the same name-descending order as GetLatest, so both variants pick the same
             // package for the same folder.
-            foreach (var packageFile in packageFiles.OrderByDescending(name => name))
+            foreach (var packageFile in packageFiles.OrderByDescending(name => Regex.Replace(name, @"\d+", m => m.Value.PadLeft(10, '0'))))
             {
                 if (string.IsNullOrWhiteSpace(packageFile))
                 {

@@ -121,7 +121,7 @@ namespace QuareVel.JALROVEX.FlashData.Internal.Services.FlashDataRecords
             // mapping. The order of these two blocks therefore decides the final value.
             if (devicePatient.ScreeningConsent == 2)
             {
-                patient.ScreeningConsent = ScreeningConsentType.Unknown;
+                patient.ScreeningConsent = ScreeningConsentType.No;
             }
             else if (devicePatient.ScreeningConsent == 1)
             {

@@ -34,7 +34,7 @@ namespace QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr
       public static AssrSetting GetAssrSetting(this AssrTestInformation assrTestInformation, IConvertFlashToPcDataValueService convertFlashToPcDataValueService)
       {
          // A null or too-short settings array gives null here instead of making Load throw.
-         if (assrTestInformation?.Settings != null && assrTestInformation.Settings.Length >= 28)
+         if (assrTestInformation?.Settings != null && assrTestInformation.Settings.Length >= 42)
          {
             return AssrSettingExtension.Load(assrTestInformation.Settings, assrTestInformation.FirmwareVersion, convertFlashToPcDataValueService);
          }

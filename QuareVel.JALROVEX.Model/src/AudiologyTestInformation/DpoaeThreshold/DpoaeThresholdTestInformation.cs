@@ -187,7 +187,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.DpoaeThreshold
         /// <summary>
         /// Array containing DPOAE level for 6 sec, 30dB and 50dB calibration
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeDiagnosticCalibrationFrames, DataExchangeDataType = DataExchangeDataType.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.DpoaeDiagnosticCalibrationValues, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? CalibrationValues { get; set; }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace QuareVel.JALROVEX.Model.AudiologyTestInformation.Sun
         [DataExchangeColumn(Identifier = UniqueFieldNumber.SunTestLevel, DataExchangeDataType = DataExchangeDataType.UInt8)]
         public virtual int? TestLevel { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumber.SunLanguageId, DataExchangeDataType = DataExchangeDataType.UInt8)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumber.SunLanguageId, DataExchangeDataType = DataExchangeDataType.UInt32)]
         public virtual SunLanguageId? LanguageId { get; set; }
 
         /// <summary>
