@@ -139,7 +139,7 @@ public static class Signatures
     /// same is true of the other non-readonly Guid and int fields below.
     /// </summary>
     public static Guid AudioScConfigurableRiskIndicatorMapId = new Guid("7CBE5D03-42D1-4276-8ABC-606E65B36073");
-    public static Guid AudioScMuensterRiskIndicatorMapId = new Guid("7CBE5D03-42D1-4276-8ABC-606E65B36073");
+    public static Guid AudioScMuensterRiskIndicatorMapId = new Guid("266E0248-DA93-41E2-A2E9-2EEA4D4A1E0B");
     public static Guid AudioScStandardRiskINdicatorMapId = new Guid("EFDB3DBA-1DCB-4B7C-9470-EB3BA4955894");
     
     public static readonly Guid DataExchangePathTrackXimple = new Guid("351C9CEE-FE20-4FBE-887A-B600BFE9C9CF");

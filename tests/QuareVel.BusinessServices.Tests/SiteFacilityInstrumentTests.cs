@@ -1,6 +1,7 @@
 using QuareVel.Configuration.Contracts.Services;
 using QuareVel.FacilityManagement.Contracts.Services;
 using QuareVel.FacilityManagement.Model;
+using QuareVel.Infrastructure;
 using QuareVel.InstrumentManagement.Contracts.Services;
 using QuareVel.InstrumentManagement.Model;
 using QuareVel.InstrumentManagement.Model.Platform.Algo;
@@ -111,6 +112,14 @@ public sealed class SiteFacilityInstrumentTests : IDisposable
 
         Assert.True(Get<IDeleteInstrumentService>().DeleteInstrument(instrument.Id).IsOperationSuccessful);
         Assert.Empty(Get<ILoadInstrumentListService>().Load().Entities);
+    }
+
+    [Fact]
+    public void AFailedInstrumentDeleteIsReportedAsADeleteFailure()
+    {
+        var messages = _fixture.Resolver.Resolve<IProvideMessageIdInformationService>(InstrumentManagementMessageIds.CategoryId);
+
+        Assert.Equal(MessageIdsStringResources.InstrumentManagement_MessageId_DataStoreDeleteFailure, messages.GetMessageTextOrDefault(InstrumentManagementMessageIds.DataStoreDeleteFailure));
     }
 
     [Fact]

@@ -35,6 +35,17 @@ public class DpoaeThresholdTests
     }
 
     [Fact]
+    public void CalibrationFramesAndValuesAreReadFromTheirOwnFields()
+    {
+        var test = new DeviceImage(0x80AA)
+            .Field(UniqueFieldNumbers.DpoaeDiagnosticCalibrationFrames, DataExchangeDataType.Int32, 5)
+            .Field(UniqueFieldNumbers.DpoaeDiagnosticCalibrationValues, DataExchangeDataType.Int32, 30)
+            .Read<DpoaeThresholdTestInformation>();
+
+        Assert.Equal(new int?[] { 5, 30 }, new[] { test.CalibrationFrames, test.CalibrationValues });
+    }
+
+    [Fact]
     public void ReportsAreFoundAsThePatientReportsAskForThem()
     {
         Assert.Equal(new[] { typeof(DpoaeThresholdDetailReportA4), typeof(DpoaeThresholdDetailReportLetter), typeof(DpoaeThresholdSideBySideReportA4), typeof(DpoaeThresholdSideBySideReportLetter) },

@@ -43,7 +43,7 @@ namespace QuareVel.InstrumentManagement.Model
         /// <summary>
         ///     Data Store Failure while Deleting an Instrument
         /// </summary>
-        public static Guid DataStoreDeleteFailure = new ("12696CDA-4BB7-44D4-A9FD-C18B1CAAE45F");
+        public static Guid DataStoreDeleteFailure = new ("CF76E0DC-3AEB-47EA-BFAB-3307B4BEDF90");
 
         /// <summary>
         ///     Data Store Failure while Saving an Instrument because the instrument

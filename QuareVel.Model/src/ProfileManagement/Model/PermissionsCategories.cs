@@ -31,7 +31,7 @@ namespace QuareVel.ProfileManagement.Model
         /// <summary>
         /// User device permission category
         /// </summary>
-        public static readonly Guid UserDevicePermissions = new Guid("C975F90F-1D9B-476B-8ADE-6ACC3C57A508");
+        public static readonly Guid UserDevicePermissions = new Guid("5834B836-AFE2-4F37-B32F-3D79C29B5DFD");
 
         /// <summary>
         /// AccuScreen device permission category

@@ -26,11 +26,11 @@ namespace QuareVel.AudiologyTestManagement.Extensions.Assr
         /// <returns>an instance of <see cref="AssrSetting"/>.</returns>
         public static AssrSetting GetAssrSetting(this AssrTestInformation assrTestInformation, IConvertFlashToPcDataValueService convertFlashToPcDataValueService)
         {
-            // Returns null when there are no settings or fewer than 28 bytes, so callers must
+            // Returns null when there are no settings or fewer than 42 bytes, so callers must
             // handle a missing setting.
             if (assrTestInformation.Settings != null)
             {
-                if (assrTestInformation.Settings.Length >= 28)
+                if (assrTestInformation.Settings.Length >= 42)
                 {
                     return new AssrSetting(assrTestInformation.Settings, assrTestInformation.FirmwareVersion,convertFlashToPcDataValueService);
                 }

@@ -220,9 +220,9 @@ namespace QuareVel.AudiologyTestManagement.Model.DpoaeThreshold
         public virtual int? CalibrationFrames { get; set; }
 
         /// <summary>
-        /// Gets or sets number of calibration frames
+        /// Gets or sets calibration values
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationFrames, DataExchangeDataType = DataExchangeDataType.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationValues, DataExchangeDataType = DataExchangeDataType.Int32)]
         public virtual int? CalibrationValues { get; set; }
 
         /// <summary>
