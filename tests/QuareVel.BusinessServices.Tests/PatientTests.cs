@@ -71,6 +71,21 @@ public sealed class PatientTests : IDisposable
     }
 
     [Fact]
+    public void GettingTheContactAndAddressOfALoadedPatientKeepsTheirValues()
+    {
+        var dto = NewPatient("Berg");
+        dto.PatientContact.DateOfBirth = new DateTime(2024, 3, 14);
+        dto.PatientContactAddress.City = "Chelmsford";
+        Assert.True(Get<IAddDtoPatientInformationService>().Add(dto).IsOperationSuccessful);
+
+        var loaded = Load(dto.Patient.Id);
+        loaded.GetOrCreatePatientWithContact();
+        loaded.GetOrCreateAddress(ContactRelationType.Patient);
+        Assert.Equal(("Mia", "Berg", (DateTime?)new DateTime(2024, 3, 14), "Chelmsford"),
+            (loaded.PatientContact.Forename1, loaded.PatientContact.Surname, loaded.PatientContact.DateOfBirth, loaded.PatientContactAddress.City));
+    }
+
+    [Fact]
     public void PatientsAreFoundByNameAndRecordNumber()
     {
         var berg = NewPatient("Berg");

@@ -45,9 +45,8 @@ namespace QuareVel.Dto.PatientManagement
                 dtoPatientInformation.Patient.Id = primaryId.Value;
             }
 
-            // Also creates a missing patient address, and always overwrites the contact's names
-            // with firstName and lastName even when they are null. Example: calling with no names
-            // clears the names of an existing patient contact.
+            // Also creates a missing patient address; only non-null names overwrite the contact's
+            // names, so calling with no names keeps those of an existing patient contact.
             GetOrCreateContact(dtoPatientInformation, PatientManagement.ContactRelationType.Patient, firstName, lastName);
 
             return dtoPatientInformation.Patient;
@@ -55,8 +54,8 @@ namespace QuareVel.Dto.PatientManagement
 
         /// <summary>
         /// Returns the contact for the given relation, creating and storing it when missing. Then
-        /// it unconditionally sets forename, surname and date of birth from the arguments, so
-        /// omitted arguments reset those fields to null on an existing contact.
+        /// it sets forename, surname and date of birth from the non-null arguments; omitted
+        /// arguments keep those fields of an existing contact.
         /// </summary>
         public static PatientManagement.Contact GetOrCreateContact(this DtoPatientInformation dtoPatientInformation, PatientManagement.ContactRelationType contactRelationType, string firstName = null, string lastName = null, DateTime? dob = null, bool createMissingAddress = true)
         {
@@ -125,17 +124,17 @@ namespace QuareVel.Dto.PatientManagement
             }
 
             // Values are assigned after the address step and overwrite existing contents; null
-            // arguments clear them.
-            contact.Forename1 = firstName;
-            contact.Surname = lastName;
-            contact.DateOfBirth = dob;
+            // arguments keep them.
+            contact.Forename1 = firstName ?? contact.Forename1;
+            contact.Surname = lastName ?? contact.Surname;
+            contact.DateOfBirth = dob ?? contact.DateOfBirth;
 
             return contact;
         }
 
         /// <summary>
-        /// Mirrors GetOrCreateContact for addresses. Address1, Zip and City are always overwritten
-        /// with the arguments, and null arguments clear them.
+        /// Mirrors GetOrCreateContact for addresses. Address1, Zip and City are overwritten with
+        /// the non-null arguments, and null arguments keep them.
         /// </summary>
         public static PatientManagement.ContactAddress GetOrCreateAddress(this DtoPatientInformation dtoPatientInformation,
             PatientManagement.ContactRelationType contactRelationType, string address1 = null, string zip = null, string city = null)
@@ -190,9 +189,9 @@ namespace QuareVel.Dto.PatientManagement
                     break;
             }
 
-            contactAddress.Address1 = address1;
-            contactAddress.Zip = zip;
-            contactAddress.City = city;
+            contactAddress.Address1 = address1 ?? contactAddress.Address1;
+            contactAddress.Zip = zip ?? contactAddress.Zip;
+            contactAddress.City = city ?? contactAddress.City;
 
             return contactAddress;
         }

@@ -109,22 +109,22 @@ namespace QuareVel.ResourceManagement.Services
             {
                 ResourceTranslation textForCulture = QueryCache(resourceSetName, resourceName, cultureCode);
 
-                // When the requested culture is the system language, its missing text gets no
-                // further fallback, not even to "en".
-                if (string.CompareOrdinal(_cachedSystemLanguageCode, cultureCode) != 0)
+                // When the requested culture is the system language, its missing text goes
+                // straight to "en".
+                if (string.IsNullOrEmpty(textForCulture?.ResourceText))
                 {
-                    if (string.IsNullOrEmpty(textForCulture?.ResourceText))
+                    if (string.CompareOrdinal(_cachedSystemLanguageCode, cultureCode) != 0)
                     {
                         textForCulture = QueryCache(resourceSetName, resourceName, _cachedSystemLanguageCode);
+                    }
 
-                        // When the system language is "en", the English text was already tried, so
-                        // there is no third lookup.
-                        if (string.CompareOrdinal(_cachedSystemLanguageCode, FallbackLanguageCode) != 0)
+                    // When the system language is "en", the English text was already tried, so
+                    // there is no third lookup.
+                    if (string.CompareOrdinal(_cachedSystemLanguageCode, FallbackLanguageCode) != 0)
+                    {
+                        if (string.IsNullOrEmpty(textForCulture?.ResourceText))
                         {
-                            if (string.IsNullOrEmpty(textForCulture?.ResourceText))
-                            {
-                                textForCulture = QueryCache(resourceSetName, resourceName, FallbackLanguageCode);
-                            }
+                            textForCulture = QueryCache(resourceSetName, resourceName, FallbackLanguageCode);
                         }
                     }
                 }

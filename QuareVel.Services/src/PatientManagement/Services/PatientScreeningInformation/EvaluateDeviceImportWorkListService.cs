@@ -214,9 +214,8 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                         newPatientScreeningInformation,
                         isExistingPatientScreeningInformationAvailable,
                         cancellationToken);
-                    // The flag holds only the result of the latest save, so an earlier failure can
-                    // be replaced by a later success.
-                    isImportSucceful = isSuccessful;
+                    // A failed save keeps the flag false, so a later success cannot replace it.
+                    isImportSucceful &= isSuccessful;
                     continue;
                 }
 
@@ -250,7 +249,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                     migrationResult.Result.patientScreeningInformation,
                                     isExistingPatientScreeningInformationAvailable,
                                     cancellationToken);
-                                isImportSucceful = isSuccessful;
+                                isImportSucceful &= isSuccessful;
                                 continue;
                             }
                             else if (existingPatientScreeningInformation?.IsOnWorkingList != migrationResult.Result.patientScreeningInformation.IsOnWorkingList)
@@ -259,7 +258,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                     migrationResult.Result.patientScreeningInformation,
                                     isExistingPatientScreeningInformationAvailable,
                                     cancellationToken);
-                                isImportSucceful = isSuccessful;
+                                isImportSucceful &= isSuccessful;
                                 continue;
                             }
                         }
@@ -269,7 +268,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 migrationResult.Result.patientScreeningInformation,
                                 isExistingPatientScreeningInformationAvailable,
                                 cancellationToken);
-                            isImportSucceful = isSuccessful;
+                            isImportSucceful &= isSuccessful;
                             continue;
                         }
                     }
@@ -286,7 +285,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                                 existingPatientScreeningInformation,
                                 isExistingPatientScreeningInformationAvailable,
                                 cancellationToken);
-                            isImportSucceful = isSuccessful;
+                            isImportSucceful &= isSuccessful;
                             continue;
                         }
                     }
@@ -301,7 +300,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
                         migrationResult.Result.patientScreeningInformation,
                         isExistingPatientScreeningInformationAvailable,
                         cancellationToken);
-                    isImportSucceful = isSuccessful;
+                    isImportSucceful &= isSuccessful;
                 }
             }
 
