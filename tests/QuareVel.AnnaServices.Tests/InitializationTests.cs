@@ -105,6 +105,17 @@ public sealed class InitializationTests
     }
 
     [Fact]
+    public async Task AForcedInitFailsWhenTheDataStoreUpdateFails()
+    {
+        using var fixture = AnnaServicesFixture.Create();
+        await fixture.InitializeAsync(Signatures.FactoryDefaultSettings);
+        // A forced init again, with the patient store damaged: its update, the first of the stores, fails.
+        File.WriteAllText(Path.Combine(fixture.Folder, $"{Signatures.DataStorePatientAndTests}.vdb6"), "not a database");
+
+        await Assert.ThrowsAsync<InvalidOperationException>(() => fixture.InitializeAsync(Signatures.FactoryDefaultSettings, force: true));
+    }
+
+    [Fact]
     public void EachTrackingSystemsFieldSetHoldsAllItsFields()
     {
         using var fixture = AnnaServicesFixture.Create();

@@ -56,17 +56,17 @@ namespace QuareVel.ANNA.Services.Services.ApplicationManagement
                 //Run maintenance jobs to repair data store, write data store maintenance execution info if specified by app config
                 var dataStoreRepairResults = await _runMaintenanceJobService.RunMaintenanceAsync(true, Signatures.DataStoreMaintenanceJob, CancellationToken.None);
 
-                // A missing (null) job result counts as a failure, and the method returns without
-                // throwing, so the caller carries on with seeding.
-                if(dataStoreRepairResults.Any(x => x.Value?.Result != JobExecutionResult.Successfully))
-                    return;
+                // A missing (null) job result counts as a failure, as does a failed or critically
+                // failed job; it is thrown, so the caller stops before seeding.
+                if(dataStoreRepairResults.Any(x => x.Value?.Result == null || (x.Value.Result & (JobExecutionResult.Failure | JobExecutionResult.CriticalFailure)) != 0))
+                    throw new InvalidOperationException("Data store repair failed.");
 
                 //Run maintenance jobs to verify data store, write data store maintenance execution info if specified by app config
                 var dataStoreVerificationResults = await _runMaintenanceJobService.RunMaintenanceAsync(false, Signatures.DataStoreVerificationJob, CancellationToken.None);
 
-                // A failed verification also ends the method quietly instead of raising an error.
-                if(dataStoreVerificationResults.Any(x => x.Value?.Result != JobExecutionResult.Successfully))
-                    return;
+                // A failed verification is thrown as well.
+                if(dataStoreVerificationResults.Any(x => x.Value?.Result == null || (x.Value.Result & (JobExecutionResult.Failure | JobExecutionResult.CriticalFailure)) != 0))
+                    throw new InvalidOperationException("Data store verification failed.");
             }
             catch(Exception exception)
             {
