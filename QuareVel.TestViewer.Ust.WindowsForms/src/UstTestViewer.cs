@@ -413,12 +413,11 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             int[] _fixedLevelModeNrCorrectItemsList = testInformation.FixedLevelModeNrCorrectItemsList;
             // When masking is on, each speech level is turned into a signal-to-noise ratio by
             // subtracting the noise level at the same index. Example: speech 65 and noise 70 give
-            // -5, which fits the -30 to 30 axis set for masking. dbArray is the same array object
-            // as the speech level list, so this subtraction changes the test's own data, and a
-            // second call on the same test subtracts the noise again.
+            // -5, which fits the -30 to 30 axis set for masking. dbArray is a copy of the speech
+            // level list, so the test's own data stays as it is for the grid and for a later call.
             int[] _fixedLevelModeNoiseLevelList = testInformation.FixedLevelModeNoiseLevelList;
             byte[] _UstSymbols = testInformation.UstSymbols;
-            int[] dbArray = _fixedLevelModeSpeechLevelList;
+            int[] dbArray = (int[])_fixedLevelModeSpeechLevelList.Clone();
 
             if (testInformation.MaskingMode > MaskingModeEnum.maskOff)
             {
@@ -571,8 +570,8 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
             _devExpressLayoutHelper.SetVisible(_rightEarImage, TestHelper.IsRightSide(testInformation));
             _devExpressLayoutHelper.SetVisible(_leftEarImage, TestHelper.IsLeftSide(testInformation));
 
-            // The chart must be drawn before the grid is filled, because in masking mode drawing
-            // rewrites the speech level array that the grid then reads.
+            // Drawing leaves the test's speech levels as they are, so the grid and the best score
+            // below read them unchanged.
             DrawUstChart(this.ustResultChart, testInformation, false);
 
             PopulateResultGrid(gridView1, gridControl1, testInformation);

@@ -64,6 +64,20 @@ public sealed class PatientModuleTests : IDisposable
         Assert.Contains(settings.PatientIdCustomizableFormat.ValidationError, settings.Error);
     }
 
+    [Fact]
+    public void AFieldTurnedOffAndOnAgainStillReportsItsClearedMandatoryGroup()
+    {
+        // A field row as the settings view model builds it from a field saved as mandatory.
+        var field = new PatientSettingsViewField { Value = PatientFieldNumber.PatientContactLastName, Name = "Last name", IsActive = true,
+            IsInMandatoryGroup1 = true, IsInMandatoryGroup2 = false, IsInMandatoryGroup3 = false, IsInQrCode = false, OrderNumber = 0 };
+
+        field.IsActive.Value = false;
+        field.IsActive.Value = true;
+
+        Assert.False(field.IsInMandatoryGroup1);
+        Assert.True(field.IsChanged);
+    }
+
     /// <summary>
     /// A new patient's item as the form's InitializeAsync makes it (the view model can't load under
     /// Mono), after the patient settings saved the fields they offer with these made required.

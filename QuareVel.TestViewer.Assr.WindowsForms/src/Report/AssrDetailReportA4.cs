@@ -127,10 +127,9 @@ namespace QuareVel.TestViewer.Assr.WindowsForms.Report
             XRControl lastControl;
             switch (testDetail.Ear)
             {
-                // Binaural, Right and an unknown ear all print both ears, right first, then left;
-                // any other ear code prints only the table for that ear.
+                // Binaural and an unknown ear print both ears, right first, then left; any other
+                // ear code prints only the table for that ear.
                 case DeviceEarCode.BothEars:
-                case DeviceEarCode.RightEar:
                 case null:
                     {
                         var xrRightEarLabel = new XRLabel{Text = CybeVoResources.QuareVel__AudiologyTestManagement__Model__DeviceEarCode__RightEar};

@@ -204,13 +204,13 @@ namespace QuareVel.ANNA.Modules.PatientManagement.Models.Config
                 // field can't be required or encoded. OrderNumber is kept.
                 if (!IsActive)
                 {
-                    // These assignments go through the setters, so each cleared value is
-                    // re-subscribed. Setting a value to false never sets IsActive back to true, so
-                    // this cannot loop.
-                    IsInMandatoryGroup1 = false;
-                    IsInMandatoryGroup2 = false;
-                    IsInMandatoryGroup3 = false;
-                    IsInQrCode = false;
+                    // The values are cleared in place, so each keeps its original and reports the
+                    // change. Setting a value to false never sets IsActive back to true, so this
+                    // cannot loop.
+                    IsInMandatoryGroup1.Value = false;
+                    IsInMandatoryGroup2.Value = false;
+                    IsInMandatoryGroup3.Value = false;
+                    IsInQrCode.Value = false;
                 }
             }
 
