@@ -202,7 +202,7 @@ internal class DockPackagesProviderService : IProvideDockPackagesService
             // "Latest" means the greatest file name in descending order, not a date from the
             // package. Numbers in the name are compared by value, so "pkg_10" is tried before
             // "pkg_9".
-            foreach (var packageFile in packageFiles.OrderByDescending(name => Regex.Replace(name, @"\d+", m => m.Value.PadLeft(10, '0'))))
+            foreach (var packageFile in packageFiles.OrderByDescending(GetVersionOrderKey))
             {
                 if (string.IsNullOrWhiteSpace(packageFile))
                 {
@@ -257,7 +257,7 @@ internal class DockPackagesProviderService : IProvideDockPackagesService
 
             // Uses the same name-descending order as GetLatest, so both variants pick the same
             // package for the same folder.
-            foreach (var packageFile in packageFiles.OrderByDescending(name => Regex.Replace(name, @"\d+", m => m.Value.PadLeft(10, '0'))))
+            foreach (var packageFile in packageFiles.OrderByDescending(GetVersionOrderKey))
             {
                 if (string.IsNullOrWhiteSpace(packageFile))
                 {
@@ -328,6 +328,15 @@ internal class DockPackagesProviderService : IProvideDockPackagesService
         // service.
         var packageFiles = _fileSystemOperationService.GetFileNames(dockPackageConfiguration.DockPackageFolder ?? string.Empty, wildCard).ToList();
         return packageFiles;
+    }
+
+    /// <summary>
+    /// Pads every number in the file name, so names order by the value of their numbers:
+    /// "pkg_10" after "pkg_9".
+    /// </summary>
+    private static string GetVersionOrderKey(string fileName)
+    {
+        return Regex.Replace(fileName, @"\d+", match => match.Value.PadLeft(10, '0'));
     }
 
     #endregion

@@ -8,6 +8,7 @@ using QuareVel.JobManagement.Services;
 using QuareVel.Logger.Contracts.Services;
 using QuareVel.TrackingManagement.Model;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -58,14 +59,14 @@ namespace QuareVel.ANNA.Services.Services.ApplicationManagement
 
                 // A missing (null) job result counts as a failure, as does a failed or critically
                 // failed job; it is thrown, so the caller stops before seeding.
-                if(dataStoreRepairResults.Any(x => x.Value?.Result == null || (x.Value.Result & (JobExecutionResult.Failure | JobExecutionResult.CriticalFailure)) != 0))
+                if(HasFailedOrMissingResult(dataStoreRepairResults))
                     throw new InvalidOperationException("Data store repair failed.");
 
                 //Run maintenance jobs to verify data store, write data store maintenance execution info if specified by app config
                 var dataStoreVerificationResults = await _runMaintenanceJobService.RunMaintenanceAsync(false, Signatures.DataStoreVerificationJob, CancellationToken.None);
 
                 // A failed verification is thrown as well.
-                if(dataStoreVerificationResults.Any(x => x.Value?.Result == null || (x.Value.Result & (JobExecutionResult.Failure | JobExecutionResult.CriticalFailure)) != 0))
+                if(HasFailedOrMissingResult(dataStoreVerificationResults))
                     throw new InvalidOperationException("Data store verification failed.");
             }
             catch(Exception exception)
@@ -144,6 +145,20 @@ namespace QuareVel.ANNA.Services.Services.ApplicationManagement
             var seedService = _typeResolverService.Resolve<IInitializeSeedDataService>(serviceId);
 
             await seedService.InitializeSeedDataAsync(cancellationToken);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// True when a job gave no result, or a failed or critically failed one.
+        /// </summary>
+        private static bool HasFailedOrMissingResult(Dictionary<Guid, JobExecutionInformation> jobResults)
+        {
+            return jobResults.Any(x => x.Value?.Result == null
+                || x.Value.Result.Value.HasFlag(JobExecutionResult.Failure)
+                || x.Value.Result.Value.HasFlag(JobExecutionResult.CriticalFailure));
         }
 
         #endregion
