@@ -123,6 +123,14 @@ public sealed class SiteFacilityInstrumentTests : IDisposable
     }
 
     [Fact]
+    public void AFailedAlgoCommonConfigurationSaveIsReportedAsASaveFailure()
+    {
+        var messages = _fixture.Resolver.Resolve<IProvideMessageIdInformationService>(InstrumentManagementMessageIds.CategoryId);
+
+        Assert.Equal(MessageIdsStringResources.InstrumentManagement_MessageId_AlgoCommonConfigurationSaveFailure, messages.GetMessageTextOrDefault(InstrumentManagementMessageIds.AlgoCommonConfigurationSaveFailure));
+    }
+
+    [Fact]
     public async Task ARenamedInstrumentKeepsItsDeviceDataAndTheQrCodeOptionIsStored()
     {
         // The instrument as device registration stores it, with the data the device reports.

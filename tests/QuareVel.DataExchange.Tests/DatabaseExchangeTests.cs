@@ -5,10 +5,13 @@ using QuareVel.DataExchange.Contracts.Services.DataExchangeResultSets;
 using QuareVel.DataExchange.Model;
 using QuareVel.Dto;
 using QuareVel.Dto.PatientManagement;
+using QuareVel.JALROVEX.Model.DeviceManagement;
 using QuareVel.Messaging.Contracts.Services;
 using QuareVel.PatientManagement.Contracts.Services.DtoPatientInfos;
 using QuareVel.PatientManagement.Contracts.Services.PatientAudiologyTest;
+using QuareVel.PatientManagement.Contracts.Services.PatientScreeningInformation;
 using QuareVel.PatientManagement.Contracts.Services.WorkLists;
+using QuareVel.PatientManagement.Model;
 using Xunit;
 
 namespace QuareVel.DataExchange.Tests;
@@ -76,5 +79,25 @@ public sealed class DatabaseExchangeTests : IDisposable
         var result = await _fixture.Get<IEvaluateDeviceImportWorkListService>().EvaluateAsync(resultSet, null!, new CancellationToken(true));
 
         Assert.False(Assert.IsType<DtoBusinessResultEntity<bool>>(result).IsOperationSuccessful);
+    }
+
+    [Fact]
+    public async Task APatientTheDeviceAutoRemovedKeepsTheDevicesRemovalReason()
+    {
+        var patient = new DtoPatientInformation();
+        patient.GetOrCreatePatientWithContact(Guid.NewGuid(), "Mia", "Berg");
+        var resultSet = _fixture.Get<ICreateDataExchangeResultSetService>().Create();
+        resultSet.AddEntity(patient);
+        resultSet.AddEntity(new PatientScreeningInformation
+        {
+            Id = patient.Patient.Id, IsOnWorkingList = false, WorkListRemovalReason = (int)PatientWorkListState.RemovedViaDeviceAutoRemove,
+            WorkListChangeTimestamp = new DateTime(2024, 5, 6, 10, 0, 0),
+        });
+
+        var result = await _fixture.Get<IStoreDataExchangeResultSetService>().StoreAsync(new AsagDevice { Name = "Screener", SupportsWorkListConcept = true }, resultSet, Guid.NewGuid(), CancellationToken.None);
+
+        Assert.True(result.IsOperationSuccessful);
+        var stored = _fixture.Get<ILoadPatientScreeningInformationService>().Load(new[] { patient.Patient.Id }).Entities.Single();
+        Assert.Equal(((bool?)false, (int)PatientWorkListState.RemovedViaDeviceAutoRemove), (stored.IsOnWorkingList, stored.WorkListRemovalReason));
     }
 }

@@ -66,6 +66,6 @@ namespace QuareVel.InstrumentManagement.Model
         /// <summary>
         ///     Data Store Failure while saving the common ALGO configuration
         /// </summary>
-        public static Guid AlgoCommonConfigurationSaveFailure = new ("F33A06C4-EEA1-44E4-B167-F010371C66EB");
+        public static Guid AlgoCommonConfigurationSaveFailure = new ("857E38E6-8F9C-4997-B768-85ED7B5BCCFF");
     }
 }

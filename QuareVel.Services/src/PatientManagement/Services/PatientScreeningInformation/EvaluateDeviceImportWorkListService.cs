@@ -413,10 +413,10 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         }
 
         /// <summary>
-        /// The first value means the patient stays on the list, so false means the patient is
+        /// A true first value leaves the patient as they are, so false means the patient is
         /// removed, with the second value as the reason. A patient already off the list returns
-        /// (false, Undefined). The caller only writes the off-list state when the first value is
-        /// false.
+        /// (true, Unknown), so the rule leaves the off-list state and its reason as they are. The
+        /// caller only writes the off-list state when the first value is false.
         /// </summary>
         private (bool isRemovalApplied, PatientWorkListState removalReason) GetEvaluatedWorkListState(
             TodoListAutoremovalRule autoRemoveRule,
@@ -425,7 +425,7 @@ namespace QuareVel.PatientManagement.Services.PatientScreeningInformation
         {
             if (patientScreeningInformation.IsOnWorkingList == false)
             {
-                return (false, PatientWorkListState.Unknown);
+                return (true, PatientWorkListState.Unknown);
             }
 
             switch (autoRemoveRule)
