@@ -11,6 +11,7 @@ using QuareVel.JALROVEX.DeviceServices.Contracts.Core;
 using QuareVel.JALROVEX.DeviceServices.Contracts.DeviceManagement;
 using QuareVel.JALROVEX.DeviceServices.Contracts.DeviceStorageManagement;
 using QuareVel.JALROVEX.Model.DeviceManagement;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement;
 using ScreeningDevice;
 
 namespace QuareVel.DeviceServices.Tests;
@@ -128,6 +129,16 @@ public sealed class DeviceJobTests : IDisposable
         var command = DeviceCommands.GetInstrumentInformation;
         command.FirstAcknowledgeTimeout = 300;
         Assert.Equal(DeviceCommandState.CommunicationChannelIsNotAvailable, (await ExecuteAsync(channel, command)).ExecutionState);
+    }
+
+    [Fact]
+    public void ADecimalWrittenAsADeviceFieldIsReadBackWithTheAudiologyTests()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var field = fixture.Resolver.Resolve<ISerializeDeviceRawDataService>(Signatures.SerializerPathFlashDataWithTestDetails)
+            .Serialize<decimal>(JALROVEX.Model.UniqueFieldNumber.TympECV, 2.5m);
+
+        Assert.Equal(2.5m, fixture.Resolver.Resolve<IDeserializeDeviceRawDataService>(Signatures.SerializerPathFlashDataWithAudiologyTests).Deserialize<decimal>(field));
     }
 
     [Fact]

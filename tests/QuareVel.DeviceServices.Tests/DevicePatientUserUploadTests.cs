@@ -101,6 +101,20 @@ public sealed class DevicePatientUserUploadTests
         Assert.Equal(raceTypeId, Assert.Single(converter.Convert(new[] { dto })).RaceType);
     }
 
+    [Fact]
+    public void APatientsGestationalAgeAndReferralsReadFromTheDeviceAreWrittenBackToIt()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        var converter = fixture.Get<IConvertDtoPatientInformationService>();
+
+        var dto = Assert.Single(converter.Convert(new[] { new PatientFlashRecord { PrimaryRecordId = Guid.NewGuid(), GestationalAge = 38, IsAudiologyReferral = 1,
+            ReferralTo = "Clinic", MotherForename = "Eva", MotherId = "M-1", Email = "eva@example.org" } }));
+        var record = Assert.Single(converter.Convert(new[] { dto }));
+
+        Assert.Equal(((ushort?)38, (int?)1, "Clinic", "M-1", "eva@example.org"),
+            (record.GestationalAge, record.IsAudiologyReferral, record.ReferralTo, record.MotherId, record.Email));
+    }
+
     [Theory]
     [InlineData(BarCodeFormat.Code39)]
     [InlineData(BarCodeFormat.Code39NoChecksum)]

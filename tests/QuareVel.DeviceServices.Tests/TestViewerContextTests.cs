@@ -14,10 +14,12 @@ using QuareVel.JALROVEX.Model.AudiologyTestInformation.TeoaeQuick;
 using QuareVel.JALROVEX.Model.FlashData;
 using QuareVel.JALROVEX.Model.Extensions.AudiologyTestInformation.Assr;
 using QuareVel.JALROVEX.Model.FlashDataRecords.PatientManagement;
+using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal;
 using QuareVel.JALROVEX.Services.Contracts.FlashDataManagement.Internal.RawData;
 using QuareVel.TestViewer.Common.Wpf.TestViewers.ViewModels;
 using QuareVel.TestViewer.Contracts.Services.TestViewers;
+using QuareVel.UserManagement.Model;
 using DeviceEarCode = QuareVel.JALROVEX.Model.AudiologyTestInformation.DeviceEarCode;
 
 namespace QuareVel.DeviceServices.Tests;
@@ -145,6 +147,33 @@ public sealed class TestViewerContextTests
         var test = fixture.Get<IDeserializeTestDetailDataService>().Deserialize(record.ToArray(), 100, null);
 
         Assert.Equal(SunLanguageId.German, Assert.IsType<SunTestInformation>(test).LanguageId);
+    }
+
+    [Fact]
+    public void TheDeviceReaderSkipsARecordItHasNoReaderForAndReadsTheRest()
+    {
+        using var fixture = DeviceDataFixture.Create();
+        // Device memory with a user record and a facility record, which this reader has no case
+        // or mapped type for.
+        var image = new List<byte>();
+        foreach (var (ufn, type, value) in new (UniqueFieldNumber, DataExchangeDataType, object)[]
+                 {
+                     (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
+                     (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.UserRecord),
+                     (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
+                     (UniqueFieldNumber.UserLoginName, DataExchangeDataType.String, "anna"),
+                     (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
+                     (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.FacilityRecord),
+                     (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
+                 })
+        {
+            Assert.True(fixture.Get<ICreateInstrumentRawDataFieldService>().TryCreate((ushort)ufn, type, value, out var field));
+            image.AddRange(field);
+        }
+
+        var resultSet = fixture.Resolver.Resolve<IDeserializeDeviceRawDataService>(Signatures.SerializerPathFlashDataWithTestDetails).Deserialize(image.ToArray());
+
+        Assert.Equal("anna", Assert.Single(resultSet.GetEntities<User>()).LoginName);
     }
 
     [Fact]

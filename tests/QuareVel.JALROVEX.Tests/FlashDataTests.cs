@@ -126,6 +126,26 @@ public class FlashDataTests
         Assert.Equal("anna", deserializer.Deserialize(image.ToArray()).Get<User>().Single().LoginName);
     }
 
+    [Fact]
+    public void AFloatFieldIsReadAsDecimal()
+    {
+        var tms = new AutofacTypeManagementService();
+        DependencyRegistrationFlashDataManagement.Register(tms);
+        tms.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
+        tms.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
+        tms.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
+        var kernel = new KernelServicesOutsideThisJob();
+        tms.TryRegisterTypeWithInstance<IProvideEventLogService>(kernel);
+        tms.TryRegisterTypeWithInstance<ICreatePatientService>(kernel);
+        tms.TryRegisterTypeWithInstance<IProvideMedicalRecordNumberNormalizationService>(kernel);
+        tms.TryRegisterTypeWithInstance<IMedicalRecordNumberConfigurationService>(kernel);
+        var deserializer = tms.RegistrationComplete().Resolve<IDeserializeDeviceRawDataService>();
+
+        var field = new PcToFlashDataValueConverterService().GetByteArray(DataExchangeDataType.Float, 2.5f);
+
+        Assert.Equal(2.5m, deserializer.Deserialize<decimal>(UniqueFieldNumbers.TympECV, field));
+    }
+
     /// <summary>Users need no patient or record number service; the event log is not looked at.</summary>
     private sealed class KernelServicesOutsideThisJob : IProvideEventLogService, ICreatePatientService,
         IProvideMedicalRecordNumberNormalizationService, IMedicalRecordNumberConfigurationService

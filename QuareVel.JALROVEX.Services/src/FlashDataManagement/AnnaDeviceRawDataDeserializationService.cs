@@ -332,7 +332,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
         /// <summary>
         /// Deserialize raw data of flash field.
         /// </summary>
-        /// <typeparam name="T">The type of the result (a primitive value).</typeparam>
+        /// <typeparam name="T">The type of the result (a primitive value or decimal).</typeparam>
         /// <param name="fieldRawData">Field raw data.</param>
         /// <returns>The value converted from the raw data or null if the raw data could not be parsed.</returns>
         /// <exception cref="InvalidOperationException">T is not supported!</exception>
@@ -347,7 +347,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
 
             // Enums are rejected even though they are value types. Boolean and Char are primitive,
             // but they have no case below, so they reach the default branch and throw.
-            if (typeof(T).IsPrimitive && !typeof(T).IsEnum)
+            if ((typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && !typeof(T).IsEnum)
             {
                 switch (Type.GetTypeCode(typeof(T)))
                 {
@@ -371,7 +371,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                     case TypeCode.Int64:
                         return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, flashDataField.RawData);
                     case TypeCode.Decimal:
-                        return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData);
+                        return (T?)_flashToPcDataValueConverterService.GetValue(typeof(T), DataExchangeDataType.Float, flashDataField.RawData);
                     case TypeCode.Double:
                         return (T?)_flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, flashDataField.RawData);
                     case TypeCode.Single:

@@ -234,8 +234,8 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
         }
 
         /// <summary>
-        /// Decodes one field into a primitive numeric type. It returns null when the field cannot
-        /// be created from the raw data, and throws for enums and for types with no case below.
+        /// Decodes one field into a primitive numeric type or decimal. It returns null when the field
+        /// cannot be created from the raw data, and throws for enums and for types with no case below.
         /// </summary>
         public T? Deserialize<T>(byte[] fieldRawData) where T : struct
         {
@@ -247,7 +247,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
             object? value;
             // Enums are excluded even though their underlying TypeCode would match a case, so an
             // enum has to be read as its integer type and cast afterwards.
-            if (typeof(T).IsPrimitive && !typeof(T).IsEnum)
+            if ((typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && !typeof(T).IsEnum)
             {
                 switch (Type.GetTypeCode(typeof(T)))
                 {
@@ -278,7 +278,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                         value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Decimal:
-                        value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, dataCardDownloadTransactionDataFieldRecord!.RawData!);
+                        value = _flashToPcDataValueConverterService.GetValue(typeof(T), DataExchangeDataType.Float, dataCardDownloadTransactionDataFieldRecord!.RawData!);
                         break;
                     case TypeCode.Double:
                         value = _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, dataCardDownloadTransactionDataFieldRecord!.RawData!);

@@ -300,7 +300,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                                 // the whole read. Identifier 18, for example, is logged as
                                 // "0x0012".
                                 _logger.Debug(
-                                    $"The record identifier \"0x{flashDataRecordIdentifier:X4}\" is not supported and data record is skipped.");
+                                    $"The record identifier \"0x{(ushort)flashDataRecordIdentifier:X4}\" is not supported and data record is skipped.");
                             }
                         }
 
@@ -338,9 +338,9 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                 return null;
             }
 
-            // Only primitive, non-enum target types get past this check. Enums, bool, char and any
-            // type without a case below throw InvalidOperationException.
-            var value = typeof(T).IsPrimitive && !typeof(T).IsEnum
+            // Only primitive, non-enum target types and decimal get past this check. Enums, bool,
+            // char and any type without a case below throw InvalidOperationException.
+            var value = (typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && !typeof(T).IsEnum
                 ? Type.GetTypeCode(typeof(T)) switch
                 {
                      TypeCode.Byte => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt8, flashDataField.RawData),
@@ -351,7 +351,7 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
                      TypeCode.Int16 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int16, flashDataField.RawData),
                      TypeCode.Int32 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int32, flashDataField.RawData),
                      TypeCode.Int64 => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, flashDataField.RawData),
-                     TypeCode.Decimal => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData),
+                     TypeCode.Decimal => _flashToPcDataValueConverterService.GetValue(typeof(T), DataExchangeDataType.Float, flashDataField.RawData),
                      TypeCode.Double => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, flashDataField.RawData),
                      TypeCode.Single => _flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData),
                     _ => throw new InvalidOperationException($"Type {typeof(T)} is not supported!")
@@ -401,16 +401,16 @@ namespace QuareVel.JALROVEX.Services.FlashDataManagement
         {
             // ToDictionary throws ArgumentException if two listed types carry Asag attributes with
             // the same identifier, so every identifier may be claimed by only one type. Only
-            // attributes for DataExchangeSystem.PathFlashDataRecord count, and inherited attributes are included
-            // as well.
+            // attributes for DataExchangeSystem.PathFlashDataRecord count, and inherited attributes are left out
+            // so a base type's identifier is not claimed twice.
             return DirectConversionTypes
-                .SelectMany(t => t?.GetCustomAttributes(typeof(DataExchangeRecordAttribute), true)
+                .SelectMany(t => t?.GetCustomAttributes(typeof(DataExchangeRecordAttribute), false)
                     .Cast<DataExchangeRecordAttribute>()
                     .Where(item => item != null && item.DataExchangeSystem == DataExchangeSystem.PathFlashDataRecord && item.Identifier != null) 
                     .Select(dra => new
 
                     {
-                        FlashRecordIdentifier = (FlashDataRecordIdentifier)dra.Identifier, 
+                        FlashRecordIdentifier = (FlashDataRecordIdentifier)Convert.ToUInt32(dra.Identifier), 
                         Type = t, 
 
                     }))

@@ -374,10 +374,10 @@ namespace QuareVel.JALROVEX.FlashData.Services {
             // callers must treat null as "not readable" rather than as a value.
             if(!this._flashDataFieldLoadService.TryCreateFromInstrumentRawData((ushort) uniqueFieldNumber, 0, fieldRawData, out var flashDataField))
                 return null;
-            // Only primitive, non-enum value types are accepted. Enums are turned away even though
-            // they are primitive-backed, and any other struct ends in the else branch with the
-            // same InvalidOperationException.
-            if(typeof(T).IsPrimitive && !typeof(T).IsEnum)
+            // Only primitive, non-enum value types and decimal are accepted. Enums are turned away
+            // even though they are primitive-backed, and any other struct ends in the else branch
+            // with the same InvalidOperationException.
+            if((typeof(T).IsPrimitive || typeof(T) == typeof(decimal)) && !typeof(T).IsEnum)
                 switch(Type.GetTypeCode(typeof(T))) {
                     case TypeCode.Byte:
                         result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.UInt8, flashDataField.RawData);
@@ -404,7 +404,7 @@ namespace QuareVel.JALROVEX.FlashData.Services {
                         result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Int64, flashDataField.RawData);
                         break;
                     case TypeCode.Decimal:
-                        result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Float, flashDataField.RawData);
+                        result = this._flashToPcDataValueConverterService.GetValue(typeof(T), DataExchangeDataType.Float, flashDataField.RawData);
                         break;
                     case TypeCode.Double:
                         result = this._flashToPcDataValueConverterService.GetValue(DataExchangeDataType.Double, flashDataField.RawData);

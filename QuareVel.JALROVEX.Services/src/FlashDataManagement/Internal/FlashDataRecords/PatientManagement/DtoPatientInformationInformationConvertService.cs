@@ -190,8 +190,7 @@ internal class
             }
         }
 
-        // Referral fields are copied on read only; the reverse conversion does not write them
-        // back, so they are lost in a round trip.
+        // Referral fields are written back unchanged in the reverse conversion.
         patient.ReferralFrom = patientFlashRecord.ReferralFrom;
 
         patient.ReferralTo = patientFlashRecord.ReferralTo;
@@ -417,6 +416,21 @@ internal class
             flashRecord.IsTrackingPatient = 0;
         }
 
+        if (patient.GestationalAge.HasValue)
+        {
+            flashRecord.GestationalAge = (ushort)patient.GestationalAge.Value;
+        }
+
+        if (patient.AudiologyReferral.HasValue)
+        {
+            flashRecord.IsAudiologyReferral = patient.AudiologyReferral.Value ? 1 : 0;
+        }
+
+        flashRecord.ReferralFrom = patient.ReferralFrom;
+        flashRecord.ReferralTo = patient.ReferralTo;
+        flashRecord.ReferralDate = patient.ReferralTimeStamp;
+        flashRecord.ReferralPhone = patient.ReferralPhone;
+
         // Patient contact
         if (dtoPatientInformation.PatientContact is not null)
         {
@@ -489,9 +503,10 @@ internal class
 
             flashRecord.MotherForename = motherContact.Forename1;
             flashRecord.MotherSurname = motherContact.Surname;
-            // Only the mother's name and birth date are written; her id, social security number
-            // and email are not.
             flashRecord.MotherDoB = motherContact.DateOfBirth;
+            flashRecord.MotherId = motherContact.ExternalIdentifier;
+            flashRecord.MotherSocialSecurityNumber = motherContact.SocialSecurityNumber;
+            flashRecord.Email = motherContact.EMail1;
         }
 
         // Mother ContactAddress
