@@ -109,6 +109,22 @@ public sealed class FirmwareAndDiagTests
         }
     }
 
+    [Fact]
+    public async Task AChangedFirmwareFileIsCopiedWithoutAFailureToADeviceThatRunsANewerBuild()
+    {
+        using var fixture = DeviceDataFixture.Create(new AsagDeviceSynchronizationSettings { ComputeFirmwareAdditionalFilesHash = true });
+        fixture.Device.Information = fixture.InformationRecord(102);
+        fixture.Device.Files["LANG.DAT"] = new byte[] { 1, 2, 3 };
+        fixture.WriteFirmwarePackage(101, fixture.InformationRecord(101), ("LANG.DAT", new byte[] { 4, 5, 6 }));
+        var context = await fixture.ConnectAsync(Guid.NewGuid());
+        var (package, storage, availability) = await CheckAsync(fixture, context);
+        Assert.Equal(FirmwareUpdateAvailability.UpdatedAdditionalContentAvailable, availability);
+
+        Assert.Equal(DeviceErrorCode.None, await fixture.Get<IUploadFirmwareService>().UploadAsync(context, package!, storage, CancellationToken.None));
+
+        Assert.Equal(new byte[] { 4, 5, 6 }, fixture.Device.Files["LANG.DAT"]);
+    }
+
     private static void CorruptImage(string packageFile)
     {
         using var zip = System.IO.Compression.ZipFile.Open(packageFile, System.IO.Compression.ZipArchiveMode.Update);

@@ -184,6 +184,25 @@ public sealed class ProtocolTests : IDisposable
     }
 
     [Fact]
+    public async Task ACommandAfterOneThatRanOutOfRetransmissionsStillGetsItsOwn()
+    {
+        var executionService = _resolver.Resolve<IDeviceCommandExecutionService>();
+        var failed = DeviceCommands.Reboot;
+        failed.FirstAcknowledgeTimeout = 100;
+        executionService.CommunicationChannelService = Device(_ => null);
+        await executionService.ExecuteAsync(failed, CancellationToken.None);
+        Assert.Equal(DeviceCommandState.CommunicationChannelIsNotAvailable, failed.ExecutionState);
+
+        // The device asks once for the block again, then acknowledges it.
+        var answers = 0;
+        executionService.CommunicationChannelService = Device(block => Reply(block, answers++ == 0 ? PackageState.PackageNotAcknowledged : PackageState.PackageAcknowledged));
+        var command = DeviceCommands.Reboot;
+        await executionService.ExecuteAsync(command, CancellationToken.None);
+
+        Assert.Equal(DeviceCommandState.Performed, command.ExecutionState);
+    }
+
+    [Fact]
     public async Task DataArrivingAfterTheCallerCancelsIsAnsweredWithAnAbort()
     {
         using var cancellation = new CancellationTokenSource();

@@ -381,10 +381,10 @@ namespace QuareVel.JALROVEX.DeviceServices.FirmwareManagement
             //For that matter we use the new communication speed.
             var finalInformationResult = await _deviceInformationService.TryGetAsync(asagDeviceSynchronizationContext.CommunicationChannelService, cancellationToken);
 
-            // The build check runs only when the final query succeeds. A failed final query, or no
-            // upload at all, still ends in NoError. Without an upload, this still flags a device
-            // whose build differs from the package, such as a newer build.
-            if (finalInformationResult is { Item2: DeviceErrorCode.None } && finalInformationResult.Item1.FirmwareBuild != firmwarePackage.BuildNumber)
+            // The build check runs only after a firmware upload and when the final query succeeds.
+            // A failed final query, or no upload at all, still ends in NoError, so a device that
+            // already runs a newer build is not flagged.
+            if (firmwareUploaded && finalInformationResult is { Item2: DeviceErrorCode.None } && finalInformationResult.Item1.FirmwareBuild != firmwarePackage.BuildNumber)
             {
                 messagingService.Add(JalrovexDeviceDataSynchronizationCategory.FirmwareUpdateCompletedWithIssues,
                                      string.Format(StringResources.AsagDeviceDataSynchronizationCategory_FirmwareUpdateCompletedWithIssues_FirmwareUploadedSuccessfullyButDeviceReportsDifferentBuildMessage, firmwareBuildInfo, finalInformationResult.Item1.FirmwareBuild));

@@ -216,6 +216,7 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
 
             // Setting up communication
             _currentDataPackageNumber = 0;
+            _dataPackageRetransmissionAttempts = 0;
 
             // This is the first block. When the package list is empty, the command returns without
             // sending anything.

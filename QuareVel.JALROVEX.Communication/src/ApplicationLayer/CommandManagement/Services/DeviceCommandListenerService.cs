@@ -423,9 +423,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                     }
                                     else
                                     {
-                                        // A decryption failure is logged and the block is still
-                                        // acknowledged, so the assembled payload silently lacks
-                                        // that block's data.
+                                        // A decryption failure is logged and the transaction is
+                                        // aborted as for a block with a wrong checksum, so the
+                                        // block is neither acknowledged nor reported complete.
                                         try
                                         {
                                             if (package.PayLoad is { Length: > 0 })
@@ -437,6 +437,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                         catch (Exception ex)
                                         {
                                             _logger.Error(ex, "Failure while decrypting data");
+                                            SendPackageResponse(PackageState.CommunicationAborted);
+                                            State = DeviceCommandState.TransmissionError;
+                                            break;
                                         }
                                     }
 
@@ -523,6 +526,9 @@ namespace QuareVel.JALROVEX.Communication.ApplicationLayer.CommandManagement.Ser
                                         catch (Exception ex)
                                         {
                                             _logger.Error(ex, "Failure while decrypting data");
+                                            SendPackageResponse(PackageState.CommunicationAborted);
+                                            State = DeviceCommandState.TransmissionError;
+                                            break;
                                         }
                                     }
 
