@@ -190,12 +190,13 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
 
             chart.Series.Clear();
             chart.Annotations.Clear();
+            chart.Titles.Clear();
+            chart.ChartAreas.Clear();
 
             //Create Chart Areas if not existing
             var chartArea = chart.ChartAreas.FindByName("ustResultChart");
-            // The chart area, its axes, fonts and titles are built only when the area does not
-            // exist yet. A later call on the same chart keeps the axis range and titles from the
-            // first test, even if the masking mode or category has changed since then.
+            // The chart area, its axes, fonts and titles are cleared above and built again on
+            // every call, so a chart that shows another test follows its masking mode and category.
             if (chartArea == null)
             {
 
@@ -236,8 +237,7 @@ namespace QuareVel.TestViewer.Ust.WindowsForms
                 chartArea.AxisY.LabelStyle.Enabled = true;
                 chartArea.AxisY.LabelStyle.Interval = chartArea.AxisY.MajorTickMark.Interval;
 
-                // The side-by-side view uses a 8 point font and the single view uses 9 points. The
-                // font is fixed when the chart area is first created.
+                // The side-by-side view uses a 8 point font and the single view uses 9 points.
                 Font font;
                 if (sideBySide)
                 {

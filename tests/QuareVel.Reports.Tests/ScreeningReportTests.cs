@@ -151,6 +151,22 @@ public class ScreeningReportTests
         Assert.Contains($"{algo3iTest.TestDate.ToString(System.Globalization.CultureInfo.InstalledUICulture)} - Examiner", text);
     }
 
+    [Fact]
+    public void SideBySideHeaderOfATestFromAnUninstalledDevicePrintsNoDetails()
+    {
+        var resolver = ScreeningReportsContainer.Create();
+        var header = resolver.Resolve<SideBySideTestDetailsHeaderPrintSubReport>();
+        // The test holds data of a device whose reader is not installed, so its details cannot be read.
+        var otherDeviceTest = new AudiologyTestInformation
+        {
+            Id = Guid.NewGuid(), ETestType = TestType.AbrScreening, ETestObject = TestObject.LeftEar, TestName = "AABR 35 dB", UserName = "Examiner",
+            TestDate = new DateTime(2024, 3, 4, 10, 0, 0), TestRawData = new byte[16], TestRawDataSerializerId = Guid.NewGuid(),
+        };
+        header.ReportParameterSet = PatientWithTests(resolver, new[] { otherDeviceTest });
+
+        Assert.DoesNotContain("Examiner", Export(header));
+    }
+
     private static ReportParameterSet PatientWithTests(ITypeResolverService resolver, AudiologyTestInformation[] tests)
     {
         var parameters = resolver.Resolve<ICreateReportParameterService>();

@@ -75,6 +75,19 @@ public class AbrTests
     }
 
     [Fact]
+    public void EcochgAmplitudesOfMarkersNearTheTraceEndAverageTheSamplesLeftThere()
+    {
+        // Ten samples rising from 0 to 9; marker value 5 sits at sample 8, one before the end.
+        var trace = Enumerable.Range(0, 10).Select(i => (sbyte)i).ToArray();
+
+        AbrQuickTestHelper.ComputeEcgAmplitudes(trace, 1, trace, 1, new[] { 5, 0, 0, 5 }, new byte[] { 1, 0, 1, 1 }, 0, out var sp, out var ap);
+
+        // SP at sample 0 averages samples 0 to 2; the baseline and AP average samples 6 to 9.
+        Assert.Equal(-6, sp);
+        Assert.Equal(0, ap);
+    }
+
+    [Fact]
     public void WeightedAverageOfALevelWhoseLaterTraceIsLongerSumsTheSamplesOfTheFirstTracesLength()
     {
         // Two traces at one level; the later one holds more samples than the first.

@@ -150,12 +150,11 @@ namespace QuareVel.TestViewer.Abr.Helper
             {
                 // Integer form of the 1.6 factor, truncating: 25 gives 40.
                 var xValue = (markerValues[IndexBl] * 16) / 10;
-                // Averages samples from index-2 to index+2; the start is clamped at 0 but the end
-                // is not, so a marker near the end must leave two samples after it.
+                // Averages samples from index-2 to index+2, clamped to the first and last sample.
                 var index = xValue - (plotStart ?? 0);
                 int count = 0;
                 var start = Math.Max(index - EcgAmpSmooth, 0);
-                for (int i = start; i <= index + EcgAmpSmooth; i++)
+                for (int i = start; i <= Math.Min(index + EcgAmpSmooth, length - 1); i++)
                 {
                     blValue += sampleValues[i];
                     count++;
@@ -170,7 +169,7 @@ namespace QuareVel.TestViewer.Abr.Helper
                 var index = xValue - (plotStart ?? 0);
                 int count = 0;
                 var start = Math.Max(index - EcgAmpSmooth, 0);
-                for (int i = start; i <= index + EcgAmpSmooth; i++)
+                for (int i = start; i <= Math.Min(index + EcgAmpSmooth, length - 1); i++)
                 {
                     ampValue += sampleValues[i];
                     count++;
@@ -186,7 +185,7 @@ namespace QuareVel.TestViewer.Abr.Helper
                 var index = xValue - (plotStart ?? 0);
                 int count = 0;
                 var start = Math.Max(index - EcgAmpSmooth, 0);
-                for (int i = start; i <= index + EcgAmpSmooth; i++)
+                for (int i = start; i <= Math.Min(index + EcgAmpSmooth, length - 1); i++)
                 {
                     ampValue += sampleValues[i];
                     count++;

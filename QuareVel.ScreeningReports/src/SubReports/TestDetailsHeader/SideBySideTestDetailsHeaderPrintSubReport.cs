@@ -67,13 +67,13 @@ public partial class SideBySideTestDetailsHeaderPrintSubReport : XtraReport, IAc
         // "D", examiner "E" and instrument "I" this gives "D - E" then "I". With no date and only
         // an examiner it gives " - E". The instrument is added only when the text before it is not
         // empty.
-        if (!(_viewModel?.ReportData.TestDate is null or ""))
+        if (!(_viewModel?.ReportData?.TestDate is null or ""))
             st = _viewModel?.ReportData.TestDate ?? "";
 
-        if (!(_viewModel?.ReportData.Examiner is null or ""))
+        if (!(_viewModel?.ReportData?.Examiner is null or ""))
             st += $" - {_viewModel?.ReportData.Examiner}";
 
-        if (!string.IsNullOrEmpty(_viewModel?.ReportData.Instrument) && !string.IsNullOrEmpty(st))
+        if (!string.IsNullOrEmpty(_viewModel?.ReportData?.Instrument) && !string.IsNullOrEmpty(st))
             st += $"{Environment.NewLine}{_viewModel?.ReportData.Instrument}";
 
         // When every field is empty, st stays null and the label gets a single null line.

@@ -91,13 +91,13 @@ public partial class SideBySideTestDetailsHeaderSubReport : XtraReport, IAcceptR
 
         // The text reads "date - examiner", then the instrument on a new line, and the instrument
         // is added only if earlier text exists. Without a date, the text starts with " - ".
-        if (!(_viewModel?.ReportData.TestDate is null or ""))
+        if (!(_viewModel?.ReportData?.TestDate is null or ""))
             st = _viewModel?.ReportData.TestDate ?? "";
 
-        if (!(_viewModel?.ReportData.Examiner is null or ""))
+        if (!(_viewModel?.ReportData?.Examiner is null or ""))
             st += $" - {_viewModel?.ReportData.Examiner}";
 
-        if (!string.IsNullOrEmpty(_viewModel?.ReportData.Instrument) && !string.IsNullOrEmpty(st))
+        if (!string.IsNullOrEmpty(_viewModel?.ReportData?.Instrument) && !string.IsNullOrEmpty(st))
             st += $"{Environment.NewLine}{_viewModel?.ReportData.Instrument}";
 
         _lbHeader.Lines = new[] { st };
