@@ -78,6 +78,20 @@ public sealed class PatientModuleTests : IDisposable
         Assert.True(field.IsChanged);
     }
 
+    [Fact]
+    public void AMandatoryGroupTickedAndUntickedOnAnInactiveFieldLeavesItActiveAndChanged()
+    {
+        // A field row as the settings view model builds it from a field saved as inactive.
+        var field = new PatientSettingsViewField { Value = PatientFieldNumber.PatientContactLastName, Name = "Last name", IsActive = false,
+            IsInMandatoryGroup1 = false, IsInMandatoryGroup2 = false, IsInMandatoryGroup3 = false, IsInQrCode = false, OrderNumber = 0 };
+
+        field.IsInMandatoryGroup1.Value = true;
+        field.IsInMandatoryGroup1.Value = false;
+
+        Assert.True(field.IsActive);
+        Assert.True(field.IsChanged);
+    }
+
     /// <summary>
     /// A new patient's item as the form's InitializeAsync makes it (the view model can't load under
     /// Mono), after the patient settings saved the fields they offer with these made required.

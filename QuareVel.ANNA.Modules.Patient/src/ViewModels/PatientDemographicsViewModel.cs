@@ -546,7 +546,8 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
         /// Runs when the dialog is closing. If the item has validation errors and changes, the user
         /// is asked to discard them: Yes discards and closes, No keeps the dialog open. Otherwise,
         /// pending changes prompt Yes to save, No to discard, or Cancel to stay. FinishedClosing is
-        /// raised in every case.
+        /// raised in every case except Yes, where the closing that follows a successful save
+        /// raises it.
         /// </summary>
         async void ClosingDialog(CancelEventArgs args)
         {
@@ -559,11 +560,19 @@ namespace QuareVel.ANNA.Modules.Patient.ViewModels
 
                 if (resultDialog == MessageBoxResult.Yes)
                 {
-                    // This awaits the save after the handler has returned to the closing event, so
-                    // args.Cancel can no longer be set from the save result.
+                    // The save is awaited after the handler has returned to the closing event, so
+                    // the closing is cancelled first. Only a save that leaves nothing pending
+                    // closes the dialog again, and that second closing raises FinishedClosing; a
+                    // failed or declined save keeps the dialog open with its edits.
+                    args.Cancel = true;
                     _cancellationTokenSource = new CancellationTokenSource();
                     var cancellationToken = _cancellationTokenSource.Token;
                     await SaveAsync(cancellationToken);
+                    if (!IsLayoutCustomization && SelectedItem?.IsChanged != true)
+                    {
+                        GetService<ICurrentDialogService>()?.Close();
+                    }
+                    return;
                 }
                 else if (resultDialog == MessageBoxResult.No)
                 {

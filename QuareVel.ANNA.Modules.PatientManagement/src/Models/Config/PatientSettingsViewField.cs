@@ -221,7 +221,7 @@ namespace QuareVel.ANNA.Modules.PatientManagement.Models.Config
                 // be shown. Clearing a group leaves IsActive as it is.
                 if (IsInMandatoryGroup1)
                 {
-                    IsActive = true;
+                    IsActive.Value = true;
                 }
             }
 
@@ -230,7 +230,7 @@ namespace QuareVel.ANNA.Modules.PatientManagement.Models.Config
                 RaisePropertyChanged(nameof(IsInMandatoryGroup2));
                 if (IsInMandatoryGroup2)
                 {
-                    IsActive = true;
+                    IsActive.Value = true;
                 }
             }
 
@@ -239,7 +239,7 @@ namespace QuareVel.ANNA.Modules.PatientManagement.Models.Config
                 RaisePropertyChanged(nameof(IsInMandatoryGroup3));
                 if (IsInMandatoryGroup3)
                 {
-                    IsActive = true;
+                    IsActive.Value = true;
                 }
             }
 
@@ -250,7 +250,7 @@ namespace QuareVel.ANNA.Modules.PatientManagement.Models.Config
                 // the mandatory groups.
                 if (IsInQrCode)
                 {
-                    IsActive = true;
+                    IsActive.Value = true;
                 }
             }
 
