@@ -131,20 +131,13 @@ public sealed class TestViewerContextTests
     {
         using var fixture = DeviceDataFixture.Create();
         // A speech-in-noise record whose language field holds the two-letter code 'de'.
-        var record = new List<byte>();
-        foreach (var (ufn, type, value) in new (UniqueFieldNumber, DataExchangeDataType, object)[]
-                 {
-                     (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
-                     (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.SunRecord),
-                     (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
-                     (UniqueFieldNumber.SunLanguageId, DataExchangeDataType.UInt32, (uint)SunLanguageId.German),
-                 })
-        {
-            Assert.True(fixture.Get<ICreateInstrumentRawDataFieldService>().TryCreate((ushort)ufn, type, value, out var field));
-            record.AddRange(field);
-        }
+        var record = DeviceMemory(fixture,
+            (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
+            (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.SunRecord),
+            (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
+            (UniqueFieldNumber.SunLanguageId, DataExchangeDataType.UInt32, (uint)SunLanguageId.German));
 
-        var test = fixture.Get<IDeserializeTestDetailDataService>().Deserialize(record.ToArray(), 100, null);
+        var test = fixture.Get<IDeserializeTestDetailDataService>().Deserialize(record, 100, null);
 
         Assert.Equal(SunLanguageId.German, Assert.IsType<SunTestInformation>(test).LanguageId);
     }
@@ -155,23 +148,16 @@ public sealed class TestViewerContextTests
         using var fixture = DeviceDataFixture.Create();
         // Device memory with a user record and a facility record, which this reader has no case
         // or mapped type for.
-        var image = new List<byte>();
-        foreach (var (ufn, type, value) in new (UniqueFieldNumber, DataExchangeDataType, object)[]
-                 {
-                     (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
-                     (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.UserRecord),
-                     (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
-                     (UniqueFieldNumber.UserLoginName, DataExchangeDataType.String, "anna"),
-                     (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
-                     (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.FacilityRecord),
-                     (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
-                 })
-        {
-            Assert.True(fixture.Get<ICreateInstrumentRawDataFieldService>().TryCreate((ushort)ufn, type, value, out var field));
-            image.AddRange(field);
-        }
+        var image = DeviceMemory(fixture,
+            (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
+            (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.UserRecord),
+            (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()),
+            (UniqueFieldNumber.UserLoginName, DataExchangeDataType.String, "anna"),
+            (UniqueFieldNumber.Sync, DataExchangeDataType.UInt16, (ushort)0xC3C3),
+            (UniqueFieldNumber.RecordIdentifier, DataExchangeDataType.UInt16, (ushort)FlashDataRecordIdentifier.FacilityRecord),
+            (UniqueFieldNumber.PrimaryRecordId, DataExchangeDataType.Guid, Guid.NewGuid()));
 
-        var resultSet = fixture.Resolver.Resolve<IDeserializeDeviceRawDataService>(Signatures.SerializerPathFlashDataWithTestDetails).Deserialize(image.ToArray());
+        var resultSet = fixture.Resolver.Resolve<IDeserializeDeviceRawDataService>(Signatures.SerializerPathFlashDataWithTestDetails).Deserialize(image);
 
         Assert.Equal("anna", Assert.Single(resultSet.GetEntities<User>()).LoginName);
     }
@@ -183,5 +169,18 @@ public sealed class TestViewerContextTests
         var test = new AssrTestInformation { Settings = new byte[30] };
 
         Assert.Null(test.GetAssrSetting(fixture.Get<IConvertFlashToPcDataValueService>()));
+    }
+
+    /// <summary>Device memory holding the given fields, each written as the program writes it.</summary>
+    private static byte[] DeviceMemory(DeviceDataFixture fixture, params (UniqueFieldNumber Ufn, DataExchangeDataType Type, object Value)[] fields)
+    {
+        var memory = new List<byte>();
+        foreach (var (ufn, type, value) in fields)
+        {
+            Assert.True(fixture.Get<ICreateInstrumentRawDataFieldService>().TryCreate((ushort)ufn, type, value, out var field));
+            memory.AddRange(field);
+        }
+
+        return memory.ToArray();
     }
 }

@@ -22,18 +22,7 @@ public class FlashDataTests
     [Fact]
     public void UserRecordInADeviceImageIsReadAsUser()
     {
-        var tms = new AutofacTypeManagementService();
-        DependencyRegistrationFlashDataManagement.Register(tms);
-        tms.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
-        tms.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
-        tms.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
-        // The patient, record number and event log services come from the application kernel.
-        var kernel = new KernelServicesOutsideThisJob();
-        tms.TryRegisterTypeWithInstance<IProvideEventLogService>(kernel);
-        tms.TryRegisterTypeWithInstance<ICreatePatientService>(kernel);
-        tms.TryRegisterTypeWithInstance<IProvideMedicalRecordNumberNormalizationService>(kernel);
-        tms.TryRegisterTypeWithInstance<IMedicalRecordNumberConfigurationService>(kernel);
-        var deserializer = tms.RegistrationComplete().Resolve<IDeserializeDeviceRawDataService>();
+        var deserializer = RegisteredDeserializer();
 
         var id = Guid.NewGuid();
         var profileId = Guid.NewGuid();
@@ -94,17 +83,7 @@ public class FlashDataTests
     [Fact]
     public void ErasedFlashBehindTheEndMarkerIsPadding()
     {
-        var tms = new AutofacTypeManagementService();
-        DependencyRegistrationFlashDataManagement.Register(tms);
-        tms.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
-        tms.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
-        tms.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
-        var kernel = new KernelServicesOutsideThisJob();
-        tms.TryRegisterTypeWithInstance<IProvideEventLogService>(kernel);
-        tms.TryRegisterTypeWithInstance<ICreatePatientService>(kernel);
-        tms.TryRegisterTypeWithInstance<IProvideMedicalRecordNumberNormalizationService>(kernel);
-        tms.TryRegisterTypeWithInstance<IMedicalRecordNumberConfigurationService>(kernel);
-        var deserializer = tms.RegistrationComplete().Resolve<IDeserializeDeviceRawDataService>();
+        var deserializer = RegisteredDeserializer();
 
         var toFlash = new PcToFlashDataValueConverterService();
         var image = new List<byte>();
@@ -129,21 +108,28 @@ public class FlashDataTests
     [Fact]
     public void AFloatFieldIsReadAsDecimal()
     {
+        var deserializer = RegisteredDeserializer();
+
+        var field = new PcToFlashDataValueConverterService().GetByteArray(DataExchangeDataType.Float, 2.5f);
+
+        Assert.Equal(2.5m, deserializer.Deserialize<decimal>(UniqueFieldNumbers.TympECV, field));
+    }
+
+    /// <summary>The flash data reader as its registration builds it.</summary>
+    private static IDeserializeDeviceRawDataService RegisteredDeserializer()
+    {
         var tms = new AutofacTypeManagementService();
         DependencyRegistrationFlashDataManagement.Register(tms);
         tms.TryRegisterTypeAsLifetimeScope<IConvertFlashToPcDataValueService, FlashToPcDataValueConverterService>();
         tms.TryRegisterTypeAsLifetimeScope<IConvertPcToFlashDataValueService, PcToFlashDataValueConverterService>();
         tms.TryRegisterTypeAsLifetimeScope<IProvideEntityInformationService, EntityInformationProviderService>();
+        // The patient, record number and event log services come from the application kernel.
         var kernel = new KernelServicesOutsideThisJob();
         tms.TryRegisterTypeWithInstance<IProvideEventLogService>(kernel);
         tms.TryRegisterTypeWithInstance<ICreatePatientService>(kernel);
         tms.TryRegisterTypeWithInstance<IProvideMedicalRecordNumberNormalizationService>(kernel);
         tms.TryRegisterTypeWithInstance<IMedicalRecordNumberConfigurationService>(kernel);
-        var deserializer = tms.RegistrationComplete().Resolve<IDeserializeDeviceRawDataService>();
-
-        var field = new PcToFlashDataValueConverterService().GetByteArray(DataExchangeDataType.Float, 2.5f);
-
-        Assert.Equal(2.5m, deserializer.Deserialize<decimal>(UniqueFieldNumbers.TympECV, field));
+        return tms.RegistrationComplete().Resolve<IDeserializeDeviceRawDataService>();
     }
 
     /// <summary>Users need no patient or record number service; the event log is not looked at.</summary>
